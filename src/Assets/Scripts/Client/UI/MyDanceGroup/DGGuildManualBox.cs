@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public  class DGGuildManualBox : MonoBehaviour
+{
+    [SerializeField]
+    private Text m_Description;
+
+    public void Show(string str)
+    {
+        gameObject.SetActive(true);
+
+        m_Description.text = str;
+    }
+
+    public void OnClickClose()
+    {
+        gameObject.SetActive(false);
+    }
+}

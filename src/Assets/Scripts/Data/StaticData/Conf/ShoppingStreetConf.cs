@@ -1,0 +1,31 @@
+using ProtoBuf;
+namespace StaticData
+{
+	[ProtoContract]
+	public class ShoppingStreetConf
+	{
+		[ProtoMember(1)]
+		public readonly int Id;
+
+		[ProtoMember(2)]
+		public readonly int ActivityId;
+
+		[ProtoMember(3)]
+		public readonly int TotalShoppingTime;
+
+		[ProtoMember(4)]
+		public readonly string MaleRewardItem;
+
+		[ProtoMember(5)]
+		public readonly string FemaleRewardItem;
+
+		[ProtoMember(6)]
+		public readonly string RewardResource;
+
+		[ProtoMember(7)]
+		public readonly string ShoppingBagIcon;
+
+		[ProtoMember(8)]
+		public readonly int StayTime;
+	}
+}

@@ -1,0 +1,10 @@
+using Protocols;
+using UnityEngine;
+
+internal class NoviceTeachAuditionMark : MatchMarkBase
+{
+    public void HandleAuRound(EMatchBeatRank eBeatRank)
+    {
+        CollectBeatRank(eBeatRank);
+    }
+}

@@ -1,0 +1,53 @@
+using UnityEngine;
+using Protocols;
+
+public class GuideProc_MatchTeach : GuideProcBase
+{
+    public GuideProc_MatchTeach(QuestInfoBody info)
+    {
+        QuestInfo = info;
+        NextStep = EGuideStep.Quest_ClickTaskMenu;
+    }
+
+    public override bool IsValid(EGuideStep step)
+    {
+        if (step >= EGuideStep.MatchTeach_ClickSetIcon && step <= EGuideStep.MatchTeach_ClickTeachBtn
+            || step >= EGuideStep.Quest_StepBegin && step <= EGuideStep.Quest_StepEnd)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public override void Trigger(EGuideStep step)
+    {
+        switch (step)
+        {
+            case EGuideStep.Quest_ClickTaskMenu:
+            case EGuideStep.MatchTeach_ClickSetIcon:
+            case EGuideStep.Quest_CompleteTaskMenu:
+            case EGuideStep.Quest_TaskTitle:
+            case EGuideStep.Quest_CompleteTask:
+                {
+                    if (step == NextStep)
+                    {
+                        DoResponse(step);
+                    }
+                }
+                break;
+            default:
+                {
+                    if (!QuestIsCompleted)
+                    {
+                        DoResponse(step);
+                    }
+                }
+                break;
+        }
+    }
+    
+    public override string TaskDesc
+    {
+        get { return "Come and learn dancing mode"; }
+    }
+}

@@ -1,0 +1,74 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CommonItemBrief : CommonItemBase
+{
+	[SerializeField]
+	private Text m_CountText;
+
+	#region normal
+	public virtual void InitItem(CommonItemInfo itemInfo, bool showModel = true, bool canBuy = true)
+	{
+		base.InitItem(itemInfo.ItemId, showModel, canBuy);
+
+		if (ItemStaticData != null)
+		{
+			if (ItemStaticData.IsEquip())
+			{
+				SetTimeToShow(itemInfo.LeftTime, m_CountText);
+			}
+		    else
+			{
+				m_CountText.text = itemInfo.Count > 0 ? "X" + itemInfo.Count : string.Empty;
+			}
+		}
+		else if (SpecialResData != null)
+		{
+			m_CountText.text = "X" + itemInfo.Count;
+		}
+	}
+
+    //设置时间 分钟以下的显示 xx分钟 小时or天
+	private void SetTimeToShow(int time, Text uiText)
+    {
+		if (time < 0)
+		{
+			uiText.text = (SystemTips.GetTipsContent("All_Forever"));
+		}
+		else if (time == 0)
+		{
+			uiText.text = string.Empty;
+		}
+		else
+		{
+			int num = time % 60;
+			int num2 = time / 60;
+			if (num2 == 0)
+			{
+				uiText.text = num + SystemTips.GetTipsContent("All_Forever");
+			}
+			else if (num2 < 60)
+			{
+				uiText.text = num2 + SystemTips.GetTipsContent("All_Minute");
+			}
+			else
+			{
+				int num3 = num2 / 60;
+				if (num3 < 24)
+				{
+					uiText.text = num3 + SystemTips.GetTipsContent("All_Hour");
+				}
+				else
+				{
+					int num4 = num3 / 24;
+					uiText.text = num4 + SystemTips.GetTipsContent("All_Day");
+				}
+			}
+		}
+	}
+
+
+
+    #endregion
+
+}

@@ -1,0 +1,92 @@
+using Protocols;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SceneLoadingControl : MonoBehaviour
+{
+    [SerializeField]
+    private GameObject m_ShowArea;
+    [SerializeField]
+    private Text m_LoadingTip;
+
+    private static SceneLoadingControl s_LoadingControl = null;
+    private int m_nInUsing = 0;
+
+    #region Life
+
+    void Awake()
+    {
+        s_LoadingControl = this;
+        DontDestroyOnLoad(m_ShowArea);
+        m_ShowArea.SetActive(false);
+    }
+
+    void OnDestroy()
+    {
+        s_LoadingControl = null;
+    }
+
+    #endregion
+
+    #region Interface
+
+    public static void ShowLoading(bool bShow)
+    {
+        if (s_LoadingControl != null)
+        {           
+            if (bShow)
+            {
+                s_LoadingControl.ShowOne();
+            }
+            else
+            {
+                s_LoadingControl.HideOne();              
+            }
+        }
+    }
+
+    public static void HideViolently()
+    {
+        if (s_LoadingControl != null)
+        {
+            s_LoadingControl.HideAll();
+        }
+    }
+
+    #endregion
+
+    #region Implements
+
+    private void ShowOne()
+    {
+        m_LoadingTip.text = SystemTips.GetLoadingContent();
+
+        if (m_nInUsing > 0)
+        {
+            m_nInUsing++;
+        }
+        else
+        {         
+            m_ShowArea.SetActive(true);          
+            m_nInUsing = 1;
+        }
+    }
+    private void HideOne()
+    {
+        if (m_nInUsing > 0)
+        {
+            m_nInUsing--;
+        }
+        if (m_nInUsing <= 0)
+        {
+            m_ShowArea.SetActive(false);
+        }
+    }
+    private void HideAll()
+    {
+        m_nInUsing = 0;
+        m_ShowArea.SetActive(false);
+    }
+
+    #endregion
+}

@@ -1,0 +1,5 @@
+public class MarryOath {
+    public ulong applyPlayerId;
+    public string applyPlayerName;
+    public string oath;
+}

@@ -1,0 +1,217 @@
+using System.Collections.Generic;
+using System.Linq;
+using Protocols;
+using UnityEngine;
+
+public class WishData
+{
+    private Dictionary<int, WishItem> m_WishMap;
+
+    private List<WishStarRecord> m_WishStarRecords;
+    private List<WishStarRanking> m_WishStarRankings;
+
+    public List<WishItem> WishItems
+    {
+        get
+        {
+            if (m_WishMap != null)
+            {
+                return m_WishMap.Values.ToList();
+            }
+            else
+            {
+                List<WishItem> data = new List<WishItem>();
+                return data;
+            }
+        }
+    }
+
+    public WishItem GetItemById(int id)
+    {
+        for (int i = 0; i < WishItems.Count; i++)
+        {
+            if (WishItems[i].wishId == id)
+            {
+                return WishItems[i];
+            }
+        }
+        return new WishItem();
+    }
+
+    public List<WishStarRecord> WishStarRecords
+    {
+        get
+        {
+            if (m_WishStarRecords == null)
+            {
+                m_WishStarRecords = new List<WishStarRecord>();
+            }
+
+            return m_WishStarRecords;
+        }
+    }
+
+    public List<WishStarRanking> WishStarRankings
+    {
+        get
+        {
+            if (m_WishStarRankings == null)
+            {
+                m_WishStarRankings = new List<WishStarRanking>();
+            }
+
+            return m_WishStarRankings;
+        }
+    }
+
+    public int OwnRecordNum
+    {
+        get
+        {
+            int num = 0;
+            for (int i = 0; i < WishStarRecords.Count; i++)
+            {
+                if (WishStarRecords[i].playerInfo.id == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)
+                {
+                    num++;
+                }
+            }
+
+            return num;
+        }
+    }
+
+    public int OtherRecordNum
+    {
+        get
+        {
+            int num = 0;
+            for (int i = 0; i < WishStarRecords.Count; i++)
+            {
+                if (WishStarRecords[i].playerInfo.id != GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)
+                {
+                    num++;
+                }
+            }
+
+            return num;
+        }
+    }
+
+    public int SortWishItem(WishItem item1, WishItem item2)
+    {
+        if (item1.wishStar >= item1.needWishStar && item2.wishStar < item2.needWishStar)
+        {
+            return -1;
+        }
+
+        if (item1.wishStar < item1.needWishStar && item2.wishStar >= item2.needWishStar)
+        {
+            return 1;
+        }
+
+        if (item1.wishStar >= item1.needWishStar)
+        {
+            if (item1.completeTime < item2.completeTime)
+            {
+                return -1;
+            }
+            else if (item1.completeTime > item2.completeTime)
+            {
+                return 1;
+            }
+            else
+            {
+                return 0;
+            }
+        }
+        else
+        {
+            if (item1.startTime < item2.startTime)
+            {
+                return 1;
+            }
+            else if (item1.startTime > item2.startTime)
+            {
+                return -1;
+            }
+            else
+            {
+                return 0;
+            }
+        }
+    }
+
+    public void HandleAddWishRsp(PlayerAddWishRsp rsp)
+    {
+        if (!m_WishMap.ContainsKey(rsp.item.wishId))
+        {
+            m_WishMap.Add(rsp.item.wishId, rsp.item);
+        }
+        else
+        {
+            Debug.LogError("HandleAddWishRsp:has this wishId");
+        }
+    }
+
+    public void HandleRemoveWishRsp(PlayerRemoveWishRsp rsp)
+    {
+        m_WishMap.Remove(rsp.wishId);
+    }
+
+    public void HandleGetWishRsp(PlayerGetWishRsp rsp)
+    {
+        if (rsp.targetId == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)
+        {
+            m_WishMap = rsp.wishMap;
+            if (m_WishMap == null)
+            {
+                m_WishMap = new Dictionary<int, WishItem>();
+            }
+
+            if (m_WishStarRecords == null)
+            {
+                m_WishStarRecords = new List<WishStarRecord>();
+            }
+
+            if (m_WishStarRankings == null)
+            {
+                m_WishStarRankings = new List<WishStarRanking>();
+            }
+        }
+        else
+        {
+            m_WishMap = rsp.wishMap;
+            m_WishStarRankings = rsp.wishStarRankingList;
+            m_WishStarRecords = rsp.wishStarRecordList;
+        }
+    }
+
+    public void HandleUpdateWishStarhNtf(PlayerUpdateWishStarNtf ntf)
+    {
+        WishItem wishItem;
+        if (m_WishMap.TryGetValue(ntf.wishId, out wishItem))
+        {
+            wishItem.wishStar = ntf.wishStar;
+        }
+        else
+        {
+            Debug.LogError("HandleUpdateWishStarhNtf:do not have this wishId");
+        }
+    }
+
+    public void HandleGetWishStarRecordRsp(PlayerGetWishStarRecordRsp rsp)
+    {
+        m_WishStarRecords = rsp.wishStarRecordList ?? new List<WishStarRecord>();
+    }
+
+    public void HandleGetWishStarRankingListRsp(PlayerGetWishStarRankingListRsp rsp)
+    {
+        m_WishStarRankings = rsp.wishStarRankingList ?? new List<WishStarRanking>();
+    }
+
+    public void HandleGetWishItemRsp(PlayerGetWishItemRsp rsp)
+    {
+        m_WishMap.Remove(rsp.wishId);
+    }
+}

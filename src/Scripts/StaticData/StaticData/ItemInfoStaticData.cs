@@ -1,0 +1,8 @@
+using ProtoBuf;
+namespace StaticData
+{
+    [ProtoContract]
+    public class ItemInfoStaticData : ItemStaticData
+    {
+    }
+}

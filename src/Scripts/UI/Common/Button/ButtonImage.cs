@@ -1,0 +1,51 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public class ButtonImage : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+{
+    [SerializeField]
+    Image[] m_NormalImage;
+    [SerializeField]
+    Image[] m_PressedImage;
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        if (m_NormalImage != null)
+        {
+            for (int i=0;i<m_NormalImage.Length;i++)
+            {
+                Image img = m_NormalImage[i];
+                img.gameObject.SetActive(false);
+            }
+        }
+        if (m_PressedImage != null)
+        {
+            for (int i = 0; i < m_PressedImage.Length; i++)
+            {
+                Image img = m_PressedImage[i];
+                img.gameObject.SetActive(true);
+            }
+        }
+    }
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        if (m_NormalImage != null)
+        {
+            for (int i = 0; i < m_NormalImage.Length; i++)
+            {
+                Image img = m_NormalImage[i];
+                img.gameObject.SetActive(true);
+            }
+        }
+        if (m_PressedImage != null)
+        {
+            for (int i = 0; i < m_PressedImage.Length; i++)
+            {
+                Image img = m_PressedImage[i];
+                img.gameObject.SetActive(false);
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class TeamParticle : MonoBehaviour
+{
+    [SerializeField]
+    private ParticleSystem m_ParticleSystem0;
+    [SerializeField]
+    private ParticleSystem m_ParticleSystem1;
+    [SerializeField]
+    private ParticleSystem m_ParticleSystem2;
+
+    public void SetStartColor(Color32 color)
+    {
+        m_ParticleSystem0.startColor = color;
+        m_ParticleSystem1.startColor = color;
+        m_ParticleSystem2.startColor = color;
+    }
+}

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using UnityEngine;
+public class Collocation
+{
+    public int Id
+    {
+        set;
+        get;
+    }
+
+    public Dictionary<int,int> ClothDict
+    {
+        set;
+        get;
+    }
+
+    public string Name
+    {
+        set;
+        get;
+    }
+
+    public List<BasicItem> GetClothes()
+    {
+        List<BasicItem> items=new List<BasicItem>();
+        if (ClothDict != null)
+        {
+            var tors=ClothDict.Values.GetEnumerator();
+        
+            while(tors.MoveNext())
+            {
+                int itemId = tors.Current;
+                StaticData.ItemStaticData staticData = GlobalFunc.GetStaticDataById<StaticData.ItemStaticData>(itemId);
+                if (staticData != null)
+                {
+                    var ci = ItemBagLogic.Instance.GetItem((StaticData.EItemType) staticData.Type, staticData.Id);
+                    if (ci != null)
+                    {
+                        items.Add(ci);
+                    }
+                    else
+                    {
+                        Debug.LogError("this item is no exist in bag :  id=" + itemId + "  name=" + staticData.Name);
+                    }
+                }
+                else
+                {
+                    Debug.LogError("this item is no exist in itemExcel : id=" + itemId);
+                }
+            }
+        }
+        return items;
+    }
+}

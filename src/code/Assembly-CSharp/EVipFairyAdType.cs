@@ -1,0 +1,9 @@
+internal enum EVipFairyAdType
+{
+    VipElfSecretaryDiscountLimit,
+    VipWishAddIntimacy,
+    VipKeepDanceGroupPoint,
+    VipDanceGroupDevoteAddition,
+    VipDanceGroupShopDiscount,
+    VipGodBless
+}

@@ -1,0 +1,7 @@
+public enum EnvelopeState
+{
+    NotFinish,
+    Received,
+    Complete,
+    Finished
+}

@@ -1,0 +1,11 @@
+public enum ErrorCode
+{
+    Succeed,
+    ParamError,
+    PicNotFound,
+    InvalidMultiPart,
+    OssAssumeRoleFailed,
+    SessionIdAuthFailed,
+    Loaded,
+    Max
+}

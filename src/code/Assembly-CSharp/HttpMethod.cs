@@ -1,0 +1,9 @@
+public enum HttpMethod
+{
+    GET,
+    DELETE,
+    HEAD,
+    POST,
+    PUT,
+    OPTIONS
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface IStaticAttachedCommonUI
+{
+    void AttachTo(Transform parentTran, bool top = false);
+    void ShowUI(Transform parentTran = null, object uiData = null, bool top = false);
+    void HideUI();
+    void Free();
+}

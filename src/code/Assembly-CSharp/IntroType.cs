@@ -1,0 +1,5 @@
+public enum IntroType
+{
+    Big,
+    Small
+}

@@ -1,0 +1,9 @@
+public struct InviteInfor
+{
+    public string FromRoleName;
+    public uint JoinDGId;
+    public string JoinDGName;
+    public int BradgeIndex;
+    public string DGLevel;
+    public ulong InviterId;
+}

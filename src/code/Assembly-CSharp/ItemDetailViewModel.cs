@@ -1,0 +1,6 @@
+public struct ItemDetailViewModel
+{
+    public int ItemId;
+    public bool CanBuy;
+    public bool ShowModel;
+}

@@ -1,0 +1,6 @@
+public enum LoopType
+{
+    None,
+    Loop,
+    Pingpong
+}

@@ -1,0 +1,5 @@
+public enum MessengerMode
+{
+    DONT_REQUIRE_LISTENER,
+    REQUIRE_LISTENER
+}

@@ -1,0 +1,6 @@
+public enum MomoMallGoodSortType
+{
+    Default,
+    PriceUp,
+    PriceDown
+}

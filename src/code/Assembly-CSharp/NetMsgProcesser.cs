@@ -1,0 +1,3 @@
+using Protocols;
+
+public delegate void NetMsgProcesser(Protocol netMsg);

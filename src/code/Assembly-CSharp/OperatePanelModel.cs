@@ -1,0 +1,7 @@
+using Protocols;
+
+public struct OperatePanelModel
+{
+    public PlayerBaseInfo BaseInfo;
+    public string GuildName;
+}

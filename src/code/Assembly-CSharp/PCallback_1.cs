@@ -1,0 +1,1 @@
+public delegate void PCallback<T>(T arg1);

@@ -1,0 +1,1 @@
+public delegate void PCallback<T, U, V>(T arg1, U arg2, V arg3);

@@ -1,0 +1,7 @@
+public enum PlayerMoveType
+{
+    Sit,
+    Stand,
+    Walk,
+    Fly
+}

@@ -1,0 +1,11 @@
+namespace ProtoBuf
+{
+    public enum DataFormat
+    {
+        Default,
+        ZigZag,
+        TwosComplement,
+        FixedSize,
+        Group
+    }
+}

@@ -1,0 +1,9 @@
+namespace ProtoBuf
+{
+    public enum ImplicitFields
+    {
+        None,
+        AllPublic,
+        AllFields
+    }
+}

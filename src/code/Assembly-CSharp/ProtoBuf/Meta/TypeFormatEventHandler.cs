@@ -1,0 +1,4 @@
+namespace ProtoBuf.Meta
+{
+    public delegate void TypeFormatEventHandler(object sender, TypeFormatEventArgs args);
+}

@@ -1,0 +1,10 @@
+namespace ProtoBuf
+{
+    public enum PrefixStyle
+    {
+        None,
+        Base128,
+        Fixed32,
+        Fixed32BigEndian
+    }
+}

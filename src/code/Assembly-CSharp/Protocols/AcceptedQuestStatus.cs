@@ -1,0 +1,11 @@
+namespace Protocols
+{
+    public enum AcceptedQuestStatus : byte
+    {
+        None,
+        Acceptable,
+        InProgress,
+        Completed,
+        Submitted
+    }
+}

@@ -1,0 +1,13 @@
+namespace Protocols
+{
+    public enum ActivityGenericType
+    {
+        Sign,
+        CompleteQuest,
+        VipDailyReward,
+        ShoppingStreatReward,
+        DanceGroupDoodle,
+        PopularityAdd,
+        BlessForCouple
+    }
+}

@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum ChallengeState
+    {
+        None,
+        Challenging,
+        ChallengeSucceeded,
+        ChallengeFailed
+    }
+}

@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum DanceGroupStatus : byte
+    {
+        None,
+        Normal,
+        Dismissing
+    }
+}

@@ -1,0 +1,12 @@
+namespace Protocols
+{
+    public enum DanceGroupWarPhase
+    {
+        UnOpened,
+        Enroll,
+        Prepare,
+        PrepareFinished,
+        Start,
+        Closed
+    }
+}

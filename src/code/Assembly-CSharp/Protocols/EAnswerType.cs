@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum EAnswerType
+    {
+        Agree,
+        Refuse,
+        Ignore
+    }
+}

@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum EBeatupOpera
+    {
+        None,
+        SingleClick,
+        LongPress
+    }
+}

@@ -1,0 +1,12 @@
+namespace Protocols
+{
+    public enum EBubbleOpera
+    {
+        None,
+        SingleHit,
+        MultiHit,
+        ShortSlip,
+        LongSlip,
+        LongClickDown
+    }
+}

@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum ECoupleExpSourceDef
+    {
+        UseItem,
+        DanceGroup,
+        DanceWithCouple
+    }
+}

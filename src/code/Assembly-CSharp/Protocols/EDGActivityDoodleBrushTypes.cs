@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EDGActivityDoodleBrushTypes : byte
+    {
+        None,
+        Pink,
+        Green,
+        Purple
+    }
+}

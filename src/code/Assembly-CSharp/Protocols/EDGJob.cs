@@ -1,0 +1,12 @@
+namespace Protocols
+{
+    public enum EDGJob
+    {
+        None,
+        Leader,
+        ViceLeader,
+        Manager,
+        Elite,
+        Member
+    }
+}

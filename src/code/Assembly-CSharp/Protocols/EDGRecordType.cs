@@ -1,0 +1,15 @@
+namespace Protocols
+{
+    public enum EDGRecordType
+    {
+        None,
+        Create,
+        Join,
+        Leave,
+        KickOutOf,
+        SetPosition,
+        Donate,
+        Consumption,
+        SignInStageReward
+    }
+}

@@ -1,0 +1,12 @@
+namespace Protocols
+{
+    public enum EDGStatus
+    {
+        None,
+        Tsukkomi,
+        Warrior,
+        Chivalrous,
+        KnightCommander,
+        King
+    }
+}

@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EDanceGroupExtraType
+    {
+        None,
+        ShopDiscount,
+        KeepDanceGroupPoint,
+        DevoteAddition
+    }
+}

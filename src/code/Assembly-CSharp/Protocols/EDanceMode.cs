@@ -1,0 +1,12 @@
+namespace Protocols
+{
+    public enum EDanceMode
+    {
+        None,
+        Karaoke,
+        Audition,
+        Bubble,
+        Beatup,
+        Max
+    }
+}

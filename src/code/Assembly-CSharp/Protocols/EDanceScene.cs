@@ -1,0 +1,11 @@
+namespace Protocols
+{
+    public enum EDanceScene
+    {
+        None,
+        Circus,
+        SweetingWorld,
+        Basketball,
+        Subway
+    }
+}

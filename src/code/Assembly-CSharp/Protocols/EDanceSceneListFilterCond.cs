@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum EDanceSceneListFilterCond
+    {
+        None,
+        State,
+        Mode
+    }
+}

@@ -1,0 +1,12 @@
+namespace Protocols
+{
+    public enum EDanceScenePlayerStatus
+    {
+        None,
+        Host,
+        Guest,
+        Judge,
+        Dancer,
+        Audiance
+    }
+}

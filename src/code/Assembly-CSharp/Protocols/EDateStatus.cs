@@ -1,0 +1,14 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public enum EDateStatus : uint
+    {
+        DateStatusInit,
+        DateStatusInvited,
+        DateStatusBeInvited,
+        DateStatusAccepted,
+        DateStatusDressUp
+    }
+}

@@ -1,0 +1,12 @@
+namespace Protocols
+{
+    public enum EDeviceOS
+    {
+        None,
+        PC,
+        MAC,
+        Android,
+        IOS,
+        WP
+    }
+}

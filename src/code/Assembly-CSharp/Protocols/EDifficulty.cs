@@ -1,0 +1,11 @@
+namespace Protocols
+{
+    public enum EDifficulty
+    {
+        None,
+        Easy,
+        Normal,
+        Hard,
+        Max
+    }
+}

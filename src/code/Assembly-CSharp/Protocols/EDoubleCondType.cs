@@ -1,0 +1,12 @@
+namespace Protocols
+{
+    public enum EDoubleCondType
+    {
+        None,
+        DoubleDate,
+        VIP,
+        Couple,
+        Married,
+        DanceGroup
+    }
+}

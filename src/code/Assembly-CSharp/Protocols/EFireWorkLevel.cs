@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum EFireWorkLevel
+    {
+        Free,
+        Normal,
+        Advance
+    }
+}

@@ -1,0 +1,8 @@
+namespace Protocols
+{
+    public enum EFunctionType
+    {
+        None,
+        SevenDayCrazy
+    }
+}

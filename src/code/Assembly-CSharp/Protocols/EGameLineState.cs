@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EGameLineState
+    {
+        None,
+        Full,
+        Normal,
+        Idle
+    }
+}

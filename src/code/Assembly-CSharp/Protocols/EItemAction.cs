@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum EItemAction
+    {
+        None,
+        Add,
+        Remove
+    }
+}

@@ -1,0 +1,11 @@
+namespace Protocols
+{
+    public enum EKaraokeOpera
+    {
+        None,
+        SingleDirection,
+        DoubleDirection,
+        LongSingleDirection,
+        LongDoubleDirection
+    }
+}

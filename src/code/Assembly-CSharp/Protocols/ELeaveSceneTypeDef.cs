@@ -1,0 +1,14 @@
+namespace Protocols
+{
+    public enum ELeaveSceneTypeDef
+    {
+        None,
+        Normal,
+        Invited,
+        Kicked,
+        JoinOtherScene,
+        LogOut,
+        GroupWarChanllengeComplate,
+        PlayerLeaveGroupWarStage
+    }
+}

@@ -1,0 +1,11 @@
+namespace Protocols
+{
+    public enum EMomoMemberType
+    {
+        Non,
+        Normal,
+        Annual,
+        Flagship,
+        AnnualSVIP
+    }
+}

@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EPTYPE
+    {
+        Internal,
+        MomoSDK,
+        MultiSDK,
+        NASDK = 10
+    }
+}

@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EPayType
+    {
+        None,
+        CouponOrCurrencyM,
+        CurrencyM,
+        CurrencyG
+    }
+}

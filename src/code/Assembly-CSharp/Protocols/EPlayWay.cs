@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EPlayWay
+    {
+        None,
+        Normal,
+        Love,
+        Max
+    }
+}

@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EPlayerInfoType
+    {
+        None,
+        SystemSetting,
+        Attr,
+        Buff
+    }
+}

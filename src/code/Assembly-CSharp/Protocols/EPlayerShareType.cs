@@ -1,0 +1,19 @@
+namespace Protocols
+{
+    public enum EPlayerShareType
+    {
+        None,
+        Mall,
+        WaitRoom,
+        WeddingScene,
+        UpGrade,
+        Photo,
+        Wish,
+        Bag,
+        DanceEnd,
+        WedidngStartScene,
+        Rank,
+        World,
+        Max
+    }
+}

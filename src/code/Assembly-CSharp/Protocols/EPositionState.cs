@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EPositionState
+    {
+        None,
+        Male,
+        Female,
+        Closed
+    }
+}

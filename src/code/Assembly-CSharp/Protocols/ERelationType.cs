@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum ERelationType
+    {
+        None,
+        Friend,
+        Black,
+        Stranger
+    }
+}

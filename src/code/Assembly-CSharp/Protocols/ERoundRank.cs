@@ -1,0 +1,12 @@
+namespace Protocols
+{
+    public enum ERoundRank
+    {
+        Miss,
+        Bad,
+        Good,
+        Great,
+        Perfect,
+        Max
+    }
+}

@@ -1,0 +1,13 @@
+namespace Protocols
+{
+    public enum ESceneTypeDef
+    {
+        None,
+        DanceLobby,
+        DanceScene,
+        WeddingLobby,
+        WeddingScene,
+        GroupWarDance,
+        GroupWarLobby
+    }
+}

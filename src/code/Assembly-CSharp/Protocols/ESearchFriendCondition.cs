@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum ESearchFriendCondition
+    {
+        None,
+        Name,
+        MoMoId
+    }
+}

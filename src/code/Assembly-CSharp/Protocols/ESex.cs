@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum ESex
+    {
+        None,
+        Male,
+        Female,
+        Max
+    }
+}

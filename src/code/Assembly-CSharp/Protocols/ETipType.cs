@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum ETipType
+    {
+        Announce,
+        Tieshi,
+        Bubble
+    }
+}

@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EVipDueTimeState
+    {
+        None,
+        OverDue,
+        LessThanOneDay,
+        LessThanThreeDay
+    }
+}

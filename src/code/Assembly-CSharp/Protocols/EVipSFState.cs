@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EVipSFState
+    {
+        Add,
+        Open,
+        Close,
+        Remove
+    }
+}

@@ -1,0 +1,11 @@
+namespace Protocols
+{
+    public enum EVipSpecialFairy : byte
+    {
+        Secretary = 1,
+        Cupid,
+        DanceGroupStar,
+        FuluStar,
+        Max
+    }
+}

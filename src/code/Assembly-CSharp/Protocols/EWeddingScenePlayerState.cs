@@ -1,0 +1,11 @@
+namespace Protocols
+{
+    public enum EWeddingScenePlayerState
+    {
+        None,
+        ToStart,
+        Start,
+        ToEnd,
+        End
+    }
+}

@@ -1,0 +1,14 @@
+namespace Protocols
+{
+    public enum EWeddingScenePlayerStatus
+    {
+        None,
+        Host,
+        Guest,
+        Bride,
+        Bridesmaid,
+        Groom,
+        Groomsman,
+        Audiance
+    }
+}

@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EWeddingSceneState
+    {
+        None,
+        Idle,
+        InCeremony,
+        CountDownToDestroy = 99
+    }
+}

@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum EnvelopeOpType
+    {
+        Init,
+        Set,
+        Del
+    }
+}

@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum EnvelopeType
+    {
+        Advanced,
+        Normal,
+        Small,
+        Count
+    }
+}

@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum QueryPlayerRange
+    {
+        NotInAnyScene,
+        InLobby,
+        All
+    }
+}

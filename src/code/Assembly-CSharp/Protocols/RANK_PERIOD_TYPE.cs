@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum RANK_PERIOD_TYPE
+    {
+        LASTWEEK = 1,
+        CURRWEEK,
+        TOTAL
+    }
+}

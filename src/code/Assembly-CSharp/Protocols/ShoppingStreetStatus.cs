@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum ShoppingStreetStatus
+    {
+        UnAvaliable = 1,
+        Avaliable,
+        Claimed
+    }
+}

@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum SkinColour
+    {
+        White,
+        Yellow,
+        Black,
+        MaxColour
+    }
+}

@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum TIME_TYPE
+    {
+        HOUR,
+        DAY,
+        WEEK,
+        MONTH
+    }
+}

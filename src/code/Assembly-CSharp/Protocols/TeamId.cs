@@ -1,0 +1,10 @@
+namespace Protocols
+{
+    public enum TeamId
+    {
+        None,
+        Team1,
+        Team2,
+        Count
+    }
+}

@@ -1,0 +1,9 @@
+namespace Protocols
+{
+    public enum TeamOpCode
+    {
+        LeaveTeam,
+        JoinTeam1,
+        JoinTeam2
+    }
+}

@@ -1,0 +1,8 @@
+namespace Protocols
+{
+    public enum eStageKind
+    {
+        StageKindNormal = 1,
+        StageKindGroupWar
+    }
+}

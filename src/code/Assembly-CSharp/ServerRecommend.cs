@@ -1,0 +1,6 @@
+public enum ServerRecommend
+{
+    Commend = 1,
+    Hot,
+    Normal
+}

@@ -1,0 +1,6 @@
+public enum SharePlatform
+{
+    QQ,
+    MOMO,
+    WeChat
+}

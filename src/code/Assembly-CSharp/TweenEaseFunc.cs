@@ -1,0 +1,1 @@
+public delegate float TweenEaseFunc(float fFrom, float fTo, float fPercent);

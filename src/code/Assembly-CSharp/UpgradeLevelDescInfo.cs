@@ -1,0 +1,6 @@
+public struct UpgradeLevelDescInfo
+{
+    public EUpgradeDescType DescType;
+    public string Title;
+    public string Content;
+}
