@@ -1,0 +1,146 @@
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; set; }
+        public Rect rect { get; set; }
+        public Vector2 pivot { get; set; }
+        public Bounds bounds { get; set; }
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+        public FilterMode filterMode { get; set; }
+        public TextureWrapMode wrapMode { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        private byte[] m_Data;
+
+        internal Texture2D() { }
+
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
+
+        public TextureFormat format { get; private set; } = TextureFormat.RGBA32;
+
+        public bool LoadImage(byte[] data)
+        {
+            m_Data = data;
+            return data != null && data.Length > 0;
+        }
+
+        public byte[] EncodeToPNG() => m_Data ?? new byte[0];
+        public byte[] EncodeToJPG() => m_Data ?? new byte[0];
+        public byte[] EncodeToJPG(int quality) => EncodeToJPG();
+        public void ReadPixels(Rect source, int destX, int destY) { }
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
+        public void Apply() { }
+        public void Apply(bool updateMipmaps) { }
+        public Color GetPixel(int x, int y) => Color.clear;
+        public void SetPixel(int x, int y, Color color) { }
+    }
+
+    public class RenderTexture : Texture
+    {
+        internal RenderTexture() { }
+
+        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { this.format = format; }
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format, RenderTextureReadWrite readWrite) : this(width, height, depth, format) { }
+
+        public static RenderTexture active { get; set; }
+        public int depth { get; set; }
+        public RenderTextureFormat format { get; set; }
+        public int antiAliasing { get; set; } = 1;
+
+        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture(width, height, depthBuffer);
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) => new RenderTexture(width, height, depthBuffer, format);
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite) => new RenderTexture(width, height, depthBuffer, format);
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite, int antiAliasing) => new RenderTexture(width, height, depthBuffer, format);
+        public static void ReleaseTemporary(RenderTexture temp) { }
+        public bool Create() => true;
+        public void Release() { }
+        public bool IsCreated() => true;
+    }
+
+    public class Material : Object
+    {
+        internal Material() { }
+
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source?.shader; mainTexture = source?.mainTexture; color = source != null ? source.color : Color.white; }
+
+        public Shader shader { get; set; }
+        public Texture mainTexture { get; set; }
+        public Color color { get; set; } = Color.white;
+        public int renderQueue { get; set; }
+
+        public void SetTexture(string name, Texture value) { }
+        public Texture GetTexture(string name) => mainTexture;
+        public void SetColor(string name, Color value) { }
+        public void SetFloat(string name, float value) { }
+        public float GetFloat(string name) => 0f;
+        public bool HasProperty(string name) => false;
+    }
+
+    public sealed class Shader : Object
+    {
+        public static Shader Find(string name) => new Shader { name = name, m_Placeholder = true };
+        public static void WarmupAllShaders() { }
+    }
+
+    public sealed class Font : Object
+    {
+    }
+
+    public sealed class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public sealed class TextAsset : Object
+    {
+        public string text { get; set; } = "";
+        public byte[] bytes { get; set; } = new byte[0];
+    }
+
+    public enum TextureFormat
+    {
+        Alpha8 = 1,
+        RGB24 = 3,
+        RGBA32 = 4,
+        ARGB32 = 5
+    }
+
+    public enum RenderTextureFormat
+    {
+        ARGB32 = 0,
+        Depth = 1,
+        Default = 7
+    }
+
+    public enum RenderTextureReadWrite
+    {
+        Default = 0,
+        Linear = 1,
+        sRGB = 2
+    }
+
+    public enum FilterMode
+    {
+        Point = 0,
+        Bilinear = 1,
+        Trilinear = 2
+    }
+
+    public enum TextureWrapMode
+    {
+        Repeat = 0,
+        Clamp = 1
+    }
+}

@@ -1,0 +1,194 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+    internal static class Placeholders
+    {
+        private const int MaxDepth = 6;
+        private const int ListCount = 3;
+
+        internal static GameObject NewObject(string name, bool asset)
+        {
+            GameObject go = new GameObject(name, asset);
+            go.m_Placeholder = true;
+            return go;
+        }
+
+        internal static GameObject NewChild(Transform parent, string name)
+        {
+            GameObject go = NewObject(name, false);
+            go.transform.SetParent(parent, false);
+            return go;
+        }
+
+        internal static Component Grow(GameObject go, Type type) => Grow(go, type, new List<Component>());
+
+        private static Component Grow(GameObject go, Type type, List<Component> path)
+        {
+            if (!typeof(Component).IsAssignableFrom(type))
+            {
+                return null;
+            }
+            if (type.IsAbstract)
+            {
+                type = type.IsAssignableFrom(typeof(Image)) ? typeof(Image)
+                    : type.IsAssignableFrom(typeof(MeshRenderer)) ? typeof(MeshRenderer)
+                    : type.IsAssignableFrom(typeof(CapsuleCollider)) ? typeof(CapsuleCollider)
+                    : type.IsAssignableFrom(typeof(VerticalLayoutGroup)) ? typeof(VerticalLayoutGroup) : null;
+                if (type == null)
+                {
+                    return null;
+                }
+            }
+            Component c = go.AddComponentQuiet(type);
+            Wire(c, path);
+            UnityHost.Refresh(c);
+            return c;
+        }
+
+        private static void Wire(Component c, List<Component> path)
+        {
+            path = new List<Component>(path) { c };
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Cloner.IsSerialized(f) || f.IsInitOnly)
+                    {
+                        continue;
+                    }
+                    object value = f.GetValue(c);
+                    if (value != null && !(value is Object o && o == null))
+                    {
+                        continue;
+                    }
+                    object made = Make(f.FieldType, f.Name, c, path);
+                    if (made != null)
+                    {
+                        f.SetValue(c, made);
+                    }
+                }
+            }
+        }
+
+        private static object Make(Type ft, string name, Component owner, List<Component> path)
+        {
+            if (ft == typeof(string))
+            {
+                return "";
+            }
+            if (ft == typeof(GameObject))
+            {
+                return path.Count < MaxDepth ? NewChild(owner.transform, name) : null;
+            }
+            if (typeof(Component).IsAssignableFrom(ft))
+            {
+                for (int i = path.Count - 1; i >= 0; i--)
+                {
+                    if (ft.IsInstanceOfType(path[i]))
+                    {
+                        return path[i];
+                    }
+                }
+                if (path.Count >= MaxDepth)
+                {
+                    return null;
+                }
+                GameObject child = NewChild(owner.transform, name);
+                return typeof(Transform).IsAssignableFrom(ft) ? child.transform : Grow(child, ft, path);
+            }
+            if (ft.IsArray)
+            {
+                Type et = ft.GetElementType();
+                bool objects = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et);
+                Array a = Array.CreateInstance(et, objects ? ListCount : 0);
+                for (int i = 0; i < a.Length; i++)
+                {
+                    a.SetValue(Make(et, name + i, owner, path), i);
+                }
+                return a;
+            }
+            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                Type et = ft.GetGenericArguments()[0];
+                IList list = (IList)Activator.CreateInstance(ft);
+                if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))
+                {
+                    for (int i = 0; i < ListCount; i++)
+                    {
+                        list.Add(Make(et, name + i, owner, path));
+                    }
+                }
+                return list;
+            }
+            if (typeof(UnityEventBase).IsAssignableFrom(ft) && !ft.IsAbstract)
+            {
+                return Activator.CreateInstance(ft, true);
+            }
+            if (typeof(Object).IsAssignableFrom(ft))
+            {
+                return Asset(name, ft);
+            }
+            return null;
+        }
+
+        internal static Object Asset(string name, Type type, string hint = null)
+        {
+            if (type == null || type == typeof(Object))
+            {
+                type = Guess((hint + "/" + name).ToLowerInvariant());
+            }
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                GameObject go = NewObject(name, true);
+                return type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
+            }
+            if (type.IsAbstract)
+            {
+                type = type.IsAssignableFrom(typeof(Texture2D)) ? typeof(Texture2D) : null;
+                if (type == null)
+                {
+                    return null;
+                }
+            }
+            Object o = (Object)Activator.CreateInstance(type, true);
+            o.name = name;
+            o.m_Placeholder = true;
+            return o;
+        }
+
+        private static Type Guess(string name)
+        {
+            if (name.Contains("anim"))
+            {
+                return typeof(AnimationClip);
+            }
+            if (name.Contains("shader"))
+            {
+                return typeof(Shader);
+            }
+            if (name.Contains("audio") || name.Contains("music") || name.Contains("sound") || name.Contains(".mp3") || name.Contains(".ogg") || name.Contains(".wav"))
+            {
+                return typeof(AudioClip);
+            }
+            if (name.Contains("atlas") || name.Contains("sprite") || name.Contains("icon"))
+            {
+                return typeof(Sprite);
+            }
+            if (name.Contains("tex") || name.Contains("skin") || name.Contains(".png") || name.Contains(".jpg"))
+            {
+                return typeof(Texture2D);
+            }
+            if (name.Contains("material"))
+            {
+                return typeof(Material);
+            }
+            return typeof(GameObject);
+        }
+    }
+}

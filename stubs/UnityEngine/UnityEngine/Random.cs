@@ -1,0 +1,21 @@
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random s_Random = new System.Random();
+
+        public static int seed
+        {
+            get { return 0; }
+            set { s_Random = new System.Random(value); }
+        }
+
+        public static float value => (float)s_Random.NextDouble();
+
+        public static int Range(int min, int max) => max > min ? s_Random.Next(min, max) : min;
+        public static float Range(float min, float max) => min + (float)s_Random.NextDouble() * (max - min);
+        public static int RandomRange(int min, int max) => Range(min, max);
+        public static float RandomRange(float min, float max) => Range(min, max);
+        public static void InitState(int s) { seed = s; }
+    }
+}
