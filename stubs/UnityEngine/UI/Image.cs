@@ -36,6 +36,8 @@ namespace UnityEngine.UI
         public int fillOrigin { get { return m_FillOrigin; } set { m_FillOrigin = value; } }
         public bool fillClockwise { get { return m_FillClockwise; } set { m_FillClockwise = value; } }
         public Texture mainTexture => m_Sprite != null ? m_Sprite.texture : null;
+        public float preferredWidth => m_Sprite != null ? m_Sprite.rect.width : 0f;
+        public float preferredHeight => m_Sprite != null ? m_Sprite.rect.height : 0f;
     }
 
     public class RawImage : MaskableGraphic

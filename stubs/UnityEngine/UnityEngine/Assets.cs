@@ -96,6 +96,9 @@ namespace UnityEngine
 
     public sealed class Font : Object
     {
+        public Material material { get; set; }
+
+        public void RequestCharactersInTexture(string characters) { }
     }
 
     public sealed class AudioClip : Object

@@ -12,6 +12,8 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
         public bool isVisible => m_Enabled;
         public Bounds bounds { get; set; }
+        public bool useLightProbes { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
     }
 
     public class MeshRenderer : Renderer
@@ -23,6 +25,7 @@ namespace UnityEngine
         public Transform[] bones { get; set; } = new Transform[0];
         public Transform rootBone { get; set; }
         public Mesh sharedMesh { get; set; }
+        public bool updateWhenOffscreen { get; set; }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -52,6 +55,7 @@ namespace UnityEngine
         public bool isStopped => !m_Playing;
         public bool loop { get; set; }
         public float duration { get; set; } = 1f;
+        public Color startColor { get; set; } = Color.white;
 
         public void Play() { m_Playing = true; }
         public void Play(bool withChildren) { m_Playing = true; }

@@ -70,6 +70,15 @@ namespace UnityEngine
 
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
 
+        public Matrix4x4 worldToLocalMatrix
+        {
+            get
+            {
+                Vector3 o = InverseTransformPoint(Vector3.zero);
+                return new Matrix4x4(InverseTransformPoint(Vector3.right) - o, InverseTransformPoint(Vector3.up) - o, InverseTransformPoint(Vector3.forward) - o, o);
+            }
+        }
+
         private static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         public void SetParent(Transform p) { SetParent(p, true); }
