@@ -7,7 +7,7 @@ namespace UnityEngine
         internal AssetBundle(string name)
         {
             this.name = name;
-            m_Placeholder = true;
+            m_IsPlaceholder = true;
         }
 
         public Object mainAsset => Placeholders.Asset(name, null);

@@ -90,7 +90,7 @@ namespace UnityEngine
 
     public sealed class Shader : Object
     {
-        public static Shader Find(string name) => new Shader { name = name, m_Placeholder = true };
+        public static Shader Find(string name) => new Shader { name = name, m_IsPlaceholder = true };
         public static void WarmupAllShaders() { }
     }
 

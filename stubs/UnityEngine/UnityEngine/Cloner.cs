@@ -10,7 +10,7 @@ namespace UnityEngine
     {
         internal static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsNotSerialized || f.IsLiteral)
+            if (f.IsStatic || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
             {
                 return false;
             }
@@ -30,7 +30,7 @@ namespace UnityEngine
                 Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
                 CopyFields(original, copy, typeof(Object), map);
                 copy.name = original.name + "(Clone)";
-                copy.m_Placeholder = original.m_Placeholder;
+                copy.m_IsPlaceholder = original.m_IsPlaceholder;
                 return copy;
             }
             GameObject root = CloneTree(source, map);
@@ -62,7 +62,7 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(source.name, false);
             go.m_ActiveSelf = source.m_ActiveSelf;
-            go.m_Placeholder = source.m_Placeholder;
+            go.m_IsPlaceholder = source.m_IsPlaceholder;
             go.tag = source.tag;
             go.layer = source.layer;
             map[source] = go;

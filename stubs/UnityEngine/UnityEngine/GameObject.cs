@@ -64,6 +64,10 @@ namespace UnityEngine
             {
                 return m_Transform;
             }
+            if (m_IsPlaceholder)
+            {
+                return Placeholders.Grow(this, type);
+            }
             Component c = AddComponentQuiet(type);
             UnityHost.Refresh(c);
             return c;
@@ -102,7 +106,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component c = GetComponentNoGrow(type);
-            if (c == null && m_Placeholder && !m_Destroyed)
+            if (c == null && m_IsPlaceholder && !m_Destroyed)
             {
                 c = Placeholders.Grow(this, type);
             }
@@ -136,7 +140,7 @@ namespace UnityEngine
                 return null;
             }
             List<Component> list = Collect(type, true, includeInactive, false);
-            if (list.Count == 0 && m_Placeholder)
+            if (list.Count == 0 && m_IsPlaceholder)
             {
                 return GetComponent(type);
             }
@@ -154,7 +158,7 @@ namespace UnityEngine
         public Component GetComponentInParent(Type type)
         {
             List<Component> list = Collect(type, false, false, true);
-            if (list.Count == 0 && m_Placeholder)
+            if (list.Count == 0 && m_IsPlaceholder)
             {
                 return GetComponent(type);
             }

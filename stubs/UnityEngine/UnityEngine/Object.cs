@@ -8,7 +8,7 @@ namespace UnityEngine
         private static int s_NextId;
         private readonly int m_InstanceID = ++s_NextId;
         internal bool m_Destroyed;
-        internal bool m_Placeholder;
+        internal bool m_IsPlaceholder;
         private string m_Name = "";
 
         public virtual string name

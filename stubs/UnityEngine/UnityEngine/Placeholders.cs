@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static GameObject NewObject(string name, bool asset)
         {
             GameObject go = new GameObject(name, asset);
-            go.m_Placeholder = true;
+            go.m_IsPlaceholder = true;
             return go;
         }
 
@@ -58,7 +58,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Cloner.IsSerialized(f) || f.IsInitOnly)
+                    if (!Cloner.IsSerialized(f) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
                     {
                         continue;
                     }
@@ -81,6 +81,10 @@ namespace UnityEngine
             if (ft == typeof(string))
             {
                 return "";
+            }
+            if (IsPrefabName(name) && (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)))
+            {
+                return Asset(name, ft);
             }
             if (ft == typeof(GameObject))
             {
@@ -158,8 +162,15 @@ namespace UnityEngine
             }
             Object o = (Object)Activator.CreateInstance(type, true);
             o.name = name;
-            o.m_Placeholder = true;
+            o.m_IsPlaceholder = true;
             return o;
+        }
+
+        private static bool IsPrefabName(string name)
+        {
+            string n = name.StartsWith("m_") ? name.Substring(2) : name.TrimStart('_');
+            string lower = n.ToLowerInvariant();
+            return lower.Contains("prefab") || lower.Contains("preb") || (n.Length > 3 && n.StartsWith("Pre") && char.IsUpper(n[3]));
         }
 
         private static Type Guess(string name)

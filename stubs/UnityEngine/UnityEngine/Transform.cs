@@ -194,7 +194,7 @@ namespace UnityEngine
         public Transform Find(string n)
         {
             Transform t = FindNoGrow(n);
-            if (t == null && m_GameObject.m_Placeholder && !m_Destroyed)
+            if (t == null && m_GameObject.m_IsPlaceholder && !m_Destroyed)
             {
                 t = this;
                 foreach (string part in n.Split('/'))

@@ -148,7 +148,25 @@ namespace UnityEngine
             return path;
         }
 
-        public static bool IsPlaceholder(Object o) => o != null && o.m_Placeholder;
+        public static bool IsPlaceholder(Object o) => o != null && o.m_IsPlaceholder;
+
+        public static GameObject NewPlaceholder(string name) => Placeholders.NewObject(name, false);
+
+        public static List<T> ActiveComponents<T>(GameObject root = null)
+        {
+            List<T> list = new List<T>();
+            foreach (GameObject go in root != null ? new[] { root } : Roots())
+            {
+                foreach (T c in go.GetComponentsInChildren<T>())
+                {
+                    if (!(c is Behaviour b) || b.isActiveAndEnabled)
+                    {
+                        list.Add(c);
+                    }
+                }
+            }
+            return list;
+        }
 
         public static bool Click(GameObject go)
         {

@@ -38,7 +38,7 @@ namespace UnityEngine
         {
             get
             {
-                Texture2D t = new Texture2D(2, 2) { name = m_Name, m_Placeholder = true };
+                Texture2D t = new Texture2D(2, 2) { name = m_Name, m_IsPlaceholder = true };
                 t.LoadImage(m_Bytes);
                 return t;
             }
@@ -46,7 +46,7 @@ namespace UnityEngine
 
         public AssetBundle assetBundle => new AssetBundle(m_Name);
 
-        public AudioClip GetAudioClip(bool threeD) => new AudioClip { name = m_Name, m_Placeholder = true };
+        public AudioClip GetAudioClip(bool threeD) => new AudioClip { name = m_Name, m_IsPlaceholder = true };
         public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip(threeD);
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) => GetAudioClip(threeD);
 
