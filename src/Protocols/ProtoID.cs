@@ -909,6 +909,15 @@ namespace Protocols
             return CMD_STATIC_NULL;
         }
 
+        public static ProtoID GetID(Type bodyType)
+        {
+            if (bodyType != null && typeMap.ContainsKey(bodyType))
+            {
+                return typeMap[bodyType];
+            }
+            return CMD_STATIC_NULL;
+        }
+
         //!--- custom ---------------------------------------------
         //!--- custom - player module - Player CMD_PLAYER_ACTIVITY_MODULE_ID = 0x5D = 93
         public static ProtoID CMD_PLAYER_ACTIVITY_Available_Rewards_NTF            = new ProtoID((93 << 8) + 1, typeof(PlayerActivityAvailableRewardsNtf), "CMD_PLAYER_ACTIVITY_Available_Rewards_NTF");

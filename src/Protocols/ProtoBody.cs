@@ -1,0 +1,6 @@
+namespace Protocols
+{
+    public abstract class ProtoBody
+    {
+    }
+}
