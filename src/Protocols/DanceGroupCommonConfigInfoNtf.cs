@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupCommonConfigInfoNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public int DanceGroupBadgeChangeResourceAmount;
     }
 }

@@ -5,5 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupCreateRedEnvelopeReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public EnvelopeType envelopeType;
+        [ProtoMember(2)]
+        public string message;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupOpenRedEnvelopeReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int redEnvelopeId;
     }
 }

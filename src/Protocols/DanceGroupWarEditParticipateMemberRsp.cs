@@ -5,5 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarEditParticipateMemberRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ulong roleId;
+        [ProtoMember(2)]
+        public bool participate;
     }
 }

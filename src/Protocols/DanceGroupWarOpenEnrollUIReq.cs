@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarOpenEnrollUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int opCode;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarOpenPrepareUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int opCode;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,13 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarOpenRewardUIRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public int contributeLevel;
+        [ProtoMember(2)]
+        public int resourceLevel;
+        [ProtoMember(3)]
+        public List<ItemAddInfoList> items = new List<ItemAddInfoList>();
+        [ProtoMember(4)]
+        public List<ItemAddInfoList> dancegGroupReward = new List<ItemAddInfoList>();
     }
 }

@@ -5,5 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarOpenStageInfoUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int opCode;
+        [ProtoMember(2)]
+        public int stageId;
     }
 }

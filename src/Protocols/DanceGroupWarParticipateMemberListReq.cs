@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarParticipateMemberListReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int opCode;
     }
 }

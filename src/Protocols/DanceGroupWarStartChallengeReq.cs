@@ -5,5 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarStartChallengeReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public ulong roleId;
+        [ProtoMember(2)]
+        public int StageId;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,11 @@ namespace Protocols
     [ProtoContract]
     public class EndStageNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public eStageKind stageKind;
+        [ProtoMember(2)]
+        public List<EndStagePlayerInfo> listPlayer = new List<EndStagePlayerInfo>();
+        [ProtoMember(3)]
+        public List<EndStageTeamInfo> listTeam = new List<EndStageTeamInfo>();
     }
 }

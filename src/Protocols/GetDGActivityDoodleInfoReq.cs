@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class GetDGActivityDoodleInfoReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public uint GroupId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class GetDanceGroupListPagingInfoReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public short CurPageIndex;
     }
 }

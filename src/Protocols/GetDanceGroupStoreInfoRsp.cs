@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,9 @@ namespace Protocols
     [ProtoContract]
     public class GetDanceGroupStoreInfoRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public List<DanceGroupStoreItemBody> ItemSet = new List<DanceGroupStoreItemBody>();
+        [ProtoMember(2)]
+        public float VIPDiscount;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class GetInviteeListOfDGMembersReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int pageIndex;
     }
 }

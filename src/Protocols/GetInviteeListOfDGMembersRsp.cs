@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,11 @@ namespace Protocols
     [ProtoContract]
     public class GetInviteeListOfDGMembersRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public GetInviteeListOfDGMembersReq req;
+        [ProtoMember(2)]
+        public int totalPageCount;
+        [ProtoMember(3)]
+        public List<PlayerBaseInfo> listInvitee = new List<PlayerBaseInfo>();
     }
 }

@@ -1,9 +1,15 @@
+using System.Collections.Generic;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class GetRecommendClothListRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID error;
+        [ProtoMember(2)]
+        public List<RecommendClothStaticData> listRandomGoods = new List<RecommendClothStaticData>();
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,9 @@ namespace Protocols
     [ProtoContract]
     public class GetRoleDanceGroupInfoRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public DanceGroupOverallInfoBody GroupInfo;
+        [ProtoMember(2)]
+        public List<EDGJobAuthority> AuthorityList = new List<EDGJobAuthority>();
     }
 }

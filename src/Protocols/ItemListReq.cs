@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class ItemListReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int col;
     }
 }

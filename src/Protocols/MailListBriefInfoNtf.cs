@@ -5,5 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class MailListBriefInfoNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public int UnReadCount;
+        [ProtoMember(2)]
+        public int TotalCount;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class MailReceivingNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public MailBriefBody briefBody;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerApplyJoinDanceGroupReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public uint id;
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +8,36 @@ namespace Protocols
     [ProtoContract]
     public class PlayerAttrClientNtf : ProtoBody
     {
+        // each attribute travels as "<TypeCode>:<invariant text>" so that Decode gives back the value's own type
+        [ProtoMember(1)]
+        private Dictionary<string, string> m_Attrs = new Dictionary<string, string>();
+
+        public Dictionary<string, object> AttrsDict = new Dictionary<string, object>();
+
+        [ProtoBeforeSerialization]
+        private void Encode()
+        {
+            m_Attrs.Clear();
+            foreach (KeyValuePair<string, object> kv in AttrsDict)
+            {
+                if (kv.Value == null)
+                {
+                    continue;
+                }
+                TypeCode code = Convert.GetTypeCode(kv.Value);
+                m_Attrs[kv.Key] = (int)code + ":" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+            }
+        }
+
+        public void Decode()
+        {
+            AttrsDict.Clear();
+            foreach (KeyValuePair<string, string> kv in m_Attrs)
+            {
+                int split = kv.Value.IndexOf(':');
+                TypeCode code = (TypeCode)int.Parse(kv.Value.Substring(0, split));
+                AttrsDict[kv.Key] = Convert.ChangeType(kv.Value.Substring(split + 1), code, CultureInfo.InvariantCulture);
+            }
+        }
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerAttrLevelUpRewardReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int reserved;
     }
 }

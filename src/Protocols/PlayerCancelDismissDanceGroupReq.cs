@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerCancelDismissDanceGroupReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public uint GroupId;
     }
 }

@@ -5,5 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class PlayerChatNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public PlayerChatReq req;
+        [ProtoMember(2)]
+        public PlayerBaseInfo info;
     }
 }

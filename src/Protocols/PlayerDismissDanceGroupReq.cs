@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerDismissDanceGroupReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public uint GroupId;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerExpandErrorCodeNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public Dictionary<string, string> dic_ErrorCode = new Dictionary<string, string>();
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGiftRewardReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public string giftCode;
     }
 }

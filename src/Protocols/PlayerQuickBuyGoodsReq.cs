@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerQuickBuyGoodsReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int id;
     }
 }

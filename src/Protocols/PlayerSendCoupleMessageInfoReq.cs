@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerSendCoupleMessageInfoReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public string message;
     }
 }

@@ -1,9 +1,14 @@
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class ReadMailRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID error;
+        [ProtoMember(2)]
+        public MailBriefBody mailItem;
     }
 }

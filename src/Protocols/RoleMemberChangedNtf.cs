@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class RoleMemberChangedNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public DGMemberInfo MemberInfo;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class SelectRoleRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ushort errorCode;
     }
 }

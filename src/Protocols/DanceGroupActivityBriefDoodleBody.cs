@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class DanceGroupActivityBriefDoodleBody : DanceGroupActivityBriefBaseBody
+    {
+        [ProtoMember(1)]
+        public int CompletedPercent;
+    }
+}

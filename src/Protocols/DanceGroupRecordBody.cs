@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class DanceGroupRecordBody
+    {
+        [ProtoMember(1)]
+        public string Message;
+    }
+}

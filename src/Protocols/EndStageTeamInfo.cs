@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class EndStageTeamInfo
+    {
+        [ProtoMember(1)]
+        public TeamId teamId;
+    }
+}
