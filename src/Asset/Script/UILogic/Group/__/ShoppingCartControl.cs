@@ -245,9 +245,9 @@ public class ShoppingCartControl : UIWindow
     /// <param name="rsp"></param>
     void OnHandleMallBuyMerchandiseRSP(Protocols.PlayerBuyMerchandiseRsp rsp)
     {
-        if (Protocols.MERCHANDISE_ERROR_CODE.NoError != rsp.error)
+        if (Protocols.Error.ErrorID.Success != rsp.error)
         {
-            if (Protocols.MERCHANDISE_ERROR_CODE.NotEnoughCurrencyM.ToString() == rsp.error.ToString())
+            if (Protocols.Error.ErrorID.NotEnoughCurrencyM.ToString() == rsp.error.ToString())
             {
                 //运营需求点击跳到充值界面 1.3
                 CommonUI.Instance.TipsBox.ShowYesNoTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(rsp.error.ToString()), string.Empty), OpenRechargeUI);
