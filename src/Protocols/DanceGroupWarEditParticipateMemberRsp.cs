@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class DanceGroupWarEditParticipateMemberRsp : ProtoBody
+    {
+        [ProtoMember(1)]
+        public ulong roleId;
+        [ProtoMember(2)]
+        public bool participate;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class GetDGActivityBoomInfoReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public uint GroupId;
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class GetDanceGroupStoreInfoRsp : ProtoBody
+    {
+        [ProtoMember(1)]
+        public List<DanceGroupStoreItemBody> ItemSet = new List<DanceGroupStoreItemBody>();
+        [ProtoMember(2)]
+        public float VIPDiscount;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerQuickBuyGoodsReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public int id;
+    }
+}
