@@ -1,9 +1,0 @@
-using ProtoBuf;
-
-namespace Protocols
-{
-    [ProtoContract]
-    public class int : ProtoBody
-    {
-    }
-}
