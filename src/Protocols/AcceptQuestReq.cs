@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class AcceptQuestReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public long QuestId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class AcceptQuestRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public Error.ErrorID Result;
     }
 }

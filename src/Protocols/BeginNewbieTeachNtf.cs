@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class BeginNewbieTeachNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public EDanceMode mode;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class CloseDancePositionNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public int pos;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class CollectSongReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int songId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class GetInviteeListOfFriendsReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int pageIndex;
     }
 }

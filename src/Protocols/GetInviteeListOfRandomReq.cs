@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class GetInviteeListOfRandomReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int pageIndex;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,13 @@ namespace Protocols
     [ProtoContract]
     public class GetInviteeListOfRandomRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public GetInviteeListOfRandomReq req;
+
+        [ProtoMember(2)]
+        public List<PlayerBaseInfo> listInvitee = new List<PlayerBaseInfo>();
+
+        [ProtoMember(3)]
+        public int totalPageCount;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,10 @@ namespace Protocols
     [ProtoContract]
     public class GetMultiPlayerAttrReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public List<ulong> listPlayerId = new List<ulong>();
+
+        [ProtoMember(2)]
+        public int useType;
     }
 }

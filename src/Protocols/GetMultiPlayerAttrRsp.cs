@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,13 @@ namespace Protocols
     [ProtoContract]
     public class GetMultiPlayerAttrRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorCode errorCode;
+
+        [ProtoMember(2)]
+        public GetMultiPlayerAttrReq req;
+
+        [ProtoMember(3)]
+        public Dictionary<ulong, PlayerAttrClientNtf> dictPlayerAttr = new Dictionary<ulong, PlayerAttrClientNtf>();
     }
 }

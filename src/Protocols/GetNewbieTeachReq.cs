@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class GetNewbieTeachReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public EDanceMode mode;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class GetOrderIdReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public string productId;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,13 @@ namespace Protocols
     [ProtoContract]
     public class GetSignInRewardListRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public int month;
+
+        [ProtoMember(2)]
+        public List<SignInRecord> listSignInRecord = new List<SignInRecord>();
+
+        [ProtoMember(3)]
+        public List<SignInReward> listSignInReward = new List<SignInReward>();
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class OpenDancePositionNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public int pos;
     }
 }

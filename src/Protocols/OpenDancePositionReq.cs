@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class OpenDancePositionReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int pos;
     }
 }

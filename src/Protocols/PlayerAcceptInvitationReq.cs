@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerAcceptInvitationReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityCompensateOpenUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
     }
 }

@@ -5,5 +5,16 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityCrazyRewardReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
+
+        [ProtoMember(2)]
+        public int id;
+
+        [ProtoMember(3)]
+        public int goodsId;
+
+        [ProtoMember(4)]
+        public int isFree;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityCrazyRewardRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public Error.ErrorID errorCode;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityRouletteOpenExchangeUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,13 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityRouletteOpenExchangeUIRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public int roulettePoints;
+
+        [ProtoMember(2)]
+        public List<ItemAddInfo> itemList = new List<ItemAddInfo>();
+
+        [ProtoMember(3)]
+        public List<int> roulettePointList = new List<int>();
     }
 }

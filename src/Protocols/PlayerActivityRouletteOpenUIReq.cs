@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityRouletteOpenUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
     }
 }

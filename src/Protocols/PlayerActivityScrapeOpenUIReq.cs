@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityScrapeOpenUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
     }
 }

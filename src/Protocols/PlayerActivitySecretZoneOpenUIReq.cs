@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivitySecretZoneOpenUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
     }
 }

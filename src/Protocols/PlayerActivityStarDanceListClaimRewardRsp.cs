@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,19 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityStarDanceListClaimRewardRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public Error.ErrorID errCode;
+
+        [ProtoMember(2)]
+        public int arg;
+
+        [ProtoMember(3)]
+        public int rank;
+
+        [ProtoMember(4)]
+        public string danceGroupName;
+
+        [ProtoMember(5)]
+        public List<ItemAddInfo> rewards = new List<ItemAddInfo>();
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityStarDanceListReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityStarDanceOpenExchangeUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityTotalOnlineOpenUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerApplyForMarryNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public PlayerApplyForCoupleNtf ntf;
     }
 }

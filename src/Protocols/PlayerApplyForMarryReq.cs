@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerApplyForMarryReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public string oath;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerApplyForMarryRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public PlayerApplyForCoupleRsp rsp;
     }
 }

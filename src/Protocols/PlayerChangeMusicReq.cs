@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerChangeMusicReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public DanceSceneMutableInfo info;
     }
 }

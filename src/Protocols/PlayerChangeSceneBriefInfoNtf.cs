@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerChangeSceneBriefInfoNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public PlayerChangeSceneBriefInfoReq req;
     }
 }

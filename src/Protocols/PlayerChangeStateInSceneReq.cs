@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerChangeStateInSceneReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int state;
     }
 }

@@ -5,5 +5,10 @@ namespace Protocols
     [ProtoContract]
     public class PlayerChangeStatusFailRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public Error.ErrorID error;
+
+        [ProtoMember(2)]
+        public PlayerChangeStatusReq req;
     }
 }

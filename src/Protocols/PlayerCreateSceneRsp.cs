@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerCreateSceneRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public Error.ErrorID errorCode;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetActivityDiscountBuyReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityID;
     }
 }

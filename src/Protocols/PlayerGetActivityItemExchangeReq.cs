@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetActivityItemExchangeReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityID;
     }
 }

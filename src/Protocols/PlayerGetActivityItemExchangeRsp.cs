@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,10 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetActivityItemExchangeRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public int currencyExchangeCount;
+
+        [ProtoMember(2)]
+        public Dictionary<int, int> goodsExchangeMap = new Dictionary<int, int>();
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetLineListRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public List<GameLineInfo> listLine = new List<GameLineInfo>();
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetShareTypeStateReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public EPlayerShareType shareType;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetShareTypeStateRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public bool canReward;
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +7,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetSpecialFairyRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public Dictionary<EVipSpecialFairy, DateTime> dict = new Dictionary<EVipSpecialFairy, DateTime>();
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetVipUpGradeRewardReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int vipLevel;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetWishItemReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int wishId;
     }
 }

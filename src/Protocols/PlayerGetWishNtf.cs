@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetWishNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public int wishId;
     }
 }

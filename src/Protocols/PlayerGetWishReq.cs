@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetWishReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public ulong targetId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetWishStarRecordReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public ulong targetId;
     }
 }

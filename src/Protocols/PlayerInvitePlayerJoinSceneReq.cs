@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerInvitePlayerJoinSceneReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public ulong inviteePlayerId;
     }
 }

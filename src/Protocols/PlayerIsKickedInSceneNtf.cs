@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerIsKickedInSceneNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public ulong kickedPlayerId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerKickPlayerInSceneReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public ulong kickedPlayerId;
     }
 }

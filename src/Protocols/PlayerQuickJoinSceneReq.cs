@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerQuickJoinSceneReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public EDeviceOS os;
     }
 }

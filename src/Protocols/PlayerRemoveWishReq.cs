@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerRemoveWishReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int wishId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerStartFailRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public Error.ErrorID error;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerSwitchLineReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int lineId;
     }
 }

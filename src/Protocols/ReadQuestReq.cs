@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class ReadQuestReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public long QuestId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class RequirePwdNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public int sceneId;
     }
 }

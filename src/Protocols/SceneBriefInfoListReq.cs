@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,10 @@ namespace Protocols
     [ProtoContract]
     public class SceneBriefInfoListReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int page;
+
+        [ProtoMember(2)]
+        public List<SceneListFilterCond> listConds = new List<SceneListFilterCond>();
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class ServerVipDueTimeNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public EVipDueTimeState dueState;
     }
 }

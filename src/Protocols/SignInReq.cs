@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class SignInReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int month;
     }
 }

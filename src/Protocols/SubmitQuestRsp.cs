@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class SubmitQuestRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public Dictionary<long, Error.ErrorID> ResultSet = new Dictionary<long, Error.ErrorID>();
     }
 }

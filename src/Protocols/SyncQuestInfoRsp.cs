@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class SyncQuestInfoRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public List<QuestInfoBody> QuestInfoSet = new List<QuestInfoBody>();
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,10 @@ namespace Protocols
     [ProtoContract]
     public class TeamStateNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public TeamId teamId;
+
+        [ProtoMember(2)]
+        public List<ulong> roleIds = new List<ulong>();
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class UnCollectSongReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int songId;
     }
 }
