@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class AcceptQuestReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public long QuestId;
+    }
+}

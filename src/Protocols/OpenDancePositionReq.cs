@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class OpenDancePositionReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public int pos;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class OpenDancePositionRsp : ProtoBody
+    {
+        [ProtoMember(1)]
+        public Error.ErrorID error;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerAcceptInvitationReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public int activityId;
+    }
+}

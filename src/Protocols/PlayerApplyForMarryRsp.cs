@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerApplyForMarryRsp : ProtoBody
+    {
+        [ProtoMember(1)]
+        public PlayerApplyForCoupleRsp rsp;
+    }
+}

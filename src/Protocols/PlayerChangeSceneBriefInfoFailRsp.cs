@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerChangeSceneBriefInfoFailRsp : ProtoBody
+    {
+        [ProtoMember(1)]
+        public Error.ErrorID error;
+    }
+}

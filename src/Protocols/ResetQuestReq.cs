@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class ResetQuestReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public long QuestId;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class ServerVipDueTimeNtf : ProtoBody
+    {
+        [ProtoMember(1)]
+        public EVipDueTimeState dueState;
+    }
+}
