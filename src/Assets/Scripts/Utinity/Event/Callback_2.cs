@@ -1,0 +1,1 @@
+public delegate void Callback<T, U>(T arg1, U arg2);
