@@ -95,6 +95,7 @@ public class GameMain : MonoBehaviour
         LogicManager.logicmanager.OnPlayerLogout();
         LogicManager.logicmanager.ReAwake();
 
+        Application.LoadLevel("EmptyScene");
         UIManager.ShowUISync(EWndID.UI_SelectServer);
     }
 

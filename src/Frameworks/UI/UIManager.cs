@@ -169,7 +169,6 @@ public class UIManager : MonoBehaviour
         UIWindow uiWnd = wnd as UIWindow;
         if (uiWnd != null)
         {
-            uiWnd.WndID = wndId;
             uiWnd.Show(uiData);
         }
         else
@@ -238,6 +237,11 @@ public class UIManager : MonoBehaviour
         if (wnd == null)
         {
             wnd = wndGO.AddComponent(wndType) as MonoBehaviour;
+        }
+        UIWindow uiWnd = wnd as UIWindow;
+        if (uiWnd != null)
+        {
+            uiWnd.WndID = wndId;
         }
         m_AllWnds[wndId] = wnd;
         return wnd;
