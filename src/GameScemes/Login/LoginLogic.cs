@@ -126,9 +126,9 @@ public class LoginLogic : LogicModule
     {
         ClientHeartManager.Instance.Init(true, SystemSetting.HeartRate);
         SelectRoleRsp rsp = netMsg.GetBody() as SelectRoleRsp;
-        if(rsp.errorCode != (ushort)ErrorCode.ErrorCode_Null)
+        if(rsp.errorCode != (ushort)Protocols.Error.ErrorID.Success)
         {
-            CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(((ErrorCode)rsp.errorCode).ToString()), string.Empty));
+            CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(((Protocols.Error.ErrorID)rsp.errorCode).ToString()), string.Empty));
         }
     }
 
@@ -182,7 +182,7 @@ public class LoginLogic : LogicModule
     {
         UserLoginRsp rsp = protocol.GetBody() as UserLoginRsp;
 
-        if (rsp.errorCode == (ushort)ErrorCode.ErrorCode_Null)
+        if (rsp.errorCode == (ushort)Protocols.Error.ErrorID.Success)
         {
             if(PCommonLogic.PlatformID != Protocols.EPID.Internal)
                 PCommonLogic.CallPlatformMethod("setGameServer", LoginLogic.loginLogic.ServerId);
@@ -211,7 +211,7 @@ public class LoginLogic : LogicModule
         else
         {
             EventManager.BroadcastL2UEvent("L2U_Login_UserLoginFailed");
-            CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(((ErrorCode)rsp.errorCode).ToString()), string.Empty));
+            CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(((Protocols.Error.ErrorID)rsp.errorCode).ToString()), string.Empty));
             EventManager.BroadcastL2UEvent<bool>("L2U_Login_HandleLoadingGameObject", false);
             // 如果登录失败，断开连接服
             if (PCommonLogic.PlatformID != Protocols.EPID.Internal)
@@ -234,7 +234,7 @@ public class LoginLogic : LogicModule
     {
         RoleLoginNtf ntf = protocol.GetBody() as RoleLoginNtf;
         EventManager.BroadcastL2UEvent<bool>("L2U_Login_HandleLoadingGameObject", false);
-        if (ntf.errorCode == (ushort)ErrorCode.ErrorCode_Null)
+        if (ntf.errorCode == (ushort)Protocols.Error.ErrorID.Success)
         {
             UIManager.HideUI(EWndID.UI_SelectServer);
 
@@ -290,7 +290,7 @@ public class LoginLogic : LogicModule
         }
         else
         {
-            CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(((ErrorCode)ntf.errorCode).ToString()), string.Empty));
+            CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(((Protocols.Error.ErrorID)ntf.errorCode).ToString()), string.Empty));
         }
     }
 
@@ -464,13 +464,13 @@ public class LoginLogic : LogicModule
 
         if(rsp != null)
         {
-            if (rsp.errorCode == (ushort)ErrorCode.ErrorCode_Null)
+            if (rsp.errorCode == (ushort)Protocols.Error.ErrorID.Success)
             {
                 EventManager.BroadcastL2UEvent<string, string, ushort>("L2U_Login_CreateAccountRsp", rsp.req.account, rsp.req.password, rsp.req.platformType);
             }
             else
             {
-                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(((ErrorCode)rsp.errorCode).ToString()), string.Empty));
+                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(((Protocols.Error.ErrorID)rsp.errorCode).ToString()), string.Empty));
                 EventManager.BroadcastL2UEvent<bool>("L2U_Login_HandleLoadingGameObject", false);
             }
         }

@@ -212,7 +212,7 @@ public class RankUIControl : UIWindow
             return;
         }
 
-        if (rsp.errorCode == ErrorCode.CMD_RESULT_SUCCESS)
+        if (rsp.errorCode == Protocols.Error.ErrorID.Success)
         {
             if (rsp.req.useType == 1)
             {
@@ -283,7 +283,7 @@ public class RankUIControl : UIWindow
                 ChangeUIState(EUIState.Ready);
             }
 
-            if (rsp.errorCode != ErrorCode.CMD_RESULT_SUCCESS)
+            if (rsp.errorCode != Protocols.Error.ErrorID.Success)
             {
                 TipsBoxContent tips_content = new TipsBoxContent(SystemTips.GetTipsContent(rsp.errorCode.ToString()), string.Empty, null);
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(tips_content, null, false);

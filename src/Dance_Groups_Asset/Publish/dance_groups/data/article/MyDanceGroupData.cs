@@ -799,7 +799,7 @@ public class MyDanceGroupData
     /// <param name="rsp"></param>
     public void SetDGSignInInfo(GetDGActivitySignInInfoRsp rsp)
     {
-        if (rsp.Error == ErrorCode.Success)
+        if (rsp.Error == Protocols.Error.ErrorID.Success)
         {
             m_DGSignInInfo = rsp;
         }
@@ -831,7 +831,7 @@ public class MyDanceGroupData
     /// <param name="rsp"></param>
     public void SetDGMissoin(GetDGActivityMissionInfoRsp rsp)
     {
-        if (rsp.Error == ErrorCode.Success)
+        if (rsp.Error == Protocols.Error.ErrorID.Success)
         {
             m_DGMissionInfo = rsp;
         }
