@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Common;
 using Protocols;
 using Protocols.Error;
 using StaticData;

@@ -1,4 +1,3 @@
-using General;
 using Protocols;
 using UnityEngine;
 

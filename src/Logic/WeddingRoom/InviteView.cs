@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CustomLog;
 using Protocols;
 
 public class InviteView : MonoBehaviour

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Logic;
-using OpenSNS;
 using Protocols;
 
 public class PShareLogic

@@ -1,5 +1,4 @@
 using UnityEngine;
-using OpenSNS;
 using Protocols;
 
 public class PSpeechLogic

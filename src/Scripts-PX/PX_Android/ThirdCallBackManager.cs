@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Logic;
-using OpenSNS;
 
 
 public class ThirdCallBackManager : MonoBehaviour

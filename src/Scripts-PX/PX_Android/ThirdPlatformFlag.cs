@@ -1,4 +1,3 @@
-using Logic;
 
 ///第三方平台需要特殊处理的平台功能集合
 public class ThirdPlatformFlag

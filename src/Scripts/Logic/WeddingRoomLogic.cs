@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Protocols;
-using DataMessenger;
 using StaticData;
 using UnityEngine;
-using ClientService;
-using Module.Log;
-using ProjNet.Comm.Processers;
 
 public class WeddingRoomLogic:LogicModule
 {

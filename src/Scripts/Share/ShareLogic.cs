@@ -1,4 +1,3 @@
-using Common;
 using DlgID = SSDialogDataDefine.SSDialogID;
 using System.Collections.Generic;
 
@@ -8,7 +7,6 @@ using System.Collections;
 
 using System;
 using ProtoBuf;
-using Protocols.GuildChallenge;
 
 
 /// <summary>

@@ -213,7 +213,7 @@ public class BeInvitedSceneControl : MonoBehaviour
 
     private bool CanShowView()
     {
-        if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.NULL ||
+        if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.NONE ||
             GlobalDefine.s_CurPlayerLocation == EPlayerLocation.WEDDINGHALL ||
             GlobalDefine.s_CurPlayerLocation == EPlayerLocation.DANCELOBBY)
         {

@@ -1,11 +1,9 @@
 using System;
 using UnityEngine;
-using FriendSystem;
 using UnityEngine.UI;
 using System.Text.RegularExpressions;
 using Protocols;
 using StaticData;
-using GCGame;
 
 public class PrivateChatControl : MonoBehaviour
 {

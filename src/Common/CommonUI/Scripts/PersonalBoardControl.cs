@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using Protocols;
 using StaticData;
-using MMGame;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using Protocols;
-using ML.Engine.UI;
 
 public class CommonUI : MonoBehaviour
 {

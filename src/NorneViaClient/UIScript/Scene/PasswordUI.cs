@@ -2,7 +2,6 @@ using Protocols;
 using StaticData;
 using UnityEngine;
 using UnityEngine.UI;
-using CrossPlatform;
 public class PasswordUI : MonoBehaviour {
     [SerializeField] InputField m_PasswordInput;
 

@@ -194,7 +194,7 @@ public class ActivityData
         for (int i = 0; i < m_ActivityList.Count; i++)
         {
             PlayerActivityStatus activity = m_ActivityList[i];
-            if (activity.isActivityCenter && activity.activityStatus != ActivityStatus._Invalid && GetActivityGroupType(activity.activityId) == type)
+            if (activity.isActivityCenter && activity.activityStatus != ACTIVITY_STATUS_TYPE.DELETED && GetActivityGroupType(activity.activityId) == type)
             {
                 showInActivityCenterList.Add(activity);
             }

@@ -36,7 +36,7 @@ public class VipEntry : MonoBehaviour, IStaticAttachedCommonUI
 
     public void OnClick(UnityEngine.EventSystems.BaseEventData data)
     {
-        if (GlobalDefine.s_CurPlayerLocation == ELocation.InCity)
+        if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.WORLD)
         {
             CommonUI.Instance.VipControl.ShowUI(null, null, false);
         }

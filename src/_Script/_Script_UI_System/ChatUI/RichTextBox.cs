@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Engine.Manager;
 
 /// <summary>
 /// 可表情广义聊天消息框（支持文字、表情和超链接）
@@ -126,7 +125,7 @@ public class RichTextBox : MonoBehaviour
                     float posX = float.Parse(e[1]);
                     int emotionId = int.Parse(e[0]);
                     // mini 表情不在这里制作
-                    if (LineImageControl.GetEmotionType(emotionId) == E_LINE_IMAGE_TYPE.MINIMIZED)
+                    if (LineImageControl.GetEmotionType(emotionId) == EEmotionType.None)
                     {
                         continue;
                     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Engine.Manager;
 
 public class SystemChatElem : ChatElemBase
 {

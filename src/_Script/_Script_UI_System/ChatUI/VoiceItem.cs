@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Engine.Manager;
-using NetProto;
 
 public class VoiceItem : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using StaticData;
-using EventMgr;
 using Protocols;
 
 public class MoodBoard : MonoBehaviour

@@ -5,7 +5,6 @@ using UnityEngine;
 
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Utils;
 using Protocols;
 using ProtPlayer = Protocols.Player;
 public class GBRecordDetail : MonoBehaviour

@@ -1,9 +1,7 @@
 using UnityEngine;
-using ExMask ;
 using UnityEngine.UI;
 using ProtPlayer=Protocols.Player;
 using Protocols;
-using Utils;
 
 public class GBStageInfoBrief:MonoBehaviour
 {

@@ -155,7 +155,7 @@ public class ActivityContent : MonoBehaviour
         {
             GuideData.Instance.ResetNextStep(EGuideStep.SevenDayTarget_ClickAC);
         }
-        if (GlobalDefine.s_CurPlayerLocation == EServerProcessType.NOT_READY)
+        if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.WORLD)
         {
             WorldScene worldScene = MSceneBehaviour.Current.GetComponent<WorldScene>();
             if (worldScene != null)

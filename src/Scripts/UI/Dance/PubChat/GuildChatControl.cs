@@ -5,8 +5,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using StaticData;
 using Protocols;
-using GameResource;
-using Dance;
 
 public class GuildChatControl : MonoBehaviour
 {

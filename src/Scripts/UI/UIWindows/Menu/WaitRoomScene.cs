@@ -1,5 +1,4 @@
 using UnityEngine;
-using MikuHit;
 using System.Collections.Generic;
 using Protocols;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MikuHit;
 using Protocols;
 using System.Collections.Generic;
 

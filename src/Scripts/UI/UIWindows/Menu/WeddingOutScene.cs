@@ -1,6 +1,4 @@
 using UnityEngine;
-using MikuHit;
-using Dlugin;
 
 /// <summary>
 /// 婚礼场景

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CrossPlatform;
 using Protocols;
 using StaticData;
 using UnityEngine;

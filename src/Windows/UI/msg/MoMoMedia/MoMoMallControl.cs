@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using GameLoader.Utils;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -761,7 +760,7 @@ public class MoMoMallControl : UIWindow
 
     public void OnClickItemBagButton()
     {
-        if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.MainScene)
+        if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.WORLD)
         {
             WorldScene component = MSceneBehaviour.Current.GetComponent<WorldScene>();
             if (component != null)
@@ -1169,7 +1168,7 @@ public class MoMoMallControl : UIWindow
     private void CloseMall()
     {
         m_HasInited = false;
-        if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.MainScene)
+        if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.WORLD)
         {
             UIManager.HideUI(EWndID.UI_MomoMall);
             WorldScene component = MSceneBehaviour.Current.GetComponent<WorldScene>();

@@ -476,7 +476,7 @@ public class UpgradeAwardBox : MonoBehaviour
 
     private System.Collections.IEnumerator OnLoadShoppingCart()
     {
-        while (UIManager.uimanager.GetUIWnd(EWndID.UI_MomoMall) != null && UIManager.uimanager.GetUIWnd(EWndID.UI_MomoMall).UIState != EWndState.Display)
+        while (UIManager.uimanager.GetUIWnd(EWndID.UI_MomoMall) != null && UIManager.uimanager.GetUIWnd(EWndID.UI_MomoMall).UIState != UIWindow.EUIState.Ready)
         {
             yield return null;
         }
@@ -486,7 +486,7 @@ public class UpgradeAwardBox : MonoBehaviour
     }
     private System.Collections.IEnumerator OnLoadPersonal()
     {
-        while (UIManager.uimanager.GetUIWnd(EWndID.UI_World) != null && UIManager.uimanager.GetUIWnd(EWndID.UI_World).UIState != EWndState.Display)
+        while (UIManager.uimanager.GetUIWnd(EWndID.UI_World) != null && UIManager.uimanager.GetUIWnd(EWndID.UI_World).UIState != UIWindow.EUIState.Ready)
         {
             yield return null;
         }

@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Protocols;
 using Protocols.Error;
 using StaticData;
-using game.main;
 
 /// <summary>
 /// 玩家人物属性：包括衣服，人物大小，金钱，生命等等。

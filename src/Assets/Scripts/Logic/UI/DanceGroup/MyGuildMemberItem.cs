@@ -1,4 +1,3 @@
-using Logic.UI.Chat;
 using Protocols;
 using StaticData;
 using UnityEngine;

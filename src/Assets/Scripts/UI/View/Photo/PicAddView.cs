@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using DataTable;
 using Protocols;
 
 public class PicAddView : MonoBehaviour 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Protocols;
-using GameCmd;
 
 public class GBPersonRewardLevelElem : MonoBehaviour 
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Collections;
-using SG;
 using UnityEngine;
 using UnityEngine.UI;
 using Protocols;

@@ -1,4 +1,3 @@
-using SG;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using _UI;
-using Client;
 
 public class CollocationPanel : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using Components;
 using Protocols;
 using System.Collections;
 using System.Collections.Generic;

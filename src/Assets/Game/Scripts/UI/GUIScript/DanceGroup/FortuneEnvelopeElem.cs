@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Protocols;
-using Config;
 public class FortuneEnvelopeElem : MonoBehaviour {
 
 	[SerializeField]

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Common.Structs.ProtoBuf;
 
 
 public class PersonalInfoView : MonoBehaviour

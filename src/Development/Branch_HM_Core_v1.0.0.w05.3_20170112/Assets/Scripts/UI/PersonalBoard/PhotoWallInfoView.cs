@@ -1,8 +1,6 @@
-using Common.Structs.ProtoBuf;
 using UnityEngine;
 using UnityEngine.UI;
 using StaticData;
-using GameLogic;
 
 public class PhotoWallInfoView : MonoBehaviour {
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using StaticData;
-using GameLogic;
 
 public class PhotoWallItem : MonoBehaviour {
 

@@ -3,13 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 
 using UnityEngine;
-using Starlight;
-using Common;
-using CommonLib;
-using Game.UI;
-using Game.UI.Tutorial;
 using Protocols;
-using Module.Log;
 
 public class PlayerAni : MonoBehaviour
 {

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Protocols;
 using UnityEngine.UI;
-using Logic.TableEntrys;
-using Logic.Entities;
 
 public class GBStageInfoControl : MonoBehaviour
 {

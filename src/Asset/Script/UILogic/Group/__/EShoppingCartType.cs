@@ -1,0 +1,6 @@
+public enum EShoppingCartType
+{
+    Normal,
+    QuickCart,
+    MallCart
+}

@@ -1,0 +1,16 @@
+public enum EUpgradeDescType
+{
+    Couple,
+    Quest,
+    Guild,
+    Vip,
+    MallDiscount,
+    MallRecommand,
+    Friend,
+    Roulette,
+    SecretZone,
+    FirstRecharge,
+    Activity,
+    GuildActivity,
+    Intimacy
+}

@@ -1,0 +1,8 @@
+public enum EVipAdType
+{
+    VipDiscount,
+    VipExpPlus,
+    VipTurntablePoint,
+    VipWishPoolExtraTimes,
+    VipDanceGroupGraffitiExtraTimes
+}

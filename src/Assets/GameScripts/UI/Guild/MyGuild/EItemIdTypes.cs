@@ -1,0 +1,4 @@
+public enum EItemIdTypes
+{
+    DG_Donate_Money_id
+}

@@ -1,0 +1,7 @@
+public enum EAuditionBallType
+{
+    Left,
+    Up,
+    Right,
+    Down
+}

@@ -1,0 +1,11 @@
+public enum EMsgBoxItemIconType
+{
+    None,
+    Default,
+    DanceGroup,
+    Mall,
+    Friend,
+    Qinglv,
+    RedEvlelope,
+    Level
+}

@@ -1,0 +1,7 @@
+public enum EMsgBoxItemMsgType
+{
+    Notification,
+    Ads,
+    Record,
+    MissingInfo
+}

@@ -1,0 +1,12 @@
+public enum EChatTag
+{
+    Multiple,
+    Current,
+    DanceGroup,
+    City,
+    loudSpeaker,
+    System,
+    Visible,
+    MiniMultiple,
+    MiniLoudSpeaker
+}

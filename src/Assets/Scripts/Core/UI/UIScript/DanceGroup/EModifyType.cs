@@ -1,0 +1,5 @@
+public enum EModifyType
+{
+    DGModifySummary,
+    DGModifyAnnouncement
+}

@@ -1,0 +1,7 @@
+public enum EGuideDirection
+{
+    Up,
+    Down,
+    Left,
+    Right
+}

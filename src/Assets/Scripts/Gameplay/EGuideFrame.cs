@@ -1,0 +1,8 @@
+public enum EGuideFrame
+{
+    None,
+    Rectangle,
+    GameHall,
+    Activity,
+    Mall
+}

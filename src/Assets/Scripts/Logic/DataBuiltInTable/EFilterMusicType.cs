@@ -1,0 +1,9 @@
+public enum EFilterMusicType
+{
+    AllArea,
+    CollectArea,
+    SpecialArea,
+    ChinaLandArea,
+    JASKArea,
+    WesternArea
+}

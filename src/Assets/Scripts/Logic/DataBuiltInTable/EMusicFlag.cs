@@ -1,0 +1,7 @@
+public enum EMusicFlag
+{
+    None,
+    NoviceMatch,
+    MatchInUse,
+    SoldOut
+}

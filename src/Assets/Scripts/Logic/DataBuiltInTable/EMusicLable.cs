@@ -1,0 +1,6 @@
+public enum EMusicLable
+{
+    None,
+    Hot,
+    New
+}

@@ -1,0 +1,7 @@
+public enum EMusicLocation
+{
+    None,
+    Chinese_Mainland,
+    Japan_And_South_Korea,
+    Western
+}

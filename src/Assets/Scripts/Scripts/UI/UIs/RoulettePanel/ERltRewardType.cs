@@ -1,0 +1,7 @@
+public enum ERltRewardType
+{
+    Normal,
+    Special,
+    Vip1,
+    Vip3
+}

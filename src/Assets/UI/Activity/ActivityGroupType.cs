@@ -1,0 +1,5 @@
+public enum ActivityGroupType
+{
+    Limit,
+    Daily
+}

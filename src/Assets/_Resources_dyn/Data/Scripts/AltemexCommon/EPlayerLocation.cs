@@ -1,0 +1,13 @@
+public enum EPlayerLocation
+{
+    NONE,
+    WORLD,
+    DANCELOBBY,
+    DANCEWAITROOM,
+    DANCESCENE,
+    WEDDINGHALL,
+    WEDDINGROOM,
+    WEDDINGSCENE,
+    GBSCENE,
+    NOVICETEACH
+}

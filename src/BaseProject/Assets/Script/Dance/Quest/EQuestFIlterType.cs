@@ -1,0 +1,7 @@
+public enum EQuestFIlterType
+{
+    Main,
+    Daily,
+    Activity,
+    Max
+}

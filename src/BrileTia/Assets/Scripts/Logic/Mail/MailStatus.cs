@@ -1,0 +1,5 @@
+public enum MailStatus
+{
+    STATUS_NEW,
+    STATUS_READ
+}

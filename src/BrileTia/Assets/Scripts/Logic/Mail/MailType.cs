@@ -1,0 +1,4 @@
+public enum MailType
+{
+    MAILTYPE_SYSTEM
+}

@@ -1,0 +1,9 @@
+public enum EQuestSortType
+{
+    MainLine,
+    BranchLine,
+    Daily,
+    Guild,
+    Actividy,
+    NewPlayer
+}

@@ -1,0 +1,7 @@
+public enum EEmotionType
+{
+    None,
+    Wave,
+    Emotion,
+    Vip
+}

@@ -1,0 +1,7 @@
+public enum EPersonalBoardState
+{
+    PersonalInfo,
+    CoupleInfo,
+    PhotoWallInfo,
+    MomoInfo
+}

@@ -1,0 +1,7 @@
+public enum ECoupleDateMenuBtnState
+{
+    None,
+    OpenSoon,
+    Opening,
+    Closed
+}

@@ -1,0 +1,8 @@
+public enum EBgMusicType
+{
+    World,
+    Match,
+    Audition,
+    Wedding,
+    BeforeNoviceTeach
+}

@@ -1,0 +1,12 @@
+public enum EOperateBtnId
+{
+    InviteDanceGroup,
+    ChangeRemarkName,
+    KickWaitRoom,
+    KickDG,
+    AppointHost,
+    AppointDancer,
+    AppintJudge,
+    AppintAudiance,
+    AppintJob
+}

@@ -1,0 +1,7 @@
+public enum EBagFilterType
+{
+    Clothes,
+    Accessory,
+    Jewelry,
+    Props
+}

@@ -1,0 +1,8 @@
+public enum EItemBagTopBtnType
+{
+    ClothesBtn,
+    AccessoryBtn,
+    JewelryBtn,
+    PropsBtn,
+    CollocationBtn
+}

@@ -1,0 +1,7 @@
+public enum EAutoLayoutElemType
+{
+    Text,
+    Image,
+    InputField,
+    GridLayout
+}

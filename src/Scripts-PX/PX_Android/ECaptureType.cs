@@ -1,0 +1,5 @@
+public enum ECaptureType
+{
+    Camera,
+    Photo
+}

@@ -1,0 +1,6 @@
+public enum ESceneLeaveType
+{
+    ChangeScene,
+    KickRole,
+    GBReady
+}

@@ -1,0 +1,8 @@
+public enum EMomoMallGoodFilterType
+{
+    Recommend,
+    Clothes,
+    Accessories,
+    Jewelry,
+    Props
+}

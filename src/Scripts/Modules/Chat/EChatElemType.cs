@@ -1,0 +1,5 @@
+public enum EChatElemType
+{
+    MiniChatElem,
+    HornMiniChatElem
+}

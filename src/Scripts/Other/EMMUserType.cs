@@ -1,0 +1,6 @@
+public enum EMMUserType
+{
+    Guest,
+    BindGuest,
+    NormalUser
+}

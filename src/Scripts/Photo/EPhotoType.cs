@@ -1,0 +1,9 @@
+public enum EPhotoType
+{
+    Face,
+    PersonalPhotoWall,
+    GuildPhotoWall,
+    CouplePhotoWall,
+    ScreenShot,
+    MMProfile
+}

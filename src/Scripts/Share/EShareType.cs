@@ -1,0 +1,5 @@
+public enum EShareType
+{
+    SharePhoto,
+    ShareText
+}

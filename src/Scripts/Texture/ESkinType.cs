@@ -1,0 +1,6 @@
+public enum ESkinType
+{
+    Body = 0,
+    Leg = 1,
+    Normal = Body
+}

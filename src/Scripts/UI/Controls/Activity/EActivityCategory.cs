@@ -1,0 +1,5 @@
+public enum EActivityCategory
+{
+    Hot = 1,
+    New
+}

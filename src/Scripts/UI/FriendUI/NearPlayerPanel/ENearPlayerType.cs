@@ -1,0 +1,6 @@
+public enum ENearPlayerType
+{
+    All,
+    Male,
+    Female
+}

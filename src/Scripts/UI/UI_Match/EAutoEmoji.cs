@@ -1,0 +1,8 @@
+public enum EAutoEmoji
+{
+    None,
+    Naughty,
+    Surprised,
+    Cool,
+    Tear
+}

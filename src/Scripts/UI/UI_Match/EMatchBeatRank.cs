@@ -1,0 +1,9 @@
+public enum EMatchBeatRank
+{
+    Miss,
+    Bad,
+    Good,
+    Great,
+    Perfect,
+    Normal
+}

@@ -1,0 +1,5 @@
+public enum EQuickBuyType
+{
+    QuickBuy,
+    SevenDayCrazy
+}

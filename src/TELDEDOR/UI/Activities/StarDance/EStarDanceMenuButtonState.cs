@@ -1,0 +1,7 @@
+public enum EStarDanceMenuButtonState
+{
+    None,
+    OpenSoon,
+    Opening,
+    Closed
+}

@@ -1,0 +1,6 @@
+public enum EAnnounceType
+{
+    Normal,
+    Emergency,
+    WaitRoomHasten
+}

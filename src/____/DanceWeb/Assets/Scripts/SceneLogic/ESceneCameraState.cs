@@ -1,0 +1,7 @@
+public enum ESceneCameraState
+{
+    Normal,
+    Custom,
+    Random,
+    ShowTime
+}

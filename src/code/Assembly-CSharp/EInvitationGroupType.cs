@@ -1,0 +1,6 @@
+public enum EInvitationGroupType
+{
+    Friend,
+    Wutuan,
+    Random
+}
