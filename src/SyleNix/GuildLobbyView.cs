@@ -1,4 +1,5 @@
 using Protocols;
+using Error = Protocols.Error;
 using StaticData;
 using System;
 using UnityEngine;

@@ -133,7 +133,7 @@ public class SummarizeWnd : UIWindow
                     CreateTeamRankItems(info.listTeam, m_StagePlayerInfo);
                     m_ShowTeamId = WaitRoomLogic.waitRoomlogic.GetTeamIdById(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId);
                     m_WinTeamId = info.listTeam[0].teamId;
-                    if (m_ShowTeamId == TeamId.UnKnown)
+                    if (m_ShowTeamId == TeamId.None)
                     {
                         m_ShowTeamId = m_WinTeamId;
                     }
@@ -221,7 +221,7 @@ public class SummarizeWnd : UIWindow
         }
         else
         {
-            if (m_ShowTeamId != TeamId.UnKnown)
+            if (m_ShowTeamId != TeamId.None)
             {
                 List<PlayerAttrData> modelDatas = new List<PlayerAttrData>();
                 foreach (var kvp in m_StagePlayerInfo)

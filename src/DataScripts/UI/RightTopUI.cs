@@ -367,7 +367,7 @@ public class RightTopUI : MonoBehaviour
                     m_CoupleDateBtn.State = ECoupleDateMenuBtnState.Closed;
                 }
             }
-            else if (status.activityStatus == ACTIVITY_STATUS_TYPE.NONE && m_CoupleDateBtn.State != ECoupleDateMenuBtnState.None)
+            else if (status.activityStatus == ACTIVITY_STATUS_TYPE.DELETED && m_CoupleDateBtn.State != ECoupleDateMenuBtnState.None)
             {
                 m_CoupleDateBtn.State = ECoupleDateMenuBtnState.None;
             }
@@ -415,7 +415,7 @@ public class RightTopUI : MonoBehaviour
                 }
                 m_StarDanceBtn.SetTimeText(Mathf.Max((int)ActivityLogic.Instance.GetActivityData().StarDanceData.StarEmptyTime.Subtract(ServerTime.Instance.CurServerTime).TotalSeconds, 0));
             }
-            else if (status.activityStatus == ACTIVITY_STATUS_TYPE.NONE && m_StarDanceBtn.State != EStarDanceMenuButtonState.None)
+            else if (status.activityStatus == ACTIVITY_STATUS_TYPE.DELETED && m_StarDanceBtn.State != EStarDanceMenuButtonState.None)
             {
                 m_StarDanceBtn.State = EStarDanceMenuButtonState.None;
             }

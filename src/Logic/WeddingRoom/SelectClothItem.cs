@@ -87,7 +87,7 @@ public class SelectClothItem : MonoBehaviour
                 itemTrans.SetParent(m_ItemContainer);
                 itemTrans.localPosition = Vector3.zero;
                 itemTrans.localScale = Vector3.one;
-                if (m_UpgradeRewards[i].catalog == EItemCatalogues.Item)
+                if (m_UpgradeRewards[i].catalog == EItemCatalogues.Normal)
                 {
                     GameNormalItem gameNormalItem = (GameNormalItem)m_UpgradeRewards[i];
                     item.InitItem(new CommonItemInfo() { ItemId = gameNormalItem.ItemId, Count = gameNormalItem.ItemCount, LeftTime = gameNormalItem.ItemDuration });

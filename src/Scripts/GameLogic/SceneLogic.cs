@@ -94,7 +94,7 @@ public class SceneLogic : LogicModule
     private void OnHandleCollectSongRsp(Protocol protocol)
     {
         CollectSongRsp rsp = protocol.GetBody() as CollectSongRsp;
-        if (rsp.error == ErrorID.SUCCESS)
+        if (rsp.error == ErrorID.Success)
         {
             MusicData.AddMusicCollectInfo(rsp.req.songId);
             EventManager.BroadcastL2UEvent("L2U_Music_RefreshCollectedSongList");
@@ -110,7 +110,7 @@ public class SceneLogic : LogicModule
     private void OnHandleUnCollectSongRsp(Protocol protocol)
     {
         UnCollectSongRsp rsp = protocol.GetBody() as UnCollectSongRsp;
-        if (rsp.error == ErrorID.SUCCESS)
+        if (rsp.error == ErrorID.Success)
         {
             MusicData.RemoveMusicCollectInfo(rsp.req.songId);
             EventManager.BroadcastL2UEvent("L2U_Music_RefreshCollectedSongList");
@@ -135,7 +135,7 @@ public class SceneLogic : LogicModule
     private void OnHandleSceneKickPlyayerInsceneFailRSP(Protocol protocol)
     {
         PlayerKickPlayerInSceneFailRsp loginRsp = protocol.GetBody() as PlayerKickPlayerInSceneFailRsp;
-        if (loginRsp.errorCode != ErrorID.SUCCESS)
+        if (loginRsp.errorCode != ErrorID.Success)
         {
             CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(loginRsp.errorCode.ToString()), false);
         }
@@ -351,7 +351,7 @@ public class SceneLogic : LogicModule
                 MessengerMode.DONT_REQUIRE_LISTENER);
 
             // 相亲大厅的界面已经关闭并且在进入场景，此时收到的服务器的返回无弹窗显示
-            if (GlobalDefine.s_CurPlayerLocation != EPlayerLocation.WEDDINGHALL && loginRsp.error != ErrorID.SUCCESS)
+            if (GlobalDefine.s_CurPlayerLocation != EPlayerLocation.WEDDINGHALL && loginRsp.error != ErrorID.Success)
             {
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(
                     new TipsBoxContent(SystemTips.GetTipsContent(loginRsp.error.ToString()), string.Empty, null));
@@ -371,7 +371,7 @@ public class SceneLogic : LogicModule
     private void OnHandlePlayerChangeStatusFailRsp(Protocol protocol)
     {
         PlayerChangeStatusFailRsp loginRsp = protocol.GetBody() as PlayerChangeStatusFailRsp;
-        if (loginRsp != null && loginRsp.error != ErrorID.SUCCESS)
+        if (loginRsp != null && loginRsp.error != ErrorID.Success)
         {
             if (loginRsp.error.ToString() == "StateIsNotValid")
             {
@@ -406,7 +406,7 @@ public class SceneLogic : LogicModule
         PlayerSwitchLineRsp loginRsp = protocol.GetBody() as PlayerSwitchLineRsp;
         if (loginRsp != null)
         {
-            if (loginRsp.error != ErrorID.SUCCESS)
+            if (loginRsp.error != ErrorID.Success)
             {
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(
                     new TipsBoxContent(SystemTips.GetTipsContent(loginRsp.error.ToString()), string.Empty, null));
@@ -424,7 +424,7 @@ public class SceneLogic : LogicModule
     private void OnHandlePlayerStartFailRsp(Protocol protocol)
     {
         PlayerStartFailRsp loginRsp = protocol.GetBody() as PlayerStartFailRsp;
-        if (loginRsp != null && loginRsp.error != ErrorID.SUCCESS)
+        if (loginRsp != null && loginRsp.error != ErrorID.Success)
         {
             if (loginRsp.error == ErrorID.NotAllReady)
             {
@@ -452,7 +452,7 @@ public class SceneLogic : LogicModule
     private void OnHandlePlayerChangeStateInSceneFailRsp(Protocol protocol)
     {
         PlayerChangeStateInSceneFailRsp loginRsp = protocol.GetBody() as PlayerChangeStateInSceneFailRsp;
-        if (loginRsp != null && loginRsp.error != ErrorID.SUCCESS)
+        if (loginRsp != null && loginRsp.error != ErrorID.Success)
         {
             if (loginRsp.error.ToString() == "StateIsNotValid")
             {
@@ -504,7 +504,7 @@ public class SceneLogic : LogicModule
         var response = protocol.GetBody() as PlayerAgreeInvitedJoinSceneFailRsp;
         if (response == null) return;
 
-        if (response.errorCode != ErrorID.SUCCESS)
+        if (response.errorCode != ErrorID.Success)
         {
             CommonUI.Instance.TipsBox.ShowOKTipsBox(
                 new TipsBoxContent(SystemTips.GetTipsContent(response.errorCode.ToString()), string.Empty, null));

@@ -549,7 +549,7 @@ public class WeddingRoomLogic:LogicModule
             }
         }
 
-        if (lobbyFlag != EWndID.UI_Unknown)
+        if (lobbyFlag != EWndID.None)
         {
             itor = UIManager.ShowUIAsync(lobbyFlag, null);
 
@@ -1103,7 +1103,7 @@ public class WeddingRoomLogic:LogicModule
             {
                 canPlay = false;
             }
-            else if (temp.level != EFireWorkLevel.EFireWorkLevel_Normal)
+            else if (temp.level != EFireWorkLevel.Normal)
             {
                 canPlay = false;
             }

@@ -1102,7 +1102,7 @@ public class WaitRoomLogic : LogicModule
         if (player != null)
         {
             EPositionState state = EPositionState.None;
-            if (player.PlayerInfo.sex == (int)ESex.SEX_MALE)
+            if (player.PlayerInfo.sex == (int)ESex.Male)
             {
                 state = EPositionState.Male;
             }

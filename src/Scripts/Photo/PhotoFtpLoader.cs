@@ -253,7 +253,8 @@ public class PhotoFtpLoader
 
 public enum EPhotoSize
 {
-    Big = 0 
+    Big = 0,
+    Small
 }
 
 /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Protocols;
+using Error = Protocols.Error;
 using UnityEngine;
 
 /// <summary>

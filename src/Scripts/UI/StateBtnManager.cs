@@ -160,7 +160,7 @@ public class StateBtnManager : MonoBehaviour
         }
         else
         {
-            if (myInfo.PlayerInfo.state == ((int)Protocols.EDanceScenePlayerState.UnReady) && myInfo.IsStatus(Protocols.EDanceScenePlayerStatus.Dancer))
+            if (myInfo.PlayerInfo.state == ((int)Protocols.EDanceScenePlayerState.Wait) && myInfo.IsStatus(Protocols.EDanceScenePlayerStatus.Dancer))
             {
                 SceneLogic.Instance.PlayerChangeStateInSceneReq(Protocols.EDanceScenePlayerState.Ready);
             }

@@ -6,7 +6,7 @@ using StaticData;
 public abstract class BodyFigure
 {
     private int m_nFigureID = 0;                           // 身体的全局ID值
-    private EItemType m_eBodyType = EItemType.IT_Unknow;   // 身体的类型
+    private EItemType m_eBodyType = EItemType.None;   // 身体的类型
 
     private ESkinColor m_SkinColor = ESkinColor.Undefine;
 

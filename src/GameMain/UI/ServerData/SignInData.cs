@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Protocols;
+using Error = Protocols.Error;
 using UnityEngine;
 using StaticData;
 
@@ -84,7 +85,7 @@ public class SignInData {
 
     public void HandleSignInRsp(SignInRsp rsp)
     {
-        if (rsp.error == Error.ErrorID.OK)
+        if (rsp.error == Error.ErrorID.Success)
         {
             m_AlreadySignIn = true;
             m_SignInRecords = rsp.listNewSignInRecord;
@@ -100,7 +101,7 @@ public class SignInData {
     }
     public void HandleSetSignInMoodRsp(SetSignInMoodRsp rsp)
     {        
-        if (rsp.error == Error.ErrorID.OK)
+        if (rsp.error == Error.ErrorID.Success)
         {
             m_MoodId = rsp.moodId;
             SignInRecord signInRecord = m_SignInRecords[m_SignInRecords.Count - 1];

@@ -233,7 +233,7 @@ public class ActivityLogic : LogicModule
     {
         PlayerActivityItemExchangeRsp netMsg = (protocol.GetBody() as PlayerActivityItemExchangeRsp);
 
-        if (netMsg.errorCode == ErrorID.OK && null != netMsg.rsp)
+        if (netMsg.errorCode == ErrorID.Success && null != netMsg.rsp)
         {
             m_ActivityData.ExchangeActivityData.SetExchangeTimesList(netMsg.rsp.goodsExchangeMap);
             m_ActivityData.ExchangeActivityData.CurrencyExchangeProps = netMsg.rsp.currencyExchangeCount;
@@ -319,7 +319,7 @@ public class ActivityLogic : LogicModule
         PlayerActivityClaimRewardRsp rsp =
             (protocol.GetBody() as PlayerActivityClaimRewardRsp);
 
-        if (rsp.errorId != ErrorID.OK)
+        if (rsp.errorId != ErrorID.Success)
         {
             CommonUI.Instance.TipsBox.ShowOKTipsBox(
                 new TipsBoxContent(SystemTips.GetTipsContent(rsp.errorId.ToString()), string.Empty), null, false);
@@ -407,7 +407,7 @@ public class ActivityLogic : LogicModule
         PlayerActivityStarDanceBuyBottleRsp rsp = (protocol.GetBody() as PlayerActivityStarDanceBuyBottleRsp);
         if (rsp != null)
         {
-            CommonUI.Instance.TipsBox.ShowOKTipsBox(rsp.errCode == ErrorID.OK ?
+            CommonUI.Instance.TipsBox.ShowOKTipsBox(rsp.errCode == ErrorID.Success ?
                 new TipsBoxContent(SystemTips.GetTipsContent("Mall_BuySuccess"), string.Empty) 
                 : new TipsBoxContent(SystemTips.GetTipsContent(rsp.errCode.ToString()), string.Empty), null, false);
         }
@@ -416,7 +416,7 @@ public class ActivityLogic : LogicModule
     private void OnHandleStarDanceExgRsp(Protocol protocol)
     {
         PlayerActivityStarDanceExchangeRsp rsp = (protocol.GetBody() as PlayerActivityStarDanceExchangeRsp);
-        if (rsp != null && rsp.errCode != ErrorID.OK)
+        if (rsp != null && rsp.errCode != ErrorID.Success)
         {
             CommonUI.Instance.TipsBox.ShowOKTipsBox(
                 new TipsBoxContent(SystemTips.GetTipsContent(rsp.errCode.ToString()), string.Empty), null, false);
@@ -426,7 +426,7 @@ public class ActivityLogic : LogicModule
     private void OnHandleStarDanceClaimRewardRsp(Protocol protocol)
     {
         PlayerActivityStarDanceListClaimRewardRsp rsp = (protocol.GetBody() as PlayerActivityStarDanceListClaimRewardRsp);
-        if (rsp != null && rsp.errCode == ErrorID.OK)
+        if (rsp != null && rsp.errCode == ErrorID.Success)
         {
             EventManager.BroadcastL2UEvent("L2U_PlayerActivityStarDanceClaimRewardRsp", rsp, MessengerMode.DONT_REQUIRE_LISTENER);
         }
@@ -487,7 +487,7 @@ public class ActivityLogic : LogicModule
         {
             EventManager.BroadcastL2UEvent("L2U_PlayerActivitySecretZoneDrawRsp",rsp.cardIndexList,rsp.drawType,rsp.cards, MessengerMode.DONT_REQUIRE_LISTENER);
         
-            if (rsp.errCode != ErrorID.OK)
+            if (rsp.errCode != ErrorID.Success)
             {
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(rsp.errCode.ToString()), string.Empty));
             }
@@ -500,7 +500,7 @@ public class ActivityLogic : LogicModule
 
         if (rsp != null)
         {
-            if (rsp.errCode != ErrorID.OK)
+            if (rsp.errCode != ErrorID.Success)
             {
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(rsp.errCode.ToString()), string.Empty));
             }
@@ -556,7 +556,7 @@ public class ActivityLogic : LogicModule
         PlayerSelectClothes2DateRsp rsp = (protocol.GetBody() as PlayerSelectClothes2DateRsp);
         if (rsp != null)
         {
-            if (rsp.code != ErrorID.OK)
+            if (rsp.code != ErrorID.Success)
             {
                 CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(rsp.code.ToString()), false);
             }
@@ -572,7 +572,7 @@ public class ActivityLogic : LogicModule
         PlayerAcceptInvitationRsp rsp = (protocol.GetBody() as PlayerAcceptInvitationRsp);
         if (rsp != null)
         {
-            if (rsp.code != ErrorID.OK)
+            if (rsp.code != ErrorID.Success)
             {
                 CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(rsp.code.ToString()), false);
             }
@@ -585,7 +585,7 @@ public class ActivityLogic : LogicModule
         PlayerInviteDateRsp rsp = (protocol.GetBody() as PlayerInviteDateRsp);
         if (rsp != null)
         {
-            if (rsp.code != ErrorID.OK)
+            if (rsp.code != ErrorID.Success)
             {
                 CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(rsp.code.ToString()), false);
             }

@@ -206,7 +206,7 @@ public class VipDailyRewardInfo : MonoBehaviour
 
     private void HandleCheckGetRewardRsp(EVipRewardType vipRewardType)
     {
-        if (vipRewardType == EVipRewardType.EveryDayReward)
+        if (vipRewardType == EVipRewardType.EveryDay)
         {
             RefreshGetRewardStatus();
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Protocols;
+using Error = Protocols.Error;
 using StaticData;
 using System;
 
@@ -211,7 +212,7 @@ public class SignInControl : UIWindow {
     }
     private void HandleSignInRsp(Error.ErrorID error)
     {
-        if (error == Error.ErrorID.OK)
+        if (error == Error.ErrorID.Success)
         {
             m_SignInBtn.interactable = false;
             m_SignInBtnText.text = SystemTips.GetTipsContent("SignIn_SignInBtnTextSigned");
@@ -233,7 +234,7 @@ public class SignInControl : UIWindow {
     }
     private void HandleSetSignInMoodRsp(Error.ErrorID error, string buffDesc)
     {
-        if (error == Error.ErrorID.OK)
+        if (error == Error.ErrorID.Success)
         {
             m_SetMoodBtn.gameObject.SetActive(false);
             m_SetMoodImg.gameObject.SetActive(true);

@@ -54,7 +54,7 @@ public class WaitRoomSeatItem : MonoBehaviour
             m_CloseIcon.gameObject.SetActive(true);
             m_HeadParent.SetActive(false);
         }
-        else if (m_PosState == EPositionState.Empty)
+        else if (m_PosState == EPositionState.None)
         {
             m_CloseIcon.gameObject.SetActive(false);
             m_HeadParent.SetActive(false);
@@ -77,7 +77,7 @@ public class WaitRoomSeatItem : MonoBehaviour
         if (m_IsHost)
             return;
 
-        if (m_PosState == EPositionState.Empty)
+        if (m_PosState == EPositionState.None)
         {
             CloseDancePositionReq req = new CloseDancePositionReq();
             req.pos = m_PositionId;

@@ -141,7 +141,7 @@ public class UpgradeAwardBox : MonoBehaviour
             }
         }
         ClearAll();
-        ESex sex = GamePlayer.MainPlayer.PlayerAttr.AttrData.IsBoy() ? ESex.male : ESex.female;
+        ESex sex = GamePlayer.MainPlayer.PlayerAttr.AttrData.IsBoy() ? ESex.Male : ESex.Female;
         RefreshTargetCommonItems(m_RewardLevel, sex);
         RefreshNextCommonItems(m_RewardLevel, sex);
         RefreshTargetVipItems(m_RewardLevel, sex);

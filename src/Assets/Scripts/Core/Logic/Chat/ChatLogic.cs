@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System;
 using Protocols;
+using Error = Protocols.Error;
 
 public class ChatLogic : LogicModule
 {
@@ -74,7 +75,7 @@ public class ChatLogic : LogicModule
     private void OnHandlePlayerRSP(Protocol protocol)
     {
         PlayerChatRsp rsp = (protocol.GetBody() as PlayerChatRsp);
-        if (rsp.errCode != Error.ErrorID.SUCCESS)
+        if (rsp.errCode != Error.ErrorID.Success)
             CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(rsp.errCode.ToString()));
     }
 

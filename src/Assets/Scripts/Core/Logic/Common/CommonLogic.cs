@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System;
 using Protocols;
+using Error = Protocols.Error;
 using System.Collections;
 
 public class CommonLogic : LogicModule
@@ -96,7 +97,7 @@ public class CommonLogic : LogicModule
 
 	private void HandleGetPlayerBaseInfoRsp(GetPlayerBaseInfoRsp rsp)  
 	{
-		if ( rsp.errorCode == Error.ErrorID.SUCCESS )
+		if ( rsp.errorCode == Error.ErrorID.Success )
 		{
 			EventManager.BroadcastL2UEvent<PlayerBaseInfo>("L2U_Common_GetPlayerBaseInfo", rsp.info);
 		}
@@ -110,7 +111,7 @@ public class CommonLogic : LogicModule
 
     private void OnGetPlayerAttrRsp(GetPlayerAttrRsp rsp)
     {
-        if (rsp.errorCode == Error.ErrorID.SUCCESS)
+        if (rsp.errorCode == Error.ErrorID.Success)
         {
             rsp.ntf.Decode();
             if (rsp.req.useType == 0)
@@ -143,7 +144,7 @@ public class CommonLogic : LogicModule
 
     private void HandleCreateRoleRsp(CreateRoleRsp rsp)
     {
-        if (rsp.errorCode == Error.ErrorID.SUCCESS)
+        if (rsp.errorCode == Error.ErrorID.Success)
         {
             if (rsp.roleInfo.roleID > 0)
             {
@@ -204,7 +205,7 @@ public class CommonLogic : LogicModule
 
     private void HandleAddPopularityForSomeoneRsp(PlayerAddPopularityForSomeoneRsp rsp)
     {
-        if (rsp.errorCode == Error.ErrorID.SUCCESS)
+        if (rsp.errorCode == Error.ErrorID.Success)
         {
             EventManager.BroadcastL2UEvent<ulong, uint>("L2U_PlayerAttr_PlayerAddPopularityForSomeoneRsp", rsp.targetPlayerId, rsp.popularityValue);
         }
@@ -232,7 +233,7 @@ public class CommonLogic : LogicModule
 
     private void HandleGetPlayerOpPanelAttrRsp(GetPlayerOpPanelAttrRsp rsp)
     {
-		if ( rsp.errorCode == Error.ErrorID.SUCCESS )
+		if ( rsp.errorCode == Error.ErrorID.Success )
 		{
 			OperatePanelModel model = default(OperatePanelModel);
 			model.BaseInfo=rsp.info;
@@ -249,7 +250,7 @@ public class CommonLogic : LogicModule
     private void HandleGetPayAttrRsp(GetAttrRsp rsp)
     {
         LoadingControl.ShowLoading(false);
-        if (rsp.error == Error.ErrorID.SUCCESS)
+        if (rsp.error == Error.ErrorID.Success)
         {
             string message = "Purchase success\nReceived M coins*" + rsp.amount;
             if (rsp.rewardType == GameResourceTypes.CurrencyG)
@@ -286,7 +287,7 @@ public class CommonLogic : LogicModule
 
     private void HandleGetOrderIdRsp(GetOrderIdRsp rsp)
     {
-        if (rsp.error == Error.ErrorID.SUCCESS)
+        if (rsp.error == Error.ErrorID.Success)
         {
             EventManager.BroadcastL2UEvent<string, string>("L2U_Pay_GetOrderIdRsp", rsp.req.productId, rsp.orderId);
         }

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using Protocols;
+using Error = Protocols.Error;
 using System;
 
 public class DanceLobbyControl : UIWindow
@@ -398,7 +399,7 @@ public class DanceLobbyControl : UIWindow
 
     private void OnHandleCreateSceneRsp(Protocols.Error.ErrorID error)
     {
-        if (error == Error.ErrorID.OK)
+        if (error == Error.ErrorID.Success)
             return;
 
         CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(error.ToString()), false);
@@ -406,7 +407,7 @@ public class DanceLobbyControl : UIWindow
 
     private void OnHandelQuickJoinSceneFailRsp(Protocols.Error.ErrorID errorId)
     {
-        if (errorId != Error.ErrorID.OK)
+        if (errorId != Error.ErrorID.Success)
         {
             m_CreateRoomUI.Show();
         }

@@ -189,7 +189,7 @@ public class PlayerAttr : MonoBehaviour
     /// <param name="rsp"></param>
     void HandleGetPlayerAttrRsp(GetPlayerAttrRsp rsp)
     {
-        if (rsp.errorCode == Protocols.Error.ErrorID.NoError)
+        if (rsp.errorCode == Protocols.Error.ErrorID.Success)
         {
             rsp.ntf.Decode();
             if (rsp.req.playerId == AttrData.RoleId)
@@ -207,7 +207,7 @@ public class PlayerAttr : MonoBehaviour
     /// <param name="rsp"></param>
     void HandleAddPopularityForSomeoneRsp(PlayerAddPopularityForSomeoneRsp rsp)
     {
-        if (rsp.errorCode == Protocols.Error.ErrorID.NoError && rsp.targetPlayerId == AttrData.RoleId)
+        if (rsp.errorCode == Protocols.Error.ErrorID.Success && rsp.targetPlayerId == AttrData.RoleId)
         {
             AttrData.Popularity = (int)rsp.popularityValue;
         }

@@ -500,7 +500,7 @@ public class SendEnvelopeView : MonoBehaviour
 
     public void OnClickConfirm()
     {
-        if (m_EnvelopeType == EnvelopeType.AdvancedSystem)
+        if (m_EnvelopeType == EnvelopeType.Advanced)
         {
             m_CurMbNeed = MyDanceGroupData.s_MyDanceGroupData.EnvelopeData.AdvancedMb;
         }

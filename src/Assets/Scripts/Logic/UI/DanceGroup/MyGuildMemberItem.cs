@@ -43,8 +43,8 @@ public class MyGuildMemberItem : MonoBehaviour
     {
         m_MyGuildControl = control;
         MemberInfo = info;
-        m_FaceItem.InitImageItem(info.id, info.isMale ? Protocols.ESex.Sex_Boy : Protocols.ESex.Sex_Girl);
-        m_SexImage.sprite = CommonUI.Instance.GetSexSmallSprite(info.isMale ? Protocols.ESex.Sex_Boy : Protocols.ESex.Sex_Girl);
+        m_FaceItem.InitImageItem(info.id, info.isMale ? Protocols.ESex.Male : Protocols.ESex.Female);
+        m_SexImage.sprite = CommonUI.Instance.GetSexSmallSprite(info.isMale ? Protocols.ESex.Male : Protocols.ESex.Female);
         m_SexImage.SetNativeSize();
         m_SexImage.SetNativeSize();
         m_PlayerName.text = info.name;

@@ -49,7 +49,7 @@ public class QuestLogic : LogicModule
             for (int i = 0; i < list.Count; i++)
             {
                 QuestInfoBody qb = m_QuestStatusDic[list[i]];
-                if (qb.Status == (byte)AcceptedQuestStatus.Finished)
+                if (qb.Status == (byte)AcceptedQuestStatus.Submitted)
                 {
                     count++;
                 }
@@ -89,7 +89,7 @@ public class QuestLogic : LogicModule
             QuestTemplateBody tb = GetQuestTemplateByTempId(qib.TemplateId);
             if (tb != null)
             {
-                if (JudgeQuestTemplateBodyType(tb) == type && qib.Status == (byte)AcceptedQuestStatus.Finished)
+                if (JudgeQuestTemplateBodyType(tb) == type && qib.Status == (byte)AcceptedQuestStatus.Submitted)
                 {
                     count++;
                 }
@@ -404,7 +404,7 @@ public class QuestLogic : LogicModule
 
         foreach (KeyValuePair<long, Protocols.Error.ErrorID> kv in rsp.ResultSet)
         {
-            if (kv.Value == Protocols.Error.ErrorID.SUCCESS)
+            if (kv.Value == Protocols.Error.ErrorID.Success)
             {
                 int temlId = ConverQuestIdToTemplateId(kv.Key);
                 submitSuccedList.Add(temlId);
@@ -500,7 +500,7 @@ public class QuestLogic : LogicModule
     private void OnHandleResetQuestRsp(Protocol protocol)
     {
         ResetQuestRsp rsp = protocol.GetBody() as ResetQuestRsp;
-        if (rsp != null && rsp.Result != Protocols.Error.ErrorID.SUCCESS)
+        if (rsp != null && rsp.Result != Protocols.Error.ErrorID.Success)
         {
             CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(rsp.Result.ToString()), string.Empty));
         }
@@ -508,7 +508,7 @@ public class QuestLogic : LogicModule
     private void OnHandleReadQuestRsp(Protocol protocol)
     {
         ReadQuestRsp rsp = protocol.GetBody() as ReadQuestRsp;
-        if (rsp != null && rsp.Result != Protocols.Error.ErrorID.SUCCESS)
+        if (rsp != null && rsp.Result != Protocols.Error.ErrorID.Success)
         {
             CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(rsp.Result.ToString()), string.Empty));
         }
@@ -516,7 +516,7 @@ public class QuestLogic : LogicModule
     private void OnHandleAcceptQuestRsp(Protocol protocol)
     {
         AcceptQuestRsp rsp = protocol.GetBody() as AcceptQuestRsp;
-        if (rsp != null && rsp.Result != Protocols.Error.ErrorID.SUCCESS)
+        if (rsp != null && rsp.Result != Protocols.Error.ErrorID.Success)
         {
             CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(rsp.Result.ToString()), string.Empty));
         }

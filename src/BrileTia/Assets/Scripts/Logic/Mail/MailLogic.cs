@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Protocols;
+using Error = Protocols.Error;
 
 public class MailLogic : LogicModule
 {
@@ -115,7 +116,7 @@ public class MailLogic : LogicModule
         GetRoleMailListRsp msg = protocl.GetBody() as GetRoleMailListRsp;
         if (msg != null)
         {
-            if (msg.error == Error.ErrorID.ERR_SUCCEED)
+            if (msg.error == Error.ErrorID.Success)
             {
                 bool inited = HasInited;
                 SetMailList(msg.mails);
@@ -139,7 +140,7 @@ public class MailLogic : LogicModule
         DeleteMailRsp msg = protocl.GetBody() as DeleteMailRsp;
         if (msg != null)
         {
-            if (msg.error == Error.ErrorID.ERR_SUCCEED)
+            if (msg.error == Error.ErrorID.Success)
             {
                 if (msg.succeededMailItemIds != null)
                 {
@@ -163,7 +164,7 @@ public class MailLogic : LogicModule
         ReadMailRsp msg = protocl.GetBody() as ReadMailRsp;
         if (msg != null)
         {
-            if (msg.error == Error.ErrorID.ERR_SUCCEED)
+            if (msg.error == Error.ErrorID.Success)
             {
                 MarkMailReaded(msg.mailItem.mailItemId);
                 EventManager.BroadcastL2UEvent("L2U_Mail_ReadMailRsp", msg.mailItem, MessengerMode.DONT_REQUIRE_LISTENER);
@@ -181,7 +182,7 @@ public class MailLogic : LogicModule
         DrawMailAttacherRsp msg = protocl.GetBody() as DrawMailAttacherRsp;
         if (msg != null)
         {
-            if (msg.error == Error.ErrorID.ERR_SUCCEED)
+            if (msg.error == Error.ErrorID.Success)
             {
                 List<long> mailItemIdList = msg.mailItemIdList;
                 if (msg.errorMap != null)
@@ -208,7 +209,7 @@ public class MailLogic : LogicModule
 	private void OnHandleSendMailRsp(Protocol protocl)
 	{
 		SendMailRsp msg = protocl.GetBody() as SendMailRsp;
-		if(msg.error == Error.ErrorID.ERR_SUCCEED)
+		if(msg.error == Error.ErrorID.Success)
 		{
 			EventManager.BroadcastL2UEvent("L2U_Mail_SendMailRsp", MessengerMode.DONT_REQUIRE_LISTENER);
 		}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Protocols;
+using Error = Protocols.Error;
 
 	
 
@@ -39,7 +40,7 @@ public class MallLogic : LogicModule
 
         if (packet != null)
         {
-            if (packet.error != Error.ErrorID.ERR_SUCCEED)
+            if (packet.error != Error.ErrorID.Success)
             {
                 CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(packet.error.ToString()),false);
                 return;
@@ -53,7 +54,7 @@ public class MallLogic : LogicModule
     private void OnHandleGetMallAllGoodsList(Protocol netMsg)
     {
         GetAllGoodsListRsp packet = netMsg.GetBody() as GetAllGoodsListRsp;
-        if (packet.error == Error.ErrorID.ERR_SUCCEED)
+        if (packet.error == Error.ErrorID.Success)
         {
             MomoMallData.Instance.AddMallGoods(packet);
         }

@@ -1,5 +1,6 @@
 using System;
 using Protocols;
+using Error = Protocols.Error;
 using UnityEngine;
 
 public class PlayerSettingsLogic : LogicModule
@@ -60,7 +61,7 @@ public class PlayerSettingsLogic : LogicModule
 
         if (packet != null)
         {
-            if (packet.errorCode != Error.ErrorID.ERR_SUCCEED)
+            if (packet.errorCode != Error.ErrorID.Success)
             {
                 // 返回错误信息
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(

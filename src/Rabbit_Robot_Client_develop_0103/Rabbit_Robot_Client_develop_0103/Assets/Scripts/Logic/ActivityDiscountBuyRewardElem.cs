@@ -249,7 +249,7 @@ public class ActivityDiscountBuyRewardElem : MonoBehaviour
                     itemInfo.Count = ((Protocols.GameResourceItem)m_UpgradeRewards[i]).amount;
                 }
 
-                if (m_UpgradeRewards[i].catalog == Protocols.EItemCatalogues.Item)
+                if (m_UpgradeRewards[i].catalog == Protocols.EItemCatalogues.Normal)
                 {
                     Protocols.GameNormalItem item = (Protocols.GameNormalItem)m_UpgradeRewards[i];
                     CommonItemInfo info = new CommonItemInfo() { ItemId = item.ItemId, Count = item.ItemCount, LeftTime = item.ItemDuration };

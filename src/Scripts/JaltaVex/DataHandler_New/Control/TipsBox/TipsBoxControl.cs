@@ -230,7 +230,7 @@ public class TipsBoxControl : MonoBehaviour
 
     #region public method ShowTips
 
-    public void ShowOKTipsBox(TipsBoxContent content, CallBKNoData okCallback, bool forceToShow = false)
+    public void ShowOKTipsBox(TipsBoxContent content, CallBKNoData okCallback = null, bool forceToShow = false)
     {
         if (forceToShow || CanShowView())
         {
@@ -264,7 +264,7 @@ public class TipsBoxControl : MonoBehaviour
         }
     }
 
-    public void ShowYesNoTipsBox(TipsBoxContent content, CallBKNoData yesCallback, CallBKNoData noCallback, bool forceToShow = false)
+    public void ShowYesNoTipsBox(TipsBoxContent content, CallBKNoData yesCallback, CallBKNoData noCallback = null, bool forceToShow = false)
     {
         if (forceToShow || CanShowView())
         {

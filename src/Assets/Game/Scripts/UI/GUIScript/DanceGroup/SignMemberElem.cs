@@ -47,11 +47,11 @@ public class SignMemberElem : MonoBehaviour {
 		m_MemberVip.SetNativeSize();
 		m_MemberVip.gameObject.SetActive(memberInfo.MemberInfo.isVIP);
 		//	性别
-		m_Sex.sprite = CommonUI.Instance.GetSexSmallSprite(memberInfo.MemberInfo.isMale ? Protocols.ESex.ESex_Male : Protocols.ESex.ESex_Female);
+		m_Sex.sprite = CommonUI.Instance.GetSexSmallSprite(memberInfo.MemberInfo.isMale ? Protocols.ESex.Male : Protocols.ESex.Female);
 		m_Sex.SetNativeSize();
 	
 		//show face item
-		m_FaceItem.InitImageItem(memberInfo.MemberInfo.id,memberInfo.MemberInfo.isMale ? Protocols.ESex.ESex_Male : Protocols.ESex.ESex_Female);
+		m_FaceItem.InitImageItem(memberInfo.MemberInfo.id,memberInfo.MemberInfo.isMale ? Protocols.ESex.Male : Protocols.ESex.Female);
 		m_StatusName.text = memberInfo.MemberInfo.statusName;
 		m_JobName.text = MyDanceGroupData.s_MyDanceGroupData.GetDGJobName(memberInfo.MemberInfo.job);
 

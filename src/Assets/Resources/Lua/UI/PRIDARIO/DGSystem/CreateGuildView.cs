@@ -67,7 +67,7 @@ public class CreateGuildView : MonoBehaviour
         {
             CommonUI.Instance.TipsBox.ShowYesNoTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("DG_LackOfCertificate"), string.Empty, null), OnBuy, null, false);
         }
-        else if(error != ErrorID.ERR_SUCCESS)
+        else if(error != ErrorID.Success)
         {
             CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(error.ToString()), string.Empty, null), null, false);
         }
