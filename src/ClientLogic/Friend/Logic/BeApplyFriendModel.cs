@@ -1,0 +1,7 @@
+using Protocols;
+
+public class BeApplyFriendModel
+{
+    public FriendInfo FriendInfo;
+    public int Call;
+}

@@ -1,0 +1,9 @@
+using Protocols;
+
+public class MomoFriendInfo
+{
+    public string momoId;
+    public ESex sex;
+    public string headUrl;
+    public bool isAuthorized;
+}
