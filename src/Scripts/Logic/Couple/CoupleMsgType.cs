@@ -1,0 +1,10 @@
+public enum CoupleMsgType
+{
+    NormalMessage,
+    StartLove,
+    BreakUp,
+    BreakUpMarry,
+    Festival,
+    FinishWish,
+    GetCoupleCloth
+}

@@ -1,0 +1,9 @@
+public enum CoupleState
+{
+    None,
+    InLove,
+    Married,
+    Divorcing,
+    BrokeUp,
+    Divorced
+}
