@@ -387,7 +387,7 @@ public class GuildLogic : LogicModule
     private void OnHandleGetSignInInfoRsp(Protocol protocol)
     {
         GetDGActivitySignInInfoRsp rsp = protocol.GetBody() as GetDGActivitySignInInfoRsp;
-        if (rsp != null && CheckError(rsp.Error))
+        if (rsp != null && rsp.SignInMemberSet != null)
         {
             Data.SetDGSignInInfo(rsp);
             EventManager.BroadcastL2UEvent("L2U_DanceGroup_GetActivitySignInInfoRsp", MessengerMode.DONT_REQUIRE_LISTENER);
@@ -400,9 +400,9 @@ public class GuildLogic : LogicModule
         if (rsp != null && CheckError(rsp.Error))
         {
             Data.UpdateDGSignInBody();
-            if (rsp.RewardList != null)
+            if (rsp.RewardDict != null)
             {
-                Data.SetSignInRewardList(rsp.RewardList);
+                Data.SetSignInRewardList(new List<KeyValuePair<GameResourceTypes, int>>(rsp.RewardDict));
             }
             EventManager.BroadcastL2UEvent("L2U_DanceGroup_SignInActivityRsp", MessengerMode.DONT_REQUIRE_LISTENER);
         }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Protocols;
 using Protocols.Error;
@@ -181,14 +180,13 @@ public class FriendLogic : LogicModule
     public List<NearPlayerInfo> GetNearPlyers(ENearPlayerType type)
     {
         List<NearPlayerInfo> list = new List<NearPlayerInfo>();
-        string typeName = type.ToString();
-        bool bySex = Enum.IsDefined(typeof(ESex), typeName);
         for (int i = 0; i < m_NearPlayers.Count; i++)
         {
             NearPlayerInfo player = m_NearPlayers[i];
             if (player.userInfo == null)
                 continue;
-            if (bySex && ((ESex)player.userInfo.sex).ToString() != typeName)
+            if ((type == ENearPlayerType.Male && (ESex)player.userInfo.sex != ESex.Male)
+                || (type == ENearPlayerType.Female && (ESex)player.userInfo.sex != ESex.Female))
                 continue;
             list.Add(player);
         }

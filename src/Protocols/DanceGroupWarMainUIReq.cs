@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class DanceGroupWarMainUIReq : ProtoBody
+    {
+        [ProtoMember(21)]
+        public int opCode;
+    }
+}

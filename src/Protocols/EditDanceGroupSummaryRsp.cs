@@ -1,0 +1,14 @@
+using Protocols.Error;
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class EditDanceGroupSummaryRsp : ProtoBody
+    {
+        [ProtoMember(21)]
+        public ErrorID Error;
+        [ProtoMember(22)]
+        public string NewContents;
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class GetBlackListRsp : ProtoBody
+    {
+        [ProtoMember(21)]
+        public List<FriendInfo> blackList;
+    }
+}

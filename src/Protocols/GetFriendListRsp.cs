@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class GetFriendListRsp : ProtoBody
+    {
+        [ProtoMember(21)]
+        public List<FriendInfo> friendList;
+    }
+}

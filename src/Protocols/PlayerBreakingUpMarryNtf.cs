@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerBreakingUpMarryNtf : ProtoBody
+    {
+        [ProtoMember(21)]
+        public uint breakUpMarryCountDown;
+    }
+}

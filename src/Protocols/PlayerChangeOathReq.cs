@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerChangeOathReq : ProtoBody
+    {
+        [ProtoMember(21)]
+        public string oath;
+    }
+}

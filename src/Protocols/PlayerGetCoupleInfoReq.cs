@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerGetCoupleInfoReq : ProtoBody
+    {
+        [ProtoMember(21)]
+        public ulong targetPlayerId;
+    }
+}

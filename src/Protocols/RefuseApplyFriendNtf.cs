@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class RefuseApplyFriendNtf : ProtoBody
+    {
+        [ProtoMember(21)]
+        public string targetName;
+    }
+}

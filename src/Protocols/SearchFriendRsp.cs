@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class SearchFriendRsp : ProtoBody
+    {
+        [ProtoMember(21)]
+        public List<FriendInfo> friends;
+    }
+}

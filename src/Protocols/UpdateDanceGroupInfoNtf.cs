@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class UpdateDanceGroupInfoNtf : ProtoBody
+    {
+        [ProtoMember(21)]
+        public DanceGroupOverallInfoBody GroupInfo;
+    }
+}
