@@ -115,6 +115,11 @@ public class GuildLogic : LogicModule
     {
         PlayerGetDanceGroupInfoAppliedListRsp rsp = protocol.GetBody() as PlayerGetDanceGroupInfoAppliedListRsp;
         AppliedGuildView view = Object.FindObjectOfType<AppliedGuildView>();
+        GuildLobbyView lobby = Object.FindObjectOfType<GuildLobbyView>();
+        if (view == null && lobby != null)
+        {
+            view = lobby.transform.root.GetComponentInChildren<AppliedGuildView>(true);
+        }
         if (rsp != null && view != null)
         {
             view.ShowView(rsp.AppliedList ?? new List<DanceGroupInfoApplied>(), rsp.AppliedCount, rsp.AvailableCount);

@@ -281,7 +281,11 @@ public class FriendLogic : LogicModule
         if (ntf == null || ntf.info == null)
             return;
         WrapFriendInfo wrap;
-        if (m_WrapFriends.TryGetValue(ntf.info.id, out wrap) || m_WrapBlacks.TryGetValue(ntf.info.id, out wrap))
+        if (m_WrapBlacks.TryGetValue(ntf.info.id, out wrap))
+        {
+            wrap.friendInfo = ntf.info;
+        }
+        else if (m_WrapFriends.TryGetValue(ntf.info.id, out wrap))
         {
             wrap.friendInfo = ntf.info;
             EventManager.BroadcastL2UEvent<ulong>("L2U_Friend_FriendInfoChangeNtf", ntf.info.id, MessengerMode.DONT_REQUIRE_LISTENER);
