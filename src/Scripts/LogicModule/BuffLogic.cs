@@ -69,11 +69,7 @@ public class BuffLogic : LogicModule
 
     private void BroadcastBuffChanged()
     {
-        EventManager.BroadcastL2UEvent("L2U_PlayerBuffNtf", MessengerMode.DONT_REQUIRE_LISTENER);
-        if (Constants.L2U_EVENT_PlayerBuffNtf != "L2U_PlayerBuffNtf")
-        {
-            EventManager.BroadcastL2UEvent(Constants.L2U_EVENT_PlayerBuffNtf, MessengerMode.DONT_REQUIRE_LISTENER);
-        }
+        EventManager.BroadcastL2UEvent(Constants.L2U_EVENT_PlayerBuffNtf, MessengerMode.DONT_REQUIRE_LISTENER);
     }
 
     private void OnHandlePlayerBuffNtf(Protocol protocol)
