@@ -11,5 +11,7 @@ namespace Protocols
         public ErrorID Error;
         [ProtoMember(22)]
         public List<DanceGroupActivityBriefBaseBody> ActivityList;
+        [ProtoMember(23)]
+        public int DailyExploit;
     }
 }

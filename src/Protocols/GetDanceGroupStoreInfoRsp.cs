@@ -1,4 +1,5 @@
 using Protocols.Error;
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -6,6 +7,10 @@ namespace Protocols
     [ProtoContract]
     public class GetDanceGroupStoreInfoRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public List<DanceGroupStoreItemBody> ItemSet = new List<DanceGroupStoreItemBody>();
+        [ProtoMember(2)]
+        public float VIPDiscount;
         [ProtoMember(21)]
         public ErrorID Error;
     }

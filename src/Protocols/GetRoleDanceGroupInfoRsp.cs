@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,6 +6,10 @@ namespace Protocols
     [ProtoContract]
     public class GetRoleDanceGroupInfoRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public DanceGroupOverallInfoBody GroupInfo;
+        [ProtoMember(2)]
+        public List<EDGJobAuthority> AuthorityList = new List<EDGJobAuthority>();
         [ProtoMember(21)]
         public DGMemberInfo MemberInfo;
         [ProtoMember(22)]

@@ -5,11 +5,13 @@ namespace Protocols
     [ProtoContract]
     public class PlayerAnswerApplyForCoupleReq : ProtoBody
     {
-        [ProtoMember(21)]
-        public EAnswerType answerType;
-        [ProtoMember(22)]
+        [ProtoMember(1)]
         public ulong applyPlayerId;
-        [ProtoMember(23)]
+        [ProtoMember(2)]
+        public EAnswerType answerType;
+        [ProtoMember(3)]
+        public string oath;
+        [ProtoMember(21)]
         public string applyMsg;
     }
 }

@@ -91,6 +91,12 @@ public class GuildLogic : LogicModule
         get { return MyDanceGroupData.s_MyDanceGroupData; }
     }
 
+    private void SetDismissLeftTime(int leftTime)
+    {
+        Data.DismissCount = leftTime;
+        Data.DismissTimeOffset = Time.realtimeSinceStartup;
+    }
+
     private bool CheckError(ErrorID error)
     {
         if (error != ErrorID.Success)
@@ -173,7 +179,7 @@ public class GuildLogic : LogicModule
         {
             Data.SetMyDGMemberInfo(rsp.MemberInfo);
         }
-        Data.DismissCount = rsp.DismissLeftTime;
+        SetDismissLeftTime(rsp.DismissLeftTime);
         if (!Data.m_IsInDanceGroup)
         {
             UIManager.ShowUISync(EWndID.UI_MyGuild, null, GlobalFunc.GetCurSceneWndID());
@@ -308,7 +314,7 @@ public class GuildLogic : LogicModule
         PlayerDismissDanceGroupRsp rsp = protocol.GetBody() as PlayerDismissDanceGroupRsp;
         if (rsp != null && CheckError(rsp.Error))
         {
-            Data.DismissCount = rsp.LeftTime;
+            SetDismissLeftTime(rsp.LeftTime);
             EventManager.BroadcastL2UEvent<int>("L2U_DanceGroup_PlayerDismissDanceGroupRsp", rsp.LeftTime, MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
@@ -318,7 +324,7 @@ public class GuildLogic : LogicModule
         DismissDanceGroupCountDownNtf ntf = protocol.GetBody() as DismissDanceGroupCountDownNtf;
         if (ntf != null)
         {
-            Data.DismissCount = ntf.LeftTime;
+            SetDismissLeftTime(ntf.LeftTime);
             EventManager.BroadcastL2UEvent<int>("L2U_DanceGroup_DismissDanceGroupCountDownNtf", ntf.LeftTime, MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
@@ -328,14 +334,14 @@ public class GuildLogic : LogicModule
         PlayerCancelDismissDanceGroupRsp rsp = protocol.GetBody() as PlayerCancelDismissDanceGroupRsp;
         if (rsp != null && CheckError(rsp.Error))
         {
-            Data.DismissCount = 0;
+            SetDismissLeftTime(0);
             EventManager.BroadcastL2UEvent("L2U_DanceGroup_PlayerCancelDismissDanceGroupRsp", MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
 
     private void OnHandleCancelDismissCountDownNtf(Protocol protocol)
     {
-        Data.DismissCount = 0;
+        SetDismissLeftTime(0);
         EventManager.BroadcastL2UEvent("L2u_DanceGroup_CancelDismissDanceGroupNtf", MessengerMode.DONT_REQUIRE_LISTENER);
     }
 
@@ -385,6 +391,7 @@ public class GuildLogic : LogicModule
         if (rsp != null && CheckError(rsp.Error))
         {
             Data.SetActivityListInfo(rsp.ActivityList);
+            Data.DailyExploit = rsp.DailyExploit;
             EventManager.BroadcastL2UEvent("L2U_DanceGroup_GetActivityInfoRsp", MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
@@ -585,6 +592,7 @@ public class GuildLogic : LogicModule
         if (ntf != null)
         {
             Data.CommonConfig = ntf;
+            Data.RequiredItemId = ntf.RequiredItemId;
         }
     }
 
