@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class AddFriendNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public FriendInfo info;
     }
 }

@@ -5,5 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class BeApplyAddFriendNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public FriendInfo applyInfo;
+        [ProtoMember(2)]
+        public int call;
     }
 }

@@ -1,3 +1,4 @@
+using Protocols.Error;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,11 @@ namespace Protocols
     [ProtoContract]
     public class DoodleDGActivityDoodleRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID Error;
+        [ProtoMember(2)]
+        public EDGActivityDoodleBrushTypes BrushType;
+        [ProtoMember(3)]
+        public DGActivityDoodleInfoBody DoodleInfo;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class FriendInfoChangeNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public FriendInfo info;
     }
 }

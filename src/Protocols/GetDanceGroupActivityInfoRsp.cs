@@ -1,3 +1,5 @@
+using Protocols.Error;
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +7,11 @@ namespace Protocols
     [ProtoContract]
     public class GetDanceGroupActivityInfoRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID Error;
+        [ProtoMember(2)]
+        public List<DanceGroupActivityBriefBaseBody> ActivityList;
+        [ProtoMember(3)]
+        public int DailyExploit;
     }
 }

@@ -10,5 +10,7 @@ namespace Protocols
         public List<DanceGroupStoreItemBody> ItemSet = new List<DanceGroupStoreItemBody>();
         [ProtoMember(2)]
         public float VIPDiscount;
+        [ProtoMember(3)]
+        public ErrorID Error;
     }
 }

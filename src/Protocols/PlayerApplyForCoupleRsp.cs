@@ -1,3 +1,4 @@
+using Protocols.Error;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerApplyForCoupleRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID errorCode;
     }
 }

@@ -1,3 +1,4 @@
+using Protocols.Error;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,9 @@ namespace Protocols
     [ProtoContract]
     public class PlayerChangeOathRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID errorCode;
+        [ProtoMember(2)]
+        public string oath;
     }
 }

@@ -47,5 +47,7 @@ namespace Protocols
         public string femaleName;
         [ProtoMember(20)]
         public PlayerAttrClientNtf feMaleAttr;
+        [ProtoMember(21)]
+        public ErrorID errorCode;
     }
 }

@@ -1,3 +1,5 @@
+using Protocols.Error;
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +7,9 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetDanceGroupRecordListRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID Error;
+        [ProtoMember(2)]
+        public List<DanceGroupRecordBody> RecordList;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class RefuseApplyFriendNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public string targetName;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class RemoveFriendNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public ulong playerId;
     }
 }

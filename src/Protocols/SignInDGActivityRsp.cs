@@ -1,3 +1,5 @@
+using Protocols.Error;
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +7,9 @@ namespace Protocols
     [ProtoContract]
     public class SignInDGActivityRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID Error;
+        [ProtoMember(2)]
+        public Dictionary<GameResourceTypes, int> RewardDict;
     }
 }
