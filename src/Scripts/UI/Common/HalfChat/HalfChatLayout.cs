@@ -1,0 +1,120 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HalfChatLayout : MonoBehaviour
+{
+    [SerializeField]
+    private RectTransform m_Container;
+    [SerializeField]
+    private RectTransform m_UnActiveRoot;
+    [SerializeField]
+    private ScrollRect m_ScrollRect;
+    [SerializeField]
+    private ChatElemBase m_ChatElemPrefab;
+    [SerializeField]
+    private ChatElemBase m_SystemChatElemPrefab;
+    [SerializeField]
+    private VoiceItem m_VoiceItemPrefab;
+    [SerializeField]
+    private float m_LineMaxWidth = 500f;
+
+    private ChatElemPool m_ChatElemPool;
+    private List<GameObject> m_Items = new List<GameObject>();
+
+    public int ItemMaxCount { get; set; }
+    public bool IsPrivateChat { get; set; }
+
+    private ChatElemPool ChatElemPool
+    {
+        get
+        {
+            if (m_ChatElemPool == null)
+            {
+                m_ChatElemPool = new ChatElemPool();
+                m_ChatElemPool.UnActiveRoot = m_UnActiveRoot;
+            }
+            return m_ChatElemPool;
+        }
+    }
+
+    public void HandleChatNtf(ChatInfo info)
+    {
+        AddChatItem(info);
+        m_ScrollRect.verticalNormalizedPosition = 0;
+    }
+
+    public void RefreshChatNtf(List<ChatInfo> infos)
+    {
+        ClearItems();
+        if (infos != null)
+        {
+            for (int i = Mathf.Max(0, infos.Count - ItemMaxCount); i < infos.Count; i++)
+            {
+                AddChatItem(infos[i]);
+            }
+        }
+        m_ScrollRect.verticalNormalizedPosition = 0;
+    }
+
+    public IEnumerator RefreshChatNtf_Async(List<ChatInfo> infos)
+    {
+        ClearItems();
+        if (infos != null)
+        {
+            for (int i = Mathf.Max(0, infos.Count - ItemMaxCount); i < infos.Count; i++)
+            {
+                AddChatItem(infos[i]);
+                yield return null;
+            }
+        }
+        m_ScrollRect.verticalNormalizedPosition = 0;
+    }
+
+    private void ClearItems()
+    {
+        for (int i = 0; i < m_Items.Count; i++)
+        {
+            ChatElemPool.RecoverChatItem(m_Items[i]);
+        }
+        m_Items.Clear();
+    }
+
+    private void AddChatItem(ChatInfo info)
+    {
+        ChatElemBase prefab = info.IsSystem ? m_SystemChatElemPrefab : m_ChatElemPrefab;
+        ChatElemBase elem = ChatElemPool.CreateChatElemByType(prefab.ChatElemType, prefab.gameObject);
+        GameObject go = elem.gameObject;
+        go.transform.SetParent(m_Container);
+        go.transform.localScale = Vector3.one;
+        go.transform.localPosition = Vector3.zero;
+        go.transform.SetAsLastSibling();
+        elem.RefreshUI(info, m_LineMaxWidth, m_LineMaxWidth);
+
+        VoiceItem voiceItem = go.GetComponentInChildren<VoiceItem>();
+        if (info.IsVoice)
+        {
+            if (voiceItem == null)
+            {
+                voiceItem = Instantiate(m_VoiceItemPrefab.gameObject).GetComponent<VoiceItem>();
+                voiceItem.transform.SetParent(go.transform);
+                voiceItem.transform.localScale = Vector3.one;
+            }
+            voiceItem.gameObject.SetActive(true);
+            voiceItem.RefreshUI(info, m_LineMaxWidth);
+            voiceItem.Unread = IsPrivateChat && !ChatLogic.Instance.JudgeVoiceReaded(info.PlayerChatReq.voiceUrl);
+        }
+        else if (voiceItem != null)
+        {
+            voiceItem.gameObject.SetActive(false);
+        }
+
+        m_Items.Add(go);
+        while (m_Items.Count > ItemMaxCount)
+        {
+            ChatElemPool.RecoverChatItem(m_Items[0]);
+            m_Items.RemoveAt(0);
+        }
+    }
+}
