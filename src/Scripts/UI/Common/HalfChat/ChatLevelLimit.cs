@@ -4,15 +4,15 @@ public static class ChatLevelLimit
 {
     public static bool ChatLevelLimitByChannel(EChatChannel channel, ulong targetId = 0)
     {
-        return JudgeLevel(channel, targetId, ServerSetting.ChatSetting.chatLevelLimit, "Chat_LevelLimit");
+        return JudgeLevel(channel, targetId, ServerSetting.ChatSetting.chatLevelLimit, "Chat is open at level ");
     }
 
     public static bool VoiceChatLevelLimitByChannel(EChatChannel channel, ulong targetId = 0)
     {
-        return JudgeLevel(channel, targetId, ServerSetting.ChatSetting.voiceChatLevelLimit, "Chat_VoiceLevelLimit");
+        return JudgeLevel(channel, targetId, ServerSetting.ChatSetting.voiceChatLevelLimit, "Voice chat is open at level ");
     }
 
-    private static bool JudgeLevel(EChatChannel channel, ulong targetId, int limitLevel, string tipKey)
+    private static bool JudgeLevel(EChatChannel channel, ulong targetId, int limitLevel, string tipHead)
     {
         if (channel == EChatChannel.Private && FriendLogic.Instance.GetRelationById(targetId) == ERelationType.Friend)
         {
@@ -20,7 +20,7 @@ public static class ChatLevelLimit
         }
         if (GamePlayer.MainPlayer.PlayerAttr.AttrData.Level < limitLevel)
         {
-            CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(tipKey, limitLevel.ToString()));
+            CommonUI.Instance.BubbleTips.Push(tipHead + limitLevel);
             return false;
         }
         return true;
