@@ -42,12 +42,7 @@ public class DanceGroupDoodle : MonoBehaviour
 
     public void FinishDrawDoodle(EDGActivityDoodleBrushTypes type)
     {
-        int index = (int)type - 1;
-        if (index >= 0 && index < m_BrushBtns.Length)
-        {
-            m_BrushBtns[index].transform.SetAsLastSibling();
-        }
-        CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent("DG_DoodleSuccess"));
+        CommonUI.Instance.BubbleTips.Push("Doodled with the " + type + " brush");
     }
 
     public void OnClickGetReward()
