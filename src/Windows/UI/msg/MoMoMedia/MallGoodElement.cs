@@ -33,7 +33,7 @@ public class MallGoodElement : CommonItemBase
         m_NameText.text = ItemStaticData != null ? ItemStaticData.Name : string.Empty;
         bool isDiscount = MomoMallData.Instance.IsDiscount(good);
         int price = good.listTimerOrCountData.Count > 0 ? good.listTimerOrCountData[0].price : 0;
-        m_PriceText.text = (isDiscount ? price * good.Discount : price).ToString();
+        m_PriceText.text = (isDiscount ? (int)System.Math.Ceiling(price * good.Discount / 100m) : price).ToString();
         m_DiscountTag.SetActive(isDiscount);
         m_NoSellTag.SetActive(good.IsNoSell);
         m_BuyBtn.gameObject.SetActive(!good.IsNoSell);
