@@ -22,13 +22,9 @@ public class TeamRankItem : MonoBehaviour
         {
             totalMark += playerInfos[i].mark;
             WaitRoomPlayerInfo player = WaitRoomLogic.waitRoomlogic.GetPlayerById(playerInfos[i].id);
-            if (player != null)
+            if (player != null && player.PlayerInfo != null)
             {
-                PlayerAttrClientNtf attrs = player.PlayerInfo.attrs;
-                attrs.Decode();
-                PlayerAttrData attrData = new PlayerAttrData();
-                attrData.Merge(attrs.AttrsDict);
-                members.Append(i > 0 ? "\n" : string.Empty).Append(attrData.Name);
+                members.Append(i > 0 ? "\n" : string.Empty).Append(player.PlayerInfo.playerName);
             }
         }
         m_TeamNameText.text = teamInfo.teamId.ToString();
