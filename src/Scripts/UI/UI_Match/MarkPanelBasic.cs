@@ -12,8 +12,7 @@ public class MarkPanelBasic : MonoBehaviour
 
     public void RefreshBasicMark(List<SyncRoundMarkNtf> roundMarks)
     {
-        List<SyncRoundMarkNtf> marks = new List<SyncRoundMarkNtf>(roundMarks);
-        marks.Sort((a, b) => b.mark.CompareTo(a.mark));
+        List<SyncRoundMarkNtf> marks = roundMarks;
         for (int i = 0; i < m_NameTexts.Length; i++)
         {
             bool show = i < marks.Count;
@@ -23,7 +22,7 @@ public class MarkPanelBasic : MonoBehaviour
             {
                 WaitRoomPlayerInfo player = WaitRoomLogic.waitRoomlogic.GetPlayerById(marks[i].id);
                 m_NameTexts[i].text = player != null && player.PlayerInfo != null ? player.PlayerInfo.playerName : string.Empty;
-                m_MarkTexts[i].text = marks[i].mark.ToString();
+                m_MarkTexts[i].text = marks[i].totalMark.ToString();
             }
         }
     }
