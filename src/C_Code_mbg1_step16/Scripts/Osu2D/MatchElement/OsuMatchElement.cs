@@ -48,6 +48,11 @@ public class OsuMatchElement : MonoBehaviour
         get { return m_OsuOperator; }
     }
 
+    private bool IsJudging
+    {
+        get { return null != m_OsuControl || NoviceTeachLogic.Instance.CurrentStep == ENoviceTeachStep.OsuPractice; }
+    }
+
     protected virtual float ElapsedTime
     {
         get { return Time.time - m_fOpenTime; }
@@ -146,12 +151,15 @@ public class OsuMatchElement : MonoBehaviour
         }
     }
 
-    // one click, multi click and one slide elements: each click judged against its circle
     public void OnClickBall(BaseEventData eventData)
     {
-        if (!m_bOpen)
+        if (!IsJudging)
         {
             HandleElemBeat(EMatchBeatRank.Perfect, EMatchBeatRank.Perfect);
+            return;
+        }
+        if (!m_bOpen)
+        {
             return;
         }
         float fElapsed = ElapsedTime - GetClickOffset(m_nClickStep);
@@ -164,7 +172,7 @@ public class OsuMatchElement : MonoBehaviour
 
     protected virtual void OnDoUpdate()
     {
-        if (ElapsedTime - GetClickOffset(m_nClickStep) > OsuMatchOperator.CircleTime + OsuMatchOperator.BadTime)
+        if (IsJudging && ElapsedTime - GetClickOffset(m_nClickStep) > OsuMatchOperator.CircleTime + OsuMatchOperator.BadTime)
         {
             FinishClickStep(EMatchBeatRank.Miss);
         }
