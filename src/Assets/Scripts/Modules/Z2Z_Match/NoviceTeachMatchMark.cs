@@ -1,0 +1,7 @@
+public class NoviceTeachMatchMark : MatchMarkBase
+{
+    public void HandleBeatRank(EMatchBeatRank eBeatRank)
+    {
+        CollectBeatRank(eBeatRank);
+    }
+}
