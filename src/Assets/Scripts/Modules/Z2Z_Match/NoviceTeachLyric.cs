@@ -1,0 +1,335 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public class NoviceTeachLyric : NoviceTeachMatchBase
+{
+    private const int c_SlotCount = 16;
+    private const float c_JudgeWindow = 0.2f;
+
+    [SerializeField]
+    private RectTransform m_LeftBtn;
+    [SerializeField]
+    private RectTransform m_RightBtn;
+    [SerializeField]
+    private RectTransform m_OperatorArea;
+    [SerializeField]
+    private RectTransform m_NoteRoot;
+    [SerializeField]
+    private Text m_NotePrefab;
+    [SerializeField]
+    private float m_SlotWidth = 40f;
+    [SerializeField]
+    private float m_SlotTime = 0.25f;
+    [SerializeField]
+    private Text m_RankText;
+
+    private NoviceTeachMatchStage m_MatchStage = new NoviceTeachMatchStage();
+    private NoviceTeachMatchMark m_MatchMark = new NoviceTeachMatchMark();
+    private List<Text> m_Notes = new List<Text>();
+
+    private string m_Operator = string.Empty;
+    private bool m_bShowing = false;
+    private bool m_bPaused = false;
+    private float m_fCursor = 0f;
+    private int m_nNextSlot = 0;
+    private int m_nPauseSlot = -1;
+    private int m_nPressSlot = -1;
+    private bool m_bLeftDown = false;
+    private bool m_bRightDown = false;
+    private bool m_bLeftClicked = false;
+    private bool m_bRightClicked = false;
+
+    private List<float> m_PracticeNoteTimes = new List<float>();
+    private List<char> m_PracticeNotes = new List<char>();
+
+    protected override MatchStageBase MatchStageDetail
+    {
+        get { return m_MatchStage; }
+    }
+
+    protected override MatchMarkBase MatchMarkData
+    {
+        get { return m_MatchMark; }
+    }
+
+    public RectTransform LeftBtn
+    {
+        get { return m_LeftBtn; }
+    }
+
+    public RectTransform RightBtn
+    {
+        get { return m_RightBtn; }
+    }
+
+    public void SetOperatorAreaPos(Vector2 pos)
+    {
+        m_OperatorArea.anchoredPosition = pos;
+    }
+
+    public void OnlyShowLyricOperator(string strOperator, bool bShowNotes)
+    {
+        m_Operator = strOperator;
+        m_bShowing = true;
+        m_bPaused = false;
+        m_fCursor = 0f;
+        m_nNextSlot = 0;
+        m_nPauseSlot = -1;
+        m_nPressSlot = -1;
+        int count = 0;
+        for (int i = 0; i < strOperator.Length; i++)
+        {
+            if (strOperator[i] == '0')
+            {
+                continue;
+            }
+            if (count >= m_Notes.Count)
+            {
+                Text note = Instantiate(m_NotePrefab.gameObject).GetComponent<Text>();
+                note.transform.SetParent(m_NoteRoot);
+                note.transform.localScale = Vector3.one;
+                m_Notes.Add(note);
+            }
+            m_Notes[count].text = strOperator[i].ToString();
+            m_Notes[count].transform.localPosition = new Vector3(i * m_SlotWidth, 0f, 0f);
+            m_Notes[count].gameObject.SetActive(bShowNotes || count == 0);
+            count++;
+        }
+        for (int i = count; i < m_Notes.Count; i++)
+        {
+            m_Notes[i].gameObject.SetActive(false);
+        }
+        m_NoteRoot.localPosition = Vector3.zero;
+    }
+
+    public void OnLeftDown(BaseEventData data)
+    {
+        m_bLeftDown = true;
+        m_bLeftClicked = true;
+        OnInputDown();
+    }
+
+    public void OnLeftUp(BaseEventData data)
+    {
+        m_bLeftDown = false;
+        OnInputUp();
+    }
+
+    public void OnRightDown(BaseEventData data)
+    {
+        m_bRightDown = true;
+        m_bRightClicked = true;
+        OnInputDown();
+    }
+
+    public void OnRightUp(BaseEventData data)
+    {
+        m_bRightDown = false;
+        OnInputUp();
+    }
+
+    private bool IsNoteInput(char note, bool bHeld)
+    {
+        bool left = bHeld ? m_bLeftDown : m_bLeftClicked;
+        bool right = bHeld ? m_bRightDown : m_bRightClicked;
+        switch (note)
+        {
+            case '1':
+            case '4':
+                return left;
+            case '2':
+            case '5':
+                return right;
+            case '3':
+            case '6':
+                return left && right;
+        }
+        return false;
+    }
+
+    private static bool IsPressNote(char note)
+    {
+        return note == '4' || note == '5' || note == '6';
+    }
+
+    private void OnInputDown()
+    {
+        if (NoviceTeachLogic.Instance.CurrentStep == ENoviceTeachStep.LyricPractice)
+        {
+            JudgePracticeInput();
+            return;
+        }
+        if (!m_bPaused || m_nPauseSlot < 0)
+        {
+            return;
+        }
+        char note = m_Operator[m_nPauseSlot];
+        if (IsNoteInput(note, IsPressNote(note)))
+        {
+            m_bPaused = false;
+            if (IsPressNote(note))
+            {
+                m_nPressSlot = m_nPauseSlot;
+            }
+            else
+            {
+                NoviceTeachLogic.Instance.NextStep();
+            }
+            m_nPauseSlot = -1;
+        }
+    }
+
+    private void OnInputUp()
+    {
+        if (m_nPressSlot >= 0 && !IsNoteInput(m_Operator[m_nPressSlot], true))
+        {
+            m_nPressSlot = -1;
+            NoviceTeachLogic.Instance.NextStep(ENoviceTeachStep.LyricFailOnePressDialog3);
+        }
+    }
+
+    protected override void OnTemporaryUpdate()
+    {
+        CheckKeyboard();
+        if (!m_bShowing || m_bPaused)
+        {
+            return;
+        }
+        m_fCursor += Time.deltaTime / m_SlotTime;
+        m_NoteRoot.localPosition = new Vector3(-m_fCursor * m_SlotWidth, 0f, 0f);
+        while (m_nNextSlot < m_Operator.Length && m_fCursor >= m_nNextSlot)
+        {
+            int slot = m_nNextSlot++;
+            char note = m_Operator[slot];
+            if (note == '0')
+            {
+                continue;
+            }
+            string nextStep = ((ENoviceTeachStep)(NoviceTeachLogic.Instance.CurrentStep + 1)).ToString();
+            if (note == '9')
+            {
+                if (m_nPressSlot >= 0)
+                {
+                    m_nPressSlot = -1;
+                    if (NoviceTeachLogic.Instance.CurrentStep == ENoviceTeachStep.LyricMixPressReachP)
+                    {
+                        NoviceTeachLogic.Instance.NextStep(ENoviceTeachStep.LyricGoodMixPressDialog4);
+                    }
+                    else
+                    {
+                        NoviceTeachLogic.Instance.NextStep();
+                    }
+                }
+            }
+            else if (nextStep.Contains("ReachP"))
+            {
+                m_bLeftClicked = false;
+                m_bRightClicked = false;
+                m_bPaused = true;
+                m_nPauseSlot = slot;
+                NoviceTeachLogic.Instance.NextStep();
+                return;
+            }
+            else if (!IsPressNote(note) && NoviceTeachLogic.Instance.CurrentStep.ToString().StartsWith("LyricUpdate"))
+            {
+                NoviceTeachLogic.Instance.NextStep();
+            }
+        }
+        if (m_fCursor >= c_SlotCount)
+        {
+            m_bShowing = false;
+            string curStep = NoviceTeachLogic.Instance.CurrentStep.ToString();
+            if (curStep.StartsWith("LyricUpdate") || curStep.EndsWith("End"))
+            {
+                NoviceTeachLogic.Instance.NextStep();
+            }
+        }
+    }
+
+    protected override void OnPrepareMatch()
+    {
+        m_bShowing = false;
+        m_PracticeNoteTimes.Clear();
+        m_PracticeNotes.Clear();
+        float fRoundTime = 120f * m_MatchStage.BeatD / m_MatchStage.BPM;
+        for (int i = 0; i < m_MatchStage.SectionLines.Count; i++)
+        {
+            string[] round = m_MatchStage.SectionLines[i].Split(':');
+            if (round.Length < 2)
+            {
+                continue;
+            }
+            int roundNum = int.Parse(round[0]);
+            string notes = round[1];
+            for (int k = 0; k < notes.Length; k++)
+            {
+                if (notes[k] != '0' && notes[k] != '9')
+                {
+                    m_PracticeNoteTimes.Add(m_MatchStage.Offset + (roundNum - 1) * fRoundTime + k * fRoundTime / notes.Length);
+                    m_PracticeNotes.Add(notes[k]);
+                }
+            }
+        }
+    }
+
+    protected override void OnDoUpdate()
+    {
+        while (m_PracticeNoteTimes.Count > 0 && CurrentTime > m_PracticeNoteTimes[0] + c_JudgeWindow)
+        {
+            m_PracticeNoteTimes.RemoveAt(0);
+            m_PracticeNotes.RemoveAt(0);
+            ShowRank(EMatchBeatRank.Miss);
+        }
+    }
+
+    private void JudgePracticeInput()
+    {
+        if (m_PracticeNoteTimes.Count == 0)
+        {
+            return;
+        }
+        float fOffset = Mathf.Abs(CurrentTime - m_PracticeNoteTimes[0]);
+        if (fOffset > c_JudgeWindow || !IsNoteInput(m_PracticeNotes[0], false))
+        {
+            return;
+        }
+        float fRatio = fOffset / c_JudgeWindow;
+        EMatchBeatRank eRank = fRatio <= 0.1f ? EMatchBeatRank.Perfect : fRatio <= 0.3f ? EMatchBeatRank.Great : fRatio <= 0.6f ? EMatchBeatRank.Good : EMatchBeatRank.Bad;
+        m_PracticeNoteTimes.RemoveAt(0);
+        m_PracticeNotes.RemoveAt(0);
+        m_bLeftClicked = false;
+        m_bRightClicked = false;
+        ShowRank(eRank);
+    }
+
+    private void ShowRank(EMatchBeatRank eRank)
+    {
+        m_MatchMark.HandleBeatRank(eRank);
+        m_RankText.text = eRank.ToString();
+        m_RankText.gameObject.SetActive(true);
+        UpdatePlayerAni(eRank == EMatchBeatRank.Miss ? EMatchBeatRank.Normal : eRank);
+        UpdateMarkInfo();
+    }
+
+    private void CheckKeyboard()
+    {
+        if (Input.GetKeyDown(KeyCode.LeftArrow))
+        {
+            OnLeftDown(null);
+        }
+        if (Input.GetKeyUp(KeyCode.LeftArrow))
+        {
+            OnLeftUp(null);
+        }
+        if (Input.GetKeyDown(KeyCode.RightArrow))
+        {
+            OnRightDown(null);
+        }
+        if (Input.GetKeyUp(KeyCode.RightArrow))
+        {
+            OnRightUp(null);
+        }
+    }
+}
