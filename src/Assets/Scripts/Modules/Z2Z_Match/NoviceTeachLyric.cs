@@ -192,7 +192,6 @@ public class NoviceTeachLyric : NoviceTeachMatchBase
 
     protected override void OnTemporaryUpdate()
     {
-        CheckKeyboard();
         if (!m_bShowing || m_bPaused)
         {
             return;
@@ -311,25 +310,5 @@ public class NoviceTeachLyric : NoviceTeachMatchBase
         m_RankText.gameObject.SetActive(true);
         UpdatePlayerAni(eRank == EMatchBeatRank.Miss ? EMatchBeatRank.Normal : eRank);
         UpdateMarkInfo();
-    }
-
-    private void CheckKeyboard()
-    {
-        if (Input.GetKeyDown(KeyCode.LeftArrow))
-        {
-            OnLeftDown(null);
-        }
-        if (Input.GetKeyUp(KeyCode.LeftArrow))
-        {
-            OnLeftUp(null);
-        }
-        if (Input.GetKeyDown(KeyCode.RightArrow))
-        {
-            OnRightDown(null);
-        }
-        if (Input.GetKeyUp(KeyCode.RightArrow))
-        {
-            OnRightUp(null);
-        }
     }
 }
