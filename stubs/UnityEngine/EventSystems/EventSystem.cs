@@ -26,8 +26,6 @@ namespace UnityEngine.EventSystems
 
         public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
 
-        public bool IsPointerOverGameObject() => false;
-
         protected override void OnEnable()
         {
             if (s_Current == null)
@@ -80,16 +78,8 @@ namespace UnityEngine.EventSystems
 
         public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
-        public bool eligibleForClick { get; set; }
-        public int pointerId { get; set; } = -1;
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public float clickTime { get; set; }
-        public int clickCount { get; set; }
-        public bool dragging { get; set; }
         public InputButton button { get; set; }
     }
 

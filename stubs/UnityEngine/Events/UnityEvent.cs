@@ -14,8 +14,6 @@ namespace UnityEngine.Events
 
         public void RemoveAllListeners() { m_Calls.Clear(); }
 
-        public int GetPersistentEventCount() => 0;
-
         protected void Add(Delegate call) { m_Calls.Add(call); }
         protected void Remove(Delegate call) { m_Calls.Remove(call); }
 

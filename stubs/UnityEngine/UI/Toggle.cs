@@ -22,7 +22,6 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_IsOn;
         [SerializeField] private ToggleEvent m_OnValueChanged = new ToggleEvent();
         public Graphic graphic;
-        public ToggleTransition toggleTransition = ToggleTransition.Fade;
 
         public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
@@ -134,8 +133,6 @@ namespace UnityEngine.UI
         }
 
         public bool AnyTogglesOn() => m_Toggles.Exists(t => t.isOn);
-
-        public IEnumerable<Toggle> ActiveToggles() => m_Toggles.FindAll(t => t.isOn);
 
         public void SetAllTogglesOff()
         {

@@ -29,8 +29,6 @@ namespace UnityEngine
     {
         public float length { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
-        public float frameRate { get; set; } = 30f;
-        public bool legacy { get; set; } = true;
     }
 
     public sealed class AnimationState
@@ -43,7 +41,6 @@ namespace UnityEngine
         public float weight { get; set; }
         public float time { get; set; }
         public float speed { get; set; } = 1f;
-        public float normalizedTime { get; set; }
         public float length => clip != null ? clip.length : 0f;
         public int layer { get; set; }
         public WrapMode wrapMode { get; set; }
@@ -55,7 +52,6 @@ namespace UnityEngine
         private string m_Playing;
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
         public bool isPlaying => m_Playing != null;
 
@@ -76,7 +72,6 @@ namespace UnityEngine
         public void RemoveClip(string clipName) { m_States.Remove(clipName); }
         public void RemoveClip(AnimationClip clip) { }
         public AnimationClip GetClip(string name) => this[name]?.clip;
-        public int GetClipCount() => m_States.Count;
         public bool IsPlaying(string name) => m_Playing == name;
         public bool Play() => Play(clip != null ? clip.name : null);
         public bool Play(PlayMode mode) => Play();
@@ -95,13 +90,9 @@ namespace UnityEngine
         public void CrossFade(string animation) { Play(animation); }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
         public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation); }
-        public AnimationState PlayQueued(string animation) { Play(animation); return this[animation]; }
-        public AnimationState PlayQueued(string animation, QueueMode queue) { Play(animation); return this[animation]; }
         public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { Play(animation); return this[animation]; }
-        public void Blend(string animation, float targetWeight, float fadeLength) { }
         public void Stop() { m_Playing = null; }
         public void Stop(string name) { if (m_Playing == name) m_Playing = null; }
-        public void Sample() { }
         public IEnumerator GetEnumerator() => new List<AnimationState>(m_States.Values).GetEnumerator();
     }
 
@@ -111,10 +102,6 @@ namespace UnityEngine
 
         public void Play(string stateName) { }
         public void Play(string stateName, int layer) { }
-        public void SetTrigger(string name) { }
-        public void SetBool(string name, bool value) { }
-        public void SetInteger(string name, int value) { }
-        public void SetFloat(string name, float value) { }
     }
 
     public enum AudioType
@@ -135,8 +122,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
-        public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
         public bool isPlaying => m_Playing;
 
@@ -145,7 +130,5 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
         public void Stop() { m_Playing = false; }
-        public void Pause() { m_Playing = false; }
-        public void UnPause() { m_Playing = clip != null; }
     }
 }

@@ -10,9 +10,7 @@ namespace UnityEngine
         private static string s_StreamingAssetsPath;
 
         public static RuntimePlatform platform { get; set; } = OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static string loadedLevelName => SceneManagement.SceneManager.s_ActiveScene;
 
         public static string dataPath
         {
@@ -37,10 +35,6 @@ namespace UnityEngine
             set { s_StreamingAssetsPath = value; }
         }
 
-        public static void Quit() { UnityHost.QuitRequested = true; }
-        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-        public static void LoadLevel(string name) { UnityHost.LoadScene(name, false, false); }
-        public static void LoadLevelAdditive(string name) { UnityHost.LoadScene(name, true, false); }
         public static AsyncOperation LoadLevelAsync(string name) => UnityHost.LoadScene(name, false, true);
         public static AsyncOperation LoadLevelAdditiveAsync(string name) => UnityHost.LoadScene(name, true, true);
     }

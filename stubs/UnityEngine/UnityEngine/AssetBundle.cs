@@ -14,9 +14,6 @@ namespace UnityEngine
 
         public Object Load(string name) => Placeholders.Asset(name, null, this.name);
         public Object Load(string name, Type type) => Placeholders.Asset(name, type);
-        public Object LoadAsset(string name) => Load(name);
-        public Object LoadAsset(string name, Type type) => Placeholders.Asset(name, type);
-        public T LoadAsset<T>(string name) where T : Object => (T)Placeholders.Asset(name, typeof(T));
         public Object[] LoadAll() => new[] { mainAsset };
         public Object[] LoadAll(Type type) => new[] { Placeholders.Asset(name, type) };
         public bool Contains(string name) => true;

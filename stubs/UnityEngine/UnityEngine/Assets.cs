@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     public class Texture2D : Texture
@@ -34,14 +32,10 @@ namespace UnityEngine
         }
 
         public byte[] EncodeToPNG() => m_Data ?? new byte[0];
-        public byte[] EncodeToJPG() => m_Data ?? new byte[0];
-        public byte[] EncodeToJPG(int quality) => EncodeToJPG();
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
         public void Apply() { }
         public void Apply(bool updateMipmaps) { }
-        public Color GetPixel(int x, int y) => Color.clear;
-        public void SetPixel(int x, int y, Color color) { }
     }
 
     public class RenderTexture : Texture
@@ -55,17 +49,14 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
-        public int antiAliasing { get; set; } = 1;
 
         public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture(width, height, depthBuffer);
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) => new RenderTexture(width, height, depthBuffer, format);
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite) => new RenderTexture(width, height, depthBuffer, format);
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format, RenderTextureReadWrite readWrite, int antiAliasing) => new RenderTexture(width, height, depthBuffer, format);
-        public static void ReleaseTemporary(RenderTexture temp) { }
         public bool Create() => true;
         public void Release() { }
-        public bool IsCreated() => true;
     }
 
     public class Material : Object
@@ -78,14 +69,11 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
         public Color color { get; set; } = Color.white;
-        public int renderQueue { get; set; }
 
         public void SetTexture(string name, Texture value) { }
         public Texture GetTexture(string name) => mainTexture;
         public void SetColor(string name, Color value) { }
         public void SetFloat(string name, float value) { }
-        public float GetFloat(string name) => 0f;
-        public bool HasProperty(string name) => false;
     }
 
     public sealed class Shader : Object
@@ -132,18 +120,5 @@ namespace UnityEngine
         Default = 0,
         Linear = 1,
         sRGB = 2
-    }
-
-    public enum FilterMode
-    {
-        Point = 0,
-        Bilinear = 1,
-        Trilinear = 2
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1
     }
 }

@@ -12,12 +12,7 @@ namespace UnityEngine
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
-        public int sortingLayerID { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public bool overrideSorting { get; set; }
-        public float planeDistance { get; set; } = 100f;
-        public float scaleFactor { get; set; } = 1f;
-        public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
         public Canvas rootCanvas
         {
             get
@@ -34,15 +29,12 @@ namespace UnityEngine
                 return c;
             }
         }
-
-        public static void ForceUpdateCanvases() { }
     }
 
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
-        public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
     }
 
@@ -51,10 +43,7 @@ namespace UnityEngine
         private float m_Alpha = 1f;
         private Color m_Color = Color.white;
 
-        public bool cull { get; set; }
-        public float GetAlpha() => m_Alpha;
         public void SetAlpha(float alpha) { m_Alpha = alpha; }
-        public Color GetColor() => m_Color;
         public void SetColor(Color color) { m_Color = color; }
         public void Clear() { }
     }

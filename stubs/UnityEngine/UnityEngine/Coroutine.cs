@@ -50,7 +50,5 @@ namespace UnityEngine
 
         public bool isDone => Time.frameCount >= m_DoneFrame;
         public float progress => isDone ? 1f : 0f;
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 }

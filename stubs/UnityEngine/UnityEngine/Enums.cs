@@ -31,12 +31,6 @@ namespace UnityEngine
         LinuxEditor = 16
     }
 
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-
     public enum SendMessageOptions
     {
         RequireReceiver = 0,

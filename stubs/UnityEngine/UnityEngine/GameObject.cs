@@ -40,7 +40,6 @@ namespace UnityEngine
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy => !m_Destroyed && !m_IsAsset && m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy);
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public bool isStatic { get; set; }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
 
@@ -53,8 +52,6 @@ namespace UnityEngine
             m_ActiveSelf = value;
             UnityHost.RefreshTree(m_Transform);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -243,14 +240,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (Component c in Collect(typeof(MonoBehaviour), true, false, false))
-            {
-                UnityHost.CallMessage((MonoBehaviour)c, methodName, value);
-            }
-        }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject go in UnityHost.AllGameObjects())
@@ -314,21 +303,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in UnityHost.AllGameObjects())
-            {
-                if (go.tag == tag && go.activeInHierarchy)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
     }
 }

@@ -10,6 +10,5 @@ namespace UnityEngine
         internal Matrix4x4(Vector3 x, Vector3 y, Vector3 z, Vector3 t) { m_X = x; m_Y = y; m_Z = z; m_T = t; }
 
         public Vector3 MultiplyPoint(Vector3 p) => m_X * p.x + m_Y * p.y + m_Z * p.z + m_T;
-        public Vector3 MultiplyVector(Vector3 v) => m_X * v.x + m_Y * v.y + m_Z * v.z;
     }
 }

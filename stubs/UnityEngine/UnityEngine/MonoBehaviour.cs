@@ -9,8 +9,6 @@ namespace UnityEngine
         internal bool m_Started;
         internal bool m_OnEnableCalled;
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
@@ -33,8 +31,6 @@ namespace UnityEngine
             return r is IEnumerator e ? UnityHost.StartCoroutine(this, e, methodName) : null;
         }
 
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) => StartCoroutine(routine);
-
         public void StopCoroutine(IEnumerator routine) { UnityHost.StopCoroutines(this, c => c.m_Routine == routine); }
         public void StopCoroutine(Coroutine routine) { UnityHost.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(string methodName) { UnityHost.StopCoroutines(this, c => c.m_MethodName == methodName); }
@@ -46,7 +42,5 @@ namespace UnityEngine
         public void CancelInvoke(string methodName) { UnityHost.CancelInvoke(this, methodName); }
         public bool IsInvoking() => UnityHost.IsInvoking(this, null);
         public bool IsInvoking(string methodName) => UnityHost.IsInvoking(this, methodName);
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

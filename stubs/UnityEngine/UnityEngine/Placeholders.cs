@@ -38,7 +38,6 @@ namespace UnityEngine
             {
                 type = type.IsAssignableFrom(typeof(Image)) ? typeof(Image)
                     : type.IsAssignableFrom(typeof(MeshRenderer)) ? typeof(MeshRenderer)
-                    : type.IsAssignableFrom(typeof(CapsuleCollider)) ? typeof(CapsuleCollider)
                     : type.IsAssignableFrom(typeof(VerticalLayoutGroup)) ? typeof(VerticalLayoutGroup) : null;
                 if (type == null)
                 {

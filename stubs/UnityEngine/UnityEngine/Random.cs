@@ -16,6 +16,5 @@ namespace UnityEngine
         public static float Range(float min, float max) => min + (float)s_Random.NextDouble() * (max - min);
         public static int RandomRange(int min, int max) => Range(min, max);
         public static float RandomRange(float min, float max) => Range(min, max);
-        public static void InitState(int s) { seed = s; }
     }
 }

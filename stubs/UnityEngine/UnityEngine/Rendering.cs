@@ -6,9 +6,6 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public Material material { get; set; }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
-        public Material[] materials { get; set; } = new Material[0];
-        public Material[] sharedMaterials { get { return materials; } set { materials = value; } }
         public int sortingOrder { get; set; }
         public bool isVisible => m_Enabled;
         public Bounds bounds { get; set; }
@@ -23,8 +20,6 @@ namespace UnityEngine
     public class SkinnedMeshRenderer : Renderer
     {
         public Transform[] bones { get; set; } = new Transform[0];
-        public Transform rootBone { get; set; }
-        public Mesh sharedMesh { get; set; }
         public bool updateWhenOffscreen { get; set; }
     }
 
@@ -44,7 +39,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
         public Font font { get; set; }
-        public TextAnchor anchor { get; set; }
     }
 
     public class ParticleSystem : Component
@@ -52,8 +46,6 @@ namespace UnityEngine
         private bool m_Playing;
 
         public bool isPlaying => m_Playing;
-        public bool isStopped => !m_Playing;
-        public bool loop { get; set; }
         public float duration { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;
 
@@ -61,19 +53,11 @@ namespace UnityEngine
         public void Play(bool withChildren) { m_Playing = true; }
         public void Stop() { m_Playing = false; }
         public void Stop(bool withChildren) { m_Playing = false; }
-        public void Pause() { m_Playing = false; }
         public void Clear() { }
-        public void Simulate(float t) { }
-        public bool IsAlive() => m_Playing;
     }
 
-    public class Collider : Component
-    {
-        public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
-    }
 
-    public sealed class CapsuleCollider : Collider
+    public sealed class CapsuleCollider : Component
     {
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
@@ -83,7 +67,6 @@ namespace UnityEngine
 
     public sealed class Rigidbody : Component
     {
-        public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public RigidbodyConstraints constraints { get; set; }
         public Vector3 velocity { get; set; }
@@ -106,10 +89,5 @@ namespace UnityEngine
     public static class GUI
     {
         public static void Label(Rect position, string text) { }
-        public static void Label(Rect position, string text, GUIStyle style) { }
-    }
-
-    public class GUIStyle
-    {
     }
 }

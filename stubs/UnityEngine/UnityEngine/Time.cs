@@ -12,10 +12,6 @@ namespace UnityEngine
 
         public static float time => s_Time;
         public static float deltaTime => s_DeltaTime;
-        public static float unscaledTime => s_UnscaledTime;
-        public static float unscaledDeltaTime => UnityHost.FrameTime;
-        public static float timeSinceLevelLoad => s_Time;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount => s_FrameCount;
         public static float realtimeSinceStartup => (float)s_Clock.Elapsed.TotalSeconds;

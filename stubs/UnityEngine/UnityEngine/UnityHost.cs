@@ -176,14 +176,9 @@ namespace UnityEngine
             }
             PointerEventData data = new PointerEventData(EventSystem.current);
             data.pointerEnter = go;
-            data.rawPointerPress = go;
             data.position = Input.mousePosition;
-            data.pressPosition = data.position;
-            data.clickCount = 1;
-            data.clickTime = Time.unscaledTime;
             GameObject down = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             data.pointerPress = down ?? Handler<IPointerClickHandler>(go);
-            data.eligibleForClick = true;
             GameObject up = Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             GameObject click = Execute<IPointerClickHandler>(go, h => h.OnPointerClick(data));
             return down != null || up != null || click != null;
