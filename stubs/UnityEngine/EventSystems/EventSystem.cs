@@ -43,6 +43,10 @@ namespace UnityEngine.EventSystems
         }
     }
 
+    public class EventTrigger : MonoBehaviour
+    {
+    }
+
     public class AbstractEventData
     {
         protected bool m_Used;
@@ -80,6 +84,7 @@ namespace UnityEngine.EventSystems
         public GameObject pointerPress { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
+        public Vector2 scrollDelta { get; set; }
         public InputButton button { get; set; }
     }
 
@@ -125,6 +130,11 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler : IEventSystemHandler
     {
         void OnEndDrag(PointerEventData eventData);
+    }
+
+    public interface IScrollHandler : IEventSystemHandler
+    {
+        void OnScroll(PointerEventData eventData);
     }
 
     public interface ISelectHandler : IEventSystemHandler

@@ -35,6 +35,7 @@ namespace UnityEngine
             set { s_StreamingAssetsPath = value; }
         }
 
+        public static void LoadLevel(string name) { UnityHost.LoadScene(name, false, false); }
         public static AsyncOperation LoadLevelAsync(string name) => UnityHost.LoadScene(name, false, true);
         public static AsyncOperation LoadLevelAdditiveAsync(string name) => UnityHost.LoadScene(name, true, true);
     }

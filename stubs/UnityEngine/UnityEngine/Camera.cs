@@ -23,5 +23,6 @@ namespace UnityEngine
         public RenderTexture targetTexture { get; set; }
 
         public void Render() { }
+        public Vector3 WorldToScreenPoint(Vector3 position) => position;
     }
 }

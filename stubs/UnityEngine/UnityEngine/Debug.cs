@@ -12,6 +12,8 @@ namespace UnityEngine
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
 
+        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+
         public static void LogException(Exception exception)
         {
             UnityHost.Exceptions.Add(exception);
