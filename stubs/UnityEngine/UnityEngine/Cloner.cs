@@ -127,6 +127,8 @@ namespace UnityEngine
                     return map.TryGetValue(o, out Object mapped) ? mapped : o;
                 case UnityEventBase e:
                     return Activator.CreateInstance(e.GetType(), true);
+                case Array a when a.Rank > 1:
+                    return a.Clone();
                 case Array a:
                     Array copy = (Array)a.Clone();
                     for (int i = 0; i < copy.Length; i++)

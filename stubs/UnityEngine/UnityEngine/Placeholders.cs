@@ -11,6 +11,9 @@ namespace UnityEngine
     {
         private const int MaxDepth = 6;
         private const int ListCount = 3;
+        private const int Budget = 2000;
+        private static int s_Nesting;
+        private static int s_Left;
 
         internal static GameObject NewObject(string name, bool asset)
         {
@@ -45,7 +48,18 @@ namespace UnityEngine
                 }
             }
             Component c = go.AddComponentQuiet(type);
-            Wire(c, path);
+            if (s_Nesting++ == 0)
+            {
+                s_Left = Budget;
+            }
+            try
+            {
+                Wire(c, path);
+            }
+            finally
+            {
+                s_Nesting--;
+            }
             UnityHost.Refresh(c);
             return c;
         }
@@ -62,7 +76,7 @@ namespace UnityEngine
                         continue;
                     }
                     object value = f.GetValue(c);
-                    if (value != null && !(value is Object o && o == null))
+                    if (value != null && !(value is Object o && o == null) && !(value is ICollection list && list.Count == 0 && HoldsObjects(f.FieldType)))
                     {
                         continue;
                     }
@@ -75,21 +89,20 @@ namespace UnityEngine
             }
         }
 
+        private static bool HoldsObjects(Type t)
+        {
+            Type et = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : null;
+            return et != null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et));
+        }
+
         private static object Make(Type ft, string name, Component owner, List<Component> path)
         {
             if (ft == typeof(string))
             {
                 return "";
             }
-            if (IsPrefabName(name) && (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)))
-            {
-                return Asset(name, ft);
-            }
-            if (ft == typeof(GameObject))
-            {
-                return path.Count < MaxDepth ? NewChild(owner.transform, name) : null;
-            }
-            if (typeof(Component).IsAssignableFrom(ft))
+            bool objectField = ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft);
+            if (objectField && ft != typeof(GameObject))
             {
                 for (int i = path.Count - 1; i >= 0; i--)
                 {
@@ -98,10 +111,21 @@ namespace UnityEngine
                         return path[i];
                     }
                 }
-                if (path.Count >= MaxDepth)
-                {
-                    return null;
-                }
+            }
+            if (objectField && (path.Count >= MaxDepth || --s_Left < 0))
+            {
+                return null;
+            }
+            if (objectField && IsPrefabName(name))
+            {
+                return Asset(name, ft);
+            }
+            if (ft == typeof(GameObject))
+            {
+                return NewChild(owner.transform, name);
+            }
+            if (typeof(Component).IsAssignableFrom(ft))
+            {
                 GameObject child = NewChild(owner.transform, name);
                 return typeof(Transform).IsAssignableFrom(ft) ? child.transform : Grow(child, ft, path);
             }

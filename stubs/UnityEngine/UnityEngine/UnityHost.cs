@@ -30,7 +30,6 @@ namespace UnityEngine
         public static float FrameTime = 1f / 30f;
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static Action<string> SceneLoading;
-        public static bool QuitRequested;
 
         public static int FrameCount => Time.s_FrameCount;
 
