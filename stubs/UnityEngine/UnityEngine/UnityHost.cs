@@ -30,7 +30,6 @@ namespace UnityEngine
         public static float FrameTime = 1f / 30f;
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static Action<string> SceneLoading;
-        public static bool QuitRequested;
 
         public static int FrameCount => Time.s_FrameCount;
 
@@ -176,14 +175,9 @@ namespace UnityEngine
             }
             PointerEventData data = new PointerEventData(EventSystem.current);
             data.pointerEnter = go;
-            data.rawPointerPress = go;
             data.position = Input.mousePosition;
-            data.pressPosition = data.position;
-            data.clickCount = 1;
-            data.clickTime = Time.unscaledTime;
             GameObject down = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             data.pointerPress = down ?? Handler<IPointerClickHandler>(go);
-            data.eligibleForClick = true;
             GameObject up = Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             GameObject click = Execute<IPointerClickHandler>(go, h => h.OnPointerClick(data));
             return down != null || up != null || click != null;
