@@ -1,9 +1,14 @@
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class ApproveJoinDanceGroupApplyRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID Error;
+        [ProtoMember(2)]
+        public ulong RoleId;
     }
 }

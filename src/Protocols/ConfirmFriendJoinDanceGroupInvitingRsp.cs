@@ -1,9 +1,12 @@
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class ConfirmFriendJoinDanceGroupInvitingRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID Error;
     }
 }

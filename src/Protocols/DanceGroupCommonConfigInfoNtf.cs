@@ -7,5 +7,7 @@ namespace Protocols
     {
         [ProtoMember(1)]
         public int DanceGroupBadgeChangeResourceAmount;
+        [ProtoMember(2)]
+        public int RequiredItemId;
     }
 }

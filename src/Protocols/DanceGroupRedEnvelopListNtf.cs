@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,9 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupRedEnvelopListNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public EnvelopeOpType opType;
+        [ProtoMember(2)]
+        public List<RedEnvelopeInfo> envelopeList = new List<RedEnvelopeInfo>();
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarMainUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int opCode;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarMainUIStateNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public List<StageIconInfo> stageIconInfos = new List<StageIconInfo>();
     }
 }

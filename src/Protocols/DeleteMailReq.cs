@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class DeleteMailReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public long[] mailItemIds;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class DismissDanceGroupCountDownNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public int LeftTime;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class DrawDGActivityDoodleFinishRewardReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public uint GroupId;
     }
 }

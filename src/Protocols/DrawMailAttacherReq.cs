@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class DrawMailAttacherReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public List<long> mailItemIdList = new List<long>();
     }
 }

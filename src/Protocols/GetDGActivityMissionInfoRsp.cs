@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 using Protocols.Error;
 
@@ -8,5 +9,7 @@ namespace Protocols
     {
         [ProtoMember(1)]
         public ErrorID Error;
+        [ProtoMember(2)]
+        public List<DGActivityMissionBody> MissionSet = new List<DGActivityMissionBody>();
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
@@ -10,5 +11,7 @@ namespace Protocols
         public List<DanceGroupStoreItemBody> ItemSet = new List<DanceGroupStoreItemBody>();
         [ProtoMember(2)]
         public float VIPDiscount;
+        [ProtoMember(3)]
+        public ErrorID Error;
     }
 }

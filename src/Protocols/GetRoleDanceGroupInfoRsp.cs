@@ -10,5 +10,9 @@ namespace Protocols
         public DanceGroupOverallInfoBody GroupInfo;
         [ProtoMember(2)]
         public List<EDGJobAuthority> AuthorityList = new List<EDGJobAuthority>();
+        [ProtoMember(3)]
+        public DGMemberInfo MemberInfo;
+        [ProtoMember(4)]
+        public int DismissLeftTime;
     }
 }

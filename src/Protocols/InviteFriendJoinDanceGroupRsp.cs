@@ -1,9 +1,12 @@
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class InviteFriendJoinDanceGroupRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID Error;
     }
 }

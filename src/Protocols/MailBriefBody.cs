@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -15,5 +17,15 @@ namespace Protocols
         public bool hasAttacher;
         [ProtoMember(5)]
         public bool IsDrawAttachedItems;
+        [ProtoMember(6)]
+        public string title;
+        [ProtoMember(7)]
+        public string senderName;
+        [ProtoMember(8)]
+        public string content;
+        [ProtoMember(9)]
+        public DateTime sendTime;
+        [ProtoMember(10)]
+        public List<ItemAddInfo> attachers = new List<ItemAddInfo>();
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class MemberAuthorityChangedNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public List<EDGJobAuthority> AuthorityList = new List<EDGJobAuthority>();
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerAddBuffNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public BuffData buff;
     }
 }

@@ -11,5 +11,7 @@ namespace Protocols
         public EAnswerType answerType;
         [ProtoMember(3)]
         public string oath;
+        [ProtoMember(4)]
+        public string applyMsg;
     }
 }

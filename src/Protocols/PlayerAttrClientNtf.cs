@@ -20,12 +20,22 @@ namespace Protocols
             m_Attrs.Clear();
             foreach (KeyValuePair<string, object> kv in AttrsDict)
             {
-                if (kv.Value == null)
+                if (kv.Value != null)
                 {
-                    continue;
+                    m_Attrs[kv.Key] = (int)Convert.GetTypeCode(kv.Value) + ":" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 }
-                TypeCode code = Convert.GetTypeCode(kv.Value);
-                m_Attrs[kv.Key] = (int)code + ":" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+            }
+        }
+
+        public void Merge(Dictionary<string, object> attrDic)
+        {
+            foreach (KeyValuePair<string, object> kv in attrDic)
+            {
+                AttrsDict[kv.Key] = kv.Value;
+                if (kv.Value != null)
+                {
+                    m_Attrs[kv.Key] = (int)Convert.GetTypeCode(kv.Value) + ":" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                }
             }
         }
 

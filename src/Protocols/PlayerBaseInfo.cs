@@ -20,6 +20,6 @@ namespace Protocols
         [ProtoMember(7)]
         public string headIcon;
         [ProtoMember(8)]
-        public PlayerPositionInfo position;
+        public FriendPositionInfo position;
     }
 }

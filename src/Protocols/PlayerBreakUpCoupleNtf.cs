@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerBreakUpCoupleNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public CoupleMsgItem msgItem;
     }
 }

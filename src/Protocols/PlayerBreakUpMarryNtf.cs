@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerBreakUpMarryNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public uint breakUpMarryCountDown;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerBreakingUpMarryNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public uint breakUpMarryCountDown;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerChangeOathReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public string oath;
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
@@ -47,5 +48,7 @@ namespace Protocols
         public string femaleName;
         [ProtoMember(20)]
         public PlayerAttrClientNtf feMaleAttr;
+        [ProtoMember(21)]
+        public ErrorID errorCode;
     }
 }

@@ -5,5 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetCoupleMessageInfoReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int pageIndex;
+        [ProtoMember(2)]
+        public ulong targetPlayerId;
     }
 }

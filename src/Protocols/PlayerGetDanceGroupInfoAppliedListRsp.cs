@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,11 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetDanceGroupInfoAppliedListRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public List<DanceGroupInfoApplied> AppliedList = new List<DanceGroupInfoApplied>();
+        [ProtoMember(2)]
+        public byte AppliedCount;
+        [ProtoMember(3)]
+        public byte AvailableCount;
     }
 }

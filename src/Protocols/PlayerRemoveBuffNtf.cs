@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerRemoveBuffNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public int buffId;
     }
 }

@@ -1,9 +1,18 @@
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class PlayerSendCoupleMessageInfoRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public ErrorID errorCode;
+        [ProtoMember(2)]
+        public ulong coupleId;
+        [ProtoMember(3)]
+        public CoupleMsgItem msgItem;
+        [ProtoMember(4)]
+        public int msgNumRemaining;
     }
 }

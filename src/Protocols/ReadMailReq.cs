@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class ReadMailReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public long mailItemId;
     }
 }

@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class RejectJoinDanceGroupApplyNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public uint GroupId;
     }
 }

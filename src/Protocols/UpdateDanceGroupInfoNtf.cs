@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class UpdateDanceGroupInfoNtf : ProtoBody
     {
+        [ProtoMember(1)]
+        public DanceGroupOverallInfoBody GroupInfo;
     }
 }

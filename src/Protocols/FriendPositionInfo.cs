@@ -3,7 +3,7 @@ using ProtoBuf;
 namespace Protocols
 {
     [ProtoContract]
-    public class PlayerPositionInfo
+    public class FriendPositionInfo
     {
         [ProtoMember(1)]
         public int sceneIndex;

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class DanceGroupInfoApplied
+    {
+        [ProtoMember(1)]
+        public DanceGroupBaseInfo danceGroupInfo;
+    }
+}
