@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using Protocols;
 
 public class DetailTitleZone : MonoBehaviour
 {

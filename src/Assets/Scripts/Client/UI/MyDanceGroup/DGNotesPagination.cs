@@ -2,6 +2,7 @@ using Common;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using Protocols;
 
 
 

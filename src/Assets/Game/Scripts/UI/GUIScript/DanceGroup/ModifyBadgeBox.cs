@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Protocols;
 
 public class ModifyBadgeBox : MonoBehaviour {
 
