@@ -10,6 +10,6 @@ namespace Protocols
         [ProtoMember(1)]
         public ErrorID error;
         [ProtoMember(2)]
-        public List<RecommendClothStaticData> listRandomGoods = new List<RecommendClothStaticData>();
+        public List<StaticData.RecommendClothStaticData> listRandomGoods = new List<StaticData.RecommendClothStaticData>();
     }
 }
