@@ -11,5 +11,7 @@ namespace Protocols
         public string applyPlayerName;
         [ProtoMember(3)]
         public string applyMsg;
+        [ProtoMember(4)]
+        public string oath;
     }
 }

@@ -1,13 +1,14 @@
+using System;
 using ProtoBuf;
 
 namespace Protocols
 {
     [ProtoContract]
-    public class PlayerPositionInfo
+    public class BuffData
     {
         [ProtoMember(1)]
-        public int sceneIndex;
+        public int Id;
         [ProtoMember(2)]
-        public int inSceneState;
+        public DateTime Timeout;
     }
 }
