@@ -7,7 +7,7 @@ namespace Protocols
     public class GetRankListRsp : ProtoBody
     {
         [ProtoMember(1)]
-        public ErrorCode errorCode;
+        public Error.ErrorID errorCode;
 
         [ProtoMember(2)]
         public GetRankListReq req;
