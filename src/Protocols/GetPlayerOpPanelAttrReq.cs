@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class GetPlayerOpPanelAttrReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public ulong playerId;
     }
 }

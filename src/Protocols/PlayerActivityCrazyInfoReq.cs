@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityCrazyInfoReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int activityId;
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ProtoBuf;
 
 namespace Protocols
@@ -5,5 +6,13 @@ namespace Protocols
     [ProtoContract]
     public class PlayerActivityRouletteDrawRsp : ProtoBody
     {
+        [ProtoMember(1)]
+        public Error.ErrorID errorCode;
+
+        [ProtoMember(2)]
+        public List<ERltRewardType> rewardTypeList = new List<ERltRewardType>();
+
+        [ProtoMember(3)]
+        public List<ItemAddInfo> rewardList = new List<ItemAddInfo>();
     }
 }

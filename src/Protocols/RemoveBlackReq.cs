@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class RemoveBlackReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public ulong targetPlayerId;
     }
 }
