@@ -39,7 +39,7 @@ public class GameMain : MonoBehaviour
         PCommonLogic.StrPlatform = ReadPlatformSetting();
         PCommonLogic.InitMessageCallBack();
 
-        LoadStaticData();
+        StaticDataVisitor.Instance.LoadAllTables(GlobalDefine.AppDir + GlobalDefine.s_StaDataMidDir);
 
         gameObject.AddComponent<LogicManager>();
         gameObject.AddComponent<ThirdCallBackManager>();
@@ -105,11 +105,6 @@ public class GameMain : MonoBehaviour
         Hashtable setting = File.Exists(path) ? MiniJSON.jsonDecode(File.ReadAllText(path)) as Hashtable : null;
         string platform = setting != null ? setting["Platform"] as string : null;
         return string.IsNullOrEmpty(platform) ? EPID.Internal.ToString() : platform;
-    }
-
-    private void LoadStaticData()
-    {
-        StaticDataVisitor.Instance.Init(Debug.LogErrorFormat);
     }
 
     private void OnServerConnected()
