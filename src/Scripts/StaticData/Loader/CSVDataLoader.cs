@@ -1,4 +1,3 @@
-using ExcelData;
 using System;
 using System.Collections.Generic;
 using System.IO;

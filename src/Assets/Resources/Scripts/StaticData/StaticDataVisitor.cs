@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace StaticData
 {
@@ -26,6 +27,50 @@ namespace StaticData
         public void Init(WriteLogDelegate log)
         {
             m_suffix2Loaders.Add("bytes", new ProtoDataLoader(log, log, log));
+        }
+
+        // Loads at start every table of dir: one ClassName.tsv a table (tab separated, column names first, Id first).
+        public int LoadAllTables(string dir)
+        {
+            WriteLogDelegate log = (format, args) => UnityEngine.Debug.Log(string.Format(format, args));
+            WriteLogDelegate logError = (format, args) => UnityEngine.Debug.LogError(string.Format(format, args));
+            AddLoader("tsv", new CSVDataLoader(log, logError, log));
+            AddLoader("bytes", new ProtoDataLoader(log, logError, log));
+            int count = 0;
+            if (!Directory.Exists(dir))
+            {
+                logError("static data dir does not exist: {0}", dir);
+                return count;
+            }
+            foreach (string file in Directory.GetFiles(dir, "*.tsv"))
+            {
+                string typeName = Path.GetFileNameWithoutExtension(file);
+                Type type = FindTableType(typeName);
+                if (type == null)
+                {
+                    logError("no class for static data table: {0}", file);
+                    continue;
+                }
+                StaticDataTableInfo info = new StaticDataTableInfo(type, type, 0, 0, Path.GetFileName(file), null, 1, 2, "\t");
+                info.path = dir;
+                if (Load(info))
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        private Type FindTableType(string typeName)
+        {
+            foreach (Type type in typeof(StaticDataVisitor).Assembly.GetTypes())
+            {
+                if (type.Name == typeName && (type.Namespace == null || type.Namespace == "StaticData" || type.Namespace == "Protocols"))
+                {
+                    return type;
+                }
+            }
+            return null;
         }
 
         public void AddLoader(string suffix, StaticDataLoader loader)

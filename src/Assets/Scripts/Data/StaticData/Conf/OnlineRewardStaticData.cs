@@ -1,0 +1,10 @@
+using ProtoBuf;
+namespace StaticData
+{
+	[ProtoContract]
+	public class OnlineRewardStaticData
+	{
+		[ProtoMember(1)]
+		public readonly int Id;
+	}
+}

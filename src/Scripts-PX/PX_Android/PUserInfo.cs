@@ -1,0 +1,4 @@
+// The role's data that PCommonLogic.SendUserInfoMessage hands to the platform SDK.
+public class PUserInfo
+{
+}
