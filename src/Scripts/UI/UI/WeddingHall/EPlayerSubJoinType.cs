@@ -1,4 +1,4 @@
 public enum EPlayerSubJoinType
 {
-    Audiance
+    Audiance = 5
 }
