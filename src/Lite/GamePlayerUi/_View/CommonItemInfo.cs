@@ -1,0 +1,6 @@
+public struct CommonItemInfo
+{
+    public int ItemId;
+    public int Count;
+    public int LeftTime;
+}

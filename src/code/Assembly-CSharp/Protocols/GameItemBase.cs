@@ -1,0 +1,12 @@
+namespace Protocols
+{
+    public abstract class GameItemBase
+    {
+        public EItemCatalogues catalog;
+
+        protected GameItemBase(EItemCatalogues itemCatalog)
+        {
+            catalog = itemCatalog;
+        }
+    }
+}
