@@ -1,0 +1,4 @@
+public enum AnimatorLayer
+{
+    Accessory = 5
+}
