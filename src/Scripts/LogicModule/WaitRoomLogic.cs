@@ -204,8 +204,8 @@ public class WaitRoomLogic : LogicModule
             {
                 CommonUI.Instance.UrgedTipsBox.Push(EAnnounceType.WaitRoomHasten, SystemTips.GetTipsContent("WaitRoom_Equip"));
             }
-            else if (MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Hide ||
-                MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Equiping)
+            else if (MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Busy ||
+                MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Busy)
             {
                 CommonUI.Instance.UrgedTipsBox.Push(EAnnounceType.WaitRoomHasten, SystemTips.GetTipsContent("WaitRoom_Busy"));
             }

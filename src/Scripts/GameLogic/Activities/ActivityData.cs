@@ -358,7 +358,7 @@ public class ActivityData
             {
                 var activityId = activityList[i];
                 var activity = ActivityLogic.Instance.GetActivityData().GetActivityStaticDataById(activityId);
-                if (activity != null && activity.ActivityType == (int) StaticData.ACTIVITY_TYPE.CompensationsSalePackage)
+                if (activity != null && activity.ActivityType == (int) StaticData.ACTIVITY_TYPE.Compensate)
                 {
                     activityComensateList.Add(activityId);
                 }

@@ -157,7 +157,7 @@ public class ActivityElem7DaysTarget : MonoBehaviour
                     temMyRewards.Count = ((Protocols.GameResourceItem)this.m_UpgradeRewards[i]).amount;
                 }
 
-                if (this.m_UpgradeRewards[i].catalog == Protocols.EItemCatalogues.Equip)
+                if (this.m_UpgradeRewards[i].catalog == Protocols.EItemCatalogues.Normal)
                 {
                     //装备类
                     Protocols.GameNormalItem ObjShowNomalEquip = ((Protocols.GameNormalItem)this.m_UpgradeRewards[i]);

@@ -63,7 +63,7 @@ public class GBRealTimeRecordItem : MonoBehaviour
         {
             yinFuArr[i].SetActive(i < record.attacker.stars);
         }
-        GBRankRecordView.TeamSide side = record.attacker.groupId == GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId ? GBRankRecordView.TeamSide.OUR : GBRankRecordView.TeamSide.ENERMY;
+        GBRankRecordView.TeamSide side = record.attacker.groupId == GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId ? GBRankRecordView.TeamSide.Blue : GBRankRecordView.TeamSide.Red;
         m_Flag.sprite = mRealTimeRecordView.FlagSprites[(int)side];
 
         m_strStageName = record.attacker.stageName;

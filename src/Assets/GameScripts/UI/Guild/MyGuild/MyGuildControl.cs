@@ -870,7 +870,7 @@ public class MyGuildControl : UIWindow
     public void OnApplicationBtnClick()
     {
         DGMemberInfo myInfo = MyDanceGroupData.s_MyDanceGroupData.GetMyDGMemberInfo();
-        if (myInfo != null && myInfo.job <= EDGJob.Proofread)
+        if (myInfo != null && myInfo.job <= EDGJob.Manager)
         {
             GetJoinDanceGroupApplicantListReq getListReq = new GetJoinDanceGroupApplicantListReq();
             getListReq.GroupId = GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId;
@@ -1241,13 +1241,13 @@ public class MyGuildControl : UIWindow
         int gangCon = 0;
         if (list != null)
         {
-            if (list.ContainsKey(GameResourceTypes.DGBuildingDedication))
+            if (list.ContainsKey(GameResourceTypes.DanceGroupMemberContribution))
             {
-                list.TryGetValue(GameResourceTypes.DGBuildingDedication, out gangCon);
+                list.TryGetValue(GameResourceTypes.DanceGroupMemberContribution, out gangCon);
             }
-            if (list.ContainsKey(GameResourceTypes.Copper))
+            if (list.ContainsKey(GameResourceTypes.DanceGroupResource))
             {
-                list.TryGetValue(GameResourceTypes.Copper, out buildCon);
+                list.TryGetValue(GameResourceTypes.DanceGroupResource, out buildCon);
             }
         }
         CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("DG_DonateSuccess", new string[] { gangCon.ToString(), buildCon.ToString() })), null);

@@ -31,7 +31,7 @@ public class AppointJobBox : MonoBehaviour
         EDGJob targetJob = memberInfo.job;
         m_ButtonText.text = MyDanceGroupData.s_MyDanceGroupData.GetDGJobName(targetJob);
         int index = 0;
-		for (EDGJob job = EDGJob.ViceLeader; job <= EDGJob.HonoraryDirector; ++job)
+		for (EDGJob job = EDGJob.ViceLeader; job <= EDGJob.Member; ++job)
         {
             if (job != targetJob)
             {

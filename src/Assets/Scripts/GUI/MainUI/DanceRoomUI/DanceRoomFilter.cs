@@ -40,7 +40,7 @@ public class DanceRoomFilter : MonoBehaviour
 
         Hide();
         SetCurMode(EDanceMode.None);
-        SetRoomFilterCondition(EDanceSceneListFilterCond.State, (int)EDanceSceneState.DanceScene_inable);
+        SetRoomFilterCondition(EDanceSceneListFilterCond.State, (int)EDanceSceneState.None);
         SetRoomFilterCondition(EDanceSceneListFilterCond.Mode, (int)EDanceMode.None);
         m_LobbyControl.OnHandleRoomFilter(CalcFilter());
 
@@ -51,7 +51,7 @@ public class DanceRoomFilter : MonoBehaviour
     {
         if (m_IsInited)
         {
-            EDanceSceneState state = isSelect ? EDanceSceneState.DanceScene_prepare : EDanceSceneState.DanceScene_inable;
+            EDanceSceneState state = isSelect ? EDanceSceneState.Waiting : EDanceSceneState.None;
             SetRoomFilterCondition(EDanceSceneListFilterCond.State, (int)state);
             m_LobbyControl.OnHandleRoomFilter(CalcFilter());
         }

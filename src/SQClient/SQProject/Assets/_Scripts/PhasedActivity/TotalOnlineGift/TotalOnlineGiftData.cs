@@ -201,7 +201,7 @@ public class TotalOnlineGiftData
         for (int index = 0; index < TargetStatus.Count; index++)
         {
             if (TargetStatus[index]
-                != ACTIVITY_TARGET_STATUS_TYPE.UNACHIEVED)
+                != ACTIVITY_TARGET_STATUS_TYPE.UNOPENED)
             {
                 return true;
             }
