@@ -58,13 +58,13 @@ public class NoviceTeachBeatup : NoviceTeachMatchBase
         EventManager.AddU2UEventListener("U2U_NoviceTeachStepChange", OnNoviceTeachStepChange);
     }
 
-    private void OnDestroy()
-    {
-        EventManager.RemoveU2UEventListener("U2U_NoviceTeachStepChange", OnNoviceTeachStepChange);
-    }
-
     private void OnNoviceTeachStepChange()
     {
+        if (this == null)
+        {
+            EventManager.RemoveU2UEventListener("U2U_NoviceTeachStepChange", OnNoviceTeachStepChange);
+            return;
+        }
         ENoviceTeachStep step = NoviceTeachLogic.Instance.CurrentStep;
         if (step == ENoviceTeachStep.BeatupUpdateOneClickFirst)
         {
