@@ -2,14 +2,13 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-public class ChatLinkUI : MonoBehaviour
+public class ChatLinkUI : MonoBehaviour, IPointerClickHandler
 {
     [SerializeField]
     private Text m_LinkText;
-    [SerializeField]
-    private EventTrigger m_EventTrigger;
 
     private ChatLinkData m_LinkData;
+    private bool m_Clickable = true;
 
     public void RefreshData(ChatLinkData data)
     {
@@ -29,16 +28,12 @@ public class ChatLinkUI : MonoBehaviour
 
     public void RemoveEventTrigger()
     {
-        if (m_EventTrigger != null)
-        {
-            Destroy(m_EventTrigger);
-            m_EventTrigger = null;
-        }
+        m_Clickable = false;
     }
 
-    public void OnClickLink(BaseEventData data)
+    public void OnPointerClick(PointerEventData eventData)
     {
-        if (m_LinkData != null && m_LinkData.LinkType == EChatLinkType.UgreGuildLeader)
+        if (m_Clickable && m_LinkData != null && m_LinkData.LinkType == EChatLinkType.UgreGuildLeader)
         {
             CommonUI.Instance.MenuBar.OnDanceGroupBtnClick();
         }
