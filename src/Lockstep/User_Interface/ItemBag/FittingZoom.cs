@@ -12,7 +12,7 @@ public class FittingZoom : MonoBehaviour, IDragHandler
     {
         if (TargetPlayer != null)
         {
-            TargetPlayer.transform.Rotate(0f, -eventData.delta.x * m_RotateSpeed, 0f);
+            TargetPlayer.transform.localRotation = Quaternion.Euler(0f, -eventData.delta.x * m_RotateSpeed, 0f) * TargetPlayer.transform.localRotation;
         }
     }
 }
