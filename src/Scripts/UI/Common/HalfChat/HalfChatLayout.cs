@@ -12,31 +12,37 @@ public class HalfChatLayout : MonoBehaviour
     [SerializeField]
     private ScrollRect m_ScrollRect;
     [SerializeField]
-    private ChatElemBase m_ChatElemPrefab;
+    private MiniChatElem m_ChatElemPrefab;
     [SerializeField]
-    private ChatElemBase m_SystemChatElemPrefab;
+    private SystemChatElem m_SystemChatElemPrefab;
     [SerializeField]
     private VoiceItem m_VoiceItemPrefab;
     [SerializeField]
     private float m_LineMaxWidth = 500f;
 
     private ChatElemPool m_ChatElemPool;
+    private ChatElemPool m_SystemChatElemPool;
     private List<GameObject> m_Items = new List<GameObject>();
+    private List<bool> m_ItemIsSystem = new List<bool>();
 
     public int ItemMaxCount { get; set; }
     public bool IsPrivateChat { get; set; }
 
-    private ChatElemPool ChatElemPool
+    private ChatElemPool GetChatElemPool(bool isSystem)
     {
-        get
+        if (m_ChatElemPool == null)
         {
-            if (m_ChatElemPool == null)
-            {
-                m_ChatElemPool = new ChatElemPool();
-                m_ChatElemPool.UnActiveRoot = m_UnActiveRoot;
-            }
-            return m_ChatElemPool;
+            m_ChatElemPool = new ChatElemPool();
+            m_ChatElemPool.UnActiveRoot = m_UnActiveRoot;
+            m_SystemChatElemPool = new ChatElemPool();
+            m_SystemChatElemPool.UnActiveRoot = m_UnActiveRoot;
         }
+        return isSystem ? m_SystemChatElemPool : m_ChatElemPool;
+    }
+
+    private void RecoverChatItem(int index)
+    {
+        GetChatElemPool(m_ItemIsSystem[index]).RecoverChatItem(m_Items[index]);
     }
 
     public void HandleChatNtf(ChatInfo info)
@@ -76,15 +82,16 @@ public class HalfChatLayout : MonoBehaviour
     {
         for (int i = 0; i < m_Items.Count; i++)
         {
-            ChatElemPool.RecoverChatItem(m_Items[i]);
+            RecoverChatItem(i);
         }
         m_Items.Clear();
+        m_ItemIsSystem.Clear();
     }
 
     private void AddChatItem(ChatInfo info)
     {
         ChatElemBase prefab = info.IsSystem ? m_SystemChatElemPrefab : m_ChatElemPrefab;
-        ChatElemBase elem = ChatElemPool.CreateChatElemByType(prefab.ChatElemType, prefab.gameObject);
+        ChatElemBase elem = GetChatElemPool(info.IsSystem).CreateChatElemByType(prefab.ChatElemType, prefab.gameObject);
         GameObject go = elem.gameObject;
         go.transform.SetParent(m_Container);
         go.transform.localScale = Vector3.one;
@@ -111,10 +118,12 @@ public class HalfChatLayout : MonoBehaviour
         }
 
         m_Items.Add(go);
+        m_ItemIsSystem.Add(info.IsSystem);
         while (m_Items.Count > ItemMaxCount)
         {
-            ChatElemPool.RecoverChatItem(m_Items[0]);
+            RecoverChatItem(0);
             m_Items.RemoveAt(0);
+            m_ItemIsSystem.RemoveAt(0);
         }
     }
 }
