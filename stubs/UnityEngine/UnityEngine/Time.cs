@@ -6,7 +6,6 @@ namespace UnityEngine
     {
         internal static int s_FrameCount;
         internal static float s_Time;
-        internal static float s_UnscaledTime;
         internal static float s_DeltaTime;
         private static readonly Stopwatch s_Clock = Stopwatch.StartNew();
 

@@ -1,6 +1,9 @@
-// The engine stand-in's host side: not Unity's API. The player and the tests drive the stand-in through this
-// class: RunFrame() runs one frame (time advances by FrameTime), Reset() clears every object, Click/Find/PathOf
-// and SetInputText do what the screen, the EventSystem and the keyboard would.
+// The engine stand-in's host side: not Unity's API. The player and the tests drive the stand-in through this class:
+// RunFrame()/RunFrames(n) run frames (Time.time advances by FrameTime each), Reset() clears every object;
+// NewPlaceholder(name) makes an object that grows what the code asks of it (the scene object holding GameMain);
+// Roots/Find(path)/PathOf/ActiveComponents<T> read what is shown, Click(go) and SetInputText do what the EventSystem
+// and the keyboard would; Exceptions collects what the scripts threw; SceneLoading is told each scene load.
+// Paths: Application.dataPath, persistentDataPath and streamingAssetsPath are settable.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,14 +34,11 @@ namespace UnityEngine
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static Action<string> SceneLoading;
 
-        public static int FrameCount => Time.s_FrameCount;
-
         public static void RunFrame()
         {
             Time.s_FrameCount++;
             Time.s_DeltaTime = FrameTime * Time.timeScale;
             Time.s_Time += Time.s_DeltaTime;
-            Time.s_UnscaledTime += FrameTime;
             LoadPendingScenes();
             List<MonoBehaviour> behaviours = ActiveBehaviours();
             foreach (MonoBehaviour mb in behaviours)
@@ -99,7 +99,6 @@ namespace UnityEngine
             Exceptions.Clear();
             Time.s_FrameCount = 0;
             Time.s_Time = 0f;
-            Time.s_UnscaledTime = 0f;
             Time.s_DeltaTime = 0f;
             Time.timeScale = 1f;
             EventSystem.current = null;
@@ -120,29 +119,50 @@ namespace UnityEngine
 
         public static GameObject Find(string path)
         {
-            string p = path.TrimStart('/');
-            int slash = p.IndexOf('/');
-            string first = slash < 0 ? p : p.Substring(0, slash);
-            foreach (GameObject root in Roots())
+            Transform found = null;
+            foreach (string part in path.Trim('/').Split('/'))
             {
-                if (root.name == first)
+                int hash = part.LastIndexOf('#');
+                int index = hash > 0 && int.TryParse(part.Substring(hash + 1), out int k) ? k : 0;
+                string name = hash > 0 && part.Substring(hash + 1) == index.ToString() ? part.Substring(0, hash) : part;
+                IEnumerable<Transform> level = found == null ? Array.ConvertAll(Roots(), g => g.transform) : found.m_Children;
+                found = null;
+                foreach (Transform t in level)
                 {
-                    Transform t = slash < 0 ? root.transform : root.transform.FindNoGrow(p.Substring(slash + 1));
-                    if (t != null)
+                    if (t.gameObject.name == name && !t.m_Destroyed && index-- == 0)
                     {
-                        return t.gameObject;
+                        found = t;
+                        break;
                     }
                 }
+                if (found == null)
+                {
+                    return null;
+                }
             }
-            return null;
+            return found?.gameObject;
         }
 
         public static string PathOf(GameObject go)
         {
-            string path = go.name;
-            for (Transform t = go.transform.parent; t != null; t = t.parent)
+            string path = null;
+            for (Transform t = go.transform; t != null; t = t.parent)
             {
-                path = t.gameObject.name + "/" + path;
+                IEnumerable<Transform> level = t.parent == null ? Array.ConvertAll(Roots(), g => g.transform) : t.parent.m_Children;
+                int index = 0;
+                foreach (Transform s in level)
+                {
+                    if (s == t)
+                    {
+                        break;
+                    }
+                    if (s.gameObject.name == t.gameObject.name && !s.m_Destroyed)
+                    {
+                        index++;
+                    }
+                }
+                string part = index > 0 ? t.gameObject.name + "#" + index : t.gameObject.name;
+                path = path == null ? part : part + "/" + path;
             }
             return path;
         }
