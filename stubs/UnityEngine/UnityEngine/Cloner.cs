@@ -8,13 +8,33 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
+        private static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
         internal static bool IsSerialized(FieldInfo f)
         {
             if (f.IsStatic || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
             {
                 return false;
             }
-            return f.IsPublic || f.IsDefined(typeof(SerializeField), false) || f.DeclaringType.Assembly == typeof(Object).Assembly;
+            if (f.DeclaringType.Assembly == typeof(Object).Assembly)
+            {
+                return true;
+            }
+            return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType);
+        }
+
+        private static bool Serializable(Type t)
+        {
+            if (t.IsArray)
+            {
+                return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                return Serializable(t.GetGenericArguments()[0]);
+            }
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+                || (t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IDictionary).IsAssignableFrom(t) && !t.IsGenericType);
         }
 
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Pose? pose)
@@ -144,7 +164,7 @@ namespace UnityEngine
                     }
                     return newList;
                 default:
-                    return value;
+                    return value.GetType().IsClass && !(value is string) ? s_MemberwiseClone.Invoke(value, null) : value;
             }
         }
     }
