@@ -11,7 +11,20 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public static Camera main => FindObjectOfType<Camera>();
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera c in FindObjectsOfType<Camera>())
+                {
+                    if (c.gameObject.tag == "MainCamera")
+                    {
+                        return c;
+                    }
+                }
+                return null;
+            }
+        }
 
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Color backgroundColor { get; set; }

@@ -2,12 +2,13 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random s_Random = new System.Random();
+        private static int s_Seed = System.Environment.TickCount;
+        private static System.Random s_Random = new System.Random(s_Seed);
 
         public static int seed
         {
-            get { return 0; }
-            set { s_Random = new System.Random(value); }
+            get { return s_Seed; }
+            set { s_Seed = value; s_Random = new System.Random(value); }
         }
 
         public static float value => (float)s_Random.NextDouble();
