@@ -34,7 +34,7 @@ namespace UnityEngine
                 return Serializable(t.GetGenericArguments()[0]);
             }
             return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-                || (t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IDictionary).IsAssignableFrom(t) && !t.IsGenericType);
+                || ((t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IDictionary).IsAssignableFrom(t) && !t.IsGenericType);
         }
 
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Pose? pose)

@@ -11,8 +11,6 @@ namespace UnityEngine
             set { s_Seed = value; s_Random = new System.Random(value); }
         }
 
-        public static float value => (float)s_Random.NextDouble();
-
         public static int Range(int min, int max) => max > min ? s_Random.Next(min, max) : min;
         public static float Range(float min, float max) => min + (float)s_Random.NextDouble() * (max - min);
         public static int RandomRange(int min, int max) => Range(min, max);
