@@ -10,50 +10,38 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        protected readonly List<Delegate> m_Calls = new List<Delegate>();
+        [NonSerialized] protected readonly List<Delegate> m_Calls = new List<Delegate>();
 
         public void RemoveAllListeners() { m_Calls.Clear(); }
-
-        protected void Add(Delegate call) { m_Calls.Add(call); }
-        protected void Remove(Delegate call) { m_Calls.Remove(call); }
-
-        protected void InvokeAll(params object[] args)
-        {
-            foreach (Delegate d in m_Calls.ToArray())
-            {
-                try
-                {
-                    d.DynamicInvoke(args);
-                }
-                catch (System.Reflection.TargetInvocationException e)
-                {
-                    Debug.LogException(e.InnerException ?? e);
-                }
-            }
-        }
     }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        public void AddListener(UnityAction call) { Add(call); }
-        public void RemoveListener(UnityAction call) { Remove(call); }
-        public void Invoke() { InvokeAll(); }
+        public void AddListener(UnityAction call) { m_Calls.Add(call); }
+        public void RemoveListener(UnityAction call) { m_Calls.Remove(call); }
+
+        public void Invoke()
+        {
+            foreach (Delegate d in m_Calls.ToArray())
+            {
+                ((UnityAction)d)();
+            }
+        }
     }
 
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { Remove(call); }
-        public void Invoke(T0 arg0) { InvokeAll(arg0); }
-    }
+        public void AddListener(UnityAction<T0> call) { m_Calls.Add(call); }
+        public void RemoveListener(UnityAction<T0> call) { m_Calls.Remove(call); }
 
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
-        public void Invoke(T0 arg0, T1 arg1) { InvokeAll(arg0, arg1); }
+        public void Invoke(T0 arg0)
+        {
+            foreach (Delegate d in m_Calls.ToArray())
+            {
+                ((UnityAction<T0>)d)(arg0);
+            }
+        }
     }
 }
