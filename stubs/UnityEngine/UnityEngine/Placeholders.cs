@@ -183,6 +183,10 @@ namespace UnityEngine
                     return null;
                 }
             }
+            if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null)
+            {
+                return null;
+            }
             Object o = (Object)Activator.CreateInstance(type, true);
             o.name = name;
             o.m_IsPlaceholder = true;
