@@ -86,7 +86,7 @@ namespace UnityEngine
                 }
                 foreach (Component c in go.m_Components)
                 {
-                    if (type.IsInstanceOfType(c) && !c.m_Destroyed && (!(c is Behaviour b) || b.enabled))
+                    if (type.IsInstanceOfType(c) && !c.m_Destroyed)
                     {
                         list.Add(c);
                     }
