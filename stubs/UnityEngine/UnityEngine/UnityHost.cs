@@ -468,6 +468,13 @@ namespace UnityEngine
         {
             co.m_Done = true;
             s_Coroutines.Remove(co);
+            foreach (Coroutine waiting in s_Coroutines.ToArray())
+            {
+                if (waiting.m_Waiting == co && !waiting.m_Done)
+                {
+                    Step(waiting);
+                }
+            }
         }
 
         private static void ResumeCoroutines(bool endOfFrame)
