@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -75,16 +74,6 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             m_Components.Add(c);
-            foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
-            {
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                {
-                    if (t != null && GetComponentNoGrow(t) == null)
-                    {
-                        AddComponentQuiet(t);
-                    }
-                }
-            }
             return c;
         }
 
