@@ -30,10 +30,4 @@ namespace UnityEngine
         LinuxPlayer = 13,
         LinuxEditor = 16
     }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
-    }
 }
