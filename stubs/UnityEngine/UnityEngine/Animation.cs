@@ -121,7 +121,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
         public float time { get; set; }
         public bool isPlaying => m_Playing;
 

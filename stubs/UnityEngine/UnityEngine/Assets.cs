@@ -73,7 +73,6 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) { }
         public Texture GetTexture(string name) => mainTexture;
         public void SetColor(string name, Color value) { }
-        public void SetFloat(string name, float value) { }
     }
 
     public sealed class Shader : Object

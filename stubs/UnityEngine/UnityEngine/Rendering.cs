@@ -38,7 +38,6 @@ namespace UnityEngine
         public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
         public int fontSize { get; set; }
-        public Font font { get; set; }
     }
 
     public class ParticleSystem : Component

@@ -683,7 +683,6 @@ namespace UnityEngine
                 }
                 else
                 {
-                    SceneManagement.SceneManager.s_ActiveScene = name;
                     SceneLoading?.Invoke(name);
                 }
             }
