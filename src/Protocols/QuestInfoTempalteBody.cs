@@ -1,15 +1,42 @@
-using ProtoBuf;
+using System;
 
 namespace Protocols
 {
-    [ProtoContract]
+    // a quest's server state joined with its template, as the quest lists show it
     public class QuestInfoTempalteBody
     {
-        [ProtoMember(1)]
         public QuestTemplateBody TemplateBody;
-        [ProtoMember(2)]
         public QuestInfoBody InfoBody;
-        [ProtoMember(3)]
         public EQuestSortType SortType;
+
+        public QuestInfoTempalteBody(QuestInfoBody infoBody, QuestTemplateBody templateBody)
+        {
+            InfoBody = infoBody;
+            TemplateBody = templateBody;
+            if (Enum.IsDefined(typeof(EGuideQuestId), templateBody.QuestTemplateId))
+            {
+                SortType = EQuestSortType.NewPlayer;
+                return;
+            }
+            switch ((QuestCatalogues)templateBody.Catalog)
+            {
+                case QuestCatalogues.BranchLine:
+                    SortType = EQuestSortType.BranchLine;
+                    break;
+                case QuestCatalogues.Daily:
+                case QuestCatalogues.Weekly:
+                    SortType = EQuestSortType.Daily;
+                    break;
+                case QuestCatalogues.Guild:
+                    SortType = EQuestSortType.Guild;
+                    break;
+                case QuestCatalogues.Activity:
+                    SortType = EQuestSortType.Actividy;
+                    break;
+                default:
+                    SortType = EQuestSortType.MainLine;
+                    break;
+            }
+        }
     }
 }

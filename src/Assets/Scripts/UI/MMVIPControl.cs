@@ -41,7 +41,7 @@ public class MMVIPControl : UIWindow
 	#region 事件处理
 	private void HandleMOMOReward(Protocols.MomoMemberRewardRsp rsp)
 	{
-		if (rsp.errorCode != Protocols.ErrorCode.MOMO_MEMBER_RWARD_SUCCESS)
+		if (rsp.errorCode != Protocols.Error.ErrorID.Success)
 		{
 			string tips = SystemTips.GetTipsContent(rsp.errorCode.ToString());
 			CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(tips));

@@ -995,7 +995,7 @@ public class MoMoMallControl : UIWindow
 
     private void SetRecommendSuitData(Protocols.ESex sex)
     {
-        List<Protocols.RecommendClothStaticData> clothGroupList = MomoMallData.Instance.GetClothGroupList(sex);
+        List<StaticData.RecommendClothStaticData> clothGroupList = MomoMallData.Instance.GetClothGroupList(sex);
         if (clothGroupList != null && clothGroupList.Count > 0)
         {
             m_TotalSuitCount = clothGroupList.Count;
