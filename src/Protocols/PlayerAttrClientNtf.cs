@@ -17,7 +17,6 @@ namespace Protocols
         [ProtoBeforeSerialization]
         private void Encode()
         {
-            m_Attrs.Clear();
             foreach (KeyValuePair<string, object> kv in AttrsDict)
             {
                 if (kv.Value != null)
@@ -41,7 +40,6 @@ namespace Protocols
 
         public void Decode()
         {
-            AttrsDict.Clear();
             foreach (KeyValuePair<string, string> kv in m_Attrs)
             {
                 int split = kv.Value.IndexOf(':');
