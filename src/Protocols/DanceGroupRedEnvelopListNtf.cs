@@ -10,5 +10,11 @@ namespace Protocols
         public EnvelopeOpType opType;
         [ProtoMember(2)]
         public List<RedEnvelopeInfo> envelopeList = new List<RedEnvelopeInfo>();
+        [ProtoMember(3)]
+        public List<int> advancedInfo = new List<int>();
+        [ProtoMember(4)]
+        public List<int> normalInfo = new List<int>();
+        [ProtoMember(5)]
+        public List<int> smallInfo = new List<int>();
     }
 }
