@@ -6,6 +6,7 @@ namespace Protocols
         Acceptable,
         InProgress,
         Completed,
-        Submitted
+        Submitted,
+        Rejecting
     }
 }
