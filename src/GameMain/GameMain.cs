@@ -50,13 +50,11 @@ public class GameMain : MonoBehaviour
         DontDestroyOnLoad(uiRoot);
         uiRoot.AddComponent<UIManager>();
 
-        GameObject commonUI = Instantiate(Resources.Load("UI/UI_Common")) as GameObject;
-        commonUI.name = "UI_Common";
+        GameObject commonUI = UIManager.uimanager.InstantiateUI("UI_Common");
         commonUI.tag = "UI_Common";
         commonUI.GetComponent<CommonUI>();
 
-        GameObject netWait = Instantiate(Resources.Load("UI/NetWait")) as GameObject;
-        netWait.name = "NetWait";
+        GameObject netWait = UIManager.uimanager.InstantiateUI("NetWait");
         DontDestroyOnLoad(netWait);
         netWait.GetComponent<NetWaitControl>();
 

@@ -1,10 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
-/// Shows and hides the windows by EWndID. A window is its prefab "UI/<EWndID>" under the UI canvas, holding the
-/// window class of that id; it is made on its first show and kept, hidden, until DestroyAllUI.
+/// Shows and hides the windows by EWndID. A window is its prefab, named after the EWndID in the UI asset bundle
+/// (Res/UI/ui.unity), under the UI canvas, holding the window class of that id; it is made on its first show and
+/// kept, hidden, until DestroyAllUI.
 public class UIManager : MonoBehaviour
 {
     private static UIManager s_UIManager = null;
@@ -53,6 +55,7 @@ public class UIManager : MonoBehaviour
     private readonly Dictionary<EWndID, MonoBehaviour> m_AllWnds = new Dictionary<EWndID, MonoBehaviour>();
     private readonly List<EWndID> m_ShowUIIDs = new List<EWndID>();
     private Camera m_UICamera;
+    private AssetBundle m_UIAssetBundle;
 
     public static UIManager uimanager
     {
@@ -79,10 +82,22 @@ public class UIManager : MonoBehaviour
         GameObject cameraGO = new GameObject("UICamera");
         cameraGO.transform.SetParent(transform, false);
         m_UICamera = cameraGO.AddComponent<Camera>();
+
+        string bundlePath = GlobalDefine.AppDir + GlobalDefine.s_UIWndMidDir + "/ui.unity";
+        if (!File.Exists(bundlePath))
+        {
+            bundlePath = GlobalDefine.BakDir + GlobalDefine.s_UIWndMidDir + "/ui.unity";
+        }
+        WWW bundleWWW = new WWW("file://" + bundlePath);
+        m_UIAssetBundle = bundleWWW.assetBundle;
     }
 
     void OnDestroy()
     {
+        if (m_UIAssetBundle != null)
+        {
+            m_UIAssetBundle.Unload(true);
+        }
         if (s_UIManager == this)
         {
             s_UIManager = null;
@@ -136,6 +151,14 @@ public class UIManager : MonoBehaviour
             }
         }
         s_UIManager.m_AllWnds.Clear();
+    }
+
+    public GameObject InstantiateUI(string prefabName)
+    {
+        GameObject prefab = m_UIAssetBundle != null ? m_UIAssetBundle.Load(prefabName, typeof(GameObject)) as GameObject : null;
+        GameObject uiGO = prefab != null ? Instantiate(prefab) as GameObject : new GameObject();
+        uiGO.name = prefabName;
+        return uiGO;
     }
 
     public bool IsUIShowing(EWndID wndId)
@@ -229,9 +252,7 @@ public class UIManager : MonoBehaviour
             Debug.LogError("UIManager: no window class for " + wndId);
             return null;
         }
-        GameObject prefab = Resources.Load("UI/" + wndId) as GameObject;
-        GameObject wndGO = prefab != null ? Instantiate(prefab) as GameObject : new GameObject();
-        wndGO.name = wndId.ToString();
+        GameObject wndGO = InstantiateUI(wndId.ToString());
         wndGO.transform.SetParent(transform, false);
         wnd = wndGO.GetComponent(wndType) as MonoBehaviour;
         if (wnd == null)
