@@ -42,7 +42,7 @@ public static class ClientNet
         }
     }
 
-    public static void SendMessage(ProtoBody body)
+    public static void SendMessage<T>(T body) where T : ProtoBody
     {
         if (!s_Connected || s_SessionManager.SendMessage(s_SessionId, body) < 0)
         {
