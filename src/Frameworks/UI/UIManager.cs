@@ -139,11 +139,12 @@ public class UIManager : MonoBehaviour
         {
             return;
         }
-        for (int i = s_UIManager.m_ShowUIIDs.Count - 1; i >= 0; i--)
+        EWndID[] showIds = s_UIManager.m_ShowUIIDs.ToArray();
+        for (int i = showIds.Length - 1; i >= 0; i--)
         {
-            s_UIManager.HideWnd(s_UIManager.m_ShowUIIDs[i]);
+            s_UIManager.HideWnd(showIds[i]);
         }
-        foreach (MonoBehaviour wnd in s_UIManager.m_AllWnds.Values)
+        foreach (MonoBehaviour wnd in new List<MonoBehaviour>(s_UIManager.m_AllWnds.Values))
         {
             if (wnd != null)
             {
@@ -151,6 +152,7 @@ public class UIManager : MonoBehaviour
             }
         }
         s_UIManager.m_AllWnds.Clear();
+        s_UIManager.m_ShowUIIDs.Clear();
     }
 
     public GameObject InstantiateUI(string prefabName)
