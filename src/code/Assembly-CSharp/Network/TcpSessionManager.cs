@@ -1,4 +1,5 @@
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
@@ -82,8 +83,8 @@ namespace Network
             }
             byte[] body = proto.ToBytes();
             byte[] data = new byte[HeaderSize + body.Length];
-            BitConverter.TryWriteBytes(new Span<byte>(data, 0, 4), (uint)(body.Length + 2));
-            BitConverter.TryWriteBytes(new Span<byte>(data, 4, 2), (ushort)proto.GetID());
+            BinaryPrimitives.WriteUInt32LittleEndian(new Span<byte>(data, 0, 4), (uint)(body.Length + 2));
+            BinaryPrimitives.WriteUInt16LittleEndian(new Span<byte>(data, 4, 2), (ushort)proto.GetID());
             Buffer.BlockCopy(body, 0, data, HeaderSize, body.Length);
             try
             {
@@ -160,8 +161,8 @@ namespace Network
                 while (!session.m_Closed)
                 {
                     ReadFully(session.m_Stream, header, HeaderSize);
-                    uint length = BitConverter.ToUInt32(header, 0);
-                    ushort id = BitConverter.ToUInt16(header, 4);
+                    uint length = BinaryPrimitives.ReadUInt32LittleEndian(new ReadOnlySpan<byte>(header, 0, 4));
+                    ushort id = BinaryPrimitives.ReadUInt16LittleEndian(new ReadOnlySpan<byte>(header, 4, 2));
                     if (length < 2 || length > MaxMessageSize)
                     {
                         throw new InvalidDataException("bad message length " + length);
