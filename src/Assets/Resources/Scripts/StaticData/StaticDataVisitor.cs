@@ -35,7 +35,6 @@ namespace StaticData
             WriteLogDelegate log = (format, args) => UnityEngine.Debug.Log(string.Format(format, args));
             WriteLogDelegate logError = (format, args) => UnityEngine.Debug.LogError(string.Format(format, args));
             AddLoader("tsv", new CSVDataLoader(log, logError, log));
-            AddLoader("bytes", new ProtoDataLoader(log, logError, log));
             int count = 0;
             if (!Directory.Exists(dir))
             {

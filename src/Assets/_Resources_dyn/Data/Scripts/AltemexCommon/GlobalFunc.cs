@@ -19,6 +19,9 @@ public class GlobalFunc
         {
             return false;
         }
+        WriteLogDelegate log = (format, args) => Debug.Log(string.Format(format, args));
+        WriteLogDelegate logError = (format, args) => Debug.LogError(string.Format(format, args));
+        StaticDataVisitor.Instance.AddLoader("bytes", new ProtoDataLoader(log, logError, log));
         return StaticDataVisitor.Instance.LoadBytes(fileName, dir, new List<Type>(types));
     }
 

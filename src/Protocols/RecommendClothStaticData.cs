@@ -1,16 +1,16 @@
 using ProtoBuf;
-namespace StaticData
+namespace Protocols
 {
 	[ProtoContract]
 	public class RecommendClothStaticData
 	{
 		[ProtoMember(1)]
-		public readonly int Id;
+		public int Id;
 
 		[ProtoMember(2)]
-		public readonly int Sex;
+		public int Sex;
 
 		[ProtoMember(3)]
-		public readonly string ItemList;
+		public string ItemList;
 	}
 }
