@@ -107,6 +107,26 @@ public class GlobalFunc
         return sorted;
     }
 
+    public static bool IsClothPart(EItemType itemType)
+    {
+        return itemType >= EItemType.Cloth_Hair && itemType <= EItemType.Cloth_Head;
+    }
+
+    public static bool IsSurfacePart(EItemType itemType)
+    {
+        return itemType >= EItemType.Surface_Shirt && itemType <= EItemType.Surface_Sock;
+    }
+
+    public static bool IsAccessoryPart(EItemType itemType)
+    {
+        return itemType >= EItemType.Accessory_Hat && itemType <= EItemType.Accessory_Leg;
+    }
+
+    public static bool IsJewelryPart(EItemType itemType)
+    {
+        return itemType >= EItemType.Jewelry_Neck && itemType <= EItemType.Jewelry_RightFinger;
+    }
+
     // Index 0..11 from Aries (Mar 21) to Pisces, as the constellation sprites are laid out.
     public static int GetConstellationIndex(DateTime date)
     {

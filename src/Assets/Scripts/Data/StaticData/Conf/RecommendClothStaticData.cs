@@ -1,5 +1,5 @@
 using ProtoBuf;
-namespace Protocols
+namespace StaticData
 {
 	[ProtoContract]
 	public class RecommendClothStaticData
