@@ -2,41 +2,28 @@ using System;
 using System.Collections.Generic;
 using StaticData;
 
-// Texts by key from the ErrorCodeStaticData table (code = key, content = text with {0}.. places).
+// Texts by key from the ErrorCodeStaticData table (code = key, content = text with {0}.. places), read through
+// StaticDataVisitor each time so that rows the server expands at login count too.
 public class SystemTips
 {
-    private static Dictionary<string, string> s_Contents = null;
-    private static List<string> s_LoadingKeys = null;
     private static Random s_Random = new Random();
 
-    private static Dictionary<string, string> Contents
+    private static string FindContent(string key)
     {
-        get
+        foreach (ErrorCodeStaticData data in StaticDataVisitor.Instance.GetDataEnumerator<ErrorCodeStaticData>())
         {
-            if (s_Contents == null || s_Contents.Count == 0)
+            if (data != null && data.code == key)
             {
-                s_Contents = new Dictionary<string, string>();
-                s_LoadingKeys = new List<string>();
-                foreach (ErrorCodeStaticData data in StaticDataVisitor.Instance.GetDataEnumerator<ErrorCodeStaticData>())
-                {
-                    if (data != null && !string.IsNullOrEmpty(data.code))
-                    {
-                        s_Contents[data.code] = data.content ?? string.Empty;
-                        if (data.code.StartsWith("Loading_"))
-                        {
-                            s_LoadingKeys.Add(data.code);
-                        }
-                    }
-                }
+                return data.content ?? string.Empty;
             }
-            return s_Contents;
         }
+        return null;
     }
 
     public static string GetTipsContent(string key, params object[] args)
     {
-        string content;
-        if (key == null || !Contents.TryGetValue(key, out content))
+        string content = key != null ? FindContent(key) : null;
+        if (content == null)
         {
             return key ?? string.Empty;
         }
@@ -61,11 +48,15 @@ public class SystemTips
 
     public static string GetLoadingContent()
     {
-        if (Contents.Count == 0 || s_LoadingKeys.Count == 0)
+        List<string> loadingTips = new List<string>();
+        foreach (ErrorCodeStaticData data in StaticDataVisitor.Instance.GetDataEnumerator<ErrorCodeStaticData>())
         {
-            return string.Empty;
+            if (data != null && data.code != null && data.code.StartsWith("Loading_"))
+            {
+                loadingTips.Add(data.content ?? string.Empty);
+            }
         }
-        return GetTipsContent(s_LoadingKeys[s_Random.Next(s_LoadingKeys.Count)]);
+        return loadingTips.Count > 0 ? loadingTips[s_Random.Next(loadingTips.Count)] : string.Empty;
     }
 
     public static string GetInformationTip()
