@@ -159,13 +159,14 @@ public class GlobalFunc
         trans.anchoredPosition3D = Vector3.zero;
     }
 
-    public static void SetLayer(GameObject go, EGameLayer layer, bool bRecursive, EGameLayer? exceptLayer = null)
+    // Sets go (and its children when bRecursive) to layer; with fromLayer, only the objects now in fromLayer.
+    public static void SetLayer(GameObject go, EGameLayer layer, bool bRecursive, EGameLayer? fromLayer = null)
     {
         if (go == null)
         {
             return;
         }
-        if (exceptLayer == null || go.layer != (int)exceptLayer.Value)
+        if (fromLayer == null || go.layer == (int)fromLayer.Value)
         {
             go.layer = (int)layer;
         }
@@ -173,7 +174,7 @@ public class GlobalFunc
         {
             for (int i = 0; i < go.transform.childCount; i++)
             {
-                SetLayer(go.transform.GetChild(i).gameObject, layer, true, exceptLayer);
+                SetLayer(go.transform.GetChild(i).gameObject, layer, true, fromLayer);
             }
         }
     }
