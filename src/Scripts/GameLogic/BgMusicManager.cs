@@ -20,9 +20,9 @@ public class BgMusicManager
     private bool m_EnableBgMusic = true;
     private bool m_Paused = false;
     private float m_MatchMusicTime = -1f;
+    private EBgMusicType m_CurMusicType;
+    private int m_CurMusicId;
 
-    public EBgMusicType CurMusicType { get; private set; }
-    public int CurMusicId { get; private set; }
     public AudioSource MatchAudioSource { get; set; }
 
     public bool EnableBgMusic
@@ -31,15 +31,10 @@ public class BgMusicManager
         set { m_EnableBgMusic = value; }
     }
 
-    public bool IsPlaying
-    {
-        get { return m_EnableBgMusic && !m_Paused; }
-    }
-
     public void PlayBgMusic(EBgMusicType musicType, int musicId = 0)
     {
-        CurMusicType = musicType;
-        CurMusicId = musicId;
+        m_CurMusicType = musicType;
+        m_CurMusicId = musicId;
         m_Paused = false;
     }
 
