@@ -5,12 +5,12 @@ namespace StaticData
 	public class RecommendClothStaticData
 	{
 		[ProtoMember(1)]
-		public readonly int Id;
+		public int Id;
 
 		[ProtoMember(2)]
-		public readonly int Sex;
+		public int Sex;
 
 		[ProtoMember(3)]
-		public readonly string ItemList;
+		public string ItemList;
 	}
 }

@@ -19,6 +19,9 @@ public class GlobalFunc
         {
             return false;
         }
+        WriteLogDelegate log = (format, args) => Debug.Log(string.Format(format, args));
+        WriteLogDelegate logError = (format, args) => Debug.LogError(string.Format(format, args));
+        StaticDataVisitor.Instance.AddLoader("bytes", new ProtoDataLoader(log, logError, log));
         return StaticDataVisitor.Instance.LoadBytes(fileName, dir, new List<Type>(types));
     }
 
@@ -104,6 +107,26 @@ public class GlobalFunc
         return sorted;
     }
 
+    public static bool IsClothPart(EItemType itemType)
+    {
+        return itemType >= EItemType.Cloth_Hair && itemType <= EItemType.Cloth_Head;
+    }
+
+    public static bool IsSurfacePart(EItemType itemType)
+    {
+        return itemType >= EItemType.Surface_Shirt && itemType <= EItemType.Surface_Sock;
+    }
+
+    public static bool IsAccessoryPart(EItemType itemType)
+    {
+        return itemType >= EItemType.Accessory_Hat && itemType <= EItemType.Accessory_Leg;
+    }
+
+    public static bool IsJewelryPart(EItemType itemType)
+    {
+        return itemType >= EItemType.Jewelry_Neck && itemType <= EItemType.Jewelry_RightFinger;
+    }
+
     // Index 0..11 from Aries (Mar 21) to Pisces, as the constellation sprites are laid out.
     public static int GetConstellationIndex(DateTime date)
     {
@@ -136,13 +159,14 @@ public class GlobalFunc
         trans.anchoredPosition3D = Vector3.zero;
     }
 
-    public static void SetLayer(GameObject go, EGameLayer layer, bool bRecursive, EGameLayer? exceptLayer = null)
+    // Sets go (and its children when bRecursive) to layer; with fromLayer, only the objects now in fromLayer.
+    public static void SetLayer(GameObject go, EGameLayer layer, bool bRecursive, EGameLayer? fromLayer = null)
     {
         if (go == null)
         {
             return;
         }
-        if (exceptLayer == null || go.layer != (int)exceptLayer.Value)
+        if (fromLayer == null || go.layer == (int)fromLayer.Value)
         {
             go.layer = (int)layer;
         }
@@ -150,7 +174,7 @@ public class GlobalFunc
         {
             for (int i = 0; i < go.transform.childCount; i++)
             {
-                SetLayer(go.transform.GetChild(i).gameObject, layer, true, exceptLayer);
+                SetLayer(go.transform.GetChild(i).gameObject, layer, true, fromLayer);
             }
         }
     }
