@@ -1,8 +1,8 @@
 public enum EAuditionInputType
 {
-    None,
     Left,
     Up,
     Right,
-    Down
+    Down,
+    None
 }
