@@ -1,6 +1,6 @@
 public enum ESceneLeaveType
 {
-    ChangeScene,
-    KickRole,
-    GBReady
+    KickRole = 3,
+    ChangeScene = 4,
+    GBReady = 6
 }
