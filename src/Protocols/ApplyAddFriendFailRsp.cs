@@ -6,7 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class ApplyAddFriendFailRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID error;
     }
 }

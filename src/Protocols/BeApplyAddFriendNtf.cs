@@ -5,9 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class BeApplyAddFriendNtf : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public FriendInfo applyInfo;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public int call;
     }
 }

@@ -6,11 +6,11 @@ namespace Protocols
     [ProtoContract]
     public class ChangeRemarkNameRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID error;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public ulong playerId;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public string remarkName;
     }
 }

@@ -5,17 +5,17 @@ namespace Protocols
     [ProtoContract]
     public class ConfirmFriendJoinDanceGroupInvitingNtf : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ulong InviterId;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public string InviterName;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public uint GroupId;
-        [ProtoMember(24)]
+        [ProtoMember(4)]
         public string GroupName;
-        [ProtoMember(25)]
+        [ProtoMember(5)]
         public int BadgeIndex;
-        [ProtoMember(26)]
+        [ProtoMember(6)]
         public int GroupLevel;
     }
 }

@@ -1,12 +1,13 @@
 using Protocols.Error;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class ConfirmFriendJoinDanceGroupInvitingRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID Error;
     }
 }

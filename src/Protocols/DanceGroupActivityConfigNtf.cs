@@ -6,7 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupActivityConfigNtf : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public List<DanceGroupActivityConfigBaseBody> ConfigList;
     }
 }

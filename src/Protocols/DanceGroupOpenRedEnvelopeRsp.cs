@@ -1,16 +1,17 @@
 using Protocols.Error;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class DanceGroupOpenRedEnvelopeRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID errorCode;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public int redEnvelopeId;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public RedEnvelopeInfo envelopeInfo;
     }
 }

@@ -6,9 +6,9 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupRedEnvelopListNtf : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public EnvelopeOpType opType;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public List<RedEnvelopeInfo> envelopeList;
     }
 }

@@ -6,23 +6,23 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarPhaseNtf : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public DanceGroupWarPhase phase;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public bool isEnroll;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public EDGJob job;
-        [ProtoMember(24)]
+        [ProtoMember(4)]
         public int leftChallengeTimes;
-        [ProtoMember(25)]
+        [ProtoMember(5)]
         public int totalChallengeTimes;
-        [ProtoMember(26)]
+        [ProtoMember(6)]
         public DateTime enrollEndTime;
-        [ProtoMember(27)]
+        [ProtoMember(7)]
         public DateTime prepareBeginTime;
-        [ProtoMember(28)]
+        [ProtoMember(8)]
         public DateTime prepareEndTime;
-        [ProtoMember(29)]
+        [ProtoMember(9)]
         public DateTime startEndTime;
     }
 }

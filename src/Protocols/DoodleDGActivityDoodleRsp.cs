@@ -1,16 +1,17 @@
 using Protocols.Error;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class DoodleDGActivityDoodleRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID Error;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public EDGActivityDoodleBrushTypes BrushType;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public DGActivityDoodleInfoBody DoodleInfo;
     }
 }

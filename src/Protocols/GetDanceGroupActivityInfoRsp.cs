@@ -7,11 +7,11 @@ namespace Protocols
     [ProtoContract]
     public class GetDanceGroupActivityInfoRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID Error;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public List<DanceGroupActivityBriefBaseBody> ActivityList;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public int DailyExploit;
     }
 }

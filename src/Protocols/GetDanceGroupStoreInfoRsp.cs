@@ -1,6 +1,6 @@
-using Protocols.Error;
 using System.Collections.Generic;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
@@ -11,7 +11,7 @@ namespace Protocols
         public List<DanceGroupStoreItemBody> ItemSet = new List<DanceGroupStoreItemBody>();
         [ProtoMember(2)]
         public float VIPDiscount;
-        [ProtoMember(21)]
+        [ProtoMember(3)]
         public ErrorID Error;
     }
 }

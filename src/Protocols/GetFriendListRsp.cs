@@ -6,7 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class GetFriendListRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public List<FriendInfo> friendList;
     }
 }

@@ -7,11 +7,11 @@ namespace Protocols
     [ProtoContract]
     public class GetJoinDanceGroupApplicantListRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID Error;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public List<JoinDanceGroupApplicantBody> ApplicantList;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public int TotalPage;
     }
 }

@@ -10,9 +10,9 @@ namespace Protocols
         public DanceGroupOverallInfoBody GroupInfo;
         [ProtoMember(2)]
         public List<EDGJobAuthority> AuthorityList = new List<EDGJobAuthority>();
-        [ProtoMember(21)]
+        [ProtoMember(3)]
         public DGMemberInfo MemberInfo;
-        [ProtoMember(22)]
+        [ProtoMember(4)]
         public int DismissLeftTime;
     }
 }

@@ -7,13 +7,13 @@ namespace Protocols
     [ProtoContract]
     public class GetRoleDanceGroupMemberPagingInfoRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID Error;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public List<DGMemberInfo> MemberList;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public int TotalPage;
-        [ProtoMember(24)]
+        [ProtoMember(4)]
         public int page;
     }
 }

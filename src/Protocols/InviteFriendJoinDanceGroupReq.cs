@@ -5,9 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class InviteFriendJoinDanceGroupReq : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public uint GroupId;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public ulong InviteeId;
     }
 }

@@ -6,7 +6,7 @@ namespace Protocols
     [ProtoContract]
     public class NearbyRoleInfoRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public List<NearbyRoleInfo> listRole;
     }
 }

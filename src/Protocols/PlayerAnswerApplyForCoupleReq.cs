@@ -11,7 +11,7 @@ namespace Protocols
         public EAnswerType answerType;
         [ProtoMember(3)]
         public string oath;
-        [ProtoMember(21)]
+        [ProtoMember(4)]
         public string applyMsg;
     }
 }

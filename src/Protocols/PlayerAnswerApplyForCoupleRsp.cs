@@ -1,14 +1,15 @@
 using Protocols.Error;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class PlayerAnswerApplyForCoupleRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID errorCode;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public EAnswerType answerType;
     }
 }

@@ -5,11 +5,13 @@ namespace Protocols
     [ProtoContract]
     public class PlayerApplyForCoupleNtf : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ulong applyPlayerId;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public string applyPlayerName;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public string applyMsg;
+        [ProtoMember(4)]
+        public string oath;
     }
 }

@@ -5,9 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class PlayerApplyForCoupleReq : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ulong targetPlayerId;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public string applyMsg;
     }
 }

@@ -5,7 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerBreakUpCoupleNtf : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public Protocols.CoupleMsgItem msgItem;
     }
 }

@@ -6,9 +6,9 @@ namespace Protocols
     [ProtoContract]
     public class PlayerBreakUpCoupleRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID errorCode;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public Protocols.CoupleMsgItem msgItem;
     }
 }

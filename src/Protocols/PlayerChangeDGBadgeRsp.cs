@@ -1,14 +1,15 @@
 using Protocols.Error;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {
     [ProtoContract]
     public class PlayerChangeDGBadgeRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID Error;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public int newBadge;
     }
 }

@@ -5,7 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetCoupleInfoReq : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ulong targetPlayerId;
     }
 }

@@ -1,7 +1,7 @@
-using Protocols.Error;
 using System;
 using System.Collections.Generic;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {

@@ -5,9 +5,9 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetCoupleMessageInfoReq : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public int pageIndex;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public ulong targetPlayerId;
     }
 }

@@ -7,13 +7,13 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetCoupleMessageInfoRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID errorCode;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public int pageIndex;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public int totalPage;
-        [ProtoMember(24)]
+        [ProtoMember(4)]
         public List<Protocols.CoupleMsgItem> coupleMessage;
     }
 }

@@ -6,11 +6,11 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetDanceGroupInfoAppliedListRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public List<DanceGroupInfoApplied> AppliedList;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public byte AppliedCount;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public byte AvailableCount;
     }
 }

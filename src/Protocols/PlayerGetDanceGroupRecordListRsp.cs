@@ -7,9 +7,9 @@ namespace Protocols
     [ProtoContract]
     public class PlayerGetDanceGroupRecordListRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID Error;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public List<DanceGroupRecordBody> RecordList;
     }
 }

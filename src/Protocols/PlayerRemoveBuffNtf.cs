@@ -5,7 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerRemoveBuffNtf : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public int buffId;
     }
 }

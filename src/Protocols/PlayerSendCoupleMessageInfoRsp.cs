@@ -6,13 +6,13 @@ namespace Protocols
     [ProtoContract]
     public class PlayerSendCoupleMessageInfoRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID errorCode;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public ulong coupleId;
-        [ProtoMember(23)]
+        [ProtoMember(3)]
         public Protocols.CoupleMsgItem msgItem;
-        [ProtoMember(24)]
+        [ProtoMember(4)]
         public int msgNumRemaining;
     }
 }

@@ -5,7 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class PlayerUpdateBuffNtf : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public BuffData buff;
     }
 }

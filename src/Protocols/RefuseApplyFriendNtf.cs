@@ -5,7 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class RefuseApplyFriendNtf : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public string targetName;
     }
 }

@@ -6,9 +6,9 @@ namespace Protocols
     [ProtoContract]
     public class RemoveBlackRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID error;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public ulong playerId;
     }
 }

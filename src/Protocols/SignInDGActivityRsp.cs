@@ -7,9 +7,9 @@ namespace Protocols
     [ProtoContract]
     public class SignInDGActivityRsp : ProtoBody
     {
-        [ProtoMember(21)]
+        [ProtoMember(1)]
         public ErrorID Error;
-        [ProtoMember(22)]
+        [ProtoMember(2)]
         public Dictionary<GameResourceTypes, int> RewardDict;
     }
 }

@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using Protocols;
-using DataMessenger;
 using StaticData;
 using UnityEngine;
-using ClientService;
-using Module.Log;
-using ProjNet.Comm.Processers;
 
 public class WeddingRoomLogic:LogicModule
 {
@@ -553,7 +549,7 @@ public class WeddingRoomLogic:LogicModule
             }
         }
 
-        if (lobbyFlag != EWndID.UI_Unknown)
+        if (lobbyFlag != EWndID.None)
         {
             itor = UIManager.ShowUIAsync(lobbyFlag, null);
 
@@ -1107,7 +1103,7 @@ public class WeddingRoomLogic:LogicModule
             {
                 canPlay = false;
             }
-            else if (temp.level != EFireWorkLevel.EFireWorkLevel_Normal)
+            else if (temp.level != EFireWorkLevel.Normal)
             {
                 canPlay = false;
             }

@@ -204,8 +204,8 @@ public class WaitRoomLogic : LogicModule
             {
                 CommonUI.Instance.UrgedTipsBox.Push(EAnnounceType.WaitRoomHasten, SystemTips.GetTipsContent("WaitRoom_Equip"));
             }
-            else if (MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Hide ||
-                MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Equiping)
+            else if (MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Busy ||
+                MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Busy)
             {
                 CommonUI.Instance.UrgedTipsBox.Push(EAnnounceType.WaitRoomHasten, SystemTips.GetTipsContent("WaitRoom_Busy"));
             }
@@ -1102,7 +1102,7 @@ public class WaitRoomLogic : LogicModule
         if (player != null)
         {
             EPositionState state = EPositionState.None;
-            if (player.PlayerInfo.sex == (int)ESex.SEX_MALE)
+            if (player.PlayerInfo.sex == (int)ESex.Male)
             {
                 state = EPositionState.Male;
             }

@@ -194,7 +194,7 @@ public class ActivityData
         for (int i = 0; i < m_ActivityList.Count; i++)
         {
             PlayerActivityStatus activity = m_ActivityList[i];
-            if (activity.isActivityCenter && activity.activityStatus != ActivityStatus._Invalid && GetActivityGroupType(activity.activityId) == type)
+            if (activity.isActivityCenter && activity.activityStatus != ACTIVITY_STATUS_TYPE.DELETED && GetActivityGroupType(activity.activityId) == type)
             {
                 showInActivityCenterList.Add(activity);
             }
@@ -358,7 +358,7 @@ public class ActivityData
             {
                 var activityId = activityList[i];
                 var activity = ActivityLogic.Instance.GetActivityData().GetActivityStaticDataById(activityId);
-                if (activity != null && activity.ActivityType == (int) StaticData.ACTIVITY_TYPE.CompensationsSalePackage)
+                if (activity != null && activity.ActivityType == (int) StaticData.ACTIVITY_TYPE.Compensate)
                 {
                     activityComensateList.Add(activityId);
                 }

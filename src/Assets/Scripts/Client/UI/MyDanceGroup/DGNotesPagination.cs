@@ -1,7 +1,7 @@
-using Common;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using Protocols;
 
 
 

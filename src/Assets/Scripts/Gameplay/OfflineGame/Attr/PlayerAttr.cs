@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using Protocols;
 using Protocols.Error;
 using StaticData;
-using game.main;
 
 /// <summary>
 /// 玩家人物属性：包括衣服，人物大小，金钱，生命等等。
@@ -190,7 +189,7 @@ public class PlayerAttr : MonoBehaviour
     /// <param name="rsp"></param>
     void HandleGetPlayerAttrRsp(GetPlayerAttrRsp rsp)
     {
-        if (rsp.errorCode == Protocols.Error.ErrorID.NoError)
+        if (rsp.errorCode == Protocols.Error.ErrorID.Success)
         {
             rsp.ntf.Decode();
             if (rsp.req.playerId == AttrData.RoleId)
@@ -208,7 +207,7 @@ public class PlayerAttr : MonoBehaviour
     /// <param name="rsp"></param>
     void HandleAddPopularityForSomeoneRsp(PlayerAddPopularityForSomeoneRsp rsp)
     {
-        if (rsp.errorCode == Protocols.Error.ErrorID.NoError && rsp.targetPlayerId == AttrData.RoleId)
+        if (rsp.errorCode == Protocols.Error.ErrorID.Success && rsp.targetPlayerId == AttrData.RoleId)
         {
             AttrData.Popularity = (int)rsp.popularityValue;
         }

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class GetOrderIdReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public string productId;
+    }
+}

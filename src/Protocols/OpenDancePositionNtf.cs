@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class OpenDancePositionNtf : ProtoBody
+    {
+        [ProtoMember(1)]
+        public int pos;
+    }
+}

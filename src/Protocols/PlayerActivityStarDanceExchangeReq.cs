@@ -1,0 +1,14 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerActivityStarDanceExchangeReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public int activityId;
+
+        [ProtoMember(2)]
+        public int index;
+    }
+}

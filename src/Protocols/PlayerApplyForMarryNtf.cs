@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerApplyForMarryNtf : ProtoBody
+    {
+        [ProtoMember(1)]
+        public PlayerApplyForCoupleNtf ntf;
+    }
+}

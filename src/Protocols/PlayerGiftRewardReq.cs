@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerGiftRewardReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public string giftCode;
+    }
+}

@@ -1,0 +1,13 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerKickDanceGroupMemberReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public uint GroupId;
+        [ProtoMember(2)]
+        public ulong id;
+    }
+}

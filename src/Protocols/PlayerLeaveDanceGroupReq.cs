@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class PlayerLeaveDanceGroupReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public uint GroupId;
+    }
+}

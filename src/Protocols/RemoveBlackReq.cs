@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class RemoveBlackReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public ulong targetPlayerId;
+    }
+}

@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace Protocols
+{
+    [ProtoContract]
+    public class SignInDGActivityReq : ProtoBody
+    {
+        [ProtoMember(1)]
+        public uint GroupId;
+    }
+}
