@@ -94,7 +94,7 @@ public class FriendElem : MonoBehaviour
         else
             m_RemarksName.text = m_WrapFriendInfo.friendInfo.name;
         //VIP
-        m_VIP.sprite = CommonUI.Instance.GetVipSmallSprite(m_WrapFriendInfo.friendInfo.isVIP, (uint)m_WrapFriendInfo.friendInfo.vipLevel);
+        m_VIP.sprite = CommonUI.Instance.GetVipSmallSprite(m_WrapFriendInfo.friendInfo.isVIP, m_WrapFriendInfo.friendInfo.vipLevel);
         m_VIP.gameObject.SetActive(m_WrapFriendInfo.friendInfo.isVIP);
         //等级
         m_Level.text = "Lv." + m_WrapFriendInfo.friendInfo.level;
