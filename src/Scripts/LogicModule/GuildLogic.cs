@@ -606,6 +606,10 @@ public class GuildLogic : LogicModule
         {
             case EnvelopeOpType.Init:
                 envelopeData.Init(ntf.envelopeList);
+                envelopeData.InitAdvanced(ntf.advancedInfo);
+                envelopeData.InitNormal(ntf.normalInfo);
+                envelopeData.InitSmall(ntf.smallInfo);
+                envelopeData.IsInitMbAndCount = true;
                 break;
             case EnvelopeOpType.Set:
                 envelopeData.SetEnvelope(ntf.envelopeList);
