@@ -91,6 +91,16 @@ public class GuildLogic : LogicModule
         get { return MyDanceGroupData.s_MyDanceGroupData; }
     }
 
+    private static T FindView<T>() where T : Component
+    {
+        T view = Object.FindObjectOfType<T>();
+        if (view == null && UIManager.uimanager != null)
+        {
+            view = UIManager.uimanager.GetComponentInChildren<T>(true);
+        }
+        return view;
+    }
+
     private void SetDismissLeftTime(int leftTime)
     {
         Data.DismissCount = leftTime;
@@ -110,7 +120,7 @@ public class GuildLogic : LogicModule
     private void OnHandleGetGroupListRsp(Protocol protocol)
     {
         GetDanceGroupListPagingInfoRsp rsp = protocol.GetBody() as GetDanceGroupListPagingInfoRsp;
-        GuildLobbyView view = Object.FindObjectOfType<GuildLobbyView>();
+        GuildLobbyView view = FindView<GuildLobbyView>();
         if (rsp != null && view != null)
         {
             view.RefreshView(rsp);
@@ -120,12 +130,7 @@ public class GuildLogic : LogicModule
     private void OnHandleGetAppliedListRsp(Protocol protocol)
     {
         PlayerGetDanceGroupInfoAppliedListRsp rsp = protocol.GetBody() as PlayerGetDanceGroupInfoAppliedListRsp;
-        AppliedGuildView view = Object.FindObjectOfType<AppliedGuildView>();
-        GuildLobbyView lobby = Object.FindObjectOfType<GuildLobbyView>();
-        if (view == null && lobby != null)
-        {
-            view = lobby.transform.root.GetComponentInChildren<AppliedGuildView>(true);
-        }
+        AppliedGuildView view = FindView<AppliedGuildView>();
         if (rsp != null && view != null)
         {
             view.ShowView(rsp.AppliedList ?? new List<DanceGroupInfoApplied>(), rsp.AppliedCount, rsp.AvailableCount);

@@ -85,6 +85,16 @@ public class GuildBattleLogic : LogicModule
         return "GB_Stage_" + stageId;
     }
 
+    private static T FindView<T>() where T : UnityEngine.Component
+    {
+        T view = UnityEngine.Object.FindObjectOfType<T>();
+        if (view == null && UIManager.uimanager != null)
+        {
+            view = UIManager.uimanager.GetComponentInChildren<T>(true);
+        }
+        return view;
+    }
+
     private bool CheckError(ErrorID error)
     {
         if (error != ErrorID.Success)
@@ -188,7 +198,7 @@ public class GuildBattleLogic : LogicModule
     private void OnHandleStageInfoUIStateNtf(Protocol protocol)
     {
         DanceGroupWarStageInfoUIStateNtf ntf = protocol.GetBody() as DanceGroupWarStageInfoUIStateNtf;
-        GBStageInfoView view = UnityEngine.Object.FindObjectOfType<GBStageInfoView>();
+        GBStageInfoView view = FindView<GBStageInfoView>();
         if (ntf != null && view != null)
         {
             view.ShowView(ntf, GetStageIconName(ntf.stageId));
@@ -207,7 +217,7 @@ public class GuildBattleLogic : LogicModule
     private void OnHandleRankingListUIStateNtf(Protocol protocol)
     {
         DanceGroupWarRankingListUIStateNtf ntf = protocol.GetBody() as DanceGroupWarRankingListUIStateNtf;
-        GBRankRecordView view = UnityEngine.Object.FindObjectOfType<GBRankRecordView>();
+        GBRankRecordView view = FindView<GBRankRecordView>();
         if (ntf != null && view != null)
         {
             view.ShowView(ntf);
