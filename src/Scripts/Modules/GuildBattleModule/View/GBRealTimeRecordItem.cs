@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using Protocols;
-using ProtPlayer = Protocols.Player;
 
 public class GBRealTimeRecordItem : MonoBehaviour
 {

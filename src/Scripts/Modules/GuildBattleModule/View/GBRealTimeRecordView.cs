@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Protocols;
-using ProtPlayer = Protocols.Player;
 
 /// <summary>
 /// 跛时鄳盯

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Protocols;
-using ProtPlayer = Protocols.Player;
 public class GBRecordDetail : MonoBehaviour
 {
     [SerializeField]

@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using ProtPlayer = Protocols.Player;
 
 using System.Collections.Generic;
 using Protocols;

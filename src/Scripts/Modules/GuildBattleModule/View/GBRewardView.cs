@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtPlayer = Protocols.Player;
 
 using System.Collections.Generic;
 using Protocols;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using ProtPlayer=Protocols.Player;
 using Protocols;
 
 public class GBStageInfoBrief:MonoBehaviour

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using StaticData;
-using EBodyPart = Protocols.EBodyPart;
 using ESex = Protocols.ESex;
 
 public class PlayerFitting : MonoBehaviour

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Holder_String : ScriptableObject
+{
+    public string m_strStringContent;
+}
