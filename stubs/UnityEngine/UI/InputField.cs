@@ -6,7 +6,6 @@ namespace UnityEngine.UI
 {
     public class InputField : Selectable, IPointerClickHandler
     {
-
         [Serializable]
         public class SubmitEvent : UnityEvent<string>
         {

@@ -26,7 +26,6 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : LayoutGroup
     {
-
         [SerializeField] private Vector2 m_CellSize = new Vector2(100f, 100f);
         [SerializeField] private Vector2 m_Spacing;
         [SerializeField] private int m_ConstraintCount = 2;

@@ -6,7 +6,6 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
-
         [Serializable]
         public class ScrollRectEvent : UnityEvent<Vector2>
         {
@@ -88,5 +87,4 @@ namespace UnityEngine.UI
 
         public virtual void OnEndDrag(PointerEventData eventData) { }
     }
-
 }

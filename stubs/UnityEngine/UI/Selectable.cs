@@ -5,7 +5,6 @@ namespace UnityEngine.UI
 {
     public class Selectable : UIBehaviour
     {
-
         [SerializeField] private bool m_Interactable = true;
         [SerializeField] private Graphic m_TargetGraphic;
         [SerializeField] private ColorBlock m_Colors = new ColorBlock { normalColor = Color.white };

@@ -93,12 +93,6 @@ namespace UnityEngine
         public float length { get; set; }
     }
 
-    public sealed class TextAsset : Object
-    {
-        public string text { get; set; } = "";
-        public byte[] bytes { get; set; } = new byte[0];
-    }
-
     public enum TextureFormat
     {
         Alpha8 = 1,

@@ -29,10 +29,6 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
     }
 
-    public sealed class Mesh : Object
-    {
-    }
-
     public sealed class TextMesh : Component
     {
         public string text { get; set; } = "";
@@ -54,7 +50,6 @@ namespace UnityEngine
         public void Stop(bool withChildren) { m_Playing = false; }
         public void Clear() { }
     }
-
 
     public sealed class CapsuleCollider : Component
     {
