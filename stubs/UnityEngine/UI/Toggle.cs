@@ -12,7 +12,7 @@ namespace UnityEngine.UI
         {
         }
 
-        [SerializeField] private ToggleGroup m_Group;
+        private ToggleGroup m_Group;
         [SerializeField] private bool m_IsOn;
         [SerializeField] private ToggleEvent m_OnValueChanged = new ToggleEvent();
         public Graphic graphic;
