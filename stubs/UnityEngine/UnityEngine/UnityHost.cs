@@ -2,7 +2,8 @@
 // RunFrame()/RunFrames(n) run frames (Time.time advances by FrameTime each), Reset() clears every object;
 // NewPlaceholder(name) makes an object that grows what the code asks of it (the scene object holding GameMain);
 // Roots/Find(path)/PathOf/ActiveComponents<T> read what is shown, Click(go) and SetInputText do what the EventSystem
-// and the keyboard would; Exceptions collects what the scripts threw; SceneLoading is told each scene load.
+// and the keyboard would; Exceptions collects what the scripts threw; SceneLoading is told each scene load;
+// LogOut/LogErr take what Debug.Log* prints.
 // Paths: Application.dataPath, persistentDataPath and streamingAssetsPath are settable.
 using System;
 using System.Collections;
@@ -33,6 +34,8 @@ namespace UnityEngine
         public static float FrameTime = 1f / 30f;
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static Action<string> SceneLoading;
+        public static System.IO.TextWriter LogOut = Console.Out;
+        public static System.IO.TextWriter LogErr = Console.Error;
 
         public static void RunFrame()
         {
