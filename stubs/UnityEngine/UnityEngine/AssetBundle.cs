@@ -1,22 +1,33 @@
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public sealed class AssetBundle : Object
     {
+        private readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
+
         internal AssetBundle(string name)
         {
             this.name = name;
             m_IsPlaceholder = true;
         }
 
-        public Object mainAsset => Placeholders.Asset(name, null);
+        public Object mainAsset => Get("", null);
 
-        public Object Load(string name) => Placeholders.Asset(name, null, this.name);
-        public Object Load(string name, Type type) => Placeholders.Asset(name, type);
+        public Object Load(string name) => Get(name, null);
         public Object[] LoadAll() => new[] { mainAsset };
-        public Object[] LoadAll(Type type) => new[] { Placeholders.Asset(name, type) };
-        public bool Contains(string name) => true;
         public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
+
+        private Object Get(string asset, Type type)
+        {
+            string key = asset + "|" + type;
+            if (!m_Assets.TryGetValue(key, out Object o) || o == null)
+            {
+                o = Placeholders.Asset(asset.Length > 0 ? asset : name, type, name);
+                m_Assets[key] = o;
+            }
+            return o;
+        }
     }
 }
