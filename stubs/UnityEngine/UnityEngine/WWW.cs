@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         private readonly byte[] m_Bytes;
         private readonly string m_Name;
+        private AssetBundle m_Bundle;
 
         public WWW(string url)
         {
@@ -44,7 +45,7 @@ namespace UnityEngine
             }
         }
 
-        public AssetBundle assetBundle => new AssetBundle(m_Name);
+        public AssetBundle assetBundle => m_Bundle ?? (m_Bundle = new AssetBundle(m_Name));
 
         public AudioClip GetAudioClip(bool threeD) => new AudioClip { name = m_Name, m_IsPlaceholder = true };
         public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip(threeD);
