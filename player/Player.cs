@@ -1,0 +1,138 @@
+// Unity's part, and no more: sets the engine stand-in's paths, creates the object holding GameMain and runs
+// frames. As the stand-in for screen and touch it prints what the open windows show (texts, buttons, toggles,
+// input fields, by object path; "path#Method" for a window's handler that a prefab's button would call) and
+// takes typed commands.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Player
+{
+    private const string Help = "commands: click PATH | click PATH#Method | type PATH TEXT | run N | show | quit";
+
+    public static void Main(string[] args)
+    {
+        Application.dataPath = Path.Combine(AppContext.BaseDirectory, "Game_Data").Replace('\\', '/');
+        Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData").Replace('\\', '/');
+        new GameObject("GameMain").AddComponent<GameMain>();
+        Run(30);
+        Show();
+        Console.WriteLine(Help);
+        string line;
+        while (Console.Write("> ") is var _ && (line = Console.ReadLine()) != null)
+        {
+            string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            string cmd = words.Length > 0 ? words[0] : string.Empty;
+            if (cmd == "quit")
+            {
+                break;
+            }
+            else if (cmd == "click" && words.Length > 1)
+            {
+                Console.WriteLine(Click(words[1] + (words.Length > 2 ? " " + words[2] : string.Empty)) ? "clicked" : "nothing to click there");
+            }
+            else if (cmd == "type" && words.Length > 1)
+            {
+                InputField field = UnityHost.Find(words[1]) != null ? UnityHost.Find(words[1]).GetComponent<InputField>() : null;
+                if (field != null)
+                {
+                    UnityHost.SetInputText(field, words.Length > 2 ? words[2] : string.Empty);
+                }
+                Console.WriteLine(field != null ? "typed" : "no input field there");
+            }
+            else if (cmd == "run" && words.Length > 1 && int.TryParse(words[1], out int n))
+            {
+                Run(n);
+            }
+            else if (cmd != "show")
+            {
+                Console.WriteLine(Help);
+                continue;
+            }
+            Run(30);
+            Show();
+        }
+        ClientNet.DisconnectServer();
+    }
+
+    public static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            UnityHost.RunFrame();
+            Thread.Sleep(5);
+        }
+    }
+
+    public static bool Click(string path)
+    {
+        int hash = path.IndexOf('#');
+        GameObject go = UnityHost.Find(hash < 0 ? path : path.Substring(0, hash));
+        if (go == null || !go.activeInHierarchy)
+        {
+            return false;
+        }
+        if (hash < 0)
+        {
+            return UnityHost.Click(go);
+        }
+        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+        {
+            MethodInfo m = mb.GetType().GetMethod(path.Substring(hash + 1), Type.EmptyTypes);
+            if (m != null)
+            {
+                m.Invoke(mb, null);
+                return true;
+            }
+        }
+        return false;
+    }
+
+    public static void Show()
+    {
+        foreach (GameObject root in UnityHost.Roots())
+        {
+            if (!root.activeInHierarchy)
+            {
+                continue;
+            }
+            foreach (MonoBehaviour mb in UnityHost.ActiveComponents<MonoBehaviour>(root))
+            {
+                string path = UnityHost.PathOf(mb.gameObject);
+                if (mb is Text text && !string.IsNullOrEmpty(text.text))
+                {
+                    Console.WriteLine("  text   " + path + ": " + text.text);
+                }
+                else if (mb is Button)
+                {
+                    Console.WriteLine("  button " + path);
+                }
+                else if (mb is Toggle toggle)
+                {
+                    Console.WriteLine("  toggle " + path + ": " + (toggle.isOn ? "on" : "off"));
+                }
+                else if (mb is InputField input)
+                {
+                    Console.WriteLine("  input  " + path + ": " + input.text);
+                }
+                else if (mb.GetType().Assembly == typeof(GameMain).Assembly)
+                {
+                    if (mb is UIWindow)
+                    {
+                        Console.WriteLine("window " + path);
+                    }
+                    foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                    {
+                        if (m.Name.StartsWith("On") && m.GetParameters().Length == 0 && m.ReturnType == typeof(void))
+                        {
+                            Console.WriteLine("  button " + path + "#" + m.Name);
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

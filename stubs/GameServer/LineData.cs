@@ -1,0 +1,8 @@
+namespace GameServer
+{
+    public class LineData
+    {
+        public int Id;
+        public string Name;
+    }
+}

@@ -1,0 +1,29 @@
+// The game server stand-in: a plain in-memory server on 127.0.0.1 speaking the game's framing with the game's own
+// protocol classes. Usage: GameServer <port>
+using System;
+using System.Threading;
+
+namespace GameServer
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int port;
+            if (args.Length < 1 || !int.TryParse(args[0], out port))
+            {
+                Console.Error.WriteLine("usage: GameServer <port>");
+                return 1;
+            }
+            Server server = new Server(port);
+            server.Log = Console.WriteLine;
+            server.Start();
+            Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
+            ManualResetEvent quit = new ManualResetEvent(false);
+            Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
+            quit.WaitOne();
+            server.Stop();
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using Protocols;
+
+namespace GameServer
+{
+    /// A role as the server keeps it: what CreateRoleReq gave, what it has since changed, and its lists.
+    public class RoleData
+    {
+        public ulong RoleId;
+        public string Account;
+        public string Name;
+        public ESex Sex;
+        public string Birthday;
+        public int Location;
+        public string HeadIcon;
+        public string PuName;
+        public SkinColour SkinColour;
+        public int Level = 1;
+        public long Exp;
+        public DateTime CreateTime;
+        public int LineId;
+        public bool Online;
+        public readonly Dictionary<byte, byte> Settings = new Dictionary<byte, byte>();
+        public readonly List<string> Items = new List<string>();
+        public readonly List<ulong> Friends = new List<ulong>();
+        public readonly List<ulong> BlackList = new List<ulong>();
+        public readonly List<DateTime> SignIns = new List<DateTime>();
+
+        public Dictionary<string, object> Attrs(ServerData data)
+        {
+            LineData line = data.FindLine(LineId);
+            Dictionary<string, object> attrs = new Dictionary<string, object>();
+            attrs["Name"] = Name;
+            attrs["Level"] = Level;
+            attrs["Exp"] = Exp;
+            attrs["Sex"] = (int)Sex;
+            attrs["Birthday"] = Birthday;
+            attrs["Location"] = Location;
+            attrs["HeadIcon"] = HeadIcon ?? string.Empty;
+            attrs["PuName"] = PuName ?? string.Empty;
+            attrs["Puid"] = Account;
+            attrs["SkinColour"] = (int)SkinColour;
+            attrs["CreateTimeStamp"] = CreateTime.Ticks;
+            attrs["LineId"] = LineId;
+            attrs["LineName"] = line != null ? line.Name : string.Empty;
+            return attrs;
+        }
+    }
+}

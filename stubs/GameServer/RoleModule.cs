@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using Protocols;
+using Protocols.Error;
+
+namespace GameServer
+{
+    /// Roles: creating one, selecting it (the role login notification with its settings, buffs and attributes),
+    /// and the loads the client starts on entering the world, each answered from what the role holds.
+    public class RoleModule
+    {
+        private readonly Server m_Server;
+
+        public RoleModule(Server server)
+        {
+            m_Server = server;
+            server.Register<CreateRoleReq>(OnCreateRole);
+            server.Register<SelectRoleReq>(OnSelectRole);
+            server.Register<PlayerSettingReq>(OnPlayerSetting);
+            server.Register<ItemListReq>(OnItemList);
+            server.Register<GetSignInStateReq>(OnGetSignInState);
+            server.Register<PlayerGetSpecialFairyReq>((session, req) => session.Send(new PlayerGetSpecialFairyRsp()));
+            server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success }));
+            server.Register<GetRecommendClothListReq>((session, req) => session.Send(new GetRecommendClothListRsp { error = ErrorID.Success }));
+            server.Register<PlayerActivityGetListReq>((session, req) => session.Send(new PlayerActivityListStateNtf()));
+            server.Register<GetFriendListReq>((session, req) => session.Send(new GetFriendListRsp { friendList = FriendInfos(session.Role.Friends) }));
+            server.Register<GetBlackListReq>((session, req) => session.Send(new GetBlackListRsp { blackList = FriendInfos(session.Role.BlackList) }));
+            server.Register<PlayerGetWishReq>((session, req) => session.Send(new PlayerGetWishRsp { targetId = req.targetId }));
+        }
+
+        private void OnCreateRole(ClientSession session, CreateRoleReq req)
+        {
+            ServerData data = m_Server.Data;
+            CreateRoleRsp rsp = new CreateRoleRsp();
+            if (session.Account == null)
+            {
+                rsp.errorCode = ErrorID.Error_Cannot_Find_Account;
+            }
+            else if (string.IsNullOrEmpty(req.roleName) || req.roleName.Length > data.RoleNameMaxLength)
+            {
+                rsp.errorCode = ErrorID.NameLengthIsInvalid;
+            }
+            else if (session.Account.RoleId != 0)
+            {
+                rsp.errorCode = ErrorID.Error_Created_Max_Role_Count;
+            }
+            else if (data.FindRoleByName(req.roleName) != null)
+            {
+                rsp.errorCode = ErrorID.Error_Create_Duplicated_Role;
+            }
+            else
+            {
+                RoleData role = new RoleData
+                {
+                    RoleId = data.NewRoleId(),
+                    Account = session.Account.Name,
+                    Name = req.roleName,
+                    Sex = req.sex,
+                    Birthday = req.birthday,
+                    Location = req.location,
+                    HeadIcon = req.headIcon,
+                    PuName = req.puName,
+                    SkinColour = req.skinColour,
+                    CreateTime = DateTime.Now,
+                };
+                foreach (EPlayerSettingType type in Enum.GetValues(typeof(EPlayerSettingType)))
+                {
+                    if (type != EPlayerSettingType.None)
+                    {
+                        role.Settings[(byte)type] = 1;
+                    }
+                }
+                data.Roles.Add(role.RoleId, role);
+                session.Account.RoleId = role.RoleId;
+                rsp.errorCode = ErrorID.Success;
+                rsp.roleInfo = new RoleInfo4ClientChosen { roleID = role.RoleId, roleName = role.Name };
+            }
+            session.Send(rsp);
+        }
+
+        private void OnSelectRole(ClientSession session, SelectRoleReq req)
+        {
+            RoleData role;
+            if (session.Account == null || !m_Server.Data.Roles.TryGetValue(req.roleID, out role) || role.Account != session.Account.Name)
+            {
+                session.Send(new SelectRoleRsp { errorCode = (ushort)ErrorID.Error_Cannot_Find_Role });
+                return;
+            }
+            if (session.Role != null)
+            {
+                session.Send(new SelectRoleRsp { errorCode = (ushort)ErrorID.Error_Already_Selected_Role });
+                return;
+            }
+            session.Role = role;
+            role.LineId = m_Server.Data.LeastBusyLine().Id;
+            role.Online = true;
+            session.Send(new SelectRoleRsp { errorCode = (ushort)ErrorID.Success });
+
+            RoleLoginNtf ntf = new RoleLoginNtf { errorCode = (ushort)ErrorID.Success, roleId = role.RoleId };
+            PlayerAttrClientNtf attrs = new PlayerAttrClientNtf();
+            foreach (KeyValuePair<string, object> kv in role.Attrs(m_Server.Data))
+            {
+                attrs.AttrsDict[kv.Key] = kv.Value;
+            }
+            ntf.infos[EPlayerInfoType.SystemSetting] = m_Server.Data.SystemSetting;
+            ntf.infos[EPlayerInfoType.Buff] = new PlayerBuffNtf();
+            ntf.infos[EPlayerInfoType.Attr] = attrs;
+            session.Send(ntf);
+            session.Send(new PlayerSettingNtf { settingMap = new Dictionary<byte, byte>(role.Settings) });
+        }
+
+        private void OnPlayerSetting(ClientSession session, PlayerSettingReq req)
+        {
+            PlayerSettingRsp rsp = new PlayerSettingRsp { req = req };
+            if (session.Role == null)
+            {
+                rsp.errorCode = ErrorID.PlayerIsNotOnline;
+            }
+            else if (req.settingType <= EPlayerSettingType.None || !Enum.IsDefined(typeof(EPlayerSettingType), req.settingType))
+            {
+                rsp.errorCode = ErrorID.Error_Internal;
+            }
+            else
+            {
+                session.Role.Settings[(byte)req.settingType] = req.isOpen;
+                rsp.errorCode = ErrorID.Success;
+            }
+            session.Send(rsp);
+        }
+
+        private void OnItemList(ClientSession session, ItemListReq req)
+        {
+            ItemListRsp rsp = new ItemListRsp { errCode = ErrorID.Success };
+            rsp.itemDatas.AddRange(session.Role.Items);
+            session.Send(rsp);
+        }
+
+        private void OnGetSignInState(ClientSession session, GetSignInStateReq req)
+        {
+            GetSignInStateRsp rsp = new GetSignInStateRsp();
+            DateTime today = DateTime.Today;
+            foreach (DateTime time in session.Role.SignIns)
+            {
+                if (time.Year == today.Year && time.Month == today.Month)
+                {
+                    rsp.listSignInRecord.Add(new SignInRecord { time = time });
+                }
+                rsp.alreadySignIn |= time.Date == today;
+            }
+            session.Send(rsp);
+        }
+
+        private List<FriendInfo> FriendInfos(List<ulong> ids)
+        {
+            List<FriendInfo> list = new List<FriendInfo>();
+            foreach (ulong id in ids)
+            {
+                RoleData role;
+                if (m_Server.Data.Roles.TryGetValue(id, out role))
+                {
+                    list.Add(new FriendInfo { id = role.RoleId, puid = role.Account, name = role.Name, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon, isOnline = role.Online });
+                }
+            }
+            return list;
+        }
+    }
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using Protocols;
+
+namespace GameServer
+{
+    /// Accepts the clients, keeps the data and hands each received request to the handler registered for its
+    /// type. Handlers run one at a time (under one lock), so the modules need no locking of their own.
+    public class Server
+    {
+        private readonly Dictionary<Type, Action<ClientSession, ProtoBody>> m_Handlers = new Dictionary<Type, Action<ClientSession, ProtoBody>>();
+        private readonly List<ClientSession> m_Sessions = new List<ClientSession>();
+        private readonly object m_Lock = new object();
+        private TcpListener m_Listener;
+        private int m_Port;
+
+        public Action<string> Log = s => { };
+        public event Action<ClientSession> SessionClosed;
+
+        public ServerData Data { get; } = new ServerData();
+
+        public int Port
+        {
+            get { return m_Port; }
+        }
+
+        public Server(int port)
+        {
+            m_Port = port;
+            new LoginModule(this);
+            new RoleModule(this);
+            new WorldModule(this);
+        }
+
+        public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody
+        {
+            m_Handlers[typeof(T)] = (session, body) => handler(session, (T)body);
+        }
+
+        public void Start()
+        {
+            m_Listener = new TcpListener(IPAddress.Loopback, m_Port);
+            m_Listener.Start();
+            m_Port = ((IPEndPoint)m_Listener.LocalEndpoint).Port;
+            Thread thread = new Thread(AcceptLoop);
+            thread.IsBackground = true;
+            thread.Name = "GameServerAccept";
+            thread.Start();
+        }
+
+        public void Stop()
+        {
+            m_Listener.Stop();
+            foreach (ClientSession session in Sessions())
+            {
+                session.Close();
+            }
+        }
+
+        public List<ClientSession> Sessions()
+        {
+            lock (m_Lock)
+            {
+                return new List<ClientSession>(m_Sessions);
+            }
+        }
+
+        private void AcceptLoop()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = m_Listener.AcceptTcpClient();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                ClientSession session = new ClientSession(this, client);
+                lock (m_Lock)
+                {
+                    m_Sessions.Add(session);
+                }
+                session.Start();
+            }
+        }
+
+        internal void Dispatch(ClientSession session, Protocol proto)
+        {
+            ProtoBody body = proto.GetBody();
+            lock (m_Lock)
+            {
+                Action<ClientSession, ProtoBody> handler;
+                if (body == null || !m_Handlers.TryGetValue(body.GetType(), out handler))
+                {
+                    Log("no handler for " + proto.GetID());
+                    return;
+                }
+                try
+                {
+                    handler(session, body);
+                }
+                catch (Exception e)
+                {
+                    Log("handler of " + body.GetType().Name + " failed: " + e);
+                }
+            }
+        }
+
+        internal void OnClosed(ClientSession session)
+        {
+            lock (m_Lock)
+            {
+                if (!m_Sessions.Remove(session))
+                {
+                    return;
+                }
+                SessionClosed?.Invoke(session);
+            }
+        }
+    }
+}

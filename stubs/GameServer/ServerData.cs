@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using Protocols;
+
+namespace GameServer
+{
+    /// What the server keeps, in memory: accounts by name, roles by id, the lines of the world.
+    public class ServerData
+    {
+        public readonly Dictionary<string, AccountData> Accounts = new Dictionary<string, AccountData>();
+        public readonly Dictionary<ulong, RoleData> Roles = new Dictionary<ulong, RoleData>();
+        public readonly List<LineData> Lines = new List<LineData>();
+        public int ZoneId = 1;
+        public int LineCapacity = 200;
+        public int RoleNameMaxLength = 16;
+        public readonly SystemSettingNtf SystemSetting = new SystemSettingNtf
+        {
+            itemSetting = new ItemSetting(),
+            chatSetting = new ChatSetting(),
+            coupleSetting = new CoupleSetting(),
+            sceneSetting = new SceneSetting { inviteCountDownSeconds = 30 },
+            wishSetting = new WishSetting(),
+            vipItemSetting = new VipItemSetting(),
+            switchSetting = new SwitchSetting { VIPSetting = true, WorldMapSetting = true, giftCodeSetting = true, playerSetting = true, shareSetting = true, wishSetting = true },
+            loadingAD = new LoadADSetting(),
+        };
+        private ulong m_NextRoleId = 10000;
+
+        public ServerData()
+        {
+            for (int i = 1; i <= 3; i++)
+            {
+                Lines.Add(new LineData { Id = i, Name = "Line " + i });
+            }
+        }
+
+        public ulong NewRoleId()
+        {
+            return ++m_NextRoleId;
+        }
+
+        public RoleData FindRoleByName(string name)
+        {
+            foreach (RoleData role in Roles.Values)
+            {
+                if (role.Name == name)
+                {
+                    return role;
+                }
+            }
+            return null;
+        }
+
+        public LineData LeastBusyLine()
+        {
+            LineData best = null;
+            foreach (LineData line in Lines)
+            {
+                if (best == null || OnlineCount(line.Id) < OnlineCount(best.Id))
+                {
+                    best = line;
+                }
+            }
+            return best;
+        }
+
+        public LineData FindLine(int id)
+        {
+            return Lines.Find(l => l.Id == id);
+        }
+
+        public int OnlineCount(int lineId)
+        {
+            int count = 0;
+            foreach (RoleData role in Roles.Values)
+            {
+                if (role.Online && role.LineId == lineId)
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+    }
+}
