@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using GameServer;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[CollectionDefinition("Game", DisableParallelization = true)]
+public class GameCollection
+{
+}
+
+/// Starts the server stand-in on a free loopback port and GameMain in the engine stand-in, once a test run
+/// (the game's modules are statics); each later Start logs out back to the select-server window.
+public static class GameHarness
+{
+    private static Server s_Server;
+    private static int s_Accounts;
+
+    public static Server Server
+    {
+        get { return s_Server; }
+    }
+
+    public static void Start()
+    {
+        if (s_Server == null)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "GameTests" + Environment.ProcessId);
+            Application.persistentDataPath = dir;
+            s_Server = new Server(0);
+            s_Server.Start();
+            new GameObject("GameMain").AddComponent<GameMain>();
+            SystemSetting.ServerList[0].m_ServerPort = s_Server.Port;
+        }
+        else
+        {
+            GameMain.maingame.LogoutGame();
+        }
+        Assert.True(RunUntil(() => Window<SelectServerControl>() != null));
+    }
+
+    public static string NewAccount()
+    {
+        return "acc" + Environment.ProcessId + "_" + (++s_Accounts);
+    }
+
+    public static bool RunUntil(Func<bool> done, int maxFrames = 300)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (done())
+            {
+                return true;
+            }
+            UnityHost.RunFrame();
+            Thread.Sleep(2);
+        }
+        return done();
+    }
+
+    public static void RunFrames(int count)
+    {
+        RunUntil(() => false, count);
+    }
+
+    public static T Window<T>() where T : Component
+    {
+        List<T> list = UnityHost.ActiveComponents<T>();
+        return list.Count > 0 ? list[0] : null;
+    }
+
+    public static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+    }
+
+    public static bool Shows(string text)
+    {
+        return UnityHost.ActiveComponents<Text>().Exists(t => t.text != null && t.text.Contains(text));
+    }
+
+    public static void EnterServer()
+    {
+        Start();
+        Window<SelectServerControl>().OnEnterGame();
+        Assert.True(RunUntil(() => Window<LoginControl>() != null));
+    }
+
+    public static void Login(string account, string password)
+    {
+        LoginControl login = Window<LoginControl>();
+        UnityHost.SetInputText(Field<InputField>(login, "m_InputAccount"), account);
+        UnityHost.SetInputText(Field<InputField>(login, "m_InputPassword"), password);
+        login.OnLogin();
+    }
+
+    public static void CreateRole(string name)
+    {
+        CreateRoleControl create = Window<CreateRoleControl>();
+        UnityHost.SetInputText(Field<InputField>(create, "m_InputName"), name);
+        create.OnCreateRole();
+    }
+
+    /// Enters the world with a new account and role; returns the role's name.
+    public static string EnterWorld()
+    {
+        EnterServer();
+        string account = NewAccount();
+        Login(account, "pw");
+        Assert.True(RunUntil(() => Window<CreateRoleControl>() != null));
+        CreateRole("R" + account.Substring(account.Length - 6));
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
+        return Server.Data.Roles[Server.Data.Accounts[account].RoleId].Name;
+    }
+}

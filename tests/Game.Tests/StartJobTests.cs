@@ -1,0 +1,130 @@
+using System.Linq;
+using GameServer;
+using Protocols;
+using UnityEngine;
+using Xunit;
+using static GameHarness;
+
+[Collection("Game")]
+public class StartJobTests
+{
+    [Fact]
+    public void ChooseServerListsTheSettingAndConnects()
+    {
+        Start();
+        Assert.True(Shows(SystemSetting.ServerList[0].m_ServerName));
+        int sessions = Server.Sessions().Count;
+        Window<SelectServerControl>().OnEnterGame();
+        Assert.True(RunUntil(() => Window<LoginControl>() != null));
+        Assert.Equal(sessions + 1, Server.Sessions().Count);
+    }
+
+    [Fact]
+    public void LoginCreatesANewAccountThenAsksForARole()
+    {
+        EnterServer();
+        string account = NewAccount();
+        Login(account, "secret");
+        Assert.True(RunUntil(() => Window<CreateRoleControl>() != null));
+        Assert.Equal("secret", Server.Data.Accounts[account].Password);
+    }
+
+    [Fact]
+    public void WrongPasswordShowsItsTips()
+    {
+        EnterServer();
+        string account = NewAccount();
+        Server.Data.Accounts.Add(account, new AccountData { Name = account, Password = "right" });
+        Login(account, "wrong");
+        string tips = SystemTips.GetTipsContent("Error_Password_Check_Failed");
+        Assert.True(RunUntil(() => Shows(tips)));
+        Assert.Null(Window<CreateRoleControl>());
+    }
+
+    [Fact]
+    public void EmptyAccountIsRefusedByTheWindow()
+    {
+        EnterServer();
+        int accounts = Server.Data.Accounts.Count;
+        Login(string.Empty, "pw");
+        string tips = SystemTips.GetTipsContent("Login_MainEmptyAcc");
+        Assert.True(RunUntil(() => Shows(tips)));
+        Assert.Equal(accounts, Server.Data.Accounts.Count);
+    }
+
+    [Fact]
+    public void CreateRoleStoresItAndASecondLoginSelectsIt()
+    {
+        string name = EnterWorld();
+        RoleData role = Server.Data.FindRoleByName(name);
+        Assert.NotNull(role);
+        Start();
+        Window<SelectServerControl>().OnEnterGame();
+        Assert.True(RunUntil(() => Window<LoginControl>() != null));
+        Login(role.Account, "pw");
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
+        Assert.Equal(role.RoleId, GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId);
+    }
+
+    [Fact]
+    public void NameOverTheLimitIsRefused()
+    {
+        EnterServer();
+        Login(NewAccount(), "pw");
+        Assert.True(RunUntil(() => Window<CreateRoleControl>() != null));
+        int roles = Server.Data.Roles.Count;
+        CreateRole(new string('n', 17));
+        string tips = SystemTips.GetTipsContent("Greate_RoleNameTooLong");
+        Assert.True(RunUntil(() => Shows(tips)));
+        Assert.Equal(roles, Server.Data.Roles.Count);
+    }
+
+    [Fact]
+    public void EnterWorldShowsTheRolesBriefInfo()
+    {
+        string name = EnterWorld();
+        RoleData role = Server.Data.FindRoleByName(name);
+        Assert.True(role.Online);
+        Assert.True(RunUntil(() => Shows(name)));
+        Assert.Equal(name, GamePlayer.MainPlayer.PlayerAttr.AttrData.Name);
+        Assert.Equal(role.LineId, GamePlayer.MainPlayer.PlayerAttr.AttrData.CurLineId);
+    }
+
+    [Fact]
+    public void LinesListAndSwitch()
+    {
+        string name = EnterWorld();
+        RoleData role = Server.Data.FindRoleByName(name);
+        CommonUI.Instance.RoleBrifeInfoUI.OnClickShowLineUI();
+        Assert.True(RunUntil(() => WorldLogic.worldLogic.HasGetLineList));
+        Assert.Equal(Server.Data.Lines.Count, WorldLogic.worldLogic.GameLineList.Count);
+        int target = Server.Data.Lines.First(l => l.Id != role.LineId).Id;
+        Window<LinesCtrl>().SlelectLine(target);
+        Assert.True(RunUntil(() => role.LineId == target));
+    }
+
+    [Fact]
+    public void SettingsSwitchMovesWhenTheAnswerComes()
+    {
+        string name = EnterWorld();
+        RoleData role = Server.Data.FindRoleByName(name);
+        Window<WorldUIControl>().OnClickSettingBtn();
+        Assert.True(RunUntil(() => Window<SetControl>() != null));
+        SettingsSwitchItem item = UnityHost.ActiveComponents<SettingsSwitchItem>()[0];
+        item.GetType().GetField("m_SettingType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(item, EPlayerSettingType.GameSound);
+        item.RefreshItem();
+        Assert.True(item.IsOn);
+        item.OnSwitchClick();
+        Assert.True(RunUntil(() => !item.IsOn));
+        Assert.Equal(0, role.Settings[(byte)EPlayerSettingType.GameSound]);
+    }
+
+    [Fact]
+    public void LogoutGoesBackToTheStart()
+    {
+        string name = EnterWorld();
+        GameMain.maingame.LogoutGame();
+        Assert.True(RunUntil(() => Window<SelectServerControl>() != null && !Server.Data.FindRoleByName(name).Online));
+        Assert.Null(Window<WorldUIControl>());
+    }
+}
