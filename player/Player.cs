@@ -21,9 +21,14 @@ public static class Player
         Run(30);
         Show();
         Console.WriteLine(Help);
-        string line;
-        while (Console.Write("> ") is var _ && (line = Console.ReadLine()) != null)
+        while (true)
         {
+            Console.Write("> ");
+            string line = Console.ReadLine();
+            if (line == null)
+            {
+                break;
+            }
             string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             string cmd = words.Length > 0 ? words[0] : string.Empty;
             if (cmd == "quit")

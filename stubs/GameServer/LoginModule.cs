@@ -81,7 +81,7 @@ namespace GameServer
 
         private void OnSessionClosed(ClientSession session)
         {
-            if (session.Role != null)
+            if (session.Role != null && !m_Server.Sessions().Exists(s => s.Role == session.Role))
             {
                 session.Role.Online = false;
                 m_Server.Log("role " + session.Role.Name + " logged out");
