@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DlgID = SSDialogDataDefine.SSDialogID;
 using System;
 using System.Collections;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using DlgID = SSDialogDataDefine.SSDialogID;
 using System.Collections.Generic;
 
 using Protocols;

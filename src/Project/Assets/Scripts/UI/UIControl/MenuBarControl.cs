@@ -112,7 +112,7 @@ public class MenuBarControl : MonoBehaviour, IStaticAttachedCommonUI
 	{
 		EnterRoleDanceGroupReq enterRoleDanceGroupReq = new EnterRoleDanceGroupReq();
 		enterRoleDanceGroupReq.GroupId = GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId;
-		ClientNet.SendMessage<EnterRoleDanceGroupReq>(enterRoleDanceGroupReq);
+		ClientNet.SendMessage(enterRoleDanceGroupReq);
 		NetWaitControl.StartWaiting(ProtoID.CMD_DANCEGROUP_GETROLEDANCEGROUPINFO_RSP);
 	}
 
@@ -126,7 +126,7 @@ public class MenuBarControl : MonoBehaviour, IStaticAttachedCommonUI
 		GetPlayerAttrReq getPlayerAttrReq = new GetPlayerAttrReq();
 		getPlayerAttrReq.playerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
 		GetPlayerAttrReq socketMsg = getPlayerAttrReq;
-		ClientNet.SendMessage<GetPlayerAttrReq>(socketMsg);
+		ClientNet.SendMessage(socketMsg);
 		NetWaitControl.StartWaiting(ProtoID.CMD_PLAYER_GET_ATTR_RSP);
 	}
 
@@ -148,7 +148,7 @@ public class MenuBarControl : MonoBehaviour, IStaticAttachedCommonUI
 			return;
 		}
 		GetRoleMailListReq getRoleMailListReq = new GetRoleMailListReq();
-		ClientNet.SendMessage<GetRoleMailListReq>(getRoleMailListReq);
+		ClientNet.SendMessage(getRoleMailListReq);
 		NetWaitControl.StartWaiting(ProtoID.CMD_MAIL_GETLIST_RSP);
 	}
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class StandPlayerPosition : MonoBehaviour
+{
+    public Transform[] m_PlayerPosition;
+}
