@@ -20,6 +20,19 @@ public class UINetBehaviour : MonoBehaviour
         NetMsgDispatcher.RegistMsgProcesser(nMsgType, msgProcesser);
     }
 
+    protected void DetachUIMsgProcessor(int nMsgType)
+    {
+        NetMsgProcesser processer;
+        if (m_UIMsgProcesser.TryGetValue(nMsgType, out processer))
+        {
+            foreach (System.Delegate item in processer.GetInvocationList())
+            {
+                NetMsgDispatcher.UnregistMsgProcesser(nMsgType, (NetMsgProcesser)item);
+            }
+            m_UIMsgProcesser.Remove(nMsgType);
+        }
+    }
+
     protected void ClearUIMsgProcesser()
     {
         foreach (KeyValuePair<int, NetMsgProcesser> pair in m_UIMsgProcesser)

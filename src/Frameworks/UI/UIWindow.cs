@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// Base of the windows that UIManager shows by EWndID: UIManager calls PrepareToShow before a window shows,
 /// ReadyToShow once it is shown and AlreadyHide after it is hidden; the Unity messages hand on to OnDo...
-public class UIWindow : MonoBehaviour
+public class UIWindow : UINetBehaviour
 {
     public enum EUIState
     {

@@ -121,6 +121,10 @@ public class GuildLogic : LogicModule
     {
         GetDanceGroupListPagingInfoRsp rsp = protocol.GetBody() as GetDanceGroupListPagingInfoRsp;
         GuildLobbyView view = FindView<GuildLobbyView>();
+        if (rsp != null)
+        {
+            DanceGroupLobbyData.dancegGroupLobbyData.SetDanceGroupPagination(rsp);
+        }
         if (rsp != null && view != null)
         {
             view.RefreshView(rsp);
