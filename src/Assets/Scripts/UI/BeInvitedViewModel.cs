@@ -1,6 +1,6 @@
 using Protocols;
 
-public class BeInvitedViewModel
+public struct BeInvitedViewModel
 {
     public PlayerBaseInfo InvitorInfo;
     public int SceneId;

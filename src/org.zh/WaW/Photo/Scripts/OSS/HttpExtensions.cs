@@ -6,6 +6,9 @@ using System.Text;
 
 public static class HttpExtensions
 {
+    private static readonly DateTime s_UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+    // The request date in RFC 1123 form (GMT), taken from the server's clock as the signature demands.
     public static string GetServerUTCTime()
     {
         return ServerTime.Instance.CurServerTime.ToUniversalTime().ToString("r", CultureInfo.InvariantCulture);
@@ -16,6 +19,7 @@ public static class HttpExtensions
         return Uri.EscapeDataString(value);
     }
 
+    // Sets a header, the restricted ones (Content-Type, Content-Length, Date, Host) included.
     public static void AddInternal(WebHeaderCollection headers, string name, string value)
     {
         headers[name] = value;
@@ -29,8 +33,9 @@ public static class HttpExtensions
         }
     }
 
+    // Seconds since 1970-01-01 UTC.
     public static long ConvertDateTimeInt(DateTime time)
     {
-        return (long)(time.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+        return (long)(time.ToUniversalTime() - s_UnixEpoch).TotalSeconds;
     }
 }
