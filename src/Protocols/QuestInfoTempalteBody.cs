@@ -3,7 +3,7 @@ using System;
 namespace Protocols
 {
     // a quest's server state joined with its template, as the quest lists show it
-    public class QuestInfoTempalteBody
+    public class QuestInfoTempalteBody : IComparable<QuestInfoTempalteBody>
     {
         public QuestTemplateBody TemplateBody;
         public QuestInfoBody InfoBody;
@@ -37,6 +37,12 @@ namespace Protocols
                     SortType = EQuestSortType.MainLine;
                     break;
             }
+        }
+
+        public int CompareTo(QuestInfoTempalteBody other)
+        {
+            int result = SortType.CompareTo(other.SortType);
+            return result != 0 ? result : TemplateBody.QuestTemplateId.CompareTo(other.TemplateBody.QuestTemplateId);
         }
     }
 }

@@ -217,7 +217,7 @@ public class SummarizeWnd : UIWindow
             }
 
             CheckCreateUpgradeRewardItem();
-            m_RankModelView.ShowModels(mainData);
+            m_RankModelView.ShowModels(mainData, null);
         }
         else
         {

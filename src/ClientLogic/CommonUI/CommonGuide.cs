@@ -1,3 +1,4 @@
+using Protocols;
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;

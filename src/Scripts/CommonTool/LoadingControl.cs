@@ -27,7 +27,7 @@ public class LoadingControl : MonoBehaviour
 
     #region Interface
 
-    public static void ShowLoading(bool bShow)
+    public static void ShowLoading(bool bShow = true)
     {
         if (s_LoadingControl != null)
         {

@@ -526,7 +526,7 @@ public class SceneLogic : LogicModule
     }
 
 
-    public void PlayerJoinSceneReq(int sceneId, string password, int playerStatus)
+    public void PlayerJoinSceneReq(int sceneId, string password, int playerStatus = 0)
     {
         PlayerJoinSceneReq req = new PlayerJoinSceneReq();
         req.sceneId = sceneId;

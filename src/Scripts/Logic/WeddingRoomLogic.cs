@@ -1103,7 +1103,7 @@ public class WeddingRoomLogic:LogicModule
             {
                 canPlay = false;
             }
-            else if (temp.level != EFireWorkLevel.Normal)
+            else if (temp.level != (int)EFireWorkLevel.Normal)
             {
                 canPlay = false;
             }

@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition { get; set; }
         public static bool GetKeyDown(KeyCode key) => false;
+        public static float GetAxis(string axisName) => 0f;
     }
 
     public enum KeyCode

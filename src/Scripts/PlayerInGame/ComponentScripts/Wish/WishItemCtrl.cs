@@ -35,7 +35,7 @@ public class WishItemCtrl : CommonItemBrief
             ItemId = item.itemId,
             Count = item.count,
             LeftTime = item.duration
-        }, bShowName:false, bIsOwn:true);
+        }, false, true);
 
         WishItem = item;
         ItemNameTxt.text = ItemStaticData.Name;

@@ -1,3 +1,4 @@
+using Protocols;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
@@ -60,7 +61,7 @@ public class PhotoFrame : MonoBehaviour
             m_HasSave = true;
         }
         ShareLogic.Instance.EPShareType = EPlayerShareType.None;
-        CommonUI.Instance.ShareControl.ShowUI(null, EShareType.SharePhoto);
+        CommonUI.Instance.ShareControl.ShowUI(null, EShareType.SharePhoto, true);
     }
 
     public void OnClickCloseButton()

@@ -222,7 +222,7 @@ public class WeddingHallControl : UIWindow
     #region  Grid
     void ReqWeddingRoomList(int page)
     {
-        SceneLogic.Instance.SceneBriefInfoListReq(page);
+        SceneLogic.Instance.SceneBriefInfoListReq(page, null);
     }
 
     public void OnPreviousPage()

@@ -347,7 +347,7 @@ public class MoMoMallControl : UIWindow
         CurShowSex = GamePlayer.MainPlayer.PlayerAttr.AttrData.Sex;
         m_TitleToggleGroup.gameObject.SetActive(true);
         StartCoroutine(CreateRole());
-        GuideData.Instance.Trigger(EGuideStep.Mall_ShowMoney, null);
+        GuideData.Instance.Trigger(EGuideStep.Mall_ShowMoney);
         EventManager.BroadcastU2UEvent("U2U_UIWindowChanged", WndID, true);
     }
 
@@ -451,7 +451,7 @@ public class MoMoMallControl : UIWindow
                 CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent("Mall_SuccessAddtoShoppingCart"));
                 RefreshCartTips();
             }
-            GuideData.Instance.Trigger(EGuideStep.Mall_ClickShoppingCartBtn, null);
+            GuideData.Instance.Trigger(EGuideStep.Mall_ClickShoppingCartBtn);
         }
     }
 
@@ -629,7 +629,7 @@ public class MoMoMallControl : UIWindow
         {
             list[i].ChangeHightLightState(m_CurSelectGoodId);
         }
-        GuideData.Instance.Trigger(EGuideStep.Mall_ClickBuyBtn, null);
+        GuideData.Instance.Trigger(EGuideStep.Mall_ClickBuyBtn);
     }
 
     public void OnShowShoppingCart(bool onlySuit)
@@ -719,7 +719,7 @@ public class MoMoMallControl : UIWindow
             CurMallGoodFilterType = (EMomoMallGoodFilterType)(int)System.Enum.Parse(typeof(EMomoMallGoodFilterType), toggleType);
             if (m_CurMallGoodFilterType == EMomoMallGoodFilterType.Clothes)
             {
-                GuideData.Instance.Trigger(EGuideStep.Mall_ClickHairToggle, null);
+                GuideData.Instance.Trigger(EGuideStep.Mall_ClickHairToggle);
             }
         }
         else if (System.Enum.IsDefined(typeof(EMomoMallDetailToggleType), toggleType))
@@ -746,7 +746,7 @@ public class MoMoMallControl : UIWindow
             }
             if (m_CurMallGoodDetailType == EMomoMallDetailToggleType.ClothHair)
             {
-                GuideData.Instance.Trigger(EGuideStep.Mall_ClickGoodItem, null);
+                GuideData.Instance.Trigger(EGuideStep.Mall_ClickGoodItem);
             }
         }
     }

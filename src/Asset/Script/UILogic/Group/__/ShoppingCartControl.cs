@@ -491,7 +491,7 @@ public class ShoppingCartControl : UIWindow
                         tmpCartGoodList.Add(tmpGood);
 
                         BasicItem tmpItem = ItemBagLogic.Instance.GetItem(tmpGood.itemStaticData.Id);
-                        if (null != tmpItem && ItemTypeFilter.IsEquip((EItemType)tmpItem.ItemInfo.Type) && tmpItem.m_nLeftLiveTime == -1) //时装不可叠加， -1标识的是永久
+                        if (null != tmpItem && ItemTypeFilter.IsEquip((StaticData.EItemType)tmpItem.ItemInfo.Type) && tmpItem.m_nLeftLiveTime == -1) //时装不可叠加， -1标识的是永久
                         {
                             overTimeClothIndexList.Add(i);
                         }

@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using StaticData;
 using UnityEngine;
 
-public class GlobalFunc
+public static class GlobalFunc
 {
     public static T GetStaticDataById<T>(int id)
     {
@@ -146,14 +146,14 @@ public class GlobalFunc
         return constellation.ToString();
     }
 
-    public static void InitialTransform(Transform trans)
+    public static void InitialTransform(this Transform trans)
     {
         trans.localPosition = Vector3.zero;
         trans.localRotation = Quaternion.identity;
         trans.localScale = Vector3.one;
     }
 
-    public static void InitialRectTransform(RectTransform trans)
+    public static void InitialRectTransform(this RectTransform trans)
     {
         InitialTransform(trans);
         trans.anchoredPosition3D = Vector3.zero;

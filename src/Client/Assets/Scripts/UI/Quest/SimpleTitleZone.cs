@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Protocols;
 using UnityEngine;
 
 public class SimpleTitleZone : MonoBehaviour

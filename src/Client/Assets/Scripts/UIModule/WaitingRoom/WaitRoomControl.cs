@@ -334,7 +334,7 @@ public class WaitRoomControl : UIWindow
         }
         else
         {
-            SceneLogic.Instance.PlayerLeaveSceneReq();
+            SceneLogic.Instance.PlayerLeaveSceneReq(false);
             DestroyAllColliders();
         }
     }

@@ -273,7 +273,7 @@ public class TipsBoxControl : MonoBehaviour
         }
     }
 
-    public void ShowYesNoTipsBox(TipsBoxContent content, string strYes, CallBKNoData yesCallback, CallBKNoData noCallback, bool forceToShow = false)
+    public void ShowYesNoTipsBox(TipsBoxContent content, string strYes, CallBKNoData yesCallback, CallBKNoData noCallback = null, bool forceToShow = false)
     {
         if (forceToShow || CanShowView())
         {
@@ -289,7 +289,7 @@ public class TipsBoxControl : MonoBehaviour
         }
     }
 
-    public void ShowYesNoTipsBox(TipsBoxContent content, CallBKWithData yesCallback, object yesData, CallBKWithData noCallback, object noData, bool forceToShow = false)
+    public void ShowYesNoTipsBox(TipsBoxContent content, CallBKWithData yesCallback, object yesData, CallBKWithData noCallback = null, object noData = null, bool forceToShow = false)
     {
         if (forceToShow || CanShowView())
         {
