@@ -32,16 +32,6 @@ namespace UnityEngine
             return new Quaternion((float)(n.x * s), (float)(n.y * s), (float)(n.z * s), (float)Math.Cos(h));
         }
 
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            Vector3 f = forward.normalized;
-            if (f.magnitude == 0f)
-            {
-                return identity;
-            }
-            return Euler((float)(-Math.Asin(Math.Clamp(f.y, -1f, 1f)) * Mathf.Rad2Deg), (float)(Math.Atan2(f.x, f.z) * Mathf.Rad2Deg), 0f);
-        }
-
         public Vector3 eulerAngles
         {
             get

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public static Vector3 mousePosition { get; set; }
         public static bool GetKeyDown(KeyCode key) => false;
-        public static float GetAxis(string axisName) => 0f;
     }
 
     public enum KeyCode
