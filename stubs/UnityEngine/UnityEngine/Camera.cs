@@ -37,5 +37,6 @@ namespace UnityEngine
 
         public void Render() { }
         public Vector3 WorldToScreenPoint(Vector3 position) => position;
+        public Vector3 WorldToViewportPoint(Vector3 position) => new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
     }
 }

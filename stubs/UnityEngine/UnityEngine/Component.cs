@@ -10,6 +10,7 @@ namespace UnityEngine
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject?.transform;
         public Renderer renderer => GetComponent<Renderer>();
+        public Animation animation => GetComponent<Animation>();
 
         public override string name
         {

@@ -9,6 +9,7 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
+        public static float GetAxis(string axisName) => 0f;
         public static bool GetKeyDown(KeyCode key) => false;
     }
 
