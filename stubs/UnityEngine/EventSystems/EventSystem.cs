@@ -43,10 +43,6 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    public class EventTrigger : MonoBehaviour
-    {
-    }
-
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
@@ -60,7 +56,6 @@ namespace UnityEngine.EventSystems
         public GameObject pointerPress { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 scrollDelta { get; set; }
     }
 
     public interface IEventSystemHandler
@@ -105,11 +100,6 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler : IEventSystemHandler
     {
         void OnEndDrag(PointerEventData eventData);
-    }
-
-    public interface IScrollHandler : IEventSystemHandler
-    {
-        void OnScroll(PointerEventData eventData);
     }
 
     public interface ISelectHandler : IEventSystemHandler

@@ -16,6 +16,7 @@ namespace UnityEngine
         public Object mainAsset => Get("", null);
 
         public Object Load(string name) => Get(name, null);
+        public Object Load(string name, Type type) => Get(name, type);
         public Object[] LoadAll() => new[] { mainAsset };
         public void Unload(bool unloadAllLoadedObjects) { m_Destroyed = true; }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { UnityHost.LogOut.WriteLine("Warning: " + message); }
         public static void LogError(object message) { UnityHost.LogErr.WriteLine("Error: " + message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 
         public static void LogException(Exception exception)
         {

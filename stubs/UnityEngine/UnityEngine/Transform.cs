@@ -115,7 +115,6 @@ namespace UnityEngine
             m_Parent = null;
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
         public void LookAt(Transform target) { }
         public void LookAt(Vector3 worldPosition) { }
 
