@@ -157,7 +157,7 @@ public class UIManager : MonoBehaviour
 
     public GameObject InstantiateUI(string prefabName)
     {
-        GameObject prefab = m_UIAssetBundle != null ? m_UIAssetBundle.Load(prefabName, typeof(GameObject)) as GameObject : null;
+        GameObject prefab = m_UIAssetBundle != null ? m_UIAssetBundle.Load(prefabName) as GameObject : null;
         GameObject uiGO = prefab != null ? Instantiate(prefab) as GameObject : new GameObject();
         uiGO.name = prefabName;
         return uiGO;
