@@ -22,7 +22,6 @@ namespace GameServer
             server.Register<PlayerGetSpecialFairyReq>((session, req) => session.Send(new PlayerGetSpecialFairyRsp()));
             server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success }));
             server.Register<GetRecommendClothListReq>((session, req) => session.Send(new GetRecommendClothListRsp { error = ErrorID.Success }));
-            server.Register<PlayerActivityGetListReq>((session, req) => session.Send(new PlayerActivityListStateNtf()));
             server.Register<GetFriendListReq>((session, req) => session.Send(new GetFriendListRsp { friendList = FriendInfos(session.Role.Friends) }));
             server.Register<GetBlackListReq>((session, req) => session.Send(new GetBlackListRsp { blackList = FriendInfos(session.Role.BlackList) }));
             server.Register<PlayerGetWishReq>((session, req) => session.Send(new PlayerGetWishRsp { targetId = req.targetId }));

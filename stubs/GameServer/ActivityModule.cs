@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Protocols;
+using Protocols.Error;
+
+namespace GameServer
+{
+    /// Activities: the list (ActivityStaticData/ActivityTemplate), each activity's targets from its config table,
+    /// and each role's state (ActivityRoleData): target states, claims, exchanges and the red dots, computed from
+    /// what the role has reached and the tables of Res/StaticData.
+    public class ActivityModule
+    {
+        private const int SevenDayTarget = 1, TotalOnline = 4, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, DayRecharge = 16, DiscountBuy = 18;
+        private static readonly Dictionary<string, List<Dictionary<string, string>>> s_Tables = new Dictionary<string, List<Dictionary<string, string>>>();
+        private readonly Server m_Server;
+
+        public ActivityModule(Server server)
+        {
+            m_Server = server;
+            server.Register<PlayerActivityGetListReq>(OnGetList);
+            server.Register<PlayerActivityClaimRewardReq>(OnClaim);
+            server.Register<PlayerActivityTotalOnlineOpenUIReq>((session, req) => SendState(session, TotalOnline));
+            server.Register<PlayerGetActivityItemExchangeReq>((session, req) => session.Send(ExchangeState(session.Role)));
+            server.Register<PlayerGetActivityDiscountBuyReq>((session, req) => session.Send(new PlayerGetActivityDiscountBuyRsp { discountBuyMap = Counts(session.Role, DiscountBuy) }));
+            server.SessionClosed += OnSessionClosed;
+        }
+
+        public static List<Dictionary<string, string>> Table(string name)
+        {
+            lock (s_Tables)
+            {
+                List<Dictionary<string, string>> rows;
+                if (!s_Tables.TryGetValue(name, out rows))
+                {
+                    rows = new List<Dictionary<string, string>>();
+                    string path = Path.Combine(AppContext.BaseDirectory, "Res", "StaticData", name + ".tsv");
+                    string[] lines = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
+                    for (int i = 1; i < lines.Length; i++)
+                    {
+                        string[] header = lines[0].Split('\t'), cells = lines[i].Split('\t');
+                        Dictionary<string, string> row = new Dictionary<string, string>();
+                        for (int c = 0; c < header.Length && c < cells.Length; c++)
+                        {
+                            row[header[c]] = cells[c];
+                        }
+                        rows.Add(row);
+                    }
+                    s_Tables[name] = rows;
+                }
+                return rows;
+            }
+        }
+
+        private static int Int(Dictionary<string, string> row, string column)
+        {
+            string value;
+            int result;
+            return row.TryGetValue(column, out value) && int.TryParse(value, out result) ? result : 0;
+        }
+
+        private static Dictionary<string, string> Activity(int activityId)
+        {
+            return Table("ActivityStaticData").Find(r => Int(r, "ActivityId") == activityId);
+        }
+
+        private static bool IsOpen(Dictionary<string, string> activity)
+        {
+            DateTime now = DateTime.Now;
+            return now >= DateTime.Parse(activity["BeginTime"]) && now <= DateTime.Parse(activity["EndTime"]);
+        }
+
+        /// The targets of an activity in table order: the config row and the amount that reaches it.
+        private static List<KeyValuePair<int, int>> Targets(int type, int activityId)
+        {
+            string table = null, column = null;
+            switch (type)
+            {
+                case SevenDayTarget: table = "SevenDayTargetConf"; break;
+                case TotalOnline: table = "TotalOnlineConf"; column = "TotalOnlineTime"; break;
+                case TotalRecharge: table = "TotalRechargeConf"; column = "TotalRecharge"; break;
+                case TotalConsumption: table = "TotalConsumptionConf"; column = "TotalConsumption"; break;
+                case DayRecharge: table = "DayRechargeConf"; column = "TotalRecharge"; break;
+                case ItemExchange: table = "ItemExchangeStaticData"; column = "NeedActivityCurrency"; break;
+                case DiscountBuy: table = "DiscountBuyStaticData"; column = "NeedActivityCurrency"; break;
+            }
+            List<KeyValuePair<int, int>> targets = new List<KeyValuePair<int, int>>();
+            if (table != null)
+            {
+                foreach (Dictionary<string, string> row in Table(table))
+                {
+                    if (Int(row, "ActivityId") == activityId)
+                    {
+                        targets.Add(new KeyValuePair<int, int>(Int(row, "Id"), column == null ? 0 : Int(row, column)));
+                    }
+                }
+            }
+            return targets;
+        }
+
+        private static ACTIVITY_TARGET_STATUS_TYPE Status(RoleData role, int type, int activityId, int index, KeyValuePair<int, int> target)
+        {
+            ActivityRoleData data = ActivityRoleData.Of(role);
+            if (data.ClaimedOf(activityId).Contains(target.Key))
+            {
+                return ACTIVITY_TARGET_STATUS_TYPE.CLAIMED;
+            }
+            int reached;
+            switch (type)
+            {
+                case SevenDayTarget:
+                    if (data.Reached.Contains(target.Key))
+                    {
+                        return ACTIVITY_TARGET_STATUS_TYPE.COMPLETED;
+                    }
+                    return index <= (DateTime.Now.Date - role.CreateTime.Date).Days ? ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED : ACTIVITY_TARGET_STATUS_TYPE.UNOPENED;
+                case TotalOnline: reached = data.TotalOnline(); break;
+                case TotalRecharge: reached = data.TotalRecharge; break;
+                case TotalConsumption: reached = data.TotalConsumption; break;
+                case DayRecharge: reached = data.DayRecharge; break;
+                default: return ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED;
+            }
+            return reached >= target.Value ? ACTIVITY_TARGET_STATUS_TYPE.COMPLETED : ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED;
+        }
+
+        private static List<ACTIVITY_TARGET_STATUS_TYPE> StatusList(RoleData role, int type)
+        {
+            List<ACTIVITY_TARGET_STATUS_TYPE> list = new List<ACTIVITY_TARGET_STATUS_TYPE>();
+            int activityId = ActivityIdOf(type);
+            List<KeyValuePair<int, int>> targets = Targets(type, activityId);
+            for (int i = 0; i < targets.Count; i++)
+            {
+                list.Add(Status(role, type, activityId, i, targets[i]));
+            }
+            return list;
+        }
+
+        private static int ActivityIdOf(int type)
+        {
+            Dictionary<string, string> activity = Table("ActivityStaticData").Find(r => Int(r, "ActivityType") == type);
+            return activity == null ? 0 : Int(activity, "ActivityId");
+        }
+
+        private void OnGetList(ClientSession session, PlayerActivityGetListReq req)
+        {
+            ActivityRoleData data = ActivityRoleData.Of(session.Role);
+            if (data.OnlineSince == default(DateTime))
+            {
+                data.OnlineSince = DateTime.Now;
+            }
+            PlayerActivityListStateNtf ntf = new PlayerActivityListStateNtf();
+            foreach (Dictionary<string, string> activity in Table("ActivityStaticData"))
+            {
+                Dictionary<string, string> template = Table("ActivityTemplate").Find(r => Int(r, "Id") == Int(activity, "ActivityType"));
+                ntf.activityList.Add(new PlayerActivityStatus
+                {
+                    activityId = Int(activity, "ActivityId"),
+                    activityStatus = IsOpen(activity) ? ACTIVITY_STATUS_TYPE.OPENING : DateTime.Now < DateTime.Parse(activity["BeginTime"]) ? ACTIVITY_STATUS_TYPE.UNOPENED : ACTIVITY_STATUS_TYPE.CLOSED,
+                    isActivityCenter = template != null && Int(template, "IsActivityCenter") != 0,
+                });
+            }
+            session.Send(ntf);
+            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge })
+            {
+                SendState(session, type);
+            }
+            SendAvailable(session);
+        }
+
+        private void SendState(ClientSession session, int type)
+        {
+            RoleData role = session.Role;
+            ActivityRoleData data = ActivityRoleData.Of(role);
+            switch (type)
+            {
+                case SevenDayTarget:
+                    session.Send(new PlayerActivitySevenDayTargetStateNtf { beginTime = role.CreateTime.Date, endTime = role.CreateTime.Date.AddDays(7), rewardEndTime = role.CreateTime.Date.AddDays(14), targetStatus = StatusList(role, type) });
+                    break;
+                case TotalOnline:
+                    session.Send(new PlayerActivityTotalOnlineStateNtf { isOpening = true, totalOnlineSeconds = data.TotalOnline(), targetStatus = StatusList(role, type) });
+                    break;
+                case TotalRecharge:
+                    session.Send(new PlayerActivityTotalRechargeStateNtf { totalRecharge = data.TotalRecharge, targetStatus = StatusList(role, type) });
+                    break;
+                case TotalConsumption:
+                    session.Send(new PlayerActivityTotalConsumptionStateNtf { totalConsumption = data.TotalConsumption, targetStatus = StatusList(role, type) });
+                    break;
+                case DayRecharge:
+                    PlayerActivityDayRechargeStateNtf ntf = new PlayerActivityDayRechargeStateNtf { totalRecharge = data.DayRecharge };
+                    List<KeyValuePair<int, int>> targets = Targets(type, ActivityIdOf(type));
+                    List<ACTIVITY_TARGET_STATUS_TYPE> states = StatusList(role, type);
+                    for (int i = 0; i < targets.Count; i++)
+                    {
+                        ntf.targetStatus[targets[i].Key] = states[i];
+                    }
+                    session.Send(ntf);
+                    break;
+            }
+        }
+
+        /// The red dots: each activity of the list with a target reached and not yet claimed.
+        private void SendAvailable(ClientSession session)
+        {
+            PlayerActivityAvailableRewardsNtf ntf = new PlayerActivityAvailableRewardsNtf();
+            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge })
+            {
+                if (StatusList(session.Role, type).Contains(ACTIVITY_TARGET_STATUS_TYPE.COMPLETED))
+                {
+                    ntf.AvailableRewardsActivityIds.Add(ActivityIdOf(type));
+                }
+            }
+            session.Send(ntf);
+        }
+
+        private static Dictionary<int, int> Counts(RoleData role, int type)
+        {
+            Dictionary<int, int> counts = new Dictionary<int, int>();
+            ActivityRoleData data = ActivityRoleData.Of(role);
+            foreach (KeyValuePair<int, int> target in Targets(type, ActivityIdOf(type)))
+            {
+                int count;
+                data.Exchanges.TryGetValue(type * 100000 + target.Key, out count);
+                counts[target.Key] = count;
+            }
+            return counts;
+        }
+
+        private static PlayerGetActivityItemExchangeRsp ExchangeState(RoleData role)
+        {
+            return new PlayerGetActivityItemExchangeRsp { currencyExchangeCount = ActivityRoleData.Of(role).Currency, goodsExchangeMap = Counts(role, ItemExchange) };
+        }
+
+        private void OnClaim(ClientSession session, PlayerActivityClaimRewardReq req)
+        {
+            Dictionary<string, string> activity = Activity(req.activityId);
+            int type = activity == null ? 0 : Int(activity, "ActivityType");
+            List<KeyValuePair<int, int>> targets = Targets(type, req.activityId);
+            int index = targets.FindIndex(t => t.Key == req.targetId);
+            ErrorID error = ErrorID.Success;
+            if (index < 0 || !IsOpen(activity))
+            {
+                error = ErrorID.Activity_TargetNotFound;
+            }
+            else if (type == ItemExchange || type == DiscountBuy)
+            {
+                error = Exchange(session.Role, type, targets[index]);
+            }
+            else
+            {
+                ACTIVITY_TARGET_STATUS_TYPE status = Status(session.Role, type, req.activityId, index, targets[index]);
+                error = status == ACTIVITY_TARGET_STATUS_TYPE.CLAIMED ? ErrorID.Activity_TargetAlreadyClaimed
+                    : status != ACTIVITY_TARGET_STATUS_TYPE.COMPLETED ? ErrorID.Activity_TargetNotCompleted : ErrorID.Success;
+                if (error == ErrorID.Success)
+                {
+                    ActivityRoleData.Of(session.Role).ClaimedOf(req.activityId).Add(req.targetId);
+                }
+            }
+            session.Send(new PlayerActivityClaimRewardRsp { errorId = error, targetId = req.targetId });
+            if (type == ItemExchange)
+            {
+                session.Send(new PlayerActivityItemExchangeRsp { errorCode = error, rsp = ExchangeState(session.Role) });
+            }
+            else if (type == DiscountBuy)
+            {
+                session.Send(new PlayerGetActivityDiscountBuyRsp { discountBuyMap = Counts(session.Role, DiscountBuy) });
+            }
+            else
+            {
+                SendState(session, type);
+                SendAvailable(session);
+            }
+        }
+
+        /// An exchange (or discount buy) of one row: within the row's count, paid with the activity currency.
+        private static ErrorID Exchange(RoleData role, int type, KeyValuePair<int, int> target)
+        {
+            ActivityRoleData data = ActivityRoleData.Of(role);
+            Dictionary<string, string> row = Table(type == ItemExchange ? "ItemExchangeStaticData" : "DiscountBuyStaticData").Find(r => Int(r, "Id") == target.Key);
+            int key = type * 100000 + target.Key, count;
+            data.Exchanges.TryGetValue(key, out count);
+            if (count >= Int(row, "ExchangeCount"))
+            {
+                return ErrorID.Exchange_CountIsEnough;
+            }
+            if (data.Currency < target.Value)
+            {
+                return ErrorID.ItemNotEnough;
+            }
+            data.Currency -= target.Value;
+            data.Exchanges[key] = count + 1;
+            return ErrorID.Success;
+        }
+
+        private void OnSessionClosed(ClientSession session)
+        {
+            if (session.Role != null)
+            {
+                ActivityRoleData data = ActivityRoleData.Of(session.Role);
+                data.OnlineSeconds = data.TotalOnline();
+                data.OnlineSince = default(DateTime);
+            }
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace GameServer
+{
+    /// What the server keeps of one role's activities: targets reached, targets claimed by activity, recharge and
+    /// consumption totals, online time, activity currency and the exchanges made.
+    public class ActivityRoleData
+    {
+        private static readonly ConditionalWeakTable<RoleData, ActivityRoleData> s_Roles = new ConditionalWeakTable<RoleData, ActivityRoleData>();
+
+        public readonly HashSet<int> Reached = new HashSet<int>();
+        public readonly Dictionary<int, HashSet<int>> Claimed = new Dictionary<int, HashSet<int>>();
+        public readonly Dictionary<int, int> Exchanges = new Dictionary<int, int>();
+        public int TotalRecharge;
+        public int DayRecharge;
+        public int TotalConsumption;
+        public int OnlineSeconds;
+        public DateTime OnlineSince;
+        public int Currency;
+
+        public static ActivityRoleData Of(RoleData role)
+        {
+            return s_Roles.GetValue(role, r => new ActivityRoleData());
+        }
+
+        public HashSet<int> ClaimedOf(int activityId)
+        {
+            HashSet<int> set;
+            if (!Claimed.TryGetValue(activityId, out set))
+            {
+                set = new HashSet<int>();
+                Claimed[activityId] = set;
+            }
+            return set;
+        }
+
+        public int TotalOnline()
+        {
+            return OnlineSeconds + (OnlineSince == default(DateTime) ? 0 : (int)(DateTime.Now - OnlineSince).TotalSeconds);
+        }
+    }
+}
