@@ -13,7 +13,7 @@ public class GameCollection
 {
 }
 
-/// Starts the server stand-in on a free loopback port and GameMain in the engine stand-in, once a test run
+/// Starts the server stand-in on a free loopback port and the game as the player does, once a test run
 /// (the game's modules are statics); each later Start logs out back to the select-server window.
 public static class GameHarness
 {
@@ -33,7 +33,7 @@ public static class GameHarness
             Application.persistentDataPath = dir;
             s_Server = new Server(0);
             s_Server.Start();
-            new GameObject("GameMain").AddComponent<GameMain>();
+            UnityPlayer.Start();
             SystemSetting.ServerList[0].m_ServerPort = s_Server.Port;
         }
         else

@@ -1,5 +1,4 @@
 using System.Linq;
-using GameServer;
 using Protocols;
 using UnityEngine;
 using Xunit;
@@ -34,7 +33,7 @@ public class StartJobTests
     {
         EnterServer();
         string account = NewAccount();
-        Server.Data.Accounts.Add(account, new AccountData { Name = account, Password = "right" });
+        Server.Data.Accounts.Add(account, new GameServer.AccountData { Name = account, Password = "right" });
         Login(account, "wrong");
         string tips = SystemTips.GetTipsContent("Error_Password_Check_Failed");
         Assert.True(RunUntil(() => Shows(tips)));
@@ -56,7 +55,7 @@ public class StartJobTests
     public void CreateRoleStoresItAndASecondLoginSelectsIt()
     {
         string name = EnterWorld();
-        RoleData role = Server.Data.FindRoleByName(name);
+        GameServer.RoleData role = Server.Data.FindRoleByName(name);
         Assert.NotNull(role);
         Start();
         Window<SelectServerControl>().OnEnterGame();
@@ -83,7 +82,7 @@ public class StartJobTests
     public void EnterWorldShowsTheRolesBriefInfo()
     {
         string name = EnterWorld();
-        RoleData role = Server.Data.FindRoleByName(name);
+        GameServer.RoleData role = Server.Data.FindRoleByName(name);
         Assert.True(role.Online);
         Assert.True(RunUntil(() => Shows(name)));
         Assert.Equal(name, GamePlayer.MainPlayer.PlayerAttr.AttrData.Name);
@@ -94,7 +93,7 @@ public class StartJobTests
     public void LinesListAndSwitch()
     {
         string name = EnterWorld();
-        RoleData role = Server.Data.FindRoleByName(name);
+        GameServer.RoleData role = Server.Data.FindRoleByName(name);
         CommonUI.Instance.RoleBrifeInfoUI.OnClickShowLineUI();
         Assert.True(RunUntil(() => WorldLogic.worldLogic.HasGetLineList));
         Assert.Equal(Server.Data.Lines.Count, WorldLogic.worldLogic.GameLineList.Count);
@@ -107,7 +106,7 @@ public class StartJobTests
     public void SettingsSwitchMovesWhenTheAnswerComes()
     {
         string name = EnterWorld();
-        RoleData role = Server.Data.FindRoleByName(name);
+        GameServer.RoleData role = Server.Data.FindRoleByName(name);
         Window<WorldUIControl>().OnClickSettingBtn();
         Assert.True(RunUntil(() => Window<SetControl>() != null));
         SettingsSwitchItem item = UnityHost.ActiveComponents<SettingsSwitchItem>()[0];

@@ -9,15 +9,13 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class Player
+public static class UnityPlayer
 {
     private const string Help = "commands: click PATH | click PATH#Method | type PATH TEXT | run N | show | quit";
 
     public static void Main(string[] args)
     {
-        Application.dataPath = Path.Combine(AppContext.BaseDirectory, "Game_Data").Replace('\\', '/');
-        Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData").Replace('\\', '/');
-        new GameObject("GameMain").AddComponent<GameMain>();
+        Start();
         Run(30);
         Show();
         Console.WriteLine(Help);
@@ -61,6 +59,29 @@ public static class Player
             Show();
         }
         ClientNet.DisconnectServer();
+    }
+
+    /// Sets the stand-in's paths and scene contents, and creates the object holding GameMain.
+    public static void Start()
+    {
+        Application.dataPath = Path.Combine(AppContext.BaseDirectory, "Game_Data").Replace('\\', '/');
+        UnityHost.SceneLoading = OnSceneLoading;
+        new GameObject("GameMain").AddComponent<GameMain>();
+    }
+
+    // What a stage scene holds: its root with the scene behaviour, and the world's buildings in the world map.
+    private static void OnSceneLoading(string scene)
+    {
+        if (scene == "EmptyScene")
+        {
+            return;
+        }
+        GameObject root = UnityHost.NewPlaceholder(scene);
+        root.AddComponent<MSceneBehaviour>();
+        if (scene == "NewWorldMap")
+        {
+            root.AddComponent<WorldScene>();
+        }
     }
 
     public static void Run(int frames)
