@@ -39,7 +39,7 @@ public class GameMain : MonoBehaviour
         PCommonLogic.StrPlatform = ReadPlatformSetting();
         PCommonLogic.InitMessageCallBack();
 
-        LoadStaticData();
+        StaticDataVisitor.Instance.LoadAllTables(GlobalDefine.AppDir + GlobalDefine.s_StaDataMidDir);
 
         gameObject.AddComponent<LogicManager>();
         gameObject.AddComponent<ThirdCallBackManager>();
@@ -50,13 +50,11 @@ public class GameMain : MonoBehaviour
         DontDestroyOnLoad(uiRoot);
         uiRoot.AddComponent<UIManager>();
 
-        GameObject commonUI = Instantiate(Resources.Load("UI/UI_Common")) as GameObject;
-        commonUI.name = "UI_Common";
+        GameObject commonUI = UIManager.uimanager.InstantiateUI("UI_Common");
         commonUI.tag = "UI_Common";
         commonUI.GetComponent<CommonUI>();
 
-        GameObject netWait = Instantiate(Resources.Load("UI/NetWait")) as GameObject;
-        netWait.name = "NetWait";
+        GameObject netWait = UIManager.uimanager.InstantiateUI("NetWait");
         DontDestroyOnLoad(netWait);
         netWait.GetComponent<NetWaitControl>();
 
@@ -105,11 +103,6 @@ public class GameMain : MonoBehaviour
         Hashtable setting = File.Exists(path) ? MiniJSON.jsonDecode(File.ReadAllText(path)) as Hashtable : null;
         string platform = setting != null ? setting["Platform"] as string : null;
         return string.IsNullOrEmpty(platform) ? EPID.Internal.ToString() : platform;
-    }
-
-    private void LoadStaticData()
-    {
-        StaticDataVisitor.Instance.Init(Debug.LogErrorFormat);
     }
 
     private void OnServerConnected()

@@ -1,5 +1,6 @@
 using Protocols.Error;
 using ProtoBuf;
+using Protocols.Error;
 
 namespace Protocols
 {

@@ -8,13 +8,33 @@ namespace UnityEngine
 {
     internal static class Cloner
     {
+        private static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+
         internal static bool IsSerialized(FieldInfo f)
         {
             if (f.IsStatic || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false))
             {
                 return false;
             }
-            return f.IsPublic || f.IsDefined(typeof(SerializeField), false) || f.DeclaringType.Assembly == typeof(Object).Assembly;
+            if (f.DeclaringType.Assembly == typeof(Object).Assembly)
+            {
+                return true;
+            }
+            return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && Serializable(f.FieldType);
+        }
+
+        private static bool Serializable(Type t)
+        {
+            if (t.IsArray)
+            {
+                return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                return Serializable(t.GetGenericArguments()[0]);
+            }
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+                || ((t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(t) && !typeof(IDictionary).IsAssignableFrom(t) && !t.IsGenericType);
         }
 
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays, Pose? pose)
@@ -127,6 +147,8 @@ namespace UnityEngine
                     return map.TryGetValue(o, out Object mapped) ? mapped : o;
                 case UnityEventBase e:
                     return Activator.CreateInstance(e.GetType(), true);
+                case Array a when a.Rank > 1:
+                    return a.Clone();
                 case Array a:
                     Array copy = (Array)a.Clone();
                     for (int i = 0; i < copy.Length; i++)
@@ -142,7 +164,7 @@ namespace UnityEngine
                     }
                     return newList;
                 default:
-                    return value;
+                    return value.GetType().IsClass && !(value is string) ? s_MemberwiseClone.Invoke(value, null) : value;
             }
         }
     }

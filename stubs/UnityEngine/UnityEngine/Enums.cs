@@ -30,16 +30,4 @@ namespace UnityEngine
         LinuxPlayer = 13,
         LinuxEditor = 16
     }
-
-    public enum Space
-    {
-        World = 0,
-        Self = 1
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
-    }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -40,7 +39,6 @@ namespace UnityEngine
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy => !m_Destroyed && !m_IsAsset && m_ActiveSelf && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy);
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public bool isStatic { get; set; }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
 
@@ -53,8 +51,6 @@ namespace UnityEngine
             m_ActiveSelf = value;
             UnityHost.RefreshTree(m_Transform);
         }
-
-        public bool CompareTag(string t) => tag == t;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
@@ -78,16 +74,6 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_GameObject = this;
             m_Components.Add(c);
-            foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
-            {
-                foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                {
-                    if (t != null && GetComponentNoGrow(t) == null)
-                    {
-                        AddComponentQuiet(t);
-                    }
-                }
-            }
             return c;
         }
 
@@ -115,25 +101,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (c.GetType().Name == type && !c.m_Destroyed)
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public Component[] GetComponents(Type type) => Collect(type, false, true, false).ToArray();
         public T[] GetComponents<T>() => Cast<T>(Collect(typeof(T), false, true, false));
-        public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
+        private Component GetComponentInChildren(Type type, bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy && !m_IsAsset)
             {
@@ -149,13 +119,11 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T), false);
         public T GetComponentInChildren<T>(bool includeInactive) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => Collect(type, true, includeInactive, false).ToArray();
         public T[] GetComponentsInChildren<T>() => Cast<T>(Collect(typeof(T), true, false, false));
         public T[] GetComponentsInChildren<T>(bool includeInactive) => Cast<T>(Collect(typeof(T), true, includeInactive, false));
-        public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren(false, results); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
+        public void GetComponentsInChildren<T>(List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>()); }
 
-        public Component GetComponentInParent(Type type)
+        private Component GetComponentInParent(Type type)
         {
             List<Component> list = Collect(type, false, false, true);
             if (list.Count == 0 && m_IsPlaceholder)
@@ -166,7 +134,6 @@ namespace UnityEngine
         }
 
         public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => Cast<T>(Collect(typeof(T), false, includeInactive, true));
 
         private List<Component> Collect(Type type, bool children, bool includeInactive, bool parents)
         {
@@ -223,11 +190,9 @@ namespace UnityEngine
             return result;
         }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+        public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
             bool found = false;
             foreach (Component c in m_Components.ToArray())
@@ -237,17 +202,9 @@ namespace UnityEngine
                     found |= UnityHost.CallMessage(mb, methodName, value);
                 }
             }
-            if (!found && options == SendMessageOptions.RequireReceiver)
+            if (!found)
             {
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (Component c in Collect(typeof(MonoBehaviour), true, false, false))
-            {
-                UnityHost.CallMessage((MonoBehaviour)c, methodName, value);
             }
         }
 
@@ -314,21 +271,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in UnityHost.AllGameObjects())
-            {
-                if (go.tag == tag && go.activeInHierarchy)
-                {
-                    list.Add(go);
-                }
-            }
-            return list.ToArray();
         }
     }
 }

@@ -1,9 +1,9 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class AniEventDispatcher : MonoBehaviour
 {
-    [SerializeField]
-    private GameObject[] m_Targets;
+    private Dictionary<string, GameObject> m_TargetGameObjects = new Dictionary<string, GameObject>();
 
     public AniEventDispatcher Instance
     {
@@ -12,12 +12,17 @@ public class AniEventDispatcher : MonoBehaviour
 
     public void ReplaceTargetGameObject(GameObject oldTarget, GameObject newTarget)
     {
-        for (int i = 0; i < m_Targets.Length; i++)
+        m_TargetGameObjects[oldTarget.name] = newTarget;
+    }
+
+    // animation event of the scene clips: "targetName|aniName"
+    public void OnAniEvent(string param)
+    {
+        string[] parts = param.Split('|');
+        GameObject target = null;
+        if (parts.Length == 2 && m_TargetGameObjects.TryGetValue(parts[0], out target) && target != null)
         {
-            if (m_Targets[i] == oldTarget)
-            {
-                m_Targets[i] = newTarget;
-            }
+            target.SendMessage("OnAniEvent", parts[1]);
         }
     }
 }

@@ -2,11 +2,10 @@ using UnityEngine;
 
 public class MSceneCamera : MonoBehaviour
 {
-    [SerializeField]
-    private Camera m_TargetCamera;
+    [SerializeField] private Camera m_TargetCamera;
 
-    private ESceneCameraState m_State = ESceneCameraState.Normal;
-    private int m_PlayerCount;
+    private ESceneCameraState m_CurState = ESceneCameraState.Normal;
+    private int m_PlayerCount = 0;
 
     public Camera TargetCamera
     {
@@ -20,7 +19,7 @@ public class MSceneCamera : MonoBehaviour
 
     public void ChangeState(ESceneCameraState state, int playerCount)
     {
-        m_State = state;
+        m_CurState = state;
         m_PlayerCount = playerCount;
     }
 }

@@ -3,11 +3,12 @@ using ProtoBuf;
 namespace Protocols
 {
     [ProtoContract]
-    public class PlayerPositionInfo
+    public class QuickGoods : Goods
     {
         [ProtoMember(1)]
-        public int sceneIndex;
+        public readonly int TimeOrCount;
+
         [ProtoMember(2)]
-        public int inSceneState;
+        public readonly int PriceDiscount;
     }
 }
