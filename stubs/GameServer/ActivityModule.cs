@@ -114,7 +114,7 @@ namespace GameServer
                         return ACTIVITY_TARGET_STATUS_TYPE.COMPLETED;
                     }
                     return index <= (DateTime.Now.Date - role.CreateTime.Date).Days ? ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED : ACTIVITY_TARGET_STATUS_TYPE.UNOPENED;
-                case TotalOnline: reached = data.TotalOnline(); break;
+                case TotalOnline: reached = data.TotalOnline() / 60; break;
                 case TotalRecharge: reached = data.TotalRecharge; break;
                 case TotalConsumption: reached = data.TotalConsumption; break;
                 case DayRecharge: reached = data.DayRecharge; break;

@@ -35,8 +35,7 @@ public class ActivityJobTests
         if (before != null)
         {
             before(data);
-            ActivityLogic.Instance.SendPlayerActivityGetListReq();
-            Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().TotalRechargeData.CurTotalRecharge == data.TotalRecharge));
+            Assert.True(Answered("L2U_Activity_PlayerActivityAvailableRewardsNtf", ActivityLogic.Instance.SendPlayerActivityGetListReq));
         }
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().GetAllActivityStatus().Count > 0));
         CommonUI.Instance.MenuBar.OnActivityBtnClick();
@@ -57,6 +56,19 @@ public class ActivityJobTests
         }
         RunFrames(5);
         return data;
+    }
+
+    /// Runs frames until the logic's event has been sent after the action.
+    private static bool Answered(string l2uEvent, Action action)
+    {
+        bool received = false;
+        Callback listener = () => received = true;
+        EventManager.AddL2UEventListener(l2uEvent, listener);
+        action();
+        bool done = RunUntil(() => received);
+        EventManager.RemoveL2UEventListener(l2uEvent, listener);
+        RunFrames(2);
+        return done;
     }
 
     private static List<ActivityTab> Tabs()
@@ -80,5 +92,90 @@ public class ActivityJobTests
         Assert.DoesNotContain("Total Online", names);
         Assert.True(Field<GameObject>(Tab("Total Recharge"), "m_RedPoint").activeSelf);
         Assert.False(Field<GameObject>(Tab("Total Consumption"), "m_RedPoint").activeSelf);
+    }
+
+    private static void OpenTab(string name, bool daily = false)
+    {
+        if (daily)
+        {
+            ActivityContent content = Field<ActivityContent>(Window<ActivityCenterControl>(), "m_ActivityContent");
+            Toggle toggle = Field<Toggle[]>(content, "m_ActivityGroupToggles")[(int)ActivityGroupType.Daily];
+            toggle.isOn = true;
+            content.OnClickDailyActivityToggle(toggle);
+            Assert.True(RunUntil(() => Tab(name) != null));
+        }
+        Tab(name).OnClick();
+        RunFrames(3);
+    }
+
+    private static string Status(Component elem, string field = "m_TxtStatus")
+    {
+        return Field<Text>(elem, field).text;
+    }
+
+    [Fact]
+    public void SevenDayTargetClaimsAReachedTarget()
+    {
+        GameServer.RoleData role;
+        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => d.Reached.Add(1));
+        OpenTab("Seven-Day Target");
+        List<ActivityElem7DaysTarget> elems = UnityHost.ActiveComponents<ActivityElem7DaysTarget>();
+        Assert.Equal(7, elems.Count);
+        Assert.Equal("Completed", Status(elems[0], "m_Status"));
+        Assert.Equal("Not activated", Status(elems[1], "m_Status"));
+        elems[0].OnClickReceiveBtn();
+        Assert.True(RunUntil(() => Status(elems[0], "m_Status") == "Claimed"));
+        Assert.Contains(1, data.ClaimedOf(1));
+        Assert.False(Field<GameObject>(Tab("Seven-Day Target"), "m_RedPoint").activeSelf);
+    }
+
+    [Fact]
+    public void TotalRechargeClaimsEachReachedTotalOnce()
+    {
+        GameServer.RoleData role;
+        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => d.TotalRecharge = 150);
+        OpenTab("Total Recharge");
+        List<ActivityTRechargeElem> elems = UnityHost.ActiveComponents<ActivityTRechargeElem>();
+        Assert.Equal(new[] { "Claim", "Incomplete", "Incomplete" }, elems.Select(e => Status(e)).ToArray());
+        elems[0].OnClickReceiveBtn();
+        Assert.True(RunUntil(() => Status(elems[0]) == "Claimed"));
+        Assert.Equal(new[] { 1 }, data.ClaimedOf(5).ToArray());
+    }
+
+    [Fact]
+    public void DayRechargeShowsTodaysTotalAgainstEachGrade()
+    {
+        GameServer.RoleData role;
+        EnterWithCenter(out role, d => d.DayRecharge = 60);
+        OpenTab("Day Recharge", true);
+        List<DayRechargeElem> elems = UnityHost.ActiveComponents<DayRechargeElem>();
+        Assert.Equal(new[] { "Claim", "Incomplete" }, elems.Select(e => Status(e)).ToArray());
+        elems[0].OnClickReceiveBtn();
+        Assert.True(RunUntil(() => Status(UnityHost.ActiveComponents<DayRechargeElem>()[0]) == "Claimed"));
+    }
+
+    [Fact]
+    public void TotalConsumptionClaimsAReachedTotal()
+    {
+        GameServer.RoleData role;
+        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => d.TotalConsumption = 1000);
+        OpenTab("Total Consumption");
+        List<TConsumptionElem> elems = UnityHost.ActiveComponents<TConsumptionElem>();
+        Assert.Equal(new[] { "Claim", "Claim" }, elems.Select(e => Status(e)).ToArray());
+        elems[1].OnClickReceiveBtn();
+        Assert.True(RunUntil(() => Status(elems[1]) == "Claimed"));
+        Assert.Equal(new[] { 2 }, data.ClaimedOf(6).ToArray());
+    }
+
+    [Fact]
+    public void TotalOnlineCountsTheRolesOnlineTime()
+    {
+        GameServer.RoleData role;
+        EnterWithCenter(out role, d => d.OnlineSeconds = 15 * 60);
+        OpenTab("Total Online", true);
+        List<TOnlineElem> elems = UnityHost.ActiveComponents<TOnlineElem>();
+        Assert.Equal(new[] { "Claim", "Incomplete" }, elems.Select(e => Status(e)).ToArray());
+        elems[0].OnClickReceiveBtn();
+        Assert.True(RunUntil(() => Status(elems[0], "m_TxtBtnDesc") == "Claimed"));
     }
 }
