@@ -1,7 +1,7 @@
 // Unity's part, and no more: sets the engine stand-in's paths, creates the object holding GameMain and runs
 // frames. As the stand-in for screen and touch it prints what the open windows show (texts, buttons, toggles,
-// input fields, by object path; "path#Method" for a window's handler that a prefab's button would call) and
-// takes typed commands.
+// input fields of the windows, by object path; "path#Method" for a handler that a prefab's button would call;
+// the texts of the common popups) and takes typed commands.
 using System;
 using System.IO;
 using System.Reflection;
@@ -55,7 +55,7 @@ public static class UnityPlayer
                 Console.WriteLine(Help);
                 continue;
             }
-            Run(30);
+            Run(60);
             Show();
         }
         ClientNet.DisconnectServer();
@@ -95,7 +95,11 @@ public static class UnityPlayer
 
     public static bool Click(string path)
     {
-        int hash = path.IndexOf('#');
+        int hash = path.LastIndexOf('#');
+        if (hash >= 0 && (hash + 1 == path.Length || !char.IsLetter(path[hash + 1])))
+        {
+            hash = -1;
+        }
         GameObject go = UnityHost.Find(hash < 0 ? path : path.Substring(0, hash));
         if (go == null || !go.activeInHierarchy)
         {
@@ -125,9 +129,14 @@ public static class UnityPlayer
             {
                 continue;
             }
+            bool windows = root.name == "UIManager";
             foreach (MonoBehaviour mb in UnityHost.ActiveComponents<MonoBehaviour>(root))
             {
                 string path = UnityHost.PathOf(mb.gameObject);
+                if (!windows && !(mb is Text))
+                {
+                    continue;
+                }
                 if (mb is Text text && !string.IsNullOrEmpty(text.text))
                 {
                     Console.WriteLine("  text   " + path + ": " + text.text);
