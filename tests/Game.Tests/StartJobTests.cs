@@ -11,9 +11,15 @@ public class StartJobTests
     public void ChooseServerListsTheSettingAndConnects()
     {
         Start();
+        SelectServerControl select = Window<SelectServerControl>();
+        select.OnShowServerList();
+        RunFrames(2);
+        ServerItem row = UnityHost.ActiveComponents<ServerItem>().Find(i => i.m_ServerInfo != null);
+        Assert.True(Shows("(Smooth)"));
+        row.OnSelectServer();
         Assert.True(Shows(SystemSetting.ServerList[0].m_ServerName));
         int sessions = Server.Sessions().Count;
-        Window<SelectServerControl>().OnEnterGame();
+        select.OnEnterGame();
         Assert.True(RunUntil(() => Window<LoginControl>() != null));
         Assert.Equal(sessions + 1, Server.Sessions().Count);
     }
@@ -36,6 +42,7 @@ public class StartJobTests
         Server.Data.Accounts.Add(account, new GameServer.AccountData { Name = account, Password = "right" });
         Login(account, "wrong");
         string tips = SystemTips.GetTipsContent("Error_Password_Check_Failed");
+        Assert.NotEqual("Error_Password_Check_Failed", tips);
         Assert.True(RunUntil(() => Shows(tips)));
         Assert.Null(Window<CreateRoleControl>());
     }
@@ -47,6 +54,7 @@ public class StartJobTests
         int accounts = Server.Data.Accounts.Count;
         Login(string.Empty, "pw");
         string tips = SystemTips.GetTipsContent("Login_MainEmptyAcc");
+        Assert.NotEqual("Login_MainEmptyAcc", tips);
         Assert.True(RunUntil(() => Shows(tips)));
         Assert.Equal(accounts, Server.Data.Accounts.Count);
     }
@@ -74,6 +82,7 @@ public class StartJobTests
         int roles = Server.Data.Roles.Count;
         CreateRole(new string('n', 17));
         string tips = SystemTips.GetTipsContent("Greate_RoleNameTooLong");
+        Assert.NotEqual("Greate_RoleNameTooLong", tips);
         Assert.True(RunUntil(() => Shows(tips)));
         Assert.Equal(roles, Server.Data.Roles.Count);
     }
@@ -110,6 +119,7 @@ public class StartJobTests
         Window<WorldUIControl>().OnClickSettingBtn();
         Assert.True(RunUntil(() => Window<SetControl>() != null));
         SettingsSwitchItem item = UnityHost.ActiveComponents<SettingsSwitchItem>()[0];
+        // the switch's type is prefab data, which the placeholder does not carry
         item.GetType().GetField("m_SettingType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(item, EPlayerSettingType.GameSound);
         item.RefreshItem();
         Assert.True(item.IsOn);
