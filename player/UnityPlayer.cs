@@ -1,7 +1,7 @@
 // Unity's part, and no more: sets the engine stand-in's paths, creates the object holding GameMain and runs
 // frames. As the stand-in for screen and touch it prints what the open windows show (texts, buttons, toggles,
-// input fields, by object path; "path#Method" for a window's handler that a prefab's button would call) and
-// takes typed commands.
+// input fields of the windows, by object path; "path#Method" for a handler that a prefab's button would call;
+// the texts of the common popups) and takes typed commands.
 using System;
 using System.IO;
 using System.Reflection;
@@ -9,15 +9,13 @@ using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class Player
+public static class UnityPlayer
 {
     private const string Help = "commands: click PATH | click PATH#Method | type PATH TEXT | run N | show | quit";
 
     public static void Main(string[] args)
     {
-        Application.dataPath = Path.Combine(AppContext.BaseDirectory, "Game_Data").Replace('\\', '/');
-        Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData").Replace('\\', '/');
-        new GameObject("GameMain").AddComponent<GameMain>();
+        Start();
         Run(30);
         Show();
         Console.WriteLine(Help);
@@ -57,10 +55,33 @@ public static class Player
                 Console.WriteLine(Help);
                 continue;
             }
-            Run(30);
+            Run(60);
             Show();
         }
         ClientNet.DisconnectServer();
+    }
+
+    /// Sets the stand-in's paths and scene contents, and creates the object holding GameMain.
+    public static void Start()
+    {
+        Application.dataPath = Path.Combine(AppContext.BaseDirectory, "Game_Data").Replace('\\', '/');
+        UnityHost.SceneLoading = OnSceneLoading;
+        new GameObject("GameMain").AddComponent<GameMain>();
+    }
+
+    // What a stage scene holds: its root with the scene behaviour, and the world's buildings in the world map.
+    private static void OnSceneLoading(string scene)
+    {
+        if (scene == "EmptyScene")
+        {
+            return;
+        }
+        GameObject root = UnityHost.NewPlaceholder(scene);
+        root.AddComponent<MSceneBehaviour>();
+        if (scene == "NewWorldMap")
+        {
+            root.AddComponent<WorldScene>();
+        }
     }
 
     public static void Run(int frames)
@@ -74,7 +95,11 @@ public static class Player
 
     public static bool Click(string path)
     {
-        int hash = path.IndexOf('#');
+        int hash = path.LastIndexOf('#');
+        if (hash >= 0 && (hash + 1 == path.Length || !char.IsLetter(path[hash + 1])))
+        {
+            hash = -1;
+        }
         GameObject go = UnityHost.Find(hash < 0 ? path : path.Substring(0, hash));
         if (go == null || !go.activeInHierarchy)
         {
@@ -104,9 +129,14 @@ public static class Player
             {
                 continue;
             }
+            bool windows = root.name == "UIManager";
             foreach (MonoBehaviour mb in UnityHost.ActiveComponents<MonoBehaviour>(root))
             {
                 string path = UnityHost.PathOf(mb.gameObject);
+                if (!windows && !(mb is Text))
+                {
+                    continue;
+                }
                 if (mb is Text text && !string.IsNullOrEmpty(text.text))
                 {
                     Console.WriteLine("  text   " + path + ": " + text.text);
