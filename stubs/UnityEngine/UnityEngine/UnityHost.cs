@@ -125,9 +125,9 @@ namespace UnityEngine
             Transform found = null;
             foreach (string part in path.Trim('/').Split('/'))
             {
-                int hash = part.LastIndexOf('#');
-                int index = hash > 0 && int.TryParse(part.Substring(hash + 1), out int k) ? k : 0;
-                string name = hash > 0 && part.Substring(hash + 1) == index.ToString() ? part.Substring(0, hash) : part;
+                int open = part.EndsWith("]") ? part.LastIndexOf('[') : -1;
+                int index = open > 0 && int.TryParse(part.Substring(open + 1, part.Length - open - 2), out int k) ? k : 0;
+                string name = open > 0 && part.Substring(open) == "[" + index + "]" ? part.Substring(0, open) : part;
                 IEnumerable<Transform> level = found == null ? Array.ConvertAll(Roots(), g => g.transform) : found.m_Children;
                 found = null;
                 foreach (Transform t in level)
@@ -164,7 +164,7 @@ namespace UnityEngine
                         index++;
                     }
                 }
-                string part = index > 0 ? t.gameObject.name + "#" + index : t.gameObject.name;
+                string part = index > 0 ? t.gameObject.name + "[" + index + "]" : t.gameObject.name;
                 path = path == null ? part : part + "/" + path;
             }
             return path;
