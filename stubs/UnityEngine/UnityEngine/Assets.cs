@@ -2,10 +2,8 @@ namespace UnityEngine
 {
     public class Sprite : Object
     {
-        public Texture2D texture { get; set; }
+        public Texture2D texture { get; set; } = new Texture2D { m_IsPlaceholder = true };
         public Rect rect { get; set; }
-        public Vector2 pivot { get; set; }
-        public Bounds bounds { get; set; }
     }
 
     public class Texture : Object
@@ -83,7 +81,7 @@ namespace UnityEngine
 
     public sealed class Font : Object
     {
-        public Material material { get; set; }
+        public Material material { get; set; } = new Material { m_IsPlaceholder = true };
 
         public void RequestCharactersInTexture(string characters) { }
     }

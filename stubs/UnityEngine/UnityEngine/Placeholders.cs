@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         private const int MaxDepth = 6;
         private const int ListCount = 3;
+        private const int AssetListCount = 16;
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
@@ -89,10 +90,19 @@ namespace UnityEngine
             }
         }
 
+        private static int Count(Type element)
+        {
+            if (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
+            {
+                return ListCount;
+            }
+            return typeof(Object).IsAssignableFrom(element) ? AssetListCount : 0;
+        }
+
         private static bool HoldsObjects(Type t)
         {
             Type et = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : null;
-            return et != null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et));
+            return et != null && typeof(Object).IsAssignableFrom(et);
         }
 
         private static object Make(Type ft, string name, Component owner, List<Component> path)
@@ -132,8 +142,7 @@ namespace UnityEngine
             if (ft.IsArray)
             {
                 Type et = ft.GetElementType();
-                bool objects = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et);
-                Array a = Array.CreateInstance(et, objects ? ListCount : 0);
+                Array a = Array.CreateInstance(et, Count(et));
                 for (int i = 0; i < a.Length; i++)
                 {
                     a.SetValue(Make(et, name + i, owner, path), i);
@@ -144,12 +153,9 @@ namespace UnityEngine
             {
                 Type et = ft.GetGenericArguments()[0];
                 IList list = (IList)Activator.CreateInstance(ft);
-                if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))
+                for (int i = 0; i < Count(et); i++)
                 {
-                    for (int i = 0; i < ListCount; i++)
-                    {
-                        list.Add(Make(et, name + i, owner, path));
-                    }
+                    list.Add(Make(et, name + i, owner, path));
                 }
                 return list;
             }
@@ -202,7 +208,7 @@ namespace UnityEngine
 
         private static Type Guess(string name)
         {
-            if (name.Contains("anim"))
+            if (name.Contains("anim") || name.Contains(".ani"))
             {
                 return typeof(AnimationClip);
             }
@@ -214,7 +220,7 @@ namespace UnityEngine
             {
                 return typeof(AudioClip);
             }
-            if (name.Contains("atlas") || name.Contains("sprite") || name.Contains("icon"))
+            if (name.Contains("atlas") || name.Contains(".ats") || name.Contains("sprite") || name.Contains("icon"))
             {
                 return typeof(Sprite);
             }

@@ -45,12 +45,19 @@ namespace UnityEngine
             }
         }
 
-        public AssetBundle assetBundle => m_Bundle ?? (m_Bundle = new AssetBundle(m_Name));
+        public AssetBundle assetBundle => m_Bundle ?? (m_Bundle = new AssetBundle(m_Name, Hint()));
 
         public AudioClip GetAudioClip(bool threeD) => new AudioClip { name = m_Name, m_IsPlaceholder = true };
         public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip(threeD);
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) => GetAudioClip(threeD);
 
         public void Dispose() { }
+
+        private string Hint()
+        {
+            string path = url.Split('?')[0].Replace('\\', '/');
+            int res = path.LastIndexOf("/Res/", StringComparison.OrdinalIgnoreCase);
+            return res >= 0 ? path.Substring(res + 5) : Path.GetFileName(path);
+        }
     }
 }
