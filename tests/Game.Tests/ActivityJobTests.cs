@@ -178,4 +178,41 @@ public class ActivityJobTests
         elems[0].OnClickReceiveBtn();
         Assert.True(RunUntil(() => Status(elems[0], "m_TxtBtnDesc") == "Claimed"));
     }
+
+    [Fact]
+    public void ClaimOfATargetNotReachedOrAlreadyClaimedIsRefusedWithItsTips()
+    {
+        GameServer.RoleData role;
+        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => d.TotalRecharge = 100);
+        OpenTab("Total Recharge");
+        List<ActivityTRechargeElem> elems = UnityHost.ActiveComponents<ActivityTRechargeElem>();
+        elems[1].OnClickReceiveBtn();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetNotCompleted.ToString()))));
+        elems[0].OnClickReceiveBtn();
+        Assert.True(RunUntil(() => Status(elems[0]) == "Claimed"));
+        ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 5, targetId = 1 });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetAlreadyClaimed.ToString()))));
+        Assert.Equal(new[] { 1 }, data.ClaimedOf(5).ToArray());
+    }
+
+    [Fact]
+    public void ItemExchangeCostsTheActivityCurrencyWithinEachRowsCount()
+    {
+        GameServer.RoleData role;
+        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => d.Currency = 25);
+        ExchangeData exchange = ActivityLogic.Instance.GetActivityData().ExchangeActivityData;
+        Assert.True(Answered("L2U _Activity_PlayerGetActivityGoodsExchangeRsp", () => ClientNet.SendMessage(new PlayerGetActivityItemExchangeReq { activityID = 7 })));
+        Assert.Equal(25, exchange.CurrencyExchangeProps);
+        for (int i = 0; i < 3; i++)
+        {
+            Answered("L2U _Activity_PlayerGetActivityGoodsExchangeRsp", () => ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 7, targetId = 1 }));
+        }
+        Assert.Equal(2, exchange.GetTimesById(1));
+        Assert.Equal(5, exchange.CurrencyExchangeProps);
+        Assert.True(Shows(SystemTips.GetTipsContent(ErrorID.Exchange_CountIsEnough.ToString())));
+        ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 7, targetId = 2 });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.ItemNotEnough.ToString()))));
+        Assert.Equal(5, data.Currency);
+        Assert.Equal(0, exchange.GetTimesById(2));
+    }
 }
