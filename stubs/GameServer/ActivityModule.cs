@@ -164,7 +164,23 @@ namespace GameServer
             {
                 SendState(session, type);
             }
+            SendFirstCharge(session);
             SendAvailable(session);
+        }
+
+        /// The first charge offer stays open while the role has never paid (the billing stand-in answers unpaid).
+        private void SendFirstCharge(ClientSession session)
+        {
+            Dictionary<string, string> row = Table("FirstChargeRewardConf").Find(r => Activity(Int(r, "ActivityId")) != null);
+            if (row != null)
+            {
+                Dictionary<string, string> activity = Activity(Int(row, "ActivityId"));
+                session.Send(new PlayerActivityFirstChargeStateNtf
+                {
+                    canFirstCharge = ActivityRoleData.Of(session.Role).TotalRecharge == 0,
+                    reward = new StaticData.FirstChargeRewardConf { ActivityId = Int(row, "ActivityId"), BeginTime = DateTime.Parse(activity["BeginTime"]), EndTime = DateTime.Parse(activity["EndTime"]), Icon = row["Icon"], slogan = row["slogan"], RewardResource = row["RewardResource"], MaleRewardItem = row["MaleRewardItem"], FemaleRewardItem = row["FemaleRewardItem"] },
+                });
+            }
         }
 
         private void SendState(ClientSession session, int type)

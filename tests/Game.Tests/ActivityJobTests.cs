@@ -215,4 +215,18 @@ public class ActivityJobTests
         Assert.Equal(5, data.Currency);
         Assert.Equal(0, exchange.GetTimesById(2));
     }
+
+    [Fact]
+    public void FirstChargeShowsItsRewardsAndStaysOpenWhileUnpaid()
+    {
+        EnterWorld();
+        Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().ActivityFirstChargeData.m_IsInitedData));
+        Window<WorldUIControl>().OnShowFirstRechargePanel();
+        Assert.True(RunUntil(() => Window<AcitvityFirstPayControl>() != null));
+        Assert.True(Shows("2020-01-01 to 2099-12-31"));
+        Assert.Equal(2, Field<ActivityRewardItem[]>(Window<AcitvityFirstPayControl>(), "m_Reward").Count(r => r.gameObject.activeSelf));
+        Window<AcitvityFirstPayControl>().OnGOTOCharge();
+        Assert.True(RunUntil(() => Window<RechargeControl>() != null));
+        Assert.True(ActivityLogic.Instance.GetActivityData().ActivityFirstChargeData.canFirstCharge);
+    }
 }
