@@ -11,7 +11,7 @@ namespace GameServer
     /// what the role has reached and the tables of Res/StaticData.
     public class ActivityModule
     {
-        private const int SevenDayTarget = 1, TotalOnline = 4, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, DayRecharge = 16, DiscountBuy = 18;
+        private const int SevenDayTarget = 1, TotalOnline = 4, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, Compensate = 14, DayRecharge = 16, DiscountBuy = 18;
         private static readonly Dictionary<string, List<Dictionary<string, string>>> s_Tables = new Dictionary<string, List<Dictionary<string, string>>>();
         private readonly Server m_Server;
 
@@ -23,6 +23,7 @@ namespace GameServer
             server.Register<PlayerActivityTotalOnlineOpenUIReq>((session, req) => SendState(session, TotalOnline));
             server.Register<PlayerGetActivityItemExchangeReq>((session, req) => session.Send(ExchangeState(session.Role)));
             server.Register<PlayerGetActivityDiscountBuyReq>((session, req) => session.Send(new PlayerGetActivityDiscountBuyRsp { discountBuyMap = Counts(session.Role, DiscountBuy) }));
+            server.Register<PlayerActivityCompensateOpenUIReq>(OnCompensateOpenUI);
             server.SessionClosed += OnSessionClosed;
         }
 
@@ -83,6 +84,7 @@ namespace GameServer
                 case DayRecharge: table = "DayRechargeConf"; column = "TotalRecharge"; break;
                 case ItemExchange: table = "ItemExchangeStaticData"; column = "NeedActivityCurrency"; break;
                 case DiscountBuy: table = "DiscountBuyStaticData"; column = "NeedActivityCurrency"; break;
+                case Compensate: table = "CompensateConf"; break;
             }
             List<KeyValuePair<int, int>> targets = new List<KeyValuePair<int, int>>();
             if (table != null)
@@ -114,6 +116,7 @@ namespace GameServer
                         return ACTIVITY_TARGET_STATUS_TYPE.COMPLETED;
                     }
                     return index <= (DateTime.Now.Date - role.CreateTime.Date).Days ? ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED : ACTIVITY_TARGET_STATUS_TYPE.UNOPENED;
+                case Compensate: return ACTIVITY_TARGET_STATUS_TYPE.COMPLETED;
                 case TotalOnline: reached = data.TotalOnline() / 60; break;
                 case TotalRecharge: reached = data.TotalRecharge; break;
                 case TotalConsumption: reached = data.TotalConsumption; break;
@@ -183,6 +186,22 @@ namespace GameServer
             }
         }
 
+        private void OnCompensateOpenUI(ClientSession session, PlayerActivityCompensateOpenUIReq req)
+        {
+            PlayerActivityCompensateOpenUIRsp rsp = new PlayerActivityCompensateOpenUIRsp { activityId = req.activityId };
+            Dictionary<string, string> row = Table("CompensateConf").Find(r => Int(r, "ActivityId") == req.activityId);
+            if (row == null || ActivityRoleData.Of(session.Role).ClaimedOf(req.activityId).Contains(Int(row, "Id")))
+            {
+                rsp.errCode = row == null ? ErrorID.Activity_TargetNotFound : ErrorID.Activity_TargetAlreadyClaimed;
+            }
+            else
+            {
+                rsp.Description = row["Description"];
+                rsp.conf = new StaticData.CompensateConf { Id = Int(row, "Id"), MaleRewardItem = row["MaleRewardItem"], FemaleRewardItem = row["FemaleRewardItem"], RewardResource = row["RewardResource"] };
+            }
+            session.Send(rsp);
+        }
+
         private void SendState(ClientSession session, int type)
         {
             RoleData role = session.Role;
@@ -218,7 +237,7 @@ namespace GameServer
         private void SendAvailable(ClientSession session)
         {
             PlayerActivityAvailableRewardsNtf ntf = new PlayerActivityAvailableRewardsNtf();
-            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge })
+            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, Compensate })
             {
                 if (StatusList(session.Role, type).Contains(ACTIVITY_TARGET_STATUS_TYPE.COMPLETED))
                 {

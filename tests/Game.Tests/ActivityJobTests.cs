@@ -229,4 +229,22 @@ public class ActivityJobTests
         Assert.True(RunUntil(() => Window<RechargeControl>() != null));
         Assert.True(ActivityLogic.Instance.GetActivityData().ActivityFirstChargeData.canFirstCharge);
     }
+
+    [Fact]
+    public void CompensationIsOfferedOnceAndClaimed()
+    {
+        string name = EnterWorld();
+        GameServer.RoleData role = Server.Data.FindRoleByName(name);
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && ActivityLogic.Instance.GetActivityData().CompensateData.GetCompensateList().Count > 0));
+        WorldUIControl world = Window<WorldUIControl>();
+        Assert.True(RunUntil(() => Field<GameObject>(world, "m_BtnCompensate").activeSelf));
+        Assert.Equal("X1", Field<Text>(world, "m_TxtCompensateNum").text);
+        world.OnClickCompensate();
+        Assert.True(RunUntil(() => Shows("Sorry for the maintenance of this week")));
+        CompensateRewardControl control = Field<CompensateRewardControl>(world, "m_CompenstateRewardControl");
+        control.OnClickReceiveBtn();
+        Assert.True(RunUntil(() => !Field<GameObject>(world, "m_BtnCompensate").activeSelf));
+        Assert.Equal(new[] { 1 }, GameServer.ActivityRoleData.Of(role).ClaimedOf(14).ToArray());
+        Assert.False(control.gameObject.activeSelf);
+    }
 }
