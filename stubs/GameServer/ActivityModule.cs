@@ -11,7 +11,7 @@ namespace GameServer
     /// what the role has reached and the tables of Res/StaticData.
     public class ActivityModule
     {
-        private const int SevenDayTarget = 1, TotalOnline = 4, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, Compensate = 14, DayRecharge = 16, DiscountBuy = 18;
+        private const int SevenDayTarget = 1, TotalOnline = 4, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, Compensate = 14, DayRecharge = 16, DiscountBuy = 18, DailyActivity = 19;
         private static readonly Dictionary<string, List<Dictionary<string, string>>> s_Tables = new Dictionary<string, List<Dictionary<string, string>>>();
         private readonly Server m_Server;
 
@@ -36,6 +36,7 @@ namespace GameServer
                 {
                     rows = new List<Dictionary<string, string>>();
                     string path = Path.Combine(AppContext.BaseDirectory, "Res", "StaticData", name + ".tsv");
+                    path = File.Exists(path) ? path : Path.Combine(AppContext.BaseDirectory, "ServerData", name + ".tsv");
                     string[] lines = File.Exists(path) ? File.ReadAllLines(path) : new string[0];
                     for (int i = 1; i < lines.Length; i++)
                     {
@@ -58,6 +59,32 @@ namespace GameServer
             string value;
             int result;
             return row.TryGetValue(column, out value) && int.TryParse(value, out result) ? result : 0;
+        }
+
+        /// A config row as the game's config class (its fields are readonly, as the game's loader fills them).
+        private static T Conf<T>(Dictionary<string, string> row) where T : new()
+        {
+            T conf = new T();
+            foreach (System.Reflection.FieldInfo field in typeof(T).GetFields())
+            {
+                string value;
+                if (row.TryGetValue(field.Name, out value))
+                {
+                    field.SetValue(conf, Convert.ChangeType(value, field.FieldType));
+                }
+            }
+            return conf;
+        }
+
+        private static List<ItemAddInfo> Items(string config)
+        {
+            List<ItemAddInfo> items = new List<ItemAddInfo>();
+            foreach (string entry in config.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] f = entry.Split(',');
+                items.Add(new ItemAddInfo { itemId = int.Parse(f[0]), itemCount = int.Parse(f[1]), itemDuration = int.Parse(f[2]) });
+            }
+            return items;
         }
 
         private static Dictionary<string, string> Activity(int activityId)
@@ -85,13 +112,14 @@ namespace GameServer
                 case ItemExchange: table = "ItemExchangeStaticData"; column = "NeedActivityCurrency"; break;
                 case DiscountBuy: table = "DiscountBuyStaticData"; column = "NeedActivityCurrency"; break;
                 case Compensate: table = "CompensateConf"; break;
+                case DailyActivity: table = "DailyActivityChestConf"; column = "activityPoints"; break;
             }
             List<KeyValuePair<int, int>> targets = new List<KeyValuePair<int, int>>();
             if (table != null)
             {
                 foreach (Dictionary<string, string> row in Table(table))
                 {
-                    if (Int(row, "ActivityId") == activityId)
+                    if (Int(row, "ActivityId") == activityId || type == DailyActivity)
                     {
                         targets.Add(new KeyValuePair<int, int>(Int(row, "Id"), column == null ? 0 : Int(row, column)));
                     }
@@ -117,6 +145,7 @@ namespace GameServer
                     }
                     return index <= (DateTime.Now.Date - role.CreateTime.Date).Days ? ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED : ACTIVITY_TARGET_STATUS_TYPE.UNOPENED;
                 case Compensate: return ACTIVITY_TARGET_STATUS_TYPE.COMPLETED;
+                case DailyActivity: reached = DailyPoints(data); break;
                 case TotalOnline: reached = data.TotalOnline() / 60; break;
                 case TotalRecharge: reached = data.TotalRecharge; break;
                 case TotalConsumption: reached = data.TotalConsumption; break;
@@ -163,7 +192,7 @@ namespace GameServer
                 });
             }
             session.Send(ntf);
-            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge })
+            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, DailyActivity })
             {
                 SendState(session, type);
             }
@@ -220,6 +249,25 @@ namespace GameServer
                 case TotalConsumption:
                     session.Send(new PlayerActivityTotalConsumptionStateNtf { totalConsumption = data.TotalConsumption, targetStatus = StatusList(role, type) });
                     break;
+                case DailyActivity:
+                    PlayerActivityDailyActivityStateNtf daily = new PlayerActivityDailyActivityStateNtf { activityId = ActivityIdOf(type), beginTime = DateTime.Today, curActivityPoints = DailyPoints(data) };
+                    foreach (Dictionary<string, string> row in Table("DailyActivityConf"))
+                    {
+                        int times;
+                        data.DailyTargetTimes.TryGetValue(Int(row, "TargetId"), out times);
+                        daily.targetConfs.Add(Conf<StaticData.DailyActivityConf>(row));
+                        daily.completedTargetTimes.Add(Math.Min(times, Int(row, "TargetMaxCompletedTimes")));
+                        daily.completedTargetMaxTimes.Add(Int(row, "TargetMaxCompletedTimes"));
+                    }
+                    List<ACTIVITY_TARGET_STATUS_TYPE> chests = StatusList(role, type);
+                    List<Dictionary<string, string>> chestRows = Table("DailyActivityChestConf");
+                    for (int i = 0; i < chestRows.Count; i++)
+                    {
+                        int status = chests[i] == ACTIVITY_TARGET_STATUS_TYPE.CLAIMED ? 2 : chests[i] == ACTIVITY_TARGET_STATUS_TYPE.COMPLETED ? 1 : 0;
+                        daily.chests.Add(new DailyActivityChest { activityPoints = Int(chestRows[i], "activityPoints"), status = status, rewards = Items(chestRows[i]["rewards"]), vipRewards = Items(chestRows[i]["vipRewards"]) });
+                    }
+                    session.Send(daily);
+                    break;
                 case DayRecharge:
                     PlayerActivityDayRechargeStateNtf ntf = new PlayerActivityDayRechargeStateNtf { totalRecharge = data.DayRecharge };
                     List<KeyValuePair<int, int>> targets = Targets(type, ActivityIdOf(type));
@@ -237,7 +285,7 @@ namespace GameServer
         private void SendAvailable(ClientSession session)
         {
             PlayerActivityAvailableRewardsNtf ntf = new PlayerActivityAvailableRewardsNtf();
-            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, Compensate })
+            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, Compensate, DailyActivity })
             {
                 if (StatusList(session.Role, type).Contains(ACTIVITY_TARGET_STATUS_TYPE.COMPLETED))
                 {
@@ -324,6 +372,19 @@ namespace GameServer
             data.Currency -= target.Value;
             data.Exchanges[key] = count + 1;
             return ErrorID.Success;
+        }
+
+        /// Today's points: each daily target's points for each time it was done, up to its most times.
+        private static int DailyPoints(ActivityRoleData data)
+        {
+            int points = 0;
+            foreach (Dictionary<string, string> row in Table("DailyActivityConf"))
+            {
+                int times;
+                data.DailyTargetTimes.TryGetValue(Int(row, "TargetId"), out times);
+                points += Math.Min(times, Int(row, "TargetMaxCompletedTimes")) * Int(row, "ActivityPoints");
+            }
+            return points;
         }
 
         private void OnSessionClosed(ClientSession session)

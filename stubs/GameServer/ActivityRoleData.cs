@@ -13,6 +13,7 @@ namespace GameServer
         public readonly HashSet<int> Reached = new HashSet<int>();
         public readonly Dictionary<int, HashSet<int>> Claimed = new Dictionary<int, HashSet<int>>();
         public readonly Dictionary<int, int> Exchanges = new Dictionary<int, int>();
+        public readonly Dictionary<int, int> DailyTargetTimes = new Dictionary<int, int>();
         public int TotalRecharge;
         public int DayRecharge;
         public int TotalConsumption;

@@ -247,4 +247,24 @@ public class ActivityJobTests
         Assert.Equal(new[] { 1 }, GameServer.ActivityRoleData.Of(role).ClaimedOf(14).ToArray());
         Assert.False(control.gameObject.activeSelf);
     }
+
+    [Fact]
+    public void DailyActivityPointsOpenTheChestsReached()
+    {
+        GameServer.RoleData role;
+        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => { d.DailyTargetTimes[1] = 3; d.DailyTargetTimes[2] = 4; });
+        UIManager.ShowUISync(EWndID.UI_World);
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null));
+        Window<WorldUIControl>().OnClickDailyActivityBtn();
+        Assert.True(RunUntil(() => Window<DailyActivityControl>() != null));
+        DailyActivityControl daily = Window<DailyActivityControl>();
+        Assert.Equal("40", Field<Text>(daily, "m_CurActivity").text);
+        Assert.Equal(new[] { 1, 0, 0 }, ActivityLogic.Instance.GetActivityData().DailyActivityData.Chests.Select(c => c.status).ToArray());
+        daily.OnClickChest(0);
+        daily.GetReward(0);
+        Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().DailyActivityData.Chests[0].status == 2));
+        Assert.Equal(new[] { 0 }, data.ClaimedOf(19).ToArray());
+        ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 19, targetId = 1 });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetNotCompleted.ToString()))));
+    }
 }
