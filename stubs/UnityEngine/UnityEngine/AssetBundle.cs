@@ -6,12 +6,11 @@ namespace UnityEngine
     public sealed class AssetBundle : Object
     {
         private readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
-        private readonly string m_Hint;
+        internal string m_Hint;
 
-        internal AssetBundle(string name, string hint)
+        internal AssetBundle(string name)
         {
             this.name = name;
-            m_Hint = hint;
             m_IsPlaceholder = true;
         }
 
@@ -27,7 +26,7 @@ namespace UnityEngine
             string key = asset + "|" + type;
             if (!m_Assets.TryGetValue(key, out Object o) || o == null)
             {
-                o = Placeholders.Asset(asset.Length > 0 ? asset : name, type, m_Hint);
+                o = Placeholders.Asset(asset.Length > 0 ? asset : name, type, m_Hint ?? name);
                 m_Assets[key] = o;
             }
             return o;

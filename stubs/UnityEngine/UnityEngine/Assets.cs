@@ -2,8 +2,10 @@ namespace UnityEngine
 {
     public class Sprite : Object
     {
-        public Texture2D texture { get; set; } = new Texture2D { m_IsPlaceholder = true };
+        public Texture2D texture { get; set; }
         public Rect rect { get; set; }
+        public Vector2 pivot { get; set; }
+        public Bounds bounds { get; set; }
     }
 
     public class Texture : Object
@@ -81,7 +83,7 @@ namespace UnityEngine
 
     public sealed class Font : Object
     {
-        public Material material { get; set; } = new Material { m_IsPlaceholder = true };
+        public Material material { get; set; } = new Material();
 
         public void RequestCharactersInTexture(string characters) { }
     }

@@ -15,6 +15,7 @@ namespace UnityEngine
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
+        private static readonly List<Component> s_Grown = new List<Component>();
 
         internal static GameObject NewObject(string name, bool asset)
         {
@@ -53,6 +54,7 @@ namespace UnityEngine
             {
                 s_Left = Budget;
             }
+            s_Grown.Add(c);
             try
             {
                 Wire(c, path);
@@ -61,7 +63,15 @@ namespace UnityEngine
             {
                 s_Nesting--;
             }
-            UnityHost.Refresh(c);
+            if (s_Nesting == 0)
+            {
+                Component[] grown = s_Grown.ToArray();
+                s_Grown.Clear();
+                foreach (Component g in grown)
+                {
+                    UnityHost.Refresh(g);
+                }
+            }
             return c;
         }
 
@@ -90,19 +100,10 @@ namespace UnityEngine
             }
         }
 
-        private static int Count(Type element)
-        {
-            if (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
-            {
-                return ListCount;
-            }
-            return typeof(Object).IsAssignableFrom(element) ? AssetListCount : 0;
-        }
-
         private static bool HoldsObjects(Type t)
         {
             Type et = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : null;
-            return et != null && typeof(Object).IsAssignableFrom(et);
+            return et != null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et));
         }
 
         private static object Make(Type ft, string name, Component owner, List<Component> path)
@@ -142,7 +143,8 @@ namespace UnityEngine
             if (ft.IsArray)
             {
                 Type et = ft.GetElementType();
-                Array a = Array.CreateInstance(et, Count(et));
+                bool objects = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et);
+                Array a = Array.CreateInstance(et, objects ? ListCount : typeof(Object).IsAssignableFrom(et) ? AssetListCount : 0);
                 for (int i = 0; i < a.Length; i++)
                 {
                     a.SetValue(Make(et, name + i, owner, path), i);
@@ -153,9 +155,12 @@ namespace UnityEngine
             {
                 Type et = ft.GetGenericArguments()[0];
                 IList list = (IList)Activator.CreateInstance(ft);
-                for (int i = 0; i < Count(et); i++)
+                if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))
                 {
-                    list.Add(Make(et, name + i, owner, path));
+                    for (int i = 0; i < ListCount; i++)
+                    {
+                        list.Add(Make(et, name + i, owner, path));
+                    }
                 }
                 return list;
             }
@@ -208,7 +213,7 @@ namespace UnityEngine
 
         private static Type Guess(string name)
         {
-            if (name.Contains("anim") || name.Contains(".ani"))
+            if (name.Contains("anim"))
             {
                 return typeof(AnimationClip);
             }
@@ -220,7 +225,7 @@ namespace UnityEngine
             {
                 return typeof(AudioClip);
             }
-            if (name.Contains("atlas") || name.Contains(".ats") || name.Contains("sprite") || name.Contains("icon"))
+            if (name.Contains("atlas") || name.Contains("sprite") || name.Contains("icon"))
             {
                 return typeof(Sprite);
             }

@@ -45,19 +45,12 @@ namespace UnityEngine
             }
         }
 
-        public AssetBundle assetBundle => m_Bundle ?? (m_Bundle = new AssetBundle(m_Name, Hint()));
+        public AssetBundle assetBundle => m_Bundle ?? (m_Bundle = new AssetBundle(m_Name) { m_Hint = Path.GetFileName(Path.GetDirectoryName(url.Split('?')[0])) + "/" + m_Name });
 
         public AudioClip GetAudioClip(bool threeD) => new AudioClip { name = m_Name, m_IsPlaceholder = true };
         public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip(threeD);
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) => GetAudioClip(threeD);
 
         public void Dispose() { }
-
-        private string Hint()
-        {
-            string path = url.Split('?')[0].Replace('\\', '/');
-            int res = path.LastIndexOf("/Res/", StringComparison.OrdinalIgnoreCase);
-            return res >= 0 ? path.Substring(res + 5) : Path.GetFileName(path);
-        }
     }
 }
