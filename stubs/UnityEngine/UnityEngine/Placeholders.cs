@@ -15,6 +15,7 @@ namespace UnityEngine
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
+        private static List<Component> s_Grown;
 
         internal static GameObject NewObject(string name, bool asset)
         {
@@ -49,10 +50,13 @@ namespace UnityEngine
                 }
             }
             Component c = go.AddComponentQuiet(type);
+            List<Component> grown = null;
             if (s_Nesting++ == 0)
             {
                 s_Left = Budget;
+                grown = s_Grown = new List<Component>();
             }
+            s_Grown.Add(c);
             try
             {
                 Wire(c, path);
@@ -61,7 +65,14 @@ namespace UnityEngine
             {
                 s_Nesting--;
             }
-            UnityHost.Refresh(c);
+            if (grown != null)
+            {
+                s_Grown = null;
+                foreach (Component g in grown)
+                {
+                    UnityHost.Refresh(g);
+                }
+            }
             return c;
         }
 
