@@ -15,7 +15,7 @@ namespace UnityEngine
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
-        private static readonly List<Component> s_Grown = new List<Component>();
+        private static List<Component> s_Grown;
 
         internal static GameObject NewObject(string name, bool asset)
         {
@@ -50,9 +50,11 @@ namespace UnityEngine
                 }
             }
             Component c = go.AddComponentQuiet(type);
+            List<Component> grown = null;
             if (s_Nesting++ == 0)
             {
                 s_Left = Budget;
+                grown = s_Grown = new List<Component>();
             }
             s_Grown.Add(c);
             try
@@ -63,10 +65,9 @@ namespace UnityEngine
             {
                 s_Nesting--;
             }
-            if (s_Nesting == 0)
+            if (grown != null)
             {
-                Component[] grown = s_Grown.ToArray();
-                s_Grown.Clear();
+                s_Grown = null;
                 foreach (Component g in grown)
                 {
                     UnityHost.Refresh(g);
