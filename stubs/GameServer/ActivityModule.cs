@@ -24,6 +24,8 @@ namespace GameServer
             server.Register<PlayerGetActivityItemExchangeReq>((session, req) => session.Send(ExchangeState(session.Role)));
             server.Register<PlayerGetActivityDiscountBuyReq>((session, req) => session.Send(new PlayerGetActivityDiscountBuyRsp { discountBuyMap = Counts(session.Role, DiscountBuy) }));
             server.Register<PlayerActivityCompensateOpenUIReq>(OnCompensateOpenUI);
+            server.Register<PlayerAttrLevelUpRewardReq>(OnLevelUpReward);
+            server.Register<PlayerAttrLevelUpRewardCloseUIReq>((session, req) => { });
             server.SessionClosed += OnSessionClosed;
         }
 
@@ -198,6 +200,35 @@ namespace GameServer
             }
             SendFirstCharge(session);
             SendAvailable(session);
+            SendLevelUpRewardLevel(session);
+        }
+
+        private void SendLevelUpRewardLevel(ClientSession session)
+        {
+            PlayerAttrClientNtf attrs = new PlayerAttrClientNtf();
+            attrs.AttrsDict["LevelUpRewardLevel"] = ActivityRoleData.Of(session.Role).LevelUpRewardLevel;
+            session.Send(attrs);
+        }
+
+        /// The level-up award: the lowest level of the table above the last one awarded, up to the role's level.
+        private void OnLevelUpReward(ClientSession session, PlayerAttrLevelUpRewardReq req)
+        {
+            ActivityRoleData data = ActivityRoleData.Of(session.Role);
+            int level = 0;
+            foreach (Dictionary<string, string> row in Table("LevelUpRewardConf"))
+            {
+                int l = Int(row, "Level");
+                if (l > data.LevelUpRewardLevel && l <= session.Role.Level && (level == 0 || l < level))
+                {
+                    level = l;
+                }
+            }
+            if (level != 0)
+            {
+                data.LevelUpRewardLevel = level;
+                SendLevelUpRewardLevel(session);
+            }
+            session.Send(new PlayerAttrLevelUpRewardRsp { errCode = level != 0 ? ErrorID.Success : ErrorID.FailedToClaimLevelUpReward });
         }
 
         /// The first charge offer stays open while the role has never paid (the billing stand-in answers unpaid).

@@ -20,6 +20,7 @@ namespace GameServer
         public int OnlineSeconds;
         public DateTime OnlineSince;
         public int Currency;
+        public int LevelUpRewardLevel;
 
         public static ActivityRoleData Of(RoleData role)
         {

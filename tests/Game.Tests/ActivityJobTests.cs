@@ -267,4 +267,26 @@ public class ActivityJobTests
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 19, targetId = 1 });
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetNotCompleted.ToString()))));
     }
+
+    [Fact]
+    public void LevelUpAwardShowsEachLevelOfTheTableOnce()
+    {
+        string name = EnterWorld();
+        GameServer.RoleData role = Server.Data.FindRoleByName(name);
+        Start();
+        role.Level = 5;
+        Window<SelectServerControl>().OnEnterGame();
+        Assert.True(RunUntil(() => Window<LoginControl>() != null));
+        Login(role.Account, "pw");
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
+        UpgradeAwardBox box = CommonUI.Instance.UpgradeAwardBox;
+        Assert.True(RunUntil(() => Field<GameObject>(box, "m_ViewObject").activeSelf));
+        Assert.Equal(2, GameServer.ActivityRoleData.Of(role).LevelUpRewardLevel);
+        box.OnClickClose();
+        Assert.True(RunUntil(() => GameServer.ActivityRoleData.Of(role).LevelUpRewardLevel == 5 && Field<GameObject>(box, "m_ViewObject").activeSelf));
+        box.OnClickClose();
+        RunFrames(30);
+        Assert.False(Field<GameObject>(box, "m_ViewObject").activeSelf);
+        Assert.Equal(5, GamePlayer.MainPlayer.PlayerAttr.AttrData.LevelUpRewardLevel);
+    }
 }

@@ -373,6 +373,7 @@ public class LoginLogic : LogicModule
 
         RequestOwnWishData();
         CommonUI.Instance.CommonRecord.BeginRecord(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId.ToString());
+        loginLogic.InitMainGame = true;
 
     }
 
