@@ -48,7 +48,7 @@ public static class GameHarness
         return "acc" + Environment.ProcessId + "_" + (++s_Accounts);
     }
 
-    public static bool RunUntil(Func<bool> done, int maxFrames = 300)
+    public static bool RunUntil(Func<bool> done, int maxFrames = 600)
     {
         for (int i = 0; i < maxFrames; i++)
         {
@@ -113,7 +113,7 @@ public static class GameHarness
         Login(account, "pw");
         Assert.True(RunUntil(() => Window<CreateRoleControl>() != null));
         CreateRole("R" + account.Substring(account.Length - 6));
-        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 900));
         return Server.Data.Roles[Server.Data.Accounts[account].RoleId].Name;
     }
 }

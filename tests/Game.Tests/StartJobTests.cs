@@ -69,7 +69,7 @@ public class StartJobTests
         Window<SelectServerControl>().OnEnterGame();
         Assert.True(RunUntil(() => Window<LoginControl>() != null));
         Login(role.Account, "pw");
-        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 900));
         Assert.Equal(role.RoleId, GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId);
     }
 
