@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         private const int MaxDepth = 6;
         private const int ListCount = 3;
-        private const int AssetListCount = 16;
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
@@ -144,7 +143,7 @@ namespace UnityEngine
             {
                 Type et = ft.GetElementType();
                 bool objects = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et);
-                Array a = Array.CreateInstance(et, objects ? ListCount : typeof(Object).IsAssignableFrom(et) ? AssetListCount : 0);
+                Array a = Array.CreateInstance(et, objects ? ListCount : 0);
                 for (int i = 0; i < a.Length; i++)
                 {
                     a.SetValue(Make(et, name + i, owner, path), i);
