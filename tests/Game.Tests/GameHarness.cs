@@ -86,8 +86,9 @@ public static class GameHarness
     public static void EnterServer()
     {
         Start();
+        List<ClientSession> before = Server.Sessions();
         Window<SelectServerControl>().OnEnterGame();
-        Assert.True(RunUntil(() => Window<LoginControl>() != null));
+        Assert.True(RunUntil(() => Window<LoginControl>() != null && Server.Sessions().Exists(s => !before.Contains(s))));
     }
 
     public static void Login(string account, string password)

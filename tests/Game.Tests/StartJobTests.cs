@@ -94,6 +94,7 @@ public class StartJobTests
         GameServer.RoleData role = Server.Data.FindRoleByName(name);
         Assert.True(role.Online);
         Assert.True(RunUntil(() => Shows(name)));
+        Assert.True(Shows(Server.Data.FindLine(role.LineId).Name));
         Assert.Equal(name, GamePlayer.MainPlayer.PlayerAttr.AttrData.Name);
         Assert.Equal(role.LineId, GamePlayer.MainPlayer.PlayerAttr.AttrData.CurLineId);
     }
@@ -109,6 +110,7 @@ public class StartJobTests
         int target = Server.Data.Lines.First(l => l.Id != role.LineId).Id;
         Window<LinesCtrl>().SlelectLine(target);
         Assert.True(RunUntil(() => role.LineId == target));
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Line_Changed", new string[] { target.ToString() }))));
     }
 
     [Fact]
