@@ -29,7 +29,11 @@ public static class GameHarness
     {
         if (s_Server == null)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "GameTests" + Environment.ProcessId);
+            string dir = Path.Combine(AppContext.BaseDirectory, "TestPersistentData");
+            if (Directory.Exists(dir))
+            {
+                Directory.Delete(dir, true);
+            }
             Application.persistentDataPath = dir;
             s_Server = new Server(0);
             s_Server.Start();
