@@ -14,7 +14,6 @@ namespace UnityEngine
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
-        private static readonly List<Component> s_Grown = new List<Component>();
 
         internal static GameObject NewObject(string name, bool asset)
         {
@@ -53,7 +52,6 @@ namespace UnityEngine
             {
                 s_Left = Budget;
             }
-            s_Grown.Add(c);
             try
             {
                 Wire(c, path);
@@ -62,15 +60,7 @@ namespace UnityEngine
             {
                 s_Nesting--;
             }
-            if (s_Nesting == 0)
-            {
-                Component[] grown = s_Grown.ToArray();
-                s_Grown.Clear();
-                foreach (Component g in grown)
-                {
-                    UnityHost.Refresh(g);
-                }
-            }
+            UnityHost.Refresh(c);
             return c;
         }
 
