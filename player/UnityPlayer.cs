@@ -55,7 +55,7 @@ public static class UnityPlayer
                 Console.WriteLine(Help);
                 continue;
             }
-            Run(60);
+            Run(90);
             Show();
         }
         ClientNet.DisconnectServer();
