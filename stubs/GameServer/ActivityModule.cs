@@ -11,7 +11,7 @@ namespace GameServer
     /// what the role has reached and the tables of Res/StaticData.
     public class ActivityModule
     {
-        private const int SevenDayTarget = 1, TotalOnline = 4, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, Compensate = 14, DayRecharge = 16, DiscountBuy = 18, DailyActivity = 19;
+        private const int SevenDayTarget = 1, TotalOnline = 4, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, Compensate = 14, ShoppingStreet = 15, DayRecharge = 16, DiscountBuy = 18, DailyActivity = 19;
         private static readonly Dictionary<string, List<Dictionary<string, string>>> s_Tables = new Dictionary<string, List<Dictionary<string, string>>>();
         private readonly Server m_Server;
 
@@ -115,6 +115,7 @@ namespace GameServer
                 case DiscountBuy: table = "DiscountBuyStaticData"; column = "NeedActivityCurrency"; break;
                 case Compensate: table = "CompensateConf"; break;
                 case DailyActivity: table = "DailyActivityChestConf"; column = "activityPoints"; break;
+                case ShoppingStreet: table = "ShoppingStreetConf"; column = "TotalShoppingTime"; break;
             }
             List<KeyValuePair<int, int>> targets = new List<KeyValuePair<int, int>>();
             if (table != null)
@@ -148,6 +149,13 @@ namespace GameServer
                     return index <= (DateTime.Now.Date - role.CreateTime.Date).Days ? ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED : ACTIVITY_TARGET_STATUS_TYPE.UNOPENED;
                 case Compensate: return ACTIVITY_TARGET_STATUS_TYPE.COMPLETED;
                 case DailyActivity: reached = DailyPoints(data); break;
+                case ShoppingStreet:
+                    if (index > data.ClaimedOf(activityId).Count)
+                    {
+                        return ACTIVITY_TARGET_STATUS_TYPE.UNOPENED;
+                    }
+                    reached = data.TotalOnline() / 60;
+                    break;
                 case TotalOnline: reached = data.TotalOnline() / 60; break;
                 case TotalRecharge: reached = data.TotalRecharge; break;
                 case TotalConsumption: reached = data.TotalConsumption; break;
@@ -194,7 +202,7 @@ namespace GameServer
                 });
             }
             session.Send(ntf);
-            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, DailyActivity })
+            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, DailyActivity, ShoppingStreet })
             {
                 SendState(session, type);
             }
@@ -299,6 +307,12 @@ namespace GameServer
                     }
                     session.Send(daily);
                     break;
+                case ShoppingStreet:
+                    List<ACTIVITY_TARGET_STATUS_TYPE> stages = StatusList(role, type);
+                    int claimed = data.ClaimedOf(ActivityIdOf(type)).Count;
+                    ShoppingStreetStatus street = claimed >= stages.Count ? ShoppingStreetStatus.Claimed : stages[claimed] == ACTIVITY_TARGET_STATUS_TYPE.COMPLETED ? ShoppingStreetStatus.Avaliable : ShoppingStreetStatus.UnAvaliable;
+                    session.Send(new PlayerActivityShoppingStreetStateNtf { activityId = ActivityIdOf(type), targetId = claimed, claimStatus = street, totalShoppingTimeMs = data.TotalOnline() * 1000d });
+                    break;
                 case DayRecharge:
                     PlayerActivityDayRechargeStateNtf ntf = new PlayerActivityDayRechargeStateNtf { totalRecharge = data.DayRecharge };
                     List<KeyValuePair<int, int>> targets = Targets(type, ActivityIdOf(type));
@@ -349,7 +363,8 @@ namespace GameServer
             Dictionary<string, string> activity = Activity(req.activityId);
             int type = activity == null ? 0 : Int(activity, "ActivityType");
             List<KeyValuePair<int, int>> targets = Targets(type, req.activityId);
-            int index = targets.FindIndex(t => t.Key == req.targetId);
+            int index = type == ShoppingStreet ? req.targetId : targets.FindIndex(t => t.Key == req.targetId);
+            index = index < targets.Count ? index : -1;
             ErrorID error = ErrorID.Success;
             if (index < 0 || !IsOpen(activity))
             {
@@ -366,10 +381,14 @@ namespace GameServer
                     : status != ACTIVITY_TARGET_STATUS_TYPE.COMPLETED ? ErrorID.Activity_TargetNotCompleted : ErrorID.Success;
                 if (error == ErrorID.Success)
                 {
-                    ActivityRoleData.Of(session.Role).ClaimedOf(req.activityId).Add(req.targetId);
+                    ActivityRoleData.Of(session.Role).ClaimedOf(req.activityId).Add(targets[index].Key);
                 }
             }
             session.Send(new PlayerActivityClaimRewardRsp { errorId = error, targetId = req.targetId });
+            if (type == 0)
+            {
+                return;
+            }
             if (type == ItemExchange)
             {
                 session.Send(new PlayerActivityItemExchangeRsp { errorCode = error, rsp = ExchangeState(session.Role) });

@@ -289,4 +289,33 @@ public class ActivityJobTests
         Assert.False(Field<GameObject>(box, "m_ViewObject").activeSelf);
         Assert.Equal(5, GamePlayer.MainPlayer.PlayerAttr.AttrData.LevelUpRewardLevel);
     }
+
+    [Fact]
+    public void ShoppingStreetGivesEachStageReachedInTurn()
+    {
+        GameServer.RoleData role;
+        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => d.OnlineSeconds = 15 * 60);
+        UIManager.ShowUISync(EWndID.UI_World);
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null));
+        ShoppingStreetBox box = Field<ShoppingStreetBox>(Window<WorldUIControl>(), "m_ShoppingStreetBox");
+        FieldInfo stagesField = typeof(ShoppingStreetBox).GetField("m_StagePoints", BindingFlags.Instance | BindingFlags.NonPublic);
+        Array stages = Array.CreateInstance(stagesField.FieldType.GetElementType(), 3);
+        for (int i = 0; i < stages.Length; i++)
+        {
+            object stage = Activator.CreateInstance(stagesField.FieldType.GetElementType(), true);
+            stage.GetType().GetField("m_Points").SetValue(stage, new[] { UnityHost.NewPlaceholder("p0").transform, UnityHost.NewPlaceholder("p1").transform });
+            stages.SetValue(stage, i);
+        }
+        stagesField.SetValue(box, stages);
+        Window<WorldUIControl>().OnClickShoppingStreet();
+        ShoppingStreetData street = ActivityLogic.Instance.GetActivityData().ShoppingStreetData;
+        Assert.Equal(ShoppingStreetStatus.Avaliable, street.ClaimStatus);
+        Assert.True(Field<Button>(box, "m_GetButton").interactable);
+        box.OnClickGoHomeOk();
+        Assert.True(RunUntil(() => street.TargetId == 1));
+        Assert.Equal(ShoppingStreetStatus.UnAvaliable, street.ClaimStatus);
+        Assert.Equal(new[] { 1 }, data.ClaimedOf(15).ToArray());
+        ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 15, targetId = 1 });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetNotCompleted.ToString()))));
+    }
 }

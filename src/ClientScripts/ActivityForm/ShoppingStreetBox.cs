@@ -441,7 +441,7 @@ public class ShoppingStreetBox : MonoBehaviour
 
     private void OnDisable()
     {
-        EventManager.AddL2UEventListener("L2U_PlayerActivityShoppingStreetStateNtf", OnHandleShoppingStreetStateNtf);
+        EventManager.RemoveL2UEventListener("L2U_PlayerActivityShoppingStreetStateNtf", OnHandleShoppingStreetStateNtf);
     }
 
     private void OnHandleShoppingStreetStateNtf()
