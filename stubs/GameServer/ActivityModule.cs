@@ -26,6 +26,7 @@ namespace GameServer
             server.Register<PlayerActivityCompensateOpenUIReq>(OnCompensateOpenUI);
             server.Register<PlayerAttrLevelUpRewardReq>(OnLevelUpReward);
             server.Register<PlayerAttrLevelUpRewardCloseUIReq>((session, req) => { });
+            server.Register<PlayerActivityCrazyInfoReq>(OnCrazyInfo);
             server.SessionClosed += OnSessionClosed;
         }
 
@@ -252,6 +253,14 @@ namespace GameServer
                     reward = new StaticData.FirstChargeRewardConf { ActivityId = Int(row, "ActivityId"), BeginTime = DateTime.Parse(activity["BeginTime"]), EndTime = DateTime.Parse(activity["EndTime"]), Icon = row["Icon"], slogan = row["slogan"], RewardResource = row["RewardResource"], MaleRewardItem = row["MaleRewardItem"], FemaleRewardItem = row["FemaleRewardItem"] },
                 });
             }
+        }
+
+        /// The seven-day carnival: the days since the role was created (up to 7) and the goods bought.
+        private void OnCrazyInfo(ClientSession session, PlayerActivityCrazyInfoReq req)
+        {
+            PlayerActivityCrazyInfoRsp rsp = new PlayerActivityCrazyInfoRsp { days = Math.Min(7, (DateTime.Now.Date - session.Role.CreateTime.Date).Days + 1) };
+            rsp.records.AddRange(ActivityRoleData.Of(session.Role).ClaimedOf(req.activityId));
+            session.Send(rsp);
         }
 
         private void OnCompensateOpenUI(ClientSession session, PlayerActivityCompensateOpenUIReq req)

@@ -318,4 +318,24 @@ public class ActivityJobTests
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 15, targetId = 1 });
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetNotCompleted.ToString()))));
     }
+
+    [Fact]
+    public void SevenDayCarnivalOpensTheDaysSinceTheRoleWasCreated()
+    {
+        GameServer.RoleData role;
+        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => d.ClaimedOf(9).Add(1001));
+        role.CreateTime = DateTime.Now.AddDays(-1);
+        UIManager.ShowUISync(EWndID.UI_World);
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null));
+        Window<WorldUIControl>().OnClickCanvinalActivityBtn();
+        SevenDayCarnivalActivityControl carnival = Field<SevenDayCarnivalActivityControl>(Window<WorldUIControl>(), "m_SevemDayCarnivalCtrl");
+        Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().CrazyInfo != null && ActivityLogic.Instance.GetActivityData().CrazyInfo.days == 2));
+        Toggle[] days = Field<Toggle[]>(carnival, "m_DayToggles");
+        Assert.True(days[1].interactable);
+        Assert.False(days[2].interactable);
+        carnival.OnClickDay(1);
+        List<Button> goods = Field<List<Button>>(carnival, "m_GoodsItems");
+        Assert.Equal(new[] { "Bought", "Buy" }, goods.Select(g => g.GetComponentInChildren<Text>().text).ToArray());
+        Assert.True(carnival.m_HasRecord);
+    }
 }
