@@ -338,4 +338,15 @@ public class ActivityJobTests
         Assert.Equal(new[] { "Bought", "Buy" }, goods.Select(g => g.GetComponentInChildren<Text>().text).ToArray());
         Assert.True(carnival.m_HasRecord);
     }
+
+    [Fact]
+    public void DoubleExpListsTheWeekendsOfItsTable()
+    {
+        GameServer.RoleData role;
+        EnterWithCenter(out role);
+        OpenTab("Double EXP", true);
+        List<DoubleRewardElem> elems = UnityHost.ActiveComponents<DoubleRewardElem>();
+        Assert.Equal(new[] { "2026-12-12 00:00:00 - 2026-12-13 23:59:59", "2026-12-19 00:00:00 - 2026-12-20 23:59:59" }, elems.Select(e => Status(e, "m_TxtTimeRange")).ToArray());
+        Assert.True(Shows("Double experience on weekends"));
+    }
 }
