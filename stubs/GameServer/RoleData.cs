@@ -20,6 +20,7 @@ namespace GameServer
         public long Exp;
         public DateTime CreateTime;
         public int LineId;
+        public uint DanceGroupId;
         public bool Online;
         public readonly Dictionary<byte, byte> Settings = new Dictionary<byte, byte>();
         public readonly List<string> Items = new List<string>();
@@ -43,6 +44,7 @@ namespace GameServer
             attrs["SkinColour"] = (int)SkinColour;
             attrs["CreateTimeStamp"] = CreateTime.Ticks;
             attrs["LineId"] = LineId;
+            attrs["DanceGroupId"] = DanceGroupId;
             attrs["LineName"] = line != null ? line.Name : string.Empty;
             return attrs;
         }

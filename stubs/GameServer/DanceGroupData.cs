@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using Protocols;
+
+namespace GameServer
+{
+    /// A dance group as the server keeps it: its info, members by role id, job names, applicants, records and
+    /// the end of its dismissal countdown (MinValue when not dismissing).
+    public class DanceGroupData
+    {
+        public DanceGroupBaseInfo Info = new DanceGroupBaseInfo();
+        public readonly Dictionary<ulong, DGMemberInfo> Members = new Dictionary<ulong, DGMemberInfo>();
+        public readonly Dictionary<EDGJob, string> JobNames = new Dictionary<EDGJob, string>();
+        public readonly List<ulong> Applicants = new List<ulong>();
+        public readonly List<string> Records = new List<string>();
+        public DateTime DismissAt = DateTime.MinValue;
+
+        public DanceGroupOverallInfoBody Overall()
+        {
+            Info.memberCount = Members.Count;
+            Info.GroupStatus = DismissAt == DateTime.MinValue ? DanceGroupStatus.Normal : DanceGroupStatus.Dismissing;
+            return new DanceGroupOverallInfoBody { GroupBaseInfo = Info, JobNameSet = new Dictionary<EDGJob, string>(JobNames) };
+        }
+
+        public int DismissLeftSeconds()
+        {
+            return DismissAt == DateTime.MinValue ? 0 : Math.Max(0, (int)Math.Ceiling((DismissAt - DateTime.UtcNow).TotalSeconds));
+        }
+    }
+}

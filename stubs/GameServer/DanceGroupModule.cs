@@ -1,0 +1,645 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Protocols;
+using Protocols.Error;
+
+namespace GameServer
+{
+    /// Dance groups: the lobby (pages, search, applications, create, invitations) and a member's group (info,
+    /// members, applicants, jobs and their authority, names, badge, texts, records, leave and dismissal with its
+    /// countdown). Its handlers and its dismissal timer share one lock.
+    public class DanceGroupModule
+    {
+        private static readonly Dictionary<EDGJob, EDGJobAuthority[]> s_Authority = new Dictionary<EDGJob, EDGJobAuthority[]>
+        {
+            { EDGJob.Leader, new[] { EDGJobAuthority.CanInvite, EDGJobAuthority.MangerApply, EDGJobAuthority.ModifyBadge, EDGJobAuthority.ModifySummary, EDGJobAuthority.ModifyAnnouncement, EDGJobAuthority.KickMember, EDGJobAuthority.MangerJobName, EDGJobAuthority.DismissDanceGroup } },
+            { EDGJob.ViceLeader, new[] { EDGJobAuthority.CanInvite, EDGJobAuthority.MangerApply, EDGJobAuthority.ModifySummary, EDGJobAuthority.ModifyAnnouncement, EDGJobAuthority.KickMember, EDGJobAuthority.MangerJobName, EDGJobAuthority.QuitDanceGroup } },
+            { EDGJob.Manager, new[] { EDGJobAuthority.CanInvite, EDGJobAuthority.MangerApply, EDGJobAuthority.ModifyAnnouncement, EDGJobAuthority.QuitDanceGroup } },
+            { EDGJob.Elite, new[] { EDGJobAuthority.CanInvite, EDGJobAuthority.QuitDanceGroup } },
+            { EDGJob.Member, new[] { EDGJobAuthority.QuitDanceGroup } },
+        };
+        private static readonly Dictionary<EDGJob, int> s_JobPositions = new Dictionary<EDGJob, int> { { EDGJob.ViceLeader, 1 }, { EDGJob.Manager, 3 } };
+
+        private readonly Server m_Server;
+        private readonly Dictionary<uint, DanceGroupData> m_Groups = new Dictionary<uint, DanceGroupData>();
+        private readonly Timer m_DismissTimer;
+        private List<ClientSession> m_Sessions = new List<ClientSession>();
+        private uint m_NextGroupId = 1000;
+
+        public static DanceGroupModule Instance { get; private set; }
+        public int PageSize = 6;
+        public int MemberPageSize = 8;
+        public int ApplicantPageSize = 5;
+        public int MaxApplications = 5;
+        public int MaxMembers = 50;
+        public int NameMaxLength = 17;
+        public int TextMaxLength = 100;
+        public int JobNameMaxLength = 8;
+        public int BadgeCount = 3;
+        public int BadgeChangeResource = 100;
+        public int DismissSeconds = 3 * 24 * 3600;
+
+        public DanceGroupModule(Server server)
+        {
+            m_Server = server;
+            Instance = this;
+            On<GetDanceGroupListPagingInfoReq>((s, r) => SendPage(s, r.CurPageIndex, 0));
+            On<FindDanceGroupReq>(OnFind);
+            On<PlayerApplyJoinDanceGroupReq>(OnApply);
+            On<PlayerCancelApplyJoinDanceGroupReq>(OnCancelApply);
+            On<PlayerGetDanceGroupInfoAppliedListReq>(OnAppliedList);
+            On<PlayerCreateDanceGroupReq>(OnCreate);
+            On<InviteFriendJoinDanceGroupReq>(OnInvite);
+            On<ConfirmFriendJoinDanceGroupInvitingReq>(OnConfirmInvite);
+            On<EnterRoleDanceGroupReq>(OnEnter);
+            On<GetRoleDanceGroupMemberPagingInfoReq>(OnMemberPage);
+            On<GetJoinDanceGroupApplicantListReq>(OnApplicantList);
+            On<ApproveJoinDanceGroupApplyReq>(OnApprove);
+            On<RejectJoinDanceGroupApplyReq>(OnReject);
+            On<PlayerChangeMemberJobReq>(OnChangeJob);
+            On<PlayerKickDanceGroupMemberReq>(OnKick);
+            On<PlayerRenameDGJobNameReq>(OnRenameJobs);
+            On<PlayerChangeDGBadgeReq>(OnChangeBadge);
+            On<EditDanceGroupSummaryReq>(OnEditSummary);
+            On<EditDanceGroupAnnouncementReq>(OnEditAnnouncement);
+            On<PlayerGetDanceGroupRecordListReq>(OnRecordList);
+            On<PlayerLeaveDanceGroupReq>(OnLeave);
+            On<PlayerDismissDanceGroupReq>(OnDismiss);
+            On<PlayerCancelDismissDanceGroupReq>(OnCancelDismiss);
+            m_DismissTimer = new Timer(_ => Run(EndDismissals), null, 200, 200);
+        }
+
+        public DanceGroupData Find(uint id)
+        {
+            DanceGroupData group;
+            return m_Groups.TryGetValue(id, out group) ? group : null;
+        }
+
+        private void On<T>(Action<ClientSession, T> handler) where T : ProtoBody
+        {
+            m_Server.Register<T>((session, req) =>
+            {
+                if (session.Role == null)
+                {
+                    return;
+                }
+                Run(() => handler(session, req));
+            });
+        }
+
+        /// Runs an act under the module's lock with the sessions taken first, so that the timer never waits on
+        /// the server's lock while holding this one.
+        private void Run(Action act)
+        {
+            List<ClientSession> sessions = m_Server.Sessions();
+            lock (m_Groups)
+            {
+                m_Sessions = sessions;
+                act();
+            }
+        }
+
+        private DanceGroupData GroupOf(RoleData role)
+        {
+            return Find(role.DanceGroupId);
+        }
+
+        private DGMemberInfo MemberOf(ClientSession session, out DanceGroupData group)
+        {
+            group = GroupOf(session.Role);
+            DGMemberInfo member;
+            return group != null && group.Members.TryGetValue(session.Role.RoleId, out member) ? member : null;
+        }
+
+        /// The error of an act of the caller's in its group that needs the given authority, or Success.
+        private ErrorID Check(ClientSession session, uint groupId, EDGJobAuthority authority, out DanceGroupData group, out DGMemberInfo me)
+        {
+            me = MemberOf(session, out group);
+            if (me == null)
+            {
+                return ErrorID.DG_NotInAnyGroup;
+            }
+            if (group.Info.id != groupId)
+            {
+                return ErrorID.DG_InvalidGroup;
+            }
+            return s_Authority[me.job].Contains(authority) ? ErrorID.Success : ErrorID.DG_NotEnoughQualification;
+        }
+
+        private ClientSession SessionOf(ulong roleId)
+        {
+            return m_Sessions.Find(s => s.Role != null && s.Role.RoleId == roleId);
+        }
+
+        private void SendTo(ulong roleId, ProtoBody body)
+        {
+            ClientSession session = SessionOf(roleId);
+            if (session != null)
+            {
+                session.Send(body);
+            }
+        }
+
+        private void SendToMembers(DanceGroupData group, ProtoBody body, ulong except)
+        {
+            foreach (ulong id in group.Members.Keys.ToList())
+            {
+                if (id != except)
+                {
+                    SendTo(id, body);
+                }
+            }
+        }
+
+        private void SetGroupId(RoleData role, uint groupId)
+        {
+            role.DanceGroupId = groupId;
+            PlayerAttrClientNtf ntf = new PlayerAttrClientNtf();
+            ntf.AttrsDict["DanceGroupId"] = groupId;
+            SendTo(role.RoleId, ntf);
+        }
+
+        private void Record(DanceGroupData group, string message)
+        {
+            group.Records.Insert(0, DateTime.Now.ToString("yyyy-MM-dd HH:mm") + " " + message);
+        }
+
+        private int AppliedCount(ulong roleId)
+        {
+            return m_Groups.Values.Count(g => g.Applicants.Contains(roleId));
+        }
+
+        private void DropApplications(ulong roleId)
+        {
+            foreach (DanceGroupData group in m_Groups.Values)
+            {
+                group.Applicants.Remove(roleId);
+            }
+        }
+
+        private void Join(DanceGroupData group, RoleData role)
+        {
+            DropApplications(role.RoleId);
+            group.Members[role.RoleId] = new DGMemberInfo { id = role.RoleId, job = EDGJob.Member };
+            SetGroupId(role, group.Info.id);
+            Record(group, role.Name + " joined");
+            SendTo(role.RoleId, new UpdateDanceGroupInfoNtf { GroupInfo = group.Overall() });
+        }
+
+        private void Remove(DanceGroupData group, ulong roleId)
+        {
+            group.Members.Remove(roleId);
+            RoleData role;
+            if (m_Server.Data.Roles.TryGetValue(roleId, out role))
+            {
+                SetGroupId(role, 0);
+            }
+        }
+
+        private DGMemberInfo Filled(DGMemberInfo member)
+        {
+            RoleData role;
+            if (m_Server.Data.Roles.TryGetValue(member.id, out role))
+            {
+                member.name = role.Name;
+                member.level = role.Level;
+                member.isMale = role.Sex == ESex.Male;
+                member.isOnline = role.Online;
+            }
+            return member;
+        }
+
+        private static int PageCount(int count, int size)
+        {
+            return Math.Max(1, (count + size - 1) / size);
+        }
+
+        private void SendPage(ClientSession session, int page, uint highlight)
+        {
+            List<DanceGroupData> groups = m_Groups.Values.OrderBy(g => g.Info.id).ToList();
+            int pages = PageCount(groups.Count, PageSize);
+            page = Math.Min(Math.Max(page, 1), pages);
+            GetDanceGroupListPagingInfoRsp rsp = new GetDanceGroupListPagingInfoRsp
+            {
+                CurPageIndex = (short)page,
+                PageIndexCount = (short)pages,
+                HighlightGroupId = highlight,
+                AppliedGroupCount = AppliedCount(session.Role.RoleId),
+                ApplyingGroupAvailableCount = MaxApplications,
+            };
+            rsp.DanceGroupSet.AddRange(groups.Skip((page - 1) * PageSize).Take(PageSize).Select(g => g.Overall()));
+            session.Send(new DanceGroupCommonConfigInfoNtf { DanceGroupBadgeChangeResourceAmount = BadgeChangeResource });
+            session.Send(rsp);
+        }
+
+        private void OnFind(ClientSession session, FindDanceGroupReq req)
+        {
+            List<uint> ids = m_Groups.Keys.OrderBy(id => id).ToList();
+            int index = ids.IndexOf(req.GroupId);
+            if (index >= 0)
+            {
+                SendPage(session, index / PageSize + 1, req.GroupId);
+            }
+        }
+
+        private void OnApply(ClientSession session, PlayerApplyJoinDanceGroupReq req)
+        {
+            DanceGroupData group = Find(req.id);
+            PlayerApplyJoinDanceGroupRsp rsp = new PlayerApplyJoinDanceGroupRsp { GroupId = req.id };
+            ulong roleId = session.Role.RoleId;
+            rsp.Error = GroupOf(session.Role) != null ? ErrorID.DG_AlreadyInGroup
+                : group == null ? ErrorID.DG_InvalidGroup
+                : group.Applicants.Contains(roleId) ? ErrorID.DG_DeplicatedApplying
+                : AppliedCount(roleId) >= MaxApplications ? ErrorID.DG_ApplyingOutOfRange
+                : group.Members.Count >= MaxMembers ? ErrorID.DG_GroupMemberFull
+                : ErrorID.Success;
+            if (rsp.Error == ErrorID.Success)
+            {
+                group.Applicants.Add(roleId);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnCancelApply(ClientSession session, PlayerCancelApplyJoinDanceGroupReq req)
+        {
+            DanceGroupData group = Find(req.id);
+            bool removed = group != null && group.Applicants.Remove(session.Role.RoleId);
+            session.Send(new PlayerCancelApplyJoinDanceGroupRsp { GroupId = req.id, Error = removed ? ErrorID.Success : ErrorID.DG_NotAppliedYet });
+        }
+
+        private void OnAppliedList(ClientSession session, PlayerGetDanceGroupInfoAppliedListReq req)
+        {
+            List<DanceGroupInfoApplied> list = m_Groups.Values.Where(g => g.Applicants.Contains(session.Role.RoleId))
+                .Select(g => new DanceGroupInfoApplied { danceGroupInfo = g.Overall().GroupBaseInfo }).ToList();
+            session.Send(new PlayerGetDanceGroupInfoAppliedListRsp { AppliedList = list, AppliedCount = (byte)list.Count, AvailableCount = (byte)MaxApplications });
+        }
+
+        private void OnCreate(ClientSession session, PlayerCreateDanceGroupReq req)
+        {
+            RoleData role = session.Role;
+            PlayerCreateDanceGroupRsp rsp = new PlayerCreateDanceGroupRsp();
+            rsp.Error = GroupOf(role) != null ? ErrorID.DG_AlreadyInGroup
+                : string.IsNullOrWhiteSpace(req.name) || req.name.Length > NameMaxLength ? ErrorID.DG_CreatingGroupInvalidName
+                : m_Groups.Values.Any(g => g.Info.name == req.name) ? ErrorID.DG_DuplicatedGroupName
+                : req.badge < 1 || req.badge > BadgeCount ? ErrorID.DG_InvalidBadge
+                : ErrorID.Success;
+            if (rsp.Error == ErrorID.Success)
+            {
+                DanceGroupData group = new DanceGroupData();
+                group.Info = new DanceGroupBaseInfo
+                {
+                    id = ++m_NextGroupId, name = req.name, badgeIndex = req.badge, level = 1, MaxMemberCount = MaxMembers, maxHonor = 1000,
+                    createTime = DateTime.Now, leaderId = role.RoleId, leaderName = role.Name, leaderSex = (int)role.Sex,
+                    summary = string.Empty, announcement = string.Empty,
+                };
+                group.Info.rank = m_Groups.Count + 1;
+                foreach (EDGJob job in s_Authority.Keys)
+                {
+                    group.JobNames[job] = job.ToString();
+                }
+                m_Groups.Add(group.Info.id, group);
+                DropApplications(role.RoleId);
+                group.Members[role.RoleId] = new DGMemberInfo { id = role.RoleId, job = EDGJob.Leader };
+                Record(group, role.Name + " created " + req.name);
+                session.Send(rsp);
+                SetGroupId(role, group.Info.id);
+                return;
+            }
+            session.Send(rsp);
+        }
+
+        private void OnInvite(ClientSession session, InviteFriendJoinDanceGroupReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            InviteFriendJoinDanceGroupRsp rsp = new InviteFriendJoinDanceGroupRsp { Error = Check(session, req.GroupId, EDGJobAuthority.CanInvite, out group, out me) };
+            RoleData invitee;
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.Error = !m_Server.Data.Roles.TryGetValue(req.InviteeId, out invitee) || SessionOf(req.InviteeId) == null ? ErrorID.PlayerIsNotOnline
+                    : GroupOf(invitee) != null ? ErrorID.DG_FriendAlreadyInGroup
+                    : ErrorID.Success;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                SendTo(req.InviteeId, new ConfirmFriendJoinDanceGroupInvitingNtf
+                {
+                    InviterId = session.Role.RoleId, InviterName = session.Role.Name, GroupId = group.Info.id, GroupName = group.Info.name,
+                    BadgeIndex = group.Info.badgeIndex, GroupLevel = group.Info.level,
+                });
+            }
+            session.Send(rsp);
+        }
+
+        private void OnConfirmInvite(ClientSession session, ConfirmFriendJoinDanceGroupInvitingReq req)
+        {
+            DanceGroupData group = Find(req.JoiningDanceGroupId);
+            ConfirmFriendJoinDanceGroupInvitingRsp rsp = new ConfirmFriendJoinDanceGroupInvitingRsp();
+            rsp.Error = !req.Accepted ? ErrorID.DG_RejectInvitation
+                : group == null || !group.Members.ContainsKey(req.InviterId) ? ErrorID.DG_InvalidGroup
+                : GroupOf(session.Role) != null ? ErrorID.DG_AlreadyInGroup
+                : group.Members.Count >= MaxMembers ? ErrorID.DG_GroupMemberFull
+                : ErrorID.Success;
+            if (rsp.Error == ErrorID.Success)
+            {
+                Join(group, session.Role);
+            }
+            else if (!req.Accepted)
+            {
+                SendTo(req.InviterId, new ConfirmFriendJoinDanceGroupInvitingRsp { Error = ErrorID.DG_RejectInvitation });
+                return;
+            }
+            session.Send(rsp);
+        }
+
+        private void OnEnter(ClientSession session, EnterRoleDanceGroupReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me = MemberOf(session, out group);
+            if (me == null || group.Info.id != req.GroupId)
+            {
+                session.Send(new EnterRoleDanceGroupRsp { Error = me == null ? ErrorID.DG_NotInAnyGroup : ErrorID.DG_InvalidGroup });
+                return;
+            }
+            session.Send(new DanceGroupCommonConfigInfoNtf { DanceGroupBadgeChangeResourceAmount = BadgeChangeResource });
+            session.Send(new EnterRoleDanceGroupRsp { Error = ErrorID.Success });
+            session.Send(new GetRoleDanceGroupInfoRsp
+            {
+                GroupInfo = group.Overall(), AuthorityList = s_Authority[me.job].ToList(), MemberInfo = Filled(me), DismissLeftTime = group.DismissLeftSeconds(),
+            });
+        }
+
+        private void OnMemberPage(ClientSession session, GetRoleDanceGroupMemberPagingInfoReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            GetRoleDanceGroupMemberPagingInfoRsp rsp = new GetRoleDanceGroupMemberPagingInfoRsp { Error = Check(session, req.GroupId, EDGJobAuthority.QuitDanceGroup, out group, out me) };
+            if (rsp.Error == ErrorID.DG_NotEnoughQualification)
+            {
+                rsp.Error = ErrorID.Success;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                List<DGMemberInfo> members = group.Members.Values.OrderBy(m => m.job).ThenBy(m => m.id).ToList();
+                rsp.TotalPage = PageCount(members.Count, MemberPageSize);
+                rsp.page = Math.Min(Math.Max(req.page, 1), rsp.TotalPage);
+                rsp.MemberList = members.Skip((rsp.page - 1) * MemberPageSize).Take(MemberPageSize).Select(Filled).ToList();
+            }
+            session.Send(rsp);
+        }
+
+        private void OnApplicantList(ClientSession session, GetJoinDanceGroupApplicantListReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            GetJoinDanceGroupApplicantListRsp rsp = new GetJoinDanceGroupApplicantListRsp { Error = Check(session, req.GroupId, EDGJobAuthority.MangerApply, out group, out me) };
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.TotalPage = PageCount(group.Applicants.Count, ApplicantPageSize);
+                int page = Math.Min(Math.Max(req.page, 1), rsp.TotalPage);
+                rsp.ApplicantList = new List<JoinDanceGroupApplicantBody>();
+                foreach (ulong id in group.Applicants.Skip((page - 1) * ApplicantPageSize).Take(ApplicantPageSize))
+                {
+                    RoleData role = m_Server.Data.Roles[id];
+                    rsp.ApplicantList.Add(new JoinDanceGroupApplicantBody { roleId = id, name = role.Name, level = role.Level, isMale = role.Sex == ESex.Male, isOnline = role.Online });
+                }
+            }
+            session.Send(rsp);
+        }
+
+        private void OnApprove(ClientSession session, ApproveJoinDanceGroupApplyReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            ApproveJoinDanceGroupApplyRsp rsp = new ApproveJoinDanceGroupApplyRsp { RoleId = req.RoleId, Error = Check(session, req.GroupId, EDGJobAuthority.MangerApply, out group, out me) };
+            if (rsp.Error == ErrorID.Success)
+            {
+                RoleData applicant = group.Applicants.Contains(req.RoleId) ? m_Server.Data.Roles[req.RoleId] : null;
+                rsp.Error = applicant == null ? ErrorID.DG_InvalidApplicant
+                    : GroupOf(applicant) != null ? ErrorID.DG_AlreadyInGroup
+                    : group.Members.Count >= MaxMembers ? ErrorID.DG_GroupMemberFull
+                    : ErrorID.Success;
+                if (rsp.Error == ErrorID.Success)
+                {
+                    Join(group, applicant);
+                }
+                else if (applicant != null && rsp.Error == ErrorID.DG_AlreadyInGroup)
+                {
+                    group.Applicants.Remove(req.RoleId);
+                }
+            }
+            session.Send(rsp);
+        }
+
+        private void OnReject(ClientSession session, RejectJoinDanceGroupApplyReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            RejectJoinDanceGroupApplyRsp rsp = new RejectJoinDanceGroupApplyRsp { RoleId = req.RoleId, Error = Check(session, req.GroupId, EDGJobAuthority.MangerApply, out group, out me) };
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.Error = group.Applicants.Remove(req.RoleId) ? ErrorID.Success : ErrorID.DG_InvalidApplicant;
+                if (rsp.Error == ErrorID.Success)
+                {
+                    SendTo(req.RoleId, new RejectJoinDanceGroupApplyNtf { GroupId = group.Info.id });
+                }
+            }
+            session.Send(rsp);
+        }
+
+        private void OnChangeJob(ClientSession session, PlayerChangeMemberJobReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            DGMemberInfo target = null;
+            PlayerChangeMemberJobRsp rsp = new PlayerChangeMemberJobRsp { id = req.id, job = req.job, Error = Check(session, req.GroupId, EDGJobAuthority.MangerJobName, out group, out me) };
+            int max;
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.Error = !group.Members.TryGetValue(req.id, out target) ? ErrorID.DG_InvalidGroupMember
+                    : target.job <= me.job || req.job <= me.job || !s_Authority.ContainsKey(req.job) ? ErrorID.DG_NotEnoughQualification
+                    : s_JobPositions.TryGetValue(req.job, out max) && group.Members.Values.Count(m => m.job == req.job) >= max ? ErrorID.DG_NotEnoughJobPosition
+                    : ErrorID.Success;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                target.job = req.job;
+                Record(group, Filled(target).name + " became " + group.JobNames[req.job]);
+                SendTo(req.id, new RoleMemberChangedNtf { MemberInfo = new DGMemberInfo { id = req.id, job = req.job, contribution = -1, merits = -1 } });
+                SendTo(req.id, new MemberAuthorityChangedNtf { AuthorityList = s_Authority[req.job].ToList() });
+            }
+            session.Send(rsp);
+        }
+
+        private void OnKick(ClientSession session, PlayerKickDanceGroupMemberReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            DGMemberInfo target = null;
+            PlayerKickDanceGroupMemberRsp rsp = new PlayerKickDanceGroupMemberRsp { id = req.id, Error = Check(session, req.GroupId, EDGJobAuthority.KickMember, out group, out me) };
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.Error = !group.Members.TryGetValue(req.id, out target) ? ErrorID.DG_InvalidGroupMember
+                    : target.job <= me.job ? ErrorID.DG_NotEnoughQualification
+                    : ErrorID.Success;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                Record(group, Filled(target).name + " was removed by " + session.Role.Name);
+                Remove(group, req.id);
+                SendTo(req.id, new PlayerKickDanceGroupMemberNtf());
+            }
+            session.Send(rsp);
+        }
+
+        private void OnRenameJobs(ClientSession session, PlayerRenameDGJobNameReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            PlayerRenameDGJobNameRsp rsp = new PlayerRenameDGJobNameRsp { Error = Check(session, req.GroupId, EDGJobAuthority.MangerJobName, out group, out me) };
+            if (rsp.Error == ErrorID.Success && req.dictJobName.Any(kv => !s_Authority.ContainsKey(kv.Key) || string.IsNullOrWhiteSpace(kv.Value) || kv.Value.Length > JobNameMaxLength))
+            {
+                rsp.Error = ErrorID.DG_InvalidJobPositionName;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                foreach (KeyValuePair<EDGJob, string> kv in req.dictJobName)
+                {
+                    group.JobNames[kv.Key] = kv.Value;
+                }
+                rsp.dictJobName = new Dictionary<EDGJob, string>(req.dictJobName);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnChangeBadge(ClientSession session, PlayerChangeDGBadgeReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            PlayerChangeDGBadgeRsp rsp = new PlayerChangeDGBadgeRsp { newBadge = req.newBadge, Error = Check(session, req.GroupId, EDGJobAuthority.ModifyBadge, out group, out me) };
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.Error = req.newBadge < 1 || req.newBadge > BadgeCount || req.newBadge == group.Info.badgeIndex ? ErrorID.DG_InvalidBadge
+                    : group.Info.resource < BadgeChangeResource ? ErrorID.DG_NotEnoughResource
+                    : ErrorID.Success;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                group.Info.resource -= BadgeChangeResource;
+                group.Info.badgeIndex = req.newBadge;
+                SendToMembers(group, new UpdateDanceGroupInfoNtf { GroupInfo = group.Overall() }, session.Role.RoleId);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnEditSummary(ClientSession session, EditDanceGroupSummaryReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            EditDanceGroupSummaryRsp rsp = new EditDanceGroupSummaryRsp { NewContents = req.NewContents, Error = Check(session, req.GroupId, EDGJobAuthority.ModifySummary, out group, out me) };
+            if (rsp.Error == ErrorID.Success && (req.NewContents ?? string.Empty).Length > TextMaxLength)
+            {
+                rsp.Error = ErrorID.DG_InvalidSummary;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                group.Info.summary = req.NewContents ?? string.Empty;
+            }
+            session.Send(rsp);
+        }
+
+        private void OnEditAnnouncement(ClientSession session, EditDanceGroupAnnouncementReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            EditDanceGroupAnnouncementRsp rsp = new EditDanceGroupAnnouncementRsp { NewContents = req.NewContents, Error = Check(session, req.GroupId, EDGJobAuthority.ModifyAnnouncement, out group, out me) };
+            if (rsp.Error == ErrorID.Success && (req.NewContents ?? string.Empty).Length > TextMaxLength)
+            {
+                rsp.Error = ErrorID.DG_InvalidAnnouncement;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                group.Info.announcement = req.NewContents ?? string.Empty;
+                SendToMembers(group, new UpdateDanceGroupInfoNtf { GroupInfo = group.Overall() }, session.Role.RoleId);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnRecordList(ClientSession session, PlayerGetDanceGroupRecordListReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me = MemberOf(session, out group);
+            PlayerGetDanceGroupRecordListRsp rsp = new PlayerGetDanceGroupRecordListRsp { Error = me == null ? ErrorID.DG_NotInAnyGroup : ErrorID.Success };
+            if (me != null)
+            {
+                rsp.RecordList = group.Records.Select(r => new DanceGroupRecordBody { Message = r }).ToList();
+            }
+            session.Send(rsp);
+        }
+
+        private void OnLeave(ClientSession session, PlayerLeaveDanceGroupReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            PlayerLeaveDanceGroupRsp rsp = new PlayerLeaveDanceGroupRsp { Error = Check(session, req.GroupId, EDGJobAuthority.QuitDanceGroup, out group, out me) };
+            if (rsp.Error == ErrorID.Success)
+            {
+                Record(group, session.Role.Name + " left");
+                Remove(group, session.Role.RoleId);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnDismiss(ClientSession session, PlayerDismissDanceGroupReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            PlayerDismissDanceGroupRsp rsp = new PlayerDismissDanceGroupRsp { Error = Check(session, req.GroupId, EDGJobAuthority.DismissDanceGroup, out group, out me) };
+            if (rsp.Error == ErrorID.Success && group.DismissAt != DateTime.MinValue)
+            {
+                rsp.Error = ErrorID.DG_InvalidGroup;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                group.DismissAt = DateTime.UtcNow.AddSeconds(DismissSeconds);
+                rsp.LeftTime = DismissSeconds;
+                Record(group, session.Role.Name + " started the dismissal");
+                SendToMembers(group, new DismissDanceGroupCountDownNtf { LeftTime = DismissSeconds }, session.Role.RoleId);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnCancelDismiss(ClientSession session, PlayerCancelDismissDanceGroupReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            PlayerCancelDismissDanceGroupRsp rsp = new PlayerCancelDismissDanceGroupRsp { Error = Check(session, req.GroupId, EDGJobAuthority.DismissDanceGroup, out group, out me) };
+            if (rsp.Error == ErrorID.Success && group.DismissAt == DateTime.MinValue)
+            {
+                rsp.Error = ErrorID.DG_InvalidGroup;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                group.DismissAt = DateTime.MinValue;
+                Record(group, session.Role.Name + " cancelled the dismissal");
+                SendToMembers(group, new CancelDismissDanceGroupCountDownNtf(), session.Role.RoleId);
+            }
+            session.Send(rsp);
+        }
+
+        private void EndDismissals()
+        {
+            foreach (DanceGroupData group in m_Groups.Values.Where(g => g.DismissAt != DateTime.MinValue && g.DismissAt <= DateTime.UtcNow).ToList())
+            {
+                m_Groups.Remove(group.Info.id);
+                foreach (ulong id in group.Members.Keys.ToList())
+                {
+                    Remove(group, id);
+                    SendTo(id, new DanceGroupDismissedNtf());
+                }
+            }
+        }
+    }
+}
