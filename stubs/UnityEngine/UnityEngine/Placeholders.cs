@@ -11,9 +11,11 @@ namespace UnityEngine
     {
         private const int MaxDepth = 6;
         private const int ListCount = 3;
+        private const int AssetListCount = 16;
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
+        private static readonly List<Component> s_Grown = new List<Component>();
 
         internal static GameObject NewObject(string name, bool asset)
         {
@@ -52,6 +54,7 @@ namespace UnityEngine
             {
                 s_Left = Budget;
             }
+            s_Grown.Add(c);
             try
             {
                 Wire(c, path);
@@ -60,7 +63,15 @@ namespace UnityEngine
             {
                 s_Nesting--;
             }
-            UnityHost.Refresh(c);
+            if (s_Nesting == 0)
+            {
+                Component[] grown = s_Grown.ToArray();
+                s_Grown.Clear();
+                foreach (Component g in grown)
+                {
+                    UnityHost.Refresh(g);
+                }
+            }
             return c;
         }
 
@@ -133,7 +144,7 @@ namespace UnityEngine
             {
                 Type et = ft.GetElementType();
                 bool objects = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et);
-                Array a = Array.CreateInstance(et, objects ? ListCount : 0);
+                Array a = Array.CreateInstance(et, objects ? ListCount : typeof(Object).IsAssignableFrom(et) ? AssetListCount : 0);
                 for (int i = 0; i < a.Length; i++)
                 {
                     a.SetValue(Make(et, name + i, owner, path), i);
