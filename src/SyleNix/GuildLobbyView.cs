@@ -297,7 +297,7 @@ public class GuildLobbyView : MonoBehaviour
 
     void OnEnable()
     {
-        InitView();
+        Invoke("InitView", 0f);
 	    EventManager.AddL2UEventListener("L2U_DanceGroup_HasGroupNtf", OnHandleHasGroupNtf);
 	    EventManager.AddL2UEventListener<UInt32>("L2U_DanceGroup_ApplyJoinRsp", OnHandleApplyJoinRsp);
         EventManager.AddL2UEventListener<UInt32>("L2U_DanceGroup_CancelApplyJoinRsp", OnHandleCancelApplyJoinRsp);

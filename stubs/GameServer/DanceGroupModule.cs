@@ -183,9 +183,9 @@ namespace GameServer
         {
             DropApplications(role.RoleId);
             group.Members[role.RoleId] = new DGMemberInfo { id = role.RoleId, job = EDGJob.Member };
+            SendTo(role.RoleId, new UpdateDanceGroupInfoNtf { GroupInfo = group.Overall() });
             SetGroupId(role, group.Info.id);
             Record(group, role.Name + " joined");
-            SendTo(role.RoleId, new UpdateDanceGroupInfoNtf { GroupInfo = group.Overall() });
         }
 
         private void Remove(DanceGroupData group, ulong roleId)
@@ -303,9 +303,7 @@ namespace GameServer
                 DropApplications(role.RoleId);
                 group.Members[role.RoleId] = new DGMemberInfo { id = role.RoleId, job = EDGJob.Leader };
                 Record(group, role.Name + " created " + req.name);
-                session.Send(rsp);
                 SetGroupId(role, group.Info.id);
-                return;
             }
             session.Send(rsp);
         }
