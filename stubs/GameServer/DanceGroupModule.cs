@@ -36,7 +36,7 @@ namespace GameServer
         public int MaxMembers = 50;
         public int NameMaxLength = 17;
         public int TextMaxLength = 100;
-        public int JobNameMaxLength = 8;
+        public int JobNameMaxLength = 32;
         public int BadgeCount = 3;
         public int BadgeChangeResource = 100;
         public int DismissSeconds = 3 * 24 * 3600;

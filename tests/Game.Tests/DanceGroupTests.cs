@@ -150,4 +150,143 @@ public class DanceGroupTests
         Assert.Empty(group.Applicants);
         Assert.False(group.Members.ContainsKey(refused.RoleId));
     }
+
+    /// A raw client that applies and is approved by the leader playing in the game; returns it.
+    private static RawClient Member(DanceGroupData group)
+    {
+        RawClient member = Applicant(group);
+        List<JoinDanceGroupApplicantBody> applicants = MyDanceGroupData.s_MyDanceGroupData.m_ListBeApplyInfo;
+        ClientNet.SendMessage(new ApproveJoinDanceGroupApplyReq { GroupId = group.Info.id, RoleId = member.RoleId });
+        member.Wait<UpdateDanceGroupInfoNtf>();
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.m_ListBeApplyInfo != applicants));
+        return member;
+    }
+
+    private static MyGuildMemberItem MemberRow(ulong roleId)
+    {
+        Window<MyGuildControl>().OnMembersBtnClick();
+        MyGuildMemberItem item = null;
+        Assert.True(RunUntil(() => (item = UnityHost.ActiveComponents<MyGuildMemberItem>().FirstOrDefault(i => i.MemberInfo != null && i.MemberInfo.id == roleId)) != null));
+        return item;
+    }
+
+    [Fact]
+    public void JobsGiveAuthorityToAppointAndKick()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        RawClient member = Member(group);
+        MyGuildControl guild = Window<MyGuildControl>();
+        guild.OnMemberClick(MemberRow(member.RoleId));
+        CommonUI.Instance.OperatePanel.OnClickAppintJob();
+        AppointJobBox box = Window<AppointJobBox>();
+        box.OnSelectJobButton(Field<JobButtonElem[]>(box, "m_JobButtonElems").Single(j => j.m_DGJob == EDGJob.Manager));
+        box.OnAffirmModify();
+        Assert.Equal(EDGJob.Manager, member.Wait<RoleMemberChangedNtf>().MemberInfo.job);
+        Assert.Contains(EDGJobAuthority.MangerApply, member.Wait<MemberAuthorityChangedNtf>().AuthorityList);
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.GetCurMemberInfoList().Any(m => m.id == member.RoleId && m.job == EDGJob.Manager)));
+
+        member.Send(new PlayerKickDanceGroupMemberReq { GroupId = group.Info.id, id = group.Info.leaderId });
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<PlayerKickDanceGroupMemberRsp>().Error);
+        member.Send(new EditDanceGroupSummaryReq { GroupId = group.Info.id, NewContents = "ours" });
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<EditDanceGroupSummaryRsp>().Error);
+        member.Send(new EditDanceGroupAnnouncementReq { GroupId = group.Info.id, NewContents = "practice at nine" });
+        Assert.Equal(ErrorID.Success, member.Wait<EditDanceGroupAnnouncementRsp>().Error);
+        member.Send(new PlayerChangeMemberJobReq { GroupId = group.Info.id, id = group.Info.leaderId, job = EDGJob.Member });
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<PlayerChangeMemberJobRsp>().Error);
+
+        guild.OnMemberClick(MemberRow(member.RoleId));
+        CommonUI.Instance.OperatePanel.OnClickKickDG();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        member.Wait<PlayerKickDanceGroupMemberNtf>();
+        Assert.False(group.Members.ContainsKey(member.RoleId));
+        Assert.Equal(0u, Server.Data.Roles[member.RoleId].DanceGroupId);
+    }
+
+    [Fact]
+    public void LeaderRenamesJobsEditsTextsAndBadge()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        MyGuildControl guild = Window<MyGuildControl>();
+        guild.OnShowModifyJobName();
+        ModifyJobNameBox names = Window<ModifyJobNameBox>();
+        UnityHost.SetInputText(Field<InputField>(names, "m_EliteText"), "Star");
+        names.OnAffirmModify();
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.GetDGJobName(EDGJob.Elite) == "Star"));
+        Assert.Equal("Star", group.JobNames[EDGJob.Elite]);
+
+        MyGuildInfoView info = Field<MyGuildInfoView>(guild, "m_MyGuildInfoView");
+        info.OnClickModifySummary();
+        ModifyTextView text = Field<ModifyTextView>(info, "m_ModifyTextView");
+        UnityHost.SetInputText(Field<InputField>(text, "m_InputField"), "We dance");
+        text.OnClickConfirm();
+        Assert.True(RunUntil(() => Shows("We dance")));
+        info.OnClickModifyAnnouncement();
+        UnityHost.SetInputText(Field<InputField>(text, "m_InputField"), "Practice at nine");
+        text.OnClickConfirm();
+        Assert.True(RunUntil(() => Shows("Practice at nine")));
+        Assert.Equal("We dance", group.Info.summary);
+
+        guild.OnButtonModifyBadge();
+        ModifyBadgeBox badge = Window<ModifyBadgeBox>();
+        DGBadgeTogglElem third = badge.transform.Find("Badge3").GetComponent<DGBadgeTogglElem>();
+        third.m_BadgeId = 3;
+        badge.OnSelectBadgeButton(third);
+        badge.OnAffirmModifyButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(ErrorID.DG_NotEnoughResource.ToString()) || Shows(SystemTips.GetTipsContent(ErrorID.DG_NotEnoughResource.ToString()))));
+        group.Info.resource = Groups.BadgeChangeResource;
+        badge.OnAffirmModifyButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.GetMyDanceGroupBadgeID() == 3));
+        Assert.Equal(0, group.Info.resource);
+    }
+
+    [Fact]
+    public void DismissCountsDownCancelsAndEnds()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        RawClient member = Member(group);
+        MyGuildControl guild = Window<MyGuildControl>();
+        GameObject notify = Field<DisMissDGNotify>(guild, "m_DismissDGNotify").gameObject;
+        guild.OnDismissDGButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.Equal(Groups.DismissSeconds, member.Wait<DismissDanceGroupCountDownNtf>().LeftTime);
+        Assert.True(RunUntil(() => notify.activeSelf));
+        guild.OnCancelDismissDGButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        member.Wait<CancelDismissDanceGroupCountDownNtf>();
+        Assert.True(RunUntil(() => !notify.activeSelf));
+
+        member.Send(new PlayerDismissDanceGroupReq { GroupId = group.Info.id });
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<PlayerDismissDanceGroupRsp>().Error);
+        int seconds = Groups.DismissSeconds;
+        Groups.DismissSeconds = 1;
+        try
+        {
+            guild.OnDismissDGButton();
+            CommonUI.Instance.TipsBox.OnClickYes();
+            member.Wait<DanceGroupDismissedNtf>(null, 3000);
+        }
+        finally
+        {
+            Groups.DismissSeconds = seconds;
+        }
+        Assert.Null(Groups.Find(group.Info.id));
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == 0 && Window<MyGuildControl>() == null));
+    }
+
+    [Fact]
+    public void MemberLeavesLeaderCannotAndTheRecordTellsIt()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        RawClient member = Member(group);
+        member.Send(new PlayerLeaveDanceGroupReq { GroupId = group.Info.id });
+        Assert.Equal(ErrorID.Success, member.Wait<PlayerLeaveDanceGroupRsp>().Error);
+        Assert.Equal(0u, Server.Data.Roles[member.RoleId].DanceGroupId);
+        ClientNet.SendMessage(new PlayerLeaveDanceGroupReq { GroupId = group.Info.id });
+        Window<MyGuildControl>().OnNotesBtnClick();
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList.Count == 3));
+        Assert.Contains(member.Name + " left", MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList[0].Message);
+        Assert.True(group.Members.ContainsKey(group.Info.leaderId));
+    }
 }

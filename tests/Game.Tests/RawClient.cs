@@ -38,7 +38,7 @@ public class RawClient
         m_Net.SendMessage(m_Net.LastSessionId, body);
     }
 
-    public T Wait<T>(Func<T, bool> match = null) where T : ProtoBody
+    public T Wait<T>(Func<T, bool> match = null, int maxFrames = 300) where T : ProtoBody
     {
         T found = null;
         Assert.True(GameHarness.RunUntil(() =>
@@ -51,7 +51,7 @@ public class RawClient
             }
             found = (T)m_Received.Find(b => b is T t && (match == null || match(t)));
             return found != null && m_Received.Remove(found);
-        }), "no " + typeof(T).Name);
+        }, maxFrames), "no " + typeof(T).Name);
         return found;
     }
 

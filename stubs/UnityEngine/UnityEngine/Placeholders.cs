@@ -87,7 +87,7 @@ namespace UnityEngine
                         continue;
                     }
                     object value = f.GetValue(c);
-                    if (value != null && !(value is Object o && o == null) && !(value is ICollection list && list.Count == 0 && HoldsObjects(f.FieldType)))
+                    if (value != null && !(value is Object o && o == null) && !(value is ICollection list && HoldsObjects(f.FieldType) && AllNull(list)))
                     {
                         continue;
                     }
@@ -98,6 +98,18 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        private static bool AllNull(ICollection list)
+        {
+            foreach (object x in list)
+            {
+                if (x != null)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         private static bool HoldsObjects(Type t)
