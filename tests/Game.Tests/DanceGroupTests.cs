@@ -289,4 +289,31 @@ public class DanceGroupTests
         Assert.Contains(member.Name + " left", MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList[0].Message);
         Assert.True(group.Members.ContainsKey(group.Info.leaderId));
     }
+
+    [Fact]
+    public void InvitationsAreSentAndAnswered()
+    {
+        EnterWorld();
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        RawClient leader;
+        DanceGroupData group = RawGroup(out leader);
+        leader.Send(new InviteFriendJoinDanceGroupReq { GroupId = group.Info.id, InviteeId = me });
+        Assert.Equal(ErrorID.Success, leader.Wait<InviteFriendJoinDanceGroupRsp>().Error);
+        DanceGroupInviteControl invite = CommonUI.Instance.DGInviteControl;
+        Assert.True(RunUntil(() => invite.DGId == group.Info.id && Shows(leader.Name)));
+        invite.OnClickConfirm();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == group.Info.id));
+        Assert.Equal(EDGJob.Member, group.Members[me].job);
+
+        RawClient friend = new RawClient();
+        GuildLogic.Instance.InviteJoinDanceGroup(friend.RoleId);
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_NotEnoughQualification.ToString()))));
+        group.Members[me].job = EDGJob.Elite;
+        GuildLogic.Instance.InviteJoinDanceGroup(friend.RoleId);
+        ConfirmFriendJoinDanceGroupInvitingNtf ntf = friend.Wait<ConfirmFriendJoinDanceGroupInvitingNtf>();
+        Assert.Equal(group.Info.name, ntf.GroupName);
+        friend.Send(new ConfirmFriendJoinDanceGroupInvitingReq { InviterId = ntf.InviterId, JoiningDanceGroupId = ntf.GroupId, Accepted = false });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_RejectInvitation.ToString()))));
+        Assert.False(group.Members.ContainsKey(friend.RoleId));
+    }
 }
