@@ -14,6 +14,8 @@ namespace GameServer
         public readonly List<ulong> Applicants = new List<ulong>();
         public readonly List<string> Records = new List<string>();
         public DateTime DismissAt = DateTime.MinValue;
+        public readonly Dictionary<ulong, DateTime> SignIns = new Dictionary<ulong, DateTime>();
+        public int WeeklyBoom;
 
         public DanceGroupOverallInfoBody Overall()
         {

@@ -40,6 +40,8 @@ namespace GameServer
         public int BadgeCount = 3;
         public int BadgeChangeResource = 100;
         public int DismissSeconds = 3 * 24 * 3600;
+        public int SignInReward = 10;
+        public int MaxWeeklyBoom = 1000;
 
         public DanceGroupModule(Server server)
         {
@@ -68,6 +70,9 @@ namespace GameServer
             On<PlayerLeaveDanceGroupReq>(OnLeave);
             On<PlayerDismissDanceGroupReq>(OnDismiss);
             On<PlayerCancelDismissDanceGroupReq>(OnCancelDismiss);
+            On<GetDanceGroupActivityInfoReq>(OnActivityInfo);
+            On<GetDGActivitySignInInfoReq>(OnSignInInfo);
+            On<SignInDGActivityReq>(OnSignIn);
             m_DismissTimer = new Timer(_ => Run(EndDismissals), null, 200, 200);
         }
 
@@ -623,6 +628,67 @@ namespace GameServer
                 group.DismissAt = DateTime.MinValue;
                 Record(group, session.Role.Name + " cancelled the dismissal");
                 SendToMembers(group, new CancelDismissDanceGroupCountDownNtf(), session.Role.RoleId);
+            }
+            session.Send(rsp);
+        }
+
+        private static bool SignedToday(DanceGroupData group, ulong roleId)
+        {
+            DateTime at;
+            return group.SignIns.TryGetValue(roleId, out at) && at.Date == DateTime.Now.Date;
+        }
+
+        private void OnActivityInfo(ClientSession session, GetDanceGroupActivityInfoReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me = MemberOf(session, out group);
+            GetDanceGroupActivityInfoRsp rsp = new GetDanceGroupActivityInfoRsp { Error = me == null ? ErrorID.DG_NotInAnyGroup : ErrorID.Success };
+            if (me != null)
+            {
+                rsp.ActivityList = new List<DanceGroupActivityBriefBaseBody>
+                {
+                    new DanceGroupActivityBriefSignInBody { Type = EDGActivityTypes.SignIn, IsRoleSignIn = SignedToday(group, me.id) },
+                    new DanceGroupActivityBriefBoomBody { Type = EDGActivityTypes.WeeklyBoom, WeeklyBoomPoints = group.WeeklyBoom, maxWeeklyBoomPoints = MaxWeeklyBoom },
+                    new DanceGroupActivityBriefMissionBody { Type = EDGActivityTypes.Mission },
+                    new DanceGroupActivityBriefQuestBody { Type = EDGActivityTypes.Quest },
+                    new DanceGroupActivityBriefDoodleBody { Type = EDGActivityTypes.Doodle },
+                };
+            }
+            session.Send(rsp);
+        }
+
+        private void OnSignInInfo(ClientSession session, GetDGActivitySignInInfoReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me = MemberOf(session, out group);
+            GetDGActivitySignInInfoRsp rsp = new GetDGActivitySignInInfoRsp { Error = me == null ? ErrorID.DG_NotInAnyGroup : ErrorID.Success };
+            if (me != null)
+            {
+                List<DGMemberInfo> members = group.Members.Values.OrderBy(m => m.job).ThenBy(m => m.id).ToList();
+                rsp.TotalPageCount = PageCount(members.Count, MemberPageSize);
+                rsp.PageIndex = Math.Min(Math.Max(req.PageIndex, 1), rsp.TotalPageCount);
+                rsp.SignInMemberSet.AddRange(members.Skip((rsp.PageIndex - 1) * MemberPageSize).Take(MemberPageSize)
+                    .Select(m => new DGActivitySignInMemberBody { MemberInfo = Filled(m), IsSignedIn = SignedToday(group, m.id) }));
+                rsp.SignedInMemberCount = members.Count(m => SignedToday(group, m.id));
+                rsp.TotalMemberCount = members.Count;
+            }
+            session.Send(rsp);
+        }
+
+        private void OnSignIn(ClientSession session, SignInDGActivityReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me = MemberOf(session, out group);
+            SignInDGActivityRsp rsp = new SignInDGActivityRsp();
+            rsp.Error = me == null ? ErrorID.DG_NotInAnyGroup : group.Info.id != req.GroupId ? ErrorID.DG_InvalidGroup
+                : SignedToday(group, me.id) ? ErrorID.DG_ActivitySignInAlreadySignIn : ErrorID.Success;
+            if (rsp.Error == ErrorID.Success)
+            {
+                group.SignIns[me.id] = DateTime.Now;
+                group.Info.resource += SignInReward;
+                group.WeeklyBoom += SignInReward;
+                me.contribution += SignInReward;
+                rsp.RewardDict = new Dictionary<GameResourceTypes, int> { { GameResourceTypes.DanceGroupResource, SignInReward }, { GameResourceTypes.DanceGroupMemberContribution, SignInReward } };
             }
             session.Send(rsp);
         }

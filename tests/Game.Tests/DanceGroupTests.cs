@@ -316,4 +316,24 @@ public class DanceGroupTests
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_RejectInvitation.ToString()))));
         Assert.False(group.Members.ContainsKey(friend.RoleId));
     }
+
+    [Fact]
+    public void ActivityOverviewAndSignInOnceADay()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        MyDanceGroupData data = MyDanceGroupData.s_MyDanceGroupData;
+        Window<MyGuildControl>().OnActivityBtnClick();
+        Assert.True(RunUntil(() => data.GetDGSignInBody() != null && Window<MyGuildActivityView>() != null));
+        Assert.False(data.GetDGSignInBody().IsRoleSignIn);
+        Window<MyGuildActivityView>().OnShowSignInBox();
+        Assert.True(RunUntil(() => data.GetDGSignInInfo() != null && data.GetDGSignInInfo().TotalMemberCount == 1));
+        DanceGroupSignInBox box = UnityHost.ActiveComponents<DanceGroupSignInBox>().FirstOrDefault() ?? Window<MyGuildControl>().GetComponentInChildren<DanceGroupSignInBox>(true);
+        box.OnSignInButtonClick();
+        Assert.True(RunUntil(() => data.GetDGSignInBody().IsRoleSignIn && data.GetDGSignInInfo().SignedInMemberCount == 1));
+        Assert.Equal(Groups.SignInReward, group.Info.resource);
+        Assert.Equal(Groups.SignInReward, group.Members[group.Info.leaderId].contribution);
+        box.OnSignInButtonClick();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_ActivitySignInAlreadySignIn.ToString()))));
+        Assert.Equal(Groups.SignInReward, group.Info.resource);
+    }
 }
