@@ -16,6 +16,7 @@ namespace GameServer
         public DateTime DismissAt = DateTime.MinValue;
         public readonly Dictionary<ulong, DateTime> SignIns = new Dictionary<ulong, DateTime>();
         public int WeeklyBoom;
+        public readonly Dictionary<ulong, HashSet<int>> BoomDrawn = new Dictionary<ulong, HashSet<int>>();
 
         public DanceGroupOverallInfoBody Overall()
         {

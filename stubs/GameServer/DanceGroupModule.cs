@@ -42,6 +42,7 @@ namespace GameServer
         public int DismissSeconds = 3 * 24 * 3600;
         public int SignInReward = 10;
         public int MaxWeeklyBoom = 1000;
+        public readonly Dictionary<int, int> BoomStageContribution = new Dictionary<int, int> { { 50, 20 }, { 200, 50 }, { 500, 100 } };
 
         public DanceGroupModule(Server server)
         {
@@ -73,6 +74,8 @@ namespace GameServer
             On<GetDanceGroupActivityInfoReq>(OnActivityInfo);
             On<GetDGActivitySignInInfoReq>(OnSignInInfo);
             On<SignInDGActivityReq>(OnSignIn);
+            On<GetDGActivityBoomInfoReq>(OnBoomInfo);
+            On<DrawDGActivityBoomRewardReq>(OnDrawBoomReward);
             m_DismissTimer = new Timer(_ => Run(EndDismissals), null, 200, 200);
         }
 
@@ -367,6 +370,12 @@ namespace GameServer
                 return;
             }
             session.Send(new DanceGroupCommonConfigInfoNtf { DanceGroupBadgeChangeResourceAmount = BadgeChangeResource });
+            DanceGroupActivityConfigBoomBody boom = new DanceGroupActivityConfigBoomBody { Type = EDGActivityTypes.WeeklyBoom };
+            foreach (KeyValuePair<int, int> stage in BoomStageContribution)
+            {
+                boom.ActivityBoomStageRewardItemSet.Add(new DGActivityBoomStageRewardItemConfigBody { ReachPoints = stage.Key, ResourceSet = { new KeyValuePair<GameResourceTypes, int>(GameResourceTypes.DanceGroupMemberContribution, stage.Value) } });
+            }
+            session.Send(new DanceGroupActivityConfigNtf { ConfigList = new List<DanceGroupActivityConfigBaseBody> { boom } });
             session.Send(new EnterRoleDanceGroupRsp { Error = ErrorID.Success });
             session.Send(new GetRoleDanceGroupInfoRsp
             {
@@ -689,6 +698,44 @@ namespace GameServer
                 group.WeeklyBoom += SignInReward;
                 me.contribution += SignInReward;
                 rsp.RewardDict = new Dictionary<GameResourceTypes, int> { { GameResourceTypes.DanceGroupResource, SignInReward }, { GameResourceTypes.DanceGroupMemberContribution, SignInReward } };
+            }
+            session.Send(rsp);
+        }
+
+        private HashSet<int> Drawn(DanceGroupData group, ulong roleId)
+        {
+            HashSet<int> drawn;
+            if (!group.BoomDrawn.TryGetValue(roleId, out drawn))
+            {
+                group.BoomDrawn[roleId] = drawn = new HashSet<int>();
+            }
+            return drawn;
+        }
+
+        private void OnBoomInfo(ClientSession session, GetDGActivityBoomInfoReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me = MemberOf(session, out group);
+            GetDGActivityBoomInfoRsp rsp = new GetDGActivityBoomInfoRsp { Error = me == null ? ErrorID.DG_NotInAnyGroup : ErrorID.Success };
+            if (me != null)
+            {
+                rsp.RewardSet = BoomStageContribution.Keys.Select(p => new DGActivityBoomStageRewardItemBody { ReachPoints = p, IsDrawn = Drawn(group, me.id).Contains(p) }).ToList();
+            }
+            session.Send(rsp);
+        }
+
+        private void OnDrawBoomReward(ClientSession session, DrawDGActivityBoomRewardReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me = MemberOf(session, out group);
+            DrawDGActivityBoomRewardRsp rsp = new DrawDGActivityBoomRewardRsp();
+            rsp.Error = me == null ? ErrorID.DG_NotInAnyGroup
+                : !BoomStageContribution.ContainsKey(req.ReachPoints) || group.WeeklyBoom < req.ReachPoints || Drawn(group, me.id).Contains(req.ReachPoints) ? ErrorID.DG_InvalidReward
+                : ErrorID.Success;
+            if (rsp.Error == ErrorID.Success)
+            {
+                Drawn(group, me.id).Add(req.ReachPoints);
+                me.contribution += BoomStageContribution[req.ReachPoints];
             }
             session.Send(rsp);
         }

@@ -336,4 +336,23 @@ public class DanceGroupTests
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_ActivitySignInAlreadySignIn.ToString()))));
         Assert.Equal(Groups.SignInReward, group.Info.resource);
     }
+
+    [Fact]
+    public void ProsperityRewardsAreDrawnOnceWhenReached()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        group.WeeklyBoom = 60;
+        Window<MyGuildControl>().OnActivityBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildActivityView>() != null));
+        Window<MyGuildActivityView>().OnShowActivityBox();
+        Assert.True(RunUntil(() => UnityHost.ActiveComponents<ProsperousRewardElem>().Any(e => Field<int>(e, "m_TargetProsperous") == 50)));
+        ProsperousRewardElem first = UnityHost.ActiveComponents<ProsperousRewardElem>().First(e => Field<int>(e, "m_TargetProsperous") == 50);
+        Assert.True(Field<Button>(first, "m_GetReward").gameObject.activeSelf);
+        first.OnGetReward();
+        Assert.True(RunUntil(() => group.Members[group.Info.leaderId].contribution == 20));
+        Assert.True(RunUntil(() => !Field<Button>(first, "m_GetReward").gameObject.activeSelf));
+        first.OnGetReward();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_InvalidReward.ToString()))));
+        Assert.Equal(20, group.Members[group.Info.leaderId].contribution);
+    }
 }
