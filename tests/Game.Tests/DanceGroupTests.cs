@@ -11,8 +11,13 @@ using Xunit;
 using static GameHarness;
 
 [Collection("Game")]
-public class DanceGroupTests
+public class DanceGroupTests : System.IDisposable
 {
+    public void Dispose()
+    {
+        RawClient.CloseAll();
+    }
+
     private static DanceGroupModule Groups
     {
         get { return DanceGroupModule.Instance; }

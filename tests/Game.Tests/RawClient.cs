@@ -9,6 +9,7 @@ using Xunit;
 /// requests and waits (running the game's frames meanwhile) for what the server sends it.
 public class RawClient
 {
+    private static readonly List<RawClient> s_Open = new List<RawClient>();
     private readonly TcpSessionManager m_Net = new TcpSessionManager();
     private readonly List<ProtoBody> m_Received = new List<ProtoBody>();
 
@@ -17,6 +18,7 @@ public class RawClient
 
     public RawClient()
     {
+        s_Open.Add(this);
         m_Net.Connect(new IPEndPoint(IPAddress.Loopback, GameHarness.Server.Port));
         uint id;
         bool connected = false;
@@ -58,5 +60,17 @@ public class RawClient
     public void Close()
     {
         m_Net.Disconnect(m_Net.LastSessionId);
+        s_Open.Remove(this);
+    }
+
+    /// Closes every raw client still open and waits until the server has let their sessions go.
+    public static void CloseAll()
+    {
+        List<ulong> ids = s_Open.ConvertAll(c => c.RoleId);
+        foreach (RawClient client in s_Open.ToArray())
+        {
+            client.Close();
+        }
+        Assert.True(GameHarness.RunUntil(() => !GameHarness.Server.Sessions().Exists(s => s.Role != null && ids.Contains(s.Role.RoleId))));
     }
 }
