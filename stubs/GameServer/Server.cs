@@ -34,6 +34,7 @@ namespace GameServer
             new RoleModule(this);
             new WorldModule(this);
             new ActivityModule(this);
+            new DanceGroupModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

@@ -1,0 +1,363 @@
+using System.Collections.Generic;
+using System.Linq;
+using DanceGroupData = GameServer.DanceGroupData;
+using DanceGroupModule = GameServer.DanceGroupModule;
+using RoleData = GameServer.RoleData;
+using Protocols;
+using Protocols.Error;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static GameHarness;
+
+[Collection("Game")]
+public class DanceGroupTests : System.IDisposable
+{
+    public void Dispose()
+    {
+        RawClient.CloseAll();
+    }
+
+    private static DanceGroupModule Groups
+    {
+        get { return DanceGroupModule.Instance; }
+    }
+
+    private static GuildLobbyView OpenLobby()
+    {
+        MSceneBehaviour.Current.gameObject.SendMessage("OnEnterDanceGroupLobby");
+        Assert.True(RunUntil(() => Window<GuildLobbyView>() != null));
+        return Window<GuildLobbyView>();
+    }
+
+    /// Enters the world, creates a group in the lobby and opens My Guild; returns the group.
+    private static DanceGroupData CreateAndOpen(string groupName)
+    {
+        string name = EnterWorld();
+        RoleData role = Server.Data.FindRoleByName(name);
+        GuildLobbyView lobby = OpenLobby();
+        lobby.OnCreateBtnClick();
+        CreateGuildView create = Window<CreateGuildView>();
+        UnityHost.SetInputText(Field<InputField>(create, "m_GuildNameInput"), groupName);
+        create.OnCreateBtnClick();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId != 0));
+        Assert.True(Field<GameObject>(lobby, "m_MyGuildBtn").activeSelf);
+        lobby.OnMyGuildBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildControl>() != null && Shows(groupName)));
+        return Groups.Find(role.DanceGroupId);
+    }
+
+    private static string UniqueName(string prefix)
+    {
+        return prefix + NewAccount().Split('_')[1];
+    }
+
+    [Fact]
+    public void CreateInTheLobbyThenMyGuildShowsItsInfoAndMembers()
+    {
+        string groupName = UniqueName("Crew");
+        DanceGroupData group = CreateAndOpen(groupName);
+        Assert.Equal(groupName, group.Info.name);
+        Assert.Equal(EDGJob.Leader, group.Members.Values.Single().job);
+        Assert.True(RunUntil(() => UnityHost.ActiveComponents<MyGuildMemberItem>().Any(i => i.MemberInfo != null && i.MemberInfo.id == group.Info.leaderId)));
+        Assert.True(Shows(group.Info.leaderName));
+    }
+
+    /// The applicant's row as the prefab's list would hold it (the placeholder list has no rows of its own).
+    private static DGAppliedInfoElem Row(DGAppliedPagination pages, ulong roleId)
+    {
+        DGAppliedInfoElem row = Field<GameObject>(pages, "m_DGInfoGroup").transform.Find("Row" + roleId).GetComponent<DGAppliedInfoElem>();
+        row.InitDgAppliedInfo(Field<List<JoinDanceGroupApplicantBody>>(pages, "m_DGInfoList").Single(a => a.roleId == roleId));
+        return row;
+    }
+
+    /// A raw second client that creates a group of its own; returns the group.
+    private static DanceGroupData RawGroup(out RawClient leader)
+    {
+        leader = new RawClient();
+        string name = UniqueName("Raw");
+        leader.Send(new PlayerCreateDanceGroupReq { name = name, badge = 2 });
+        Assert.Equal(ErrorID.Success, leader.Wait<PlayerCreateDanceGroupRsp>().Error);
+        return Groups.Find(Server.Data.Roles[leader.RoleId].DanceGroupId);
+    }
+
+    private static RawClient Applicant(DanceGroupData group)
+    {
+        RawClient client = new RawClient();
+        client.Send(new PlayerApplyJoinDanceGroupReq { id = group.Info.id });
+        Assert.Equal(ErrorID.Success, client.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
+        return client;
+    }
+
+    [Fact]
+    public void LobbyBrowsesSearchesAppliesAndCancels()
+    {
+        Groups.PageSize = 3;
+        EnterWorld();
+        RawClient leader;
+        DanceGroupData group = RawGroup(out leader);
+        GuildLobbyView lobby = OpenLobby();
+        Assert.True(RunUntil(() => Field<Text>(lobby, "m_PageTxt").text.StartsWith("1/")));
+        UnityHost.SetInputText(Field<InputField>(lobby, "m_SearchInput"), group.Info.id.ToString());
+        lobby.OnSearchBtnClick();
+        Assert.True(RunUntil(() => Field<Text>(lobby, "m_GuildNameTxt").text == group.Info.name));
+        Assert.Equal("0/5", Field<Text>(lobby, "m_AppliedCountTxt").text);
+        GuildListItem item = UnityHost.ActiveComponents<GuildListItem>().Single(i => i.GuildId == group.Info.id);
+        item.OnApplyBtnClick();
+        Assert.True(RunUntil(() => item.HasApplied));
+        Assert.Equal("1/5", Field<Text>(lobby, "m_AppliedCountTxt").text);
+        Assert.Contains(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, group.Applicants);
+        item.OnApplyBtnClick();
+        Assert.True(RunUntil(() => !item.HasApplied));
+        Assert.Equal("0/5", Field<Text>(lobby, "m_AppliedCountTxt").text);
+        Assert.Empty(group.Applicants);
+        leader.Close();
+    }
+
+    [Fact]
+    public void ApplicationsStopAtTheLimitAndTwiceIsRefused()
+    {
+        Start();
+        RawClient player = new RawClient();
+        RawClient leader;
+        for (int i = 0; i < Groups.MaxApplications; i++)
+        {
+            player.Send(new PlayerApplyJoinDanceGroupReq { id = RawGroup(out leader).Info.id });
+            Assert.Equal(ErrorID.Success, player.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
+        }
+        DanceGroupData last = RawGroup(out leader);
+        player.Send(new PlayerApplyJoinDanceGroupReq { id = last.Info.id });
+        Assert.Equal(ErrorID.DG_ApplyingOutOfRange, player.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
+        player.Send(new PlayerCancelApplyJoinDanceGroupReq { id = last.Info.id });
+        Assert.Equal(ErrorID.DG_NotAppliedYet, player.Wait<PlayerCancelApplyJoinDanceGroupRsp>().Error);
+        RawClient other = Applicant(last);
+        other.Send(new PlayerApplyJoinDanceGroupReq { id = last.Info.id });
+        Assert.Equal(ErrorID.DG_DeplicatedApplying, other.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
+        player.Send(new PlayerGetDanceGroupInfoAppliedListReq());
+        Assert.Equal(Groups.MaxApplications, player.Wait<PlayerGetDanceGroupInfoAppliedListRsp>().AppliedCount);
+    }
+
+    [Fact]
+    public void ApplicantsAreAgreedOrRefused()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        RawClient agreed = Applicant(group);
+        RawClient refused = Applicant(group);
+        Window<MyGuildControl>().OnApplicationBtnClick();
+        DGAppliedPagination pages = Field<DGAppliedPagination>(Window<MyGuildControl>(), "m_AppliedPagination");
+        Assert.True(RunUntil(() => Field<List<JoinDanceGroupApplicantBody>>(pages, "m_DGInfoList").Count == 2));
+        Row(pages, agreed.RoleId).OnAgreeApplyButton();
+        Assert.Equal(group.Info.id, agreed.Wait<UpdateDanceGroupInfoNtf>().GroupInfo.GroupBaseInfo.id);
+        Assert.Equal(EDGJob.Member, group.Members[agreed.RoleId].job);
+        Assert.True(RunUntil(() => Field<List<JoinDanceGroupApplicantBody>>(pages, "m_DGInfoList").Count == 1));
+        Row(pages, refused.RoleId).OnRefuseApplyButton();
+        Assert.Equal(group.Info.id, refused.Wait<RejectJoinDanceGroupApplyNtf>().GroupId);
+        Assert.Empty(group.Applicants);
+        Assert.False(group.Members.ContainsKey(refused.RoleId));
+    }
+
+    /// A raw client that applies and is approved by the leader playing in the game; returns it.
+    private static RawClient Member(DanceGroupData group)
+    {
+        RawClient member = Applicant(group);
+        List<JoinDanceGroupApplicantBody> applicants = MyDanceGroupData.s_MyDanceGroupData.m_ListBeApplyInfo;
+        ClientNet.SendMessage(new ApproveJoinDanceGroupApplyReq { GroupId = group.Info.id, RoleId = member.RoleId });
+        member.Wait<UpdateDanceGroupInfoNtf>();
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.m_ListBeApplyInfo != applicants));
+        return member;
+    }
+
+    private static MyGuildMemberItem MemberRow(ulong roleId)
+    {
+        Window<MyGuildControl>().OnMembersBtnClick();
+        MyGuildMemberItem item = null;
+        Assert.True(RunUntil(() => (item = UnityHost.ActiveComponents<MyGuildMemberItem>().FirstOrDefault(i => i.MemberInfo != null && i.MemberInfo.id == roleId)) != null));
+        return item;
+    }
+
+    [Fact]
+    public void JobsGiveAuthorityToAppointAndKick()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        RawClient member = Member(group);
+        MyGuildControl guild = Window<MyGuildControl>();
+        guild.OnMemberClick(MemberRow(member.RoleId));
+        CommonUI.Instance.OperatePanel.OnClickAppintJob();
+        AppointJobBox box = Window<AppointJobBox>();
+        box.OnSelectJobButton(Field<JobButtonElem[]>(box, "m_JobButtonElems").Single(j => j.m_DGJob == EDGJob.Manager));
+        box.OnAffirmModify();
+        Assert.Equal(EDGJob.Manager, member.Wait<RoleMemberChangedNtf>().MemberInfo.job);
+        Assert.Contains(EDGJobAuthority.MangerApply, member.Wait<MemberAuthorityChangedNtf>().AuthorityList);
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.GetCurMemberInfoList().Any(m => m.id == member.RoleId && m.job == EDGJob.Manager)));
+
+        member.Send(new PlayerKickDanceGroupMemberReq { GroupId = group.Info.id, id = group.Info.leaderId });
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<PlayerKickDanceGroupMemberRsp>().Error);
+        member.Send(new EditDanceGroupSummaryReq { GroupId = group.Info.id, NewContents = "ours" });
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<EditDanceGroupSummaryRsp>().Error);
+        member.Send(new EditDanceGroupAnnouncementReq { GroupId = group.Info.id, NewContents = "practice at nine" });
+        Assert.Equal(ErrorID.Success, member.Wait<EditDanceGroupAnnouncementRsp>().Error);
+        member.Send(new PlayerChangeMemberJobReq { GroupId = group.Info.id, id = group.Info.leaderId, job = EDGJob.Member });
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<PlayerChangeMemberJobRsp>().Error);
+
+        guild.OnMemberClick(MemberRow(member.RoleId));
+        CommonUI.Instance.OperatePanel.OnClickKickDG();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        member.Wait<PlayerKickDanceGroupMemberNtf>();
+        Assert.False(group.Members.ContainsKey(member.RoleId));
+        Assert.Equal(0u, Server.Data.Roles[member.RoleId].DanceGroupId);
+    }
+
+    [Fact]
+    public void LeaderRenamesJobsEditsTextsAndBadge()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        MyGuildControl guild = Window<MyGuildControl>();
+        guild.OnShowModifyJobName();
+        ModifyJobNameBox names = Window<ModifyJobNameBox>();
+        UnityHost.SetInputText(Field<InputField>(names, "m_EliteText"), "Star");
+        names.OnAffirmModify();
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.GetDGJobName(EDGJob.Elite) == "Star"));
+        Assert.Equal("Star", group.JobNames[EDGJob.Elite]);
+
+        MyGuildInfoView info = Field<MyGuildInfoView>(guild, "m_MyGuildInfoView");
+        info.OnClickModifySummary();
+        ModifyTextView text = Field<ModifyTextView>(info, "m_ModifyTextView");
+        UnityHost.SetInputText(Field<InputField>(text, "m_InputField"), "We dance");
+        text.OnClickConfirm();
+        Assert.True(RunUntil(() => Shows("We dance")));
+        info.OnClickModifyAnnouncement();
+        UnityHost.SetInputText(Field<InputField>(text, "m_InputField"), "Practice at nine");
+        text.OnClickConfirm();
+        Assert.True(RunUntil(() => Shows("Practice at nine")));
+        Assert.Equal("We dance", group.Info.summary);
+
+        guild.OnButtonModifyBadge();
+        ModifyBadgeBox badge = Window<ModifyBadgeBox>();
+        DGBadgeTogglElem third = badge.transform.Find("Badge3").GetComponent<DGBadgeTogglElem>();
+        third.m_BadgeId = 3;
+        badge.OnSelectBadgeButton(third);
+        badge.OnAffirmModifyButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(ErrorID.DG_NotEnoughResource.ToString()) || Shows(SystemTips.GetTipsContent(ErrorID.DG_NotEnoughResource.ToString()))));
+        group.Info.resource = Groups.BadgeChangeResource;
+        badge.OnAffirmModifyButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.GetMyDanceGroupBadgeID() == 3));
+        Assert.Equal(0, group.Info.resource);
+    }
+
+    [Fact]
+    public void DismissCountsDownCancelsAndEnds()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        RawClient member = Member(group);
+        MyGuildControl guild = Window<MyGuildControl>();
+        GameObject notify = Field<DisMissDGNotify>(guild, "m_DismissDGNotify").gameObject;
+        guild.OnDismissDGButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.Equal(Groups.DismissSeconds, member.Wait<DismissDanceGroupCountDownNtf>().LeftTime);
+        Assert.True(RunUntil(() => notify.activeSelf));
+        guild.OnCancelDismissDGButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        member.Wait<CancelDismissDanceGroupCountDownNtf>();
+        Assert.True(RunUntil(() => !notify.activeSelf));
+
+        member.Send(new PlayerDismissDanceGroupReq { GroupId = group.Info.id });
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<PlayerDismissDanceGroupRsp>().Error);
+        int seconds = Groups.DismissSeconds;
+        Groups.DismissSeconds = 1;
+        try
+        {
+            guild.OnDismissDGButton();
+            CommonUI.Instance.TipsBox.OnClickYes();
+            member.Wait<DanceGroupDismissedNtf>(null, 3000);
+        }
+        finally
+        {
+            Groups.DismissSeconds = seconds;
+        }
+        Assert.Null(Groups.Find(group.Info.id));
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == 0 && Window<MyGuildControl>() == null));
+    }
+
+    [Fact]
+    public void MemberLeavesLeaderCannotAndTheRecordTellsIt()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        RawClient member = Member(group);
+        member.Send(new PlayerLeaveDanceGroupReq { GroupId = group.Info.id });
+        Assert.Equal(ErrorID.Success, member.Wait<PlayerLeaveDanceGroupRsp>().Error);
+        Assert.Equal(0u, Server.Data.Roles[member.RoleId].DanceGroupId);
+        ClientNet.SendMessage(new PlayerLeaveDanceGroupReq { GroupId = group.Info.id });
+        Window<MyGuildControl>().OnNotesBtnClick();
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList.Count == 3));
+        Assert.Contains(member.Name + " left", MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList[0].Message);
+        Assert.True(group.Members.ContainsKey(group.Info.leaderId));
+    }
+
+    [Fact]
+    public void InvitationsAreSentAndAnswered()
+    {
+        EnterWorld();
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        RawClient leader;
+        DanceGroupData group = RawGroup(out leader);
+        leader.Send(new InviteFriendJoinDanceGroupReq { GroupId = group.Info.id, InviteeId = me });
+        Assert.Equal(ErrorID.Success, leader.Wait<InviteFriendJoinDanceGroupRsp>().Error);
+        DanceGroupInviteControl invite = CommonUI.Instance.DGInviteControl;
+        Assert.True(RunUntil(() => invite.DGId == group.Info.id && Shows(leader.Name)));
+        invite.OnClickConfirm();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == group.Info.id));
+        Assert.Equal(EDGJob.Member, group.Members[me].job);
+
+        RawClient friend = new RawClient();
+        GuildLogic.Instance.InviteJoinDanceGroup(friend.RoleId);
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_NotEnoughQualification.ToString()))));
+        group.Members[me].job = EDGJob.Elite;
+        GuildLogic.Instance.InviteJoinDanceGroup(friend.RoleId);
+        ConfirmFriendJoinDanceGroupInvitingNtf ntf = friend.Wait<ConfirmFriendJoinDanceGroupInvitingNtf>();
+        Assert.Equal(group.Info.name, ntf.GroupName);
+        friend.Send(new ConfirmFriendJoinDanceGroupInvitingReq { InviterId = ntf.InviterId, JoiningDanceGroupId = ntf.GroupId, Accepted = false });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_RejectInvitation.ToString()))));
+        Assert.False(group.Members.ContainsKey(friend.RoleId));
+    }
+
+    [Fact]
+    public void ActivityOverviewAndSignInOnceADay()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        MyDanceGroupData data = MyDanceGroupData.s_MyDanceGroupData;
+        Window<MyGuildControl>().OnActivityBtnClick();
+        Assert.True(RunUntil(() => data.GetDGSignInBody() != null && Window<MyGuildActivityView>() != null));
+        Assert.False(data.GetDGSignInBody().IsRoleSignIn);
+        Window<MyGuildActivityView>().OnShowSignInBox();
+        Assert.True(RunUntil(() => data.GetDGSignInInfo() != null && data.GetDGSignInInfo().TotalMemberCount == 1));
+        DanceGroupSignInBox box = UnityHost.ActiveComponents<DanceGroupSignInBox>().FirstOrDefault() ?? Window<MyGuildControl>().GetComponentInChildren<DanceGroupSignInBox>(true);
+        box.OnSignInButtonClick();
+        Assert.True(RunUntil(() => data.GetDGSignInBody().IsRoleSignIn && data.GetDGSignInInfo().SignedInMemberCount == 1));
+        Assert.Equal(Groups.SignInReward, group.Info.resource);
+        Assert.Equal(Groups.SignInReward, group.Members[group.Info.leaderId].contribution);
+        box.OnSignInButtonClick();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_ActivitySignInAlreadySignIn.ToString()))));
+        Assert.Equal(Groups.SignInReward, group.Info.resource);
+    }
+
+    [Fact]
+    public void ProsperityRewardsAreDrawnOnceWhenReached()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        group.WeeklyBoom = 60;
+        Window<MyGuildControl>().OnActivityBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildActivityView>() != null));
+        Window<MyGuildActivityView>().OnShowActivityBox();
+        Assert.True(RunUntil(() => UnityHost.ActiveComponents<ProsperousRewardElem>().Any(e => Field<int>(e, "m_TargetProsperous") == 50)));
+        ProsperousRewardElem first = UnityHost.ActiveComponents<ProsperousRewardElem>().First(e => Field<int>(e, "m_TargetProsperous") == 50);
+        Assert.True(Field<Button>(first, "m_GetReward").gameObject.activeSelf);
+        first.OnGetReward();
+        Assert.True(RunUntil(() => group.Members[group.Info.leaderId].contribution == 20));
+        Assert.True(RunUntil(() => !Field<Button>(first, "m_GetReward").gameObject.activeSelf));
+        first.OnGetReward();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_InvalidReward.ToString()))));
+        Assert.Equal(20, group.Members[group.Info.leaderId].contribution);
+    }
+}
