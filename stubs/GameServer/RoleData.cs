@@ -21,6 +21,7 @@ namespace GameServer
         public DateTime CreateTime;
         public int LineId;
         public bool Online;
+        public ulong CoupleId;
         public readonly Dictionary<byte, byte> Settings = new Dictionary<byte, byte>();
         public readonly List<string> Items = new List<string>();
         public readonly List<ulong> Friends = new List<ulong>();
@@ -43,6 +44,7 @@ namespace GameServer
             attrs["SkinColour"] = (int)SkinColour;
             attrs["CreateTimeStamp"] = CreateTime.Ticks;
             attrs["LineId"] = LineId;
+            attrs["CoupleId"] = CoupleId;
             attrs["LineName"] = line != null ? line.Name : string.Empty;
             return attrs;
         }
