@@ -13,7 +13,6 @@ namespace GameServer
         public const int MaxMessages = 20;
         public const uint DivorceCountDown = 3 * 24 * 3600;
         private readonly Server m_Server;
-        private readonly List<CoupleRecord> m_Couples = new List<CoupleRecord>();
         private readonly HashSet<KeyValuePair<ulong, ulong>> m_Applies = new HashSet<KeyValuePair<ulong, ulong>>();
         private ulong m_NextId;
         private ulong m_NextMsgId;
@@ -35,12 +34,12 @@ namespace GameServer
 
         public CoupleRecord CoupleOf(ulong roleId)
         {
-            return m_Couples.Find(c => c.Together && (c.MaleId == roleId || c.FemaleId == roleId));
+            return m_Server.Data.Couples.Find(c => c.Together && (c.MaleId == roleId || c.FemaleId == roleId));
         }
 
         public CoupleRecord FindCouple(ulong id)
         {
-            return m_Couples.Find(c => c.Id == id);
+            return m_Server.Data.Couples.Find(c => c.Id == id);
         }
 
         private void SendTo(ulong roleId, ProtoBody body)
@@ -115,7 +114,7 @@ namespace GameServer
             {
                 bool male = me.Sex == ESex.Male;
                 CoupleRecord couple = new CoupleRecord { Id = ++m_NextId, MaleId = male ? me.RoleId : applicant.RoleId, FemaleId = male ? applicant.RoleId : me.RoleId, BecomeTime = DateTime.Now };
-                m_Couples.Add(couple);
+                m_Server.Data.Couples.Add(couple);
                 me.CoupleId = applicant.CoupleId = couple.Id;
                 AddMessage(couple, applicant, CoupleMsgType.StartLove, req.applyMsg);
                 SendTo(applicant.RoleId, new PlayerUpdateCoupleInfoNtf());

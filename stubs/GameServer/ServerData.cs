@@ -9,6 +9,7 @@ namespace GameServer
         public readonly Dictionary<string, AccountData> Accounts = new Dictionary<string, AccountData>();
         public readonly Dictionary<ulong, RoleData> Roles = new Dictionary<ulong, RoleData>();
         public readonly List<LineData> Lines = new List<LineData>();
+        public readonly List<CoupleRecord> Couples = new List<CoupleRecord>();
         public int ZoneId = 1;
         public int LineCapacity = 200;
         public int RoleNameMaxLength = 16;

@@ -28,6 +28,7 @@ public class CoupleJobTests
         Assert.True(RunUntil(() => CommonUI.Instance.ExpressLoveControl.IsShowing()));
         CommonUI.Instance.ExpressLoveControl.OnAgreeBtnClick();
         Assert.True(RunUntil(() => MyCouple() != null && MyCouple().CoupleId != 0));
+        Assert.NotNull(partner.WaitFor<PlayerApplyForCoupleRsp>());
         return partner;
     }
 
@@ -107,6 +108,56 @@ public class CoupleJobTests
             Assert.Equal(0UL, MyCouple().CoupleId);
             Assert.Equal(CoupleMsgType.BreakUp, (CoupleMsgType)partner.WaitFor<PlayerBreakUpCoupleNtf>().msgItem.MsgType);
             Assert.Equal(0UL, partner.Role.CoupleId);
+        }
+    }
+
+    [Fact]
+    public void DivorceCountsDownAndOnlyItsOriginatorTakesItBack()
+    {
+        using (Partner partner = Couple())
+        {
+            GameServer.CoupleRecord couple = Server.Data.Couples.Find(c => c.Id == s_Me.CoupleId);
+            couple.State = (int)CoupleState.Married;
+            CoupleLogic.Instance.SendGetCoupleInfoReq(s_Me.RoleId, false);
+            Assert.True(RunUntil(() => MyCouple().CoupleState == CoupleState.Married));
+            CoupleLogic.Instance.SendDivorceReq();
+            Assert.True(RunUntil(() => MyCouple().CoupleState == CoupleState.Divorcing));
+            Assert.Equal(GameServer.CoupleModule.DivorceCountDown, partner.WaitFor<PlayerBreakUpMarryNtf>().breakUpMarryCountDown);
+            partner.Send(new PlayerGoBackBreakUpMarryReq());
+            Assert.Equal(ErrorID.Couple_NoCoupleInfo, partner.WaitFor<PlayerGoBackBreakUpMarryRsp>().errorCode);
+            CoupleLogic.Instance.SendCancelDivorceReq();
+            Assert.True(RunUntil(() => MyCouple().CoupleState == CoupleState.Married));
+            Assert.NotNull(partner.WaitFor<PlayerGoBackBreakUpMarryNtf>());
+            Assert.Equal((int)CoupleState.Married, couple.State);
+        }
+    }
+
+    [Fact]
+    public void CoupleStatesDecideWhoMayDoWhat()
+    {
+        using (Partner partner = Couple())
+        using (Partner other = new Partner(partner.Role.Sex))
+        using (Partner rival = new Partner(s_Me.Sex))
+        {
+            other.Send(new PlayerApplyForCoupleReq { targetPlayerId = s_Me.RoleId });
+            Assert.Equal(ErrorID.Couple_TargetNotSingle, other.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
+            partner.Send(new PlayerApplyForCoupleReq { targetPlayerId = other.Role.RoleId });
+            Assert.Equal(ErrorID.Couple_NotSingle, partner.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
+            rival.Send(new PlayerApplyForCoupleReq { targetPlayerId = other.Role.RoleId });
+            Assert.Equal(ErrorID.Success, rival.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
+            rival.Send(new PlayerApplyForCoupleReq { targetPlayerId = other.Role.RoleId });
+            Assert.Equal(ErrorID.Couple_AlreadyApply, rival.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
+            other.Send(new PlayerApplyForCoupleReq { targetPlayerId = partner.Role.RoleId });
+            Assert.Equal(ErrorID.Couple_TargetNotSingle, other.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
+            other.Send(new PlayerSendCoupleMessageInfoReq { message = "hi" });
+            Assert.Equal(ErrorID.Couple_NoCoupleInfo, other.WaitFor<PlayerSendCoupleMessageInfoRsp>().errorCode);
+            other.Send(new PlayerAnswerApplyForCoupleReq { applyPlayerId = partner.Role.RoleId, answerType = EAnswerType.Agree });
+            Assert.Equal(ErrorID.Couple_NoCoupleInfo, other.WaitFor<PlayerAnswerApplyForCoupleRsp>().errorCode);
+            Server.Data.Couples.Find(c => c.Id == s_Me.CoupleId).State = (int)CoupleState.Married;
+            partner.Send(new PlayerBreakUpCoupleReq());
+            Assert.Equal(ErrorID.Couple_AlreadyMarried, partner.WaitFor<PlayerBreakUpCoupleRsp>().errorCode);
+            rival.Send(new PlayerApplyForCoupleReq { targetPlayerId = new Partner(s_Me.Sex).Role.RoleId });
+            Assert.Equal(ErrorID.Couple_SameSex, rival.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
         }
     }
 }
