@@ -160,4 +160,27 @@ public class CoupleJobTests
             Assert.Equal(ErrorID.Couple_SameSex, rival.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
         }
     }
+
+    [Fact]
+    public void CoupleDateInvitedAcceptedThenClothesPicked()
+    {
+        using (Partner partner = Couple())
+        {
+            CoupleDateData date = ActivityLogic.Instance.GetActivityData().CoupleDateData;
+            partner.Send(new PlayerInviteDateReq { loverId = s_Me.RoleId, word = "dinner?" });
+            Assert.Equal(ErrorID.Success, partner.WaitFor<PlayerInviteDateRsp>().code);
+            Assert.True(RunUntil(() => date.Status == EDateStatus.DateStatusBeInvited && date.InviteWord == "dinner?"));
+            UnityEngine.GameObject view = new UnityEngine.GameObject("Date");
+            view.AddComponent<InviteView>().OnAcceptBtn();
+            Assert.True(RunUntil(() => date.Status == EDateStatus.DateStatusAccepted));
+            Assert.NotNull(partner.WaitFor<CoupleDateActivityStatusNtf>(n => n.status == EDateStatus.DateStatusAccepted));
+            SelectClothView clothes = view.AddComponent<SelectClothView>();
+            clothes.GetType().GetField("m_CurSelectClothId", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(clothes, 2);
+            clothes.OnClickSelectClothBtn();
+            Assert.True(RunUntil(() => date.Status == EDateStatus.DateStatusDressUp && date.SelectClothesId == 2));
+            partner.Send(new PlayerAcceptInvitationReq());
+            Assert.Equal(ErrorID.CoupleDateMyStatusError, partner.WaitFor<PlayerAcceptInvitationRsp>().code);
+            UnityEngine.Object.Destroy(view);
+        }
+    }
 }
