@@ -138,6 +138,7 @@ public class CoupleJobTests
         using (Partner partner = Couple())
         using (Partner other = new Partner(partner.Role.Sex))
         using (Partner rival = new Partner(s_Me.Sex))
+        using (Partner single = new Partner(s_Me.Sex))
         {
             other.Send(new PlayerApplyForCoupleReq { targetPlayerId = s_Me.RoleId });
             Assert.Equal(ErrorID.Couple_TargetNotSingle, other.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
@@ -156,7 +157,7 @@ public class CoupleJobTests
             Server.Data.Couples.Find(c => c.Id == s_Me.CoupleId).State = (int)CoupleState.Married;
             partner.Send(new PlayerBreakUpCoupleReq());
             Assert.Equal(ErrorID.Couple_AlreadyMarried, partner.WaitFor<PlayerBreakUpCoupleRsp>().errorCode);
-            rival.Send(new PlayerApplyForCoupleReq { targetPlayerId = new Partner(s_Me.Sex).Role.RoleId });
+            rival.Send(new PlayerApplyForCoupleReq { targetPlayerId = single.Role.RoleId });
             Assert.Equal(ErrorID.Couple_SameSex, rival.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
         }
     }
