@@ -30,6 +30,8 @@ namespace GameServer
             server.Register<PlayerBreakUpCoupleReq>(OnBreakUp);
             server.Register<PlayerBreakUpMarryReq>(OnDivorce);
             server.Register<PlayerGoBackBreakUpMarryReq>(OnCancelDivorce);
+            server.Register<PlayerApplyForMarryReq>(OnApplyMarry);
+            server.Register<PlayerAnswerApplyForMarryReq>(OnAnswerMarry);
         }
 
         public CoupleRecord CoupleOf(ulong roleId)
@@ -260,6 +262,45 @@ namespace GameServer
             couple.DivorceCountDown = 0;
             session.Send(new PlayerGoBackBreakUpMarryRsp { errorCode = ErrorID.Success });
             SendTo(couple.LoverOf(session.Role.RoleId), new PlayerGoBackBreakUpMarryNtf());
+        }
+    
+        private void OnApplyMarry(ClientSession session, PlayerApplyForMarryReq req)
+        {
+            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            ErrorID error = ErrorID.Success;
+            if (couple == null)
+                error = ErrorID.Couple_NoCoupleInfo;
+            else if (couple.State != 1)
+                error = ErrorID.Couple_AlreadyMarried;
+            else if (!Role(couple.LoverOf(session.Role.RoleId)).Online)
+                error = ErrorID.Couple_PlayerOffline;
+            else if (string.IsNullOrEmpty(req.oath) || req.oath.Length > 60)
+                error = ErrorID.Couple_OathInvalid;
+            session.Send(new PlayerApplyForMarryRsp { rsp = new PlayerApplyForCoupleRsp { errorCode = error } });
+            if (error == ErrorID.Success)
+            {
+                m_Applies.Add(new KeyValuePair<ulong, ulong>(session.Role.RoleId, couple.LoverOf(session.Role.RoleId)));
+                SendTo(couple.LoverOf(session.Role.RoleId), new PlayerApplyForMarryNtf { ntf = new PlayerApplyForCoupleNtf { applyPlayerId = session.Role.RoleId, applyPlayerName = session.Role.Name, oath = req.oath } });
+            }
+        }
+
+        private void OnAnswerMarry(ClientSession session, PlayerAnswerApplyForMarryReq req)
+        {
+            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            ulong applicant = req.req != null ? req.req.applyPlayerId : 0;
+            ErrorID error = ErrorID.Success;
+            if (couple == null || couple.LoverOf(session.Role.RoleId) != applicant || !m_Applies.Remove(new KeyValuePair<ulong, ulong>(applicant, session.Role.RoleId)))
+                error = ErrorID.Couple_NoCoupleInfo;
+            else if (req.req.answerType != EAnswerType.Agree)
+                SendTo(applicant, new PlayerApplyForMarryRsp { rsp = new PlayerApplyForCoupleRsp { errorCode = ErrorID.Couple_RefuseMarry } });
+            else
+            {
+                couple.State = 2;
+                couple.WeddingDate = DateTime.Now;
+                SendTo(couple.MaleId, new PlayerMarriedToCoupleNtf());
+                SendTo(couple.FemaleId, new PlayerMarriedToCoupleNtf());
+            }
+            session.Send(new PlayerAnswerApplyForMarryRsp { errorCode = error });
         }
     }
 }

@@ -184,4 +184,27 @@ public class CoupleJobTests
             UnityEngine.Object.Destroy(view);
         }
     }
+
+    [Fact]
+    public void ApplyToMarryWithAnOathAndTheLoverAgrees()
+    {
+        using (Partner partner = Couple())
+        {
+            WeddingRoomControl room = UnityEngine.UnityHost.NewPlaceholder("Room").GetComponent<WeddingRoomControl>();
+            UnityEngine.UI.InputField oath = Field<UnityEngine.UI.InputField>(room, "m_InputOath");
+            UnityEngine.UnityHost.SetInputText(oath, "always");
+            room.OnSendOath();
+            PlayerApplyForMarryNtf ntf = partner.WaitFor<PlayerApplyForMarryNtf>();
+            Assert.Equal("always", ntf.ntf.oath);
+            Assert.Equal(s_Me.RoleId, ntf.ntf.applyPlayerId);
+            partner.Send(new PlayerAnswerApplyForMarryReq { req = new PlayerAnswerApplyForCoupleReq { applyPlayerId = s_Me.RoleId, answerType = EAnswerType.Agree } });
+            Assert.Equal(ErrorID.Success, partner.WaitFor<PlayerAnswerApplyForMarryRsp>().errorCode);
+            Assert.True(RunUntil(() => MyCouple().CoupleState == CoupleState.Married));
+            partner.Send(new PlayerAnswerApplyForMarryReq { req = new PlayerAnswerApplyForCoupleReq { applyPlayerId = s_Me.RoleId } });
+            Assert.Equal(ErrorID.Couple_NoCoupleInfo, partner.WaitFor<PlayerAnswerApplyForMarryRsp>().errorCode);
+            partner.Send(new PlayerApplyForMarryReq { oath = "again" });
+            Assert.Equal(ErrorID.Couple_AlreadyMarried, partner.WaitFor<PlayerApplyForMarryRsp>().rsp.errorCode);
+            UnityEngine.Object.Destroy(room.gameObject);
+        }
+    }
 }
