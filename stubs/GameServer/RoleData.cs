@@ -22,6 +22,7 @@ namespace GameServer
         public int LineId;
         public uint DanceGroupId;
         public bool Online;
+        public ulong CoupleId;
         public readonly Dictionary<byte, byte> Settings = new Dictionary<byte, byte>();
         public readonly List<string> Items = new List<string>();
         public readonly List<ulong> Friends = new List<ulong>();
@@ -45,6 +46,7 @@ namespace GameServer
             attrs["CreateTimeStamp"] = CreateTime.Ticks;
             attrs["LineId"] = LineId;
             attrs["DanceGroupId"] = DanceGroupId;
+            attrs["CoupleId"] = CoupleId;
             attrs["LineName"] = line != null ? line.Name : string.Empty;
             return attrs;
         }

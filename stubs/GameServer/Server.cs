@@ -35,6 +35,8 @@ namespace GameServer
             new WorldModule(this);
             new ActivityModule(this);
             new DanceGroupModule(this);
+            new CoupleModule(this);
+            new CoupleDateModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody
