@@ -21,6 +21,7 @@ namespace GameServer
         public DateTime CreateTime;
         public int LineId;
         public bool Online;
+        public uint DanceGroupId;
         public readonly Dictionary<byte, byte> Settings = new Dictionary<byte, byte>();
         public readonly List<string> Items = new List<string>();
         public readonly List<ulong> Friends = new List<ulong>();

@@ -33,6 +33,8 @@ namespace GameServer
             new LoginModule(this);
             new RoleModule(this);
             new WorldModule(this);
+            new ChatModule(this);
+            new FriendModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

@@ -45,6 +45,10 @@ public class CustomComboBox : MonoBehaviour
         {
             m_CurIdx = value;
             m_CurText.text = value >= 0 && value < m_Data.Count ? m_Data[value] : string.Empty;
+            if (OnClickChannelAction != null)
+            {
+                OnClickChannelAction(value);
+            }
         }
     }
 
@@ -71,9 +75,5 @@ public class CustomComboBox : MonoBehaviour
     {
         CurIdx = index;
         IsUnfloded = false;
-        if (OnClickChannelAction != null)
-        {
-            OnClickChannelAction(index);
-        }
     }
 }
