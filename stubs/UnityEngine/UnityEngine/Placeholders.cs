@@ -10,7 +10,8 @@ namespace UnityEngine
     internal static class Placeholders
     {
         private const int MaxDepth = 6;
-        private const int ListCount = 3;
+        private const int ListCount = 4;
+        private const int AssetCount = 12;
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
@@ -133,7 +134,7 @@ namespace UnityEngine
             {
                 Type et = ft.GetElementType();
                 bool objects = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et);
-                Array a = Array.CreateInstance(et, objects ? ListCount : 0);
+                Array a = Array.CreateInstance(et, objects ? ListCount : typeof(Object).IsAssignableFrom(et) ? AssetCount : 0);
                 for (int i = 0; i < a.Length; i++)
                 {
                     a.SetValue(Make(et, name + i, owner, path), i);
@@ -202,7 +203,7 @@ namespace UnityEngine
 
         private static Type Guess(string name)
         {
-            if (name.Contains("anim"))
+            if (name.Contains("anim") || name.Contains(".ani"))
             {
                 return typeof(AnimationClip);
             }

@@ -90,6 +90,7 @@ namespace UnityEngine
             Vector3 pos = position;
             Quaternion rot = rotation;
             Vector3 scale = lossyScale;
+            gameObject.m_DontDestroyOnLoad |= p == null && root.gameObject.m_DontDestroyOnLoad;
             m_Parent?.m_Children.Remove(this);
             m_Parent = p;
             p?.m_Children.Add(this);
