@@ -110,9 +110,9 @@ namespace UnityEngine
                 return null;
             }
             List<Component> list = Collect(type, true, includeInactive, false);
-            if (list.Count == 0 && m_IsPlaceholder)
+            if (list.Count == 0 && m_IsPlaceholder && !m_Destroyed)
             {
-                return GetComponent(type);
+                return GetComponentNoGrow(type) ?? Placeholders.Grow(Placeholders.NewChild(m_Transform, type.Name), type);
             }
             return list.Count > 0 ? list[0] : null;
         }
@@ -126,9 +126,9 @@ namespace UnityEngine
         private Component GetComponentInParent(Type type)
         {
             List<Component> list = Collect(type, false, false, true);
-            if (list.Count == 0 && m_IsPlaceholder)
+            if (list.Count == 0 && m_IsPlaceholder && !m_Destroyed)
             {
-                return GetComponent(type);
+                return GetComponentNoGrow(type) ?? Placeholders.Grow(Placeholders.NewChild(m_Transform, type.Name), type);
             }
             return list.Count > 0 ? list[0] : null;
         }
