@@ -28,6 +28,7 @@ public class ChatJobTests
         using (OtherPlayer other = new OtherPlayer())
         {
             HalfChatControl half = OpenHalfChat();
+            Field<CustomComboBox>(half, "m_ComboBox").OnClickSelectBtn(2);
             Say(half, "hello all");
             PlayerChatNtf ntf = other.WaitFor<PlayerChatNtf>();
             Assert.Equal("hello all", ntf.req.message);
@@ -35,5 +36,95 @@ public class ChatJobTests
             other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "hi back" });
             Assert.True(RunUntil(() => Shows("hi back")));
         }
+    }
+
+    [Fact]
+    public void EmptyOrTooLongIsRefusedByTheWindow()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            HalfChatControl half = OpenHalfChat();
+            Say(half, string.Empty);
+            Assert.True(RunUntil(() => Shows("Please input chat contents")));
+            Say(half, new string('a', 101));
+            Assert.True(RunUntil(() => Shows("Chat content too long")));
+            RunFrames(20);
+            Assert.Null(other.Take<PlayerChatNtf>());
+        }
+    }
+
+    [Fact]
+    public void DanceGroupChannelNeedsAGroupAndReachesOnlyItsMembers()
+    {
+        EnterWorld();
+        using (OtherPlayer member = new OtherPlayer())
+        using (OtherPlayer outsider = new OtherPlayer())
+        {
+            HalfChatControl half = OpenHalfChat();
+            Field<CustomComboBox>(half, "m_ComboBox").OnClickSelectBtn(1);
+            Say(half, "group hello");
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Chat_NoDanceGroup"))));
+            GameServer.RoleData me = Server.Data.Roles[GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId];
+            me.DanceGroupId = member.Role.DanceGroupId = 7;
+            GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId = 7;
+            Say(half, "group hello");
+            PlayerChatNtf ntf = member.WaitFor<PlayerChatNtf>();
+            Assert.Equal(EChatChannel.DanceGroup, ntf.req.channel);
+            Assert.Equal("group hello", ntf.req.message);
+            Assert.Null(outsider.Take<PlayerChatNtf>());
+        }
+    }
+
+    [Fact]
+    public void PrivateChatGoesToTheTargetAndShowsInTheFriendWindow()
+    {
+        EnterWorld();
+        ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Send(new PlayerChatReq { channel = EChatChannel.Private, targetID = myId, message = "psst" });
+            Assert.True(RunUntil(() => FriendLogic.Instance.GetUnReadNum(ERelationType.Stranger) == 1));
+            CommonUI.Instance.MenuBar.OnFriendBtnClick();
+            Assert.True(RunUntil(() => Window<FriendControl>() != null));
+            FriendControl friends = Window<FriendControl>();
+            friends.RefreshUI(new FriendInfo { id = other.Role.RoleId, name = other.Role.Name });
+            PrivateChatControl chat = Window<PrivateChatControl>();
+            Assert.NotNull(chat);
+            UnityHost.SetInputText(Field<InputField>(chat, "m_SendText"), "hello you");
+            chat.OnSend();
+            PlayerChatNtf ntf = other.WaitFor<PlayerChatNtf>(n => n.info.id == myId);
+            Assert.Equal(EChatChannel.Private, ntf.req.channel);
+            Assert.Equal("hello you", ntf.req.message);
+            Assert.True(RunUntil(() => Shows("hello you")));
+        }
+    }
+
+    [Fact]
+    public void BlackListedSenderIsFilteredButLoudSpeakersPass()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            ClientNet.SendMessage(new AddBlackReq { targetPlayerId = other.Role.RoleId });
+            Assert.True(RunUntil(() => FriendLogic.Instance.GetRelationById(other.Role.RoleId) == ERelationType.Black));
+            int city = ChatLogic.Instance.GetChatTagData(EChatTag.City).Count;
+            other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "spam" });
+            other.Send(new PlayerChatReq { channel = EChatChannel.SmallLoudSpeaker, message = "loud" });
+            Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.loudSpeaker).Exists(c => c.Message == "loud")));
+            Assert.Equal(city, ChatLogic.Instance.GetChatTagData(EChatTag.City).Count);
+        }
+    }
+
+    [Fact]
+    public void SystemMessageReachesTheAnnounceTips()
+    {
+        EnterWorld();
+        foreach (GameServer.ClientSession session in Server.Sessions())
+        {
+            session.Send(new SystemChatNtf { channel = (int)EChatChannel.System_News, message = "server restarts soon" });
+        }
+        Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.System).Exists(c => c.Message == "server restarts soon")));
+        Assert.True(RunUntil(() => Shows("server restarts soon")));
     }
 }
