@@ -26,6 +26,7 @@ namespace GameServer
             server.Register<ChangeRemarkNameReq>(OnChangeRemark);
             server.Register<AddBlackReq>(OnAddBlack);
             server.Register<RemoveBlackReq>(OnRemoveBlack);
+            server.Register<GetPlayerOpPanelAttrReq>(OnOpPanelAttr);
         }
 
         public FriendInfo Info(RoleData viewer, RoleData role)
@@ -195,6 +196,21 @@ namespace GameServer
         {
             bool removed = session.Role.BlackList.Remove(req.targetPlayerId);
             session.Send(new RemoveBlackRsp { playerId = req.targetPlayerId, error = removed ? ErrorID.Success : ErrorID.Social_BlackNotFound });
+        }
+
+        private void OnOpPanelAttr(ClientSession session, GetPlayerOpPanelAttrReq req)
+        {
+            RoleData role;
+            GetPlayerOpPanelAttrRsp rsp = new GetPlayerOpPanelAttrRsp { errorCode = ErrorID.Success, guildName = string.Empty };
+            if (m_Server.Data.Roles.TryGetValue(req.playerId, out role))
+            {
+                rsp.info = ChatModule.BaseInfo(role);
+            }
+            else
+            {
+                rsp.errorCode = ErrorID.Error_Cannot_Find_Role;
+            }
+            session.Send(rsp);
         }
 
         public bool SendTo(ulong roleId, ProtoBody body)

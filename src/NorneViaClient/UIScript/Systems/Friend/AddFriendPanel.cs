@@ -170,7 +170,7 @@ public class AddFriendPanel : MonoBehaviour
         int start = pageIdx * m_SearchFriendPerPageNum;
         int end = Mathf.Min(pageIdx * m_SearchFriendPerPageNum + m_SearchFriendPerPageNum,
             FriendLogic.Instance.SearchFriends.Count);
-        return FriendLogic.Instance.SearchFriends.GetRange(start, end);
+        return FriendLogic.Instance.SearchFriends.GetRange(start, end - start);
     }
 
 

@@ -1,0 +1,156 @@
+using System.Collections.Generic;
+using Protocols;
+using Protocols.Error;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static GameHarness;
+
+[Collection("Game")]
+public class FriendJobTests
+{
+    private static AddFriendPanel OpenAddFriend(int tab)
+    {
+        CommonUI.Instance.MenuBar.OnFriendBtnClick();
+        Assert.True(RunUntil(() => Window<FriendControl>() != null));
+        Window<FriendControl>().OnClickAddFriend();
+        AddFriendPanel panel = Window<AddFriendPanel>();
+        Toggle toggle = Field<List<Toggle>>(panel, "m_Toggles")[tab];
+        toggle.isOn = true;
+        panel.OnClickTab(toggle);
+        return panel;
+    }
+
+    private static void MakeFriends(OtherPlayer other)
+    {
+        ClientNet.SendMessage(new ApplyAddFriendReq { targetPlayerId = other.Role.RoleId, call = 1 });
+        BeApplyAddFriendNtf ntf = other.WaitFor<BeApplyAddFriendNtf>();
+        other.Send(new AnswerApplyFriendReq { applyPlayerId = ntf.applyInfo.id, agree = true });
+        Assert.True(RunUntil(() => FriendLogic.Instance.GetRelationById(other.Role.RoleId) == ERelationType.Friend));
+    }
+
+    [Fact]
+    public void SearchThenApplyThroughTheOperatePanelAndTheOtherAgrees()
+    {
+        EnterWorld();
+        ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            AddFriendPanel panel = OpenAddFriend(1);
+            UnityHost.SetInputText(Field<InputField>(panel, "m_SearchInputField"), other.Role.Name);
+            panel.OnClickSearch();
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<AddFriendItem>().Exists(i => i.FriendInfo.id == other.Role.RoleId)));
+            Assert.True(Shows(other.Role.Name));
+            UnityHost.ActiveComponents<AddFriendItem>().Find(i => i.FriendInfo.id == other.Role.RoleId).OnClickExpend();
+            Assert.True(RunUntil(() => Window<OperatePanel>() != null));
+            Assert.True(Shows("Lv.1"));
+            Window<OperatePanel>().OnClickAddFriend();
+            ApplyFriendTipsBox apply = Window<ApplyFriendTipsBox>();
+            Assert.NotNull(apply);
+            apply.OnClickOk();
+            BeApplyAddFriendNtf ntf = other.WaitFor<BeApplyAddFriendNtf>();
+            Assert.Equal(myId, ntf.applyInfo.id);
+            other.Send(new AnswerApplyFriendReq { applyPlayerId = myId, agree = true });
+            Assert.True(RunUntil(() => FriendLogic.Instance.GetRelationById(other.Role.RoleId) == ERelationType.Friend));
+            Assert.Contains(myId, other.Role.Friends);
+            other.WaitFor<AddFriendNtf>();
+        }
+    }
+
+    [Fact]
+    public void RecommendListsOnlineStrangers()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            OpenAddFriend(0);
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<AddFriendItem>().Exists(i => i.FriendInfo.id == other.Role.RoleId)));
+            Assert.DoesNotContain(FriendLogic.Instance.RecommendFriends, f => f.id == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId);
+        }
+    }
+
+    [Fact]
+    public void AnApplicationIsRefusedThenAgreedInTheBox()
+    {
+        EnterWorld();
+        ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Send(new ApplyAddFriendReq { targetPlayerId = myId, call = 3 });
+            Assert.True(RunUntil(() => Window<BeApplyFriendTipsBox>() != null));
+            Window<BeApplyFriendTipsBox>().OnClickCancel();
+            Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.Name, other.WaitFor<RefuseApplyFriendNtf>().targetName);
+            other.Send(new ApplyAddFriendReq { targetPlayerId = myId, call = 3 });
+            Assert.True(RunUntil(() => Window<BeApplyFriendTipsBox>() != null));
+            Window<BeApplyFriendTipsBox>().OnClickOk();
+            Assert.Equal(myId, other.WaitFor<AddFriendNtf>().info.id);
+            Assert.True(RunUntil(() => FriendLogic.Instance.GetRelationById(other.Role.RoleId) == ERelationType.Friend));
+        }
+    }
+
+    [Fact]
+    public void RefusalShowsItsBubble()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            ClientNet.SendMessage(new ApplyAddFriendReq { targetPlayerId = other.Role.RoleId, call = 1 });
+            other.WaitFor<BeApplyAddFriendNtf>();
+            other.Send(new AnswerApplyFriendReq { applyPlayerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, agree = false });
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Friend_RefuseApplyFriend", other.Role.Name))));
+            Assert.Equal(ERelationType.Stranger, FriendLogic.Instance.GetRelationById(other.Role.RoleId));
+        }
+    }
+
+    [Fact]
+    public void RemarkNameThroughTheOperatePanelShowsInTheList()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            MakeFriends(other);
+            CommonUI.Instance.MenuBar.OnFriendBtnClick();
+            Assert.True(RunUntil(() => Window<FriendControl>() != null));
+            CommonUI.Instance.OperatePanel.InitView(EOperateFromType.Friend, new List<EOperateBtnId> { EOperateBtnId.ChangeRemarkName }, other.Role.RoleId);
+            Assert.True(RunUntil(() => Window<OperatePanel>() != null));
+            Window<OperatePanel>().OnClickChangeRemarkName();
+            ChangeRemarkName remark = Window<ChangeRemarkName>();
+            Assert.NotNull(remark);
+            remark.OnOk();
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Friend_RemarkNameNull"))));
+            remark.ShowUI(null, null, true);
+            UnityHost.SetInputText(Field<InputField>(remark, "m_Text"), new string('r', 13));
+            remark.OnOk();
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Social_RemarkTooLong"))));
+            remark.ShowUI(null, null, true);
+            UnityHost.SetInputText(Field<InputField>(remark, "m_Text"), "Bestie");
+            remark.OnOk();
+            Assert.True(RunUntil(() => FriendLogic.Instance.WrapFriends[other.Role.RoleId].friendInfo.remarksName == "Bestie"));
+            Assert.True(RunUntil(() => Shows("Bestie")));
+        }
+    }
+
+    [Fact]
+    public void UnreadCountsFollowPrivateMessagesAndBlackListBlocksApplications()
+    {
+        EnterWorld();
+        ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            MakeFriends(other);
+            other.Send(new PlayerChatReq { channel = EChatChannel.Private, targetID = myId, message = "hey" });
+            Assert.True(RunUntil(() => FriendLogic.Instance.GetUnReadNum(ERelationType.Friend) == 1));
+            CommonUI.Instance.OperatePanel.InitView(EOperateFromType.Friend, null, other.Role.RoleId);
+            Assert.True(RunUntil(() => Window<OperatePanel>() != null));
+            Window<OperatePanel>().OnClickAddBlack();
+            Assert.True(RunUntil(() => FriendLogic.Instance.GetRelationById(other.Role.RoleId) == ERelationType.Black));
+            Assert.DoesNotContain(myId, other.Role.Friends);
+            other.Send(new ApplyAddFriendReq { targetPlayerId = myId, call = 1 });
+            Assert.Equal(ErrorID.Social_IsBlack, other.WaitFor<ApplyAddFriendFailRsp>().error);
+            int chats = FriendLogic.Instance.WrapBlacks[other.Role.RoleId].privateChats.Count;
+            other.Send(new PlayerChatReq { channel = EChatChannel.Private, targetID = myId, message = "hello?" });
+            RunFrames(20);
+            Assert.Equal(chats, FriendLogic.Instance.WrapBlacks[other.Role.RoleId].privateChats.Count);
+        }
+    }
+}
