@@ -20,8 +20,8 @@ namespace GameServer
         public long Exp;
         public DateTime CreateTime;
         public int LineId;
-        public bool Online;
         public uint DanceGroupId;
+        public bool Online;
         public readonly Dictionary<byte, byte> Settings = new Dictionary<byte, byte>();
         public readonly List<string> Items = new List<string>();
         public readonly List<ulong> Friends = new List<ulong>();
@@ -44,6 +44,7 @@ namespace GameServer
             attrs["SkinColour"] = (int)SkinColour;
             attrs["CreateTimeStamp"] = CreateTime.Ticks;
             attrs["LineId"] = LineId;
+            attrs["DanceGroupId"] = DanceGroupId;
             attrs["LineName"] = line != null ? line.Name : string.Empty;
             return attrs;
         }

@@ -35,6 +35,7 @@ namespace GameServer
             new WorldModule(this);
             new ChatModule(this);
             new FriendModule(this);
+            new PersonalBoardModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

@@ -127,7 +127,7 @@ namespace UnityEngine
             }
             if (typeof(Component).IsAssignableFrom(ft))
             {
-                GameObject child = NewChild(owner.transform, name);
+                GameObject child = typeof(Text).IsAssignableFrom(ft) ? NewChild(NewChild(owner.transform, name + "Holder").transform, name) : NewChild(owner.transform, name);
                 return typeof(Transform).IsAssignableFrom(ft) ? child.transform : Grow(child, ft, path);
             }
             if (ft.IsArray)
