@@ -128,7 +128,7 @@ namespace UnityEngine
             List<Component> list = Collect(type, false, false, true);
             if (list.Count == 0 && m_IsPlaceholder && !m_Destroyed)
             {
-                return GetComponentNoGrow(type) ?? Placeholders.Grow(Placeholders.NewChild(m_Transform, type.Name), type);
+                return GetComponent(type);
             }
             return list.Count > 0 ? list[0] : null;
         }
