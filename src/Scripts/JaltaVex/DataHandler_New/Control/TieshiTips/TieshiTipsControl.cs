@@ -17,7 +17,7 @@ public class TieshiTipsControl : MonoBehaviour
     [SerializeField]
     private float m_Duration;        //动画移动持续时间
     [SerializeField]
-    private int m_InitItemCount;     //初始元素个数
+    private int m_InitItemCount = 3;     //初始元素个数
     [SerializeField]
     private float m_Interval;        //间隔时间（每条提示文字出现的间隔时间）
     [SerializeField]

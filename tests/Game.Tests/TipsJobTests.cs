@@ -1,0 +1,67 @@
+using System;
+using Protocols;
+using UnityEngine;
+using Xunit;
+using static GameHarness;
+
+[Collection("Game")]
+public class TipsJobTests
+{
+    private static void ServerText(ETipType type, string message)
+    {
+        foreach (GameServer.ClientSession session in Server.Sessions())
+        {
+            session.Send(new ServerTextNtf { tipType = type, announceType = (int)EAnnounceType.Normal, message = message });
+        }
+    }
+
+    [Fact]
+    public void ServerTextReachesTheAnnounceBubbleAndSideTips()
+    {
+        EnterWorld();
+        ServerText(ETipType.Announce, "event starts at eight");
+        Assert.True(RunUntil(() => Shows("event starts at eight")));
+        ServerText(ETipType.Bubble, "a bubble tip");
+        Assert.True(RunUntil(() => Shows("a bubble tip")));
+        ServerText(ETipType.Tieshi, "a side tip");
+        Assert.True(RunUntil(() => Shows("a side tip")));
+    }
+
+    [Fact]
+    public void SideTipWithAModelGoesToTheMessageBox()
+    {
+        EnterWorld();
+        bool checkedIt = false;
+        MsgBoxItemModel model = new MsgBoxItemModel { IconType = EMsgBoxItemIconType.Default, MsgText = "you got a gift", ReceivedTime = new DateTime(2026, 12, 10, 20, 0, 0), OnCheckAction = () => checkedIt = true };
+        CommonUI.Instance.TieshiTips.Push("gift!", model);
+        Assert.Contains(model, CommonUI.Instance.MsgBox.GetMsgList());
+        CommonUI.Instance.MsgBox.ShowUI(null, null, true);
+        Assert.True(RunUntil(() => Shows("you got a gift")));
+        Assert.True(Shows("2026-12-10 20:00:00"));
+        Assert.False(checkedIt);
+    }
+
+    [Fact]
+    public void TipsBoxYesRunsItsCallbackAndOkCloses()
+    {
+        EnterWorld();
+        bool yes = false;
+        CommonUI.Instance.TipsBox.ShowYesNoTipsBox(new TipsBoxContent("really?"), () => yes = true);
+        Assert.True(RunUntil(() => Shows("really?")));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(yes);
+        bool ok = false;
+        CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent("done"), () => ok = true);
+        Assert.True(RunUntil(() => Shows("done")));
+        CommonUI.Instance.TipsBox.OnClickOK();
+        Assert.True(ok);
+    }
+
+    [Fact]
+    public void UrgedTipsShowTheirText()
+    {
+        EnterWorld();
+        CommonUI.Instance.UrgedTipsBox.Push(EAnnounceType.WaitRoomHasten, "hurry up");
+        Assert.True(RunUntil(() => Shows("hurry up")));
+    }
+}
