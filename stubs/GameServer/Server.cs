@@ -36,6 +36,7 @@ namespace GameServer
             new ChatModule(this);
             new FriendModule(this);
             new PersonalBoardModule(this);
+            new SignInModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody
