@@ -127,4 +127,29 @@ public class ChatJobTests
         Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.System).Exists(c => c.Message == "server restarts soon")));
         Assert.True(RunUntil(() => Shows("server restarts soon")));
     }
+
+    [Fact]
+    public void EmotionsAndPhrasesGoIntoTheInput()
+    {
+        EnterWorld();
+        HalfChatControl half = OpenHalfChat();
+        InputField input = Field<InputField>(half, "m_SendText");
+        UnityHost.SetInputText(input, string.Empty);
+        half.OnShowPopupPanel();
+        EmotionPopupControl popup = CommonUI.Instance.EmotionPopupControl;
+        Assert.True(RunUntil(() => popup.gameObject.activeInHierarchy));
+        RunFrames(2);
+        System.Collections.Generic.List<Toggle> tabs = Field<System.Collections.Generic.List<Toggle>>(popup, "m_TabToggles");
+        foreach (Toggle tab in new[] { tabs[2], tabs[1], tabs[0] })
+        {
+            tab.isOn = true;
+            popup.OnClickPopupTab(tab);
+            RunFrames(3);
+        }
+        EmotionControl emotion = System.Array.Find(popup.GetComponentsInChildren<EmotionControl>(true), e => Field<StaticData.ChatEmotionStaticData>(e, "m_EmotionSD") != null);
+        NormalChatControl phrase = System.Array.Find(popup.GetComponentsInChildren<NormalChatControl>(true), e => Field<StaticData.NormalChatStaticData>(e, "m_NormalChatSD") != null);
+        emotion.OnClickEmotion();
+        phrase.OnClickNormalChat();
+        Assert.Equal(Field<StaticData.ChatEmotionStaticData>(emotion, "m_EmotionSD").Text + Field<StaticData.NormalChatStaticData>(phrase, "m_NormalChatSD").Text, input.text);
+    }
 }
