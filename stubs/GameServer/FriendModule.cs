@@ -27,6 +27,7 @@ namespace GameServer
             server.Register<AddBlackReq>(OnAddBlack);
             server.Register<RemoveBlackReq>(OnRemoveBlack);
             server.Register<GetPlayerOpPanelAttrReq>(OnOpPanelAttr);
+            server.Register<NearbyRoleInfoReq>(OnNearby);
         }
 
         public FriendInfo Info(RoleData viewer, RoleData role)
@@ -209,6 +210,19 @@ namespace GameServer
             else
             {
                 rsp.errorCode = ErrorID.Error_Cannot_Find_Role;
+            }
+            session.Send(rsp);
+        }
+
+        private void OnNearby(ClientSession session, NearbyRoleInfoReq req)
+        {
+            NearbyRoleInfoRsp rsp = new NearbyRoleInfoRsp { listRole = new List<NearbyRoleInfo>() };
+            foreach (RoleData role in m_Server.Data.Roles.Values)
+            {
+                if (role != session.Role && req.listUser.Contains(role.Account))
+                {
+                    rsp.listRole.Add(new NearbyRoleInfo { userid = role.Account, roleid = role.RoleId, name = role.Name, level = role.Level, sex = (int)role.Sex, headicon = role.HeadIcon });
+                }
             }
             session.Send(rsp);
         }

@@ -153,4 +153,23 @@ public class FriendJobTests
             Assert.Equal(chats, FriendLogic.Instance.WrapBlacks[other.Role.RoleId].privateChats.Count);
         }
     }
+
+    [Fact]
+    public void NearbyPlayersFromThePlatformAreNamedByTheServer()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            CommonUI.Instance.MenuBar.OnFriendBtnClick();
+            Assert.True(RunUntil(() => Window<FriendControl>() != null));
+            Window<FriendControl>().OnClickNearPlayer();
+            Assert.NotNull(Window<NearPlayerPanel>());
+            ThirdCallBackManager platform = UnityHost.ActiveComponents<ThirdCallBackManager>()[0];
+            string json = "{\"result\":\"0\",\"data\":[{\"userId\":\"" + other.Role.Account + "\",\"distance\":\"12.5\"},{\"userId\":\"nobody\",\"distance\":\"3\"}]}";
+            platform.GetType().GetMethod("OnGetNearByPlayers", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(platform, new object[] { json });
+            Assert.True(RunUntil(() => FriendLogic.Instance.GetNearPlyers(ENearPlayerType.All).Exists(p => p.userInfo.roleid == other.Role.RoleId)));
+            Assert.Single(FriendLogic.Instance.GetNearPlyers(ENearPlayerType.All));
+            Assert.True(RunUntil(() => Shows(other.Role.Name)));
+        }
+    }
 }
