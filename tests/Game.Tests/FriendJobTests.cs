@@ -172,4 +172,24 @@ public class FriendJobTests
             Assert.True(RunUntil(() => Shows(other.Role.Name)));
         }
     }
+
+    [Fact]
+    public void OperatePanelOpensTheBoardAndThePrivateChat()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
+            CommonUI.Instance.OperatePanel.InitView(EOperateFromType.None, null, other.Role.RoleId);
+            Assert.True(RunUntil(() => Window<OperatePanel>() != null));
+            Window<OperatePanel>().OnClickPlayerInfo();
+            Assert.True(RunUntil(() => Window<PersonalInfoView>() != null && Window<PersonalInfoView>().AttrData != null && Window<PersonalInfoView>().AttrData.RoleId == other.Role.RoleId));
+            CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
+            CommonUI.Instance.OperatePanel.InitView(EOperateFromType.None, null, other.Role.RoleId);
+            Assert.True(RunUntil(() => Window<OperatePanel>() != null));
+            Window<OperatePanel>().OnClickPrivateChat();
+            Assert.True(RunUntil(() => Window<FriendControl>() != null && Window<FriendControl>().CurId == other.Role.RoleId));
+            Assert.NotNull(Window<PrivateChatControl>());
+        }
+    }
 }
