@@ -37,6 +37,10 @@ namespace GameServer
             new DanceGroupModule(this);
             new CoupleModule(this);
             new CoupleDateModule(this);
+            new ChatModule(this);
+            new FriendModule(this);
+            new PersonalBoardModule(this);
+            new SignInModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

@@ -10,7 +10,7 @@ namespace UnityEngine
     internal static class Placeholders
     {
         private const int MaxDepth = 6;
-        private const int ListCount = 3;
+        private const int ListCount = 4;
         private const int AssetListCount = 16;
         private const int Budget = 2000;
         private static int s_Nesting;
@@ -159,7 +159,7 @@ namespace UnityEngine
             }
             if (typeof(Component).IsAssignableFrom(ft))
             {
-                GameObject child = NewChild(owner.transform, name);
+                GameObject child = typeof(Text).IsAssignableFrom(ft) ? NewChild(NewChild(owner.transform, name + "Holder").transform, name) : NewChild(owner.transform, name);
                 return typeof(Transform).IsAssignableFrom(ft) ? child.transform : Grow(child, ft, path);
             }
             if (ft.IsArray)

@@ -1,0 +1,155 @@
+using Protocols;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static GameHarness;
+
+[Collection("Game")]
+public class ChatJobTests
+{
+    private static HalfChatControl OpenHalfChat()
+    {
+        CommonUI.Instance.MiniChatControl.OnShowHalfChat(null);
+        HalfChatControl half = CommonUI.Instance.HalfChatControl;
+        Assert.True(RunUntil(() => half.gameObject.activeInHierarchy));
+        return half;
+    }
+
+    private static void Say(HalfChatControl half, string text)
+    {
+        UnityHost.SetInputText(Field<InputField>(half, "m_SendText"), text);
+        half.OnSend();
+    }
+
+    [Fact]
+    public void CityChatGoesBothWays()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            HalfChatControl half = OpenHalfChat();
+            Field<CustomComboBox>(half, "m_ComboBox").OnClickSelectBtn(2);
+            Say(half, "hello all");
+            PlayerChatNtf ntf = other.WaitFor<PlayerChatNtf>();
+            Assert.Equal("hello all", ntf.req.message);
+            Assert.Equal(EChatChannel.City, ntf.req.channel);
+            other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "hi back" });
+            Assert.True(RunUntil(() => Shows("hi back")));
+        }
+    }
+
+    [Fact]
+    public void EmptyOrTooLongIsRefusedByTheWindow()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            HalfChatControl half = OpenHalfChat();
+            Say(half, string.Empty);
+            Assert.True(RunUntil(() => Shows("Please input chat contents")));
+            Say(half, new string('a', 101));
+            Assert.True(RunUntil(() => Shows("Chat content too long")));
+            RunFrames(20);
+            Assert.Null(other.Take<PlayerChatNtf>());
+        }
+    }
+
+    [Fact]
+    public void DanceGroupChannelNeedsAGroupAndReachesOnlyItsMembers()
+    {
+        EnterWorld();
+        using (OtherPlayer member = new OtherPlayer())
+        using (OtherPlayer outsider = new OtherPlayer())
+        {
+            HalfChatControl half = OpenHalfChat();
+            Field<CustomComboBox>(half, "m_ComboBox").OnClickSelectBtn(1);
+            Say(half, "group hello");
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Chat_NoDanceGroup"))));
+            GameServer.RoleData me = Server.Data.Roles[GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId];
+            me.DanceGroupId = member.Role.DanceGroupId = 7;
+            GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId = 7;
+            Say(half, "group hello");
+            PlayerChatNtf ntf = member.WaitFor<PlayerChatNtf>();
+            Assert.Equal(EChatChannel.DanceGroup, ntf.req.channel);
+            Assert.Equal("group hello", ntf.req.message);
+            Assert.Null(outsider.Take<PlayerChatNtf>());
+        }
+    }
+
+    [Fact]
+    public void PrivateChatGoesToTheTargetAndShowsInTheFriendWindow()
+    {
+        EnterWorld();
+        ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Send(new PlayerChatReq { channel = EChatChannel.Private, targetID = myId, message = "psst" });
+            Assert.True(RunUntil(() => FriendLogic.Instance.GetUnReadNum(ERelationType.Stranger) == 1));
+            CommonUI.Instance.MenuBar.OnFriendBtnClick();
+            Assert.True(RunUntil(() => Window<FriendControl>() != null));
+            FriendControl friends = Window<FriendControl>();
+            friends.RefreshUI(new FriendInfo { id = other.Role.RoleId, name = other.Role.Name });
+            PrivateChatControl chat = Window<PrivateChatControl>();
+            Assert.NotNull(chat);
+            UnityHost.SetInputText(Field<InputField>(chat, "m_SendText"), "hello you");
+            chat.OnSend();
+            PlayerChatNtf ntf = other.WaitFor<PlayerChatNtf>(n => n.info.id == myId);
+            Assert.Equal(EChatChannel.Private, ntf.req.channel);
+            Assert.Equal("hello you", ntf.req.message);
+            Assert.True(RunUntil(() => Shows("hello you")));
+        }
+    }
+
+    [Fact]
+    public void BlackListedSenderIsFilteredButLoudSpeakersPass()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            ClientNet.SendMessage(new AddBlackReq { targetPlayerId = other.Role.RoleId });
+            Assert.True(RunUntil(() => FriendLogic.Instance.GetRelationById(other.Role.RoleId) == ERelationType.Black));
+            int city = ChatLogic.Instance.GetChatTagData(EChatTag.City).Count;
+            other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "spam" });
+            other.Send(new PlayerChatReq { channel = EChatChannel.SmallLoudSpeaker, message = "loud" });
+            Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.loudSpeaker).Exists(c => c.Message == "loud")));
+            Assert.Equal(city, ChatLogic.Instance.GetChatTagData(EChatTag.City).Count);
+        }
+    }
+
+    [Fact]
+    public void SystemMessageReachesTheAnnounceTips()
+    {
+        EnterWorld();
+        foreach (GameServer.ClientSession session in Server.Sessions())
+        {
+            session.Send(new SystemChatNtf { channel = (int)EChatChannel.System_News, message = "server restarts soon" });
+        }
+        Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.System).Exists(c => c.Message == "server restarts soon")));
+        Assert.True(RunUntil(() => Shows("server restarts soon")));
+    }
+
+    [Fact]
+    public void EmotionsAndPhrasesGoIntoTheInput()
+    {
+        EnterWorld();
+        HalfChatControl half = OpenHalfChat();
+        InputField input = Field<InputField>(half, "m_SendText");
+        UnityHost.SetInputText(input, string.Empty);
+        half.OnShowPopupPanel();
+        EmotionPopupControl popup = CommonUI.Instance.EmotionPopupControl;
+        Assert.True(RunUntil(() => popup.gameObject.activeInHierarchy));
+        RunFrames(2);
+        System.Collections.Generic.List<Toggle> tabs = Field<System.Collections.Generic.List<Toggle>>(popup, "m_TabToggles");
+        foreach (Toggle tab in new[] { tabs[2], tabs[1], tabs[0] })
+        {
+            tab.isOn = true;
+            popup.OnClickPopupTab(tab);
+            RunFrames(3);
+        }
+        EmotionControl emotion = System.Array.Find(popup.GetComponentsInChildren<EmotionControl>(true), e => Field<StaticData.ChatEmotionStaticData>(e, "m_EmotionSD") != null);
+        NormalChatControl phrase = System.Array.Find(popup.GetComponentsInChildren<NormalChatControl>(true), e => Field<StaticData.NormalChatStaticData>(e, "m_NormalChatSD") != null);
+        emotion.OnClickEmotion();
+        phrase.OnClickNormalChat();
+        Assert.Equal(Field<StaticData.ChatEmotionStaticData>(emotion, "m_EmotionSD").Text + Field<StaticData.NormalChatStaticData>(phrase, "m_NormalChatSD").Text, input.text);
+    }
+}
