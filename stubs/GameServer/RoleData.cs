@@ -22,7 +22,10 @@ namespace GameServer
         public int LineId;
         public bool Online;
         public readonly Dictionary<byte, byte> Settings = new Dictionary<byte, byte>();
-        public readonly List<string> Items = new List<string>();
+        public readonly List<GridItem> Items = new List<GridItem>();
+        public long CurrencyG;
+        public long CurrencyM;
+        public long Coupon;
         public readonly List<ulong> Friends = new List<ulong>();
         public readonly List<ulong> BlackList = new List<ulong>();
         public readonly List<DateTime> SignIns = new List<DateTime>();
@@ -44,6 +47,17 @@ namespace GameServer
             attrs["CreateTimeStamp"] = CreateTime.Ticks;
             attrs["LineId"] = LineId;
             attrs["LineName"] = line != null ? line.Name : string.Empty;
+            attrs["CurrencyG"] = CurrencyG;
+            attrs["CurrencyM"] = CurrencyM;
+            attrs["Coupon"] = Coupon;
+            foreach (GridItem item in Items)
+            {
+                StaticData.ItemStaticData info = StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.ItemStaticData>(item.ItemId);
+                if (item.isEquiped && info != null)
+                {
+                    attrs[((StaticData.EItemType)info.Type).ToString()] = item.ItemId;
+                }
+            }
             return attrs;
         }
     }

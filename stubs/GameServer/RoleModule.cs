@@ -17,7 +17,6 @@ namespace GameServer
             server.Register<CreateRoleReq>(OnCreateRole);
             server.Register<SelectRoleReq>(OnSelectRole);
             server.Register<PlayerSettingReq>(OnPlayerSetting);
-            server.Register<ItemListReq>(OnItemList);
             server.Register<GetSignInStateReq>(OnGetSignInState);
             server.Register<PlayerGetSpecialFairyReq>((session, req) => session.Send(new PlayerGetSpecialFairyRsp()));
             server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success }));
@@ -125,13 +124,6 @@ namespace GameServer
                 session.Role.Settings[(byte)req.settingType] = req.isOpen;
                 rsp.errorCode = ErrorID.Success;
             }
-            session.Send(rsp);
-        }
-
-        private void OnItemList(ClientSession session, ItemListReq req)
-        {
-            ItemListRsp rsp = new ItemListRsp { errCode = ErrorID.Success };
-            rsp.itemDatas.AddRange(session.Role.Items);
             session.Send(rsp);
         }
 

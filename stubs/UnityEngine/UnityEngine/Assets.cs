@@ -83,7 +83,7 @@ namespace UnityEngine
 
     public sealed class Font : Object
     {
-        public Material material { get; set; }
+        public Material material { get; set; } = new Material((Shader)null) { name = "Font Material", m_IsPlaceholder = true };
 
         public void RequestCharactersInTexture(string characters) { }
     }

@@ -202,7 +202,7 @@ namespace UnityEngine
 
         private static Type Guess(string name)
         {
-            if (name.Contains("anim"))
+            if (name.Contains("anim") || name.EndsWith(".ani"))
             {
                 return typeof(AnimationClip);
             }

@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using Protocols;
+using Protocols.Error;
+using StaticData;
+
+namespace GameServer
+{
+    /// The role's bag: the item list (the blob ItemBagLogic reads), wearing, using, and the five outfit presets.
+    public class ItemModule
+    {
+        public const int PresetCount = 5;
+        private readonly Server m_Server;
+        private readonly Dictionary<ulong, Dictionary<int, ClothesGroupInfo>> m_Presets = new Dictionary<ulong, Dictionary<int, ClothesGroupInfo>>();
+
+        public ItemModule(Server server)
+        {
+            m_Server = server;
+            server.Register<ItemListReq>((session, req) => session.Send(new ItemListRsp { errCode = ErrorID.Success, itemDatas = { Pack(session.Role.Items) } }));
+            server.Register<ItemEquipMultiReq>(OnEquipMulti);
+            server.Register<ItemUseReq>(OnUse);
+            server.Register<GetClothesGroupReq>((session, req) => session.Send(new GetClothesGroupRsp { dictClothesGroup = Presets(session.Role) }));
+            server.Register<SaveClothesGroupReq>(OnSavePreset);
+            server.Register<ChangeClothesGroupNameReq>(OnRenamePreset);
+        }
+
+        public static string Pack(List<GridItem> items)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            {
+#pragma warning disable SYSLIB0011
+                BinaryFormatter formatter = new BinaryFormatter();
+                formatter.Serialize(ms, 1);
+                formatter.Serialize(ms, items.Count);
+#pragma warning restore SYSLIB0011
+                foreach (GridItem grid in items)
+                {
+                    BasicItem item = new BasicItem { m_nId = grid.ItemId, m_nCount = grid.Count, m_nLeftCDTime = grid.LeftCDTime, m_nLeftLiveTime = grid.LeftLiveTime, m_IsEquiped = grid.isEquiped, m_IsExpired = grid.isExpired };
+                    item.InSerialize(ms);
+                }
+                return Convert.ToBase64String(ms.ToArray());
+            }
+        }
+
+        public static GridItem Find(RoleData role, int itemId)
+        {
+            return role.Items.Find(i => i.ItemId == itemId);
+        }
+
+        /// Adds count of an item (a stack grows, a new item is created) and tells the client.
+        public static void Give(ClientSession session, int itemId, int count)
+        {
+            GridItem item = Find(session.Role, itemId);
+            if (item == null)
+            {
+                item = new GridItem { ItemId = itemId, LeftCDTime = -1, LeftLiveTime = -1, CreateTime = DateTime.Now };
+                session.Role.Items.Add(item);
+            }
+            item.Count += count;
+            session.Send(new ItemUpdateNtf { updateData = { item } });
+        }
+
+        public static void SendAttrs(ClientSession session, Dictionary<string, object> attrs)
+        {
+            PlayerAttrClientNtf ntf = new PlayerAttrClientNtf();
+            foreach (KeyValuePair<string, object> kv in attrs)
+            {
+                ntf.AttrsDict[kv.Key] = kv.Value;
+            }
+            session.Send(ntf);
+        }
+
+        private void OnEquipMulti(ClientSession session, ItemEquipMultiReq req)
+        {
+            ItemEquipMultiRsp rsp = new ItemEquipMultiRsp { req = req };
+            List<GridItem> changed = new List<GridItem>();
+            Dictionary<string, object> attrs = new Dictionary<string, object>();
+            foreach (KeyValuePair<int, int> kv in req.dictChangedEquipment)
+            {
+                GridItem item = kv.Value == 0 ? null : Find(session.Role, kv.Value);
+                ItemStaticData data = item == null ? null : StaticDataVisitor.Instance.GetDataById<ItemStaticData>(item.ItemId);
+                if (kv.Value != 0 && (item == null || data == null || data.Type != kv.Key))
+                {
+                    rsp.dictErrorID[kv.Key] = ErrorID.ItemInvalid;
+                    continue;
+                }
+                if (item != null && item.isExpired)
+                {
+                    rsp.dictErrorID[kv.Key] = ErrorID.ItemTimeout;
+                    continue;
+                }
+                foreach (GridItem worn in session.Role.Items)
+                {
+                    ItemStaticData wornData = StaticDataVisitor.Instance.GetDataById<ItemStaticData>(worn.ItemId);
+                    if (worn.isEquiped && wornData != null && wornData.Type == kv.Key)
+                    {
+                        worn.isEquiped = false;
+                        changed.Add(worn);
+                    }
+                }
+                if (item != null)
+                {
+                    item.isEquiped = true;
+                    changed.Add(item);
+                }
+                attrs[((EItemType)kv.Key).ToString()] = kv.Value;
+                rsp.dictErrorID[kv.Key] = ErrorID.Success;
+            }
+            session.Send(new ItemUpdateNtf { updateData = changed });
+            SendAttrs(session, attrs);
+            session.Send(rsp);
+        }
+
+        private void OnUse(ClientSession session, ItemUseReq req)
+        {
+            GridItem item = Find(session.Role, req.itemId);
+            ItemStaticData data = StaticDataVisitor.Instance.GetDataById<ItemStaticData>(req.itemId);
+            ItemUseRsp rsp = new ItemUseRsp { errCode = ErrorID.Success };
+            if (item == null || data == null || req.count <= 0 || item.Count < req.count)
+            {
+                rsp.errCode = ErrorID.ItemNotEnough;
+            }
+            else if (data.CanUse != 1)
+            {
+                rsp.errCode = ErrorID.ItemCannotUse;
+            }
+            else if (session.Role.Level < data.LevelReq)
+            {
+                rsp.errCode = ErrorID.LevelNotEnough;
+            }
+            else
+            {
+                item.Count -= req.count;
+                if (item.Count == 0)
+                {
+                    session.Role.Items.Remove(item);
+                }
+                session.Send(new ItemUpdateNtf { updateData = { item } });
+            }
+            session.Send(rsp);
+        }
+
+        private Dictionary<int, ClothesGroupInfo> Presets(RoleData role)
+        {
+            Dictionary<int, ClothesGroupInfo> presets;
+            if (!m_Presets.TryGetValue(role.RoleId, out presets))
+            {
+                presets = new Dictionary<int, ClothesGroupInfo>();
+                for (int i = 1; i <= PresetCount; i++)
+                {
+                    presets[i] = new ClothesGroupInfo { clothesGroupName = "Combination " + i };
+                }
+                m_Presets[role.RoleId] = presets;
+            }
+            return presets;
+        }
+
+        private void OnSavePreset(ClientSession session, SaveClothesGroupReq req)
+        {
+            SaveClothesGroupRsp rsp = new SaveClothesGroupRsp { req = req };
+            ClothesGroupInfo preset;
+            if (Presets(session.Role).TryGetValue(req.clothesGroupId, out preset))
+            {
+                preset.dictClothesGroup.Clear();
+                foreach (KeyValuePair<int, int> kv in req.dictClothesGroup)
+                {
+                    if (Find(session.Role, kv.Value) == null)
+                    {
+                        rsp.dictErrors[kv.Value] = ErrorID.ItemInvalid;
+                    }
+                    else
+                    {
+                        preset.dictClothesGroup[kv.Key] = kv.Value;
+                    }
+                }
+                if (!string.IsNullOrEmpty(req.clothesGroupName))
+                {
+                    preset.clothesGroupName = req.clothesGroupName;
+                }
+            }
+            session.Send(rsp);
+        }
+
+        private void OnRenamePreset(ClientSession session, ChangeClothesGroupNameReq req)
+        {
+            ClothesGroupInfo preset;
+            ChangeClothesGroupNameRsp rsp = new ChangeClothesGroupNameRsp { req = req, errorCode = ErrorID.Success };
+            if (!Presets(session.Role).TryGetValue(req.clothesGroupId, out preset))
+            {
+                rsp.errorCode = ErrorID.NotExistsClothesGroupId;
+            }
+            else if (string.IsNullOrEmpty(req.groupName) || req.groupName.Length > m_Server.Data.RoleNameMaxLength)
+            {
+                rsp.errorCode = ErrorID.NameLengthIsInvalid;
+            }
+            else
+            {
+                preset.clothesGroupName = req.groupName;
+            }
+            session.Send(rsp);
+        }
+    }
+}

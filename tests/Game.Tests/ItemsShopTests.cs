@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RoleData = GameServer.RoleData;
+using ItemModule = GameServer.ItemModule;
+using Protocols;
+using StaticData;
+using UnityEngine;
+using Xunit;
+using static GameHarness;
+
+[Collection("Game")]
+public class ItemsShopTests
+{
+    /// A role the server already keeps (with these items), logged in through the windows into the world.
+    private static RoleData EnterWithItems(params int[] itemIds)
+    {
+        EnterServer();
+        string account = NewAccount();
+        RoleData role = new RoleData { RoleId = Server.Data.NewRoleId(), Account = account, Name = "R" + account.Substring(account.Length - 6), Birthday = "2000-01-01", CreateTime = DateTime.Now };
+        Server.Data.Roles.Add(role.RoleId, role);
+        Server.Data.Accounts.Add(account, new GameServer.AccountData { Name = account, Password = "pw", RoleId = role.RoleId });
+        foreach (int id in itemIds)
+        {
+            GridItem item = ItemModule.Find(role, id);
+            if (item != null)
+            {
+                item.Count++;
+            }
+            else
+            {
+                role.Items.Add(new GridItem { ItemId = id, Count = 1, LeftCDTime = -1, LeftLiveTime = -1 });
+            }
+        }
+        Login(account, "pw");
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
+        Assert.True(RunUntil(() => (itemIds.Length == 0 || ItemBagLogic.Instance.GetItem(itemIds[0]) != null), 600));
+        return role;
+    }
+
+    private static List<int> Shown(ItemBagControl bag)
+    {
+        return Field<ItemBagItemGroup>(bag, "m_ItemGroup").ItemElemList.Where(e => e.gameObject.activeSelf).Select(e => e.ItemData.m_nId).ToList();
+    }
+
+    private static ItemBagControl OpenBag()
+    {
+        Window<MenuBarControl>().OnBagBtnClick();
+        Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
+        RunFrames(5);
+        return Window<ItemBagControl>();
+    }
+
+    [Fact]
+    public void BagListsFiltersTriesOnAndSavesTheOutfit()
+    {
+        RoleData role = EnterWithItems(1002, 1003, 5001, 5001, 5002);
+        ItemBagControl bag = OpenBag();
+        Assert.Equal(new[] { 1002, 1003 }, Shown(bag).OrderBy(i => i));
+        bag.OnClickFilterType(EItemBagTopBtnType.PropsBtn);
+        Assert.Equal(new[] { 5001, 5002 }, Shown(bag).OrderBy(i => i));
+        Assert.Equal(2, ItemBagLogic.Instance.GetItem(5001).Count);
+        bag.OnClickFilterType(EItemBagTopBtnType.ClothesBtn);
+        ItemElem coat = Field<ItemBagItemGroup>(bag, "m_ItemGroup").ItemElemList.First(e => e.ItemData.m_nId == 1002);
+        bag.OnClickItemButton(coat);
+        RunFrames(5);
+        bag.OnSaveBtnClick();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ClothSaveSuccess"))));
+        Assert.True(ItemModule.Find(role, 1002).isEquiped);
+        Assert.Equal(1002, GamePlayer.MainPlayer.PlayerAttr.AttrData.GetAttrOfInt("Cloth_Coat"));
+    }
+}
