@@ -39,7 +39,7 @@ public class ItemBagRightToggles : MonoBehaviour
             }
             Toggle toggle = m_Toggles[i];
             toggle.name = "Toggle" + m_ToggleIds[i];
-            toggle.GetComponentInChildren<Text>().text = ((EItemBagRightToggleType)m_ToggleIds[i]).ToString();
+            toggle.GetComponentInChildren<Text>(true).text = ((EItemBagRightToggleType)m_ToggleIds[i]).ToString();
             toggle.gameObject.SetActive(true);
             toggle.isOn = m_ToggleIds[i] == m_SelectedToggleId;
         }
