@@ -69,4 +69,52 @@ public class ItemsShopTests
         Assert.True(ItemModule.Find(role, 1002).isEquiped);
         Assert.Equal(1002, GamePlayer.MainPlayer.PlayerAttr.AttrData.GetAttrOfInt("Cloth_Coat"));
     }
+
+    private static ItemElem Elem(ItemBagControl bag, int itemId)
+    {
+        return Field<ItemBagItemGroup>(bag, "m_ItemGroup").ItemElemList.First(e => e.gameObject.activeSelf && e.ItemData.m_nId == itemId);
+    }
+
+    [Fact]
+    public void UsingAConsumableSpendsItOnTheServer()
+    {
+        RoleData role = EnterWithItems(5001, 5001, 5001, 5002);
+        ItemBagControl bag = OpenBag();
+        bag.OnClickFilterType(EItemBagTopBtnType.PropsBtn);
+        bag.OnClickItemButton(Elem(bag, 5002));
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ItemCannotUse"))));
+        bag.OnClickItemButton(Elem(bag, 5001));
+        UseItemControl use = Window<UseItemControl>();
+        Assert.NotNull(use);
+        use.OnIncreaseBtnClick();
+        use.OnConfirmBtnClick();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5001) == 1));
+        Assert.Equal(1, ItemModule.Find(role, 5001).Count);
+    }
+
+    [Fact]
+    public void OutfitPresetsSaveRenameAndTryOn()
+    {
+        RoleData role = EnterWithItems(1002, 1006);
+        ItemBagControl bag = OpenBag();
+        bag.OnClickItemButton(Elem(bag, 1006));
+        RunFrames(5);
+        bag.OnClickFilterType(EItemBagTopBtnType.CollocationBtn);
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetAllCollocations().Count == 5));
+        bag.OnSaveCollocationClick();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetCollocationById(1).ClothDict.ContainsValue(1006)));
+        bag.OnRenameCollocationClick();
+        RenameCollocation rename = Window<RenameCollocation>();
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Party");
+        rename.OnClickOkBtn();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ItemBag_RenameCollocationTooLong"))));
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Pty");
+        rename.OnClickOkBtn();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetCollocationById(1).Name == "Pty"));
+        bag.OnClickFilterType(EItemBagTopBtnType.CollocationBtn);
+        bag.OnTryOnCollocationClick();
+        RunFrames(5);
+        bag.OnSaveBtnClick();
+        Assert.True(RunUntil(() => ItemModule.Find(role, 1006).isEquiped));
+    }
 }

@@ -59,7 +59,7 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null)
             {
-                go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+                go.transform.root.gameObject.m_DontDestroyOnLoad = go.m_DontDestroyOnLoad = true;
             }
         }
 
