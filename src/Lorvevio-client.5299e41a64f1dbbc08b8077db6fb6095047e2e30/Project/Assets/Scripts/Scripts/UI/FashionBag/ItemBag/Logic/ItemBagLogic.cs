@@ -692,8 +692,8 @@ public class ItemBagLogic : LogicModule
             {
                 coll.ClothDict.Clear();
                 coll.ClothDict = clothDict;
-                coll.Name = collocationName;
             }
+            coll.Name = collocationName;
         }
         else
         {
