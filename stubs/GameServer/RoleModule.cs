@@ -19,7 +19,6 @@ namespace GameServer
             server.Register<PlayerSettingReq>(OnPlayerSetting);
             server.Register<GetSignInStateReq>(OnGetSignInState);
             server.Register<PlayerGetSpecialFairyReq>((session, req) => session.Send(new PlayerGetSpecialFairyRsp()));
-            server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success }));
             server.Register<GetRecommendClothListReq>((session, req) => session.Send(new GetRecommendClothListRsp { error = ErrorID.Success }));
             server.Register<PlayerActivityGetListReq>((session, req) => session.Send(new PlayerActivityListStateNtf()));
             server.Register<GetFriendListReq>((session, req) => session.Send(new GetFriendListRsp { friendList = FriendInfos(session.Role.Friends) }));

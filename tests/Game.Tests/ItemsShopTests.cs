@@ -15,6 +15,11 @@ public class ItemsShopTests
     /// A role the server already keeps (with these items), logged in through the windows into the world.
     private static RoleData EnterWithItems(params int[] itemIds)
     {
+        return EnterWith(r => { }, itemIds);
+    }
+
+    private static RoleData EnterWith(Action<RoleData> setup, params int[] itemIds)
+    {
         EnterServer();
         string account = NewAccount();
         RoleData role = new RoleData { RoleId = Server.Data.NewRoleId(), Account = account, Name = "R" + account.Substring(account.Length - 6), Birthday = "2000-01-01", CreateTime = DateTime.Now };
@@ -32,6 +37,7 @@ public class ItemsShopTests
                 role.Items.Add(new GridItem { ItemId = id, Count = 1, LeftCDTime = -1, LeftLiveTime = -1 });
             }
         }
+        setup(role);
         Login(account, "pw");
         Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
         Assert.True(RunUntil(() => (itemIds.Length == 0 || ItemBagLogic.Instance.GetItem(itemIds[0]) != null), 600));
@@ -116,5 +122,48 @@ public class ItemsShopTests
         RunFrames(5);
         bag.OnSaveBtnClick();
         Assert.True(RunUntil(() => ItemModule.Find(role, 1006).isEquiped));
+    }
+
+    private static ShoppingCartControl CartWith(int goodId)
+    {
+        Window<MenuBarControl>().OnBagBtnClick();
+        Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
+        Window<ItemBagControl>().OnMallBtnClick();
+        Assert.True(RunUntil(() => Window<MoMoMallControl>() != null));
+        MoMoMallControl mall = Window<MoMoMallControl>();
+        mall.PutGoodShoppingCart(goodId);
+        mall.OnShowShoppingCart(false);
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        return Window<ShoppingCartControl>();
+    }
+
+    [Fact]
+    public void CartCheckoutSpendsCouponsThenMCoins()
+    {
+        RoleData role = EnterWith(r => { r.Coupon = 30; r.CurrencyM = 100; });
+        ShoppingCartControl cart = CartWith(1);
+        cart.OnPay();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+        Assert.Equal(1, ItemModule.Find(role, 1002).Count);
+        Assert.Equal(0, role.Coupon);
+        Assert.Equal(30, role.CurrencyM);
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 30 && ItemBagLogic.Instance.GetItem(1002) != null));
+    }
+
+    [Fact]
+    public void TooLittleMoneyIsRefusedAndOffersRecharge()
+    {
+        RoleData role = EnterWith(r => r.CurrencyM = 10);
+        ShoppingCartControl cart = CartWith(1);
+        cart.OnPay();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCurrencyM"))));
+        Assert.Null(ItemModule.Find(role, 1002));
+        Assert.Equal(10, role.CurrencyM);
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Window<RechargeControl>() != null));
     }
 }

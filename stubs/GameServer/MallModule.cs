@@ -1,0 +1,77 @@
+using System.Collections.Generic;
+using Protocols;
+using Protocols.Error;
+using StaticData;
+
+namespace GameServer
+{
+    /// The mall: its goods (pay type 1 spends coupons then M coins, 2 spends G coins; a price a time-or-count row)
+    /// and buying them, from the cart or quick buy, refused when the role's money is short.
+    public class MallModule
+    {
+        public readonly List<MomoGoods> Goods = new List<MomoGoods>();
+
+        public MallModule(Server server)
+        {
+            AddGoods(1, 1002, 1, 100);
+            AddGoods(2, 1003, 2, 500);
+            AddGoods(3, 1006, 1, 80);
+            AddGoods(4, 5001, 2, 10);
+            server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success, listGoods = Goods }));
+            server.Register<PlayerBuyMerchandiseReq>((session, req) => session.Send(new PlayerBuyMerchandiseRsp { req = req, error = Buy(session, req.items) }));
+            server.Register<PlayerQuickBuyGoodsReq>((session, req) => session.Send(new PlayerQuickBuyGoodsRsp { error = Buy(session, new List<BuyGoodsItem> { new BuyGoodsItem { id = req.id, index = 1, count = 1 } }) }));
+        }
+
+        private void AddGoods(int id, int itemId, int payType, int price)
+        {
+            Goods.Add(new MomoGoods { Id = id, ItemId = itemId, PayType = payType, Discount = 100, listTimerOrCountData = { new TimeOrCountData { timeOrCount = 1, price = price } } });
+        }
+
+        private ErrorID Buy(ClientSession session, List<BuyGoodsItem> items)
+        {
+            RoleData role = session.Role;
+            long priceM = 0;
+            long priceG = 0;
+            foreach (BuyGoodsItem item in items)
+            {
+                MomoGoods goods = Goods.Find(g => g.Id == item.id);
+                if (goods == null || item.index < 1 || item.index > goods.listTimerOrCountData.Count || item.count <= 0)
+                {
+                    return ErrorID.NotFoundGoods;
+                }
+                if (goods.IsNoSell)
+                {
+                    return ErrorID.GoodsIsNoSell;
+                }
+                long price = (goods.listTimerOrCountData[item.index - 1].price * goods.Discount + 99) / 100 * item.count;
+                if (goods.PayType == 1)
+                {
+                    priceM += price;
+                }
+                else
+                {
+                    priceG += price;
+                }
+            }
+            if (role.CurrencyG < priceG)
+            {
+                return ErrorID.NotEnoughCurrencyG;
+            }
+            if (role.Coupon + role.CurrencyM < priceM)
+            {
+                return ErrorID.NotEnoughCurrencyM;
+            }
+            long fromCoupon = System.Math.Min(role.Coupon, priceM);
+            role.Coupon -= fromCoupon;
+            role.CurrencyM -= priceM - fromCoupon;
+            role.CurrencyG -= priceG;
+            foreach (BuyGoodsItem item in items)
+            {
+                MomoGoods goods = Goods.Find(g => g.Id == item.id);
+                ItemModule.Give(session, goods.ItemId, goods.listTimerOrCountData[item.index - 1].timeOrCount * item.count);
+            }
+            ItemModule.SendAttrs(session, new Dictionary<string, object> { { "CurrencyG", role.CurrencyG }, { "CurrencyM", role.CurrencyM }, { "Coupon", role.Coupon } });
+            return ErrorID.Success;
+        }
+    }
+}
