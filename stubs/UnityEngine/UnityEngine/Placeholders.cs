@@ -15,7 +15,7 @@ namespace UnityEngine
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
-        private static readonly List<Component> s_Grown = new List<Component>();
+        private static List<Component> s_Grown;
 
         internal static GameObject NewObject(string name, bool asset)
         {
@@ -50,9 +50,11 @@ namespace UnityEngine
                 }
             }
             Component c = go.AddComponentQuiet(type);
+            List<Component> grown = null;
             if (s_Nesting++ == 0)
             {
                 s_Left = Budget;
+                grown = s_Grown = new List<Component>();
             }
             s_Grown.Add(c);
             try
@@ -63,10 +65,9 @@ namespace UnityEngine
             {
                 s_Nesting--;
             }
-            if (s_Nesting == 0)
+            if (grown != null)
             {
-                Component[] grown = s_Grown.ToArray();
-                s_Grown.Clear();
+                s_Grown = null;
                 foreach (Component g in grown)
                 {
                     UnityHost.Refresh(g);
@@ -100,10 +101,19 @@ namespace UnityEngine
             }
         }
 
+        private static int Count(Type element)
+        {
+            if (element == typeof(GameObject) || typeof(Component).IsAssignableFrom(element))
+            {
+                return ListCount;
+            }
+            return typeof(Object).IsAssignableFrom(element) ? AssetListCount : 0;
+        }
+
         private static bool HoldsObjects(Type t)
         {
             Type et = t.IsArray ? t.GetElementType() : t.IsGenericType ? t.GetGenericArguments()[0] : null;
-            return et != null && (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et));
+            return et != null && typeof(Object).IsAssignableFrom(et);
         }
 
         private static object Make(Type ft, string name, Component owner, List<Component> path)
@@ -143,8 +153,7 @@ namespace UnityEngine
             if (ft.IsArray)
             {
                 Type et = ft.GetElementType();
-                bool objects = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et);
-                Array a = Array.CreateInstance(et, objects ? ListCount : typeof(Object).IsAssignableFrom(et) ? AssetListCount : 0);
+                Array a = Array.CreateInstance(et, Count(et));
                 for (int i = 0; i < a.Length; i++)
                 {
                     a.SetValue(Make(et, name + i, owner, path), i);
@@ -155,12 +164,9 @@ namespace UnityEngine
             {
                 Type et = ft.GetGenericArguments()[0];
                 IList list = (IList)Activator.CreateInstance(ft);
-                if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))
+                for (int i = 0; i < Count(et); i++)
                 {
-                    for (int i = 0; i < ListCount; i++)
-                    {
-                        list.Add(Make(et, name + i, owner, path));
-                    }
+                    list.Add(Make(et, name + i, owner, path));
                 }
                 return list;
             }
@@ -213,7 +219,7 @@ namespace UnityEngine
 
         private static Type Guess(string name)
         {
-            if (name.Contains("anim") || name.EndsWith(".ani"))
+            if (name.Contains("anim") || name.Contains(".ani"))
             {
                 return typeof(AnimationClip);
             }
@@ -225,7 +231,7 @@ namespace UnityEngine
             {
                 return typeof(AudioClip);
             }
-            if (name.Contains("atlas") || name.Contains("sprite") || name.Contains("icon"))
+            if (name.Contains("atlas") || name.Contains(".ats") || name.Contains("sprite") || name.Contains("icon"))
             {
                 return typeof(Sprite);
             }
