@@ -35,6 +35,7 @@ namespace GameServer
             new WorldModule(this);
             new ItemModule(this);
             new MallModule(this);
+            new MailModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

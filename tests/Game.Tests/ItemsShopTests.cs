@@ -166,4 +166,24 @@ public class ItemsShopTests
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Window<RechargeControl>() != null));
     }
+
+    [Fact]
+    public void MailListsReadsDrawsAttachmentsAndDeletes()
+    {
+        RoleData role = EnterWith(r => GameServer.MailModule.Of(Server).Deliver(r.RoleId, MailType.MAILTYPE_SYSTEM, "GM", "Welcome", "Two flowers for you", new List<ItemAddInfo> { new ItemAddInfo { itemId = 5001, itemCount = 2 } }));
+        Window<MenuBarControl>().OnMailBtnClick();
+        Assert.True(RunUntil(() => Window<MailControl>() != null && Shows("Welcome")));
+        MailControl mail = Window<MailControl>();
+        long id = MailLogic.Instance.GetMailList()[0].mailItemId;
+        UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Button>().First(b => b.name == "Mail" + id).gameObject);
+        Assert.True(RunUntil(() => Shows("Two flowers for you")));
+        mail.OnClickDrawAttacher();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5001) == 2));
+        Assert.Equal(2, ItemModule.Find(role, 5001).Count);
+        mail.OnClickDrawAttacher();
+        mail.OnClickDelete();
+        Assert.True(RunUntil(() => MailLogic.Instance.GetMailList().Count == 0));
+        Assert.Empty(GameServer.MailModule.Of(Server).Mailbox(role.RoleId));
+        Assert.Equal(2, ItemModule.Find(role, 5001).Count);
+    }
 }
