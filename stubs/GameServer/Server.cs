@@ -36,6 +36,7 @@ namespace GameServer
             new ItemModule(this);
             new MallModule(this);
             new MailModule(this);
+            new RechargeModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

@@ -186,4 +186,29 @@ public class ItemsShopTests
         Assert.Empty(GameServer.MailModule.Of(Server).Mailbox(role.RoleId));
         Assert.Equal(2, ItemModule.Find(role, 5001).Count);
     }
+
+    [Fact]
+    public void RechargeOrdersButTheUnpaidBillingCreditsNothing()
+    {
+        RoleData role = EnterWith(r => r.CurrencyM = 5);
+        PCommonLogic.StrPlatform = "MOMO";
+        try
+        {
+            Window<WorldUIControl>().OnClickRechargeBtn();
+            Assert.True(RunUntil(() => Window<RechargeControl>() != null && Window<RechargeItem>() != null));
+            Window<RechargeItem>().OnBuyBtnClick();
+            GameServer.RechargeModule recharge = GameServer.RechargeModule.Of(Server);
+            Assert.True(RunUntil(() => recharge.UnpaidOrders.Values.Any(o => o.Key == role.RoleId) && Field<bool>(Window<RechargeControl>(), "m_StartWaiting")));
+            RunFrames(30);
+            CommonLogic.Instance.IOSPayFailed("cancelled");
+            RunFrames(5);
+            Assert.Equal(5, role.CurrencyM);
+            Assert.Equal(5, GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM);
+            Assert.NotNull(Window<RechargeControl>());
+        }
+        finally
+        {
+            PCommonLogic.StrPlatform = "Internal";
+        }
+    }
 }
