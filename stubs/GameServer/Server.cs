@@ -37,6 +37,7 @@ namespace GameServer
             new MallModule(this);
             new MailModule(this);
             new RechargeModule(this);
+            new GiftModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

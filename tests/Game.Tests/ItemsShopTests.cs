@@ -211,4 +211,26 @@ public class ItemsShopTests
             PCommonLogic.StrPlatform = "Internal";
         }
     }
+
+    [Fact]
+    public void GiftCodeGivesItsPackageOnceAndOpensTheChest()
+    {
+        RoleData role = EnterWith(r => GameServer.GiftModule.Of(Server).Codes["1234567890"] = new List<ItemAddInfo> { new ItemAddInfo { itemId = 5001, itemCount = 3 } });
+        Window<WorldUIControl>().OnExchangeBtn();
+        Assert.True(RunUntil(() => Window<ExchangeControl>() != null));
+        ExchangeControl exchange = Window<ExchangeControl>();
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum"), "12345");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Gift_CodeLengthIsInval"))));
+        CommonUI.Instance.TipsBox.OnClickOK();
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum"), "1234567890");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5001) == 3));
+        Assert.True(RunUntil(() => Window<ChestControl>() != null));
+        Assert.Equal(3, ItemModule.Find(role, 5001).Count);
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum"), "1234567890");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Gift_RoleRewarded"))));
+        Assert.Equal(3, ItemModule.Find(role, 5001).Count);
+    }
 }

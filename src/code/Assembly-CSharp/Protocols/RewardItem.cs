@@ -62,7 +62,7 @@ namespace Protocols
 
         private static GameItemBase CreateItem(int itemId, int count, int duration)
         {
-            if (Enum.IsDefined(typeof(GameResourceTypes), itemId))
+            if (itemId >= short.MinValue && itemId <= short.MaxValue && Enum.IsDefined(typeof(GameResourceTypes), (short)itemId))
             {
                 GameResourceItem resource = new GameResourceItem();
                 resource.type = (GameResourceTypes)itemId;
