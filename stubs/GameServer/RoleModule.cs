@@ -17,7 +17,6 @@ namespace GameServer
             server.Register<CreateRoleReq>(OnCreateRole);
             server.Register<SelectRoleReq>(OnSelectRole);
             server.Register<PlayerSettingReq>(OnPlayerSetting);
-            server.Register<GetSignInStateReq>(OnGetSignInState);
             server.Register<PlayerGetSpecialFairyReq>((session, req) => session.Send(new PlayerGetSpecialFairyRsp()));
             server.Register<GetRecommendClothListReq>((session, req) => session.Send(new GetRecommendClothListRsp { error = ErrorID.Success }));
             server.Register<PlayerActivityGetListReq>((session, req) => session.Send(new PlayerActivityListStateNtf()));
@@ -122,21 +121,6 @@ namespace GameServer
             {
                 session.Role.Settings[(byte)req.settingType] = req.isOpen;
                 rsp.errorCode = ErrorID.Success;
-            }
-            session.Send(rsp);
-        }
-
-        private void OnGetSignInState(ClientSession session, GetSignInStateReq req)
-        {
-            GetSignInStateRsp rsp = new GetSignInStateRsp();
-            DateTime today = DateTime.Today;
-            foreach (DateTime time in session.Role.SignIns)
-            {
-                if (time.Year == today.Year && time.Month == today.Month)
-                {
-                    rsp.listSignInRecord.Add(new SignInRecord { time = time });
-                }
-                rsp.alreadySignIn |= time.Date == today;
             }
             session.Send(rsp);
         }

@@ -38,6 +38,7 @@ namespace GameServer
             new MailModule(this);
             new RechargeModule(this);
             new GiftModule(this);
+            new SignInModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

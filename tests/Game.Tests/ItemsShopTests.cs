@@ -233,4 +233,28 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Gift_RoleRewarded"))));
         Assert.Equal(3, ItemModule.Find(role, 5001).Count);
     }
+
+    [Fact]
+    public void SignInWithAMoodOncePerDay()
+    {
+        RoleData role = EnterWithItems();
+        Window<WorldUIControl>().OnClickSignInBtn();
+        Assert.True(RunUntil(() => Window<SignInControl>() != null && SignInLogic.signInLogic.HasInitSignInRewardList));
+        RunFrames(5);
+        Window<SignInControl>().OnSignIn();
+        MoodBoard board = Window<MoodBoard>();
+        board.OnClickConfirmBtn();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SignIn_SetMood"))));
+        List<MoodItem> moods = Field<List<MoodItem>>(board, "m_MoodItems");
+        Assert.Equal(3, moods.Count);
+        moods[1].Toggle.isOn = true;
+        board.OnClickConfirmBtn();
+        Assert.True(RunUntil(() => SignInData.Instance.MoodId == 2));
+        Assert.Contains(DateTime.Today, role.SignIns);
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(GameServer.SignInModule.RewardItemId) > 0));
+        Assert.Single(SignInData.Instance.SignInRecords);
+        ClientNet.SendMessage(new SignInReq { month = SignInData.Instance.Month });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SignIn_AlreadySignIn"))));
+        Assert.Single(role.SignIns);
+    }
 }

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using Protocols;
+using Protocols.Error;
+using StaticData;
+
+namespace GameServer
+{
+    /// Daily sign-in: this month's records and rewards (a flower a day, two on days ending in 0), signing in once a
+    /// day for the current month with its reward into the bag, and the day's mood, set once after signing in.
+    public class SignInModule
+    {
+        public const int RewardItemId = 5001;
+        private readonly Dictionary<ulong, Dictionary<DateTime, int>> m_Moods = new Dictionary<ulong, Dictionary<DateTime, int>>();
+
+        public SignInModule(Server server)
+        {
+            server.Register<GetSignInStateReq>((session, req) => session.Send(new GetSignInStateRsp { alreadySignIn = session.Role.SignIns.Contains(DateTime.Today), listSignInRecord = Records(session.Role) }));
+            server.Register<GetSignInRewardListReq>((session, req) => session.Send(new GetSignInRewardListRsp { month = DateTime.Today.Month, listSignInRecord = Records(session.Role), listSignInReward = Rewards() }));
+            server.Register<SignInReq>(OnSignIn);
+            server.Register<SetSignInMoodReq>(OnSetMood);
+        }
+
+        private Dictionary<DateTime, int> Moods(RoleData role)
+        {
+            Dictionary<DateTime, int> moods;
+            if (!m_Moods.TryGetValue(role.RoleId, out moods))
+            {
+                moods = m_Moods[role.RoleId] = new Dictionary<DateTime, int>();
+            }
+            return moods;
+        }
+
+        private List<SignInRecord> Records(RoleData role)
+        {
+            List<SignInRecord> records = new List<SignInRecord>();
+            foreach (DateTime day in role.SignIns)
+            {
+                int mood;
+                if (day.Year == DateTime.Today.Year && day.Month == DateTime.Today.Month)
+                {
+                    Moods(role).TryGetValue(day, out mood);
+                    records.Add(new SignInRecord { time = day, moodId = mood });
+                }
+            }
+            return records;
+        }
+
+        private static List<SignInReward> Rewards()
+        {
+            List<SignInReward> rewards = new List<SignInReward>();
+            for (int day = 1; day <= DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month); day++)
+            {
+                rewards.Add(new SignInReward { MaleItemId = RewardItemId, FemaleItemId = RewardItemId, ItemCount = day % 10 == 0 ? 2 : 1 });
+            }
+            return rewards;
+        }
+
+        private void OnSignIn(ClientSession session, SignInReq req)
+        {
+            SignInRsp rsp = new SignInRsp { month = DateTime.Today.Month, error = ErrorID.Success };
+            if (req.month != DateTime.Today.Month)
+            {
+                rsp.error = ErrorID.SignIn_MonthInvalid;
+                rsp.listNewSignInReward = Rewards();
+            }
+            else if (session.Role.SignIns.Contains(DateTime.Today))
+            {
+                rsp.error = ErrorID.SignIn_AlreadySignIn;
+            }
+            else
+            {
+                session.Role.SignIns.Add(DateTime.Today);
+                ItemModule.Give(session, RewardItemId, Rewards()[DateTime.Today.Day - 1].ItemCount);
+            }
+            rsp.listNewSignInRecord = Records(session.Role);
+            session.Send(rsp);
+        }
+
+        private void OnSetMood(ClientSession session, SetSignInMoodReq req)
+        {
+            SetSignInMoodRsp rsp = new SetSignInMoodRsp { month = DateTime.Today.Month, moodId = req.moodId, error = ErrorID.Success };
+            SignInMoodStaticData mood = StaticDataVisitor.Instance.GetDataById<SignInMoodStaticData>(req.moodId);
+            if (req.month != DateTime.Today.Month)
+            {
+                rsp.error = ErrorID.SignIn_MonthInvalid;
+                rsp.listNewSignInReward = Rewards();
+            }
+            else if (!session.Role.SignIns.Contains(DateTime.Today))
+            {
+                rsp.error = ErrorID.SignIn_NotSignInYet;
+            }
+            else if (Moods(session.Role).ContainsKey(DateTime.Today))
+            {
+                rsp.error = ErrorID.SignIn_AlreadySetMood;
+            }
+            else if (mood == null)
+            {
+                rsp.error = ErrorID.SignIn_MoodInvalid;
+            }
+            else
+            {
+                Moods(session.Role)[DateTime.Today] = req.moodId;
+                rsp.buffDesc = mood.Name;
+            }
+            session.Send(rsp);
+        }
+    }
+}
