@@ -178,7 +178,7 @@ public class ItemsShopTests
         UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Button>().First(b => b.name == "Mail" + id).gameObject);
         Assert.True(RunUntil(() => Shows("Two flowers for you")));
         mail.OnClickDrawAttacher();
-        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5001) == 2));
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5001) == 2 && !MailLogic.Instance.HasAttachersToDraw(id)));
         Assert.Equal(2, ItemModule.Find(role, 5001).Count);
         mail.OnClickDrawAttacher();
         mail.OnClickDelete();
