@@ -138,6 +138,12 @@ namespace GameServer
                     session.Role.Items.Remove(item);
                 }
                 session.Send(new ItemUpdateNtf { updateData = { item } });
+                data.OnInit();
+                foreach (BuffTemplate buff in data.ListBuff)
+                {
+                    BuffData buffData = session.Role.Buffs[buff.Id] = new BuffData { Id = buff.Id, Timeout = DateTime.Now.AddMinutes(buff.Time * req.count) };
+                    session.Send(new PlayerAddBuffNtf { buff = buffData });
+                }
             }
             session.Send(rsp);
         }

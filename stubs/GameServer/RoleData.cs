@@ -26,6 +26,7 @@ namespace GameServer
         public long CurrencyG;
         public long CurrencyM;
         public long Coupon;
+        public readonly Dictionary<int, BuffData> Buffs = new Dictionary<int, BuffData>();
         public readonly List<ulong> Friends = new List<ulong>();
         public readonly List<ulong> BlackList = new List<ulong>();
         public readonly List<DateTime> SignIns = new List<DateTime>();

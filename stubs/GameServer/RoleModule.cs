@@ -100,7 +100,7 @@ namespace GameServer
                 attrs.AttrsDict[kv.Key] = kv.Value;
             }
             ntf.infos[EPlayerInfoType.SystemSetting] = m_Server.Data.SystemSetting;
-            ntf.infos[EPlayerInfoType.Buff] = new PlayerBuffNtf();
+            ntf.infos[EPlayerInfoType.Buff] = new PlayerBuffNtf { m_dictBuffs = new Dictionary<int, BuffData>(role.Buffs) };
             ntf.infos[EPlayerInfoType.Attr] = attrs;
             session.Send(ntf);
             session.Send(new PlayerSettingNtf { settingMap = new Dictionary<byte, byte>(role.Settings) });

@@ -257,4 +257,19 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SignIn_AlreadySignIn"))));
         Assert.Single(role.SignIns);
     }
+
+    [Fact]
+    public void BuffsComeWithTheRoleLoginAndFromUsingAnItem()
+    {
+        RoleData role = EnterWith(r => r.Buffs[2] = new BuffData { Id = 2, Timeout = DateTime.Now.AddHours(1) }, 5003);
+        Assert.True(RunUntil(() => BuffLogic.Instance.GetSortedBuffs().Count == 1));
+        ItemBagControl bag = OpenBag();
+        bag.OnClickFilterType(EItemBagTopBtnType.PropsBtn);
+        bag.OnClickItemButton(Elem(bag, 5003));
+        Window<UseItemControl>().OnConfirmBtnClick();
+        Assert.True(RunUntil(() => BuffLogic.Instance.GetSortedBuffs().Count == 2));
+        Assert.Equal(new[] { 1, 2 }, BuffLogic.Instance.GetSortedBuffs().Select(b => b.Id));
+        Assert.True(role.Buffs.ContainsKey(1));
+        Assert.Null(ItemModule.Find(role, 5003));
+    }
 }
