@@ -39,6 +39,7 @@ namespace GameServer
             new RechargeModule(this);
             new GiftModule(this);
             new SignInModule(this);
+            new RankModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

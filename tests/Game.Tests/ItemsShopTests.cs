@@ -272,4 +272,16 @@ public class ItemsShopTests
         Assert.True(role.Buffs.ContainsKey(1));
         Assert.Null(ItemModule.Find(role, 5003));
     }
+
+    [Fact]
+    public void RankListOrdersTheRolesTheServerKeeps()
+    {
+        RoleData role = EnterWith(r => { r.Level = 99; r.Exp = 5; });
+        UIManager.ShowUISync(EWndID.UI_Rank, null, EWndID.UI_World);
+        Assert.True(RunUntil(() => Window<RankUIControl>() != null));
+        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP) != null));
+        RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP);
+        Assert.Equal(role.RoleId, group.m_RankList[0].PlayerID);
+        Assert.Equal(Math.Min(Server.Data.Roles.Count, GameServer.RankModule.MaxCount), group.m_RankList.Count);
+    }
 }
