@@ -15,6 +15,7 @@ namespace GameServer
                 Console.Error.WriteLine("usage: GameServer <port>");
                 return 1;
             }
+            StaticData.StaticDataVisitor.Instance.LoadAllTables(GlobalDefine.AppDir + GlobalDefine.s_StaDataMidDir);
             Server server = new Server(port);
             server.Log = Console.WriteLine;
             server.Start();
