@@ -24,7 +24,11 @@ namespace GameServer
         public bool Online;
         public ulong CoupleId;
         public readonly Dictionary<byte, byte> Settings = new Dictionary<byte, byte>();
-        public readonly List<string> Items = new List<string>();
+        public readonly List<GridItem> Items = new List<GridItem>();
+        public long CurrencyG;
+        public long CurrencyM;
+        public long Coupon;
+        public readonly Dictionary<int, BuffData> Buffs = new Dictionary<int, BuffData>();
         public readonly List<ulong> Friends = new List<ulong>();
         public readonly List<ulong> BlackList = new List<ulong>();
         public readonly List<DateTime> SignIns = new List<DateTime>();
@@ -48,6 +52,17 @@ namespace GameServer
             attrs["DanceGroupId"] = DanceGroupId;
             attrs["CoupleId"] = CoupleId;
             attrs["LineName"] = line != null ? line.Name : string.Empty;
+            attrs["CurrencyG"] = CurrencyG;
+            attrs["CurrencyM"] = CurrencyM;
+            attrs["Coupon"] = Coupon;
+            foreach (GridItem item in Items)
+            {
+                StaticData.ItemStaticData info = StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.ItemStaticData>(item.ItemId);
+                if (item.isEquiped && info != null)
+                {
+                    attrs[((StaticData.EItemType)info.Type).ToString()] = item.ItemId;
+                }
+            }
             return attrs;
         }
     }

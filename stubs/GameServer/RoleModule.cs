@@ -17,10 +17,7 @@ namespace GameServer
             server.Register<CreateRoleReq>(OnCreateRole);
             server.Register<SelectRoleReq>(OnSelectRole);
             server.Register<PlayerSettingReq>(OnPlayerSetting);
-            server.Register<ItemListReq>(OnItemList);
-            server.Register<GetSignInStateReq>(OnGetSignInState);
             server.Register<PlayerGetSpecialFairyReq>((session, req) => session.Send(new PlayerGetSpecialFairyRsp()));
-            server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success }));
             server.Register<GetRecommendClothListReq>((session, req) => session.Send(new GetRecommendClothListRsp { error = ErrorID.Success }));
             server.Register<GetFriendListReq>((session, req) => session.Send(new GetFriendListRsp { friendList = FriendInfos(session.Role.Friends) }));
             server.Register<GetBlackListReq>((session, req) => session.Send(new GetBlackListRsp { blackList = FriendInfos(session.Role.BlackList) }));
@@ -102,7 +99,7 @@ namespace GameServer
                 attrs.AttrsDict[kv.Key] = kv.Value;
             }
             ntf.infos[EPlayerInfoType.SystemSetting] = m_Server.Data.SystemSetting;
-            ntf.infos[EPlayerInfoType.Buff] = new PlayerBuffNtf();
+            ntf.infos[EPlayerInfoType.Buff] = new PlayerBuffNtf { m_dictBuffs = new Dictionary<int, BuffData>(role.Buffs) };
             ntf.infos[EPlayerInfoType.Attr] = attrs;
             session.Send(ntf);
             session.Send(new PlayerSettingNtf { settingMap = new Dictionary<byte, byte>(role.Settings) });
@@ -123,28 +120,6 @@ namespace GameServer
             {
                 session.Role.Settings[(byte)req.settingType] = req.isOpen;
                 rsp.errorCode = ErrorID.Success;
-            }
-            session.Send(rsp);
-        }
-
-        private void OnItemList(ClientSession session, ItemListReq req)
-        {
-            ItemListRsp rsp = new ItemListRsp { errCode = ErrorID.Success };
-            rsp.itemDatas.AddRange(session.Role.Items);
-            session.Send(rsp);
-        }
-
-        private void OnGetSignInState(ClientSession session, GetSignInStateReq req)
-        {
-            GetSignInStateRsp rsp = new GetSignInStateRsp();
-            DateTime today = DateTime.Today;
-            foreach (DateTime time in session.Role.SignIns)
-            {
-                if (time.Year == today.Year && time.Month == today.Month)
-                {
-                    rsp.listSignInRecord.Add(new SignInRecord { time = time });
-                }
-                rsp.alreadySignIn |= time.Date == today;
             }
             session.Send(rsp);
         }

@@ -41,6 +41,13 @@ namespace GameServer
             new FriendModule(this);
             new PersonalBoardModule(this);
             new SignInModule(this);
+            new ItemModule(this);
+            new MallModule(this);
+            new MailModule(this);
+            new RechargeModule(this);
+            new GiftModule(this);
+            new SignInModule(this);
+            new RankModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

@@ -2,33 +2,23 @@ using System;
 using System.Collections.Generic;
 using Protocols;
 using Protocols.Error;
+using StaticData;
 
 namespace GameServer
 {
-    /// Signing in on the mood board: the month's list, today's sign-in (kept in the role's SignIns) and the
-    /// mood chosen for it, kept here by role and day.
+    /// Daily sign-in: this month's records and rewards (a flower a day, two on days ending in 0), signing in once a
+    /// day for the current month with its reward into the bag, and the day's mood, set once after signing in.
     public class SignInModule
     {
-        public const int MoodCount = 6;
-        private readonly Server m_Server;
+        public const int RewardItemId = 5001;
         private readonly Dictionary<ulong, Dictionary<DateTime, int>> m_Moods = new Dictionary<ulong, Dictionary<DateTime, int>>();
 
         public SignInModule(Server server)
         {
-            m_Server = server;
+            server.Register<GetSignInStateReq>((session, req) => session.Send(new GetSignInStateRsp { alreadySignIn = session.Role.SignIns.Contains(DateTime.Today), listSignInRecord = Records(session.Role) }));
             server.Register<GetSignInRewardListReq>((session, req) => session.Send(new GetSignInRewardListRsp { month = DateTime.Today.Month, listSignInRecord = Records(session.Role), listSignInReward = Rewards() }));
             server.Register<SignInReq>(OnSignIn);
             server.Register<SetSignInMoodReq>(OnSetMood);
-        }
-
-        private static List<SignInReward> Rewards()
-        {
-            List<SignInReward> list = new List<SignInReward>();
-            for (int day = DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month); day > 0; day--)
-            {
-                list.Add(new SignInReward { ItemCount = 1 });
-            }
-            return list;
         }
 
         private Dictionary<DateTime, int> Moods(RoleData role)
@@ -36,65 +26,82 @@ namespace GameServer
             Dictionary<DateTime, int> moods;
             if (!m_Moods.TryGetValue(role.RoleId, out moods))
             {
-                m_Moods[role.RoleId] = moods = new Dictionary<DateTime, int>();
+                moods = m_Moods[role.RoleId] = new Dictionary<DateTime, int>();
             }
             return moods;
         }
 
         private List<SignInRecord> Records(RoleData role)
         {
-            List<SignInRecord> list = new List<SignInRecord>();
-            foreach (DateTime time in role.SignIns)
+            List<SignInRecord> records = new List<SignInRecord>();
+            foreach (DateTime day in role.SignIns)
             {
                 int mood;
-                if (time.Year == DateTime.Today.Year && time.Month == DateTime.Today.Month)
+                if (day.Year == DateTime.Today.Year && day.Month == DateTime.Today.Month)
                 {
-                    Moods(role).TryGetValue(time.Date, out mood);
-                    list.Add(new SignInRecord { time = time, moodId = mood });
+                    Moods(role).TryGetValue(day, out mood);
+                    records.Add(new SignInRecord { time = day, moodId = mood });
                 }
             }
-            return list;
+            return records;
+        }
+
+        private static List<SignInReward> Rewards()
+        {
+            List<SignInReward> rewards = new List<SignInReward>();
+            for (int day = 1; day <= DateTime.DaysInMonth(DateTime.Today.Year, DateTime.Today.Month); day++)
+            {
+                rewards.Add(new SignInReward { MaleItemId = RewardItemId, FemaleItemId = RewardItemId, ItemCount = day % 10 == 0 ? 2 : 1 });
+            }
+            return rewards;
         }
 
         private void OnSignIn(ClientSession session, SignInReq req)
         {
-            RoleData role = session.Role;
             SignInRsp rsp = new SignInRsp { month = DateTime.Today.Month, error = ErrorID.Success };
             if (req.month != DateTime.Today.Month)
             {
                 rsp.error = ErrorID.SignIn_MonthInvalid;
+                rsp.listNewSignInReward = Rewards();
             }
-            else if (role.SignIns.Exists(t => t.Date == DateTime.Today))
+            else if (session.Role.SignIns.Contains(DateTime.Today))
             {
                 rsp.error = ErrorID.SignIn_AlreadySignIn;
             }
             else
             {
-                role.SignIns.Add(DateTime.Now);
+                session.Role.SignIns.Add(DateTime.Today);
+                ItemModule.Give(session, RewardItemId, Rewards()[DateTime.Today.Day - 1].ItemCount);
             }
-            rsp.listNewSignInRecord = Records(role);
+            rsp.listNewSignInRecord = Records(session.Role);
             session.Send(rsp);
         }
 
         private void OnSetMood(ClientSession session, SetSignInMoodReq req)
         {
-            RoleData role = session.Role;
-            SetSignInMoodRsp rsp = new SetSignInMoodRsp { month = req.month, moodId = req.moodId, error = ErrorID.Success, buffDesc = string.Empty };
-            if (!role.SignIns.Exists(t => t.Date == DateTime.Today))
+            SetSignInMoodRsp rsp = new SetSignInMoodRsp { month = DateTime.Today.Month, moodId = req.moodId, error = ErrorID.Success };
+            SignInMoodStaticData mood = StaticDataVisitor.Instance.GetDataById<SignInMoodStaticData>(req.moodId);
+            if (req.month != DateTime.Today.Month)
+            {
+                rsp.error = ErrorID.SignIn_MonthInvalid;
+                rsp.listNewSignInReward = Rewards();
+            }
+            else if (!session.Role.SignIns.Contains(DateTime.Today))
             {
                 rsp.error = ErrorID.SignIn_NotSignInYet;
             }
-            else if (Moods(role).ContainsKey(DateTime.Today))
+            else if (Moods(session.Role).ContainsKey(DateTime.Today))
             {
                 rsp.error = ErrorID.SignIn_AlreadySetMood;
             }
-            else if (req.moodId < 1 || req.moodId > MoodCount)
+            else if (mood == null)
             {
                 rsp.error = ErrorID.SignIn_MoodInvalid;
             }
             else
             {
-                Moods(role)[DateTime.Today] = req.moodId;
+                Moods(session.Role)[DateTime.Today] = req.moodId;
+                rsp.buffDesc = mood.Name;
             }
             session.Send(rsp);
         }

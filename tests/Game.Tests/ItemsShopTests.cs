@@ -1,0 +1,287 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RoleData = GameServer.RoleData;
+using ItemModule = GameServer.ItemModule;
+using Protocols;
+using StaticData;
+using UnityEngine;
+using Xunit;
+using static GameHarness;
+
+[Collection("Game")]
+public class ItemsShopTests
+{
+    /// A role the server already keeps (with these items), logged in through the windows into the world.
+    private static RoleData EnterWithItems(params int[] itemIds)
+    {
+        return EnterWith(r => { }, itemIds);
+    }
+
+    private static RoleData EnterWith(Action<RoleData> setup, params int[] itemIds)
+    {
+        EnterServer();
+        string account = NewAccount();
+        RoleData role = new RoleData { RoleId = Server.Data.NewRoleId(), Account = account, Name = "R" + account.Substring(account.Length - 6), Birthday = "2000-01-01", CreateTime = DateTime.Now };
+        Server.Data.Roles.Add(role.RoleId, role);
+        Server.Data.Accounts.Add(account, new GameServer.AccountData { Name = account, Password = "pw", RoleId = role.RoleId });
+        foreach (int id in itemIds)
+        {
+            GridItem item = ItemModule.Find(role, id);
+            if (item != null)
+            {
+                item.Count++;
+            }
+            else
+            {
+                role.Items.Add(new GridItem { ItemId = id, Count = 1, LeftCDTime = -1, LeftLiveTime = -1 });
+            }
+        }
+        setup(role);
+        Login(account, "pw");
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
+        Assert.True(RunUntil(() => (itemIds.Length == 0 || ItemBagLogic.Instance.GetItem(itemIds[0]) != null), 600));
+        return role;
+    }
+
+    private static List<int> Shown(ItemBagControl bag)
+    {
+        return Field<ItemBagItemGroup>(bag, "m_ItemGroup").ItemElemList.Where(e => e.gameObject.activeSelf).Select(e => e.ItemData.m_nId).ToList();
+    }
+
+    private static ItemBagControl OpenBag()
+    {
+        Window<MenuBarControl>().OnBagBtnClick();
+        Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
+        RunFrames(5);
+        return Window<ItemBagControl>();
+    }
+
+    [Fact]
+    public void BagListsFiltersTriesOnAndSavesTheOutfit()
+    {
+        RoleData role = EnterWithItems(1002, 1003, 5001, 5001, 5002);
+        ItemBagControl bag = OpenBag();
+        Assert.Equal(new[] { 1002, 1003 }, Shown(bag).OrderBy(i => i));
+        bag.OnClickFilterType(EItemBagTopBtnType.PropsBtn);
+        Assert.Equal(new[] { 5001, 5002 }, Shown(bag).OrderBy(i => i));
+        Assert.Equal(2, ItemBagLogic.Instance.GetItem(5001).Count);
+        bag.OnClickFilterType(EItemBagTopBtnType.ClothesBtn);
+        ItemElem coat = Field<ItemBagItemGroup>(bag, "m_ItemGroup").ItemElemList.First(e => e.ItemData.m_nId == 1002);
+        bag.OnClickItemButton(coat);
+        RunFrames(5);
+        bag.OnSaveBtnClick();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ClothSaveSuccess"))));
+        Assert.True(ItemModule.Find(role, 1002).isEquiped);
+        Assert.Equal(1002, GamePlayer.MainPlayer.PlayerAttr.AttrData.GetAttrOfInt("Cloth_Coat"));
+    }
+
+    private static ItemElem Elem(ItemBagControl bag, int itemId)
+    {
+        return Field<ItemBagItemGroup>(bag, "m_ItemGroup").ItemElemList.First(e => e.gameObject.activeSelf && e.ItemData.m_nId == itemId);
+    }
+
+    [Fact]
+    public void UsingAConsumableSpendsItOnTheServer()
+    {
+        RoleData role = EnterWithItems(5001, 5001, 5001, 5002);
+        ItemBagControl bag = OpenBag();
+        bag.OnClickFilterType(EItemBagTopBtnType.PropsBtn);
+        bag.OnClickItemButton(Elem(bag, 5002));
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ItemCannotUse"))));
+        bag.OnClickItemButton(Elem(bag, 5001));
+        UseItemControl use = Window<UseItemControl>();
+        Assert.NotNull(use);
+        use.OnIncreaseBtnClick();
+        use.OnConfirmBtnClick();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5001) == 1));
+        Assert.Equal(1, ItemModule.Find(role, 5001).Count);
+    }
+
+    [Fact]
+    public void OutfitPresetsSaveRenameAndTryOn()
+    {
+        RoleData role = EnterWithItems(1002, 1006);
+        ItemBagControl bag = OpenBag();
+        bag.OnClickItemButton(Elem(bag, 1006));
+        RunFrames(5);
+        bag.OnClickFilterType(EItemBagTopBtnType.CollocationBtn);
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetAllCollocations().Count == 5));
+        bag.OnSaveCollocationClick();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetCollocationById(1).ClothDict.ContainsValue(1006)));
+        bag.OnRenameCollocationClick();
+        RenameCollocation rename = Window<RenameCollocation>();
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Party");
+        rename.OnClickOkBtn();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ItemBag_RenameCollocationTooLong"))));
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Pty");
+        rename.OnClickOkBtn();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetCollocationById(1).Name == "Pty"));
+        bag.OnClickFilterType(EItemBagTopBtnType.CollocationBtn);
+        bag.OnTryOnCollocationClick();
+        RunFrames(5);
+        bag.OnSaveBtnClick();
+        Assert.True(RunUntil(() => ItemModule.Find(role, 1006).isEquiped));
+    }
+
+    private static ShoppingCartControl CartWith(int goodId)
+    {
+        Window<MenuBarControl>().OnBagBtnClick();
+        Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
+        Window<ItemBagControl>().OnMallBtnClick();
+        Assert.True(RunUntil(() => Window<MoMoMallControl>() != null));
+        MoMoMallControl mall = Window<MoMoMallControl>();
+        mall.PutGoodShoppingCart(goodId);
+        mall.OnShowShoppingCart(false);
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        return Window<ShoppingCartControl>();
+    }
+
+    [Fact]
+    public void CartCheckoutSpendsCouponsThenMCoins()
+    {
+        RoleData role = EnterWith(r => { r.Coupon = 30; r.CurrencyM = 100; });
+        ShoppingCartControl cart = CartWith(1);
+        cart.OnPay();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+        Assert.Equal(1, ItemModule.Find(role, 1002).Count);
+        Assert.Equal(0, role.Coupon);
+        Assert.Equal(30, role.CurrencyM);
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 30 && ItemBagLogic.Instance.GetItem(1002) != null));
+    }
+
+    [Fact]
+    public void TooLittleMoneyIsRefusedAndOffersRecharge()
+    {
+        RoleData role = EnterWith(r => r.CurrencyM = 10);
+        ShoppingCartControl cart = CartWith(1);
+        cart.OnPay();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCurrencyM"))));
+        Assert.Null(ItemModule.Find(role, 1002));
+        Assert.Equal(10, role.CurrencyM);
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Window<RechargeControl>() != null));
+    }
+
+    [Fact]
+    public void MailListsReadsDrawsAttachmentsAndDeletes()
+    {
+        RoleData role = EnterWith(r => GameServer.MailModule.Of(Server).Deliver(r.RoleId, MailType.MAILTYPE_SYSTEM, "GM", "Welcome", "Two flowers for you", new List<ItemAddInfo> { new ItemAddInfo { itemId = 5001, itemCount = 2 } }));
+        Window<MenuBarControl>().OnMailBtnClick();
+        Assert.True(RunUntil(() => Window<MailControl>() != null && Shows("Welcome")));
+        MailControl mail = Window<MailControl>();
+        long id = MailLogic.Instance.GetMailList()[0].mailItemId;
+        UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Button>().First(b => b.name == "Mail" + id).gameObject);
+        Assert.True(RunUntil(() => Shows("Two flowers for you")));
+        mail.OnClickDrawAttacher();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5001) == 2 && !MailLogic.Instance.HasAttachersToDraw(id)));
+        Assert.Equal(2, ItemModule.Find(role, 5001).Count);
+        mail.OnClickDrawAttacher();
+        mail.OnClickDelete();
+        Assert.True(RunUntil(() => MailLogic.Instance.GetMailList().Count == 0));
+        Assert.Empty(GameServer.MailModule.Of(Server).Mailbox(role.RoleId));
+        Assert.Equal(2, ItemModule.Find(role, 5001).Count);
+    }
+
+    [Fact]
+    public void RechargeOrdersButTheUnpaidBillingCreditsNothing()
+    {
+        RoleData role = EnterWith(r => r.CurrencyM = 5);
+        PCommonLogic.StrPlatform = "MOMO";
+        try
+        {
+            Window<WorldUIControl>().OnClickRechargeBtn();
+            Assert.True(RunUntil(() => Window<RechargeControl>() != null && Window<RechargeItem>() != null));
+            Window<RechargeItem>().OnBuyBtnClick();
+            GameServer.RechargeModule recharge = GameServer.RechargeModule.Of(Server);
+            Assert.True(RunUntil(() => recharge.UnpaidOrders.Values.Any(o => o.Key == role.RoleId) && Field<bool>(Window<RechargeControl>(), "m_StartWaiting")));
+            RunFrames(30);
+            CommonLogic.Instance.IOSPayFailed("cancelled");
+            RunFrames(5);
+            Assert.Equal(5, role.CurrencyM);
+            Assert.Equal(5, GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM);
+            Assert.NotNull(Window<RechargeControl>());
+        }
+        finally
+        {
+            PCommonLogic.StrPlatform = "Internal";
+        }
+    }
+
+    [Fact]
+    public void GiftCodeGivesItsPackageOnceAndOpensTheChest()
+    {
+        RoleData role = EnterWith(r => GameServer.GiftModule.Of(Server).Codes["1234567890"] = new List<ItemAddInfo> { new ItemAddInfo { itemId = 5001, itemCount = 3 } });
+        Window<WorldUIControl>().OnExchangeBtn();
+        Assert.True(RunUntil(() => Window<ExchangeControl>() != null));
+        ExchangeControl exchange = Window<ExchangeControl>();
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum"), "12345");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Gift_CodeLengthIsInval"))));
+        CommonUI.Instance.TipsBox.OnClickOK();
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum"), "1234567890");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5001) == 3));
+        Assert.True(RunUntil(() => Window<ChestControl>() != null));
+        Assert.Equal(3, ItemModule.Find(role, 5001).Count);
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum"), "1234567890");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Gift_RoleRewarded"))));
+        Assert.Equal(3, ItemModule.Find(role, 5001).Count);
+    }
+
+    [Fact]
+    public void SignInWithAMoodOncePerDay()
+    {
+        RoleData role = EnterWithItems();
+        Window<WorldUIControl>().OnClickSignInBtn();
+        Assert.True(RunUntil(() => Window<SignInControl>() != null && SignInLogic.signInLogic.HasInitSignInRewardList));
+        RunFrames(5);
+        Window<SignInControl>().OnSignIn();
+        MoodBoard board = Window<MoodBoard>();
+        board.OnClickConfirmBtn();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SignIn_SetMood"))));
+        List<MoodItem> moods = Field<List<MoodItem>>(board, "m_MoodItems");
+        Assert.Equal(3, moods.Count);
+        moods[1].Toggle.isOn = true;
+        board.OnClickConfirmBtn();
+        Assert.True(RunUntil(() => SignInData.Instance.MoodId == 2));
+        Assert.Contains(DateTime.Today, role.SignIns);
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(GameServer.SignInModule.RewardItemId) > 0));
+        Assert.Single(SignInData.Instance.SignInRecords);
+        ClientNet.SendMessage(new SignInReq { month = SignInData.Instance.Month });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SignIn_AlreadySignIn"))));
+        Assert.Single(role.SignIns);
+    }
+
+    [Fact]
+    public void BuffsComeWithTheRoleLoginAndFromUsingAnItem()
+    {
+        RoleData role = EnterWith(r => r.Buffs[2] = new BuffData { Id = 2, Timeout = DateTime.Now.AddHours(1) }, 5003);
+        Assert.True(RunUntil(() => BuffLogic.Instance.GetSortedBuffs().Count == 1));
+        ItemBagControl bag = OpenBag();
+        bag.OnClickFilterType(EItemBagTopBtnType.PropsBtn);
+        bag.OnClickItemButton(Elem(bag, 5003));
+        Window<UseItemControl>().OnConfirmBtnClick();
+        Assert.True(RunUntil(() => BuffLogic.Instance.GetSortedBuffs().Count == 2));
+        Assert.Equal(new[] { 1, 2 }, BuffLogic.Instance.GetSortedBuffs().Select(b => b.Id));
+        Assert.True(role.Buffs.ContainsKey(1));
+        Assert.Null(ItemModule.Find(role, 5003));
+    }
+
+    [Fact]
+    public void RankListOrdersTheRolesTheServerKeeps()
+    {
+        RoleData role = EnterWith(r => { r.Level = 99; r.Exp = 5; });
+        UIManager.ShowUISync(EWndID.UI_Rank, null, EWndID.UI_World);
+        Assert.True(RunUntil(() => Window<RankUIControl>() != null));
+        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP) != null));
+        RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP);
+        Assert.Equal(role.RoleId, group.m_RankList[0].PlayerID);
+        Assert.Equal(Math.Min(Server.Data.Roles.Count, GameServer.RankModule.MaxCount), group.m_RankList.Count);
+    }
+}
