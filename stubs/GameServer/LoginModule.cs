@@ -51,7 +51,7 @@ namespace GameServer
                 rsp.zoneID = data.ZoneId;
                 rsp.serverTime = DateTime.Now;
                 rsp.openSkinColour = 1;
-                rsp.pictureServerHostUrl = string.Empty;
+                rsp.pictureServerHostUrl = data.PictureServerHostUrl;
             }
             session.Send(rsp);
         }

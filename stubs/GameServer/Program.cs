@@ -1,5 +1,5 @@
 // The game server stand-in: a plain in-memory server on 127.0.0.1 speaking the game's framing with the game's own
-// protocol classes. Usage: GameServer <port>
+// protocol classes. Usage: GameServer <port> [<picture-server URL, e.g. http://127.0.0.1:8091/>]
 using System;
 using System.Threading;
 
@@ -17,6 +17,7 @@ namespace GameServer
             }
             Server server = new Server(port);
             server.Log = Console.WriteLine;
+            if (args.Length > 1) server.Data.PictureServerHostUrl = args[1];
             server.Start();
             Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
             ManualResetEvent quit = new ManualResetEvent(false);

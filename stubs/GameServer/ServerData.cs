@@ -23,6 +23,8 @@ namespace GameServer
             switchSetting = new SwitchSetting { VIPSetting = true, WorldMapSetting = true, giftCodeSetting = true, playerSetting = true, shareSetting = true, wishSetting = true },
             loadingAD = new LoadADSetting(),
         };
+        // The picture-server (photo storage) URL handed to the client at login: GameServer <port> [<picture-server URL>].
+        public string PictureServerHostUrl = string.Empty;
         private ulong m_NextRoleId = 10000;
 
         public ServerData()

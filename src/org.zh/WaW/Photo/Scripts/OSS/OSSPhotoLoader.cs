@@ -242,8 +242,8 @@ public class OSSPhotoLoader
             headData[HttpHeaders.AccessKeyId] = stsToken.AccessKeyId;
             headData[HttpHeaders.AccessKeySecret] = stsToken.AccessKeySecret;
 
-            String endPoint = headData[HttpHeaders.BucketName] + ".oss-us-west-1.aliyuncs.com";
-            String uri = "https://" + endPoint + "/" + headData[HttpHeaders.OjbectName];
+            String endPoint = headData[HttpHeaders.BucketName] + "." + stsToken.EndPoiont;
+            String uri = "http://" + stsToken.EndPoiont + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName];
             uri = uri + "?prefix=" + HttpExtensions.UrlEncode(m_roleId + "/" + (int)m_photoType);
             Uri webUri = new Uri(uri);
             HttpWebRequest request = WebRequest.Create(webUri) as HttpWebRequest;
@@ -308,7 +308,7 @@ public class OSSPhotoLoader
 
                 Debug.Log("upload  headData[HttpHeaders.OjbectName]:" + headData[HttpHeaders.OjbectName]);
                 String endPoint = headData[HttpHeaders.BucketName] + "." + stsToken.EndPoiont;
-                Uri webUri = new Uri("https://" + endPoint + "/" + headData[HttpHeaders.OjbectName]);
+                Uri webUri = new Uri("http://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
                 HttpWebRequest request = WebRequest.Create(webUri) as HttpWebRequest;
                 request.Method = headData[HttpHeaders.HttpMethod];
 
@@ -427,7 +427,7 @@ public class OSSPhotoLoader
                 headData[HttpHeaders.AccessKeySecret] = stsToken.AccessKeySecret;
                 Debug.Log("headData[HttpHeaders.OjbectName]:" + headData[HttpHeaders.OjbectName]);
                 String endPoint = headData[HttpHeaders.BucketName] + "." + stsToken.ImgEndPoiont;
-                Uri webUri = new Uri("https://" + endPoint + "/" + headData[HttpHeaders.OjbectName]);
+                Uri webUri = new Uri("http://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
                 HttpWebRequest request = WebRequest.Create(webUri) as HttpWebRequest;
                 request.Method = headData[HttpHeaders.HttpMethod];
 
@@ -486,7 +486,7 @@ public class OSSPhotoLoader
             headData[HttpHeaders.AccessKeySecret] = stsToken.AccessKeySecret;
             Debug.Log("headData[HttpHeaders.OjbectName]:" + headData[HttpHeaders.OjbectName]);
             String endPoint = headData[HttpHeaders.BucketName] + "." + stsToken.EndPoiont;
-            Uri webUri = new Uri("https://" + endPoint + "/" + headData[HttpHeaders.OjbectName]);
+            Uri webUri = new Uri("http://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
             HttpWebRequest request = WebRequest.Create(webUri) as HttpWebRequest;
             request.Method = headData[HttpHeaders.HttpMethod];
 
@@ -547,7 +547,7 @@ public class OSSPhotoLoader
 
             Debug.Log("delete    headData[HttpHeaders.OjbectName]:" + headData[HttpHeaders.OjbectName]);
             String endPoint = headData[HttpHeaders.BucketName] + "." + stsToken.EndPoiont;
-            Uri webUri = new Uri("https://" + endPoint + "/" + headData[HttpHeaders.OjbectName]);
+            Uri webUri = new Uri("http://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
             HttpWebRequest request = WebRequest.Create(webUri) as HttpWebRequest;
             request.Method = headData[HttpHeaders.HttpMethod];
 

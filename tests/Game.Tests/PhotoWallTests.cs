@@ -1,0 +1,98 @@
+using System.Collections;
+using System.Linq;
+using System.Threading;
+using PhotoStorage;
+using Xunit;
+using static GameHarness;
+
+// The photo wall's storage calls (OSSPhotoLoader, in the forms PicGroup, PicAddView and PicView use) against the
+// photo storage stand-in, whose address reaches the client through the game server stand-in's login answer.
+[Collection("Game")]
+public class PhotoWallTests
+{
+    private static StorageServer s_Storage;
+
+    private static ulong EnterWithToken()
+    {
+        if (s_Storage == null) { s_Storage = new StorageServer(0); s_Storage.Start(); }
+        Start();
+        Server.Data.PictureServerHostUrl = "http://" + s_Storage.Address + "/";
+        EnterWorld();
+        Assert.Equal(Server.Data.PictureServerHostUrl, LoginLogic.loginLogic.PictureServerHostUrl);
+        LoginLogic.loginLogic.GetOSSToken();
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return !StSToken.s_IsLoading; }));
+        Assert.Equal(ErrorCode.Succeed, OSSPhotoLoader.stsToken.errorCode);
+        Assert.Equal(s_Storage.Address, OSSPhotoLoader.stsToken.EndPoiont);
+        return GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+    }
+
+    private static OSSPhotoLoader Run(OSSPhotoLoader loader, IEnumerator steps)
+    {
+        for (int i = 0; i < 5000 && steps.MoveNext(); i++) Thread.Sleep(1);
+        return loader;
+    }
+
+    private static string[] List(ulong roleId, EPhotoType type)
+    {
+        OSSPhotoLoader list = OSSPhotoLoader.GetPhotoList(roleId, type, LoginLogic.loginLogic.ServerZoneId);
+        string[] names = Run(list, list.GetPhotoList()).m_PhotoListResult.pictureNameList.ToArray();
+        list.RelaseLoader();
+        return names;
+    }
+
+    private static string Upload(ulong roleId, string name, byte[] bytes, EPhotoType type, string source = "")
+    {
+        OSSPhotoLoader up = OSSPhotoLoader.UploadPhoto(name, LoginLogic.loginLogic.ServerZoneId);
+        Assert.True(Run(up, up.UploadPhoto(bytes, type, roleId, source)).m_Sucessed);
+        up.RelaseLoader();
+        return name;
+    }
+
+    private static bool Delete(ulong roleId, string name, EPhotoType type)
+    {
+        OSSPhotoLoader rm = OSSPhotoLoader.RemovePhotoLoader(type, name, roleId, LoginLogic.loginLogic.ServerZoneId);
+        bool done = Run(rm, rm.RemovePhoto()).m_Sucessed;
+        rm.RelaseLoader();
+        return done;
+    }
+
+    [Fact]
+    public void UploadListSetAndCancelHeadShowBigPhotoAndDelete()
+    {
+        ulong roleId = EnterWithToken();
+        EPhotoType wall = EPhotoType.PersonalPhotoWall;
+        string first = Upload(roleId, "a1", new byte[] { 1, 2, 3 }, wall);
+        string second = Upload(roleId, "a2", new byte[] { 4, 5 }, wall);
+        Assert.Equal(new[] { first, second }, List(roleId, wall));
+
+        // set the head photo as PicView.SetHeadPhoto does: copy to the face folder, then delete from the wall
+        Upload(roleId, "h1", null, EPhotoType.Face, roleId + "/" + (int)wall + "/" + first);
+        Assert.True(Delete(roleId, first, wall));
+        Assert.Equal(new[] { "h1" }, List(roleId, EPhotoType.Face));
+        Assert.Single(List(roleId, wall));
+
+        // the big photo (PicView / ShowPhotoControl) downloads the head photo's bytes
+        OSSPhotoLoader big = OSSPhotoLoader.DownLoadPhoto("h1", EPhotoType.Face, EPhotoSize.Big, roleId);
+        Assert.Equal(new byte[] { 1, 2, 3 }, Run(big, big.DownloadPhoto()).m_Bytes);
+        big.RelaseLoader();
+
+        // cancel the head photo as PicView.RemoveHeadPhoto does: copy back to the wall, delete the face photo
+        Upload(roleId, "b1", null, wall, roleId + "/" + (int)EPhotoType.Face + "/h1");
+        Assert.True(Delete(roleId, "h1", EPhotoType.Face));
+        Assert.Empty(List(roleId, EPhotoType.Face));
+        Assert.True(Delete(roleId, second, wall));
+        Assert.Equal(new[] { "b1" }, List(roleId, wall));
+    }
+
+    [Fact]
+    public void AnUnknownTokenIsRefusedAndThePhotoStays()
+    {
+        ulong roleId = EnterWithToken();
+        Upload(roleId, "k1", new byte[] { 9 }, EPhotoType.PersonalPhotoWall);
+        string token = OSSPhotoLoader.stsToken.SecurityToken;
+        OSSPhotoLoader.stsToken.SecurityToken = "expired";
+        try { Assert.False(Delete(roleId, "k1", EPhotoType.PersonalPhotoWall)); }
+        finally { OSSPhotoLoader.stsToken.SecurityToken = token; }
+        Assert.Single(List(roleId, EPhotoType.PersonalPhotoWall));
+    }
+}
