@@ -95,4 +95,21 @@ public class PhotoWallTests
         finally { OSSPhotoLoader.stsToken.SecurityToken = token; }
         Assert.Single(List(roleId, EPhotoType.PersonalPhotoWall));
     }
+
+    [Fact]
+    public void PhotoWallShowsTheHeadPhotoFirstAndAtMost18()
+    {
+        ulong roleId = EnterWithToken();
+        Upload(roleId, "face", new byte[] { 7 }, EPhotoType.Face);
+        for (int i = 0; i < 18; i++) Upload(roleId, "w" + i.ToString("00"), new byte[] { (byte)i }, EPhotoType.PersonalPhotoWall);
+        PhotoWallInfoView view = Field<PhotoWallInfoView>(CommonUI.Instance.PersonalBoard, "m_PhotoWallInfoView");
+        view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
+        PicGroup group = Field<PicGroup[]>(view, "m_PicGroups").First(g => g.m_PhotoType == EPhotoType.PersonalPhotoWall);
+        System.Collections.Generic.List<PhotoWallItem> items = Field<System.Collections.Generic.List<PhotoWallItem>>(group, "m_PhotoItemList");
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 18; }, 3000));
+        RunFrames(20);
+        Assert.Equal(18, items.Count);
+        Assert.Equal("face", items[0].m_ObjectName);
+        Assert.Equal(EPhotoType.Face, items[0].m_PhotoType);
+    }
 }
