@@ -103,6 +103,7 @@ public class PhotoWallTests
         Upload(roleId, "face", new byte[] { 7 }, EPhotoType.Face);
         for (int i = 0; i < 18; i++) Upload(roleId, "w" + i.ToString("00"), new byte[] { (byte)i }, EPhotoType.PersonalPhotoWall);
         PhotoWallInfoView view = Field<PhotoWallInfoView>(CommonUI.Instance.PersonalBoard, "m_PhotoWallInfoView");
+        view.ClearData(); // as closing the board does: a board opened before keeps its loaded wall otherwise
         view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
         PicGroup group = Field<PicGroup[]>(view, "m_PicGroups").First(g => g.m_PhotoType == EPhotoType.PersonalPhotoWall);
         System.Collections.Generic.List<PhotoWallItem> items = Field<System.Collections.Generic.List<PhotoWallItem>>(group, "m_PhotoItemList");
@@ -111,5 +112,30 @@ public class PhotoWallTests
         Assert.Equal(18, items.Count);
         Assert.Equal("face", items[0].m_ObjectName);
         Assert.Equal(EPhotoType.Face, items[0].m_PhotoType);
+    }
+
+    [Fact]
+    public void BigPhotoSetsAndCancelsTheHeadPhoto()
+    {
+        ulong roleId = EnterWithToken();
+        Upload(roleId, PhotoInfo.CreatePhotoName(new byte[] { 1 }, roleId, EPhotoType.PersonalPhotoWall), new byte[] { 1 }, EPhotoType.PersonalPhotoWall);
+        CommonUI.Instance.PersonalBoard.gameObject.SetActive(true); // the board as opened on one's own role (its opening is the board's job)
+        PhotoWallInfoView view = Field<PhotoWallInfoView>(CommonUI.Instance.PersonalBoard, "m_PhotoWallInfoView");
+        view.ClearData(); // as closing the board does: a board opened before keeps its loaded wall otherwise
+        view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
+        PicGroup group = Field<PicGroup[]>(view, "m_PicGroups").First(g => g.m_PhotoType == EPhotoType.PersonalPhotoWall);
+        System.Collections.Generic.List<PhotoWallItem> items = Field<System.Collections.Generic.List<PhotoWallItem>>(group, "m_PhotoItemList");
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 1; }, 3000));
+        items[0].OnShowBigImage();
+        PicView pic = CommonUI.Instance.PersonalBoard.GetPicView();
+        Assert.True(pic.gameObject.activeSelf);
+        pic.OnClickSetPhotoHead();
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return items[0].m_PhotoType == EPhotoType.Face && List(roleId, EPhotoType.Face).Length == 1; }, 3000));
+        Assert.Empty(List(roleId, EPhotoType.PersonalPhotoWall));
+        pic.OnClickCancelPhotoHead();
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return items[0].m_PhotoType == EPhotoType.PersonalPhotoWall; }, 3000));
+        RunFrames(5);
+        Assert.Empty(List(roleId, EPhotoType.Face));
+        Assert.Single(List(roleId, EPhotoType.PersonalPhotoWall));
     }
 }
