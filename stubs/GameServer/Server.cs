@@ -33,6 +33,7 @@ namespace GameServer
             new LoginModule(this);
             new RoleModule(this);
             new WorldModule(this);
+            new RoomModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

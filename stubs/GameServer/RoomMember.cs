@@ -1,0 +1,20 @@
+using Protocols;
+
+namespace GameServer
+{
+    /// A role in a dance room: its status (dancer, judge, audience), seat, state (wait, ready, ...) and team.
+    public class RoomMember
+    {
+        public ClientSession Session;
+        public EDanceScenePlayerStatus Status;
+        public int Position;
+        public EDanceScenePlayerState State = EDanceScenePlayerState.Wait;
+        public TeamId Team;
+        public int Mark;
+
+        public ulong RoleId
+        {
+            get { return Session.Role.RoleId; }
+        }
+    }
+}
