@@ -17,6 +17,8 @@ public class RoomJobTests
         EnterWorld();
         Server.Log = x => w.WriteLine("SERVER " + x);
         w.WriteLine("== world");
+        var idv = CommonUI.Instance.ItemDetailView; var dt = Field<Text>(idv, "m_DescText");
+        w.WriteLine("IDV " + (dt == null) + " " + ((object)dt == null) + " " + UnityHost.PathOf(idv.gameObject) + " | " + ((object)dt != null && dt.gameObject != null ? UnityHost.PathOf(dt.gameObject) : "-"));
         UnityHost.ActiveComponents<WorldScene>()[0].gameObject.SendMessage("OnEnterGameHall");
         Assert.True(RunUntil(() => Window<DanceLobbyControl>() != null, 600));
         return Window<DanceLobbyControl>();

@@ -10,7 +10,7 @@ namespace UnityEngine
     internal static class Placeholders
     {
         private const int MaxDepth = 6;
-        private const int ListCount = 3;
+        private const int ListCount = 4;
         private const int AssetListCount = 16;
         private const int Budget = 2000;
         private static int s_Nesting;
