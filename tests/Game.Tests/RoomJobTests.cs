@@ -1,5 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
-
+using GameServer;
 using Protocols;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,30 +11,143 @@ using static GameHarness;
 [Collection("Game")]
 public class RoomJobTests
 {
-    private static DanceLobbyControl EnterLobby()
+    public static RoomModule Rooms
     {
-        var w = new System.IO.StreamWriter("/tmp/rooms-log.txt") { AutoFlush = true };
-        UnityHost.LogErr = w; UnityHost.LogOut = w;
+        get { return RoomModule.Of(GameHarness.Server); }
+    }
+
+    public static DanceLobbyControl EnterLobby()
+    {
         EnterWorld();
-        Server.Log = x => w.WriteLine("SERVER " + x);
-        w.WriteLine("== world");
-        var idv = CommonUI.Instance.ItemDetailView; var dt = Field<Text>(idv, "m_DescText");
-        w.WriteLine("IDV " + (dt == null) + " " + ((object)dt == null) + " " + UnityHost.PathOf(idv.gameObject) + " | " + ((object)dt != null && dt.gameObject != null ? UnityHost.PathOf(dt.gameObject) : "-"));
+        Rooms.Rooms.Clear();
         UnityHost.ActiveComponents<WorldScene>()[0].gameObject.SendMessage("OnEnterGameHall");
         Assert.True(RunUntil(() => Window<DanceLobbyControl>() != null, 600));
         return Window<DanceLobbyControl>();
     }
 
-    [Fact]
-    public void CreateARoomAndGoBackToTheLobby()
+    public static void CreateRoom(DanceLobbyControl lobby, string name, string password = "")
     {
-        DanceLobbyControl lobby = EnterLobby();
-        System.Console.Error.WriteLine("== lobby");
         lobby.OnClickCreateRoom();
         CreateRoomUI create = Field<CreateRoomUI>(lobby, "m_CreateRoomUI");
-        UnityHost.SetInputText(Field<InputField>(create, "m_RoomNameInput"), "Room A");
+        UnityHost.SetInputText(Field<InputField>(create, "m_RoomNameInput"), name);
+        UnityHost.SetInputText(Field<InputField>(create, "m_PasswordInput"), password);
         create.OnOKClick();
+    }
+
+    private static List<string> ListedRooms()
+    {
+        return UnityHost.ActiveComponents<DanceRoomItem>().Select(i => Field<Text>(i, "m_RoomNameTxt").text).ToList();
+    }
+
+    [Fact]
+    public void CreateARoomThenLeaveBackToTheLobby()
+    {
+        DanceLobbyControl lobby = EnterLobby();
+        CreateRoom(lobby, "Room A", "42");
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null, 600));
         Assert.True(Shows("Room A"));
+        RoomData room = Rooms.Rooms.Single();
+        Assert.Equal("42", room.Password);
+        Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, room.Host.RoleId);
+
+        Window<WaitRoomControl>().OnLeaveWaitRoom();
+        Assert.True(RunUntil(() => Window<DanceLobbyControl>() != null, 600));
+        Assert.Empty(Rooms.Rooms);
+    }
+
+    [Fact]
+    public void CreateRefusesALongNameAndALetterPassword()
+    {
+        DanceLobbyControl lobby = EnterLobby();
+        CreateRoom(lobby, new string('n', 17));
+        CreateRoom(lobby, "Room B", "12a");
+        CreateRoom(lobby, "Room B", "1234567");
+        RunFrames(20);
+        Assert.Empty(Rooms.Rooms);
+        Assert.True(Shows("Password length cannot exceed 6 characters"));
+    }
+
+    [Fact]
+    public void ListPagesAndFilters()
+    {
+        DanceLobbyControl lobby = EnterLobby();
+        for (int i = 1; i <= 7; i++)
+        {
+            Rooms.Rooms.Add(new RoomData { Index = 2000 + i, Name = "List" + i });
+        }
+        Rooms.Rooms[5].Info = new DanceSceneMutableInfo { mode = EDanceMode.Bubble, musicId = 1 };
+        Rooms.Rooms[6].State = EDanceSceneState.Playing;
+        lobby.OnClickRefreshPage();
+        Assert.True(RunUntil(() => ListedRooms().Count == 6));
+        Assert.True(Shows("1/2"));
+        lobby.OnDragNextPage();
+        Assert.True(RunUntil(() => ListedRooms().SequenceEqual(new[] { "List7" })));
+
+        Field<DanceRoomFilter>(lobby, "m_DanceRoomFilter").OnSelectDanceMode(EDanceMode.Bubble);
+        Assert.True(RunUntil(() => ListedRooms().SequenceEqual(new[] { "List6" })));
+        Assert.True(Shows("1/1"));
+        DanceRoomFilter filter = Field<DanceRoomFilter>(lobby, "m_DanceRoomFilter");
+        filter.OnSelectDanceMode(EDanceMode.None);
+        filter.OnToggleRoomWaiting(true);
+        Assert.True(RunUntil(() => ListedRooms().Count == 6 && !ListedRooms().Contains("List7")));
+    }
+
+    [Fact]
+    public void JoinByClickByNumberAndWithAPassword()
+    {
+        DanceLobbyControl lobby = EnterLobby();
+        OtherPlayer other = new OtherPlayer();
+        other.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.DanceScene, sceneName = "Locked", password = "123" });
+        other.Wait<PlayerJoinSceneRsp>();
+        RoomData room = Rooms.Rooms.Single();
+
+        UnityHost.SetInputText(Field<InputField>(lobby, "m_RoomNo"), room.Index.ToString());
+        lobby.OnClickJoinByRoomNo();
+        PasswordUI password = Field<PasswordUI>(lobby, "m_PasswordUI");
+        Assert.True(RunUntil(() => password.gameObject.activeSelf));
+        UnityHost.SetInputText(Field<InputField>(password, "m_PasswordInput"), "999");
+        password.OnClickSubmitPassword();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("PasswordIsNotRight"))));
+        Assert.Single(room.Members);
+
+        lobby.OnClickRefreshPage();
+        Assert.True(RunUntil(() => ListedRooms().Contains("Locked")));
+        UnityHost.ActiveComponents<DanceRoomItem>()[0].OnClickTheRoom();
+        Assert.True(RunUntil(() => password.gameObject.activeSelf));
+        UnityHost.SetInputText(Field<InputField>(password, "m_PasswordInput"), "123");
+        password.OnClickSubmitPassword();
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null, 600));
+        Assert.Equal(2, room.Members.Count);
+        Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, other.Wait<PlayerJoinSceneNtf>().playerInfo.playerId);
+        Assert.Equal(2, WaitRoomLogic.waitRoomlogic.GetPlayerByStatus(EDanceScenePlayerStatus.Dancer).Count);
+        other.Close();
+    }
+
+    [Fact]
+    public void QuickJoinTakesAnOpenRoomOrOffersToCreate()
+    {
+        DanceLobbyControl lobby = EnterLobby();
+        lobby.OnClickQuickJoin();
+        Assert.True(Field<CreateRoomUI>(lobby, "m_CreateRoomUI").gameObject.activeSelf);
+        Field<CreateRoomUI>(lobby, "m_CreateRoomUI").OnCancelClick();
+
+        OtherPlayer other = new OtherPlayer();
+        other.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.DanceScene, sceneName = "Open" });
+        other.Wait<PlayerJoinSceneRsp>();
+        lobby.OnClickRefreshPage();
+        Assert.True(RunUntil(() => ListedRooms().Contains("Open")));
+        lobby.OnClickQuickJoin();
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null, 600));
+        Assert.True(Shows("Open"));
+        other.Close();
+    }
+
+    [Fact]
+    public void BackToTheWorldLeavesTheLobby()
+    {
+        DanceLobbyControl lobby = EnterLobby();
+        lobby.OnClickBackToWorld();
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
+        Assert.Equal(EPlayerLocation.WORLD, GlobalDefine.s_CurPlayerLocation);
     }
 }
