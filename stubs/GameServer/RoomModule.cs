@@ -301,7 +301,7 @@ namespace GameServer
                 return;
             }
             member.Team = target;
-            foreach (TeamId team in new[] { TeamId.Team1, TeamId.Team2 })
+            foreach (TeamId team in new[] { TeamId.None, TeamId.Team1, TeamId.Team2 })
             {
                 TeamStateNtf ntf = new TeamStateNtf { teamId = team };
                 room.Dancers().FindAll(d => d.Team == team).ForEach(d => ntf.roleIds.Add(d.RoleId));

@@ -1,0 +1,87 @@
+using System.Linq;
+using System.Reflection;
+using GameServer;
+using Protocols;
+using UnityEngine;
+using Xunit;
+using static GameHarness;
+
+/// The wait room with a second player: seats closed, opened and a kick; ready, hurry, teams and start.
+[Collection("Game")]
+public class WaitRoomJobTests
+{
+    private static RoomData HostWithOther(out OtherPlayer other)
+    {
+        DanceLobbyControl lobby = RoomJobTests.EnterLobby();
+        RoomJobTests.CreateRoom(lobby, "Seats");
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null, 600));
+        RoomData room = RoomJobTests.Rooms.Rooms.Single();
+        other = new OtherPlayer();
+        other.Send(new PlayerTryJoinSceneReq { sceneIndex = room.Index });
+        Assert.Equal(1, ((DanceScenePlayerDetailInfo)other.Wait<PlayerJoinSceneRsp>().sceneInfo.listPlayerInfo[1]).position);
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerByStatus(EDanceScenePlayerStatus.Dancer).Count == 2));
+        return room;
+    }
+
+    [Fact]
+    public void HostClosesAndOpensASeatAndKicksADancer()
+    {
+        OtherPlayer other;
+        RoomData room = HostWithOther(out other);
+        WaitRoomControl control = Window<WaitRoomControl>();
+        control.OnShowDancerSeatWnd();
+        WaitRoomSeatItem[] holes = Field<WaitRoomSeatItem[]>(Field<WaitRoomSeatWnd>(control, "m_WaitRoomSeatWnd"), "m_HoleList");
+        for (int i = 0; i < holes.Length; i++)
+        {
+            typeof(WaitRoomSeatItem).GetField("m_PositionId", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(holes[i], i);
+            holes[i].RefreshHole(control);
+        }
+        holes[2].OnClickSeatHole();
+        Assert.Equal(2, other.Wait<CloseDancePositionNtf>().pos);
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPosStateByPosIndex(2) == EPositionState.Closed));
+        Assert.True(room.Closed[2]);
+        holes[2].OnClickSeatHole();
+        Assert.Equal(2, other.Wait<OpenDancePositionNtf>().pos);
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPosStateByPosIndex(2) == EPositionState.None));
+
+        holes[0].OnClickSeatHole();
+        RunFrames(10);
+        Assert.False(room.Closed[0]);
+        holes[1].OnClickSeatHole();
+        KickPlayerWnd kick = Field<KickPlayerWnd>(control, "m_KickPlayerWnd");
+        Assert.True(kick.gameObject.activeSelf);
+        kick.OnClickOk();
+        Assert.Equal(other.RoleId, other.Wait<PlayerIsKickedInSceneNtf>().kickedPlayerId);
+        Assert.Equal((int)ESceneLeaveType.KickRole, other.Wait<PlayerLeaveSceneNtf>().leaveSceneType);
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerByStatus(EDanceScenePlayerStatus.Dancer).Count == 1));
+        Assert.Single(room.Members);
+        other.Close();
+    }
+
+    [Fact]
+    public void HurryReadyTeamsThenStart()
+    {
+        OtherPlayer other;
+        RoomData room = HostWithOther(out other);
+        WaitRoomControl control = Window<WaitRoomControl>();
+        StateBtnManager state = Field<StateBtnManager>(control, "m_StateBtnManger");
+        state.OnStateButton();
+        other.Wait<HastenToReadyNtf>();
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(other.RoleId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
+
+        control.OnClickTeamBtn();
+        Field<TeamBtnsView>(control, "m_TeamBtnsView").OnTeamBtnClick(1);
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.TeamDic[TeamId.Team1].Count == 1));
+        state.OnStateButton();
+        Assert.True(RunUntil(() => Shows("Unable to start game because the team composition does not fulfill requirements")));
+        other.Send(new TeamOperationReq { roleId = other.RoleId, opCode = TeamOpCode.JoinTeam2, teamId = TeamId.Team2 });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.TeamDic[TeamId.Team2].Count == 1 && WaitRoomLogic.waitRoomlogic.IsTeamReady));
+
+        state.OnStateButton();
+        PrepareStartNtf start = other.Wait<PrepareStartNtf>();
+        Assert.Equal(room.Info.musicId, start.musicId);
+        Assert.Equal(EDanceSceneState.Preparing, room.State);
+        other.Close();
+    }
+}
