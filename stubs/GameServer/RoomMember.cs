@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Protocols;
 
 namespace GameServer
@@ -11,6 +12,7 @@ namespace GameServer
         public EDanceScenePlayerState State = EDanceScenePlayerState.Wait;
         public TeamId Team;
         public int Mark;
+        public readonly Dictionary<ERoundRank, int> Ranks = new Dictionary<ERoundRank, int>();
 
         public ulong RoleId
         {

@@ -43,6 +43,7 @@ namespace GameServer
             server.Register<HastenToReadyReq>(OnHasten);
             server.Register<PlayerStartReq>(OnStart);
             server.Register<TeamOperationReq>(OnTeam);
+            server.Register<ReportRoundInfoReq>(OnReportRound);
         }
 
         public RoomData RoomOf(ClientSession session)
@@ -249,6 +250,16 @@ namespace GameServer
             RoomMember member = room.Members.Find(m => m.Session == session);
             member.State = (EDanceScenePlayerState)req.state;
             room.SendAll(new PlayerChangeStateInSceneNtf { playerId = member.RoleId, state = req.state });
+            List<RoomMember> dancers = room.Dancers();
+            if (room.State == EDanceSceneState.Preparing && dancers.TrueForAll(d => d.State == EDanceScenePlayerState.ToStart))
+            {
+                room.State = EDanceSceneState.Playing;
+                room.SendAll(new StartStageNtf());
+            }
+            else if (room.State == EDanceSceneState.Playing && dancers.TrueForAll(d => d.State == EDanceScenePlayerState.ToEnd))
+            {
+                EndStage(room, dancers);
+            }
         }
 
         private void OnHasten(ClientSession session, HastenToReadyReq req)
@@ -275,9 +286,50 @@ namespace GameServer
                 return;
             }
             room.State = EDanceSceneState.Preparing;
-            room.Round = 0;
-            dancers.ForEach(d => d.Mark = 0);
+            dancers.ForEach(d => { d.Mark = 0; d.Ranks.Clear(); });
             room.SendAll(new PrepareStartNtf { musicId = room.Info.musicId, mode = room.Info.mode, bgId = room.Info.backgroundId, stage = StageData(room.Info) });
+        }
+
+        private void OnReportRound(ClientSession session, ReportRoundInfoReq req)
+        {
+            RoomData room = RoomOf(session);
+            RoomMember member = room == null ? null : room.Members.Find(m => m.Session == session);
+            if (member == null || room.State != EDanceSceneState.Playing)
+            {
+                return;
+            }
+            member.Mark += req.mark;
+            foreach (ModeRoundInfo info in req.listInfo)
+            {
+                member.Ranks[info.rank] = (member.Ranks.ContainsKey(info.rank) ? member.Ranks[info.rank] : 0) + 1;
+            }
+            room.SendAll(new SyncRoundMarkNtf { id = member.RoleId, mark = req.mark, totalMark = member.Mark, listInfo = req.listInfo });
+        }
+
+        /// The results: each dancer's mark and rank counts, and a grade from the mean rank of its rounds (all
+        /// Perfect SSS, all Miss or none D); the room waits again.
+        private void EndStage(RoomData room, List<RoomMember> dancers)
+        {
+            EndStageNtf ntf = new EndStageNtf();
+            foreach (RoomMember d in dancers)
+            {
+                int rounds = d.Ranks.Values.Sum();
+                int ranks = d.Ranks.Sum(kv => (int)kv.Key * kv.Value);
+                EDanceGrade grade = EDanceGrade.D + (rounds == 0 ? 0 : (int)Math.Round(6.0 * ranks / (4 * rounds)));
+                EndStagePlayerInfo player = new EndStagePlayerInfo { id = d.RoleId, mark = d.Mark, grade = grade };
+                for (ERoundRank rank = ERoundRank.Miss; rank < ERoundRank.Max; rank++)
+                {
+                    player.dictRankNum[rank] = d.Ranks.ContainsKey(rank) ? d.Ranks[rank] : 0;
+                }
+                ntf.listPlayer.Add(player);
+            }
+            foreach (TeamId team in dancers.Select(d => d.Team).Where(t => t != TeamId.None).Distinct().OrderByDescending(t => dancers.Where(d => d.Team == t).Sum(d => d.Mark)))
+            {
+                ntf.listTeam.Add(new EndStageTeamInfo { teamId = team });
+            }
+            room.State = EDanceSceneState.Waiting;
+            room.Members.ForEach(m => m.State = EDanceScenePlayerState.Wait);
+            room.SendAll(ntf);
         }
 
         /// The stage file of the song and mode, as the game ships it (Res/Stage/{musicId}_{mode}.txt).

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -87,7 +88,7 @@ namespace UnityEngine
                         continue;
                     }
                     object value = f.GetValue(c);
-                    if (value != null && !(value is Object o && o == null) && !(value is ICollection list && list.Count == 0 && HoldsObjects(f.FieldType)))
+                    if (value != null && !(value is Object o && o == null) && !(value is ICollection list && HoldsObjects(f.FieldType) && list.Cast<object>().All(e => e == null)))
                     {
                         continue;
                     }
@@ -155,12 +156,10 @@ namespace UnityEngine
             {
                 Type et = ft.GetGenericArguments()[0];
                 IList list = (IList)Activator.CreateInstance(ft);
-                if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et))
+                int count = et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et) ? ListCount : typeof(Object).IsAssignableFrom(et) ? AssetListCount : 0;
+                for (int i = 0; i < count; i++)
                 {
-                    for (int i = 0; i < ListCount; i++)
-                    {
-                        list.Add(Make(et, name + i, owner, path));
-                    }
+                    list.Add(Make(et, name + i, owner, path));
                 }
                 return list;
             }
