@@ -82,6 +82,10 @@ public static class UnityPlayer
         {
             root.AddComponent<WorldScene>();
         }
+        if (scene == "Basketball")
+        {
+            root.AddComponent<NoviceTeachScene>();
+        }
     }
 
     public static void Run(int frames)

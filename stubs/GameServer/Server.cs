@@ -34,6 +34,7 @@ namespace GameServer
             new RoleModule(this);
             new WorldModule(this);
             new RoomModule(this);
+            new NoviceTeachModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody
