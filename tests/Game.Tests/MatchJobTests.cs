@@ -24,4 +24,57 @@ public class MatchJobTests
         Window<SummarizeWnd>().OnLeaveDanceRoom();
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null, 600));
     }
+
+    private static void Place(AuditionMatchControl control, string field, float x)
+    {
+        Field<Transform>(control, field).localPosition = new Vector3(x, 0, 0);
+    }
+
+    [Fact]
+    public void SpaceOnTheBeatScoresAPerfectRound()
+    {
+        DanceLobbyControl lobby = RoomJobTests.EnterLobby();
+        RoomJobTests.CreateRoom(lobby, "Beat");
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null, 600));
+        RoomData room = RoomJobTests.Rooms.Rooms.Single();
+        // what the UI_AuditionMode prefab holds: the track (the ball runs from -400 to 400, judged around 300,
+        // Perfect within 4 of it), five rank marks and the four arrow balls, each of its own kind
+        AssetBundle bundle = Field<AssetBundle>(UIManager.uimanager, "m_UIAssetBundle");
+        AuditionMatchControl prefab = ((GameObject)bundle.Load("UI_AuditionMode")).GetComponent<AuditionMatchControl>();
+        Place(prefab, "m_TrackBegin", -400f);
+        Place(prefab, "m_TrackEnd", 400f);
+        Place(prefab, "m_CheckCenter", 300f);
+        Place(prefab, "m_CheckEnd", 340f);
+        Place(prefab, "m_CheckValid", 200f);
+        AuditionMatchRound round = Field<AuditionMatchRound>(prefab, "m_AuMatchRound");
+        new GameObject("Stretch").transform.SetParent(Field<ParticleSystem>(round, "m_WillShowTimeSfx").transform);
+        AuditionMatchRank rank = Field<AuditionMatchRank>(prefab, "m_AuMatchRank");
+        Transform[] ranks = new Transform[5];
+        for (int i = 0; i < ranks.Length; i++)
+        {
+            ranks[i] = new GameObject("Rank" + i).transform;
+            ranks[i].SetParent(rank.transform);
+        }
+        typeof(AuditionMatchRank).GetField("m_RankTrans", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(rank, ranks);
+        GameObject[] balls = Field<GameObject[]>(round, "m_AuBallPrefab");
+        for (int i = 0; i < balls.Length; i++)
+        {
+            typeof(AuditionBallElem).GetField("m_AuBallType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(balls[i].GetComponent<AuditionBallElem>(), (EAuditionBallType)i);
+        }
+        Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
+        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null, 600));
+        AuditionMatchControl control = Window<AuditionMatchControl>();
+        // the song's music is a blank placeholder of no length: give it 20 s and start again
+        MatchLogic.matchlogic.MatchMusicClip.length = 20f;
+        control.StartMatch();
+        Assert.True(RunUntil(() => Field<bool>(control, "m_bRoundOpen"), 300));
+        control.OnUpPressed();
+        Transform ball = Field<Transform>(control, "m_CheckBall");
+        Assert.True(RunUntil(() => ball.localPosition.x >= 296f, 300));
+        Assert.InRange(ball.localPosition.x, 296f, 304f);
+        control.OnSpacePressed();
+        int mark = AuditionScoreAlgorithm.CalculateAuScore(EDifficulty.Easy, 0, 0, new AuditionModeRoundInfo { rank = ERoundRank.Perfect, ballCount = 1 });
+        Assert.True(RunUntil(() => room.Members[0].Mark == mark));
+        Assert.Equal(1, room.Members[0].Ranks[ERoundRank.Perfect]);
+    }
 }
