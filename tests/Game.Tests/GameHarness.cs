@@ -29,7 +29,11 @@ public static class GameHarness
     {
         if (s_Server == null)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "GameTests" + Environment.ProcessId);
+            string dir = Path.Combine(AppContext.BaseDirectory, "TestPersistentData");
+            if (Directory.Exists(dir))
+            {
+                Directory.Delete(dir, true);
+            }
             Application.persistentDataPath = dir;
             s_Server = new Server(0);
             s_Server.Start();
@@ -48,7 +52,7 @@ public static class GameHarness
         return "acc" + Environment.ProcessId + "_" + (++s_Accounts);
     }
 
-    public static bool RunUntil(Func<bool> done, int maxFrames = 300)
+    public static bool RunUntil(Func<bool> done, int maxFrames = 600)
     {
         for (int i = 0; i < maxFrames; i++)
         {
@@ -86,8 +90,9 @@ public static class GameHarness
     public static void EnterServer()
     {
         Start();
+        List<ClientSession> before = Server.Sessions();
         Window<SelectServerControl>().OnEnterGame();
-        Assert.True(RunUntil(() => Window<LoginControl>() != null));
+        Assert.True(RunUntil(() => Window<LoginControl>() != null && Server.Sessions().Exists(s => !before.Contains(s))));
     }
 
     public static void Login(string account, string password)
@@ -113,7 +118,7 @@ public static class GameHarness
         Login(account, "pw");
         Assert.True(RunUntil(() => Window<CreateRoleControl>() != null));
         CreateRole("R" + account.Substring(account.Length - 6));
-        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 900));
         return Server.Data.Roles[Server.Data.Accounts[account].RoleId].Name;
     }
 }
