@@ -84,4 +84,25 @@ public class WaitRoomJobTests
         Assert.Equal(EDanceSceneState.Preparing, room.State);
         other.Close();
     }
+
+    [Fact]
+    public void HostRenamesTheRoomAndSetsAPassword()
+    {
+        OtherPlayer other;
+        RoomData room = HostWithOther(out other);
+        WaitRoomControl control = Window<WaitRoomControl>();
+        control.OnShowModifyRoomWnd();
+        ModifyRoomInfoWnd modify = Field<ModifyRoomInfoWnd>(control, "m_ModifyRoomInfoWnd");
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(modify, "m_RoomName"), "Renamed");
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(modify, "m_RoomPassWord"), "12ab");
+        modify.OnAffirmChange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ScenePwdInvalid"))));
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(modify, "m_RoomPassWord"), "5678");
+        modify.OnAffirmChange();
+        Assert.Equal("5678", other.Wait<PlayerChangeSceneBriefInfoNtf>().req.newPwd);
+        Assert.Equal("Renamed", room.Name);
+        Assert.Equal("5678", room.Password);
+        Assert.True(RunUntil(() => Shows("Renamed") && WaitRoomLogic.waitRoomlogic.PassWord == "5678"));
+        other.Close();
+    }
 }
