@@ -11,12 +11,12 @@ using static GameHarness;
 [Collection("Game")]
 public class RoomJobTests
 {
-    public static RoomModule Rooms
+    internal static RoomModule Rooms
     {
         get { return RoomModule.Of(GameHarness.Server); }
     }
 
-    public static DanceLobbyControl EnterLobby()
+    internal static DanceLobbyControl EnterLobby()
     {
         EnterWorld();
         Rooms.Rooms.Clear();
@@ -25,7 +25,7 @@ public class RoomJobTests
         return Window<DanceLobbyControl>();
     }
 
-    public static void CreateRoom(DanceLobbyControl lobby, string name, string password = "")
+    internal static void CreateRoom(DanceLobbyControl lobby, string name, string password = "")
     {
         lobby.OnClickCreateRoom();
         CreateRoomUI create = Field<CreateRoomUI>(lobby, "m_CreateRoomUI");
