@@ -48,6 +48,8 @@ namespace GameServer
             new GiftModule(this);
             new SignInModule(this);
             new RankModule(this);
+            new RoomModule(this);
+            new NoviceTeachModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

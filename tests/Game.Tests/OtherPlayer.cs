@@ -14,14 +14,14 @@ public class OtherPlayer : IDisposable
     private readonly List<ProtoBody> m_Received = new List<ProtoBody>();
     public RoleData Role;
 
-    public OtherPlayer()
+    public OtherPlayer(ESex sex = ESex.Female)
     {
         string account = GameHarness.NewAccount();
         GameHarness.Server.Data.Accounts.Add(account, new AccountData { Name = account, Password = "pw" });
         m_Net.Connect(new IPEndPoint(IPAddress.Loopback, GameHarness.Server.Port));
         Send(new UserLoginReq { account = account, password = "pw" });
         WaitFor<UserLoginRsp>();
-        Send(new CreateRoleReq { roleName = "O" + account.Substring(account.Length - 6), sex = ESex.Female });
+        Send(new CreateRoleReq { roleName = "O" + account.Substring(account.Length - 6), sex = sex });
         ulong roleId = WaitFor<CreateRoleRsp>().roleInfo.roleID;
         Send(new SelectRoleReq { roleID = roleId });
         WaitFor<RoleLoginNtf>();
@@ -33,10 +33,10 @@ public class OtherPlayer : IDisposable
         Assert.True(GameHarness.RunUntil(() => m_Net.SendMessage(m_Net.LastSessionId, body) > 0, 100));
     }
 
-    public T WaitFor<T>(Func<T, bool> match = null) where T : ProtoBody
+    public T WaitFor<T>(Func<T, bool> match = null, int maxFrames = 300) where T : ProtoBody
     {
         T found = null;
-        Assert.True(GameHarness.RunUntil(() => (found = Take(match)) != null), typeof(T).Name + " did not come");
+        Assert.True(GameHarness.RunUntil(() => (found = Take(match)) != null, maxFrames), typeof(T).Name + " did not come");
         return found;
     }
 
