@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         private const int MaxDepth = 6;
         private const int ListCount = 3;
-        private const int AssetListCount = 16;
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
@@ -88,7 +87,7 @@ namespace UnityEngine
                         continue;
                     }
                     object value = f.GetValue(c);
-                    if (value != null && !(value is Object o && o == null) && !(value is ICollection list && list.Count == 0 && HoldsObjects(f.FieldType)))
+                    if (value != null && !(value is Object o && o == null) && !(value is ICollection list && HoldsObjects(f.FieldType) && AllNull(list)))
                     {
                         continue;
                     }
@@ -108,6 +107,18 @@ namespace UnityEngine
                 return ListCount;
             }
             return typeof(Object).IsAssignableFrom(element) ? AssetListCount : 0;
+        }
+
+        private static bool AllNull(ICollection list)
+        {
+            foreach (object x in list)
+            {
+                if (x != null)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         private static bool HoldsObjects(Type t)
