@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         private const int MaxDepth = 6;
         private const int ListCount = 3;
+        private const int AssetListCount = 16;
         private const int Budget = 2000;
         private static int s_Nesting;
         private static int s_Left;
