@@ -34,6 +34,7 @@ namespace GameServer
             new RoleModule(this);
             new WorldModule(this);
             new DanceGroupModule(this);
+            new GuildBattleModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

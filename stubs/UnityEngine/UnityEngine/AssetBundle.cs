@@ -6,6 +6,7 @@ namespace UnityEngine
     public sealed class AssetBundle : Object
     {
         private readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
+        internal string m_Hint;
 
         internal AssetBundle(string name)
         {
@@ -25,7 +26,7 @@ namespace UnityEngine
             string key = asset + "|" + type;
             if (!m_Assets.TryGetValue(key, out Object o) || o == null)
             {
-                o = Placeholders.Asset(asset.Length > 0 ? asset : name, type, name);
+                o = Placeholders.Asset(asset.Length > 0 ? asset : name, type, m_Hint ?? name);
                 m_Assets[key] = o;
             }
             return o;

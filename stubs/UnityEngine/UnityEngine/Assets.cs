@@ -83,7 +83,7 @@ namespace UnityEngine
 
     public sealed class Font : Object
     {
-        public Material material { get; set; }
+        public Material material { get; set; } = new Material();
 
         public void RequestCharactersInTexture(string characters) { }
     }

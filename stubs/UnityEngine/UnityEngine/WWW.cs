@@ -45,7 +45,7 @@ namespace UnityEngine
             }
         }
 
-        public AssetBundle assetBundle => m_Bundle ?? (m_Bundle = new AssetBundle(m_Name));
+        public AssetBundle assetBundle => m_Bundle ?? (m_Bundle = new AssetBundle(m_Name) { m_Hint = Path.GetFileName(Path.GetDirectoryName(url.Split('?')[0])) + "/" + m_Name });
 
         public AudioClip GetAudioClip(bool threeD) => new AudioClip { name = m_Name, m_IsPlaceholder = true };
         public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip(threeD);

@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Protocols;
+using Protocols.Error;
+
+namespace GameServer
+{
+    /// The guild battle for the dance groups that DanceGroupModule holds: the phase and its times, enrolment
+    /// (leader only), participants (leader picks), prepare contributions and rewards, the stages with their
+    /// occupiers, challenges (counted per role), records and the ranking. A challenge is settled at once: the
+    /// challenger's mark (level and prepare contribution) against the occupier's.
+    public class GuildBattleModule
+    {
+        private readonly Server m_Server;
+        private readonly Dictionary<uint, GuildBattleData> m_Battles = new Dictionary<uint, GuildBattleData>();
+        private readonly Dictionary<int, ChallengerInfo> m_Occupiers = new Dictionary<int, ChallengerInfo>();
+        private readonly List<ChallengeRecord> m_Records = new List<ChallengeRecord>();
+
+        public static GuildBattleModule Instance { get; private set; }
+        public DanceGroupWarPhase Phase = DanceGroupWarPhase.UnOpened;
+        public DateTime EnrollEndTime;
+        public DateTime PrepareBeginTime;
+        public DateTime PrepareEndTime;
+        public DateTime StartEndTime;
+        public int MaxParticipants = 10;
+        public int ChallengeTimes = 3;
+        public int StageCount = 6;
+        public int ContributePerDonate = 10;
+        public int[] ResourceLevels = { 100, 300, 600 };
+        public int[] ContributeLevels = { 10, 30, 60 };
+
+        public GuildBattleModule(Server server)
+        {
+            m_Server = server;
+            Instance = this;
+            On<DanceGroupWarOpenEnrollUIReq>((s, g, b, r) => { if (r.opCode == 1) s.Send(new DanceGroupWarOpenEnrollUIRsp()); });
+            On<DanceGroupWarEnrollReq>(OnEnroll);
+            On<DanceGroupWarParticipateMemberListReq>((s, g, b, r) => { if (r.opCode == 1) s.Send(MemberList(g, b)); });
+            On<DanceGroupWarEditParticipateMemberReq>(OnEditParticipant);
+            On<DanceGroupWarOpenPrepareUIReq>((s, g, b, r) => { if (r.opCode == 1) s.Send(PrepareState(b)); });
+            On<DanceGroupWarOpenRewardUIReq>(OnReward);
+            On<DanceGroupWarMainUIReq>((s, g, b, r) => { if (r.opCode == 1) s.Send(MainState()); });
+            On<DanceGroupWarOpenStageInfoUIReq>(OnStageInfo);
+            On<DanceGroupWarStartChallengeReq>(OnChallenge);
+            On<DanceGroupWarOpenRankingListUIReq>((s, g, b, r) => s.Send(Ranking()));
+        }
+
+        public GuildBattleData BattleOf(uint groupId)
+        {
+            GuildBattleData battle;
+            if (!m_Battles.TryGetValue(groupId, out battle))
+            {
+                battle = m_Battles[groupId] = new GuildBattleData();
+            }
+            return battle;
+        }
+
+        /// Moves the battle to a phase and tells every member of a group online.
+        public void SetPhase(DanceGroupWarPhase phase)
+        {
+            lock (m_Battles)
+            {
+                Phase = phase;
+                foreach (ClientSession session in m_Server.Sessions())
+                {
+                    DanceGroupData group = session.Role == null ? null : DanceGroupModule.Instance.Find(session.Role.DanceGroupId);
+                    if (group != null)
+                    {
+                        session.Send(PhaseOf(session.Role, group));
+                    }
+                }
+            }
+        }
+
+        /// Adds a member's prepare contribution, and the group's resource with it.
+        public void Contribute(uint groupId, ulong roleId, int amount)
+        {
+            lock (m_Battles)
+            {
+                GuildBattleData battle = BattleOf(groupId);
+                battle.Contributions[roleId] = Contribution(battle, roleId) + amount;
+                battle.Resource += amount * ContributePerDonate;
+            }
+        }
+
+        private void On<T>(Action<ClientSession, DanceGroupData, GuildBattleData, T> handler) where T : ProtoBody
+        {
+            m_Server.Register<T>((session, req) =>
+            {
+                DanceGroupData group = session.Role == null ? null : DanceGroupModule.Instance.Find(session.Role.DanceGroupId);
+                if (group != null)
+                {
+                    lock (m_Battles)
+                    {
+                        handler(session, group, BattleOf(group.Info.id), req);
+                    }
+                }
+            });
+        }
+
+        private DanceGroupWarPhaseNtf PhaseOf(RoleData role, DanceGroupData group)
+        {
+            GuildBattleData battle = BattleOf(group.Info.id);
+            int used;
+            battle.ChallengesUsed.TryGetValue(role.RoleId, out used);
+            return new DanceGroupWarPhaseNtf
+            {
+                phase = Phase, isEnroll = battle.Enrolled, job = group.Members[role.RoleId].job,
+                leftChallengeTimes = ChallengeTimes - used, totalChallengeTimes = ChallengeTimes,
+                enrollEndTime = EnrollEndTime, prepareBeginTime = PrepareBeginTime, prepareEndTime = PrepareEndTime, startEndTime = StartEndTime
+            };
+        }
+
+        private void ToMembers(DanceGroupData group)
+        {
+            foreach (ClientSession session in m_Server.Sessions())
+            {
+                if (session.Role != null && group.Members.ContainsKey(session.Role.RoleId))
+                {
+                    session.Send(PhaseOf(session.Role, group));
+                }
+            }
+        }
+
+        private static int Contribution(GuildBattleData battle, ulong roleId)
+        {
+            int value;
+            return battle.Contributions.TryGetValue(roleId, out value) ? value : 0;
+        }
+
+        private static int Level(int[] levels, int value)
+        {
+            return levels.Count(l => value >= l);
+        }
+
+        private void OnEnroll(ClientSession session, DanceGroupData group, GuildBattleData battle, DanceGroupWarEnrollReq req)
+        {
+            ErrorID error = Phase != DanceGroupWarPhase.Enroll ? (Phase < DanceGroupWarPhase.Enroll ? ErrorID.War_EnrollNotReady : ErrorID.War_EnrollClosed)
+                : group.Members[session.Role.RoleId].job != EDGJob.Leader ? ErrorID.DG_NotEnoughQualification
+                : battle.Enrolled ? ErrorID.War_EnrolledAlready : ErrorID.Success;
+            if (error == ErrorID.Success)
+            {
+                battle.Enrolled = true;
+                battle.Participants.Add(session.Role.RoleId);
+            }
+            session.Send(new DanceGroupWarEnrollRsp { error = error });
+            if (error == ErrorID.Success)
+            {
+                ToMembers(group);
+            }
+        }
+
+        private DanceGroupWarParticipateMemberListStateNtf MemberList(DanceGroupData group, GuildBattleData battle)
+        {
+            DanceGroupWarParticipateMemberListStateNtf ntf = new DanceGroupWarParticipateMemberListStateNtf { maxParticipateCount = MaxParticipants };
+            foreach (ulong id in group.Members.Keys)
+            {
+                RoleData role = m_Server.Data.Roles[id];
+                int contribution = Contribution(battle, id);
+                ntf.participateMembers.Add(new ParticipateMemberInfo
+                {
+                    playerInfo = new PlayerBaseInfo { id = id, name = role.Name, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon },
+                    participate = battle.Participants.Contains(id), prepareContribution = contribution,
+                    prepareContributionLevel = Level(ContributeLevels, contribution), totalScore = battle.Scores
+                });
+            }
+            return ntf;
+        }
+
+        private void OnEditParticipant(ClientSession session, DanceGroupData group, GuildBattleData battle, DanceGroupWarEditParticipateMemberReq req)
+        {
+            bool allowed = group.Members[session.Role.RoleId].job == EDGJob.Leader && battle.Enrolled && group.Members.ContainsKey(req.roleId)
+                && Phase >= DanceGroupWarPhase.Enroll && Phase <= DanceGroupWarPhase.Prepare && (!req.participate || battle.Participants.Count < MaxParticipants);
+            if (allowed && req.participate)
+            {
+                battle.Participants.Add(req.roleId);
+            }
+            else if (allowed)
+            {
+                battle.Participants.Remove(req.roleId);
+            }
+            session.Send(new DanceGroupWarEditParticipateMemberRsp { roleId = req.roleId, participate = battle.Participants.Contains(req.roleId) });
+        }
+
+        private DanceGroupWarPrepareUIStateNtf PrepareState(GuildBattleData battle)
+        {
+            DanceGroupWarPrepareUIStateNtf ntf = new DanceGroupWarPrepareUIStateNtf
+            {
+                curResource = battle.Resource, maxResource = ResourceLevels.Last(),
+                curContribute = battle.Contributions.Values.Sum(), maxContribute = ContributeLevels.Last()
+            };
+            ntf.resourceList.AddRange(ResourceLevels);
+            ntf.contributionList.AddRange(ContributeLevels);
+            return ntf;
+        }
+
+        private void OnReward(ClientSession session, DanceGroupData group, GuildBattleData battle, DanceGroupWarOpenRewardUIReq req)
+        {
+            DanceGroupWarOpenRewardUIRsp rsp = new DanceGroupWarOpenRewardUIRsp
+            {
+                contributeLevel = Level(ContributeLevels, Contribution(battle, session.Role.RoleId)), resourceLevel = Level(ResourceLevels, battle.Resource)
+            };
+            for (int i = 1; i <= ContributeLevels.Length; i++)
+            {
+                rsp.items.Add(new ItemAddInfoList { itemList = { new ItemAddInfo { itemId = 1000 + i, itemCount = i } } });
+                rsp.dancegGroupReward.Add(new ItemAddInfoList { itemList = { new ItemAddInfo { itemId = 2000 + i, itemCount = i } } });
+            }
+            session.Send(rsp);
+        }
+
+        private static string StageName(int stageId)
+        {
+            return "Stage" + stageId;
+        }
+
+        private DanceGroupWarMainUIStateNtf MainState()
+        {
+            DanceGroupWarMainUIStateNtf ntf = new DanceGroupWarMainUIStateNtf { stageIconInfos = new List<StageIconInfo>() };
+            for (int id = 1; id <= StageCount; id++)
+            {
+                ChallengerInfo occupier;
+                m_Occupiers.TryGetValue(id, out occupier);
+                ntf.stageIconInfos.Add(new StageIconInfo { stageId = id, stageName = StageName(id), stars = occupier == null ? 0 : occupier.stars });
+            }
+            return ntf;
+        }
+
+        private void OnStageInfo(ClientSession session, DanceGroupData group, GuildBattleData battle, DanceGroupWarOpenStageInfoUIReq req)
+        {
+            if (req.opCode != 1 || req.stageId < 1 || req.stageId > StageCount)
+            {
+                return;
+            }
+            DanceGroupWarStageInfoUIStateNtf ntf = new DanceGroupWarStageInfoUIStateNtf { stageId = req.stageId, stageName = StageName(req.stageId), songId = req.stageId };
+            ChallengerInfo occupier;
+            if (m_Occupiers.TryGetValue(req.stageId, out occupier))
+            {
+                ntf.occupierInfos.Add(occupier);
+            }
+            ntf.challengeRecords.AddRange(m_Records.Where(r => r.stageName == ntf.stageName));
+            session.Send(ntf);
+        }
+
+        private void OnChallenge(ClientSession session, DanceGroupData group, GuildBattleData battle, DanceGroupWarStartChallengeReq req)
+        {
+            ulong roleId = session.Role.RoleId;
+            int used;
+            battle.ChallengesUsed.TryGetValue(roleId, out used);
+            ChallengerInfo occupier;
+            m_Occupiers.TryGetValue(req.StageId, out occupier);
+            ErrorID error = Phase != DanceGroupWarPhase.Start ? (Phase < DanceGroupWarPhase.Start ? ErrorID.War_FightNotReady : ErrorID.War_FightClosed)
+                : !battle.Enrolled ? ErrorID.War_NotEnroll
+                : !battle.Participants.Contains(roleId) ? ErrorID.War_NotParticipate
+                : used >= ChallengeTimes ? ErrorID.War_NoChallengeTime
+                : req.StageId < 1 || req.StageId > StageCount || (occupier != null && occupier.groupId == group.Info.id) ? ErrorID.War_HasBeenChallenged : ErrorID.Success;
+            session.Send(new DanceGroupWarStartChallengeRsp { error = error });
+            if (error != ErrorID.Success)
+            {
+                return;
+            }
+            battle.ChallengesUsed[roleId] = used + 1;
+            RoleData role = session.Role;
+            ChallengerInfo attacker = new ChallengerInfo
+            {
+                playerInfo = new PlayerBaseInfo { id = roleId, name = role.Name, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon },
+                groupId = group.Info.id, danceGroupName = group.Info.name, stageName = StageName(req.StageId),
+                mark = 1000 * role.Level + Contribution(battle, roleId), stars = 3
+            };
+            bool win = occupier == null || attacker.mark > occupier.mark;
+            m_Records.Insert(0, new ChallengeRecord { attacker = attacker, defender = occupier, challengeTime = DateTime.Now, stageName = attacker.stageName, winOrLose = win ? 1 : 0 });
+            if (win)
+            {
+                m_Occupiers[req.StageId] = attacker;
+                battle.Scores += attacker.stars;
+                if (occupier != null)
+                {
+                    BattleOf(occupier.groupId).Scores -= occupier.stars;
+                }
+            }
+            session.Send(PhaseOf(role, group));
+            session.Send(new DanceGroupWarChallengeResultNtf { winOrLose = win, starCount = win ? attacker.stars : 0, guildStarCount = battle.Scores, isOccupy = win });
+        }
+
+        private DanceGroupWarRankingListUIStateNtf Ranking()
+        {
+            DanceGroupWarRankingListUIStateNtf ntf = new DanceGroupWarRankingListUIStateNtf();
+            foreach (KeyValuePair<uint, GuildBattleData> pair in m_Battles.Where(p => p.Value.Enrolled).OrderByDescending(p => p.Value.Scores))
+            {
+                DanceGroupData group = DanceGroupModule.Instance.Find(pair.Key);
+                if (group != null)
+                {
+                    ntf.groupRankingList.Add(new DanceGroupWarGroupRankingInfo
+                    {
+                        groupId = pair.Key, groupName = group.Info.name, badge = group.Info.badgeIndex, presidentName = group.Info.leaderName,
+                        scores = pair.Value.Scores, stages = m_Occupiers.Values.Count(o => o.groupId == pair.Key), totalResource = pair.Value.Resource
+                    });
+                }
+            }
+            ntf.challengeRecords.AddRange(m_Records);
+            return ntf;
+        }
+    }
+}
