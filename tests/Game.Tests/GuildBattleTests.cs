@@ -56,4 +56,55 @@ public class GuildBattleTests
         Assert.True(Battle.BattleOf(group.Info.id).Enrolled);
         Assert.False(Field<Button>(enroll, "m_SignUpButton").interactable);
     }
+
+    /// A raw member approved into the group by the GUI leader.
+    private static RawClient Member(DanceGroupData group)
+    {
+        RawClient member = new RawClient();
+        member.Send(new PlayerApplyJoinDanceGroupReq { id = group.Info.id });
+        Assert.Equal(ErrorID.Success, member.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
+        ClientNet.SendMessage(new ApproveJoinDanceGroupApplyReq { GroupId = group.Info.id, RoleId = member.RoleId });
+        Assert.True(RunUntil(() => group.Members.ContainsKey(member.RoleId)));
+        return member;
+    }
+
+    [Fact]
+    public void TheLeaderPicksParticipantsFromTheDispatchList()
+    {
+        DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
+        RawClient member = Member(group);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
+        Window<GBEnrollView>().OnClickEnrollBtn();
+        Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
+        Window<GBEnrollView>().OnClickUgreBtn();
+        Assert.True(RunUntil(() => Window<GBDispatchView>() != null));
+        Assert.Equal("1/" + Battle.MaxParticipants, Field<Text>(Window<GBDispatchView>(), "m_AppointMemberCount").text);
+        GBMemberElem row = UnityHost.ActiveComponents<GBMemberElem>().Single(e => Field<ulong>(e, "m_RoleId") == member.RoleId);
+        Assert.True(Field<Button>(row, "m_AppointBtn").gameObject.activeSelf);
+        row.OnClickAppointBtn();
+        Assert.True(RunUntil(() => Field<Text>(Window<GBDispatchView>(), "m_AppointMemberCount").text == "2/" + Battle.MaxParticipants));
+        Assert.Contains(member.RoleId, Battle.BattleOf(group.Info.id).Participants);
+        row.OnClickCancleBtn();
+        Assert.True(RunUntil(() => !Battle.BattleOf(group.Info.id).Participants.Contains(member.RoleId)));
+        member.Close();
+    }
+
+    [Fact]
+    public void ThePreparePhaseShowsProgressAndRewards()
+    {
+        DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
+        Window<GBEnrollView>().OnClickEnrollBtn();
+        Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
+        Battle.Contribute(group.Info.id, GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, 12);
+        SetPhase(DanceGroupWarPhase.Prepare);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBPrepare>() != null));
+        Assert.Equal("120/600", Field<Text>(Window<GBPrepare>(), "m_ResourcePersentText").text);
+        Assert.Equal("12/60", Field<Text>(Window<GBPrepare>(), "m_ContriButionPersentText").text);
+        Window<GBPrepare>().OnClickRewardBtn();
+        Assert.True(RunUntil(() => Window<GBRewardView>() != null));
+    }
 }
