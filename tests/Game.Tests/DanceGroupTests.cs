@@ -289,4 +289,70 @@ public class DanceGroupTests
         Assert.Contains(member.Name + " left", MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList[0].Message);
         Assert.True(group.Members.ContainsKey(group.Info.leaderId));
     }
+
+    [Fact]
+    public void InvitationsAreSentAndAnswered()
+    {
+        EnterWorld();
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        RawClient leader;
+        DanceGroupData group = RawGroup(out leader);
+        leader.Send(new InviteFriendJoinDanceGroupReq { GroupId = group.Info.id, InviteeId = me });
+        Assert.Equal(ErrorID.Success, leader.Wait<InviteFriendJoinDanceGroupRsp>().Error);
+        DanceGroupInviteControl invite = CommonUI.Instance.DGInviteControl;
+        Assert.True(RunUntil(() => invite.DGId == group.Info.id && Shows(leader.Name)));
+        invite.OnClickConfirm();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == group.Info.id));
+        Assert.Equal(EDGJob.Member, group.Members[me].job);
+
+        RawClient friend = new RawClient();
+        GuildLogic.Instance.InviteJoinDanceGroup(friend.RoleId);
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_NotEnoughQualification.ToString()))));
+        group.Members[me].job = EDGJob.Elite;
+        GuildLogic.Instance.InviteJoinDanceGroup(friend.RoleId);
+        ConfirmFriendJoinDanceGroupInvitingNtf ntf = friend.Wait<ConfirmFriendJoinDanceGroupInvitingNtf>();
+        Assert.Equal(group.Info.name, ntf.GroupName);
+        friend.Send(new ConfirmFriendJoinDanceGroupInvitingReq { InviterId = ntf.InviterId, JoiningDanceGroupId = ntf.GroupId, Accepted = false });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_RejectInvitation.ToString()))));
+        Assert.False(group.Members.ContainsKey(friend.RoleId));
+    }
+
+    [Fact]
+    public void ActivityOverviewAndSignInOnceADay()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        MyDanceGroupData data = MyDanceGroupData.s_MyDanceGroupData;
+        Window<MyGuildControl>().OnActivityBtnClick();
+        Assert.True(RunUntil(() => data.GetDGSignInBody() != null && Window<MyGuildActivityView>() != null));
+        Assert.False(data.GetDGSignInBody().IsRoleSignIn);
+        Window<MyGuildActivityView>().OnShowSignInBox();
+        Assert.True(RunUntil(() => data.GetDGSignInInfo() != null && data.GetDGSignInInfo().TotalMemberCount == 1));
+        DanceGroupSignInBox box = UnityHost.ActiveComponents<DanceGroupSignInBox>().FirstOrDefault() ?? Window<MyGuildControl>().GetComponentInChildren<DanceGroupSignInBox>(true);
+        box.OnSignInButtonClick();
+        Assert.True(RunUntil(() => data.GetDGSignInBody().IsRoleSignIn && data.GetDGSignInInfo().SignedInMemberCount == 1));
+        Assert.Equal(Groups.SignInReward, group.Info.resource);
+        Assert.Equal(Groups.SignInReward, group.Members[group.Info.leaderId].contribution);
+        box.OnSignInButtonClick();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_ActivitySignInAlreadySignIn.ToString()))));
+        Assert.Equal(Groups.SignInReward, group.Info.resource);
+    }
+
+    [Fact]
+    public void ProsperityRewardsAreDrawnOnceWhenReached()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        group.WeeklyBoom = 60;
+        Window<MyGuildControl>().OnActivityBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildActivityView>() != null));
+        Window<MyGuildActivityView>().OnShowActivityBox();
+        Assert.True(RunUntil(() => UnityHost.ActiveComponents<ProsperousRewardElem>().Any(e => Field<int>(e, "m_TargetProsperous") == 50)));
+        ProsperousRewardElem first = UnityHost.ActiveComponents<ProsperousRewardElem>().First(e => Field<int>(e, "m_TargetProsperous") == 50);
+        Assert.True(Field<Button>(first, "m_GetReward").gameObject.activeSelf);
+        first.OnGetReward();
+        Assert.True(RunUntil(() => group.Members[group.Info.leaderId].contribution == 20));
+        Assert.True(RunUntil(() => !Field<Button>(first, "m_GetReward").gameObject.activeSelf));
+        first.OnGetReward();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_InvalidReward.ToString()))));
+        Assert.Equal(20, group.Members[group.Info.leaderId].contribution);
+    }
 }
