@@ -107,4 +107,105 @@ public class GuildBattleTests
         Window<GBPrepare>().OnClickRewardBtn();
         Assert.True(RunUntil(() => Window<GBRewardView>() != null));
     }
+
+    /// A screen of the battle scene, which has no window of its own here, grown from a placeholder under the UI.
+    private static T Grow<T>() where T : Component
+    {
+        GameObject go = UnityHost.NewPlaceholder(typeof(T).Name);
+        go.transform.SetParent(UIManager.uimanager.transform);
+        T view = go.GetComponent<T>();
+        go.SetActive(false);
+        return view;
+    }
+
+    [Fact]
+    public void AChallengeFromTheStageMapCountsAndShowsInTheRankingAndRecords()
+    {
+        DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
+        ClientNet.SendMessage(new DanceGroupWarEnrollReq());
+        Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
+        SetPhase(DanceGroupWarPhase.Start);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => GuildBattleLogic.Instance.GetStageIconNameByStageName("Stage2") == "GB_Stage_2"));
+        GBStageInfoView stage = Grow<GBStageInfoView>();
+        GVGStageItem item = Grow<GVGStageItem>();
+        typeof(GVGStageItem).GetField("m_Id", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(item, 2);
+        item.OnPointerClick(null);
+        Assert.True(RunUntil(() => stage.gameObject.activeSelf));
+        Assert.Equal(2, Field<int>(stage, "m_StageId"));
+        DanceGroupWarChallengeResultNtf result = null;
+        EventManager.AddL2UEventListener<DanceGroupWarChallengeResultNtf>("L2U_GuildBattle_DanceGroupWarChallengeResultNtf", r => result = r);
+        stage.OnChallengeBtnClick();
+        stage.ConfirmView.OnConfirmBtnClick();
+        Assert.True(RunUntil(() => result != null));
+        Assert.Equal(Battle.ChallengeTimes - 1, GuildBattleLogic.Instance.LeftChallengeTimes);
+        GBRankRecordView rank = Grow<GBRankRecordView>();
+        ClientNet.SendMessage(new DanceGroupWarOpenRankingListUIReq());
+        Assert.True(RunUntil(() => rank.gameObject.activeSelf));
+        Assert.True(RunUntil(() => Shows(group.Info.name)));
+    }
+
+    [Fact]
+    public void ThePhaseDecidesTheScreen()
+    {
+        OpenMyGuild(DanceGroupWarPhase.UnOpened);
+        MyGuildControl guild = Window<MyGuildControl>();
+        guild.ShowGBWar();
+        RunFrames(5);
+        Assert.Null(Window<GBBox>());
+        SetPhase(DanceGroupWarPhase.Enroll);
+        guild.ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
+        Assert.False(Field<GameObject>(Window<GBEnrollView>(), "m_ExpiredObj").activeSelf);
+        SetPhase(DanceGroupWarPhase.Prepare);
+        guild.ShowGBWar();
+        RunUntil(() => Field<GameObject>(Window<GBEnrollView>(), "m_ExpiredObj").activeSelf);
+        Assert.True(Field<GameObject>(Window<GBEnrollView>(), "m_ExpiredObj").activeSelf);
+        Assert.Null(Window<GBPrepare>());
+        Window<GBBox>().HideView();
+        SetPhase(DanceGroupWarPhase.Start);
+        guild.ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null && Field<GameObject>(Window<GBEnrollView>(), "m_ExpiredObj").activeSelf));
+    }
+
+    [Fact]
+    public void OnlyTheLeaderEnrolsAndPicks()
+    {
+        DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
+        RawClient member = Member(group);
+        member.Send(new DanceGroupWarEnrollReq());
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<DanceGroupWarEnrollRsp>().error);
+        Assert.False(Battle.BattleOf(group.Info.id).Enrolled);
+        ClientNet.SendMessage(new DanceGroupWarEnrollReq());
+        Assert.True(member.Wait<DanceGroupWarPhaseNtf>(n => n.isEnroll).job == EDGJob.Member);
+        member.Send(new DanceGroupWarEditParticipateMemberReq { roleId = member.RoleId, participate = true });
+        Assert.False(member.Wait<DanceGroupWarEditParticipateMemberRsp>().participate);
+        Assert.DoesNotContain(member.RoleId, Battle.BattleOf(group.Info.id).Participants);
+        member.Close();
+    }
+
+    [Fact]
+    public void ChallengesStopAtTheirCount()
+    {
+        Start();
+        Battle.SetPhase(DanceGroupWarPhase.Enroll);
+        RawClient leader = new RawClient();
+        leader.Send(new PlayerCreateDanceGroupReq { name = "C" + leader.Name, badge = 1 });
+        Assert.Equal(ErrorID.Success, leader.Wait<PlayerCreateDanceGroupRsp>().Error);
+        leader.Send(new DanceGroupWarStartChallengeReq { StageId = 1 });
+        Assert.Equal(ErrorID.War_FightNotReady, leader.Wait<DanceGroupWarStartChallengeRsp>().error);
+        leader.Send(new DanceGroupWarEnrollReq());
+        Assert.Equal(ErrorID.Success, leader.Wait<DanceGroupWarEnrollRsp>().error);
+        Battle.SetPhase(DanceGroupWarPhase.Start);
+        Assert.Equal(Battle.ChallengeTimes, leader.Wait<DanceGroupWarPhaseNtf>(n => n.phase == DanceGroupWarPhase.Start).leftChallengeTimes);
+        for (int i = 1; i <= Battle.ChallengeTimes; i++)
+        {
+            leader.Send(new DanceGroupWarStartChallengeReq { StageId = Battle.StageCount + 1 - i });
+            Assert.Equal(ErrorID.Success, leader.Wait<DanceGroupWarStartChallengeRsp>().error);
+            Assert.NotNull(leader.Wait<DanceGroupWarPhaseNtf>(n => n.leftChallengeTimes == Battle.ChallengeTimes - i));
+        }
+        leader.Send(new DanceGroupWarStartChallengeReq { StageId = 1 });
+        Assert.Equal(ErrorID.War_NoChallengeTime, leader.Wait<DanceGroupWarStartChallengeRsp>().error);
+        leader.Close();
+    }
 }
