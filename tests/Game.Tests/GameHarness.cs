@@ -29,7 +29,11 @@ public static class GameHarness
     {
         if (s_Server == null)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "GameTests" + Environment.ProcessId);
+            string dir = Path.Combine(AppContext.BaseDirectory, "TestPersistentData");
+            if (Directory.Exists(dir))
+            {
+                Directory.Delete(dir, true);
+            }
             Application.persistentDataPath = dir;
             s_Server = new Server(0);
             s_Server.Start();
@@ -86,8 +90,9 @@ public static class GameHarness
     public static void EnterServer()
     {
         Start();
+        List<ClientSession> before = Server.Sessions();
         Window<SelectServerControl>().OnEnterGame();
-        Assert.True(RunUntil(() => Window<LoginControl>() != null));
+        Assert.True(RunUntil(() => Window<LoginControl>() != null && Server.Sessions().Exists(s => !before.Contains(s))));
     }
 
     public static void Login(string account, string password)
