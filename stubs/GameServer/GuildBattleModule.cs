@@ -29,6 +29,8 @@ namespace GameServer
         public int ContributePerDonate = 10;
         public int[] ResourceLevels = { 100, 300, 600 };
         public int[] ContributeLevels = { 10, 30, 60 };
+        public int[] PersonalRewardItems = { 1001, 1002, 1003 };
+        public int[] GroupRewardItems = { 2001, 2002, 2003 };
 
         public GuildBattleModule(Server server)
         {
@@ -201,10 +203,10 @@ namespace GameServer
             {
                 contributeLevel = Level(ContributeLevels, Contribution(battle, session.Role.RoleId)), resourceLevel = Level(ResourceLevels, battle.Resource)
             };
-            for (int i = 1; i <= ContributeLevels.Length; i++)
+            for (int i = 0; i < ContributeLevels.Length; i++)
             {
-                rsp.items.Add(new ItemAddInfoList { itemList = { new ItemAddInfo { itemId = 1000 + i, itemCount = i } } });
-                rsp.dancegGroupReward.Add(new ItemAddInfoList { itemList = { new ItemAddInfo { itemId = 2000 + i, itemCount = i } } });
+                rsp.items.Add(new ItemAddInfoList { itemList = { new ItemAddInfo { itemId = PersonalRewardItems[i], itemCount = i + 1 } } });
+                rsp.dancegGroupReward.Add(new ItemAddInfoList { itemList = { new ItemAddInfo { itemId = GroupRewardItems[i], itemCount = i + 1 } } });
             }
             session.Send(rsp);
         }

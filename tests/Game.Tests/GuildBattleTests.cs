@@ -208,4 +208,32 @@ public class GuildBattleTests
         Assert.Equal(ErrorID.War_NoChallengeTime, leader.Wait<DanceGroupWarStartChallengeRsp>().error);
         leader.Close();
     }
+
+    [Fact]
+    public void AMemberUrgesTheLeaderInsteadOfEnrolling()
+    {
+        Start();
+        RawClient leader = new RawClient();
+        leader.Send(new PlayerCreateDanceGroupReq { name = "U" + leader.Name, badge = 1 });
+        Assert.Equal(ErrorID.Success, leader.Wait<PlayerCreateDanceGroupRsp>().Error);
+        uint groupId = Server.Data.Roles[leader.RoleId].DanceGroupId;
+        EnterWorld();
+        ClientNet.SendMessage(new PlayerApplyJoinDanceGroupReq { id = groupId });
+        leader.Send(new ApproveJoinDanceGroupApplyReq { GroupId = groupId, RoleId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == groupId));
+        MSceneBehaviour.Current.gameObject.SendMessage("OnEnterDanceGroupLobby");
+        Assert.True(RunUntil(() => Window<GuildLobbyView>() != null));
+        Window<GuildLobbyView>().OnMyGuildBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildControl>() != null));
+        SetPhase(DanceGroupWarPhase.Enroll);
+        Assert.Equal(EDGJob.Member, GuildBattleLogic.Instance.Job);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
+        GBEnrollView enroll = Window<GBEnrollView>();
+        Assert.False(Field<Button>(enroll, "m_SignUpButton").interactable);
+        Assert.True(Field<Button>(enroll, "m_UrgeButton").gameObject.activeSelf);
+        enroll.OnClickUgreBtn();
+        Assert.True(RunUntil(() => Window<TipsBoxControl>() != null));
+        leader.Close();
+    }
 }
