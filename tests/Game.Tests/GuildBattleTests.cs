@@ -142,7 +142,8 @@ public class GuildBattleTests
         GBRankRecordView rank = Grow<GBRankRecordView>();
         ClientNet.SendMessage(new DanceGroupWarOpenRankingListUIReq());
         Assert.True(RunUntil(() => rank.gameObject.activeSelf));
-        Assert.True(RunUntil(() => Shows(group.Info.name)));
+        Assert.Contains(Field<System.Collections.Generic.List<DanceGroupWarGroupRankingInfo>>(Field<GBRankView>(rank, "m_RankView"), "groupRankingList"), r => r.groupId == group.Info.id);
+        Assert.Contains(Field<System.Collections.Generic.List<ChallengeRecord>>(Field<GBRealTimeRecordView>(rank, "m_RecordView"), "challengeRecords"), r => r.attacker.groupId == group.Info.id && r.stageName == "Stage2");
     }
 
     [Fact]
