@@ -50,6 +50,7 @@ namespace GameServer
             new RankModule(this);
             new RoomModule(this);
             new NoviceTeachModule(this);
+            new GuildBattleModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

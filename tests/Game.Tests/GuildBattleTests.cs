@@ -1,0 +1,240 @@
+using System;
+using System.Linq;
+using Protocols;
+using Protocols.Error;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static GameHarness;
+using DanceGroupData = GameServer.DanceGroupData;
+using DanceGroupModule = GameServer.DanceGroupModule;
+using GuildBattleModule = GameServer.GuildBattleModule;
+
+[Collection("Game")]
+public class GuildBattleTests
+{
+    private static GuildBattleModule Battle
+    {
+        get { return GuildBattleModule.Instance; }
+    }
+
+    /// Enters the world, creates a group in the lobby, opens My Guild and sets the battle's phase; returns the group.
+    private static DanceGroupData OpenMyGuild(DanceGroupWarPhase phase)
+    {
+        string name = EnterWorld();
+        MSceneBehaviour.Current.gameObject.SendMessage("OnEnterDanceGroupLobby");
+        Assert.True(RunUntil(() => Window<GuildLobbyView>() != null));
+        GuildLobbyView lobby = Window<GuildLobbyView>();
+        lobby.OnCreateBtnClick();
+        CreateGuildView create = Window<CreateGuildView>();
+        UnityHost.SetInputText(Field<InputField>(create, "m_GuildNameInput"), "B" + name);
+        create.OnCreateBtnClick();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId != 0));
+        lobby.OnMyGuildBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildControl>() != null));
+        SetPhase(phase);
+        return DanceGroupModule.Instance.Find(GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId);
+    }
+
+    private static void SetPhase(DanceGroupWarPhase phase)
+    {
+        Battle.EnrollEndTime = Battle.PrepareBeginTime = Battle.PrepareEndTime = Battle.StartEndTime = DateTime.Now.AddHours(1);
+        Battle.SetPhase(phase);
+        Assert.True(RunUntil(() => GuildBattleLogic.Instance.State == phase));
+    }
+
+    [Fact]
+    public void TheBoxInTheEnrollPhaseLetsTheLeaderEnrol()
+    {
+        DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
+        GBEnrollView enroll = Window<GBEnrollView>();
+        Assert.True(Field<Button>(enroll, "m_SignUpButton").interactable);
+        enroll.OnClickEnrollBtn();
+        Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
+        Assert.True(Battle.BattleOf(group.Info.id).Enrolled);
+        Assert.False(Field<Button>(enroll, "m_SignUpButton").interactable);
+    }
+
+    /// A raw member approved into the group by the GUI leader.
+    private static RawClient Member(DanceGroupData group)
+    {
+        RawClient member = new RawClient();
+        member.Send(new PlayerApplyJoinDanceGroupReq { id = group.Info.id });
+        Assert.Equal(ErrorID.Success, member.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
+        ClientNet.SendMessage(new ApproveJoinDanceGroupApplyReq { GroupId = group.Info.id, RoleId = member.RoleId });
+        Assert.True(RunUntil(() => group.Members.ContainsKey(member.RoleId)));
+        return member;
+    }
+
+    [Fact]
+    public void TheLeaderPicksParticipantsFromTheDispatchList()
+    {
+        DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
+        RawClient member = Member(group);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
+        Window<GBEnrollView>().OnClickEnrollBtn();
+        Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
+        Window<GBEnrollView>().OnClickUgreBtn();
+        Assert.True(RunUntil(() => Window<GBDispatchView>() != null));
+        Assert.Equal("1/" + Battle.MaxParticipants, Field<Text>(Window<GBDispatchView>(), "m_AppointMemberCount").text);
+        GBMemberElem row = UnityHost.ActiveComponents<GBMemberElem>().Single(e => Field<ulong>(e, "m_RoleId") == member.RoleId);
+        Assert.True(Field<Button>(row, "m_AppointBtn").gameObject.activeSelf);
+        row.OnClickAppointBtn();
+        Assert.True(RunUntil(() => Field<Text>(Window<GBDispatchView>(), "m_AppointMemberCount").text == "2/" + Battle.MaxParticipants));
+        Assert.Contains(member.RoleId, Battle.BattleOf(group.Info.id).Participants);
+        row.OnClickCancleBtn();
+        Assert.True(RunUntil(() => !Battle.BattleOf(group.Info.id).Participants.Contains(member.RoleId)));
+        member.Close();
+    }
+
+    [Fact]
+    public void ThePreparePhaseShowsProgressAndRewards()
+    {
+        DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
+        Window<GBEnrollView>().OnClickEnrollBtn();
+        Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
+        Battle.Contribute(group.Info.id, GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, 12);
+        SetPhase(DanceGroupWarPhase.Prepare);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBPrepare>() != null));
+        Assert.Equal("120/600", Field<Text>(Window<GBPrepare>(), "m_ResourcePersentText").text);
+        Assert.Equal("12/60", Field<Text>(Window<GBPrepare>(), "m_ContriButionPersentText").text);
+        Window<GBPrepare>().OnClickRewardBtn();
+        Assert.True(RunUntil(() => Window<GBRewardView>() != null));
+    }
+
+    /// A screen of the battle scene, which has no window of its own here, grown from a placeholder under the UI.
+    private static T Grow<T>() where T : Component
+    {
+        GameObject go = UnityHost.NewPlaceholder(typeof(T).Name);
+        go.transform.SetParent(UIManager.uimanager.transform);
+        T view = go.GetComponent<T>();
+        go.SetActive(false);
+        return view;
+    }
+
+    [Fact]
+    public void AChallengeFromTheStageMapCountsAndShowsInTheRankingAndRecords()
+    {
+        DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
+        ClientNet.SendMessage(new DanceGroupWarEnrollReq());
+        Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
+        SetPhase(DanceGroupWarPhase.Start);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => GuildBattleLogic.Instance.GetStageIconNameByStageName("Stage2") == "GB_Stage_2"));
+        GBStageInfoView stage = Grow<GBStageInfoView>();
+        GVGStageItem item = Grow<GVGStageItem>();
+        typeof(GVGStageItem).GetField("m_Id", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(item, 2);
+        item.OnPointerClick(null);
+        Assert.True(RunUntil(() => stage.gameObject.activeSelf));
+        Assert.Equal(2, Field<int>(stage, "m_StageId"));
+        DanceGroupWarChallengeResultNtf result = null;
+        EventManager.AddL2UEventListener<DanceGroupWarChallengeResultNtf>("L2U_GuildBattle_DanceGroupWarChallengeResultNtf", r => result = r);
+        stage.OnChallengeBtnClick();
+        stage.ConfirmView.OnConfirmBtnClick();
+        Assert.True(RunUntil(() => result != null));
+        Assert.Equal(Battle.ChallengeTimes - 1, GuildBattleLogic.Instance.LeftChallengeTimes);
+        GBRankRecordView rank = Grow<GBRankRecordView>();
+        ClientNet.SendMessage(new DanceGroupWarOpenRankingListUIReq());
+        Assert.True(RunUntil(() => rank.gameObject.activeSelf));
+        Assert.Contains(Field<System.Collections.Generic.List<DanceGroupWarGroupRankingInfo>>(Field<GBRankView>(rank, "m_RankView"), "groupRankingList"), r => r.groupId == group.Info.id);
+        Assert.Contains(Field<System.Collections.Generic.List<ChallengeRecord>>(Field<GBRealTimeRecordView>(rank, "m_RecordView"), "challengeRecords"), r => r.attacker.groupId == group.Info.id && r.stageName == "Stage2");
+    }
+
+    [Fact]
+    public void ThePhaseDecidesTheScreen()
+    {
+        OpenMyGuild(DanceGroupWarPhase.UnOpened);
+        MyGuildControl guild = Window<MyGuildControl>();
+        guild.ShowGBWar();
+        RunFrames(5);
+        Assert.Null(Window<GBBox>());
+        SetPhase(DanceGroupWarPhase.Enroll);
+        guild.ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
+        Assert.False(Field<GameObject>(Window<GBEnrollView>(), "m_ExpiredObj").activeSelf);
+        SetPhase(DanceGroupWarPhase.Prepare);
+        guild.ShowGBWar();
+        RunUntil(() => Field<GameObject>(Window<GBEnrollView>(), "m_ExpiredObj").activeSelf);
+        Assert.True(Field<GameObject>(Window<GBEnrollView>(), "m_ExpiredObj").activeSelf);
+        Assert.Null(Window<GBPrepare>());
+        Window<GBBox>().HideView();
+        SetPhase(DanceGroupWarPhase.Start);
+        guild.ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null && Field<GameObject>(Window<GBEnrollView>(), "m_ExpiredObj").activeSelf));
+    }
+
+    [Fact]
+    public void OnlyTheLeaderEnrolsAndPicks()
+    {
+        DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
+        RawClient member = Member(group);
+        member.Send(new DanceGroupWarEnrollReq());
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<DanceGroupWarEnrollRsp>().error);
+        Assert.False(Battle.BattleOf(group.Info.id).Enrolled);
+        ClientNet.SendMessage(new DanceGroupWarEnrollReq());
+        Assert.True(member.Wait<DanceGroupWarPhaseNtf>(n => n.isEnroll).job == EDGJob.Member);
+        member.Send(new DanceGroupWarEditParticipateMemberReq { roleId = member.RoleId, participate = true });
+        Assert.False(member.Wait<DanceGroupWarEditParticipateMemberRsp>().participate);
+        Assert.DoesNotContain(member.RoleId, Battle.BattleOf(group.Info.id).Participants);
+        member.Close();
+    }
+
+    [Fact]
+    public void ChallengesStopAtTheirCount()
+    {
+        Start();
+        Battle.SetPhase(DanceGroupWarPhase.Enroll);
+        RawClient leader = new RawClient();
+        leader.Send(new PlayerCreateDanceGroupReq { name = "C" + leader.Name, badge = 1 });
+        Assert.Equal(ErrorID.Success, leader.Wait<PlayerCreateDanceGroupRsp>().Error);
+        leader.Send(new DanceGroupWarStartChallengeReq { StageId = 1 });
+        Assert.Equal(ErrorID.War_FightNotReady, leader.Wait<DanceGroupWarStartChallengeRsp>().error);
+        leader.Send(new DanceGroupWarEnrollReq());
+        Assert.Equal(ErrorID.Success, leader.Wait<DanceGroupWarEnrollRsp>().error);
+        Battle.SetPhase(DanceGroupWarPhase.Start);
+        Assert.Equal(Battle.ChallengeTimes, leader.Wait<DanceGroupWarPhaseNtf>(n => n.phase == DanceGroupWarPhase.Start).leftChallengeTimes);
+        for (int i = 1; i <= Battle.ChallengeTimes; i++)
+        {
+            leader.Send(new DanceGroupWarStartChallengeReq { StageId = Battle.StageCount + 1 - i });
+            Assert.Equal(ErrorID.Success, leader.Wait<DanceGroupWarStartChallengeRsp>().error);
+            Assert.NotNull(leader.Wait<DanceGroupWarPhaseNtf>(n => n.leftChallengeTimes == Battle.ChallengeTimes - i));
+        }
+        leader.Send(new DanceGroupWarStartChallengeReq { StageId = 1 });
+        Assert.Equal(ErrorID.War_NoChallengeTime, leader.Wait<DanceGroupWarStartChallengeRsp>().error);
+        leader.Close();
+    }
+
+    [Fact]
+    public void AMemberUrgesTheLeaderInsteadOfEnrolling()
+    {
+        Start();
+        RawClient leader = new RawClient();
+        leader.Send(new PlayerCreateDanceGroupReq { name = "U" + leader.Name, badge = 1 });
+        Assert.Equal(ErrorID.Success, leader.Wait<PlayerCreateDanceGroupRsp>().Error);
+        uint groupId = Server.Data.Roles[leader.RoleId].DanceGroupId;
+        EnterWorld();
+        ClientNet.SendMessage(new PlayerApplyJoinDanceGroupReq { id = groupId });
+        leader.Send(new ApproveJoinDanceGroupApplyReq { GroupId = groupId, RoleId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == groupId));
+        MSceneBehaviour.Current.gameObject.SendMessage("OnEnterDanceGroupLobby");
+        Assert.True(RunUntil(() => Window<GuildLobbyView>() != null));
+        Window<GuildLobbyView>().OnMyGuildBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildControl>() != null));
+        SetPhase(DanceGroupWarPhase.Enroll);
+        Assert.Equal(EDGJob.Member, GuildBattleLogic.Instance.Job);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
+        GBEnrollView enroll = Window<GBEnrollView>();
+        Assert.False(Field<Button>(enroll, "m_SignUpButton").interactable);
+        Assert.True(Field<Button>(enroll, "m_UrgeButton").gameObject.activeSelf);
+        enroll.OnClickUgreBtn();
+        Assert.True(RunUntil(() => Window<TipsBoxControl>() != null));
+        leader.Close();
+    }
+}
