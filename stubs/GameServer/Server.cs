@@ -40,7 +40,6 @@ namespace GameServer
             new ChatModule(this);
             new FriendModule(this);
             new PersonalBoardModule(this);
-            new SignInModule(this);
             new ItemModule(this);
             new MallModule(this);
             new MailModule(this);
