@@ -9,11 +9,11 @@ public class CoupleJobTests
 {
     private static GameServer.RoleData s_Me;
 
-    private static Partner EnterWithPartner()
+    private static OtherPlayer EnterWithPartner()
     {
         string name = EnterWorld();
         s_Me = Server.Data.FindRoleByName(name);
-        return new Partner(s_Me.Sex == ESex.Male ? ESex.Female : ESex.Male);
+        return new OtherPlayer(s_Me.Sex == ESex.Male ? ESex.Female : ESex.Male);
     }
 
     private static CoupleData MyCouple()
@@ -21,9 +21,9 @@ public class CoupleJobTests
         return CoupleLogic.Instance.MyCoupleData.GetCoupleData();
     }
 
-    private static Partner Couple()
+    private static OtherPlayer Couple()
     {
-        Partner partner = EnterWithPartner();
+        OtherPlayer partner = EnterWithPartner();
         partner.Send(new PlayerApplyForCoupleReq { targetPlayerId = s_Me.RoleId, applyMsg = "be mine" });
         Assert.True(RunUntil(() => CommonUI.Instance.ExpressLoveControl.IsShowing()));
         CommonUI.Instance.ExpressLoveControl.OnAgreeBtnClick();
@@ -35,7 +35,7 @@ public class CoupleJobTests
     [Fact]
     public void ExpressLoveShownAndAgreedMakesACouple()
     {
-        using (Partner partner = EnterWithPartner())
+        using (OtherPlayer partner = EnterWithPartner())
         {
             partner.Send(new PlayerApplyForCoupleReq { targetPlayerId = s_Me.RoleId, applyMsg = "be mine" });
             Assert.Equal(ErrorID.Success, partner.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
@@ -53,7 +53,7 @@ public class CoupleJobTests
     [Fact]
     public void RefusedLoveTellsTheApplicantAndMakesNoCouple()
     {
-        using (Partner partner = EnterWithPartner())
+        using (OtherPlayer partner = EnterWithPartner())
         {
             partner.Send(new PlayerApplyForCoupleReq { targetPlayerId = s_Me.RoleId, applyMsg = "be mine" });
             Assert.True(RunUntil(() => CommonUI.Instance.ExpressLoveControl.IsShowing()));
@@ -66,7 +66,7 @@ public class CoupleJobTests
     [Fact]
     public void CoupleBoardShowsInfoMessagesInPagesBlessAndOath()
     {
-        using (Partner partner = Couple())
+        using (OtherPlayer partner = Couple())
         {
             CoupleData shown = null;
             Callback<CoupleData> onInfo = d => shown = d;
@@ -101,7 +101,7 @@ public class CoupleJobTests
     [Fact]
     public void BreakUpEndsTheCoupleForBoth()
     {
-        using (Partner partner = Couple())
+        using (OtherPlayer partner = Couple())
         {
             CoupleLogic.Instance.SendBreakUpReq();
             Assert.True(RunUntil(() => MyCouple().CoupleState == CoupleState.BrokeUp));
@@ -114,7 +114,7 @@ public class CoupleJobTests
     [Fact]
     public void DivorceCountsDownAndOnlyItsOriginatorTakesItBack()
     {
-        using (Partner partner = Couple())
+        using (OtherPlayer partner = Couple())
         {
             GameServer.CoupleRecord couple = Server.Data.Couples.Find(c => c.Id == s_Me.CoupleId);
             couple.State = (int)CoupleState.Married;
@@ -135,10 +135,10 @@ public class CoupleJobTests
     [Fact]
     public void CoupleStatesDecideWhoMayDoWhat()
     {
-        using (Partner partner = Couple())
-        using (Partner other = new Partner(partner.Role.Sex))
-        using (Partner rival = new Partner(s_Me.Sex))
-        using (Partner single = new Partner(s_Me.Sex))
+        using (OtherPlayer partner = Couple())
+        using (OtherPlayer other = new OtherPlayer(partner.Role.Sex))
+        using (OtherPlayer rival = new OtherPlayer(s_Me.Sex))
+        using (OtherPlayer single = new OtherPlayer(s_Me.Sex))
         {
             other.Send(new PlayerApplyForCoupleReq { targetPlayerId = s_Me.RoleId });
             Assert.Equal(ErrorID.Couple_TargetNotSingle, other.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
@@ -165,7 +165,7 @@ public class CoupleJobTests
     [Fact]
     public void CoupleDateInvitedAcceptedThenClothesPicked()
     {
-        using (Partner partner = Couple())
+        using (OtherPlayer partner = Couple())
         {
             CoupleDateData date = ActivityLogic.Instance.GetActivityData().CoupleDateData;
             partner.Send(new PlayerInviteDateReq { loverId = s_Me.RoleId, word = "dinner?" });
@@ -188,7 +188,7 @@ public class CoupleJobTests
     [Fact]
     public void ApplyToMarryWithAnOathAndTheLoverAgrees()
     {
-        using (Partner partner = Couple())
+        using (OtherPlayer partner = Couple())
         {
             WeddingRoomControl room = UnityEngine.UnityHost.NewPlaceholder("Room").GetComponent<WeddingRoomControl>();
             UnityEngine.UI.InputField oath = Field<UnityEngine.UI.InputField>(room, "m_InputOath");
