@@ -15,7 +15,7 @@ public class DanceGroupTests : System.IDisposable
 {
     public void Dispose()
     {
-        RawClient.CloseAll();
+        OtherPlayer.CloseAll();
     }
 
     private static DanceGroupModule Groups
@@ -72,20 +72,20 @@ public class DanceGroupTests : System.IDisposable
     }
 
     /// A raw second client that creates a group of its own; returns the group.
-    private static DanceGroupData RawGroup(out RawClient leader)
+    private static DanceGroupData RawGroup(out OtherPlayer leader)
     {
-        leader = new RawClient();
+        leader = new OtherPlayer();
         string name = UniqueName("Raw");
         leader.Send(new PlayerCreateDanceGroupReq { name = name, badge = 2 });
-        Assert.Equal(ErrorID.Success, leader.Wait<PlayerCreateDanceGroupRsp>().Error);
-        return Groups.Find(Server.Data.Roles[leader.RoleId].DanceGroupId);
+        Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
+        return Groups.Find(Server.Data.Roles[leader.Role.RoleId].DanceGroupId);
     }
 
-    private static RawClient Applicant(DanceGroupData group)
+    private static OtherPlayer Applicant(DanceGroupData group)
     {
-        RawClient client = new RawClient();
+        OtherPlayer client = new OtherPlayer();
         client.Send(new PlayerApplyJoinDanceGroupReq { id = group.Info.id });
-        Assert.Equal(ErrorID.Success, client.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
+        Assert.Equal(ErrorID.Success, client.WaitFor<PlayerApplyJoinDanceGroupRsp>().Error);
         return client;
     }
 
@@ -94,7 +94,7 @@ public class DanceGroupTests : System.IDisposable
     {
         Groups.PageSize = 3;
         EnterWorld();
-        RawClient leader;
+        OtherPlayer leader;
         DanceGroupData group = RawGroup(out leader);
         GuildLobbyView lobby = OpenLobby();
         Assert.True(RunUntil(() => Field<Text>(lobby, "m_PageTxt").text.StartsWith("1/")));
@@ -111,58 +111,58 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(RunUntil(() => !item.HasApplied));
         Assert.Equal("0/5", Field<Text>(lobby, "m_AppliedCountTxt").text);
         Assert.Empty(group.Applicants);
-        leader.Close();
+        leader.Dispose();
     }
 
     [Fact]
     public void ApplicationsStopAtTheLimitAndTwiceIsRefused()
     {
         Start();
-        RawClient player = new RawClient();
-        RawClient leader;
+        OtherPlayer player = new OtherPlayer();
+        OtherPlayer leader;
         for (int i = 0; i < Groups.MaxApplications; i++)
         {
             player.Send(new PlayerApplyJoinDanceGroupReq { id = RawGroup(out leader).Info.id });
-            Assert.Equal(ErrorID.Success, player.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
+            Assert.Equal(ErrorID.Success, player.WaitFor<PlayerApplyJoinDanceGroupRsp>().Error);
         }
         DanceGroupData last = RawGroup(out leader);
         player.Send(new PlayerApplyJoinDanceGroupReq { id = last.Info.id });
-        Assert.Equal(ErrorID.DG_ApplyingOutOfRange, player.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
+        Assert.Equal(ErrorID.DG_ApplyingOutOfRange, player.WaitFor<PlayerApplyJoinDanceGroupRsp>().Error);
         player.Send(new PlayerCancelApplyJoinDanceGroupReq { id = last.Info.id });
-        Assert.Equal(ErrorID.DG_NotAppliedYet, player.Wait<PlayerCancelApplyJoinDanceGroupRsp>().Error);
-        RawClient other = Applicant(last);
+        Assert.Equal(ErrorID.DG_NotAppliedYet, player.WaitFor<PlayerCancelApplyJoinDanceGroupRsp>().Error);
+        OtherPlayer other = Applicant(last);
         other.Send(new PlayerApplyJoinDanceGroupReq { id = last.Info.id });
-        Assert.Equal(ErrorID.DG_DeplicatedApplying, other.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
+        Assert.Equal(ErrorID.DG_DeplicatedApplying, other.WaitFor<PlayerApplyJoinDanceGroupRsp>().Error);
         player.Send(new PlayerGetDanceGroupInfoAppliedListReq());
-        Assert.Equal(Groups.MaxApplications, player.Wait<PlayerGetDanceGroupInfoAppliedListRsp>().AppliedCount);
+        Assert.Equal(Groups.MaxApplications, player.WaitFor<PlayerGetDanceGroupInfoAppliedListRsp>().AppliedCount);
     }
 
     [Fact]
     public void ApplicantsAreAgreedOrRefused()
     {
         DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
-        RawClient agreed = Applicant(group);
-        RawClient refused = Applicant(group);
+        OtherPlayer agreed = Applicant(group);
+        OtherPlayer refused = Applicant(group);
         Window<MyGuildControl>().OnApplicationBtnClick();
         DGAppliedPagination pages = Field<DGAppliedPagination>(Window<MyGuildControl>(), "m_AppliedPagination");
         Assert.True(RunUntil(() => Field<List<JoinDanceGroupApplicantBody>>(pages, "m_DGInfoList").Count == 2));
-        Row(pages, agreed.RoleId).OnAgreeApplyButton();
-        Assert.Equal(group.Info.id, agreed.Wait<UpdateDanceGroupInfoNtf>().GroupInfo.GroupBaseInfo.id);
-        Assert.Equal(EDGJob.Member, group.Members[agreed.RoleId].job);
+        Row(pages, agreed.Role.RoleId).OnAgreeApplyButton();
+        Assert.Equal(group.Info.id, agreed.WaitFor<UpdateDanceGroupInfoNtf>().GroupInfo.GroupBaseInfo.id);
+        Assert.Equal(EDGJob.Member, group.Members[agreed.Role.RoleId].job);
         Assert.True(RunUntil(() => Field<List<JoinDanceGroupApplicantBody>>(pages, "m_DGInfoList").Count == 1));
-        Row(pages, refused.RoleId).OnRefuseApplyButton();
-        Assert.Equal(group.Info.id, refused.Wait<RejectJoinDanceGroupApplyNtf>().GroupId);
+        Row(pages, refused.Role.RoleId).OnRefuseApplyButton();
+        Assert.Equal(group.Info.id, refused.WaitFor<RejectJoinDanceGroupApplyNtf>().GroupId);
         Assert.Empty(group.Applicants);
-        Assert.False(group.Members.ContainsKey(refused.RoleId));
+        Assert.False(group.Members.ContainsKey(refused.Role.RoleId));
     }
 
     /// A raw client that applies and is approved by the leader playing in the game; returns it.
-    private static RawClient Member(DanceGroupData group)
+    private static OtherPlayer Member(DanceGroupData group)
     {
-        RawClient member = Applicant(group);
+        OtherPlayer member = Applicant(group);
         List<JoinDanceGroupApplicantBody> applicants = MyDanceGroupData.s_MyDanceGroupData.m_ListBeApplyInfo;
-        ClientNet.SendMessage(new ApproveJoinDanceGroupApplyReq { GroupId = group.Info.id, RoleId = member.RoleId });
-        member.Wait<UpdateDanceGroupInfoNtf>();
+        ClientNet.SendMessage(new ApproveJoinDanceGroupApplyReq { GroupId = group.Info.id, RoleId = member.Role.RoleId });
+        member.WaitFor<UpdateDanceGroupInfoNtf>();
         Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.m_ListBeApplyInfo != applicants));
         return member;
     }
@@ -179,32 +179,32 @@ public class DanceGroupTests : System.IDisposable
     public void JobsGiveAuthorityToAppointAndKick()
     {
         DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
-        RawClient member = Member(group);
+        OtherPlayer member = Member(group);
         MyGuildControl guild = Window<MyGuildControl>();
-        guild.OnMemberClick(MemberRow(member.RoleId));
+        guild.OnMemberClick(MemberRow(member.Role.RoleId));
         CommonUI.Instance.OperatePanel.OnClickAppintJob();
         AppointJobBox box = Window<AppointJobBox>();
         box.OnSelectJobButton(Field<JobButtonElem[]>(box, "m_JobButtonElems").Single(j => j.m_DGJob == EDGJob.Manager));
         box.OnAffirmModify();
-        Assert.Equal(EDGJob.Manager, member.Wait<RoleMemberChangedNtf>().MemberInfo.job);
-        Assert.Contains(EDGJobAuthority.MangerApply, member.Wait<MemberAuthorityChangedNtf>().AuthorityList);
-        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.GetCurMemberInfoList().Any(m => m.id == member.RoleId && m.job == EDGJob.Manager)));
+        Assert.Equal(EDGJob.Manager, member.WaitFor<RoleMemberChangedNtf>().MemberInfo.job);
+        Assert.Contains(EDGJobAuthority.MangerApply, member.WaitFor<MemberAuthorityChangedNtf>().AuthorityList);
+        Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.GetCurMemberInfoList().Any(m => m.id == member.Role.RoleId && m.job == EDGJob.Manager)));
 
         member.Send(new PlayerKickDanceGroupMemberReq { GroupId = group.Info.id, id = group.Info.leaderId });
-        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<PlayerKickDanceGroupMemberRsp>().Error);
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.WaitFor<PlayerKickDanceGroupMemberRsp>().Error);
         member.Send(new EditDanceGroupSummaryReq { GroupId = group.Info.id, NewContents = "ours" });
-        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<EditDanceGroupSummaryRsp>().Error);
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.WaitFor<EditDanceGroupSummaryRsp>().Error);
         member.Send(new EditDanceGroupAnnouncementReq { GroupId = group.Info.id, NewContents = "practice at nine" });
-        Assert.Equal(ErrorID.Success, member.Wait<EditDanceGroupAnnouncementRsp>().Error);
+        Assert.Equal(ErrorID.Success, member.WaitFor<EditDanceGroupAnnouncementRsp>().Error);
         member.Send(new PlayerChangeMemberJobReq { GroupId = group.Info.id, id = group.Info.leaderId, job = EDGJob.Member });
-        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<PlayerChangeMemberJobRsp>().Error);
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.WaitFor<PlayerChangeMemberJobRsp>().Error);
 
-        guild.OnMemberClick(MemberRow(member.RoleId));
+        guild.OnMemberClick(MemberRow(member.Role.RoleId));
         CommonUI.Instance.OperatePanel.OnClickKickDG();
         CommonUI.Instance.TipsBox.OnClickYes();
-        member.Wait<PlayerKickDanceGroupMemberNtf>();
-        Assert.False(group.Members.ContainsKey(member.RoleId));
-        Assert.Equal(0u, Server.Data.Roles[member.RoleId].DanceGroupId);
+        member.WaitFor<PlayerKickDanceGroupMemberNtf>();
+        Assert.False(group.Members.ContainsKey(member.Role.RoleId));
+        Assert.Equal(0u, Server.Data.Roles[member.Role.RoleId].DanceGroupId);
     }
 
     [Fact]
@@ -250,27 +250,27 @@ public class DanceGroupTests : System.IDisposable
     public void DismissCountsDownCancelsAndEnds()
     {
         DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
-        RawClient member = Member(group);
+        OtherPlayer member = Member(group);
         MyGuildControl guild = Window<MyGuildControl>();
         GameObject notify = Field<DisMissDGNotify>(guild, "m_DismissDGNotify").gameObject;
         guild.OnDismissDGButton();
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.Equal(Groups.DismissSeconds, member.Wait<DismissDanceGroupCountDownNtf>().LeftTime);
+        Assert.Equal(Groups.DismissSeconds, member.WaitFor<DismissDanceGroupCountDownNtf>().LeftTime);
         Assert.True(RunUntil(() => notify.activeSelf));
         guild.OnCancelDismissDGButton();
         CommonUI.Instance.TipsBox.OnClickYes();
-        member.Wait<CancelDismissDanceGroupCountDownNtf>();
+        member.WaitFor<CancelDismissDanceGroupCountDownNtf>();
         Assert.True(RunUntil(() => !notify.activeSelf));
 
         member.Send(new PlayerDismissDanceGroupReq { GroupId = group.Info.id });
-        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<PlayerDismissDanceGroupRsp>().Error);
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.WaitFor<PlayerDismissDanceGroupRsp>().Error);
         int seconds = Groups.DismissSeconds;
         Groups.DismissSeconds = 1;
         try
         {
             guild.OnDismissDGButton();
             CommonUI.Instance.TipsBox.OnClickYes();
-            member.Wait<DanceGroupDismissedNtf>(null, 3000);
+            member.WaitFor<DanceGroupDismissedNtf>(null, 3000);
         }
         finally
         {
@@ -284,14 +284,14 @@ public class DanceGroupTests : System.IDisposable
     public void MemberLeavesLeaderCannotAndTheRecordTellsIt()
     {
         DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
-        RawClient member = Member(group);
+        OtherPlayer member = Member(group);
         member.Send(new PlayerLeaveDanceGroupReq { GroupId = group.Info.id });
-        Assert.Equal(ErrorID.Success, member.Wait<PlayerLeaveDanceGroupRsp>().Error);
-        Assert.Equal(0u, Server.Data.Roles[member.RoleId].DanceGroupId);
+        Assert.Equal(ErrorID.Success, member.WaitFor<PlayerLeaveDanceGroupRsp>().Error);
+        Assert.Equal(0u, Server.Data.Roles[member.Role.RoleId].DanceGroupId);
         ClientNet.SendMessage(new PlayerLeaveDanceGroupReq { GroupId = group.Info.id });
         Window<MyGuildControl>().OnNotesBtnClick();
         Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList.Count == 3));
-        Assert.Contains(member.Name + " left", MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList[0].Message);
+        Assert.Contains(member.Role.Name + " left", MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList[0].Message);
         Assert.True(group.Members.ContainsKey(group.Info.leaderId));
     }
 
@@ -300,26 +300,26 @@ public class DanceGroupTests : System.IDisposable
     {
         EnterWorld();
         ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
-        RawClient leader;
+        OtherPlayer leader;
         DanceGroupData group = RawGroup(out leader);
         leader.Send(new InviteFriendJoinDanceGroupReq { GroupId = group.Info.id, InviteeId = me });
-        Assert.Equal(ErrorID.Success, leader.Wait<InviteFriendJoinDanceGroupRsp>().Error);
+        Assert.Equal(ErrorID.Success, leader.WaitFor<InviteFriendJoinDanceGroupRsp>().Error);
         DanceGroupInviteControl invite = CommonUI.Instance.DGInviteControl;
-        Assert.True(RunUntil(() => invite.DGId == group.Info.id && Shows(leader.Name)));
+        Assert.True(RunUntil(() => invite.DGId == group.Info.id && Shows(leader.Role.Name)));
         invite.OnClickConfirm();
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == group.Info.id));
         Assert.Equal(EDGJob.Member, group.Members[me].job);
 
-        RawClient friend = new RawClient();
-        GuildLogic.Instance.InviteJoinDanceGroup(friend.RoleId);
+        OtherPlayer friend = new OtherPlayer();
+        GuildLogic.Instance.InviteJoinDanceGroup(friend.Role.RoleId);
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_NotEnoughQualification.ToString()))));
         group.Members[me].job = EDGJob.Elite;
-        GuildLogic.Instance.InviteJoinDanceGroup(friend.RoleId);
-        ConfirmFriendJoinDanceGroupInvitingNtf ntf = friend.Wait<ConfirmFriendJoinDanceGroupInvitingNtf>();
+        GuildLogic.Instance.InviteJoinDanceGroup(friend.Role.RoleId);
+        ConfirmFriendJoinDanceGroupInvitingNtf ntf = friend.WaitFor<ConfirmFriendJoinDanceGroupInvitingNtf>();
         Assert.Equal(group.Info.name, ntf.GroupName);
         friend.Send(new ConfirmFriendJoinDanceGroupInvitingReq { InviterId = ntf.InviterId, JoiningDanceGroupId = ntf.GroupId, Accepted = false });
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_RejectInvitation.ToString()))));
-        Assert.False(group.Members.ContainsKey(friend.RoleId));
+        Assert.False(group.Members.ContainsKey(friend.Role.RoleId));
     }
 
     [Fact]

@@ -58,13 +58,13 @@ public class GuildBattleTests
     }
 
     /// A raw member approved into the group by the GUI leader.
-    private static RawClient Member(DanceGroupData group)
+    private static OtherPlayer Member(DanceGroupData group)
     {
-        RawClient member = new RawClient();
+        OtherPlayer member = new OtherPlayer();
         member.Send(new PlayerApplyJoinDanceGroupReq { id = group.Info.id });
-        Assert.Equal(ErrorID.Success, member.Wait<PlayerApplyJoinDanceGroupRsp>().Error);
-        ClientNet.SendMessage(new ApproveJoinDanceGroupApplyReq { GroupId = group.Info.id, RoleId = member.RoleId });
-        Assert.True(RunUntil(() => group.Members.ContainsKey(member.RoleId)));
+        Assert.Equal(ErrorID.Success, member.WaitFor<PlayerApplyJoinDanceGroupRsp>().Error);
+        ClientNet.SendMessage(new ApproveJoinDanceGroupApplyReq { GroupId = group.Info.id, RoleId = member.Role.RoleId });
+        Assert.True(RunUntil(() => group.Members.ContainsKey(member.Role.RoleId)));
         return member;
     }
 
@@ -72,7 +72,7 @@ public class GuildBattleTests
     public void TheLeaderPicksParticipantsFromTheDispatchList()
     {
         DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
-        RawClient member = Member(group);
+        OtherPlayer member = Member(group);
         Window<MyGuildControl>().ShowGBWar();
         Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
         Window<GBEnrollView>().OnClickEnrollBtn();
@@ -80,14 +80,14 @@ public class GuildBattleTests
         Window<GBEnrollView>().OnClickUgreBtn();
         Assert.True(RunUntil(() => Window<GBDispatchView>() != null));
         Assert.Equal("1/" + Battle.MaxParticipants, Field<Text>(Window<GBDispatchView>(), "m_AppointMemberCount").text);
-        GBMemberElem row = UnityHost.ActiveComponents<GBMemberElem>().Single(e => Field<ulong>(e, "m_RoleId") == member.RoleId);
+        GBMemberElem row = UnityHost.ActiveComponents<GBMemberElem>().Single(e => Field<ulong>(e, "m_RoleId") == member.Role.RoleId);
         Assert.True(Field<Button>(row, "m_AppointBtn").gameObject.activeSelf);
         row.OnClickAppointBtn();
         Assert.True(RunUntil(() => Field<Text>(Window<GBDispatchView>(), "m_AppointMemberCount").text == "2/" + Battle.MaxParticipants));
-        Assert.Contains(member.RoleId, Battle.BattleOf(group.Info.id).Participants);
+        Assert.Contains(member.Role.RoleId, Battle.BattleOf(group.Info.id).Participants);
         row.OnClickCancleBtn();
-        Assert.True(RunUntil(() => !Battle.BattleOf(group.Info.id).Participants.Contains(member.RoleId)));
-        member.Close();
+        Assert.True(RunUntil(() => !Battle.BattleOf(group.Info.id).Participants.Contains(member.Role.RoleId)));
+        member.Dispose();
     }
 
     [Fact]
@@ -173,16 +173,16 @@ public class GuildBattleTests
     public void OnlyTheLeaderEnrolsAndPicks()
     {
         DanceGroupData group = OpenMyGuild(DanceGroupWarPhase.Enroll);
-        RawClient member = Member(group);
+        OtherPlayer member = Member(group);
         member.Send(new DanceGroupWarEnrollReq());
-        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.Wait<DanceGroupWarEnrollRsp>().error);
+        Assert.Equal(ErrorID.DG_NotEnoughQualification, member.WaitFor<DanceGroupWarEnrollRsp>().error);
         Assert.False(Battle.BattleOf(group.Info.id).Enrolled);
         ClientNet.SendMessage(new DanceGroupWarEnrollReq());
-        Assert.True(member.Wait<DanceGroupWarPhaseNtf>(n => n.isEnroll).job == EDGJob.Member);
-        member.Send(new DanceGroupWarEditParticipateMemberReq { roleId = member.RoleId, participate = true });
-        Assert.False(member.Wait<DanceGroupWarEditParticipateMemberRsp>().participate);
-        Assert.DoesNotContain(member.RoleId, Battle.BattleOf(group.Info.id).Participants);
-        member.Close();
+        Assert.True(member.WaitFor<DanceGroupWarPhaseNtf>(n => n.isEnroll).job == EDGJob.Member);
+        member.Send(new DanceGroupWarEditParticipateMemberReq { roleId = member.Role.RoleId, participate = true });
+        Assert.False(member.WaitFor<DanceGroupWarEditParticipateMemberRsp>().participate);
+        Assert.DoesNotContain(member.Role.RoleId, Battle.BattleOf(group.Info.id).Participants);
+        member.Dispose();
     }
 
     [Fact]
@@ -190,34 +190,34 @@ public class GuildBattleTests
     {
         Start();
         Battle.SetPhase(DanceGroupWarPhase.Enroll);
-        RawClient leader = new RawClient();
-        leader.Send(new PlayerCreateDanceGroupReq { name = "C" + leader.Name, badge = 1 });
-        Assert.Equal(ErrorID.Success, leader.Wait<PlayerCreateDanceGroupRsp>().Error);
+        OtherPlayer leader = new OtherPlayer();
+        leader.Send(new PlayerCreateDanceGroupReq { name = "C" + leader.Role.Name, badge = 1 });
+        Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
         leader.Send(new DanceGroupWarStartChallengeReq { StageId = 1 });
-        Assert.Equal(ErrorID.War_FightNotReady, leader.Wait<DanceGroupWarStartChallengeRsp>().error);
+        Assert.Equal(ErrorID.War_FightNotReady, leader.WaitFor<DanceGroupWarStartChallengeRsp>().error);
         leader.Send(new DanceGroupWarEnrollReq());
-        Assert.Equal(ErrorID.Success, leader.Wait<DanceGroupWarEnrollRsp>().error);
+        Assert.Equal(ErrorID.Success, leader.WaitFor<DanceGroupWarEnrollRsp>().error);
         Battle.SetPhase(DanceGroupWarPhase.Start);
-        Assert.Equal(Battle.ChallengeTimes, leader.Wait<DanceGroupWarPhaseNtf>(n => n.phase == DanceGroupWarPhase.Start).leftChallengeTimes);
+        Assert.Equal(Battle.ChallengeTimes, leader.WaitFor<DanceGroupWarPhaseNtf>(n => n.phase == DanceGroupWarPhase.Start).leftChallengeTimes);
         for (int i = 1; i <= Battle.ChallengeTimes; i++)
         {
             leader.Send(new DanceGroupWarStartChallengeReq { StageId = Battle.StageCount + 1 - i });
-            Assert.Equal(ErrorID.Success, leader.Wait<DanceGroupWarStartChallengeRsp>().error);
-            Assert.NotNull(leader.Wait<DanceGroupWarPhaseNtf>(n => n.leftChallengeTimes == Battle.ChallengeTimes - i));
+            Assert.Equal(ErrorID.Success, leader.WaitFor<DanceGroupWarStartChallengeRsp>().error);
+            Assert.NotNull(leader.WaitFor<DanceGroupWarPhaseNtf>(n => n.leftChallengeTimes == Battle.ChallengeTimes - i));
         }
         leader.Send(new DanceGroupWarStartChallengeReq { StageId = 1 });
-        Assert.Equal(ErrorID.War_NoChallengeTime, leader.Wait<DanceGroupWarStartChallengeRsp>().error);
-        leader.Close();
+        Assert.Equal(ErrorID.War_NoChallengeTime, leader.WaitFor<DanceGroupWarStartChallengeRsp>().error);
+        leader.Dispose();
     }
 
     [Fact]
     public void AMemberUrgesTheLeaderInsteadOfEnrolling()
     {
         Start();
-        RawClient leader = new RawClient();
-        leader.Send(new PlayerCreateDanceGroupReq { name = "U" + leader.Name, badge = 1 });
-        Assert.Equal(ErrorID.Success, leader.Wait<PlayerCreateDanceGroupRsp>().Error);
-        uint groupId = Server.Data.Roles[leader.RoleId].DanceGroupId;
+        OtherPlayer leader = new OtherPlayer();
+        leader.Send(new PlayerCreateDanceGroupReq { name = "U" + leader.Role.Name, badge = 1 });
+        Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
+        uint groupId = Server.Data.Roles[leader.Role.RoleId].DanceGroupId;
         EnterWorld();
         ClientNet.SendMessage(new PlayerApplyJoinDanceGroupReq { id = groupId });
         leader.Send(new ApproveJoinDanceGroupApplyReq { GroupId = groupId, RoleId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
@@ -235,6 +235,6 @@ public class GuildBattleTests
         Assert.True(Field<Button>(enroll, "m_UrgeButton").gameObject.activeSelf);
         enroll.OnClickUgreBtn();
         Assert.True(RunUntil(() => Window<TipsBoxControl>() != null));
-        leader.Close();
+        leader.Dispose();
     }
 }

@@ -10,12 +10,14 @@ using Xunit;
 /// Its waits run the game's frames, so the client under test keeps going meanwhile.
 public class OtherPlayer : IDisposable
 {
+    private static readonly List<OtherPlayer> s_Open = new List<OtherPlayer>();
     private readonly TcpSessionManager m_Net = new TcpSessionManager();
     private readonly List<ProtoBody> m_Received = new List<ProtoBody>();
     public RoleData Role;
 
     public OtherPlayer(ESex sex = ESex.Female)
     {
+        s_Open.Add(this);
         string account = GameHarness.NewAccount();
         GameHarness.Server.Data.Accounts.Add(account, new AccountData { Name = account, Password = "pw" });
         m_Net.Connect(new IPEndPoint(IPAddress.Loopback, GameHarness.Server.Port));
@@ -61,5 +63,17 @@ public class OtherPlayer : IDisposable
     public void Dispose()
     {
         m_Net.Disconnect(m_Net.LastSessionId);
+        s_Open.Remove(this);
+    }
+
+    /// Closes every other player still open and waits until the server has let their sessions go.
+    public static void CloseAll()
+    {
+        List<ulong> ids = s_Open.ConvertAll(p => p.Role.RoleId);
+        foreach (OtherPlayer player in s_Open.ToArray())
+        {
+            player.Dispose();
+        }
+        Assert.True(GameHarness.RunUntil(() => !GameHarness.Server.Sessions().Exists(s => s.Role != null && ids.Contains(s.Role.RoleId))));
     }
 }
