@@ -21,7 +21,6 @@ namespace GameServer
             server.Register<GetRecommendClothListReq>((session, req) => session.Send(new GetRecommendClothListRsp { error = ErrorID.Success }));
             server.Register<GetFriendListReq>((session, req) => session.Send(new GetFriendListRsp { friendList = FriendInfos(session.Role.Friends) }));
             server.Register<GetBlackListReq>((session, req) => session.Send(new GetBlackListRsp { blackList = FriendInfos(session.Role.BlackList) }));
-            server.Register<PlayerGetWishReq>((session, req) => session.Send(new PlayerGetWishRsp { targetId = req.targetId }));
         }
 
         private void OnCreateRole(ClientSession session, CreateRoleReq req)

@@ -41,7 +41,7 @@ namespace GameServer
             new FriendModule(this);
             new PersonalBoardModule(this);
             new ItemModule(this);
-            new MallModule(this);
+            new WishModule(this, new MallModule(this));
             new MailModule(this);
             new RechargeModule(this);
             new GiftModule(this);

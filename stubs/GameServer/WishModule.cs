@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using Protocols;
+using Protocols.Error;
+
+namespace GameServer
+{
+    /// The wish list: each role's wishes (a mall goods row and its time-or-count index), added, listed and removed.
+    public class WishModule
+    {
+        private const int MaxWishes = 10;
+        private readonly MallModule m_Mall;
+        private readonly Dictionary<ulong, Dictionary<int, WishItem>> m_Wishes = new Dictionary<ulong, Dictionary<int, WishItem>>();
+        private int m_NextWishId = 1;
+
+        public WishModule(Server server, MallModule mall)
+        {
+            m_Mall = mall;
+            mall.Goods.Add(new MomoGoods { Id = 5, ItemId = 1003, PayType = 2, Discount = 100, IsWish = true, listTimerOrCountData = { Row(7 * 86400, 300), Row(30 * 86400, 900), Row(-1, 3000) } });
+            server.Register<PlayerGetWishReq>((session, req) => session.Send(new PlayerGetWishRsp { targetId = req.targetId, wishMap = Wishes(req.targetId) }));
+            server.Register<PlayerAddWishReq>(OnAddWish);
+            server.Register<PlayerRemoveWishReq>((session, req) => session.Send(new PlayerRemoveWishRsp { wishId = req.wishId, errorCode = Wishes(session.Role.RoleId).Remove(req.wishId) ? ErrorID.Success : ErrorID.Wish_Invalid }));
+            server.Register<PlayerGetWishStarRecordReq>((session, req) => session.Send(new PlayerGetWishStarRecordRsp { targetId = req.targetId }));
+            server.Register<PlayerGetWishStarRankingListReq>((session, req) => session.Send(new PlayerGetWishStarRankingListRsp { targetId = req.targetId }));
+        }
+
+        private static TimeOrCountData Row(int timeOrCount, int price)
+        {
+            return new TimeOrCountData { timeOrCount = timeOrCount, price = price };
+        }
+
+        public Dictionary<int, WishItem> Wishes(ulong roleId)
+        {
+            if (!m_Wishes.TryGetValue(roleId, out Dictionary<int, WishItem> wishes))
+            {
+                m_Wishes[roleId] = wishes = new Dictionary<int, WishItem>();
+            }
+            return wishes;
+        }
+
+        private void OnAddWish(ClientSession session, PlayerAddWishReq req)
+        {
+            Dictionary<int, WishItem> wishes = Wishes(session.Role.RoleId);
+            MomoGoods goods = m_Mall.Goods.Find(g => g.Id == req.goodsId);
+            PlayerAddWishRsp rsp = new PlayerAddWishRsp();
+            if (goods == null || req.index < 1 || req.index > goods.listTimerOrCountData.Count)
+            {
+                rsp.errorCode = ErrorID.NotFoundGoods;
+            }
+            else if (wishes.Count >= MaxWishes)
+            {
+                rsp.errorCode = ErrorID.Wish_MaxLimit;
+            }
+            else
+            {
+                TimeOrCountData row = goods.listTimerOrCountData[req.index - 1];
+                rsp.item = new WishItem { wishId = m_NextWishId++, itemId = goods.ItemId, count = 1, duration = row.timeOrCount, needWishStar = row.price / 100, startTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+                wishes[rsp.item.wishId] = rsp.item;
+            }
+            session.Send(rsp);
+        }
+    }
+}
