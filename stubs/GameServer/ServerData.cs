@@ -19,7 +19,7 @@ namespace GameServer
             chatSetting = new ChatSetting(),
             coupleSetting = new CoupleSetting(),
             sceneSetting = new SceneSetting { inviteCountDownSeconds = 30 },
-            wishSetting = new WishSetting(),
+            wishSetting = new WishSetting { wishItemId = 5004 },
             vipItemSetting = new VipItemSetting(),
             switchSetting = new SwitchSetting { VIPSetting = true, WorldMapSetting = true, giftCodeSetting = true, playerSetting = true, shareSetting = true, wishSetting = true },
             loadingAD = new LoadADSetting(),

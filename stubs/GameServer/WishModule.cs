@@ -8,17 +8,20 @@ namespace GameServer
     public class WishModule
     {
         private const int MaxWishes = 10;
+        private readonly Server m_Server;
         private readonly MallModule m_Mall;
         private readonly Dictionary<ulong, Dictionary<int, WishItem>> m_Wishes = new Dictionary<ulong, Dictionary<int, WishItem>>();
         private int m_NextWishId = 1;
 
         public WishModule(Server server, MallModule mall)
         {
+            m_Server = server;
             m_Mall = mall;
             mall.Goods.Add(new MomoGoods { Id = 5, ItemId = 1003, PayType = 2, Discount = 100, IsWish = true, listTimerOrCountData = { Row(7 * 86400, 300), Row(30 * 86400, 900), Row(-1, 3000) } });
             server.Register<PlayerGetWishReq>((session, req) => session.Send(new PlayerGetWishRsp { targetId = req.targetId, wishMap = Wishes(req.targetId) }));
             server.Register<PlayerAddWishReq>(OnAddWish);
             server.Register<PlayerRemoveWishReq>((session, req) => session.Send(new PlayerRemoveWishRsp { wishId = req.wishId, errorCode = Wishes(session.Role.RoleId).Remove(req.wishId) ? ErrorID.Success : ErrorID.Wish_Invalid }));
+            server.Register<PlayerUseWishStarReq>(OnUseWishStar);
             server.Register<PlayerGetWishStarRecordReq>((session, req) => session.Send(new PlayerGetWishStarRecordRsp { targetId = req.targetId }));
             server.Register<PlayerGetWishStarRankingListReq>((session, req) => session.Send(new PlayerGetWishStarRankingListRsp { targetId = req.targetId }));
         }
@@ -35,6 +38,30 @@ namespace GameServer
                 m_Wishes[roleId] = wishes = new Dictionary<int, WishItem>();
             }
             return wishes;
+        }
+
+        /// Lights a wish with the requester's wish stars (the system setting's wish item), telling the wish's owner.
+        private void OnUseWishStar(ClientSession session, PlayerUseWishStarReq req)
+        {
+            int starId = m_Server.Data.SystemSetting.wishSetting.wishItemId;
+            GridItem stars = ItemModule.Find(session.Role, starId);
+            PlayerUseWishStarRsp rsp = new PlayerUseWishStarRsp { wishStar = req.wishStar };
+            if (!Wishes(req.targetId).TryGetValue(req.wishId, out WishItem wish) || req.wishStar <= 0 || wish.wishStar + req.wishStar > wish.needWishStar)
+            {
+                rsp.errorCode = ErrorID.Wish_Invalid;
+            }
+            else if (stars == null || stars.Count < req.wishStar)
+            {
+                rsp.errorCode = ErrorID.Wish_StarNotEnough;
+            }
+            else
+            {
+                ItemModule.Give(session, starId, -req.wishStar);
+                wish.wishStar += req.wishStar;
+                ClientSession owner = m_Server.Sessions().Find(s => s.Role != null && s.Role.RoleId == req.targetId);
+                owner?.Send(new PlayerUpdateWishStarNtf { wishId = wish.wishId, wishStar = wish.wishStar });
+            }
+            session.Send(rsp);
         }
 
         private void OnAddWish(ClientSession session, PlayerAddWishReq req)
