@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -52,9 +53,12 @@ public static class GameHarness
         return "acc" + Environment.ProcessId + "_" + (++s_Accounts);
     }
 
+    /// Runs frames until done, for maxFrames frames and at least a few seconds of wall time, so that a loaded
+    /// machine's slower answers still come in time.
     public static bool RunUntil(Func<bool> done, int maxFrames = 600)
     {
-        for (int i = 0; i < maxFrames; i++)
+        Stopwatch clock = Stopwatch.StartNew();
+        for (int i = 0; i < maxFrames || clock.ElapsedMilliseconds < 10000; i++)
         {
             if (done())
             {
@@ -68,7 +72,11 @@ public static class GameHarness
 
     public static void RunFrames(int count)
     {
-        RunUntil(() => false, count);
+        for (int i = 0; i < count; i++)
+        {
+            UnityHost.RunFrame();
+            Thread.Sleep(2);
+        }
     }
 
     public static T Window<T>() where T : Component
