@@ -103,6 +103,7 @@ namespace GameServer
             ntf.infos[EPlayerInfoType.Attr] = attrs;
             session.Send(ntf);
             session.Send(new PlayerSettingNtf { settingMap = new Dictionary<byte, byte>(role.Settings) });
+            QuestModule.Refresh(session);
         }
 
         private void OnPlayerSetting(ClientSession session, PlayerSettingReq req)

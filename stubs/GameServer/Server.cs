@@ -50,6 +50,7 @@ namespace GameServer
             new RoomModule(this);
             new NoviceTeachModule(this);
             new GuildBattleModule(this);
+            new QuestModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

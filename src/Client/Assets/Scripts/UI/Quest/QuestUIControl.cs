@@ -29,11 +29,13 @@ public class QuestUIControl : UIWindow
             }
         }
         OnHandleFilter(filterType);
+        QuestLogic.Instance.LoadAllTemplateBody();
     }
 
     protected override void OnDoEnable()
     {
         EventManager.AddL2UEventListener("L2U_Quest_RefreshQuestInfoRsp", RefreshView);
+        EventManager.AddL2UEventListener("L2U_Quest_GetQuestTemplateInfoRsp", RefreshView);
         EventManager.AddL2UEventListener("L2U_Quest_SyncQuestInfoRsp", RefreshView);
         EventManager.AddL2UEventListener("L2U_Quest_SyncQuestStatusRsp", RefreshView);
         EventManager.AddL2UEventListener<List<int>>("L2U_Quest_SubmitQuestRsp", OnHandleSubmitQuestRsp);
@@ -42,6 +44,7 @@ public class QuestUIControl : UIWindow
     protected override void OnDoDisable()
     {
         EventManager.RemoveL2UEventListener("L2U_Quest_RefreshQuestInfoRsp", RefreshView);
+        EventManager.RemoveL2UEventListener("L2U_Quest_GetQuestTemplateInfoRsp", RefreshView);
         EventManager.RemoveL2UEventListener("L2U_Quest_SyncQuestInfoRsp", RefreshView);
         EventManager.RemoveL2UEventListener("L2U_Quest_SyncQuestStatusRsp", RefreshView);
         EventManager.RemoveL2UEventListener<List<int>>("L2U_Quest_SubmitQuestRsp", OnHandleSubmitQuestRsp);
