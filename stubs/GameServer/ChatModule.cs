@@ -26,6 +26,16 @@ namespace GameServer
             {
                 return;
             }
+            if (LoudSpeakerItem(req.channel) != 0)
+            {
+                GridItem item = ItemModule.Find(role, LoudSpeakerItem(req.channel));
+                item.Count -= LoudSpeakerCount(req.channel);
+                if (item.Count == 0)
+                {
+                    role.Items.Remove(item);
+                }
+                session.Send(new ItemUpdateNtf { updateData = { item } });
+            }
             PlayerChatNtf ntf = new PlayerChatNtf { req = req, info = BaseInfo(role) };
             foreach (ClientSession other in m_Server.Sessions())
             {
@@ -69,7 +79,24 @@ namespace GameServer
             {
                 return ErrorID.Chat_NotInDanceGroup;
             }
+            GridItem item = loud ? ItemModule.Find(role, LoudSpeakerItem(req.channel)) : null;
+            if (loud && (item == null || item.Count < LoudSpeakerCount(req.channel)))
+            {
+                return ErrorID.ItemNotEnough;
+            }
             return ErrorID.Success;
+        }
+
+        private int LoudSpeakerItem(EChatChannel channel)
+        {
+            ChatSetting setting = m_Server.Data.SystemSetting.chatSetting;
+            return channel == EChatChannel.SmallLoudSpeaker ? setting.smallLoudSpeakerItemId : channel == EChatChannel.BigLoudSpeaker ? setting.bigLoudSpeakerItemId : 0;
+        }
+
+        private int LoudSpeakerCount(EChatChannel channel)
+        {
+            ChatSetting setting = m_Server.Data.SystemSetting.chatSetting;
+            return channel == EChatChannel.SmallLoudSpeaker ? setting.smallLoudSpeakerItemCount : setting.bigLoudSpeakerItemCount;
         }
 
         public static PlayerBaseInfo BaseInfo(RoleData role)

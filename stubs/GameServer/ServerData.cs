@@ -16,7 +16,7 @@ namespace GameServer
         public readonly SystemSettingNtf SystemSetting = new SystemSettingNtf
         {
             itemSetting = new ItemSetting(),
-            chatSetting = new ChatSetting(),
+            chatSetting = new ChatSetting { smallLoudSpeakerItemId = 5004, smallLoudSpeakerItemCount = 1, bigLoudSpeakerItemId = 5005, bigLoudSpeakerItemCount = 1 },
             coupleSetting = new CoupleSetting(),
             sceneSetting = new SceneSetting { inviteCountDownSeconds = 30 },
             wishSetting = new WishSetting(),

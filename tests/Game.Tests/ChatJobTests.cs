@@ -109,10 +109,33 @@ public class ChatJobTests
             ClientNet.SendMessage(new AddBlackReq { targetPlayerId = other.Role.RoleId });
             Assert.True(RunUntil(() => FriendLogic.Instance.GetRelationById(other.Role.RoleId) == ERelationType.Black));
             int city = ChatLogic.Instance.GetChatTagData(EChatTag.City).Count;
+            other.Role.Items.Add(new GridItem { ItemId = 5004, Count = 1 });
             other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "spam" });
             other.Send(new PlayerChatReq { channel = EChatChannel.SmallLoudSpeaker, message = "loud" });
             Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.loudSpeaker).Exists(c => c.Message == "loud")));
             Assert.Equal(city, ChatLogic.Instance.GetChatTagData(EChatTag.City).Count);
+        }
+    }
+
+    [Fact]
+    public void LoudSpeakerNeedsTheItemAndSpendsOne()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            HalfChatControl half = OpenHalfChat();
+            Field<CustomComboBox>(half, "m_ComboBox").OnClickSelectBtn(4);
+            Say(half, "loud hello");
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Small Loudspeaker"))));
+            RunFrames(20);
+            Assert.Null(other.Take<PlayerChatNtf>());
+            ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+            GameServer.ItemModule.Give(System.Linq.Enumerable.First(Server.Sessions(), s => s.Role != null && s.Role.RoleId == myId), 5004, 2);
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5004) == 2));
+            Say(half, "loud hello");
+            PlayerChatNtf ntf = other.WaitFor<PlayerChatNtf>();
+            Assert.Equal(EChatChannel.SmallLoudSpeaker, ntf.req.channel);
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5004) == 1));
         }
     }
 
