@@ -16,7 +16,7 @@ namespace GameServer
         public readonly SystemSettingNtf SystemSetting = new SystemSettingNtf
         {
             itemSetting = new ItemSetting(),
-            chatSetting = new ChatSetting(),
+            chatSetting = new ChatSetting { smallLoudSpeakerItemId = 5006, smallLoudSpeakerItemCount = 1, bigLoudSpeakerItemId = 5007, bigLoudSpeakerItemCount = 1 },
             coupleSetting = new CoupleSetting(),
             sceneSetting = new SceneSetting { inviteCountDownSeconds = 30 },
             wishSetting = new WishSetting { wishItemId = 5004 },
