@@ -48,6 +48,7 @@ namespace GameServer
             new SignInModule(this);
             new RankModule(this);
             new RoomModule(this);
+            new WeddingModule(this);
             new NoviceTeachModule(this);
             new GuildBattleModule(this);
             new QuestModule(this);
@@ -56,6 +57,14 @@ namespace GameServer
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody
         {
             m_Handlers[typeof(T)] = (session, body) => handler(session, (T)body);
+        }
+
+        /// The handler registered for T so far (one that does nothing if none), for a module that answers some of
+        /// T's requests itself and hands the rest on.
+        public Action<ClientSession, ProtoBody> HandlerOf<T>() where T : ProtoBody
+        {
+            Action<ClientSession, ProtoBody> handler;
+            return m_Handlers.TryGetValue(typeof(T), out handler) ? handler : (session, body) => { };
         }
 
         public void Start()

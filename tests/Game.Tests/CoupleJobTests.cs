@@ -7,7 +7,7 @@ using static GameHarness;
 [Collection("Game")]
 public class CoupleJobTests
 {
-    private static GameServer.RoleData s_Me;
+    internal static GameServer.RoleData s_Me;
 
     private static OtherPlayer EnterWithPartner()
     {
@@ -21,7 +21,7 @@ public class CoupleJobTests
         return CoupleLogic.Instance.MyCoupleData.GetCoupleData();
     }
 
-    private static OtherPlayer Couple()
+    internal static OtherPlayer Couple()
     {
         OtherPlayer partner = EnterWithPartner();
         partner.Send(new PlayerApplyForCoupleReq { targetPlayerId = s_Me.RoleId, applyMsg = "be mine" });
