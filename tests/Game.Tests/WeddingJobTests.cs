@@ -54,7 +54,7 @@ public class WeddingJobTests
         {
             WeddingHallControl hall = OpenHall();
             CreateRoom(hall, "12");
-            Assert.True(RunUntil(() => Shows("start your ceremony")));
+            Assert.True(RunUntil(() => Weddings.Rooms.Count == 1 && Shows("start your ceremony")));
             WeddingRoom room = Weddings.Rooms.Single();
             Assert.Equal("12", room.Password);
             Assert.True(RunUntil(() => UnityHost.ActiveComponents<WeddingRoomItem>().Count == 1));
@@ -67,6 +67,12 @@ public class WeddingJobTests
             QuitToHall();
             Assert.Empty(room.Members);
         }
+    }
+
+    /// The wedding scene's stand positions, as its art has them (more than a placeholder's few).
+    private static void StandPositions()
+    {
+        MSceneBehaviour.Current.StandPlayerPosition[0].m_PlayerPosition = Enumerable.Range(0, 10).Select(i => new GameObject("Stand" + i).transform).ToArray();
     }
 
     private static ClientSession SessionOf(ulong roleId)
@@ -126,8 +132,9 @@ public class WeddingJobTests
             Assert.Equal(couple[0].Role.RoleId, WeddingRoomLogic.Instance.m_GroomId);
             Assert.NotNull(WeddingRoomLogic.Instance.GetPlayerById(couple[0].Role.RoleId));
             Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, couple[0].WaitFor<PlayerJoinSceneNtf>().playerInfo.playerId);
-            QuitToHall();
-            Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, couple[0].WaitFor<PlayerLeaveSceneNtf>().leavePlayerId);
+            couple[0].Send(new PlayerKickPlayerInSceneReq { kickedPlayerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
+            Assert.True(RunUntil(() => Window<WeddingHallControl>() != null, 900));
+            Assert.Null(Weddings.RoomOf(SessionOf(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)));
         }
         finally
         {
@@ -169,6 +176,179 @@ public class WeddingJobTests
                 Assert.Null(room.Find(guest.Role.RoleId));
                 QuitToHall();
             }
+        }
+    }
+
+    [Fact]
+    public void TheGroomProposesTheBrideAgreesAndTheCeremonyIsHeld()
+    {
+        using (OtherPlayer partner = CoupleJobTests.Couple())
+        {
+            WeddingHallControl hall = OpenHall();
+            CreateRoom(hall, string.Empty);
+            Assert.True(RunUntil(() => Weddings.Rooms.Count == 1));
+            WeddingRoomControl roomView = EnterMyRoom(hall);
+            StandPositions();
+            partner.Send(new PlayerJoinMyWeddingSceneReq());
+            partner.WaitFor<PlayerJoinSceneRsp>();
+            if (CoupleJobTests.s_Me.Sex == ESex.Male)
+            {
+                roomView.OnShowOathUI();
+                UnityHost.SetInputText(Field<InputField>(roomView, "m_InputOath"), "all my days");
+                roomView.OnSendOath();
+                Assert.Equal("all my days", partner.WaitFor<PlayerApplyForMarryNtf>().ntf.oath);
+                partner.Send(new PlayerAnswerApplyForMarryReq { req = new PlayerAnswerApplyForCoupleReq { applyPlayerId = CoupleJobTests.s_Me.RoleId, answerType = EAnswerType.Agree } });
+            }
+            else
+            {
+                partner.Send(new PlayerApplyForMarryReq { oath = "all my days" });
+                Assert.True(RunUntil(() => Field<InputField>(roomView, "m_InputOath").text == "all my days"));
+                Assert.True(Field<GameObject>(roomView, "m_AnswerOath").activeSelf);
+                roomView.OnAgreeMarry();
+            }
+            Assert.NotNull(partner.WaitFor<WeddingSceneStartCeremonyNtf>());
+            Assert.True(RunUntil(() => WeddingRoomLogic.Instance.m_WeddingSceneState == EWeddingSceneState.InCeremony));
+            Assert.Equal(EPlayerLocation.WEDDINGSCENE, GlobalDefine.s_CurPlayerLocation);
+            Assert.True(RunUntil(() => CoupleLogic.Instance.MyCoupleData.GetCoupleData().CoupleState == CoupleState.Married));
+            Assert.True(RunUntil(() => Window<WeddingStartControl>() != null, 1200));
+            WeddingStartControl start = Window<WeddingStartControl>();
+            UnityHost.ActiveComponents<WeddingInScene>()[0].gameObject.SendMessage("OnEndWedding");
+            Assert.True(Field<GameObject>(start, "m_BtnQuit").activeSelf);
+            start.OnQuitWeddingRoom();
+            Assert.True(RunUntil(() => Window<WeddingHallControl>() != null, 900));
+            partner.Send(new PlayerJoinSceneReq { sceneType = (int)ESceneTypeDef.WeddingLobby });
+            Assert.True(RunUntil(() => Weddings.Rooms.Count == 0));
+        }
+    }
+
+    [Fact]
+    public void AFireworkWithoutItsItemOffersTheCartAndWithItIsShownToTheRoom()
+    {
+        using (OtherPlayer partner = CoupleJobTests.Couple())
+        {
+            WeddingHallControl hall = OpenHall();
+            CreateRoom(hall, string.Empty);
+            Assert.True(RunUntil(() => Weddings.Rooms.Count == 1));
+            EnterMyRoom(hall);
+            partner.Send(new PlayerJoinMyWeddingSceneReq());
+            partner.WaitFor<PlayerJoinSceneRsp>();
+            Assert.True(RunUntil(() => Window<FireWorksControl>() != null));
+            FireWorksControl fireworks = Window<FireWorksControl>();
+            FireWorkItem firework = Field<FireWorkItem[]>(fireworks, "m_FireWorks")[1];
+            firework.m_FireWorkLevel = EFireWorkLevel.Normal;
+            firework.InitFireWork(3, fireworks);
+            firework.OnClickEmission();
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Firework"))));
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+            UIManager.HideUI(EWndID.UI_ShoppingCart);
+
+            ItemModule.Give(SessionOf(CoupleJobTests.s_Me.RoleId), 5011, 2);
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5011) == 2 && Field<Text>(firework, "m_TxtCount").text == "X2"));
+            firework.OnClickEmission();
+            FireworksNtf ntf = partner.WaitFor<FireworksNtf>();
+            Assert.Equal(CoupleJobTests.s_Me.RoleId, ntf.playerId);
+            Assert.Equal(EFireWorkLevel.Normal, ntf.req.level);
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5011) == 1 && Field<Text>(firework, "m_TxtCount").text == "X1"));
+            QuitToHall();
+        }
+    }
+
+    [Fact]
+    public void OnlyACoupleCreatesOneRoomAndAFullRoomTakesAudience()
+    {
+        EnterWorld();
+        WeddingHallControl hall = OpenHall();
+        hall.OnEnterMyWeddingRoom();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Couple_NotExistsWeddingRoom"))));
+        CommonUI.Instance.TipsBox.OnClickOK();
+        try
+        {
+            OtherPlayer single = new OtherPlayer(ESex.Male);
+            single.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.WeddingScene, sceneName = "Church" });
+            Assert.Equal(ErrorID.Couple_NoCoupleInfo, single.WaitFor<PlayerCreateSceneRsp>().errorCode);
+            OtherPlayer[] couple = OtherCouple(string.Empty);
+            couple[0].Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.WeddingScene, sceneName = "Church" });
+            Assert.Equal(ErrorID.Couple_HasWeddingRoom, couple[0].WaitFor<PlayerCreateSceneRsp>().errorCode);
+            WeddingRoom room = Weddings.Rooms.Single();
+            for (int i = 0; i < WeddingRoom.MaxGuests; i++)
+            {
+                Guest(room, ESex.Male);
+            }
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<WeddingRoomItem>().Count == 1 && Shows(WeddingRoom.MaxGuests + "/" + WeddingRoom.MaxGuests)));
+            UnityHost.ActiveComponents<WeddingRoomItem>()[0].OnClickEnterRoom();
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Wedding_AudianceJoinRoom"))));
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => Window<WeddingRoomControl>() != null, 900));
+            Assert.Equal(EWeddingScenePlayerStatus.Audiance, WeddingRoomLogic.Instance.m_PlayerStatus);
+            Assert.Equal(1, room.Count(st => st == EWeddingScenePlayerStatus.Audiance));
+            StandPositions();
+
+            couple[0].Send(new PlayerApplyForMarryReq { oath = "yes" });
+            Assert.Equal(ErrorID.Couple_TargetNotInWeddingScene, couple[0].WaitFor<PlayerApplyForMarryRsp>().rsp.errorCode);
+            couple[1].Send(new PlayerJoinMyWeddingSceneReq());
+            Assert.Equal((int)EWeddingScenePlayerStatus.Bride, couple[1].WaitFor<PlayerJoinSceneRsp>().status);
+            couple[0].Send(new PlayerApplyForMarryReq { oath = "yes" });
+            couple[1].WaitFor<PlayerApplyForMarryNtf>();
+            couple[1].Send(new PlayerAnswerApplyForMarryReq { req = new PlayerAnswerApplyForCoupleReq { applyPlayerId = couple[0].Role.RoleId, answerType = EAnswerType.Agree } });
+            Assert.True(RunUntil(() => WeddingRoomLogic.Instance.m_WeddingSceneState == EWeddingSceneState.InCeremony));
+            OtherPlayer late = new OtherPlayer(ESex.Female);
+            late.Send(new PlayerJoinSceneReq { sceneType = (int)ESceneTypeDef.WeddingLobby });
+            late.WaitFor<PlayerJoinSceneRsp>();
+            late.Send(new PlayerTryJoinSceneReq { sceneIndex = room.Index });
+            Assert.Equal(ErrorID.Couple_CeremonyStarted, late.WaitFor<PlayerJoinSceneReqFailRsp>().errorCode);
+            Weddings.Rooms.Clear();
+            couple[0].Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.WeddingScene, sceneName = "Church" });
+            Assert.Equal(ErrorID.Couple_AlreadyMarried, couple[0].WaitFor<PlayerCreateSceneRsp>().errorCode);
+            Assert.True(RunUntil(() => Window<WeddingStartControl>() != null, 1200));
+            Window<WeddingStartControl>().OnQuitWeddingRoom();
+            Assert.True(RunUntil(() => Window<WeddingHallControl>() != null, 900));
+        }
+        finally
+        {
+            OtherPlayer.CloseAll();
+        }
+    }
+
+    [Fact]
+    public void OnlyTheCoupleSetStatusesAndKickOnlyTheGroomProposes()
+    {
+        EnterWorld();
+        OpenHall();
+        try
+        {
+            OtherPlayer[] couple = OtherCouple(string.Empty);
+            OtherPlayer groom = couple[0], bride = couple[1];
+            WeddingRoom room = Weddings.Rooms.Single();
+            bride.Send(new PlayerJoinMyWeddingSceneReq());
+            bride.WaitFor<PlayerJoinSceneRsp>();
+            bride.Send(new PlayerApplyForMarryReq { oath = "yes" });
+            Assert.Equal(ErrorID.Couple_OnlyGroom, bride.WaitFor<PlayerApplyForMarryRsp>().rsp.errorCode);
+            OtherPlayer man = Guest(room, ESex.Male), woman = Guest(room, ESex.Female), other = Guest(room, ESex.Female);
+            man.Send(new PlayerChangeStatusReq { targetPlayerId = woman.Role.RoleId, status = (int)EWeddingScenePlayerStatus.Bridesmaid });
+            Assert.Equal(ErrorID.TransStatusFail, man.WaitFor<PlayerChangeStatusFailRsp>().error);
+            groom.Send(new PlayerChangeStatusReq { targetPlayerId = woman.Role.RoleId, status = (int)EWeddingScenePlayerStatus.Groomsman });
+            Assert.Equal(ErrorID.StatusIsNotValid, groom.WaitFor<PlayerChangeStatusFailRsp>().error);
+            groom.Send(new PlayerChangeStatusReq { targetPlayerId = bride.Role.RoleId, status = (int)EWeddingScenePlayerStatus.Guest });
+            Assert.Equal(ErrorID.StatusIsNotValid, groom.WaitFor<PlayerChangeStatusFailRsp>().error);
+            bride.Send(new PlayerChangeStatusReq { targetPlayerId = woman.Role.RoleId, status = (int)EWeddingScenePlayerStatus.Bridesmaid });
+            Assert.Equal(woman.Role.RoleId, other.WaitFor<PlayerChangeStatusNtf>().playerId);
+            groom.Send(new PlayerChangeStatusReq { targetPlayerId = other.Role.RoleId, status = (int)EWeddingScenePlayerStatus.Bridesmaid });
+            Assert.Equal(ErrorID.OverMaxStatusCount, groom.WaitFor<PlayerChangeStatusFailRsp>().error);
+            man.Send(new PlayerKickPlayerInSceneReq { kickedPlayerId = other.Role.RoleId });
+            Assert.Equal(ErrorID.CantKickInCurState, man.WaitFor<PlayerKickPlayerInSceneFailRsp>().errorCode);
+            groom.Send(new PlayerKickPlayerInSceneReq { kickedPlayerId = bride.Role.RoleId });
+            Assert.Equal(ErrorID.CantKickInCurState, groom.WaitFor<PlayerKickPlayerInSceneFailRsp>().errorCode);
+            man.Send(new PlayerChangeSceneBriefInfoReq { sceneName = "Church", newPwd = "1" });
+            Assert.Equal(ErrorID.SceneIsNotValid, man.WaitFor<PlayerChangeSceneBriefInfoFailRsp>().error);
+            man.Send(new FireworksReq { level = EFireWorkLevel.Advance });
+            Assert.Equal(ErrorID.ItemNotEnough, man.WaitFor<FireworksFailRsp>().error);
+            man.Send(new FireworksReq { level = EFireWorkLevel.Free });
+            Assert.Equal(man.Role.RoleId, other.WaitFor<FireworksNtf>().playerId);
+        }
+        finally
+        {
+            OtherPlayer.CloseAll();
         }
     }
 }
