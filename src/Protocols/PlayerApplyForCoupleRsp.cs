@@ -1,6 +1,5 @@
 using Protocols.Error;
 using ProtoBuf;
-using Protocols.Error;
 
 namespace Protocols
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Text;
 
 public class AuditionMatchStage : MatchStageBase
@@ -54,24 +53,11 @@ public class AuditionMatchStage : MatchStageBase
         for (int i = 0; i < lines.Length; i++)
         {
             string line = lines[i].Trim();
-            if (EraseFlag(ref line, "#BPM:"))
+            if (ParseHeaderFlag(ref line))
             {
-                m_fBPM = float.Parse(line, CultureInfo.InvariantCulture);
+                continue;
             }
-            else if (EraseFlag(ref line, "#Offset:"))
-            {
-                m_fOffset = float.Parse(line, CultureInfo.InvariantCulture);
-            }
-            else if (EraseFlag(ref line, "#DanceTime:"))
-            {
-                m_fDance = float.Parse(line, CultureInfo.InvariantCulture);
-            }
-            else if (EraseFlag(ref line, "#Beat:"))
-            {
-                string[] beat = line.Split('/');
-                m_nBeatD = int.Parse(beat[beat.Length - 1]);
-            }
-            else if (EraseFlag(ref line, "#ShowTime:"))
+            if (EraseFlag(ref line, "#ShowTime:"))
             {
                 string[] showTime = line.Split(',');
                 m_AuShowTimeBegin.Add(int.Parse(showTime[0]));

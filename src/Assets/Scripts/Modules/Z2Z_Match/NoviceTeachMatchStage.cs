@@ -40,6 +40,10 @@ public class NoviceTeachMatchStage : MatchStageBase
         for (int i = 0; i < lines.Length; i++)
         {
             string line = lines[i].Trim();
+            if (ParseHeaderFlag(ref line))
+            {
+                continue;
+            }
             if (line.StartsWith("#Section") || line.StartsWith("#Begin"))
             {
                 inSection = true;
@@ -47,23 +51,6 @@ public class NoviceTeachMatchStage : MatchStageBase
             else if (line.StartsWith("#End"))
             {
                 inSection = false;
-            }
-            else if (EraseFlag(ref line, "#BPM:"))
-            {
-                m_fBPM = float.Parse(line, CultureInfo.InvariantCulture);
-            }
-            else if (EraseFlag(ref line, "#Offset:"))
-            {
-                m_fOffset = float.Parse(line, CultureInfo.InvariantCulture);
-            }
-            else if (EraseFlag(ref line, "#DanceTime:"))
-            {
-                m_fDance = float.Parse(line, CultureInfo.InvariantCulture);
-            }
-            else if (EraseFlag(ref line, "#Beat:"))
-            {
-                string[] beat = line.Split('/');
-                m_nBeatD = int.Parse(beat[beat.Length - 1]);
             }
             else if (EraseFlag(ref line, "#ShowTime:"))
             {

@@ -46,6 +46,32 @@ public abstract class MatchStageBase
 		return false;
 	}
 
+	protected bool ParseHeaderFlag(ref string strContent)
+	{
+		if (EraseFlag(ref strContent, "#BPM:"))
+		{
+			m_fBPM = float.Parse(strContent, System.Globalization.CultureInfo.InvariantCulture);
+		}
+		else if (EraseFlag(ref strContent, "#Offset:"))
+		{
+			m_fOffset = float.Parse(strContent, System.Globalization.CultureInfo.InvariantCulture);
+		}
+		else if (EraseFlag(ref strContent, "#DanceTime:"))
+		{
+			m_fDance = float.Parse(strContent, System.Globalization.CultureInfo.InvariantCulture);
+		}
+		else if (EraseFlag(ref strContent, "#Beat:"))
+		{
+			string[] beat = strContent.Split('/');
+			m_nBeatD = int.Parse(beat[beat.Length - 1]);
+		}
+		else
+		{
+			return false;
+		}
+		return true;
+	}
+
 	protected void ClearBaseStageData()
 	{
 		m_fBPM = 0;
