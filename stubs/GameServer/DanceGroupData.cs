@@ -17,6 +17,11 @@ namespace GameServer
         public readonly Dictionary<ulong, DateTime> SignIns = new Dictionary<ulong, DateTime>();
         public int WeeklyBoom;
         public readonly Dictionary<ulong, HashSet<int>> BoomDrawn = new Dictionary<ulong, HashSet<int>>();
+        public readonly Dictionary<ulong, HashSet<DanceGroupMissionTypes>> MissionsDrawn = new Dictionary<ulong, HashSet<DanceGroupMissionTypes>>();
+        public int DoodlePercent;
+        public readonly Dictionary<ulong, List<DateTime>> Doodles = new Dictionary<ulong, List<DateTime>>();
+        public readonly HashSet<ulong> DoodleRewarded = new HashSet<ulong>();
+        public readonly List<RedEnvelopeInfo> Envelopes = new List<RedEnvelopeInfo>();
 
         public DanceGroupOverallInfoBody Overall()
         {

@@ -9,7 +9,8 @@ namespace GameServer
 {
     /// Dance groups: the lobby (pages, search, applications, create, invitations) and a member's group (info,
     /// members, applicants, jobs and their authority, names, badge, texts, records, leave and dismissal with its
-    /// countdown). Its handlers and its dismissal timer share one lock.
+    /// countdown, donations, the shop, missions, the doodle and red envelopes). Its handlers and its dismissal timer
+    /// share one lock.
     public class DanceGroupModule
     {
         private static readonly Dictionary<EDGJob, EDGJobAuthority[]> s_Authority = new Dictionary<EDGJob, EDGJobAuthority[]>
@@ -43,6 +44,31 @@ namespace GameServer
         public int SignInReward = 10;
         public int MaxWeeklyBoom = 1000;
         public readonly Dictionary<int, int> BoomStageContribution = new Dictionary<int, int> { { 50, 20 }, { 200, 50 }, { 500, 100 } };
+        public const int CharterItemId = 5101;
+        public int CreateItemId;
+        public readonly Dictionary<int, int> DonateExchange = new Dictionary<int, int> { { 5102, 10 } };
+        public readonly List<DanceGroupStoreItemBody> Store = new List<DanceGroupStoreItemBody>
+        {
+            StoreItem(5103, 1, 100, 7, 250, 30, 600, 0, 100),
+            StoreItem(5001, 1, 10, 1, 45, 5, 80, 10, 80),
+            StoreItem(1005, 2, 50, 7, 120, 30, 300, 0, 100),
+        };
+        public readonly Dictionary<DanceGroupMissionTypes, int> Missions = new Dictionary<DanceGroupMissionTypes, int>
+        {
+            { DanceGroupMissionTypes.DanceGroupWeeklyBoom, 100 }, { DanceGroupMissionTypes.DanceGroupDoodle, 100 }, { DanceGroupMissionTypes.DanceGroupWeeklyContribution, 50 },
+        };
+        public int MissionReward = 30;
+        public int DoodlesPerDay = 3;
+        public readonly Dictionary<EDGActivityDoodleBrushTypes, int> BrushPercent = new Dictionary<EDGActivityDoodleBrushTypes, int>
+        {
+            { EDGActivityDoodleBrushTypes.Pink, 5 }, { EDGActivityDoodleBrushTypes.Green, 10 }, { EDGActivityDoodleBrushTypes.Purple, 20 },
+        };
+        public int DoodleReward = 50;
+        public readonly Dictionary<EnvelopeType, int[]> EnvelopeCostAndShares = new Dictionary<EnvelopeType, int[]>
+        {
+            { EnvelopeType.Advanced, new[] { 100, 10 } }, { EnvelopeType.Normal, new[] { 50, 5 } }, { EnvelopeType.Small, new[] { 20, 3 } },
+        };
+        private int m_NextEnvelopeId;
 
         public DanceGroupModule(Server server)
         {
@@ -76,6 +102,16 @@ namespace GameServer
             On<SignInDGActivityReq>(OnSignIn);
             On<GetDGActivityBoomInfoReq>(OnBoomInfo);
             On<DrawDGActivityBoomRewardReq>(OnDrawBoomReward);
+            On<PlayerDonateDGResourceReq>(OnDonate);
+            On<GetDanceGroupStoreInfoReq>(OnStoreInfo);
+            On<SubmitDanceGroupStorePurchaseReq>(OnStorePurchase);
+            On<GetDGActivityMissionInfoReq>(OnMissionInfo);
+            On<DrawDGActivityMissionRewardReq>(OnDrawMissionReward);
+            On<GetDGActivityDoodleInfoReq>(OnDoodleInfo);
+            On<DoodleDGActivityDoodleReq>(OnDoodle);
+            On<DrawDGActivityDoodleFinishRewardReq>(OnDrawDoodleReward);
+            On<DanceGroupCreateRedEnvelopeReq>(OnCreateEnvelope);
+            On<DanceGroupOpenRedEnvelopeReq>(OnOpenEnvelope);
             m_DismissTimer = new Timer(_ => Run(EndDismissals), null, 200, 200);
         }
 
@@ -238,7 +274,7 @@ namespace GameServer
                 ApplyingGroupAvailableCount = MaxApplications,
             };
             rsp.DanceGroupSet.AddRange(groups.Skip((page - 1) * PageSize).Take(PageSize).Select(g => g.Overall()));
-            session.Send(new DanceGroupCommonConfigInfoNtf { DanceGroupBadgeChangeResourceAmount = BadgeChangeResource });
+            session.Send(new DanceGroupCommonConfigInfoNtf { DanceGroupBadgeChangeResourceAmount = BadgeChangeResource, RequiredItemId = CreateItemId });
             session.Send(rsp);
         }
 
@@ -292,9 +328,14 @@ namespace GameServer
                 : string.IsNullOrWhiteSpace(req.name) || req.name.Length > NameMaxLength ? ErrorID.DG_CreatingGroupInvalidName
                 : m_Groups.Values.Any(g => g.Info.name == req.name) ? ErrorID.DG_DuplicatedGroupName
                 : req.badge < 1 || req.badge > BadgeCount ? ErrorID.DG_InvalidBadge
+                : CreateItemId != 0 && ItemModule.Find(role, CreateItemId) == null ? ErrorID.DG_CreatingGroupNotEnoughItem
                 : ErrorID.Success;
             if (rsp.Error == ErrorID.Success)
             {
+                if (CreateItemId != 0)
+                {
+                    Spend(session, ItemModule.Find(role, CreateItemId), 1);
+                }
                 DanceGroupData group = new DanceGroupData();
                 group.Info = new DanceGroupBaseInfo
                 {
@@ -369,13 +410,23 @@ namespace GameServer
                 session.Send(new EnterRoleDanceGroupRsp { Error = me == null ? ErrorID.DG_NotInAnyGroup : ErrorID.DG_InvalidGroup });
                 return;
             }
-            session.Send(new DanceGroupCommonConfigInfoNtf { DanceGroupBadgeChangeResourceAmount = BadgeChangeResource });
+            session.Send(new DanceGroupCommonConfigInfoNtf { DanceGroupBadgeChangeResourceAmount = BadgeChangeResource, RequiredItemId = CreateItemId });
             DanceGroupActivityConfigBoomBody boom = new DanceGroupActivityConfigBoomBody { Type = EDGActivityTypes.WeeklyBoom };
             foreach (KeyValuePair<int, int> stage in BoomStageContribution)
             {
                 boom.ActivityBoomStageRewardItemSet.Add(new DGActivityBoomStageRewardItemConfigBody { ReachPoints = stage.Key, ResourceSet = { new KeyValuePair<GameResourceTypes, int>(GameResourceTypes.DanceGroupMemberContribution, stage.Value) } });
             }
-            session.Send(new DanceGroupActivityConfigNtf { ConfigList = new List<DanceGroupActivityConfigBaseBody> { boom } });
+            DanceGroupActivityConfigIntroBody intro = new DanceGroupActivityConfigIntroBody { Type = EDGActivityTypes.Intro };
+            intro.DonateResourceExchangeItemSet.AddRange(DonateExchange.Select(kv => new DanceGroupDonateResourceExchangeItemBody { ItemTemplateId = kv.Key, ExchangeGroupResourceAmount = kv.Value }));
+            session.Send(new DanceGroupActivityConfigNtf { ConfigList = new List<DanceGroupActivityConfigBaseBody>
+            {
+                boom, intro, new DanceGroupActivityConfigMissionBody { Type = EDGActivityTypes.Mission }, new DanceGroupActivityConfigDoodleBody { Type = EDGActivityTypes.Doodle },
+            } });
+            session.Send(new DanceGroupRedEnvelopListNtf
+            {
+                opType = EnvelopeOpType.Init, envelopeList = group.Envelopes.ToList(), advancedInfo = EnvelopeCostAndShares[EnvelopeType.Advanced].ToList(),
+                normalInfo = EnvelopeCostAndShares[EnvelopeType.Normal].ToList(), smallInfo = EnvelopeCostAndShares[EnvelopeType.Small].ToList(),
+            });
             session.Send(new EnterRoleDanceGroupRsp { Error = ErrorID.Success });
             session.Send(new GetRoleDanceGroupInfoRsp
             {
@@ -658,9 +709,9 @@ namespace GameServer
                 {
                     new DanceGroupActivityBriefSignInBody { Type = EDGActivityTypes.SignIn, IsRoleSignIn = SignedToday(group, me.id) },
                     new DanceGroupActivityBriefBoomBody { Type = EDGActivityTypes.WeeklyBoom, WeeklyBoomPoints = group.WeeklyBoom, maxWeeklyBoomPoints = MaxWeeklyBoom },
-                    new DanceGroupActivityBriefMissionBody { Type = EDGActivityTypes.Mission },
+                    new DanceGroupActivityBriefMissionBody { Type = EDGActivityTypes.Mission, CompletedCount = MissionList(group, me).Count(m => m.CurrentCount >= m.RequiredCount), TotalCount = Missions.Count },
                     new DanceGroupActivityBriefQuestBody { Type = EDGActivityTypes.Quest },
-                    new DanceGroupActivityBriefDoodleBody { Type = EDGActivityTypes.Doodle },
+                    new DanceGroupActivityBriefDoodleBody { Type = EDGActivityTypes.Doodle, CompletedPercent = group.DoodlePercent },
                 };
             }
             session.Send(rsp);
@@ -736,6 +787,275 @@ namespace GameServer
             {
                 Drawn(group, me.id).Add(req.ReachPoints);
                 me.contribution += BoomStageContribution[req.ReachPoints];
+            }
+            session.Send(rsp);
+        }
+
+        private static DanceGroupStoreItemBody StoreItem(int itemId, short level, int price1, short count1, int price2, short count2, int price3, short count3, byte discount)
+        {
+            return new DanceGroupStoreItemBody
+            {
+                GameItemTemplateId = itemId, RequiredGroupLevel = level, DiscountRatio = discount, RequiredResourceLevel1 = new KeyValuePair<int, short>(price1, count1),
+                RequiredResourceLevel2 = new KeyValuePair<int, short>(price2, count2), RequiredResourceLevel3 = new KeyValuePair<int, short>(price3, count3),
+            };
+        }
+
+        private static void Spend(ClientSession session, GridItem item, int count)
+        {
+            item.Count -= count;
+            if (item.Count == 0)
+            {
+                session.Role.Items.Remove(item);
+            }
+            session.Send(new ItemUpdateNtf { updateData = { item } });
+        }
+
+        private void SendMemberChange(DGMemberInfo me)
+        {
+            SendTo(me.id, new RoleMemberChangedNtf { MemberInfo = new DGMemberInfo { id = me.id, contribution = me.contribution, merits = me.merits } });
+        }
+
+        /// The caller's membership of the group it names: DG_NotInAnyGroup, DG_InvalidGroup or Success.
+        private ErrorID Member(ClientSession session, uint groupId, out DanceGroupData group, out DGMemberInfo me)
+        {
+            me = MemberOf(session, out group);
+            return me == null ? ErrorID.DG_NotInAnyGroup : group.Info.id != groupId ? ErrorID.DG_InvalidGroup : ErrorID.Success;
+        }
+
+        private void OnDonate(ClientSession session, PlayerDonateDGResourceReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            PlayerDonateDGResourceRsp rsp = new PlayerDonateDGResourceRsp { Error = Member(session, req.GroupId, out group, out me) };
+            Dictionary<int, int> items = (req.dictItemCount ?? new Dictionary<int, int>()).Where(kv => kv.Value != 0).ToDictionary(kv => kv.Key, kv => kv.Value);
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.Error = items.Count == 0 || items.Any(kv => kv.Value < 0 || !DonateExchange.ContainsKey(kv.Key)) ? ErrorID.DG_InvalidDonatedItem
+                    : items.Any(kv => ItemModule.Find(session.Role, kv.Key) == null || ItemModule.Find(session.Role, kv.Key).Count < kv.Value) ? ErrorID.ItemNotEnough
+                    : ErrorID.Success;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                int amount = 0;
+                foreach (KeyValuePair<int, int> kv in items)
+                {
+                    Spend(session, ItemModule.Find(session.Role, kv.Key), kv.Value);
+                    amount += DonateExchange[kv.Key] * kv.Value;
+                }
+                group.Info.resource += amount;
+                me.contribution += amount;
+                me.merits += amount;
+                rsp.dictResource = new Dictionary<GameResourceTypes, int> { { GameResourceTypes.DanceGroupResource, amount }, { GameResourceTypes.DanceGroupMemberContribution, amount } };
+                Record(group, session.Role.Name + " donated " + amount);
+                SendMemberChange(me);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnStoreInfo(ClientSession session, GetDanceGroupStoreInfoReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            GetDanceGroupStoreInfoRsp rsp = new GetDanceGroupStoreInfoRsp { Error = Member(session, req.GroupId, out group, out me), VIPDiscount = 1 };
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.ItemSet.AddRange(Store);
+            }
+            session.Send(rsp);
+        }
+
+        /// A purchase names the item, one of its three quantities and the price the client worked out (the row's price
+        /// at its discount); the member's merits pay for it, and the item goes to the bag.
+        private void OnStorePurchase(ClientSession session, SubmitDanceGroupStorePurchaseReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            SubmitDanceGroupStorePurchaseRsp rsp = new SubmitDanceGroupStorePurchaseRsp { GameItemTemplateId = req.GameItemTemplateId, Error = Member(session, req.GroupId, out group, out me) };
+            DanceGroupStoreItemBody row = Store.Find(i => i.GameItemTemplateId == req.GameItemTemplateId);
+            KeyValuePair<int, short>[] options = row == null ? new KeyValuePair<int, short>[0] : new[] { row.RequiredResourceLevel1, row.RequiredResourceLevel2, row.RequiredResourceLevel3 };
+            int price = options.Where(o => o.Value == req.FixedQuantity).Select(o => (int)(o.Key * row.DiscountRatio * 0.01f)).DefaultIfEmpty(-1).First();
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.Error = row == null ? ErrorID.DG_InvalidStoreItem
+                    : row.RequiredGroupLevel > group.Info.level ? ErrorID.DG_InvalidGroupLevel
+                    : price < 0 || req.FinalTotalPrice.Value != price ? ErrorID.DG_InvalidStorePrice
+                    : me.merits < price ? ErrorID.DG_NotEnoughExploit
+                    : ErrorID.Success;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                StaticData.ItemStaticData info = StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.ItemStaticData>(row.GameItemTemplateId);
+                me.merits -= price;
+                ItemModule.Give(session, row.GameItemTemplateId, info != null && info.IsEquip() || req.FixedQuantity <= 0 ? 1 : req.FixedQuantity);
+                SendMemberChange(me);
+            }
+            session.Send(rsp);
+        }
+
+        private HashSet<T> Of<T>(Dictionary<ulong, HashSet<T>> sets, ulong roleId)
+        {
+            HashSet<T> set;
+            if (!sets.TryGetValue(roleId, out set))
+            {
+                sets[roleId] = set = new HashSet<T>();
+            }
+            return set;
+        }
+
+        private List<DGActivityMissionBody> MissionList(DanceGroupData group, DGMemberInfo me)
+        {
+            return Missions.Select(kv => new DGActivityMissionBody
+            {
+                MissionType = kv.Key, RequiredCount = kv.Value, HasDrawn = Of(group.MissionsDrawn, me.id).Contains(kv.Key),
+                CurrentCount = Math.Min(kv.Value, kv.Key == DanceGroupMissionTypes.DanceGroupWeeklyBoom ? group.WeeklyBoom : kv.Key == DanceGroupMissionTypes.DanceGroupDoodle ? group.DoodlePercent : me.contribution),
+            }).ToList();
+        }
+
+        private void OnMissionInfo(ClientSession session, GetDGActivityMissionInfoReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            GetDGActivityMissionInfoRsp rsp = new GetDGActivityMissionInfoRsp { Error = Member(session, req.GroupId, out group, out me) };
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.MissionSet = MissionList(group, me);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnDrawMissionReward(ClientSession session, DrawDGActivityMissionRewardReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            DrawDGActivityMissionRewardRsp rsp = new DrawDGActivityMissionRewardRsp { Error = Member(session, req.GroupId, out group, out me) };
+            DGActivityMissionBody mission = rsp.Error == ErrorID.Success ? MissionList(group, me).Find(m => m.MissionType == req.MissionType) : null;
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.Error = mission == null || mission.HasDrawn ? ErrorID.DG_InvalidReward
+                    : mission.CurrentCount < mission.RequiredCount ? ErrorID.DG_MissionNotCompleted
+                    : ErrorID.Success;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                Of(group.MissionsDrawn, me.id).Add(req.MissionType);
+                me.merits += MissionReward;
+                SendMemberChange(me);
+            }
+            session.Send(rsp);
+        }
+
+        private DGActivityDoodleInfoBody DoodleInfo(DanceGroupData group, ulong roleId)
+        {
+            List<DateTime> times;
+            int today = group.Doodles.TryGetValue(roleId, out times) ? times.Count(t => t.Date == DateTime.Now.Date) : 0;
+            return new DGActivityDoodleInfoBody { AvailableDoodleCount = Math.Max(0, DoodlesPerDay - today), CompletedPercent = group.DoodlePercent, HasDrawnFinishReward = group.DoodleRewarded.Contains(roleId) };
+        }
+
+        private void OnDoodleInfo(ClientSession session, GetDGActivityDoodleInfoReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            GetDGActivityDoodlenInfoRsp rsp = new GetDGActivityDoodlenInfoRsp { Error = Member(session, req.GroupId, out group, out me) };
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.DoodleInfo = DoodleInfo(group, me.id);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnDoodle(ClientSession session, DoodleDGActivityDoodleReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            DoodleDGActivityDoodleRsp rsp = new DoodleDGActivityDoodleRsp { BrushType = req.BrushType, Error = Member(session, req.GroupId, out group, out me) };
+            if (rsp.Error == ErrorID.Success)
+            {
+                rsp.Error = !BrushPercent.ContainsKey(req.BrushType) || group.DoodlePercent >= 100 ? ErrorID.DG_InvalidDoodleBrush
+                    : DoodleInfo(group, me.id).AvailableDoodleCount <= 0 ? ErrorID.DG_DoodleNoAvailableCount
+                    : ErrorID.Success;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                if (!group.Doodles.ContainsKey(me.id))
+                {
+                    group.Doodles[me.id] = new List<DateTime>();
+                }
+                group.Doodles[me.id].Add(DateTime.Now);
+                group.DoodlePercent = Math.Min(100, group.DoodlePercent + BrushPercent[req.BrushType]);
+                rsp.DoodleInfo = DoodleInfo(group, me.id);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnDrawDoodleReward(ClientSession session, DrawDGActivityDoodleFinishRewardReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me;
+            DrawDGActivityDoodleFinishRewardRsp rsp = new DrawDGActivityDoodleFinishRewardRsp { Error = Member(session, req.GroupId, out group, out me) };
+            if (rsp.Error == ErrorID.Success && (group.DoodlePercent < 100 || group.DoodleRewarded.Contains(me.id)))
+            {
+                rsp.Error = ErrorID.DG_InvalidReward;
+            }
+            if (rsp.Error == ErrorID.Success)
+            {
+                group.DoodleRewarded.Add(me.id);
+                me.merits += DoodleReward;
+                SendMemberChange(me);
+            }
+            session.Send(rsp);
+        }
+
+        /// A red envelope costs its sender M coins and splits them into shares that the group's members open, one each.
+        private void OnCreateEnvelope(ClientSession session, DanceGroupCreateRedEnvelopeReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me = MemberOf(session, out group);
+            RoleData role = session.Role;
+            int[] costAndShares = null;
+            DanceGroupCreateRedEnvelopeRsp rsp = new DanceGroupCreateRedEnvelopeRsp();
+            rsp.errorCode = me == null ? ErrorID.DG_NotInAnyGroup
+                : !EnvelopeCostAndShares.TryGetValue(req.envelopeType, out costAndShares) ? ErrorID.DG_InvalidActivity
+                : role.CurrencyM < costAndShares[0] ? ErrorID.NotEnoughCurrencyM
+                : ErrorID.Success;
+            if (rsp.errorCode == ErrorID.Success)
+            {
+                role.CurrencyM -= costAndShares[0];
+                ItemModule.SendAttrs(session, new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
+                RedEnvelopeInfo envelope = new RedEnvelopeInfo
+                {
+                    redEnvelopeId = ++m_NextEnvelopeId, envelopeType = req.envelopeType, senderId = role.RoleId, senderName = role.Name, senderSex = (int)role.Sex,
+                    senderjob = me.job, baseInfo = ChatModule.BaseInfo(role), message = req.message, sendTime = DateTime.Now,
+                };
+                for (int i = 0; i < costAndShares[1]; i++)
+                {
+                    envelope.redEnvelopes.Add(new RedEnvelopeState { amount = costAndShares[0] / costAndShares[1] + (i < costAndShares[0] % costAndShares[1] ? 1 : 0) });
+                }
+                group.Envelopes.Insert(0, envelope);
+                SendToMembers(group, new DanceGroupRedEnvelopListNtf { opType = EnvelopeOpType.Set, envelopeList = new List<RedEnvelopeInfo> { envelope } }, 0);
+            }
+            session.Send(rsp);
+        }
+
+        private void OnOpenEnvelope(ClientSession session, DanceGroupOpenRedEnvelopeReq req)
+        {
+            DanceGroupData group;
+            DGMemberInfo me = MemberOf(session, out group);
+            RedEnvelopeInfo envelope = me == null ? null : group.Envelopes.Find(e => e.redEnvelopeId == req.redEnvelopeId);
+            RedEnvelopeState share = envelope == null ? null : envelope.redEnvelopes.Find(s => s.openerId == 0);
+            DanceGroupOpenRedEnvelopeRsp rsp = new DanceGroupOpenRedEnvelopeRsp { redEnvelopeId = req.redEnvelopeId, envelopeInfo = envelope };
+            rsp.errorCode = envelope == null ? ErrorID.Activity_RedEnvelopeNotExist
+                : envelope.redEnvelopes.Any(s => s.openerId == me.id) ? ErrorID.Activity_RedEnvelopeAlreadyClaimed
+                : share == null ? ErrorID.Activity_RedEnvelopeAlreadyCompleted
+                : ErrorID.Success;
+            if (rsp.errorCode == ErrorID.Success)
+            {
+                RoleData role = session.Role;
+                share.openerId = role.RoleId;
+                share.openerName = role.Name;
+                share.sex = (int)role.Sex;
+                role.CurrencyM += share.amount;
+                ItemModule.SendAttrs(session, new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
+                SendToMembers(group, new DanceGroupRedEnvelopListNtf { opType = EnvelopeOpType.Set, envelopeList = new List<RedEnvelopeInfo> { envelope } }, role.RoleId);
             }
             session.Send(rsp);
         }

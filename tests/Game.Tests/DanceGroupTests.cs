@@ -18,12 +18,12 @@ public class DanceGroupTests : System.IDisposable
         OtherPlayer.CloseAll();
     }
 
-    private static DanceGroupModule Groups
+    internal static DanceGroupModule Groups
     {
         get { return DanceGroupModule.Instance; }
     }
 
-    private static GuildLobbyView OpenLobby()
+    internal static GuildLobbyView OpenLobby()
     {
         MSceneBehaviour.Current.gameObject.SendMessage("OnEnterDanceGroupLobby");
         Assert.True(RunUntil(() => Window<GuildLobbyView>() != null));
@@ -31,7 +31,7 @@ public class DanceGroupTests : System.IDisposable
     }
 
     /// Enters the world, creates a group in the lobby and opens My Guild; returns the group.
-    private static DanceGroupData CreateAndOpen(string groupName)
+    internal static DanceGroupData CreateAndOpen(string groupName)
     {
         string name = EnterWorld();
         RoleData role = Server.Data.FindRoleByName(name);
@@ -47,7 +47,7 @@ public class DanceGroupTests : System.IDisposable
         return Groups.Find(role.DanceGroupId);
     }
 
-    private static string UniqueName(string prefix)
+    internal static string UniqueName(string prefix)
     {
         return prefix + NewAccount().Split('_')[1];
     }
@@ -157,7 +157,7 @@ public class DanceGroupTests : System.IDisposable
     }
 
     /// A raw client that applies and is approved by the leader playing in the game; returns it.
-    private static OtherPlayer Member(DanceGroupData group)
+    internal static OtherPlayer Member(DanceGroupData group)
     {
         OtherPlayer member = Applicant(group);
         List<JoinDanceGroupApplicantBody> applicants = MyDanceGroupData.s_MyDanceGroupData.m_ListBeApplyInfo;
