@@ -1024,7 +1024,7 @@ namespace GameServer
                 RedEnvelopeInfo envelope = new RedEnvelopeInfo
                 {
                     redEnvelopeId = ++m_NextEnvelopeId, envelopeType = req.envelopeType, senderId = role.RoleId, senderName = role.Name, senderSex = (int)role.Sex,
-                    senderjob = me.job, baseInfo = ChatModule.BaseInfo(role), message = req.message, sendTime = DateTime.Now,
+                    senderjob = me.job, baseInfo = ChatModule.BaseInfo(role), message = req.message ?? string.Empty, sendTime = DateTime.Now, rewardItem = new ItemAddInfo(),
                 };
                 for (int i = 0; i < costAndShares[1]; i++)
                 {

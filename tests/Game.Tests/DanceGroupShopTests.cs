@@ -128,4 +128,106 @@ public class DanceGroupShopTests : System.IDisposable
             Groups.CreateItemId = 0;
         }
     }
+
+    [Fact]
+    public void MissionsRewardMeritsOnceEachWhenCompleted()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        DGMemberInfo me = group.Members[group.Info.leaderId];
+        group.WeeklyBoom = 120;
+        OpenActivities().OnShowMission();
+        Assert.True(RunUntil(() => Window<DanceGroupMissionBox>() != null && Field<List<Button>>(Window<DanceGroupMissionBox>(), "m_Items").Count == 3));
+        List<Button> missions = Field<List<Button>>(Window<DanceGroupMissionBox>(), "m_Items");
+        Assert.True(missions[0].interactable);
+        Assert.False(missions[1].interactable);
+        Assert.EndsWith("100/100", missions[0].GetComponentInChildren<Text>().text);
+        UnityHost.Click(missions[0].gameObject);
+        Assert.True(RunUntil(() => me.merits == Groups.MissionReward && !missions[0].interactable));
+        ClientNet.SendMessage(new DrawDGActivityMissionRewardReq { GroupId = group.Info.id, MissionType = DanceGroupMissionTypes.DanceGroupDoodle });
+        Assert.True(RunUntil(() => ShowsTip(ErrorID.DG_MissionNotCompleted)));
+        ClientNet.SendMessage(new DrawDGActivityMissionRewardReq { GroupId = group.Info.id, MissionType = DanceGroupMissionTypes.DanceGroupWeeklyBoom });
+        Assert.True(RunUntil(() => ShowsTip(ErrorID.DG_InvalidReward)));
+        Assert.Equal(Groups.MissionReward, me.merits);
+    }
+
+    [Fact]
+    public void MembersDoodleThriceADayAndTheFinishedPictureRewardsEachOnce()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        DGMemberInfo me = group.Members[group.Info.leaderId];
+        OtherPlayer member = Member(group);
+        OpenActivities().OnShowDoodle();
+        Assert.True(RunUntil(() => Window<DanceGroupDoodle>() != null));
+        DanceGroupDoodle doodle = Window<DanceGroupDoodle>();
+        Assert.Equal("3", Field<Text>(doodle, "m_AvailableCountText").text);
+        for (int i = 0; i < 3; i++)
+        {
+            doodle.OnClickBrush((int)EDGActivityDoodleBrushTypes.Purple);
+            int percent = 20 * (i + 1);
+            Assert.True(RunUntil(() => Field<Text>(doodle, "m_PercentText").text == percent + "%"));
+        }
+        Assert.Equal("0", Field<Text>(doodle, "m_AvailableCountText").text);
+        doodle.OnClickBrush((int)EDGActivityDoodleBrushTypes.Pink);
+        Assert.True(RunUntil(() => ShowsTip(ErrorID.DG_DoodleNoAvailableCount)));
+        doodle.OnClickGetReward();
+        Assert.True(RunUntil(() => ShowsTip(ErrorID.DG_InvalidReward)));
+
+        for (int i = 0; i < 2; i++)
+        {
+            member.Send(new DoodleDGActivityDoodleReq { GroupId = group.Info.id, BrushType = EDGActivityDoodleBrushTypes.Purple });
+            Assert.Equal(ErrorID.Success, member.WaitFor<DoodleDGActivityDoodleRsp>().Error);
+        }
+        Assert.Equal(100, group.DoodlePercent);
+        Window<MyGuildActivityView>().OnShowDoodle();
+        Assert.True(RunUntil(() => Field<Button>(doodle, "m_RewardBtn").gameObject.activeSelf));
+        doodle.OnClickGetReward();
+        Assert.True(RunUntil(() => me.merits == Groups.DoodleReward && !Field<Button>(doodle, "m_RewardBtn").gameObject.activeSelf));
+        doodle.OnClickGetReward();
+        Assert.True(RunUntil(() => ShowsTip(ErrorID.DG_InvalidReward)));
+        Assert.Equal(Groups.DoodleReward, me.merits);
+    }
+
+    [Fact]
+    public void RedEnvelopesGoIntoTheGuildChatAndEachMemberOpensOneShare()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        RoleData role = Server.Data.Roles[group.Info.leaderId];
+        role.CurrencyM = 120;
+        ItemModule.SendAttrs(SessionOf(role.RoleId), new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
+        OtherPlayer member = Member(group);
+        OpenActivities().OnShowEnvelopeView();
+        Assert.True(RunUntil(() => Window<MyGuildFortuneEnvelope>() != null));
+        MyGuildFortuneEnvelope box = Window<MyGuildFortuneEnvelope>();
+        box.OnClickSendBtn();
+        SendEnvelopeView send = Window<SendEnvelopeView>();
+        Assert.Equal("X5", Field<Text>(send, "m_NormalCount").text);
+        Toggle normal = Field<List<Toggle>>(send, "m_Toggles")[1];
+        normal.isOn = true;
+        send.OnClickEnvelope(normal);
+        UnityHost.SetInputText(Field<InputField>(send, "m_Input"), "Happy dancing");
+        send.OnClickConfirm();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        RedEnvelopeInfo sent = member.WaitFor<DanceGroupRedEnvelopListNtf>(n => n.opType == EnvelopeOpType.Set).envelopeList.Single();
+        Assert.Equal(5, sent.redEnvelopes.Count);
+        Assert.Equal(70, role.CurrencyM);
+        Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.DanceGroup).Any(c => c.Message == "Happy dancing")));
+
+        member.Send(new DanceGroupOpenRedEnvelopeReq { redEnvelopeId = sent.redEnvelopeId });
+        Assert.Equal(ErrorID.Success, member.WaitFor<DanceGroupOpenRedEnvelopeRsp>().errorCode);
+        Assert.Equal(10, member.Role.CurrencyM);
+        member.Send(new DanceGroupOpenRedEnvelopeReq { redEnvelopeId = sent.redEnvelopeId });
+        Assert.Equal(ErrorID.Activity_RedEnvelopeAlreadyClaimed, member.WaitFor<DanceGroupOpenRedEnvelopeRsp>().errorCode);
+
+        Assert.True(RunUntil(() => UnityHost.ActiveComponents<FortuneEnvelopeElem>().Any()));
+        UnityHost.ActiveComponents<FortuneEnvelopeElem>().First().OnClick();
+        Assert.True(RunUntil(() => Window<GetEnvelopeView>() != null));
+        Window<GetEnvelopeView>().OnClickGetBtn();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 80));
+        Assert.Equal(2, group.Envelopes[0].redEnvelopes.Count(s => s.openerId != 0));
+
+        GuildChatControl chat = box.GetComponentInChildren<GuildChatControl>();
+        UnityHost.SetInputText(Field<InputField>(chat, "m_SendText"), "thanks crew");
+        chat.OnSend();
+        Assert.Equal(role.RoleId, member.WaitFor<PlayerChatNtf>(n => n.req.message == "thanks crew").info.id);
+    }
 }
