@@ -45,6 +45,7 @@ namespace GameServer
         public int MaxWeeklyBoom = 1000;
         public readonly Dictionary<int, int> BoomStageContribution = new Dictionary<int, int> { { 50, 20 }, { 200, 50 }, { 500, 100 } };
         public const int CharterItemId = 5101;
+        // The item founding a group takes (the lobby offers CharterItemId in the cart when it is missing); 0: none.
         public int CreateItemId;
         public readonly Dictionary<int, int> DonateExchange = new Dictionary<int, int> { { 5102, 10 } };
         public readonly List<DanceGroupStoreItemBody> Store = new List<DanceGroupStoreItemBody>
@@ -753,16 +754,6 @@ namespace GameServer
             session.Send(rsp);
         }
 
-        private HashSet<int> Drawn(DanceGroupData group, ulong roleId)
-        {
-            HashSet<int> drawn;
-            if (!group.BoomDrawn.TryGetValue(roleId, out drawn))
-            {
-                group.BoomDrawn[roleId] = drawn = new HashSet<int>();
-            }
-            return drawn;
-        }
-
         private void OnBoomInfo(ClientSession session, GetDGActivityBoomInfoReq req)
         {
             DanceGroupData group;
@@ -770,7 +761,7 @@ namespace GameServer
             GetDGActivityBoomInfoRsp rsp = new GetDGActivityBoomInfoRsp { Error = me == null ? ErrorID.DG_NotInAnyGroup : ErrorID.Success };
             if (me != null)
             {
-                rsp.RewardSet = BoomStageContribution.Keys.Select(p => new DGActivityBoomStageRewardItemBody { ReachPoints = p, IsDrawn = Drawn(group, me.id).Contains(p) }).ToList();
+                rsp.RewardSet = BoomStageContribution.Keys.Select(p => new DGActivityBoomStageRewardItemBody { ReachPoints = p, IsDrawn = Of(group.BoomDrawn, me.id).Contains(p) }).ToList();
             }
             session.Send(rsp);
         }
@@ -781,11 +772,11 @@ namespace GameServer
             DGMemberInfo me = MemberOf(session, out group);
             DrawDGActivityBoomRewardRsp rsp = new DrawDGActivityBoomRewardRsp();
             rsp.Error = me == null ? ErrorID.DG_NotInAnyGroup
-                : !BoomStageContribution.ContainsKey(req.ReachPoints) || group.WeeklyBoom < req.ReachPoints || Drawn(group, me.id).Contains(req.ReachPoints) ? ErrorID.DG_InvalidReward
+                : !BoomStageContribution.ContainsKey(req.ReachPoints) || group.WeeklyBoom < req.ReachPoints || Of(group.BoomDrawn, me.id).Contains(req.ReachPoints) ? ErrorID.DG_InvalidReward
                 : ErrorID.Success;
             if (rsp.Error == ErrorID.Success)
             {
-                Drawn(group, me.id).Add(req.ReachPoints);
+                Of(group.BoomDrawn, me.id).Add(req.ReachPoints);
                 me.contribution += BoomStageContribution[req.ReachPoints];
             }
             session.Send(rsp);
@@ -892,7 +883,7 @@ namespace GameServer
             session.Send(rsp);
         }
 
-        private HashSet<T> Of<T>(Dictionary<ulong, HashSet<T>> sets, ulong roleId)
+        private static HashSet<T> Of<T>(Dictionary<ulong, HashSet<T>> sets, ulong roleId)
         {
             HashSet<T> set;
             if (!sets.TryGetValue(roleId, out set))
