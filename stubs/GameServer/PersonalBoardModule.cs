@@ -4,8 +4,9 @@ using Protocols.Error;
 
 namespace GameServer
 {
-    /// The personal board: another role's attributes, changing one's own name, birthday and location or
-    /// signature, and giving popularity. Signatures and popularity are kept here.
+    /// The personal board: another role's attributes, changing one's own name (spends the rename item), birthday
+    /// and location (spend the change-attribute item) or signature, and giving popularity (spends the popularity
+    /// items given). Signatures and popularity are kept here.
     public class PersonalBoardModule
     {
         public const int SignMaxLength = 50;
@@ -46,6 +47,16 @@ namespace GameServer
         {
             RoleData role = session.Role;
             PlayerChangeAttrRsp rsp = new PlayerChangeAttrRsp { req = req };
+            ItemSetting items = m_Server.Data.SystemSetting.itemSetting;
+            int cardId = req.dictAttrs.ContainsKey("Name") ? items.renameItemId : req.dictAttrs.ContainsKey("Birthday") || req.dictAttrs.ContainsKey("Location") ? items.changeAttrItemId : 0;
+            GridItem card = cardId == 0 ? null : ItemModule.Find(role, cardId);
+            if (cardId != 0 && (card == null || card.Count < 1))
+            {
+                foreach (string key in req.dictAttrs.Keys)
+                    rsp.dictErrors[key] = ErrorID.ItemNotEnough;
+                session.Send(rsp);
+                return;
+            }
             foreach (KeyValuePair<string, string> kv in req.dictAttrs)
             {
                 int location;
@@ -79,6 +90,10 @@ namespace GameServer
                         break;
                 }
             }
+            if (cardId != 0 && rsp.dictErrors.Count == 0)
+            {
+                Spend(session, cardId, 1);
+            }
             session.Send(rsp);
         }
 
@@ -86,9 +101,13 @@ namespace GameServer
         {
             PlayerAddPopularityForSomeoneRsp rsp = new PlayerAddPopularityForSomeoneRsp { targetPlayerId = req.targetPlayerId, errorCode = ErrorID.Success };
             int popularity;
-            if (!m_Server.Data.Roles.ContainsKey(req.targetPlayerId) || req.targetPlayerId == session.Role.RoleId || req.itemCount <= 0)
+            if (!m_Server.Data.Roles.ContainsKey(req.targetPlayerId) || req.targetPlayerId == session.Role.RoleId || req.itemCount <= 0 || req.itemId != m_Server.Data.SystemSetting.itemSetting.popularityItemId)
             {
                 rsp.errorCode = ErrorID.Error_Internal;
+            }
+            else if (!Spend(session, req.itemId, req.itemCount))
+            {
+                rsp.errorCode = ErrorID.ItemNotEnough;
             }
             else
             {
@@ -97,6 +116,22 @@ namespace GameServer
                 rsp.popularityValue = (uint)(popularity + req.itemCount);
             }
             session.Send(rsp);
+        }
+
+        private static bool Spend(ClientSession session, int itemId, int count)
+        {
+            GridItem item = ItemModule.Find(session.Role, itemId);
+            if (item == null || item.Count < count)
+            {
+                return false;
+            }
+            item.Count -= count;
+            if (item.Count == 0)
+            {
+                session.Role.Items.Remove(item);
+            }
+            session.Send(new ItemUpdateNtf { updateData = { item } });
+            return true;
         }
     }
 }

@@ -15,7 +15,7 @@ namespace GameServer
         public int RoleNameMaxLength = 16;
         public readonly SystemSettingNtf SystemSetting = new SystemSettingNtf
         {
-            itemSetting = new ItemSetting(),
+            itemSetting = new ItemSetting { renameItemId = 5008, changeAttrItemId = 5009, popularityItemId = 5001 },
             chatSetting = new ChatSetting { smallLoudSpeakerItemId = 5006, smallLoudSpeakerItemCount = 1, bigLoudSpeakerItemId = 5007, bigLoudSpeakerItemCount = 1 },
             coupleSetting = new CoupleSetting(),
             sceneSetting = new SceneSetting { inviteCountDownSeconds = 30 },

@@ -53,18 +53,89 @@ public class PersonalBoardJobTests
         }
     }
 
+    private static void GiveMe(int itemId, int count)
+    {
+        ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        GameServer.ItemModule.Give(System.Linq.Enumerable.First(Server.Sessions(), s => s.Role != null && s.Role.RoleId == myId), itemId, count);
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(itemId) == count));
+    }
+
     [Fact]
-    public void RenameToATakenNameIsRefused()
+    public void RenameSpendsTheRenameCardAndATakenNameIsRefused()
     {
         string name = EnterWorld();
         using (OtherPlayer other = new OtherPlayer())
         {
-            ClientNet.SendMessage(new PlayerChangeAttrReq { dictAttrs = new Dictionary<string, string> { { "Name", other.Role.Name } } });
-            RunFrames(20);
-            Assert.Equal(name, GamePlayer.MainPlayer.PlayerAttr.AttrData.Name);
-            ClientNet.SendMessage(new PlayerChangeAttrReq { dictAttrs = new Dictionary<string, string> { { "Name", name + "x" } } });
-            Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.Name == name + "x"));
+            GiveMe(5008, 1);
+            PersonalInfoView view = OpenBoard(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId);
+            ModifyNameView rename = CommonUI.Instance.PersonalBoard.GetModifyNameView();
+            foreach (string newName in new[] { other.Role.Name, name + "x" })
+            {
+                view.OnChangeNameBtnClick();
+                Assert.True(rename.gameObject.activeSelf);
+                UnityHost.SetInputText(Field<InputField>(rename, "m_NameInput"), newName);
+                rename.OnClickConfirm();
+                if (newName == other.Role.Name)
+                {
+                    Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.Error_Create_Duplicated_Role.ToString()))));
+                    CommonUI.Instance.TipsBox.OnClickOK();
+                    Assert.Equal(1, ItemBagLogic.Instance.GetItemCount(5008));
+                }
+            }
+            Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.Name == name + "x" && ItemBagLogic.Instance.GetItemCount(5008) == 0));
             Assert.NotNull(Server.Data.FindRoleByName(name + "x"));
+            view.OnChangeNameBtnClick();
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Rename Card"))));
+            CommonUI.Instance.TipsBox.OnClickNo();
+            ClientNet.SendMessage(new PlayerChangeAttrReq { dictAttrs = new Dictionary<string, string> { { "Name", name + "y" } } });
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.ItemNotEnough.ToString(), "Rename Card"))));
+            Assert.Equal(name + "x", GamePlayer.MainPlayer.PlayerAttr.AttrData.Name);
+        }
+    }
+
+    [Fact]
+    public void BasicInfoSpendsTheInfoCard()
+    {
+        string name = EnterWorld();
+        GiveMe(5009, 1);
+        PersonalInfoView view = OpenBoard(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId);
+        view.OnModifyBasicInfoBtnClick();
+        ModifyBasicInfoView info = CommonUI.Instance.PersonalBoard.GetModifyBasicInfoView();
+        Assert.True(info.gameObject.activeSelf);
+        UnityHost.SetInputText(Field<InputField>(info, "m_BirthdayInput"), "1999-05-06");
+        info.OnClickLocation();
+        System.Array.Find(info.GetComponentsInChildren<LocationItem>(true), l => l.GetAreaId() == 3).OnClick();
+        info.OnClickConfirm();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.Location == 3 && ItemBagLogic.Instance.GetItemCount(5009) == 0));
+        Assert.Equal(new System.DateTime(1999, 5, 6), GamePlayer.MainPlayer.PlayerAttr.AttrData.Birthday.Date);
+        Assert.Equal(3, Server.Data.FindRoleByName(name).Location);
+        ClientNet.SendMessage(new PlayerChangeAttrReq { dictAttrs = new Dictionary<string, string> { { "Birthday", "2001-01-01" }, { "Location", "1" } } });
+        Assert.True(RunUntil(() => CommonUI.Instance.TipsBox.gameObject.activeSelf));
+        Assert.Equal(3, Server.Data.FindRoleByName(name).Location);
+    }
+
+    [Fact]
+    public void PopularitySpendsTheGivenFlowersAndWithoutThemOffersTheCart()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            GiveMe(5001, 3);
+            PersonalInfoView view = OpenBoard(other.Role.RoleId);
+            view.OnPopularityBtnClick();
+            Assert.True(RunUntil(() => Window<UseItemControl>() != null));
+            UseItemControl use = Window<UseItemControl>();
+            use.OnIncreaseBtnClick();
+            use.OnConfirmBtnClick();
+            Assert.True(RunUntil(() => Field<Text>(view, "m_PopularityValueText").text == "2" && ItemBagLogic.Instance.GetItemCount(5001) == 1));
+            other.Send(new PlayerAddPopularityForSomeoneReq { targetPlayerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, itemId = 5001, itemCount = 1 });
+            Assert.Equal(Protocols.Error.ErrorID.ItemNotEnough, other.WaitFor<PlayerAddPopularityForSomeoneRsp>().errorCode);
+            ClientNet.SendMessage(new PlayerAddPopularityForSomeoneReq { targetPlayerId = other.Role.RoleId, itemId = 5001, itemCount = 1 });
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5001) == 0));
+            view.OnPopularityBtnClick();
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Flower"))));
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
         }
     }
 }
