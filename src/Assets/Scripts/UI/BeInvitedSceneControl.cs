@@ -218,8 +218,8 @@ public class BeInvitedSceneControl : MonoBehaviour
             GlobalDefine.s_CurPlayerLocation == EPlayerLocation.DANCELOBBY)
         {
             bool notCanShow =
-                CommonUI.Instance.QuitTipsBox.gameObject.activeSelf ||
-                CommonUI.Instance.TipsBox.gameObject.activeSelf ||
+                CommonUI.Instance.QuitTipsBox.IsShowing() ||
+                CommonUI.Instance.TipsBox.IsShowing() ||
                 CommonUI.Instance.ExpressLoveControl.IsShowing() ||
                 CommonUI.Instance.ApplyFriendTipsBox.gameObject.activeSelf ||
                 CommonUI.Instance.BeApplyFriendTipsBox.gameObject.activeSelf;

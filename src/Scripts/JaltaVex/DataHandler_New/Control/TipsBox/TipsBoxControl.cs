@@ -324,6 +324,11 @@ public class TipsBoxControl : MonoBehaviour
         HideAllBox();
     }
 
+    public bool IsShowing()
+    {
+        return m_BoxArea.activeSelf;
+    }
+
     #region inner method Show
 
     private void ShowOKBoxNoData(TipsBoxContent content, string strOK, CallBKNoData okCallback)

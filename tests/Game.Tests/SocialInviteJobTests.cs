@@ -1,0 +1,69 @@
+using Protocols;
+using Protocols.Error;
+using Xunit;
+using static GameHarness;
+
+/// Incoming invitations: to another player's room (shown only where the player is free to go) and to a dance group.
+[Collection("Game")]
+public class SocialInviteJobTests
+{
+    private static OtherPlayer HostOfARoom(string name)
+    {
+        OtherPlayer host = new OtherPlayer();
+        host.Send(new PlayerCreateSceneReq { sceneName = name, password = string.Empty });
+        Assert.Equal(ErrorID.Success, host.WaitFor<PlayerCreateSceneRsp>().errorCode);
+        return host;
+    }
+
+    [Fact]
+    public void RoomInvitationIgnoredThenAccepted()
+    {
+        RoomJobTests.EnterLobby();
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        using (OtherPlayer host = HostOfARoom("Party"))
+        {
+            BeInvitedSceneControl view = CommonUI.Instance.BeInvitedSceneView;
+            host.Send(new PlayerInvitePlayerJoinSceneReq { inviteePlayerId = me });
+            Assert.True(RunUntil(() => view.IsShowing() && Shows(host.Role.Name)));
+            view.OnIgnoreBtnClick();
+            Assert.NotNull(host.WaitFor<PlayerRefuseInvitedJoinSceneReqRsp>());
+            Assert.False(view.IsShowing());
+            host.Send(new PlayerInvitePlayerJoinSceneReq { inviteePlayerId = me });
+            Assert.True(RunUntil(() => view.IsShowing()));
+            view.OnAcceptBtnClick();
+            Assert.NotNull(host.WaitFor<PlayerJoinSceneNtf>(n => n.playerInfo.playerId == me));
+            Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && Shows("Party")));
+        }
+    }
+
+    [Fact]
+    public void RoomInvitationWhileBusyInTheWorldIsRefusedUnseen()
+    {
+        EnterWorld();
+        using (OtherPlayer host = HostOfARoom("Busy"))
+        {
+            host.Send(new PlayerInvitePlayerJoinSceneReq { inviteePlayerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
+            Assert.NotNull(host.WaitFor<PlayerRefuseInvitedJoinSceneReqRsp>());
+            Assert.False(CommonUI.Instance.BeInvitedSceneView.IsShowing());
+        }
+    }
+
+    [Fact]
+    public void DanceGroupInvitationIgnoredTellsTheInviter()
+    {
+        EnterWorld();
+        using (OtherPlayer leader = new OtherPlayer())
+        {
+            leader.Send(new PlayerCreateDanceGroupReq { name = "Crew" + leader.Role.RoleId, badge = 2 });
+            Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
+            uint groupId = Server.Data.Roles[leader.Role.RoleId].DanceGroupId;
+            leader.Send(new InviteFriendJoinDanceGroupReq { GroupId = groupId, InviteeId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
+            DanceGroupInviteControl invite = CommonUI.Instance.DGInviteControl;
+            Assert.True(RunUntil(() => invite.DGId == groupId && Shows(leader.Role.Name)));
+            invite.OnClickCancle();
+            Assert.Equal(ErrorID.DG_RejectInvitation, leader.WaitFor<ConfirmFriendJoinDanceGroupInvitingRsp>().Error);
+            Assert.False(invite.gameObject.activeSelf);
+            Assert.Equal(0u, GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId);
+        }
+    }
+}
