@@ -53,7 +53,7 @@ public class PersonalBoardJobTests
         }
     }
 
-    private static void GiveMe(int itemId, int count)
+    internal static void GiveMe(int itemId, int count)
     {
         ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
         GameServer.ItemModule.Give(System.Linq.Enumerable.First(Server.Sessions(), s => s.Role != null && s.Role.RoleId == myId), itemId, count);

@@ -64,4 +64,31 @@ public class TipsJobTests
         CommonUI.Instance.UrgedTipsBox.Push(EAnnounceType.WaitRoomHasten, "hurry up");
         Assert.True(RunUntil(() => Shows("hurry up")));
     }
+
+    [Fact]
+    public void ExpressLoveIgnoredTellsTheApplicantAndSendingNeedsTheFlower()
+    {
+        GameServer.RoleData me = Server.Data.FindRoleByName(EnterWorld());
+        using (OtherPlayer lover = new OtherPlayer(me.Sex == ESex.Male ? ESex.Female : ESex.Male))
+        {
+            ExpressLoveControl box = CommonUI.Instance.ExpressLoveControl;
+            lover.Send(new PlayerApplyForCoupleReq { targetPlayerId = me.RoleId, applyMsg = "be mine" });
+            Assert.True(RunUntil(() => box.IsShowing() && Shows("From: " + lover.Role.Name)));
+            box.OnIgnoreBtnClick();
+            Assert.NotNull(lover.WaitFor<PlayerApplyForCoupleRsp>(r => r.errorCode == Protocols.Error.ErrorID.Couple_TargetIgnoreApply));
+            Assert.False(box.IsShowing());
+
+            box.Push(new ExpressLoveModel { ToId = lover.Role.RoleId, ToName = lover.Role.Name, FromId = me.RoleId, FromName = me.Name });
+            Assert.True(Shows("To: " + lover.Role.Name));
+            UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(box, "m_ApplyMsgText"), "will you?");
+            box.OnExpressBtnClick();
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Flower"))));
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+            PersonalBoardJobTests.GiveMe(5001, 1);
+            box.OnExpressBtnClick();
+            Assert.Equal("will you?", lover.WaitFor<PlayerApplyForCoupleNtf>().applyMsg);
+            Assert.False(box.IsShowing());
+        }
+    }
 }
