@@ -43,6 +43,7 @@ public class GameMain : MonoBehaviour
 
         gameObject.AddComponent<LogicManager>();
         gameObject.AddComponent<ThirdCallBackManager>();
+        gameObject.AddComponent<ChatCallbackManager>();
         m_DebugPanel = gameObject.AddComponent<DebugPanel>();
         m_DebugPanel.enabled = false;
 

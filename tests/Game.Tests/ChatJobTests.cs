@@ -175,4 +175,35 @@ public class ChatJobTests
         phrase.OnClickNormalChat();
         Assert.Equal(Field<StaticData.ChatEmotionStaticData>(emotion, "m_EmotionSD").Text + Field<StaticData.NormalChatStaticData>(phrase, "m_NormalChatSD").Text, input.text);
     }
+
+    /// The voice SDK is the platform stand-in (record and play do nothing), so the test plays its part: the
+    /// callbacks it sends to ChatCallbackManager by name.
+    [Fact]
+    public void VoiceMessageIsSentFromTheRecorderAndPlayedBack()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            HalfChatControl half = OpenHalfChat();
+            Field<CustomComboBox>(half, "m_ComboBox").OnClickSelectBtn(2);
+            CommonRecord record = CommonUI.Instance.CommonRecord;
+            record.OnPointerDown(null);
+            Assert.True(Field<RectTransform>(record, "m_RecordingTip").gameObject.activeSelf);
+            record.OnPointerUp(null);
+            GameMain.maingame.gameObject.SendMessage("OnCaptureUrl", "{\"url\":\"voice/1\",\"seconds\":\"5\",\"text\":\"hello voice\"}");
+            PlayerChatNtf ntf = other.WaitFor<PlayerChatNtf>();
+            Assert.True(ntf.req.isVoice);
+            Assert.Equal("voice/1", ntf.req.voiceUrl);
+            Assert.Equal(5, ntf.req.voiceSeconds);
+            Assert.Equal(EChatChannel.City, ntf.req.channel);
+            VoiceItem voice = null;
+            Assert.True(RunUntil(() => (voice = UnityHost.ActiveComponents<VoiceItem>().Find(v => v.VoiceUrl == "voice/1")) != null));
+            voice.OnClick(null);
+            Assert.True(voice.IsPlaying);
+            Assert.Equal("voice/1", ChatLogic.Instance.CurPlayingVoiceUrl);
+            GameMain.maingame.gameObject.SendMessage("OnPlayVoiceEnd", "voice/1");
+            Assert.False(voice.IsPlaying);
+            Assert.Null(ChatLogic.Instance.CurPlayingVoiceUrl);
+        }
+    }
 }
