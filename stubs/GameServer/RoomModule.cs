@@ -44,7 +44,6 @@ namespace GameServer
             server.Register<PlayerStartReq>(OnStart);
             server.Register<TeamOperationReq>(OnTeam);
             server.Register<ReportRoundInfoReq>(OnReportRound);
-            server.Register<PlayerInvitePlayerJoinSceneReq>(OnInvite);
             server.Register<PlayerIsInvitedJoinSceneReqNtfRsp>(OnInviteAnswer);
         }
 
@@ -153,20 +152,8 @@ namespace GameServer
             Join(session, room, null);
         }
 
-        /// A room member invites an online role that is in no room; the invitee's answer joins it to the room (while
-        /// the inviter is still there and a seat is free) or tells the inviter of the refusal.
-        private void OnInvite(ClientSession session, PlayerInvitePlayerJoinSceneReq req)
-        {
-            RoomData room = RoomOf(session);
-            ClientSession invitee = m_Server.Sessions().Find(s => s.Role != null && s.Role.Online && s.Role.RoleId == req.inviteePlayerId);
-            if (room != null && invitee != null && RoomOf(invitee) == null)
-            {
-                RoleData role = session.Role;
-                PlayerBaseInfo inviter = new PlayerBaseInfo { id = role.RoleId, name = role.Name, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon };
-                invitee.Send(new PlayerInvitePlayerJoinSceneReqNtf { inviterInfo = inviter, targetSceneId = room.Index, targetSceneName = room.Name, targetSceneIndex = room.Index, targetSceneType = (int)ESceneTypeDef.DanceScene, targetSceneMode = room.Info.mode });
-            }
-        }
-
+        /// The invitee's answer to an invitation: joins the inviter's room (while the inviter is still there and a
+        /// seat is free) or tells the inviter of the refusal.
         private void OnInviteAnswer(ClientSession session, PlayerIsInvitedJoinSceneReqNtfRsp req)
         {
             RoomData room = Rooms.Find(r => r.Index == req.sceneId);

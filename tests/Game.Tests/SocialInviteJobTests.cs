@@ -4,9 +4,21 @@ using Xunit;
 using static GameHarness;
 
 /// Incoming invitations: to another player's room (shown only where the player is free to go) and to a dance group.
+/// Sending a room invitation is the wait room's job (RoomInviteModule); here the server hands one to this client.
 [Collection("Game")]
 public class SocialInviteJobTests
 {
+    private static void Invite(OtherPlayer host)
+    {
+        GameServer.RoomData room = RoomJobTests.Rooms.Rooms.Find(r => r.Find(host.Role.RoleId) != null);
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        Server.Sessions().Find(s => s.Role != null && s.Role.RoleId == me).Send(new PlayerInvitePlayerJoinSceneReqNtf
+        {
+            inviterInfo = new PlayerBaseInfo { id = host.Role.RoleId, name = host.Role.Name, sex = host.Role.Sex, level = host.Role.Level },
+            targetSceneId = room.Index, targetSceneName = room.Name, targetSceneIndex = room.Index, targetSceneType = (int)ESceneTypeDef.DanceScene, targetSceneMode = room.Info.mode,
+        });
+    }
+
     private static OtherPlayer HostOfARoom(string name)
     {
         OtherPlayer host = new OtherPlayer();
@@ -23,12 +35,12 @@ public class SocialInviteJobTests
         using (OtherPlayer host = HostOfARoom("Party"))
         {
             BeInvitedSceneControl view = CommonUI.Instance.BeInvitedSceneView;
-            host.Send(new PlayerInvitePlayerJoinSceneReq { inviteePlayerId = me });
+            Invite(host);
             Assert.True(RunUntil(() => view.IsShowing() && Shows(host.Role.Name)));
             view.OnIgnoreBtnClick();
             Assert.NotNull(host.WaitFor<PlayerRefuseInvitedJoinSceneReqRsp>());
             Assert.False(view.IsShowing());
-            host.Send(new PlayerInvitePlayerJoinSceneReq { inviteePlayerId = me });
+            Invite(host);
             Assert.True(RunUntil(() => view.IsShowing()));
             view.OnAcceptBtnClick();
             Assert.NotNull(host.WaitFor<PlayerJoinSceneNtf>(n => n.playerInfo.playerId == me));
@@ -42,7 +54,7 @@ public class SocialInviteJobTests
         EnterWorld();
         using (OtherPlayer host = HostOfARoom("Busy"))
         {
-            host.Send(new PlayerInvitePlayerJoinSceneReq { inviteePlayerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
+            Invite(host);
             Assert.NotNull(host.WaitFor<PlayerRefuseInvitedJoinSceneReqRsp>());
             Assert.False(CommonUI.Instance.BeInvitedSceneView.IsShowing());
         }
