@@ -138,4 +138,21 @@ public class PhotoWallTests
         Assert.Empty(List(roleId, EPhotoType.Face));
         Assert.Single(List(roleId, EPhotoType.PersonalPhotoWall));
     }
+
+    /// The share SDK is the platform stand-in (sharing does nothing), so the test sends its success callback.
+    [Fact]
+    public void ShareFromTheBagEarnsItsRewardOnce()
+    {
+        EnterWorld();
+        Window<MenuBarControl>().OnBagBtnClick();
+        Assert.True(RunUntil(() => Window<CaptureScreenShotElem>() != null));
+        CaptureScreenShotElem share = Window<CaptureScreenShotElem>();
+        UnityEngine.GameObject redDot = Field<UnityEngine.GameObject>(share, "m_RewardIcon");
+        Assert.True(RunUntil(() => redDot.activeSelf));
+        share.OnClickCaptureToShareBtn();
+        Assert.True(RunUntil(() => CommonUI.Instance.ShareControl.gameObject.activeSelf && CommonUI.Instance.ShareControl.m_SharePhotoCtrl.gameObject.activeSelf));
+        CommonUI.Instance.ShareControl.m_SharePhotoCtrl.OnClickShareToWeChatBtn();
+        GameMain.maingame.gameObject.SendMessage("OnShareSuc", "0");
+        Assert.True(RunUntil(() => !CommonUI.Instance.ShareControl.gameObject.activeSelf && !redDot.activeSelf));
+    }
 }
