@@ -37,6 +37,11 @@ public class SocialInviteJobTests
             BeInvitedSceneControl view = CommonUI.Instance.BeInvitedSceneView;
             Invite(host);
             Assert.True(RunUntil(() => view.IsShowing() && Shows(host.Role.Name)));
+            BusinessCardItem card = Field<BusinessCardItem>(view, "m_CardItem");
+            Assert.Equal("Lv.1", Field<UnityEngine.UI.Text>(card, "m_PlayerLvText").text);
+            card.OnClickPlayerInfo();
+            Assert.True(RunUntil(() => Window<OperatePanel>() != null && CommonUI.Instance.OperatePanel.CurPlayerId == host.Role.RoleId));
+            CommonUI.Instance.OperatePanel.SetViewVisible(false);
             view.OnIgnoreBtnClick();
             Assert.NotNull(host.WaitFor<PlayerRefuseInvitedJoinSceneReqRsp>());
             Assert.False(view.IsShowing());
