@@ -11,6 +11,7 @@ namespace GameServer
         private readonly Server m_Server;
         private readonly MallModule m_Mall;
         private readonly Dictionary<ulong, Dictionary<int, WishItem>> m_Wishes = new Dictionary<ulong, Dictionary<int, WishItem>>();
+        private readonly Dictionary<ulong, List<WishStarRecord>> m_Records = new Dictionary<ulong, List<WishStarRecord>>();
         private int m_NextWishId = 1;
 
         public WishModule(Server server, MallModule mall)
@@ -22,8 +23,9 @@ namespace GameServer
             server.Register<PlayerAddWishReq>(OnAddWish);
             server.Register<PlayerRemoveWishReq>((session, req) => session.Send(new PlayerRemoveWishRsp { wishId = req.wishId, errorCode = Wishes(session.Role.RoleId).Remove(req.wishId) ? ErrorID.Success : ErrorID.Wish_Invalid }));
             server.Register<PlayerUseWishStarReq>(OnUseWishStar);
-            server.Register<PlayerGetWishStarRecordReq>((session, req) => session.Send(new PlayerGetWishStarRecordRsp { targetId = req.targetId }));
-            server.Register<PlayerGetWishStarRankingListReq>((session, req) => session.Send(new PlayerGetWishStarRankingListRsp { targetId = req.targetId }));
+            server.Register<PlayerGetWishItemReq>(OnGetWishItem);
+            server.Register<PlayerGetWishStarRecordReq>((session, req) => session.Send(new PlayerGetWishStarRecordRsp { targetId = req.targetId, wishStarRecordList = Records(req.targetId) }));
+            server.Register<PlayerGetWishStarRankingListReq>((session, req) => session.Send(new PlayerGetWishStarRankingListRsp { targetId = req.targetId, wishStarRankingList = Ranking(req.targetId) }));
         }
 
         private static TimeOrCountData Row(int timeOrCount, int price)
@@ -38,6 +40,52 @@ namespace GameServer
                 m_Wishes[roleId] = wishes = new Dictionary<int, WishItem>();
             }
             return wishes;
+        }
+
+        public List<WishStarRecord> Records(ulong roleId)
+        {
+            if (!m_Records.TryGetValue(roleId, out List<WishStarRecord> records))
+            {
+                m_Records[roleId] = records = new List<WishStarRecord>();
+            }
+            return records;
+        }
+
+        /// The players who lit the role's wishes, by the stars each gave, most first.
+        private List<WishStarRanking> Ranking(ulong roleId)
+        {
+            List<WishStarRanking> ranking = new List<WishStarRanking>();
+            foreach (WishStarRecord record in Records(roleId))
+            {
+                WishStarRanking row = ranking.Find(r => r.playerInfo.id == record.playerInfo.id);
+                if (row == null)
+                {
+                    ranking.Add(row = new WishStarRanking { playerInfo = record.playerInfo });
+                }
+                row.wishStar += record.wishStar;
+            }
+            ranking.Sort((a, b) => b.wishStar.CompareTo(a.wishStar));
+            return ranking;
+        }
+
+        /// The owner takes a fully lit wish's item; the wish is then gone.
+        private void OnGetWishItem(ClientSession session, PlayerGetWishItemReq req)
+        {
+            PlayerGetWishItemRsp rsp = new PlayerGetWishItemRsp { wishId = req.wishId };
+            if (!Wishes(session.Role.RoleId).TryGetValue(req.wishId, out WishItem wish))
+            {
+                rsp.errorCode = ErrorID.Wish_Invalid;
+            }
+            else if (wish.wishStar < wish.needWishStar)
+            {
+                rsp.errorCode = ErrorID.Wish_StarNotEnough;
+            }
+            else
+            {
+                Wishes(session.Role.RoleId).Remove(req.wishId);
+                ItemModule.Give(session, wish.itemId, wish.count);
+            }
+            session.Send(rsp);
         }
 
         /// Lights a wish with the requester's wish stars (the system setting's wish item), telling the wish's owner.
@@ -58,8 +106,15 @@ namespace GameServer
             {
                 ItemModule.Give(session, starId, -req.wishStar);
                 wish.wishStar += req.wishStar;
+                bool complete = wish.wishStar >= wish.needWishStar;
+                Records(req.targetId).Add(new WishStarRecord { playerInfo = ChatModule.BaseInfo(session.Role), itemId = wish.itemId, wishStar = req.wishStar, isGetWish = complete });
                 ClientSession owner = m_Server.Sessions().Find(s => s.Role != null && s.Role.RoleId == req.targetId);
                 owner?.Send(new PlayerUpdateWishStarNtf { wishId = wish.wishId, wishStar = wish.wishStar });
+                if (complete)
+                {
+                    wish.completeTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                    owner?.Send(new PlayerGetWishNtf { wishId = wish.wishId });
+                }
             }
             session.Send(rsp);
         }

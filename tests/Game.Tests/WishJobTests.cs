@@ -1,4 +1,6 @@
 using System.Linq;
+using Protocols;
+using Protocols.Error;
 using UnityEngine;
 using Xunit;
 using static GameHarness;
@@ -48,5 +50,42 @@ public class WishJobTests
         UnityHost.ActiveComponents<UseItemControl>()[0].OnConfirmBtnClick();
         Assert.True(RunUntil(() => WishLogic.wishLogic.OwnWishData.WishItems[0].wishStar == 1));
         Assert.Equal(1, GameServer.ItemModule.Find(session.Role, 5004).Count);
+    }
+
+    [Fact]
+    public void AnotherPlayerLightsTheWishThenTheOwnerReceivesIt()
+    {
+        string name = EnterWorld();
+        MallWithAWish();
+        WishItem wish = WishLogic.wishLogic.OwnWishData.WishItems[0];
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            GameServer.ClientSession otherSession = Server.Sessions().Find(s => s.Role == other.Role);
+            GameServer.ItemModule.Give(otherSession, 5004, wish.needWishStar);
+            other.Send(new PlayerUseWishStarReq { targetId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, wishId = wish.wishId, wishStar = wish.needWishStar });
+            Assert.Equal(ErrorID.Success, other.WaitFor<PlayerUseWishStarRsp>().errorCode);
+            Assert.True(RunUntil(() => WishLogic.wishLogic.OwnWishData.WishItems[0].wishStar == wish.needWishStar));
+            Window<MoMoMallControl>().OnShowWishPanel();
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<WishRankingItem>().Count == 1 && UnityHost.ActiveComponents<WishRecordOther>().Count == 1));
+            Assert.Equal(other.Role.Name, WishLogic.wishLogic.OwnWishData.WishStarRankings[0].playerInfo.name);
+            Assert.True(WishLogic.wishLogic.OwnWishData.WishStarRecords[0].isGetWish);
+            UnityHost.ActiveComponents<WishItemCtrl>()[0].OnReceiveBtn();
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItem(1003) != null && UnityHost.ActiveComponents<WishItemCtrl>().Count == 0));
+            Assert.Empty(WishLogic.wishLogic.OwnWishData.WishItems);
+            Assert.NotNull(GameServer.ItemModule.Find(Server.Data.FindRoleByName(name), 1003));
+        }
+        OtherPlayer.CloseAll();
+    }
+
+    [Fact]
+    public void AWishNotYetLitCannotBeReceived()
+    {
+        string name = EnterWorld();
+        MallWithAWish();
+        Assert.True(RunUntil(() => UnityHost.ActiveComponents<WishItemCtrl>().Count == 1));
+        UnityHost.ActiveComponents<WishItemCtrl>()[0].OnReceiveBtn();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Wish_StarNotEnough.ToString()))));
+        Assert.Single(WishLogic.wishLogic.OwnWishData.WishItems);
+        Assert.Null(GameServer.ItemModule.Find(Server.Data.FindRoleByName(name), 1003));
     }
 }
