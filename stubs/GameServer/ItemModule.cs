@@ -14,6 +14,11 @@ namespace GameServer
         public const int PresetCount = 5;
         private readonly Server m_Server;
         private readonly Dictionary<ulong, Dictionary<int, ClothesGroupInfo>> m_Presets = new Dictionary<ulong, Dictionary<int, ClothesGroupInfo>>();
+        /// What each box item holds; using one gives it and opens the chest window.
+        private readonly Dictionary<int, List<ItemAddInfo>> m_Boxes = new Dictionary<int, List<ItemAddInfo>>
+        {
+            { 5040, new List<ItemAddInfo> { new ItemAddInfo { itemId = 5001, itemCount = 3 }, new ItemAddInfo { itemId = 1005, itemCount = 1 } } },
+        };
 
         public ItemModule(Server server)
         {
@@ -115,6 +120,7 @@ namespace GameServer
 
         private void OnUse(ClientSession session, ItemUseReq req)
         {
+            req.count = req.count == 0 ? 1 : req.count;
             GridItem item = Find(session.Role, req.itemId);
             ItemStaticData data = StaticDataVisitor.Instance.GetDataById<ItemStaticData>(req.itemId);
             ItemUseRsp rsp = new ItemUseRsp { errCode = ErrorID.Success };
@@ -143,6 +149,16 @@ namespace GameServer
                 {
                     BuffData buffData = session.Role.Buffs[buff.Id] = new BuffData { Id = buff.Id, Timeout = DateTime.Now.AddMinutes(buff.Time * req.count) };
                     session.Send(new PlayerAddBuffNtf { buff = buffData });
+                }
+                if (VipModule.Of(m_Server).CardDays(req.itemId) > 0)
+                {
+                    VipModule.Of(m_Server).AddVip(session, VipModule.Of(m_Server).CardDays(req.itemId) * req.count);
+                }
+                if (m_Boxes.TryGetValue(req.itemId, out List<ItemAddInfo> contents))
+                {
+                    List<ItemAddInfo> given = contents.ConvertAll(c => new ItemAddInfo { itemId = c.itemId, itemCount = c.itemCount * req.count, itemDuration = c.itemDuration });
+                    given.ForEach(c => Give(session, c.itemId, c.itemCount));
+                    session.Send(new ItemAddNtf { actionSrc = EItemActionSrc.Chest, listItems = given });
                 }
             }
             session.Send(rsp);

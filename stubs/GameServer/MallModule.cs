@@ -17,6 +17,7 @@ namespace GameServer
             AddGoods(2, 1003, 2, 500);
             AddGoods(3, 1006, 1, 80);
             AddGoods(4, 5001, 2, 10);
+            AddGoods(6, 5030, 1, 200);
             server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success, listGoods = Goods }));
             server.Register<PlayerBuyMerchandiseReq>((session, req) => session.Send(new PlayerBuyMerchandiseRsp { req = req, error = Buy(session, req.items) }));
             server.Register<PlayerQuickBuyGoodsReq>((session, req) => session.Send(new PlayerQuickBuyGoodsRsp { error = Buy(session, new List<BuyGoodsItem> { new BuyGoodsItem { id = req.id, index = 1, count = 1 } }) }));

@@ -28,6 +28,8 @@ namespace GameServer
         public long CurrencyG;
         public long CurrencyM;
         public long Coupon;
+        public int VipLevel;
+        public DateTime VipDueDate;
         public readonly Dictionary<int, BuffData> Buffs = new Dictionary<int, BuffData>();
         public readonly List<ulong> Friends = new List<ulong>();
         public readonly List<ulong> BlackList = new List<ulong>();
@@ -55,6 +57,7 @@ namespace GameServer
             attrs["CurrencyG"] = CurrencyG;
             attrs["CurrencyM"] = CurrencyM;
             attrs["Coupon"] = Coupon;
+            VipAttrs(attrs);
             foreach (GridItem item in Items)
             {
                 StaticData.ItemStaticData info = StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.ItemStaticData>(item.ItemId);
@@ -64,6 +67,16 @@ namespace GameServer
                 }
             }
             return attrs;
+        }
+
+        public void VipAttrs(Dictionary<string, object> attrs)
+        {
+            if (VipLevel > 0)
+            {
+                attrs["IsVIP"] = VipDueDate > DateTime.Now ? 1 : 0;
+                attrs["VIPLevel"] = VipLevel;
+                attrs["VipDueDate"] = VipDueDate.ToString("yyyy-MM-dd HH:mm:ss");
+            }
         }
     }
 }

@@ -51,6 +51,7 @@ namespace GameServer
             new NoviceTeachModule(this);
             new GuildBattleModule(this);
             new QuestModule(this);
+            new VipModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

@@ -18,7 +18,7 @@ public class ItemsShopTests
         return EnterWith(r => { }, itemIds);
     }
 
-    private static RoleData EnterWith(Action<RoleData> setup, params int[] itemIds)
+    internal static RoleData EnterWith(Action<RoleData> setup, params int[] itemIds)
     {
         EnterServer();
         string account = NewAccount();

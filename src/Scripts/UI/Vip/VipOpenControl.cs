@@ -58,6 +58,7 @@ public class VipOpenControl : MonoBehaviour
 
     public void ShowUI()
     {
+        Awake();
         gameObject.SetActive(true);
         m_Group.Hide();
         SetCurIndex();

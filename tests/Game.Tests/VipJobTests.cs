@@ -1,0 +1,115 @@
+using System;
+using System.Linq;
+using Protocols;
+using RoleData = GameServer.RoleData;
+using ItemModule = GameServer.ItemModule;
+using UnityEngine;
+using Xunit;
+using static GameHarness;
+
+[Collection("Game")]
+public class VipJobTests
+{
+    private static VipControl OpenVip()
+    {
+        CommonUI.Instance.VipEntry.OnClick(null);
+        Assert.True(RunUntil(() => Window<VipControl>() != null));
+        return Window<VipControl>();
+    }
+
+    [Fact]
+    public void AVipCardFromTheEntryMakesTheRoleVip()
+    {
+        RoleData role = ItemsShopTests.EnterWith(r => { }, 5030);
+        VipControl vip = OpenVip();
+        Assert.True(Shows("Not activated"));
+        vip.OnClickOpenVipBtn();
+        VipOpenControl open = Window<VipOpenControl>();
+        Assert.True(Shows("VIP Week Card(1)"));
+        open.OnClickOk();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.IsVip && ItemBagLogic.Instance.GetItemCount(5030) == 0));
+        Assert.Equal(1, GamePlayer.MainPlayer.PlayerAttr.AttrData.VipLevel);
+        Assert.Equal(DateTime.Today.AddDays(7), role.VipDueDate.Date);
+        Assert.Null(ItemModule.Find(role, 5030));
+        vip.RefreshView();
+        Assert.True(Shows(role.VipDueDate.ToString("yyyy-MM-dd")));
+    }
+
+    [Fact]
+    public void WithoutACardTheOpenButtonOffersToBuyOne()
+    {
+        RoleData role = ItemsShopTests.EnterWith(r => r.CurrencyM = 50);
+        OpenVip().OnClickOpenVipBtn();
+        Window<VipOpenControl>().OnClickOk();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        Assert.Equal(5030, ShoppingCartData.Instance.GetCartGoodList().Single().MomoGood.ItemId);
+        Window<ShoppingCartControl>().OnPay();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCurrencyM"))));
+        Assert.Null(ItemModule.Find(role, 5030));
+        Assert.False(GameServer.VipModule.IsVip(role));
+    }
+
+    [Fact]
+    public void AVipTakesTheDailyRewardOnceADay()
+    {
+        RoleData role = ItemsShopTests.EnterWith(r => { r.VipLevel = 1; r.VipDueDate = DateTime.Now.AddDays(3); });
+        Assert.True(GamePlayer.MainPlayer.PlayerAttr.AttrData.IsVip);
+        OpenVip().OnClickDailyRewardBtn();
+        VipDailyRewardInfo daily = Window<VipDailyRewardInfo>();
+        Assert.Single(UnityHost.ActiveComponents<VipRewardItem>());
+        daily.OnClickVipDailyRewardBtn();
+        Assert.True(RunUntil(() => VipLogic.Instance.VipGetDailyReward && ItemBagLogic.Instance.GetItemCount(5001) == 2));
+        Assert.True(Shows(SystemTips.GetTipsContent("All_HaveGet")));
+        daily.OnClickVipDailyRewardBtn();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Vip_HaveBeenGetReward"))));
+        Assert.Equal(2, ItemModule.Find(role, 5001).Count);
+    }
+
+    [Fact]
+    public void ARoleThatIsNotVipGetsNoDailyRewardNorFairies()
+    {
+        RoleData role = ItemsShopTests.EnterWith(r => { });
+        VipControl vip = OpenVip();
+        vip.OnClickDailyRewardBtn();
+        Assert.True(Shows(SystemTips.GetTipsContent("Vip_OpenVipToGetDailyRewardTip")));
+        Window<VipDailyRewardInfo>().OnClickVipDailyRewardBtn();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Vip_NotActivated"))));
+        Assert.Null(ItemModule.Find(role, 5001));
+        vip.OnClickFairyBtn();
+        Assert.True(RunUntil(() => Window<VipFairyControl>() != null));
+        RunFrames(20);
+        Assert.Empty(VipLogic.Instance.VipFairyDic);
+    }
+
+    [Fact]
+    public void AVipHasTheSpecialFairiesUntilTheVipEnds()
+    {
+        RoleData role = ItemsShopTests.EnterWith(r => { r.VipLevel = 1; r.VipDueDate = DateTime.Now.AddDays(3); });
+        OpenVip().OnClickFairyBtn();
+        Assert.True(RunUntil(() => VipLogic.Instance.VipFairyDic.Count == 4));
+        Assert.Equal(role.VipDueDate, VipLogic.Instance.VipFairyDic[EVipSpecialFairy.Cupid]);
+        Window<VipFairyControl>().OnClickWishButton();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Couple_NoCoupleInfo"))));
+    }
+
+    [Fact]
+    public void MomoMemberGiftsNeedThePlatformsWordWhichItsStandInNeverGives()
+    {
+        ItemsShopTests.EnterWith(r => { });
+        PCommonLogic.StrPlatform = "MOMO";
+        try
+        {
+            Window<WorldUIControl>().OnMMVIPViewBtn();
+            Assert.True(RunUntil(() => Window<MMVIPControl>() != null && VipLogic.Instance.IsInitedMMVIPReward));
+            VipLogic.Instance.MomoMemberRewardReq(EMomoMemberType.Normal);
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("MomoMember_VipWrong"))));
+        }
+        finally
+        {
+            PCommonLogic.StrPlatform = "Internal";
+        }
+    }
+}
