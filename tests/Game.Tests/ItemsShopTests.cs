@@ -284,4 +284,39 @@ public class ItemsShopTests
         Assert.Equal(role.RoleId, group.m_RankList[0].PlayerID);
         Assert.Equal(Math.Min(Server.Data.Roles.Count, GameServer.RankModule.MaxCount), group.m_RankList.Count);
     }
+
+    [Fact]
+    public void UsingABoxGivesItsContentsAndOpensTheChest()
+    {
+        RoleData role = EnterWithItems(5040);
+        ItemBagControl bag = OpenBag();
+        bag.OnClickFilterType(EItemBagTopBtnType.PropsBtn);
+        bag.OnClickItemButton(Elem(bag, 5040));
+        Window<UseItemControl>().OnConfirmBtnClick();
+        Assert.True(RunUntil(() => Window<ChestControl>() != null && ItemBagLogic.Instance.GetItemCount(5001) == 3));
+        Assert.Equal(2, Window<ChestControl>().GetComponentsInChildren<CommonItemBrief>().Length);
+        Assert.Null(ItemModule.Find(role, 5040));
+        Assert.Equal(1, ItemModule.Find(role, 1005).Count);
+        Window<ChestControl>().OnPointerClick();
+        Assert.True(RunUntil(() => Window<ChestControl>() == null));
+    }
+
+    [Fact]
+    public void TheItemDetailsBuyButtonPutsTheItemInTheCart()
+    {
+        RoleData role = EnterWith(r => r.CurrencyM = 150, 1002);
+        ItemBagControl bag = OpenBag();
+        Elem(bag, 1002).OnDetailBtnClick();
+        Assert.True(RunUntil(() => Window<ItemDetailView>() != null && Shows("Red Coat") && Shows("Warm for winter")));
+        Window<ItemDetailView>().OnBuyItemButton();
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        Window<ShoppingCartControl>().OnPay();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_WhetherContinueBuyOwnedCloth"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+        Assert.Equal(50, role.CurrencyM);
+        Assert.Equal(2, ItemModule.Find(role, 1002).Count);
+    }
 }
