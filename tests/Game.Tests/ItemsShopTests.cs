@@ -319,4 +319,30 @@ public class ItemsShopTests
         Assert.Equal(50, role.CurrencyM);
         Assert.Equal(2, ItemModule.Find(role, 1002).Count);
     }
+
+    [Fact]
+    public void AnotherPlayersOutfitIsShownAndBoughtAllAtOnce()
+    {
+        RoleData role = EnterWith(r => { r.Coupon = 100; r.CurrencyG = 500; });
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Role.Items.Add(new GridItem { ItemId = 1002, Count = 1, LeftLiveTime = -1, isEquiped = true });
+            other.Role.Items.Add(new GridItem { ItemId = 1003, Count = 1, LeftLiveTime = -1, isEquiped = true });
+            ClientNet.SendMessage(new GetPlayerAttrReq { playerId = other.Role.RoleId });
+            Assert.True(RunUntil(() => Window<PersonalInfoView>() != null && Window<PersonalInfoView>().AttrData != null && Window<PersonalInfoView>().AttrData.RoleId == other.Role.RoleId));
+            Window<PersonalInfoView>().OnClothBtnClick();
+            Assert.True(RunUntil(() => Window<ClothView>() != null));
+            Assert.Equal(new[] { 1002, 1003 }, UnityHost.ActiveComponents<ClothItem>().Select(c => c.ItemStaticData.Id).OrderBy(i => i));
+            Window<ClothView>().OnBuyAllBtnClick();
+            Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+            Assert.Equal(new[] { 1, 2 }, ShoppingCartData.Instance.GetCartGoodList().Select(g => g.GoodId).OrderBy(i => i));
+            Window<ShoppingCartControl>().OnPay();
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+            Assert.NotNull(ItemModule.Find(role, 1002));
+            Assert.NotNull(ItemModule.Find(role, 1003));
+            Assert.Equal(0, role.Coupon);
+            Assert.Equal(0, role.CurrencyG);
+        }
+        OtherPlayer.CloseAll();
+    }
 }
