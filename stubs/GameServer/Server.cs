@@ -52,6 +52,7 @@ namespace GameServer
             new GuildBattleModule(this);
             new QuestModule(this);
             new ShareModule(this);
+            new VipModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody

@@ -18,7 +18,7 @@ public class ItemsShopTests
         return EnterWith(r => { }, itemIds);
     }
 
-    private static RoleData EnterWith(Action<RoleData> setup, params int[] itemIds)
+    internal static RoleData EnterWith(Action<RoleData> setup, params int[] itemIds)
     {
         EnterServer();
         string account = NewAccount();
@@ -283,5 +283,66 @@ public class ItemsShopTests
         RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP);
         Assert.Equal(role.RoleId, group.m_RankList[0].PlayerID);
         Assert.Equal(Math.Min(Server.Data.Roles.Count, GameServer.RankModule.MaxCount), group.m_RankList.Count);
+    }
+
+    [Fact]
+    public void UsingABoxGivesItsContentsAndOpensTheChest()
+    {
+        RoleData role = EnterWithItems(5040);
+        ItemBagControl bag = OpenBag();
+        bag.OnClickFilterType(EItemBagTopBtnType.PropsBtn);
+        bag.OnClickItemButton(Elem(bag, 5040));
+        Window<UseItemControl>().OnConfirmBtnClick();
+        Assert.True(RunUntil(() => Window<ChestControl>() != null && ItemBagLogic.Instance.GetItemCount(5001) == 3));
+        Assert.Equal(2, Window<ChestControl>().GetComponentsInChildren<CommonItemBrief>().Length);
+        Assert.Null(ItemModule.Find(role, 5040));
+        Assert.Equal(1, ItemModule.Find(role, 1005).Count);
+        Window<ChestControl>().OnPointerClick();
+        Assert.True(RunUntil(() => Window<ChestControl>() == null));
+    }
+
+    [Fact]
+    public void TheItemDetailsBuyButtonPutsTheItemInTheCart()
+    {
+        RoleData role = EnterWith(r => r.CurrencyM = 150, 1002);
+        ItemBagControl bag = OpenBag();
+        Elem(bag, 1002).OnDetailBtnClick();
+        Assert.True(RunUntil(() => Window<ItemDetailView>() != null && Shows("Red Coat") && Shows("Warm for winter")));
+        Window<ItemDetailView>().OnBuyItemButton();
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        Window<ShoppingCartControl>().OnPay();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_WhetherContinueBuyOwnedCloth"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+        Assert.Equal(50, role.CurrencyM);
+        Assert.Equal(2, ItemModule.Find(role, 1002).Count);
+    }
+
+    [Fact]
+    public void AnotherPlayersOutfitIsShownAndBoughtAllAtOnce()
+    {
+        RoleData role = EnterWith(r => { r.Coupon = 100; r.CurrencyG = 500; });
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Role.Items.Add(new GridItem { ItemId = 1002, Count = 1, LeftLiveTime = -1, isEquiped = true });
+            other.Role.Items.Add(new GridItem { ItemId = 1003, Count = 1, LeftLiveTime = -1, isEquiped = true });
+            ClientNet.SendMessage(new GetPlayerAttrReq { playerId = other.Role.RoleId });
+            Assert.True(RunUntil(() => Window<PersonalInfoView>() != null && Window<PersonalInfoView>().AttrData != null && Window<PersonalInfoView>().AttrData.RoleId == other.Role.RoleId));
+            Window<PersonalInfoView>().OnClothBtnClick();
+            Assert.True(RunUntil(() => Window<ClothView>() != null));
+            Assert.Equal(new[] { 1002, 1003 }, UnityHost.ActiveComponents<ClothItem>().Select(c => c.ItemStaticData.Id).OrderBy(i => i));
+            Window<ClothView>().OnBuyAllBtnClick();
+            Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+            Assert.Equal(new[] { 1, 2 }, ShoppingCartData.Instance.GetCartGoodList().Select(g => g.GoodId).OrderBy(i => i));
+            Window<ShoppingCartControl>().OnPay();
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+            Assert.NotNull(ItemModule.Find(role, 1002));
+            Assert.NotNull(ItemModule.Find(role, 1003));
+            Assert.Equal(0, role.Coupon);
+            Assert.Equal(0, role.CurrencyG);
+        }
+        OtherPlayer.CloseAll();
     }
 }
