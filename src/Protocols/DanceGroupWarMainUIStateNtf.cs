@@ -8,5 +8,7 @@ namespace Protocols
     {
         [ProtoMember(1)]
         public List<StageIconInfo> stageIconInfos;
+        [ProtoMember(2)]
+        public WarMainUIDGBaseInfo dgBaseInfo;
     }
 }

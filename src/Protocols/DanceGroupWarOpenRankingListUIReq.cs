@@ -5,5 +5,7 @@ namespace Protocols
     [ProtoContract]
     public class DanceGroupWarOpenRankingListUIReq : ProtoBody
     {
+        [ProtoMember(1)]
+        public int opCode;
     }
 }

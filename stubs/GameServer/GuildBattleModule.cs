@@ -42,10 +42,10 @@ namespace GameServer
             On<DanceGroupWarEditParticipateMemberReq>(OnEditParticipant);
             On<DanceGroupWarOpenPrepareUIReq>((s, g, b, r) => { if (r.opCode == 1) s.Send(PrepareState(b)); });
             On<DanceGroupWarOpenRewardUIReq>(OnReward);
-            On<DanceGroupWarMainUIReq>((s, g, b, r) => { if (r.opCode == 1) s.Send(MainState()); });
+            On<DanceGroupWarMainUIReq>((s, g, b, r) => { if (r.opCode == 1) s.Send(MainState(s.Role, g, b)); });
             On<DanceGroupWarOpenStageInfoUIReq>(OnStageInfo);
             On<DanceGroupWarStartChallengeReq>(OnChallenge);
-            On<DanceGroupWarOpenRankingListUIReq>((s, g, b, r) => s.Send(Ranking()));
+            On<DanceGroupWarOpenRankingListUIReq>((s, g, b, r) => { if (r.opCode == 1) s.Send(Ranking()); });
         }
 
         public GuildBattleData BattleOf(uint groupId)
@@ -71,6 +71,19 @@ namespace GameServer
                     {
                         session.Send(PhaseOf(session.Role, group));
                     }
+                }
+            }
+        }
+
+        /// Tells a role that logs in, if it is in a group, the battle's phase.
+        public void LoggedIn(ClientSession session)
+        {
+            DanceGroupData group = DanceGroupModule.Instance.Find(session.Role.DanceGroupId);
+            if (group != null)
+            {
+                lock (m_Battles)
+                {
+                    session.Send(PhaseOf(session.Role, group));
                 }
             }
         }
@@ -216,9 +229,16 @@ namespace GameServer
             return "Stage" + stageId;
         }
 
-        private DanceGroupWarMainUIStateNtf MainState()
+        private DanceGroupWarMainUIStateNtf MainState(RoleData role, DanceGroupData group, GuildBattleData battle)
         {
+            int used;
+            battle.ChallengesUsed.TryGetValue(role.RoleId, out used);
             DanceGroupWarMainUIStateNtf ntf = new DanceGroupWarMainUIStateNtf { stageIconInfos = new List<StageIconInfo>() };
+            ntf.dgBaseInfo = new WarMainUIDGBaseInfo
+            {
+                groupId = group.Info.id, groupName = group.Info.name, badge = group.Info.badgeIndex, score = battle.Scores, maxScore = 3 * StageCount,
+                resourceLevel = Level(ResourceLevels, battle.Resource), curChallengeTimes = used, totalChallengeTimes = ChallengeTimes
+            };
             for (int id = 1; id <= StageCount; id++)
             {
                 ChallengerInfo occupier;

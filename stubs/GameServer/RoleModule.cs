@@ -103,6 +103,7 @@ namespace GameServer
             session.Send(ntf);
             session.Send(new PlayerSettingNtf { settingMap = new Dictionary<byte, byte>(role.Settings) });
             QuestModule.Refresh(session);
+            GuildBattleModule.Instance.LoggedIn(session);
         }
 
         private void OnPlayerSetting(ClientSession session, PlayerSettingReq req)

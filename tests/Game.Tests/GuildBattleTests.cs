@@ -108,16 +108,6 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => Window<GBRewardView>() != null));
     }
 
-    /// A screen of the battle scene, which has no window of its own here, grown from a placeholder under the UI.
-    private static T Grow<T>() where T : Component
-    {
-        GameObject go = UnityHost.NewPlaceholder(typeof(T).Name);
-        go.transform.SetParent(UIManager.uimanager.transform);
-        T view = go.GetComponent<T>();
-        go.SetActive(false);
-        return view;
-    }
-
     [Fact]
     public void AChallengeFromTheStageMapCountsAndShowsInTheRankingAndRecords()
     {
@@ -126,11 +116,13 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
         SetPhase(DanceGroupWarPhase.Start);
         Window<MyGuildControl>().ShowGBWar();
-        Assert.True(RunUntil(() => GuildBattleLogic.Instance.GetStageIconNameByStageName("Stage2") == "GB_Stage_2"));
-        GBStageInfoView stage = Grow<GBStageInfoView>();
-        GVGStageItem item = Grow<GVGStageItem>();
-        typeof(GVGStageItem).GetField("m_Id", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(item, 2);
-        item.OnPointerClick(null);
+        Assert.True(RunUntil(() => Window<GuildBattleControl>() != null));
+        GuildBattleControl battle = Window<GuildBattleControl>();
+        GBStageInfoControl stageIcon = Field<GBStageInfoControl[]>(battle, "m_StageInfoControls")[1];
+        Assert.True(RunUntil(() => Field<Text>(stageIcon, "m_StageName").text == "Stage2"));
+        Assert.Equal(Battle.ChallengeTimes + "/" + Battle.ChallengeTimes, Field<Text>(Field<GBChallengeInfo>(battle, "m_ChallengeInfo"), "m_ChallengeTimes").text);
+        stageIcon.OnClickStage();
+        GBStageInfoView stage = Field<GBStageInfoView>(battle, "m_StageInfoView");
         Assert.True(RunUntil(() => stage.gameObject.activeSelf));
         Assert.Equal(2, Field<int>(stage, "m_StageId"));
         DanceGroupWarChallengeResultNtf result = null;
@@ -139,11 +131,37 @@ public class GuildBattleTests
         stage.ConfirmView.OnConfirmBtnClick();
         Assert.True(RunUntil(() => result != null));
         Assert.Equal(Battle.ChallengeTimes - 1, GuildBattleLogic.Instance.LeftChallengeTimes);
-        GBRankRecordView rank = Grow<GBRankRecordView>();
-        ClientNet.SendMessage(new DanceGroupWarOpenRankingListUIReq());
+        battle.OnClickRankBtn();
+        GBRankRecordView rank = Field<GBRankRecordView>(battle, "m_RankRecordView");
         Assert.True(RunUntil(() => rank.gameObject.activeSelf));
         Assert.Contains(Field<System.Collections.Generic.List<DanceGroupWarGroupRankingInfo>>(Field<GBRankView>(rank, "m_RankView"), "groupRankingList"), r => r.groupId == group.Info.id);
         Assert.Contains(Field<System.Collections.Generic.List<ChallengeRecord>>(Field<GBRealTimeRecordView>(rank, "m_RecordView"), "challengeRecords"), r => r.attacker.groupId == group.Info.id && r.stageName == "Stage2");
+        rank.OnClickClose();
+        RunFrames(5);
+        Assert.False(rank.gameObject.activeSelf);
+        battle.OnClickCloseBtn();
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && Window<GuildBattleControl>() == null));
+    }
+
+    [Fact]
+    public void ThePhaseComesOnLogin()
+    {
+        Start();
+        OtherPlayer leader = new OtherPlayer();
+        leader.Send(new PlayerCreateDanceGroupReq { name = "L" + leader.Role.Name, badge = 1 });
+        Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
+        Battle.SetPhase(DanceGroupWarPhase.Enroll);
+        leader.Send(new DanceGroupWarEnrollReq());
+        Assert.Equal(ErrorID.Success, leader.WaitFor<DanceGroupWarEnrollRsp>().error);
+        Battle.SetPhase(DanceGroupWarPhase.Prepare);
+        OtherPlayer.CloseAll();
+        EnterServer();
+        Assert.Equal(DanceGroupWarPhase.UnOpened, GuildBattleLogic.Instance.State);
+        Login(leader.Role.Account, "pw");
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 900));
+        Assert.Equal(DanceGroupWarPhase.Prepare, GuildBattleLogic.Instance.State);
+        Assert.True(GuildBattleLogic.Instance.IsEnroll);
+        Assert.Equal(EDGJob.Leader, GuildBattleLogic.Instance.Job);
     }
 
     [Fact]

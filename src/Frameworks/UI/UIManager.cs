@@ -23,6 +23,7 @@ public class UIManager : MonoBehaviour
         { EWndID.UI_ItemBag, "ItemBagControl" },
         { EWndID.UI_GuildLobby, "GuildLobbyView" },
         { EWndID.UI_MyGuild, "MyGuildControl" },
+        { EWndID.UI_GuildBattle, "GuildBattleControl" },
         { EWndID.UI_Quest, "QuestUIControl" },
         { EWndID.UI_WeddingHall, "WeddingHallControl" },
         { EWndID.UI_WeddingRoom, "WeddingRoomControl" },
