@@ -26,6 +26,7 @@ namespace GameServer
         public int MaxParticipants = 10;
         public int ChallengeTimes = 3;
         public int StageCount = 6;
+        public int StageSong = 1;
         public int ContributePerDonate = 10;
         public int[] ResourceLevels = { 100, 300, 600 };
         public int[] ContributeLevels = { 10, 30, 60 };
@@ -254,16 +255,24 @@ namespace GameServer
             {
                 return;
             }
-            DanceGroupWarStageInfoUIStateNtf ntf = new DanceGroupWarStageInfoUIStateNtf { stageId = req.stageId, stageName = StageName(req.stageId), songId = req.stageId };
+            DanceGroupWarStageInfoUIStateNtf ntf = new DanceGroupWarStageInfoUIStateNtf { stageId = req.stageId, stageName = StageName(req.stageId), songId = StageSong };
             ChallengerInfo occupier;
             if (m_Occupiers.TryGetValue(req.stageId, out occupier))
             {
                 ntf.occupierInfos.Add(occupier);
+                PlayerAttrClientNtf attrs = new PlayerAttrClientNtf();
+                foreach (KeyValuePair<string, object> kv in m_Server.Data.Roles[occupier.playerInfo.id].Attrs(m_Server.Data))
+                {
+                    attrs.AttrsDict[kv.Key] = kv.Value;
+                }
+                ntf.occupierPlayerAttrClientNtfs.Add(attrs);
             }
             ntf.challengeRecords.AddRange(m_Records.Where(r => r.stageName == ntf.stageName));
             session.Send(ntf);
         }
 
+        /// A challenge, if allowed, counts at once and puts the challenger alone on the stage's song in a dance
+        /// scene; the dance's end settles it.
         private void OnChallenge(ClientSession session, DanceGroupData group, GuildBattleData battle, DanceGroupWarStartChallengeReq req)
         {
             ulong roleId = session.Role.RoleId;
@@ -271,10 +280,12 @@ namespace GameServer
             battle.ChallengesUsed.TryGetValue(roleId, out used);
             ChallengerInfo occupier;
             m_Occupiers.TryGetValue(req.StageId, out occupier);
+            RoomModule rooms = RoomModule.Of(m_Server);
             ErrorID error = Phase != DanceGroupWarPhase.Start ? (Phase < DanceGroupWarPhase.Start ? ErrorID.War_FightNotReady : ErrorID.War_FightClosed)
                 : !battle.Enrolled ? ErrorID.War_NotEnroll
                 : !battle.Participants.Contains(roleId) ? ErrorID.War_NotParticipate
                 : used >= ChallengeTimes ? ErrorID.War_NoChallengeTime
+                : rooms.RoomOf(session) != null ? ErrorID.AlreadyInGame
                 : req.StageId < 1 || req.StageId > StageCount || (occupier != null && occupier.groupId == group.Info.id) ? ErrorID.War_HasBeenChallenged : ErrorID.Success;
             session.Send(new DanceGroupWarStartChallengeRsp { error = error });
             if (error != ErrorID.Success)
@@ -282,26 +293,49 @@ namespace GameServer
                 return;
             }
             battle.ChallengesUsed[roleId] = used + 1;
-            RoleData role = session.Role;
-            ChallengerInfo attacker = new ChallengerInfo
+            session.Send(PhaseOf(session.Role, group));
+            RoomData room = new RoomData { Name = StageName(req.StageId), State = EDanceSceneState.Preparing };
+            room.Info.musicId = StageSong;
+            RoomMember member = new RoomMember { Session = session, Status = EDanceScenePlayerStatus.Dancer };
+            room.Members.Add(member);
+            room.Ended = end => Settle(session, group, req.StageId, end);
+            rooms.Rooms.Add(room);
+            SceneDetailInfo detail = new SceneDetailInfo { briefInfo = room.Brief() };
+            detail.listPlayerInfo.Add(room.Detail(member, m_Server.Data));
+            session.Send(new PlayerJoinSceneRsp { sceneType = (int)ESceneTypeDef.GroupWarDance, status = (int)member.Status, sceneInfo = detail });
+            session.Send(new PrepareStartNtf { musicId = room.Info.musicId, mode = room.Info.mode, bgId = room.Info.backgroundId, stage = RoomModule.StageData(room.Info) });
+        }
+
+        /// The challenger's mark against the stage's occupier's: the higher takes the stage and its stars.
+        private void Settle(ClientSession session, DanceGroupData group, int stageId, EndStageNtf end)
+        {
+            lock (m_Battles)
             {
-                playerInfo = new PlayerBaseInfo { id = roleId, name = role.Name, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon },
-                groupId = group.Info.id, danceGroupName = group.Info.name, stageName = StageName(req.StageId),
-                mark = 1000 * role.Level + Contribution(battle, roleId), stars = 3
-            };
-            bool win = occupier == null || attacker.mark > occupier.mark;
-            m_Records.Insert(0, new ChallengeRecord { attacker = attacker, defender = occupier, challengeTime = DateTime.Now, stageName = attacker.stageName, winOrLose = win ? 1 : 0 });
-            if (win)
-            {
-                m_Occupiers[req.StageId] = attacker;
-                battle.Scores += attacker.stars;
-                if (occupier != null)
+                RoleData role = session.Role;
+                GuildBattleData battle = BattleOf(group.Info.id);
+                EndStagePlayerInfo mine = end.listPlayer.Find(p => p.id == role.RoleId);
+                ChallengerInfo occupier;
+                m_Occupiers.TryGetValue(stageId, out occupier);
+                ChallengerInfo attacker = new ChallengerInfo
                 {
-                    BattleOf(occupier.groupId).Scores -= occupier.stars;
+                    playerInfo = new PlayerBaseInfo { id = role.RoleId, name = role.Name, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon },
+                    groupId = group.Info.id, danceGroupName = group.Info.name, stageName = StageName(stageId), mark = mine.mark, grade = mine.grade, stars = 3,
+                    dictRankNum = mine.dictRankNum
+                };
+                bool win = occupier == null || attacker.mark > occupier.mark;
+                m_Records.Insert(0, new ChallengeRecord { attacker = attacker, defender = occupier, challengeTime = DateTime.Now, stageName = attacker.stageName, winOrLose = win ? 1 : 0 });
+                if (win)
+                {
+                    m_Occupiers[stageId] = attacker;
+                    battle.Scores += attacker.stars;
+                    if (occupier != null)
+                    {
+                        BattleOf(occupier.groupId).Scores -= occupier.stars;
+                    }
                 }
+                end.stageKind = eStageKind.StageKindGroupWar;
+                session.Send(new DanceGroupWarChallengeResultNtf { winOrLose = win, starCount = win ? attacker.stars : 0, guildStarCount = battle.Scores, isOccupy = win, stageInfo = end });
             }
-            session.Send(PhaseOf(role, group));
-            session.Send(new DanceGroupWarChallengeResultNtf { winOrLose = win, starCount = win ? attacker.stars : 0, guildStarCount = battle.Scores, isOccupy = win });
         }
 
         private DanceGroupWarRankingListUIStateNtf Ranking()

@@ -15,6 +15,7 @@ namespace GameServer
         public DanceSceneMutableInfo Info = new DanceSceneMutableInfo { musicId = 1, mode = EDanceMode.Audition, difficulty = EDifficulty.Easy, backgroundId = 1 };
         public readonly bool[] Closed = new bool[SeatCount];
         public readonly List<RoomMember> Members = new List<RoomMember>();
+        public System.Action<EndStageNtf> Ended;
 
         public RoomMember Host
         {

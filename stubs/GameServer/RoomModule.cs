@@ -95,7 +95,7 @@ namespace GameServer
 
         private void OnList(ClientSession session, SceneBriefInfoListReq req)
         {
-            List<RoomData> rooms = Rooms.FindAll(r => req.listConds.TrueForAll(c => c.param == 0
+            List<RoomData> rooms = Rooms.FindAll(r => r.Ended == null && req.listConds.TrueForAll(c => c.param == 0
                 || c.conditon == (int)EDanceSceneListFilterCond.Mode && (int)r.Info.mode == c.param
                 || c.conditon == (int)EDanceSceneListFilterCond.State && (c.param == (int)EDanceSceneState.Waiting ? r.State <= EDanceSceneState.Waiting : (int)r.State == c.param)));
             int pages = Math.Max(1, (rooms.Count + PageSize - 1) / PageSize);
@@ -329,7 +329,7 @@ namespace GameServer
             }
             room.State = EDanceSceneState.Waiting;
             room.Members.ForEach(m => m.State = EDanceScenePlayerState.Wait);
-            room.SendAll(ntf);
+            (room.Ended ?? room.SendAll)(ntf);
         }
 
         /// The stage file of the song and mode, as the game ships it (Res/Stage/{musicId}_{mode}.txt).

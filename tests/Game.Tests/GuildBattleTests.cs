@@ -125,12 +125,14 @@ public class GuildBattleTests
         GBStageInfoView stage = Field<GBStageInfoView>(battle, "m_StageInfoView");
         Assert.True(RunUntil(() => stage.gameObject.activeSelf));
         Assert.Equal(2, Field<int>(stage, "m_StageId"));
-        DanceGroupWarChallengeResultNtf result = null;
-        EventManager.AddL2UEventListener<DanceGroupWarChallengeResultNtf>("L2U_GuildBattle_DanceGroupWarChallengeResultNtf", r => result = r);
         stage.OnChallengeBtnClick();
         stage.ConfirmView.OnConfirmBtnClick();
-        Assert.True(RunUntil(() => result != null));
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 1500));
         Assert.Equal(Battle.ChallengeTimes - 1, GuildBattleLogic.Instance.LeftChallengeTimes);
+        Window<SummarizeWnd>().OnLeaveDanceRoom();
+        Assert.True(RunUntil(() => Window<GBChallengeResultView>() != null));
+        battle = Window<GuildBattleControl>();
+        Assert.True(RunUntil(() => Field<Text>(Field<GBChallengeInfo>(battle, "m_ChallengeInfo"), "m_ChallengeTimes").text == (Battle.ChallengeTimes - 1) + "/" + Battle.ChallengeTimes));
         battle.OnClickRankBtn();
         GBRankRecordView rank = Field<GBRankRecordView>(battle, "m_RankRecordView");
         Assert.True(RunUntil(() => rank.gameObject.activeSelf));
@@ -222,6 +224,8 @@ public class GuildBattleTests
             leader.Send(new DanceGroupWarStartChallengeReq { StageId = Battle.StageCount + 1 - i });
             Assert.Equal(ErrorID.Success, leader.WaitFor<DanceGroupWarStartChallengeRsp>().error);
             Assert.NotNull(leader.WaitFor<DanceGroupWarPhaseNtf>(n => n.leftChallengeTimes == Battle.ChallengeTimes - i));
+            Assert.Equal((int)ESceneTypeDef.GroupWarDance, leader.WaitFor<PlayerJoinSceneRsp>().sceneType);
+            leader.Send(new PlayerLeaveSceneReq());
         }
         leader.Send(new DanceGroupWarStartChallengeReq { StageId = 1 });
         Assert.Equal(ErrorID.War_NoChallengeTime, leader.WaitFor<DanceGroupWarStartChallengeRsp>().error);
