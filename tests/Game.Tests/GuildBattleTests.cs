@@ -131,6 +131,7 @@ public class GuildBattleTests
         Assert.Equal(Battle.ChallengeTimes - 1, GuildBattleLogic.Instance.LeftChallengeTimes);
         Window<SummarizeWnd>().OnLeaveDanceRoom();
         Assert.True(RunUntil(() => Window<GBChallengeResultView>() != null));
+        Assert.True(Field<Text>(Window<GBChallengeResultView>(), "m_OccupyLabel").gameObject.activeSelf);
         battle = Window<GuildBattleControl>();
         Assert.True(RunUntil(() => Field<Text>(Field<GBChallengeInfo>(battle, "m_ChallengeInfo"), "m_ChallengeTimes").text == (Battle.ChallengeTimes - 1) + "/" + Battle.ChallengeTimes));
         battle.OnClickRankBtn();
