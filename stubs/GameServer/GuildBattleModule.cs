@@ -8,8 +8,8 @@ namespace GameServer
 {
     /// The guild battle for the dance groups that DanceGroupModule holds: the phase and its times, enrolment
     /// (leader only), participants (leader picks), prepare contributions and rewards, the stages with their
-    /// occupiers, challenges (counted per role), records and the ranking. A challenge is settled at once: the
-    /// challenger's mark (level and prepare contribution) against the occupier's.
+    /// occupiers, challenges (counted per role), records and the ranking. A challenge is danced alone in a
+    /// group-war dance scene (RoomModule's stage) and settled at its end: the challenger's mark against the occupier's.
     public class GuildBattleModule
     {
         private readonly Server m_Server;
