@@ -18,6 +18,7 @@ namespace GameServer
         private int m_NextIndex = 1000;
 
         public readonly List<RoomData> Rooms = new List<RoomData>();
+        public event Action<RoomData, List<RoomMember>> StageEnded;
 
         public static RoomModule Of(Server server)
         {
@@ -72,7 +73,7 @@ namespace GameServer
             Join(session, room, req);
         }
 
-        private void Join(ClientSession session, RoomData room, PlayerJoinSceneReq req)
+        public void Join(ClientSession session, RoomData room, PlayerJoinSceneReq req)
         {
             int seat = room.FreeSeat();
             bool lookOn = req != null && req.status == (int)Player.EStatus.FineArts_Lookon;
@@ -235,7 +236,7 @@ namespace GameServer
             if (IsHost(session, out room) && req.info != null)
             {
                 room.Info = req.info;
-                room.SendAll(new PlayerChangeMusicNtf { info = req.info, championInfo = new SongScoreRankInfo() });
+                room.SendAll(new PlayerChangeMusicNtf { info = req.info, championInfo = SongModule.Of(m_Server).Champion(req.info) });
             }
         }
 
@@ -327,6 +328,7 @@ namespace GameServer
             {
                 ntf.listTeam.Add(new EndStageTeamInfo { teamId = team });
             }
+            StageEnded?.Invoke(room, dancers);
             room.State = EDanceSceneState.Waiting;
             room.Members.ForEach(m => m.State = EDanceScenePlayerState.Wait);
             room.SendAll(ntf);
@@ -353,6 +355,11 @@ namespace GameServer
                 return;
             }
             member.Team = target;
+            SendTeams(room);
+        }
+
+        public void SendTeams(RoomData room)
+        {
             foreach (TeamId team in new[] { TeamId.None, TeamId.Team1, TeamId.Team2 })
             {
                 TeamStateNtf ntf = new TeamStateNtf { teamId = team };

@@ -48,6 +48,7 @@ namespace GameServer
             new SignInModule(this);
             new RankModule(this);
             new RoomModule(this);
+            new SongModule(this);
             new NoviceTeachModule(this);
             new GuildBattleModule(this);
             new QuestModule(this);

@@ -10,7 +10,7 @@ using static GameHarness;
 [Collection("Game")]
 public class WaitRoomJobTests
 {
-    private static RoomData HostWithOther(out OtherPlayer other)
+    internal static RoomData HostWithOther(out OtherPlayer other)
     {
         DanceLobbyControl lobby = RoomJobTests.EnterLobby();
         RoomJobTests.CreateRoom(lobby, "Seats");
