@@ -49,6 +49,7 @@ namespace GameServer
             new RankModule(this);
             new RoomModule(this);
             new SongModule(this);
+            new RoomStatusModule(this);
             new NoviceTeachModule(this);
             new GuildBattleModule(this);
             new QuestModule(this);

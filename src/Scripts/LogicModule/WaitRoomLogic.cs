@@ -401,6 +401,7 @@ public class WaitRoomLogic : LogicModule
         attrData.Merge(player.PlayerInfo.attrs.AttrsDict);
         attrData.SetRoleId(player.PlayerInfo.playerId);
         GamePlayer gamePlayer = GamePlayer.CreatePlayerLogic(attrData);
+        UnityEngine.Object.DontDestroyOnLoad(gamePlayer.gameObject);
         gamePlayer.PlayerAttr.AttrData.Name = player.PlayerInfo.playerName;
         gamePlayer.PlayerAttr.AttrData.Sex = (ESex)player.PlayerInfo.sex;
         player.PlayerBody = gamePlayer;
@@ -877,6 +878,7 @@ public class WaitRoomLogic : LogicModule
                     attrData.Name = playerInfo.playerName;
                     attrData.Sex = (ESex)playerInfo.sex;
                     gamePlayer = GamePlayer.CreatePlayerLogic(attrData);
+                    UnityEngine.Object.DontDestroyOnLoad(gamePlayer.gameObject);
                     gamePlayer.CreateEmoji();
                 }
                 else
@@ -1139,9 +1141,9 @@ public class WaitRoomLogic : LogicModule
                 }
                 if (msg.status == (int)EDanceScenePlayerStatus.Dancer)
                 {
-                    if (danceTeamDic.ContainsKey(player.PlayerInfo.position))
+                    if (danceTeamDic.ContainsKey(msg.position))
                     {
-                        var team = danceTeamDic[player.PlayerInfo.position];
+                        var team = danceTeamDic[msg.position];
                         team.AddPlayer(player);
                     }
                     else

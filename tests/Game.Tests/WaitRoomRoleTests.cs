@@ -1,0 +1,66 @@
+using System.Linq;
+using GameServer;
+using Protocols;
+using Protocols.Error;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static GameHarness;
+
+/// Roles in the wait room: a guest moves to the audience and back to a free seat, the host makes it judge and
+/// hands it the host; a guest can't make itself judge, nor dance with every seat taken or closed.
+[Collection("Game")]
+public class WaitRoomRoleTests
+{
+    private static bool Is(ulong id, EDanceScenePlayerStatus status)
+    {
+        return WaitRoomLogic.waitRoomlogic.GetPlayerByStatus(status).Exists(p => p.PlayerInfo.playerId == id);
+    }
+
+    [Fact]
+    public void GuestSpectatesDancesJudgesAndBecomesHost()
+    {
+        DanceLobbyControl lobby = RoomJobTests.EnterLobby();
+        OtherPlayer other = new OtherPlayer();
+        other.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.DanceScene, sceneName = "Roles" });
+        other.WaitFor<PlayerJoinSceneRsp>();
+        RoomData room = RoomJobTests.Rooms.Rooms.Single();
+        UnityHost.SetInputText(Field<InputField>(lobby, "m_RoomNo"), room.Index.ToString());
+        lobby.OnClickJoinByRoomNo();
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        // what New_house holds: the four dancers' places and the judge's
+        StandPlayerPosition places = MSceneBehaviour.Current.StandPlayerPosition[0];
+        places.m_PlayerPosition = places.m_PlayerPosition.Concat(new[] { new GameObject("Judge").transform }).ToArray();
+        StateBtnManager state = Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger");
+
+        state.OnAudianceButton();
+        Assert.True(RunUntil(() => Is(me, EDanceScenePlayerStatus.Audiance)));
+        Assert.True(Field<Button>(state, "m_AttenedDanceFromAudiance").gameObject.activeSelf);
+        Assert.Equal(EPositionState.None, WaitRoomLogic.waitRoomlogic.GetPosStateByPosIndex(1));
+        for (int pos = 1; pos < RoomData.SeatCount; pos++)
+        {
+            other.Send(new CloseDancePositionReq { pos = pos });
+        }
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPosStateByPosIndex(3) == EPositionState.Closed));
+        state.OnAttendDanceButton();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SceneIsFullOfStatus"))));
+        other.Send(new OpenDancePositionReq { pos = 2 });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPosStateByPosIndex(2) == EPositionState.None));
+        state.OnAttendDanceButton();
+        Assert.True(RunUntil(() => Is(me, EDanceScenePlayerStatus.Dancer) && WaitRoomLogic.waitRoomlogic.GetPlayerById(me).PlayerInfo.position == 2));
+        Assert.NotEqual(EPositionState.None, WaitRoomLogic.waitRoomlogic.GetPosStateByPosIndex(2));
+
+        state.OnJudgeButton();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("TransStatusFail"))));
+        other.Send(new PlayerChangeStatusReq { targetPlayerId = me, status = (int)EDanceScenePlayerStatus.Judge });
+        Assert.True(RunUntil(() => Is(me, EDanceScenePlayerStatus.Judge)));
+        other.Send(new PlayerChangeStatusReq { targetPlayerId = other.Role.RoleId, status = (int)EDanceScenePlayerStatus.Judge });
+        Assert.Equal(ErrorID.OverMaxStatusCount, other.WaitFor<PlayerChangeStatusFailRsp>().error);
+
+        other.Send(new PlayerChangeStatusReq { targetPlayerId = me, status = (int)EDanceScenePlayerStatus.Host });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.MyInfo.PlayerInfo.bHost && !WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.bHost));
+        Assert.Equal(me, room.Host.RoleId);
+        other.Dispose();
+    }
+}
