@@ -50,6 +50,7 @@ namespace GameServer
             new RoomModule(this);
             new SongModule(this);
             new RoomStatusModule(this);
+            new RoomInviteModule(this);
             new NoviceTeachModule(this);
             new GuildBattleModule(this);
             new QuestModule(this);
