@@ -48,6 +48,9 @@ namespace GameServer
             new SignInModule(this);
             new RankModule(this);
             new RoomModule(this);
+            new SongModule(this);
+            new RoomStatusModule(this);
+            new RoomInviteModule(this);
             new NoviceTeachModule(this);
             new GuildBattleModule(this);
             new QuestModule(this);
