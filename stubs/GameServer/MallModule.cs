@@ -18,7 +18,7 @@ namespace GameServer
             AddGoods(3, 1006, 1, 80);
             AddGoods(4, 5001, 2, 10);
             AddGoods(6, 5030, 1, 200);
-            AddGoods(5, 5101, 1, 200);
+            AddGoods(21, 5101, 1, 200);
             AddGoods(14, 5011, 1, 20);
             server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success, listGoods = Goods }));
             server.Register<PlayerBuyMerchandiseReq>((session, req) => session.Send(new PlayerBuyMerchandiseRsp { req = req, error = Buy(session, req.items) }));
