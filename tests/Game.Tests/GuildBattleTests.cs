@@ -165,6 +165,9 @@ public class GuildBattleTests
         Assert.Equal(DanceGroupWarPhase.Prepare, GuildBattleLogic.Instance.State);
         Assert.True(GuildBattleLogic.Instance.IsEnroll);
         Assert.Equal(EDGJob.Leader, GuildBattleLogic.Instance.Job);
+        Assert.True(RunUntil(() => Window<GuildBattleMenuButton>() != null));
+        Window<GuildBattleMenuButton>().OnClick();
+        Assert.True(RunUntil(() => Window<GBPrepare>() != null));
     }
 
     [Fact]
