@@ -246,6 +246,7 @@ public class GuildBattleTests
         uint groupId = Server.Data.Roles[leader.Role.RoleId].DanceGroupId;
         EnterWorld();
         ClientNet.SendMessage(new PlayerApplyJoinDanceGroupReq { id = groupId });
+        Assert.True(RunUntil(() => DanceGroupModule.Instance.Find(groupId).Applicants.Contains(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)));
         leader.Send(new ApproveJoinDanceGroupApplyReq { GroupId = groupId, RoleId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == groupId));
         MSceneBehaviour.Current.gameObject.SendMessage("OnEnterDanceGroupLobby");
