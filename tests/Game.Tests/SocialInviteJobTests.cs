@@ -4,19 +4,12 @@ using Xunit;
 using static GameHarness;
 
 /// Incoming invitations: to another player's room (shown only where the player is free to go) and to a dance group.
-/// Sending a room invitation is the wait room's job (RoomInviteModule); here the server hands one to this client.
 [Collection("Game")]
 public class SocialInviteJobTests
 {
     private static void Invite(OtherPlayer host)
     {
-        GameServer.RoomData room = RoomJobTests.Rooms.Rooms.Find(r => r.Find(host.Role.RoleId) != null);
-        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
-        Server.Sessions().Find(s => s.Role != null && s.Role.RoleId == me).Send(new PlayerInvitePlayerJoinSceneReqNtf
-        {
-            inviterInfo = new PlayerBaseInfo { id = host.Role.RoleId, name = host.Role.Name, sex = host.Role.Sex, level = host.Role.Level },
-            targetSceneId = room.Index, targetSceneName = room.Name, targetSceneIndex = room.Index, targetSceneType = (int)ESceneTypeDef.DanceScene, targetSceneMode = room.Info.mode,
-        });
+        host.Send(new PlayerInvitePlayerJoinSceneReq { inviteePlayerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
     }
 
     private static OtherPlayer HostOfARoom(string name)
@@ -50,6 +43,23 @@ public class SocialInviteJobTests
             view.OnAcceptBtnClick();
             Assert.NotNull(host.WaitFor<PlayerJoinSceneNtf>(n => n.playerInfo.playerId == me));
             Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && Shows("Party")));
+        }
+    }
+
+    [Fact]
+    public void AcceptingAfterTheHostLeftIsRefused()
+    {
+        RoomJobTests.EnterLobby();
+        BeInvitedSceneControl view = CommonUI.Instance.BeInvitedSceneView;
+        using (OtherPlayer host = HostOfARoom("Gone"))
+        {
+            Invite(host);
+            Assert.True(RunUntil(() => view.IsShowing()));
+            host.Send(new PlayerLeaveSceneReq());
+            Assert.True(RunUntil(() => RoomJobTests.Rooms.Rooms.Count == 0));
+            view.OnAcceptBtnClick();
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.SceneDontExist.ToString()))));
+            Assert.NotNull(Window<DanceLobbyControl>());
         }
     }
 
