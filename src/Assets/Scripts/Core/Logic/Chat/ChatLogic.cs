@@ -136,7 +136,7 @@ public class ChatLogic : LogicModule
         // 停止语音播放
         if (CurPlayingVoiceUrl != null)
         {
-            PSpeechLogic.PlaySpeech(CurPlayingVoiceUrl);
+            PSpeechLogic.StopSpeech();
             Messenger<string>.Broadcast("U2U_Chat_PlayVoiceEnd", CurPlayingVoiceUrl);
             CurPlayingVoiceUrl = null;
         }
