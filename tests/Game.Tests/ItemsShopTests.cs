@@ -345,4 +345,34 @@ public class ItemsShopTests
         }
         OtherPlayer.CloseAll();
     }
+
+    private static List<int> MallShows(MoMoMallControl mall)
+    {
+        RunFrames(5);
+        return UnityHost.ActiveComponents<MallGoodElement>().Select(e => e.ItemStaticData.Id).OrderBy(i => i).ToList();
+    }
+
+    [Fact]
+    public void MallFiltersShowTheGoodsOfTheChosenKind()
+    {
+        EnterWithItems();
+        Window<MenuBarControl>().OnBagBtnClick();
+        Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
+        Window<ItemBagControl>().OnMallBtnClick();
+        Assert.True(RunUntil(() => Window<MoMoMallControl>() != null && MomoMallData.Instance.GetMomoGoodByGoodId(6) != null));
+        MoMoMallControl mall = Window<MoMoMallControl>();
+        UnityEngine.UI.Toggle[] filters = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles");
+        for (int i = 0; i < filters.Length; i++)
+        {
+            filters[i].GetComponent<MallGoodsToggleItem>().ToggleType = ((EMomoMallGoodFilterType)i).ToString();
+        }
+        mall.OnClickOtherBoxClose();
+        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Accessories]);
+        Assert.Empty(MallShows(mall));
+        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Clothes]);
+        Assert.Equal(new[] { 1002, 1003, 1003, 1006 }, MallShows(mall));
+        UnityEngine.UI.Toggle jackets = Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems.First(t => t.ToggleType == "ClothJacket").GetComponent<UnityEngine.UI.Toggle>();
+        jackets.isOn = true;
+        Assert.Equal(new[] { 1002, 1006 }, MallShows(mall));
+    }
 }
