@@ -18,6 +18,7 @@ namespace GameServer
         private int m_NextIndex = 1000;
 
         public readonly List<RoomData> Rooms = new List<RoomData>();
+        public event Action<RoomData, List<RoomMember>> StageEnded;
 
         public static RoomModule Of(Server server)
         {
@@ -44,6 +45,7 @@ namespace GameServer
             server.Register<PlayerStartReq>(OnStart);
             server.Register<TeamOperationReq>(OnTeam);
             server.Register<ReportRoundInfoReq>(OnReportRound);
+            server.Register<PlayerIsInvitedJoinSceneReqNtfRsp>(OnInviteAnswer);
         }
 
         public RoomData RoomOf(ClientSession session)
@@ -72,7 +74,7 @@ namespace GameServer
             Join(session, room, req);
         }
 
-        private void Join(ClientSession session, RoomData room, PlayerJoinSceneReq req)
+        public void Join(ClientSession session, RoomData room, PlayerJoinSceneReq req)
         {
             int seat = room.FreeSeat();
             bool lookOn = req != null && req.status == (int)Player.EStatus.FineArts_Lookon;
@@ -95,7 +97,7 @@ namespace GameServer
 
         private void OnList(ClientSession session, SceneBriefInfoListReq req)
         {
-            List<RoomData> rooms = Rooms.FindAll(r => req.listConds.TrueForAll(c => c.param == 0
+            List<RoomData> rooms = Rooms.FindAll(r => r.Ended == null && req.listConds.TrueForAll(c => c.param == 0
                 || c.conditon == (int)EDanceSceneListFilterCond.Mode && (int)r.Info.mode == c.param
                 || c.conditon == (int)EDanceSceneListFilterCond.State && (c.param == (int)EDanceSceneState.Waiting ? r.State <= EDanceSceneState.Waiting : (int)r.State == c.param)));
             int pages = Math.Max(1, (rooms.Count + PageSize - 1) / PageSize);
@@ -149,6 +151,26 @@ namespace GameServer
                 return;
             }
             Join(session, room, null);
+        }
+
+        /// The invitee's answer to an invitation: joins the inviter's room (while the inviter is still there and a
+        /// seat is free) or tells the inviter of the refusal.
+        private void OnInviteAnswer(ClientSession session, PlayerIsInvitedJoinSceneReqNtfRsp req)
+        {
+            RoomData room = Rooms.Find(r => r.Index == req.sceneId);
+            RoomMember inviter = room == null ? null : room.Find(req.inviterPlayerId);
+            if (!req.agreed)
+            {
+                inviter?.Session.Send(new PlayerRefuseInvitedJoinSceneReqRsp());
+            }
+            else if (inviter == null || room.FreeSeat() < 0 || room.State > EDanceSceneState.Waiting)
+            {
+                session.Send(new PlayerAgreeInvitedJoinSceneFailRsp { errorCode = inviter == null ? ErrorID.SceneDontExist : ErrorID.SceneIsFullOfStatus, inviterPlayerId = req.inviterPlayerId });
+            }
+            else
+            {
+                Join(session, room, null);
+            }
         }
 
         /// Takes the role out of its room (told to all there, itself too) and passes the host on; type 3 is a kick.
@@ -235,7 +257,7 @@ namespace GameServer
             if (IsHost(session, out room) && req.info != null)
             {
                 room.Info = req.info;
-                room.SendAll(new PlayerChangeMusicNtf { info = req.info, championInfo = new SongScoreRankInfo() });
+                room.SendAll(new PlayerChangeMusicNtf { info = req.info, championInfo = SongModule.Of(m_Server).Champion(req.info) });
             }
         }
 
@@ -327,9 +349,10 @@ namespace GameServer
             {
                 ntf.listTeam.Add(new EndStageTeamInfo { teamId = team });
             }
+            StageEnded?.Invoke(room, dancers);
             room.State = EDanceSceneState.Waiting;
             room.Members.ForEach(m => m.State = EDanceScenePlayerState.Wait);
-            room.SendAll(ntf);
+            (room.Ended ?? room.SendAll)(ntf);
         }
 
         /// The stage file of the song and mode, as the game ships it (Res/Stage/{musicId}_{mode}.txt).
@@ -353,6 +376,11 @@ namespace GameServer
                 return;
             }
             member.Team = target;
+            SendTeams(room);
+        }
+
+        public void SendTeams(RoomData room)
+        {
             foreach (TeamId team in new[] { TeamId.None, TeamId.Team1, TeamId.Team2 })
             {
                 TeamStateNtf ntf = new TeamStateNtf { teamId = team };
