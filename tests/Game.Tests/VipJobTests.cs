@@ -33,6 +33,7 @@ public class VipJobTests
         Assert.Null(ItemModule.Find(role, 5030));
         vip.RefreshView();
         Assert.True(Shows(role.VipDueDate.ToString("yyyy-MM-dd")));
+        Assert.True(RunUntil(() => Field<RectTransform>(CommonUI.Instance.VipEntry, "m_Vip").gameObject.activeSelf));
     }
 
     [Fact]
