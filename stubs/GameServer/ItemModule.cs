@@ -54,13 +54,13 @@ namespace GameServer
             return role.Items.Find(i => i.ItemId == itemId);
         }
 
-        /// Adds count of an item (a stack grows, a new item is created) and tells the client.
-        public static void Give(ClientSession session, int itemId, int count)
+        /// Adds count of an item (a stack grows, a new item is created, lasting liveTime seconds, -1 for ever) and tells the client.
+        public static void Give(ClientSession session, int itemId, int count, int liveTime = -1)
         {
             GridItem item = Find(session.Role, itemId);
             if (item == null)
             {
-                item = new GridItem { ItemId = itemId, LeftCDTime = -1, LeftLiveTime = -1, CreateTime = DateTime.Now };
+                item = new GridItem { ItemId = itemId, LeftCDTime = -1, LeftLiveTime = liveTime, CreateTime = DateTime.Now };
                 session.Role.Items.Add(item);
             }
             item.Count += count;

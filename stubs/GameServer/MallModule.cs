@@ -5,7 +5,8 @@ using StaticData;
 
 namespace GameServer
 {
-    /// The mall: its goods (pay type 1 spends coupons then M coins, 2 spends G coins; a price a time-or-count row)
+    /// The mall: its goods (pay type 1 spends coupons then M coins, 2 spends G coins; a price a time-or-count row:
+    /// seconds of wear for clothes, -1 for ever, a count for the rest)
     /// and buying them, from the cart or quick buy, refused when the role's money is short.
     public class MallModule
     {
@@ -13,9 +14,9 @@ namespace GameServer
 
         public MallModule(Server server)
         {
-            AddGoods(1, 1002, 1, 100);
-            AddGoods(2, 1003, 2, 500);
-            AddGoods(3, 1006, 1, 80);
+            AddGoods(1, 1002, 1, 100, -1);
+            AddGoods(2, 1003, 2, 500, -1);
+            AddGoods(3, 1006, 1, 80, -1);
             AddGoods(4, 5001, 2, 10);
             AddGoods(6, 5030, 1, 200);
             AddGoods(21, 5101, 1, 200);
@@ -25,9 +26,9 @@ namespace GameServer
             server.Register<PlayerQuickBuyGoodsReq>((session, req) => session.Send(new PlayerQuickBuyGoodsRsp { error = Buy(session, new List<BuyGoodsItem> { new BuyGoodsItem { id = req.id, index = 1, count = 1 } }) }));
         }
 
-        private void AddGoods(int id, int itemId, int payType, int price)
+        private void AddGoods(int id, int itemId, int payType, int price, int timeOrCount = 1)
         {
-            Goods.Add(new MomoGoods { Id = id, ItemId = itemId, PayType = payType, Discount = 100, listTimerOrCountData = { new TimeOrCountData { timeOrCount = 1, price = price } } });
+            Goods.Add(new MomoGoods { Id = id, ItemId = itemId, PayType = payType, Discount = 100, listTimerOrCountData = { new TimeOrCountData { timeOrCount = timeOrCount, price = price } } });
         }
 
         private ErrorID Buy(ClientSession session, List<BuyGoodsItem> items)
@@ -71,7 +72,15 @@ namespace GameServer
             foreach (BuyGoodsItem item in items)
             {
                 MomoGoods goods = Goods.Find(g => g.Id == item.id);
-                ItemModule.Give(session, goods.ItemId, goods.listTimerOrCountData[item.index - 1].timeOrCount * item.count);
+                int timeOrCount = goods.listTimerOrCountData[item.index - 1].timeOrCount;
+                if (StaticDataVisitor.Instance.GetDataById<ItemStaticData>(goods.ItemId).IsEquip())
+                {
+                    ItemModule.Give(session, goods.ItemId, item.count, timeOrCount);
+                }
+                else
+                {
+                    ItemModule.Give(session, goods.ItemId, timeOrCount * item.count);
+                }
             }
             ItemModule.SendAttrs(session, new Dictionary<string, object> { { "CurrencyG", role.CurrencyG }, { "CurrencyM", role.CurrencyM }, { "Coupon", role.Coupon } });
             return ErrorID.Success;

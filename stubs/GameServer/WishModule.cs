@@ -83,7 +83,7 @@ namespace GameServer
             else
             {
                 Wishes(session.Role.RoleId).Remove(req.wishId);
-                ItemModule.Give(session, wish.itemId, wish.count);
+                ItemModule.Give(session, wish.itemId, wish.count, wish.duration);
             }
             session.Send(rsp);
         }

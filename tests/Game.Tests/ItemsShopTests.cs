@@ -315,7 +315,7 @@ public class ItemsShopTests
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 50 && Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
         Assert.Equal(50, role.CurrencyM);
         Assert.Equal(2, ItemModule.Find(role, 1002).Count);
     }
@@ -337,7 +337,7 @@ public class ItemsShopTests
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
             Assert.Equal(new[] { 1, 2 }, ShoppingCartData.Instance.GetCartGoodList().Select(g => g.GoodId).OrderBy(i => i));
             Window<ShoppingCartControl>().OnPay();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItem(1002) != null && ItemBagLogic.Instance.GetItem(1003) != null));
             Assert.NotNull(ItemModule.Find(role, 1002));
             Assert.NotNull(ItemModule.Find(role, 1003));
             Assert.Equal(0, role.Coupon);

@@ -72,7 +72,7 @@ public class WishJobTests
             UnityHost.ActiveComponents<WishItemCtrl>()[0].OnReceiveBtn();
             Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItem(1003) != null && UnityHost.ActiveComponents<WishItemCtrl>().Count == 0));
             Assert.Empty(WishLogic.wishLogic.OwnWishData.WishItems);
-            Assert.NotNull(GameServer.ItemModule.Find(Server.Data.FindRoleByName(name), 1003));
+            Assert.Equal(wish.duration, GameServer.ItemModule.Find(Server.Data.FindRoleByName(name), 1003).LeftLiveTime);
         }
         OtherPlayer.CloseAll();
     }
