@@ -25,7 +25,7 @@ namespace GameServer
             cards.quarterItemId = 5032;
             server.Register<PlayerGetVipEveryDayRewardReq>(OnDailyReward);
             server.Register<PlayerGetSpecialFairyReq>((session, req) => session.Send(new PlayerGetSpecialFairyRsp { dict = Fairies(session.Role) }));
-            server.Register<GetMomoMemberStateReq>((session, req) => session.Send(new GetMomoMemberStateRsp()));
+            server.Register<GetMomoMemberStateReq>((session, req) => session.Send(new GetMomoMemberStateRsp { m_rewardInfoList = new List<MomoMemberStaticData>(StaticDataVisitor.Instance.GetDataEnumerator<MomoMemberStaticData>()) }));
             server.Register<MomoMemberRewardReq>((session, req) => session.Send(new MomoMemberRewardRsp { req = req, errorCode = ErrorID.MomoMember_VipWrong }));
         }
 

@@ -104,8 +104,16 @@ public class VipJobTests
         try
         {
             Window<WorldUIControl>().OnMMVIPViewBtn();
-            Assert.True(RunUntil(() => Window<MMVIPControl>() != null && VipLogic.Instance.IsInitedMMVIPReward));
-            VipLogic.Instance.MomoMemberRewardReq(EMomoMemberType.Normal);
+            MMVIPRewardGroup[] groups = Field<MMVIPRewardGroup[]>(Window<MMVIPControl>(), "m_MMVIPRewardGroups");
+            for (int i = 0; i < groups.Length; i++)
+            {
+                groups[i].memberType = (EMomoMemberType)(i + 1);
+            }
+            Assert.True(RunUntil(() => VipLogic.Instance.IsInitedMMVIPReward));
+            RunFrames(5);
+            Assert.Equal(1, groups[0].GetComponentsInChildren<MMVIPRewardItem>().Length);
+            Assert.False(Field<GameObject>(groups[0], "m_GetRewardBtn").GetComponent<UnityEngine.UI.Button>().interactable);
+            groups[0].OnClickGetReward();
             Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("MomoMember_VipWrong"))));
         }
         finally
