@@ -61,6 +61,8 @@ public class WishJobTests
         using (OtherPlayer other = new OtherPlayer())
         {
             GameServer.ClientSession otherSession = Server.Sessions().Find(s => s.Role == other.Role);
+            other.Send(new PlayerUseWishStarReq { targetId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, wishId = wish.wishId, wishStar = wish.needWishStar });
+            Assert.Equal(ErrorID.Wish_StarNotEnough, other.WaitFor<PlayerUseWishStarRsp>().errorCode);
             GameServer.ItemModule.Give(otherSession, 5004, wish.needWishStar);
             other.Send(new PlayerUseWishStarReq { targetId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, wishId = wish.wishId, wishStar = wish.needWishStar });
             Assert.Equal(ErrorID.Success, other.WaitFor<PlayerUseWishStarRsp>().errorCode);
