@@ -120,6 +120,7 @@ namespace GameServer
 
         private void OnUse(ClientSession session, ItemUseReq req)
         {
+            // A request without a count (VipOpenControl sends none for a VIP card) uses one.
             req.count = req.count == 0 ? 1 : req.count;
             GridItem item = Find(session.Role, req.itemId);
             ItemStaticData data = StaticDataVisitor.Instance.GetDataById<ItemStaticData>(req.itemId);

@@ -42,7 +42,7 @@ namespace GameServer
             return wishes;
         }
 
-        public List<WishStarRecord> Records(ulong roleId)
+        private List<WishStarRecord> Records(ulong roleId)
         {
             if (!m_Records.TryGetValue(roleId, out List<WishStarRecord> records))
             {
