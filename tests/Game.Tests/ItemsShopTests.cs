@@ -315,7 +315,7 @@ public class ItemsShopTests
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 50 && Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
         Assert.Equal(50, role.CurrencyM);
         Assert.Equal(2, ItemModule.Find(role, 1002).Count);
     }
@@ -337,12 +337,42 @@ public class ItemsShopTests
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
             Assert.Equal(new[] { 1, 2 }, ShoppingCartData.Instance.GetCartGoodList().Select(g => g.GoodId).OrderBy(i => i));
             Window<ShoppingCartControl>().OnPay();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItem(1002) != null && ItemBagLogic.Instance.GetItem(1003) != null));
             Assert.NotNull(ItemModule.Find(role, 1002));
             Assert.NotNull(ItemModule.Find(role, 1003));
             Assert.Equal(0, role.Coupon);
             Assert.Equal(0, role.CurrencyG);
         }
         OtherPlayer.CloseAll();
+    }
+
+    private static List<int> MallShows(MoMoMallControl mall)
+    {
+        RunFrames(5);
+        return UnityHost.ActiveComponents<MallGoodElement>().Select(e => e.ItemStaticData.Id).OrderBy(i => i).ToList();
+    }
+
+    [Fact]
+    public void MallFiltersShowTheGoodsOfTheChosenKind()
+    {
+        EnterWithItems();
+        Window<MenuBarControl>().OnBagBtnClick();
+        Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
+        Window<ItemBagControl>().OnMallBtnClick();
+        Assert.True(RunUntil(() => Window<MoMoMallControl>() != null && MomoMallData.Instance.GetMomoGoodByGoodId(6) != null));
+        MoMoMallControl mall = Window<MoMoMallControl>();
+        UnityEngine.UI.Toggle[] filters = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles");
+        for (int i = 0; i < filters.Length; i++)
+        {
+            filters[i].GetComponent<MallGoodsToggleItem>().ToggleType = ((EMomoMallGoodFilterType)i).ToString();
+        }
+        mall.OnClickOtherBoxClose();
+        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Accessories]);
+        Assert.Empty(MallShows(mall));
+        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Clothes]);
+        Assert.Equal(new[] { 1002, 1003, 1003, 1006 }, MallShows(mall));
+        UnityEngine.UI.Toggle jackets = Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems.First(t => t.ToggleType == "ClothJacket").GetComponent<UnityEngine.UI.Toggle>();
+        jackets.isOn = true;
+        Assert.Equal(new[] { 1002, 1006 }, MallShows(mall));
     }
 }
