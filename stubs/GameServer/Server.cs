@@ -48,10 +48,15 @@ namespace GameServer
             new SignInModule(this);
             new RankModule(this);
             new RoomModule(this);
+            new SongModule(this);
+            new RoomStatusModule(this);
+            new RoomInviteModule(this);
             new WeddingModule(this);
             new NoviceTeachModule(this);
             new GuildBattleModule(this);
             new QuestModule(this);
+            new ShareModule(this);
+            new VipModule(this);
         }
 
         public void Register<T>(Action<ClientSession, T> handler) where T : ProtoBody
