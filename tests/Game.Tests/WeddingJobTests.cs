@@ -44,7 +44,14 @@ public class WeddingJobTests
     private static void QuitToHall()
     {
         Window<WeddingRoomControl>().OnQuitToWeddingHall();
+        BackInHall();
+    }
+
+    /// Waits for the hall and for the way back to the world to finish (the bride's dress is changed back last).
+    private static void BackInHall()
+    {
         Assert.True(RunUntil(() => Window<WeddingHallControl>() != null, 900));
+        RunFrames(30);
     }
 
     [Fact]
@@ -133,7 +140,7 @@ public class WeddingJobTests
             Assert.NotNull(WeddingRoomLogic.Instance.GetPlayerById(couple[0].Role.RoleId));
             Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, couple[0].WaitFor<PlayerJoinSceneNtf>().playerInfo.playerId);
             couple[0].Send(new PlayerKickPlayerInSceneReq { kickedPlayerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
-            Assert.True(RunUntil(() => Window<WeddingHallControl>() != null, 900));
+            BackInHall();
             Assert.Null(Weddings.RoomOf(SessionOf(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)));
         }
         finally
@@ -215,7 +222,7 @@ public class WeddingJobTests
             UnityHost.ActiveComponents<WeddingInScene>()[0].gameObject.SendMessage("OnEndWedding");
             Assert.True(Field<GameObject>(start, "m_BtnQuit").activeSelf);
             start.OnQuitWeddingRoom();
-            Assert.True(RunUntil(() => Window<WeddingHallControl>() != null, 900));
+            BackInHall();
             partner.Send(new PlayerJoinSceneReq { sceneType = (int)ESceneTypeDef.WeddingLobby });
             Assert.True(RunUntil(() => Weddings.Rooms.Count == 0));
         }
@@ -302,7 +309,7 @@ public class WeddingJobTests
             Assert.Equal(ErrorID.Couple_AlreadyMarried, couple[0].WaitFor<PlayerCreateSceneRsp>().errorCode);
             Assert.True(RunUntil(() => Window<WeddingStartControl>() != null, 1200));
             Window<WeddingStartControl>().OnQuitWeddingRoom();
-            Assert.True(RunUntil(() => Window<WeddingHallControl>() != null, 900));
+            BackInHall();
         }
         finally
         {
