@@ -130,7 +130,8 @@ public class WeddingJobTests
             password.OnJoinWeddingRoomWithPW();
             Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("PasswordIsNotRight"))));
             CommonUI.Instance.TipsBox.OnClickOK();
-            UnityHost.ActiveComponents<WeddingRoomItem>()[0].OnClickEnterRoom();
+            UnityHost.SetInputText(Field<InputField>(hall, "m_InputRoomNum"), Weddings.Rooms.Single().Index.ToString());
+            hall.OnEnterSelectedWeddingRoom();
             Assert.True(RunUntil(() => password.gameObject.activeSelf));
             UnityHost.SetInputText(Field<InputField>(password, "m_InputPassword"), "12");
             password.OnJoinWeddingRoomWithPW();
