@@ -91,6 +91,7 @@ public class GameMain : MonoBehaviour
             GamePlayer.DestoryGamePlayer(GamePlayer.MainPlayer);
         }
         LogicManager.logicmanager.OnPlayerLogout();
+        GuideData.Instance.ClearData();
         LogicManager.logicmanager.ReAwake();
 
         Application.LoadLevel("EmptyScene");
