@@ -45,6 +45,7 @@ namespace GameServer
             server.Register<PlayerStartReq>(OnStart);
             server.Register<TeamOperationReq>(OnTeam);
             server.Register<ReportRoundInfoReq>(OnReportRound);
+            server.Register<PlayerIsInvitedJoinSceneReqNtfRsp>(OnInviteAnswer);
         }
 
         public RoomData RoomOf(ClientSession session)
@@ -96,7 +97,7 @@ namespace GameServer
 
         private void OnList(ClientSession session, SceneBriefInfoListReq req)
         {
-            List<RoomData> rooms = Rooms.FindAll(r => req.listConds.TrueForAll(c => c.param == 0
+            List<RoomData> rooms = Rooms.FindAll(r => r.Ended == null && req.listConds.TrueForAll(c => c.param == 0
                 || c.conditon == (int)EDanceSceneListFilterCond.Mode && (int)r.Info.mode == c.param
                 || c.conditon == (int)EDanceSceneListFilterCond.State && (c.param == (int)EDanceSceneState.Waiting ? r.State <= EDanceSceneState.Waiting : (int)r.State == c.param)));
             int pages = Math.Max(1, (rooms.Count + PageSize - 1) / PageSize);
@@ -150,6 +151,26 @@ namespace GameServer
                 return;
             }
             Join(session, room, null);
+        }
+
+        /// The invitee's answer to an invitation: joins the inviter's room (while the inviter is still there and a
+        /// seat is free) or tells the inviter of the refusal.
+        private void OnInviteAnswer(ClientSession session, PlayerIsInvitedJoinSceneReqNtfRsp req)
+        {
+            RoomData room = Rooms.Find(r => r.Index == req.sceneId);
+            RoomMember inviter = room == null ? null : room.Find(req.inviterPlayerId);
+            if (!req.agreed)
+            {
+                inviter?.Session.Send(new PlayerRefuseInvitedJoinSceneReqRsp());
+            }
+            else if (inviter == null || room.FreeSeat() < 0 || room.State > EDanceSceneState.Waiting)
+            {
+                session.Send(new PlayerAgreeInvitedJoinSceneFailRsp { errorCode = inviter == null ? ErrorID.SceneDontExist : ErrorID.SceneIsFullOfStatus, inviterPlayerId = req.inviterPlayerId });
+            }
+            else
+            {
+                Join(session, room, null);
+            }
         }
 
         /// Takes the role out of its room (told to all there, itself too) and passes the host on; type 3 is a kick.
@@ -331,7 +352,7 @@ namespace GameServer
             StageEnded?.Invoke(room, dancers);
             room.State = EDanceSceneState.Waiting;
             room.Members.ForEach(m => m.State = EDanceScenePlayerState.Wait);
-            room.SendAll(ntf);
+            (room.Ended ?? room.SendAll)(ntf);
         }
 
         /// The stage file of the song and mode, as the game ships it (Res/Stage/{musicId}_{mode}.txt).
