@@ -173,7 +173,8 @@ namespace GameServer
             }
         }
 
-        /// Takes the role out of its room (told to all there, itself too) and passes the host on; type 3 is a kick.
+        /// Takes the role out of its room (told to all there, itself too) and passes the host on (to a dancer or the
+        /// judge before the audience); type 3 is a kick.
         public void Leave(ClientSession session, int leaveType)
         {
             m_Lobby.Remove(session);
@@ -184,10 +185,18 @@ namespace GameServer
             }
             RoomMember member = room.Members.Find(m => m.Session == session);
             room.SendAll(new PlayerLeaveSceneNtf { sceneId = room.Index, leavePlayerId = member.RoleId, leaveSceneType = leaveType });
+            bool host = member == room.Host;
             room.Members.Remove(member);
             if (room.Members.Count == 0)
             {
                 Rooms.Remove(room);
+            }
+            else if (host)
+            {
+                RoomMember next = room.Members.Find(m => m.Status != EDanceScenePlayerStatus.Audiance) ?? room.Host;
+                room.Members.Remove(next);
+                room.Members.Insert(0, next);
+                RoomStatusModule.Notify(room, next);
             }
         }
 

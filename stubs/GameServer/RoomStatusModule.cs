@@ -4,7 +4,7 @@ using Protocols.Error;
 namespace GameServer
 {
     /// Roles in a waiting room: a member moves itself between dancer and audience; the host also makes anyone
-    /// dancer, audience or the room's one judge, and hands the host on to a dancer or the judge. A dancer takes a
+    /// dancer, audience or the room's one judge, and hands the host on to a dancer or the judge; the host puts members out. A dancer takes a
     /// free open seat, the judge the judge's seat (0); one who stops dancing leaves its team.
     public class RoomStatusModule
     {
@@ -14,6 +14,23 @@ namespace GameServer
         {
             m_Rooms = RoomModule.Of(server);
             server.Register<PlayerChangeStatusReq>(OnChangeStatus);
+            server.Register<PlayerKickPlayerInSceneReq>(OnKick);
+        }
+
+        /// The host puts any other member out of the waiting room.
+        private void OnKick(ClientSession session, PlayerKickPlayerInSceneReq req)
+        {
+            RoomData room = m_Rooms.RoomOf(session);
+            RoomMember kicked = room == null ? null : room.Find(req.kickedPlayerId);
+            ErrorID error = room == null ? ErrorID.KickerIsNotInScene : kicked == null ? ErrorID.KickedIsNotInScene
+                : room.Host.Session != session || kicked.Session == session || room.State != EDanceSceneState.Waiting ? ErrorID.CantKickInCurState : ErrorID.Success;
+            if (error != ErrorID.Success)
+            {
+                session.Send(new PlayerKickPlayerInSceneFailRsp { errorCode = error });
+                return;
+            }
+            kicked.Session.Send(new PlayerIsKickedInSceneNtf { kickedPlayerId = kicked.RoleId });
+            m_Rooms.Leave(kicked.Session, (int)ESceneLeaveType.KickRole);
         }
 
         private void OnChangeStatus(ClientSession session, PlayerChangeStatusReq req)
@@ -54,7 +71,7 @@ namespace GameServer
             Notify(room, target);
         }
 
-        private static void Notify(RoomData room, RoomMember member)
+        public static void Notify(RoomData room, RoomMember member)
         {
             room.SendAll(new PlayerChangeStatusNtf { playerId = member.RoleId, status = (int)member.Status, position = member.Position, bHost = member == room.Host });
         }

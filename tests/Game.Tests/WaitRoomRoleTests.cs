@@ -63,4 +63,34 @@ public class WaitRoomRoleTests
         Assert.Equal(me, room.Host.RoleId);
         other.Dispose();
     }
+
+    [Fact]
+    public void HostLeavingPassesTheHostWhoKicks()
+    {
+        DanceLobbyControl lobby = RoomJobTests.EnterLobby();
+        OtherPlayer host = new OtherPlayer();
+        host.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.DanceScene, sceneName = "Hosts" });
+        host.WaitFor<PlayerJoinSceneRsp>();
+        RoomData room = RoomJobTests.Rooms.Rooms.Single();
+        UnityHost.SetInputText(Field<InputField>(lobby, "m_RoomNo"), room.Index.ToString());
+        lobby.OnClickJoinByRoomNo();
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
+        OtherPlayer guest = new OtherPlayer();
+        guest.Send(new PlayerTryJoinSceneReq { sceneIndex = room.Index });
+        guest.WaitFor<PlayerJoinSceneRsp>();
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(guest.Role.RoleId) != null));
+
+        ClientNet.SendMessage(new PlayerKickPlayerInSceneReq { kickedPlayerId = guest.Role.RoleId });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("CantKickInCurState"))));
+        host.Send(new PlayerLeaveSceneReq());
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.MyInfo.PlayerInfo.bHost && Field<Button>(Window<WaitRoomControl>(), "m_BtnSeat").gameObject.activeSelf));
+        Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, room.Host.RoleId);
+
+        ClientNet.SendMessage(new PlayerKickPlayerInSceneReq { kickedPlayerId = guest.Role.RoleId });
+        guest.WaitFor<PlayerIsKickedInSceneNtf>();
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(guest.Role.RoleId) == null));
+        Assert.Single(room.Members);
+        host.Dispose();
+        guest.Dispose();
+    }
 }
