@@ -4,7 +4,7 @@ using Protocols;
 namespace GameServer
 {
     /// A dance room: number, name, password, song and mode, the four dance seats (open or closed), its members
-    /// (the first is the host) and its state.
+    /// (the first is the host), its state and the stage being danced (its song drawn at start if the room's is random).
     public class RoomData
     {
         public const int SeatCount = 4;
@@ -13,6 +13,7 @@ namespace GameServer
         public string Password = string.Empty;
         public EDanceSceneState State = EDanceSceneState.Waiting;
         public DanceSceneMutableInfo Info = new DanceSceneMutableInfo { musicId = 1, mode = EDanceMode.Audition, difficulty = EDifficulty.Easy, backgroundId = 1 };
+        public DanceSceneMutableInfo Stage;
         public readonly bool[] Closed = new bool[SeatCount];
         public readonly List<RoomMember> Members = new List<RoomMember>();
         public System.Action<EndStageNtf> Ended;

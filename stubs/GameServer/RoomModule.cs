@@ -13,6 +13,7 @@ namespace GameServer
     {
         public const int PageSize = 6;
         private static readonly Dictionary<Server, RoomModule> s_Modules = new Dictionary<Server, RoomModule>();
+        private static readonly Random s_Random = new Random();
         private readonly Server m_Server;
         private readonly List<ClientSession> m_Lobby = new List<ClientSession>();
         private int m_NextIndex = 1000;
@@ -302,7 +303,8 @@ namespace GameServer
             }
         }
 
-        /// Starts when every dancer but the host is ready and, if any dancer has a team, both teams are the same size.
+        /// Starts when every dancer but the host is ready and, if any dancer has a team, both teams are the same size;
+        /// a random song (0) is drawn from the songs in use (Flag 2 of MusicStaticData).
         private void OnStart(ClientSession session, PlayerStartReq req)
         {
             RoomData room;
@@ -318,7 +320,10 @@ namespace GameServer
             }
             room.State = EDanceSceneState.Preparing;
             dancers.ForEach(d => { d.Mark = 0; d.Ranks.Clear(); });
-            room.SendAll(new PrepareStartNtf { musicId = room.Info.musicId, mode = room.Info.mode, bgId = room.Info.backgroundId, stage = StageData(room.Info) });
+            DanceSceneMutableInfo info = room.Info;
+            List<Dictionary<string, string>> songs = ActivityModule.Table("MusicStaticData").FindAll(r => r["Flag"] == "2");
+            room.Stage = info.musicId != 0 || songs.Count == 0 ? info : new DanceSceneMutableInfo { musicId = int.Parse(songs[s_Random.Next(songs.Count)]["MusicId"]), mode = info.mode, difficulty = info.difficulty, backgroundId = info.backgroundId, playWay = info.playWay, playCheckCode = info.playCheckCode };
+            room.SendAll(new PrepareStartNtf { musicId = room.Stage.musicId, mode = room.Stage.mode, bgId = room.Stage.backgroundId, stage = StageData(room.Stage) });
         }
 
         private void OnReportRound(ClientSession session, ReportRoundInfoReq req)

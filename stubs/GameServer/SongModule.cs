@@ -78,7 +78,8 @@ namespace GameServer
         /// holds the best BoardSize.
         private void OnStageEnded(RoomData room, List<RoomMember> dancers)
         {
-            List<SongScoreRankInfo> board = Board(room.Info.mode, room.Info.musicId);
+            DanceSceneMutableInfo stage = room.Stage ?? room.Info;
+            List<SongScoreRankInfo> board = Board(stage.mode, stage.musicId);
             foreach (RoomMember dancer in dancers)
             {
                 SongScoreRankInfo entry = board.Find(e => e.playerInfo.id == dancer.RoleId);

@@ -49,6 +49,25 @@ public class WaitRoomSongTests
         other.Dispose();
     }
 
+    [Fact]
+    public void ARandomSongIsDrawnAtTheStart()
+    {
+        DanceLobbyControl lobby = RoomJobTests.EnterLobby();
+        RoomJobTests.CreateRoom(lobby, "Random");
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
+        RoomData room = RoomJobTests.Rooms.Rooms.Single();
+        WaitRoomControl control = Window<WaitRoomControl>();
+        control.OnShowMusicList();
+        MusicListWnd list = Field<MusicListWnd>(control, "m_MusicListWnd");
+        Field<WaitRoomMusicItem>(list, "m_RandomMusicItem").OnClickSelect();
+        list.OnClickConfirm();
+        Assert.True(RunUntil(() => room.Info.musicId == 0 && Shows("Random")));
+        Field<StateBtnManager>(control, "m_StateBtnManger").OnStateButton();
+        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null, 600));
+        Assert.Contains(room.Stage.musicId, new[] { 1, 3 });
+        Assert.Equal(room.Stage.musicId, MatchLogic.matchlogic.MatchMusicInfo.MusicID);
+    }
+
     /// The other player plays a song alone; in its room the board's champion shows and the board lists its mark.
     [Fact]
     public void ChampionBoardShowsTheBestMarks()
