@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static GameHarness;
 
-/// The wait room's songs: the host's song list (favourites, song, mode, difficulty) and the song's champion board.
+/// The wait room's songs: the host's song list (favourites, song, mode, difficulty, stage) and the song's champion board.
 [Collection("Game")]
 public class WaitRoomSongTests
 {
@@ -34,13 +34,16 @@ public class WaitRoomSongTests
         Assert.Equal(new[] { 3 }, items.Where(i => i.gameObject.activeSelf).Select(i => i.MusicInfo.MusicID));
 
         song.OnClickSelect();
+        Assert.True(Shows("Unranked"));
         list.OnChangeDiffLevel();
         list.OnGONextModePage();
+        list.OnGONextScenePage();
         list.OnClickConfirm();
         DanceSceneMutableInfo info = other.WaitFor<PlayerChangeMusicNtf>().info;
         Assert.Equal(3, info.musicId);
         Assert.Equal(EDanceMode.Bubble, info.mode);
         Assert.Equal(EDifficulty.Normal, info.difficulty);
+        Assert.Equal((int)EDanceScene.SweetingWorld, info.backgroundId);
         Assert.Equal(3, room.Info.musicId);
         Assert.True(RunUntil(() => Shows("Night Lights") && Shows("Bubble")));
 
