@@ -7,8 +7,9 @@ using UnityEngine.UI;
 using Xunit;
 using static GameHarness;
 
-/// Roles in the wait room: a guest moves to the audience and back to a free seat, the host makes it judge and
-/// hands it the host; a guest can't make itself judge, nor dance with every seat taken or closed.
+/// Roles in the wait room: a guest moves to the audience and back to a free seat, the host makes it judge (a
+/// dancer made judge leaves its team) and hands it the host; a guest can't make itself judge, nor dance with every
+/// seat taken or closed.
 [Collection("Game")]
 public class WaitRoomRoleTests
 {
@@ -53,8 +54,10 @@ public class WaitRoomRoleTests
 
         state.OnJudgeButton();
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("TransStatusFail"))));
+        other.Send(new TeamOperationReq { roleId = me, opCode = TeamOpCode.JoinTeam1, teamId = TeamId.Team1 });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetTeamIdById(me) == TeamId.Team1));
         other.Send(new PlayerChangeStatusReq { targetPlayerId = me, status = (int)EDanceScenePlayerStatus.Judge });
-        Assert.True(RunUntil(() => Is(me, EDanceScenePlayerStatus.Judge)));
+        Assert.True(RunUntil(() => Is(me, EDanceScenePlayerStatus.Judge) && WaitRoomLogic.waitRoomlogic.GetTeamIdById(me) == TeamId.None));
         other.Send(new PlayerChangeStatusReq { targetPlayerId = other.Role.RoleId, status = (int)EDanceScenePlayerStatus.Judge });
         Assert.Equal(ErrorID.OverMaxStatusCount, other.WaitFor<PlayerChangeStatusFailRsp>().error);
 
