@@ -561,6 +561,7 @@ public class WaitRoomControl : UIWindow
                                 attrData.Name = playerData.PlayerInfo.playerName;
                                 attrData.Sex = (Protocols.ESex)playerData.PlayerInfo.sex;
                                 playerData.PlayerBody = GamePlayer.CreatePlayerLogic(attrData);
+                                DontDestroyOnLoad(playerData.PlayerBody.gameObject);
                             }
                         }
                     }
@@ -762,6 +763,7 @@ public class WaitRoomControl : UIWindow
                     attrData.Name = audianceList[i].PlayerInfo.playerName;
                     attrData.Sex = (Protocols.ESex)audianceList[i].PlayerInfo.sex;
                     audianceList[i].PlayerBody = GamePlayer.CreatePlayerLogic(attrData);
+                    DontDestroyOnLoad(audianceList[i].PlayerBody.gameObject);
                 }
             }
         }
