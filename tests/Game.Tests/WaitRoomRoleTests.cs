@@ -96,4 +96,26 @@ public class WaitRoomRoleTests
         host.Dispose();
         guest.Dispose();
     }
+
+    /// The host opens the spectators' cards and, from a card's operate panel, makes the spectator the judge.
+    [Fact]
+    public void HostMakesASpectatorJudgeFromItsCard()
+    {
+        OtherPlayer other;
+        RoomData room = WaitRoomJobTests.HostWithOther(out other);
+        other.Send(new PlayerChangeStatusReq { targetPlayerId = other.Role.RoleId, status = (int)EDanceScenePlayerStatus.Audiance });
+        Assert.True(RunUntil(() => Is(other.Role.RoleId, EDanceScenePlayerStatus.Audiance)));
+        StandPlayerPosition places = MSceneBehaviour.Current.StandPlayerPosition[0];
+        places.m_PlayerPosition = places.m_PlayerPosition.Concat(new[] { new GameObject("Judge").transform }).ToArray();
+
+        Field<PlayerCardManager>(Window<WaitRoomControl>(), "m_PlayerInfoManger").OnClickShowCards();
+        System.Reflection.PropertyInfo info = typeof(BusinessCardItem).GetProperty("m_CardInfo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        BusinessCardItem card = UnityHost.ActiveComponents<BusinessCardItem>().Single(c => info.GetValue(c) != null && ((BusinessCardInfo)info.GetValue(c)).RoleId == other.Role.RoleId);
+        card.OnClickPlayerInfo();
+        CommonUI.Instance.OperatePanel.OnClickAppintJudge();
+        Assert.Equal((int)EDanceScenePlayerStatus.Judge, other.WaitFor<PlayerChangeStatusNtf>(n => n.playerId == other.Role.RoleId && n.status == (int)EDanceScenePlayerStatus.Judge).status);
+        Assert.True(RunUntil(() => Is(other.Role.RoleId, EDanceScenePlayerStatus.Judge)));
+        Assert.Equal(EDanceScenePlayerStatus.Judge, room.Find(other.Role.RoleId).Status);
+        other.Dispose();
+    }
 }
