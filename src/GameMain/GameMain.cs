@@ -92,6 +92,7 @@ public class GameMain : MonoBehaviour
             GamePlayer.DestoryGamePlayer(GamePlayer.MainPlayer);
         }
         LogicManager.logicmanager.OnPlayerLogout();
+        GuideData.Instance.ClearData();
         LogicManager.logicmanager.ReAwake();
 
         Application.LoadLevel("EmptyScene");
