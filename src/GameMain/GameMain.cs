@@ -87,11 +87,11 @@ public class GameMain : MonoBehaviour
 
         UIManager.DestroyAllUI();
         CommonUI.Instance.AllFree();
+        LogicManager.logicmanager.OnPlayerLogout();
         if (GamePlayer.MainPlayer != null)
         {
             GamePlayer.DestoryGamePlayer(GamePlayer.MainPlayer);
         }
-        LogicManager.logicmanager.OnPlayerLogout();
         GuideData.Instance.ClearData();
         LogicManager.logicmanager.ReAwake();
 

@@ -76,6 +76,21 @@ public class WeddingJobTests
         }
     }
 
+    [Fact]
+    public void LoggingOutInMyWeddingRoomGoesBackToTheStart()
+    {
+        using (OtherPlayer partner = CoupleJobTests.Couple())
+        {
+            WeddingHallControl hall = OpenHall();
+            CreateRoom(hall, "");
+            Assert.True(RunUntil(() => Weddings.Rooms.Count == 1));
+            EnterMyRoom(hall);
+            GameMain.maingame.LogoutGame();
+            Assert.True(RunUntil(() => Window<SelectServerControl>() != null));
+            Assert.Equal(0, WeddingRoomLogic.Instance.m_WeddingRoomID);
+        }
+    }
+
     /// The wedding scene's stand positions, as its art has them (more than a placeholder's few).
     private static void StandPositions()
     {
