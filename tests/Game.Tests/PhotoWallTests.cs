@@ -23,7 +23,11 @@ public class PhotoWallTests
         Assert.True(RunUntil(() => { Thread.Sleep(1); return !StSToken.s_IsLoading; }));
         Assert.Equal(ErrorCode.Succeed, OSSPhotoLoader.stsToken.errorCode);
         Assert.Equal(s_Storage.Address, OSSPhotoLoader.stsToken.EndPoiont);
-        return GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        // the world's head icon lists the face photos through the shared loader that PicGroup takes: let that answer come first
+        ulong roleId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        System.Collections.Generic.Dictionary<string, OSSPhotoLoader> loaders = (System.Collections.Generic.Dictionary<string, OSSPhotoLoader>)typeof(OSSPhotoLoader).GetField("s_AllPhotoLoader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return loaders.Where(l => l.Key.StartsWith(roleId + "_Face_")).All(l => l.Value.m_Progress != 10); }));
+        return roleId;
     }
 
     private static OSSPhotoLoader Run(OSSPhotoLoader loader, IEnumerator steps)
