@@ -19,9 +19,11 @@ public class WaitRoomInviteTests
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
         RoomData room = RoomJobTests.Rooms.Rooms.Single();
         RoleData me = room.Host.Session.Role;
+        OtherPlayer.CloseAll();
         OtherPlayer friend = new OtherPlayer();
         OtherPlayer stranger = new OtherPlayer();
         me.Friends.Add(friend.Role.RoleId);
+        Assert.True(RunUntil(() => GameHarness.Server.Sessions().Count(s => s.Role != null && s.Role.Online) == 3)); // earlier tests' players gone: the lists come by pages
 
         Window<WaitRoomControl>().OnClickInvitationBtn();
         InvitationView view = Window<InvitationView>();
@@ -29,12 +31,12 @@ public class WaitRoomInviteTests
         Assert.False(Shows(stranger.Role.Name));
         InvitationItem item = UnityHost.ActiveComponents<InvitationItem>().Single();
         item.OnInviteBtnClick();
+        item.OnInviteBtnClick();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("InviteSceneTimeLimit"))));
         PlayerInvitePlayerJoinSceneReqNtf invitation = friend.WaitFor<PlayerInvitePlayerJoinSceneReqNtf>();
         Assert.Equal(room.Index, invitation.targetSceneIndex);
         Assert.Equal("Invite", invitation.targetSceneName);
         Assert.Equal(me.Name, invitation.inviterInfo.name);
-        item.OnInviteBtnClick();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("InviteSceneTimeLimit"))));
 
         Toggle random = new GameObject("ToggleRandom").AddComponent<Toggle>();
         random.isOn = true;
