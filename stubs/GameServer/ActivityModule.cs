@@ -27,6 +27,7 @@ namespace GameServer
             server.Register<PlayerAttrLevelUpRewardReq>(OnLevelUpReward);
             server.Register<PlayerAttrLevelUpRewardCloseUIReq>((session, req) => { });
             server.Register<PlayerActivityCrazyInfoReq>(OnCrazyInfo);
+            server.Register<PlayerActivityCrazyRewardReq>(OnCrazyReward);
             server.SessionClosed += OnSessionClosed;
         }
 
@@ -104,7 +105,26 @@ namespace GameServer
         /// The targets of an activity in table order: the config row and the amount that reaches it.
         private static List<KeyValuePair<int, int>> Targets(int type, int activityId)
         {
-            string table = null, column = null;
+            string column;
+            string table = TableOf(type, out column);
+            List<KeyValuePair<int, int>> targets = new List<KeyValuePair<int, int>>();
+            if (table != null)
+            {
+                foreach (Dictionary<string, string> row in Table(table))
+                {
+                    if (Int(row, "ActivityId") == activityId || type == DailyActivity)
+                    {
+                        targets.Add(new KeyValuePair<int, int>(Int(row, "Id"), column == null ? 0 : Int(row, column)));
+                    }
+                }
+            }
+            return targets;
+        }
+
+        private static string TableOf(int type, out string column)
+        {
+            string table = null;
+            column = null;
             switch (type)
             {
                 case SevenDayTarget: table = "SevenDayTargetConf"; break;
@@ -118,18 +138,93 @@ namespace GameServer
                 case DailyActivity: table = "DailyActivityChestConf"; column = "activityPoints"; break;
                 case ShoppingStreet: table = "ShoppingStreetConf"; column = "TotalShoppingTime"; break;
             }
-            List<KeyValuePair<int, int>> targets = new List<KeyValuePair<int, int>>();
-            if (table != null)
+            return table;
+        }
+
+        /// Pays a config row's rewards for the role's sex (items, or money by its resource type) into RoleData and tells the client.
+        public static void PayRow(ClientSession session, Dictionary<string, string> row)
+        {
+            string sex = session.Role.Sex == ESex.Female ? "Female" : "Male";
+            foreach (KeyValuePair<string, string> cell in row)
             {
-                foreach (Dictionary<string, string> row in Table(table))
+                if (cell.Key == sex + "RewardItem" || cell.Key == sex + "Reward" || cell.Key == "RewardResource" || cell.Key == "ResourceReward" || cell.Key == "rewards")
                 {
-                    if (Int(row, "ActivityId") == activityId || type == DailyActivity)
-                    {
-                        targets.Add(new KeyValuePair<int, int>(Int(row, "Id"), column == null ? 0 : Int(row, column)));
-                    }
+                    Pay(session, cell.Value);
                 }
             }
-            return targets;
+        }
+
+        public static void Pay(ClientSession session, string config)
+        {
+            RoleData role = session.Role;
+            foreach (string entry in config.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] f = entry.Split(',');
+                int id = int.Parse(f[0]), count = int.Parse(f[1]);
+                if (f.Length > 2 && !Enum.IsDefined(typeof(GameResourceTypes), (short)id))
+                {
+                    ItemModule.Give(session, id, count);
+                }
+                else
+                {
+                    AddMoney(role, id, count);
+                }
+            }
+            SendMoney(session);
+        }
+
+        public static void AddMoney(RoleData role, int type, long amount)
+        {
+            switch ((GameResourceTypes)type)
+            {
+                case GameResourceTypes.CurrencyG: role.CurrencyG += amount; break;
+                case GameResourceTypes.CurrencyM: role.CurrencyM += amount; break;
+                case GameResourceTypes.Coupon: role.Coupon += amount; break;
+                case GameResourceTypes.RoleExp: role.Exp += amount; break;
+            }
+        }
+
+        public static void SendMoney(ClientSession session)
+        {
+            RoleData role = session.Role;
+            ItemModule.SendAttrs(session, new Dictionary<string, object> { { "CurrencyG", role.CurrencyG }, { "CurrencyM", role.CurrencyM }, { "Coupon", role.Coupon }, { "Exp", role.Exp } });
+        }
+
+        /// Spends an amount of a currency (1 G, 2 M, 3 coupons topped up with M) or of an item; false when short.
+        public static bool Spend(ClientSession session, int currency, int amount)
+        {
+            RoleData role = session.Role;
+            if (currency > 3)
+            {
+                GridItem item = ItemModule.Find(role, currency);
+                if (item == null || item.Count < amount)
+                {
+                    return false;
+                }
+                ItemModule.Give(session, currency, -amount);
+                if (item.Count == 0)
+                {
+                    role.Items.Remove(item);
+                }
+                return true;
+            }
+            long have = currency == 1 ? role.CurrencyG : currency == 2 ? role.CurrencyM : role.Coupon + role.CurrencyM;
+            if (have < amount)
+            {
+                return false;
+            }
+            if (currency == 3)
+            {
+                long fromCoupon = Math.Min(role.Coupon, amount);
+                role.Coupon -= fromCoupon;
+                role.CurrencyM -= amount - fromCoupon;
+            }
+            else
+            {
+                AddMoney(role, currency, -amount);
+            }
+            SendMoney(session);
+            return true;
         }
 
         private static ACTIVITY_TARGET_STATUS_TYPE Status(RoleData role, int type, int activityId, int index, KeyValuePair<int, int> target)
@@ -235,6 +330,7 @@ namespace GameServer
             if (level != 0)
             {
                 data.LevelUpRewardLevel = level;
+                PayRow(session, Table("LevelUpRewardConf").Find(r => Int(r, "Level") == level));
                 SendLevelUpRewardLevel(session);
             }
             session.Send(new PlayerAttrLevelUpRewardRsp { errCode = level != 0 ? ErrorID.Success : ErrorID.FailedToClaimLevelUpReward });
@@ -261,6 +357,36 @@ namespace GameServer
             PlayerActivityCrazyInfoRsp rsp = new PlayerActivityCrazyInfoRsp { days = Math.Min(7, (DateTime.Now.Date - session.Role.CreateTime.Date).Days + 1) };
             rsp.records.AddRange(ActivityRoleData.Of(session.Role).ClaimedOf(req.activityId));
             session.Send(rsp);
+        }
+
+        /// A carnival purchase: goods of an opened day, once, at the goods' (discount) price in its pay type (1 coupons then M, 2 M, 3 G).
+        private void OnCrazyReward(ClientSession session, PlayerActivityCrazyRewardReq req)
+        {
+            HashSet<int> bought = ActivityRoleData.Of(session.Role).ClaimedOf(req.activityId);
+            Dictionary<string, string> conf = Table("SevenDayCrazyConf").Find(r => Int(r, "Day") == req.id && Int(r, "GoodsId") == req.goodsId);
+            Dictionary<string, string> goods = Table("SevenDayCrazyGoods").Find(r => Int(r, "Id") == req.goodsId);
+            int days = Math.Min(7, (DateTime.Now.Date - session.Role.CreateTime.Date).Days + 1), payType = goods == null ? 0 : Int(goods, "PayType");
+            ErrorID error = ErrorID.Success;
+            if (conf == null || goods == null || req.id > days)
+            {
+                error = ErrorID.Activity_TargetNotFound;
+            }
+            else if (bought.Contains(req.goodsId))
+            {
+                error = ErrorID.Activity_TargetAlreadyClaimed;
+            }
+            else if (!Spend(session, 4 - payType, Int(goods, Int(goods, "PriceDiscount") != -1 ? "PriceDiscount" : "Price")))
+            {
+                error = payType == 3 ? ErrorID.NotEnoughCurrencyG : ErrorID.NotEnoughCurrencyM;
+            }
+            else
+            {
+                bought.Add(req.goodsId);
+                StaticData.ItemStaticData item = StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.ItemStaticData>(Int(goods, "ItemId"));
+                ItemModule.Give(session, Int(goods, "ItemId"), item != null && item.BagMaxStackCount > 1 ? Int(goods, "TimeOrCount") : 1);
+            }
+            session.Send(new PlayerActivityCrazyRewardRsp { errorCode = error });
+            OnCrazyInfo(session, new PlayerActivityCrazyInfoReq { activityId = req.activityId });
         }
 
         private void OnCompensateOpenUI(ClientSession session, PlayerActivityCompensateOpenUIReq req)
@@ -364,7 +490,9 @@ namespace GameServer
 
         private static PlayerGetActivityItemExchangeRsp ExchangeState(RoleData role)
         {
-            return new PlayerGetActivityItemExchangeRsp { currencyExchangeCount = ActivityRoleData.Of(role).Currency, goodsExchangeMap = Counts(role, ItemExchange) };
+            Dictionary<string, string> row = Table("ItemExchangeStaticData").Find(r => true);
+            GridItem currency = row == null ? null : ItemModule.Find(role, Int(row, "ActivityCurrencyID"));
+            return new PlayerGetActivityItemExchangeRsp { currencyExchangeCount = currency == null ? 0 : currency.Count, goodsExchangeMap = Counts(role, ItemExchange) };
         }
 
         private void OnClaim(ClientSession session, PlayerActivityClaimRewardReq req)
@@ -381,7 +509,7 @@ namespace GameServer
             }
             else if (type == ItemExchange || type == DiscountBuy)
             {
-                error = Exchange(session.Role, type, targets[index]);
+                error = Exchange(session, type, targets[index]);
             }
             else
             {
@@ -392,6 +520,11 @@ namespace GameServer
                 {
                     ActivityRoleData.Of(session.Role).ClaimedOf(req.activityId).Add(targets[index].Key);
                 }
+            }
+            if (error == ErrorID.Success)
+            {
+                string column;
+                PayRow(session, Table(TableOf(type, out column)).Find(r => Int(r, "Id") == targets[index].Key));
             }
             session.Send(new PlayerActivityClaimRewardRsp { errorId = error, targetId = req.targetId });
             if (type == 0)
@@ -413,10 +546,10 @@ namespace GameServer
             }
         }
 
-        /// An exchange (or discount buy) of one row: within the row's count, paid with the activity currency.
-        private static ErrorID Exchange(RoleData role, int type, KeyValuePair<int, int> target)
+        /// An exchange (or discount buy) of one row: within the row's count, paid with the row's currency or item.
+        private static ErrorID Exchange(ClientSession session, int type, KeyValuePair<int, int> target)
         {
-            ActivityRoleData data = ActivityRoleData.Of(role);
+            ActivityRoleData data = ActivityRoleData.Of(session.Role);
             Dictionary<string, string> row = Table(type == ItemExchange ? "ItemExchangeStaticData" : "DiscountBuyStaticData").Find(r => Int(r, "Id") == target.Key);
             int key = type * 100000 + target.Key, count;
             data.Exchanges.TryGetValue(key, out count);
@@ -424,11 +557,11 @@ namespace GameServer
             {
                 return ErrorID.Exchange_CountIsEnough;
             }
-            if (data.Currency < target.Value)
+            int currency = Int(row, "ActivityCurrencyID");
+            if (!Spend(session, currency, target.Value))
             {
-                return ErrorID.ItemNotEnough;
+                return currency == 1 ? ErrorID.NotEnoughCurrencyG : currency <= 3 ? ErrorID.NotEnoughCurrencyM : ErrorID.ItemNotEnough;
             }
-            data.Currency -= target.Value;
             data.Exchanges[key] = count + 1;
             return ErrorID.Success;
         }

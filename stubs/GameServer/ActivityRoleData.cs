@@ -19,7 +19,6 @@ namespace GameServer
         public int TotalConsumption;
         public int OnlineSeconds;
         public DateTime OnlineSince;
-        public int Currency;
         public int LevelUpRewardLevel;
 
         public static ActivityRoleData Of(RoleData role)

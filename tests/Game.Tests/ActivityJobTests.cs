@@ -140,6 +140,8 @@ public class ActivityJobTests
         elems[0].OnClickReceiveBtn();
         Assert.True(RunUntil(() => Status(elems[0]) == "Claimed"));
         Assert.Equal(new[] { 1 }, data.ClaimedOf(5).ToArray());
+        Assert.Equal(10, role.CurrencyM);
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 10));
     }
 
     [Fact]
@@ -195,25 +197,65 @@ public class ActivityJobTests
         Assert.Equal(new[] { 1 }, data.ClaimedOf(5).ToArray());
     }
 
+    private static void Give(GameServer.RoleData role, int itemId, int count)
+    {
+        role.Items.Add(new GridItem { ItemId = itemId, Count = count, LeftCDTime = -1, LeftLiveTime = -1, CreateTime = DateTime.Now });
+    }
+
     [Fact]
-    public void ItemExchangeCostsTheActivityCurrencyWithinEachRowsCount()
+    public void ItemExchangeSpendsTheTokensAndPaysTheRewardWithinEachRowsCount()
     {
         GameServer.RoleData role;
-        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => d.Currency = 25);
+        EnterWithCenter(out role);
+        Give(role, 30001, 25);
+        OpenTab("Item Exchange");
         ExchangeData exchange = ActivityLogic.Instance.GetActivityData().ExchangeActivityData;
-        Assert.True(Answered("L2U _Activity_PlayerGetActivityGoodsExchangeRsp", () => ClientNet.SendMessage(new PlayerGetActivityItemExchangeReq { activityID = 7 })));
-        Assert.Equal(25, exchange.CurrencyExchangeProps);
-        for (int i = 0; i < 3; i++)
+        Assert.True(RunUntil(() => exchange.CurrencyExchangeProps == 25 && UnityHost.ActiveComponents<ExchangeInfo>().Count == 2));
+        List<ExchangeInfo> rows = UnityHost.ActiveComponents<ExchangeInfo>();
+        Assert.Equal("25 /", Status(rows[0], "m_CurrentCount"));
+        Assert.False(Field<Button>(rows[1], "m_ExchangeButton").interactable);
+        for (int i = 1; i <= 2; i++)
         {
-            Answered("L2U _Activity_PlayerGetActivityGoodsExchangeRsp", () => ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 7, targetId = 1 }));
+            rows[0].OnClickExchangeButton();
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => exchange.GetTimesById(1) == i));
         }
-        Assert.Equal(2, exchange.GetTimesById(1));
         Assert.Equal(5, exchange.CurrencyExchangeProps);
-        Assert.True(Shows(SystemTips.GetTipsContent(ErrorID.Exchange_CountIsEnough.ToString())));
+        Assert.Equal(1000, role.CurrencyG);
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG == 1000));
+        Assert.False(Field<Button>(UnityHost.ActiveComponents<ExchangeInfo>()[0], "m_ExchangeButton").interactable);
+        ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 7, targetId = 1 });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Exchange_CountIsEnough.ToString()))));
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 7, targetId = 2 });
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.ItemNotEnough.ToString()))));
-        Assert.Equal(5, data.Currency);
+        Assert.Equal(5, role.Items.Find(i => i.ItemId == 30001).Count);
         Assert.Equal(0, exchange.GetTimesById(2));
+    }
+
+    [Fact]
+    public void DiscountBuyTopsUpCouponsWithMCoinsAndSellsOut()
+    {
+        GameServer.RoleData role;
+        EnterWithCenter(out role);
+        role.Coupon = 20;
+        role.CurrencyM = 40;
+        GameServer.ActivityModule.SendMoney(Server.Sessions().Find(s => s.Role == role));
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 40));
+        OpenTab("Discount Buy");
+        Assert.True(RunUntil(() => UnityHost.ActiveComponents<ActivityDiscountBuyRewardElem>().Count == 2));
+        List<ActivityDiscountBuyRewardElem> rows = UnityHost.ActiveComponents<ActivityDiscountBuyRewardElem>();
+        Assert.True(Field<Button>(rows[0], "m_BuyButton").interactable);
+        Assert.False(Field<Button>(rows[1], "m_BuyButton").interactable);
+        rows[0].OnClickBuyButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        DiscountBuyData discount = ActivityLogic.Instance.GetActivityData().DiscountBuyData;
+        Assert.True(RunUntil(() => discount.GetInfoById(1) == 1));
+        Assert.Equal(0, role.Coupon);
+        Assert.Equal(10, role.CurrencyM);
+        Assert.NotNull(role.Items.Find(i => i.ItemId == (role.Sex == ESex.Female ? 1006 : 1002)));
+        Assert.True(RunUntil(() => !Field<Button>(UnityHost.ActiveComponents<ActivityDiscountBuyRewardElem>()[0], "m_BuyButton").interactable));
+        ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 18, targetId = 2 });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.ItemNotEnough.ToString()))));
     }
 
     [Fact]
@@ -337,6 +379,17 @@ public class ActivityJobTests
         List<Button> goods = Field<List<Button>>(carnival, "m_GoodsItems");
         Assert.Equal(new[] { "Bought", "Buy" }, goods.Select(g => g.GetComponentInChildren<Text>().text).ToArray());
         Assert.True(carnival.m_HasRecord);
+        role.CurrencyM = 200;
+        GameServer.ActivityModule.SendMoney(Server.Sessions().Find(s => s.Role == role));
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 200));
+        goods[1].onClick.Invoke();
+        CommonUI.Instance.QuickBuyControl.Onpay();
+        Assert.True(RunUntil(() => goods[1].GetComponentInChildren<Text>().text == "Bought"));
+        Assert.Equal(90, role.CurrencyM);
+        Assert.Equal(1, role.Items.Find(i => i.ItemId == 1002).Count);
+        ClientNet.SendMessage(new PlayerActivityCrazyRewardReq { activityId = 9, id = 2, goodsId = 1004 });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.NotEnoughCurrencyM.ToString()))));
+        Assert.Equal(90, role.CurrencyM);
     }
 
     [Fact]
