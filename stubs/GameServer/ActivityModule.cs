@@ -11,8 +11,9 @@ namespace GameServer
     /// what the role has reached and the tables of Res/StaticData.
     public class ActivityModule
     {
-        private const int SevenDayTarget = 1, TotalOnline = 4, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, Compensate = 14, ShoppingStreet = 15, DayRecharge = 16, DiscountBuy = 18, DailyActivity = 19;
+        private const int SevenDayTarget = 1, TotalOnline = 4, TotalOnlineGift = 9, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, Compensate = 14, ShoppingStreet = 15, DayRecharge = 16, DiscountBuy = 18, DailyActivity = 19;
         private static readonly Dictionary<string, List<Dictionary<string, string>>> s_Tables = new Dictionary<string, List<Dictionary<string, string>>>();
+        private static readonly Random s_Random = new Random();
         private readonly Server m_Server;
 
         public ActivityModule(Server server)
@@ -91,9 +92,15 @@ namespace GameServer
             return items;
         }
 
-        private static Dictionary<string, string> Activity(int activityId)
+        public static Dictionary<string, string> Activity(int activityId)
         {
             return Table("ActivityStaticData").Find(r => Int(r, "ActivityId") == activityId);
+        }
+
+        public static bool IsOpen(int activityId)
+        {
+            Dictionary<string, string> activity = Activity(activityId);
+            return activity != null && IsOpen(activity);
         }
 
         private static bool IsOpen(Dictionary<string, string> activity)
@@ -112,7 +119,7 @@ namespace GameServer
             {
                 foreach (Dictionary<string, string> row in Table(table))
                 {
-                    if (Int(row, "ActivityId") == activityId || type == DailyActivity)
+                    if (Int(row, "ActivityId") == activityId || type == DailyActivity || type == TotalOnlineGift)
                     {
                         targets.Add(new KeyValuePair<int, int>(Int(row, "Id"), column == null ? 0 : Int(row, column)));
                     }
@@ -129,6 +136,7 @@ namespace GameServer
             {
                 case SevenDayTarget: table = "SevenDayTargetConf"; break;
                 case TotalOnline: table = "TotalOnlineConf"; column = "TotalOnlineTime"; break;
+                case TotalOnlineGift: table = "TotalOnlineGiftConf"; column = "#OnlineSeconds"; break;
                 case TotalRecharge: table = "TotalRechargeConf"; column = "TotalRecharge"; break;
                 case TotalConsumption: table = "TotalConsumptionConf"; column = "TotalConsumption"; break;
                 case DayRecharge: table = "DayRechargeConf"; column = "TotalRecharge"; break;
@@ -253,6 +261,13 @@ namespace GameServer
                     reached = data.TotalOnline() / 60;
                     break;
                 case TotalOnline: reached = data.TotalOnline() / 60; break;
+                case TotalOnlineGift:
+                    reached = data.TotalOnline();
+                    if (index > 0 && Targets(type, activityId)[index - 1].Value > reached)
+                    {
+                        return ACTIVITY_TARGET_STATUS_TYPE.UNOPENED;
+                    }
+                    break;
                 case TotalRecharge: reached = data.TotalRecharge; break;
                 case TotalConsumption: reached = data.TotalConsumption; break;
                 case DayRecharge: reached = data.DayRecharge; break;
@@ -273,7 +288,7 @@ namespace GameServer
             return list;
         }
 
-        private static int ActivityIdOf(int type)
+        public static int ActivityIdOf(int type)
         {
             Dictionary<string, string> activity = Table("ActivityStaticData").Find(r => Int(r, "ActivityType") == type);
             return activity == null ? 0 : Int(activity, "ActivityId");
@@ -298,10 +313,11 @@ namespace GameServer
                 });
             }
             session.Send(ntf);
-            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, DailyActivity, ShoppingStreet })
+            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, DailyActivity, ShoppingStreet, TotalOnlineGift })
             {
                 SendState(session, type);
             }
+            StarDanceModule.SendState(session);
             SendFirstCharge(session);
             SendAvailable(session);
             SendLevelUpRewardLevel(session);
@@ -448,6 +464,15 @@ namespace GameServer
                     ShoppingStreetStatus street = claimed >= stages.Count ? ShoppingStreetStatus.Claimed : stages[claimed] == ACTIVITY_TARGET_STATUS_TYPE.COMPLETED ? ShoppingStreetStatus.Avaliable : ShoppingStreetStatus.UnAvaliable;
                     session.Send(new PlayerActivityShoppingStreetStateNtf { activityId = ActivityIdOf(type), targetId = claimed, claimStatus = street, totalShoppingTimeMs = data.TotalOnline() * 1000d });
                     break;
+                case TotalOnlineGift:
+                    List<ACTIVITY_TARGET_STATUS_TYPE> gifts = StatusList(role, type);
+                    List<KeyValuePair<int, int>> giftTargets = Targets(type, ActivityIdOf(type));
+                    int next = gifts.IndexOf(ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED);
+                    PlayerActivityTotalOnlineGiftStateNtf gift = new PlayerActivityTotalOnlineGiftStateNtf { activityId = ActivityIdOf(type), targetStatus = gifts, claimedItems = new ActivityClaimedItems() };
+                    gift.countdownTargetId = next < 0 ? 0 : giftTargets[next].Key;
+                    gift.countdownSeconds = next < 0 ? 0 : giftTargets[next].Value - data.TotalOnline();
+                    session.Send(gift);
+                    break;
                 case DayRecharge:
                     PlayerActivityDayRechargeStateNtf ntf = new PlayerActivityDayRechargeStateNtf { totalRecharge = data.DayRecharge };
                     List<KeyValuePair<int, int>> targets = Targets(type, ActivityIdOf(type));
@@ -524,7 +549,16 @@ namespace GameServer
             if (error == ErrorID.Success)
             {
                 string column;
-                PayRow(session, Table(TableOf(type, out column)).Find(r => Int(r, "Id") == targets[index].Key));
+                Dictionary<string, string> row = Table(TableOf(type, out column)).Find(r => Int(r, "Id") == targets[index].Key);
+                if (type == TotalOnlineGift)
+                {
+                    string[] library = row["DemonstrateLibrary" + session.Role.Sex + Int(row, "RewardQuality")].Split('|');
+                    Pay(session, library[s_Random.Next(library.Length)]);
+                }
+                else
+                {
+                    PayRow(session, row);
+                }
             }
             session.Send(new PlayerActivityClaimRewardRsp { errorId = error, targetId = req.targetId });
             if (type == 0)

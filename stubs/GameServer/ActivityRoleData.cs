@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using Protocols;
 
 namespace GameServer
 {
     /// What the server keeps of one role's activities: targets reached, targets claimed by activity, recharge and
-    /// consumption totals, online time, activity currency and the exchanges made.
+    /// consumption totals, online time, the exchanges made, puzzle pieces, secret zone cards, roulette
+    /// and star dance points, bottles bought and online gifts claimed.
     public class ActivityRoleData
     {
         private static readonly ConditionalWeakTable<RoleData, ActivityRoleData> s_Roles = new ConditionalWeakTable<RoleData, ActivityRoleData>();
@@ -20,6 +22,15 @@ namespace GameServer
         public int OnlineSeconds;
         public DateTime OnlineSince;
         public int LevelUpRewardLevel;
+        public readonly Dictionary<int, HashSet<int>> Scraped = new Dictionary<int, HashSet<int>>();
+        public readonly List<SecretZoneCard> SecretCards = new List<SecretZoneCard>();
+        public int RoulettePoints;
+        public int LuckyPoints;
+        public int StarLight;
+        public readonly Dictionary<int, int> Bottles = new Dictionary<int, int>();
+        public bool StarRankClaimed;
+        public readonly HashSet<int> OnlineGiftClaimed = new HashSet<int>();
+        public DateTime OnlineGiftSince;
 
         public static ActivityRoleData Of(RoleData role)
         {

@@ -34,6 +34,8 @@ namespace GameServer
             new RoleModule(this);
             new WorldModule(this);
             new ActivityModule(this);
+            new ActivityDrawModule(this);
+            new StarDanceModule(this);
             new DanceGroupModule(this);
             new CoupleModule(this);
             new CoupleDateModule(this);

@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using Protocols;
+using Protocols.Error;
+
+namespace GameServer
+{
+    /// The star dance: the role's star light, held up to the capacity of the bottles it bought (each bottle a price and a
+    /// most count), exchanged for goods; dance groups ranked by their members' star light, the rank's reward claimed once
+    /// the activity has ended.
+    public class StarDanceModule
+    {
+        private const int StarDance = 17;
+        private readonly Server m_Server;
+
+        public StarDanceModule(Server server)
+        {
+            m_Server = server;
+            server.Register<PlayerActivityStarDanceBuyBottleReq>(OnBuyBottle);
+            server.Register<PlayerActivityStarDanceOpenExchangeUIReq>((session, req) => session.Send(Goods()));
+            server.Register<PlayerActivityStarDanceExchangeReq>(OnExchange);
+            server.Register<PlayerActivityStarDanceListReq>(OnList);
+            server.Register<PlayerActivityStarDanceListClaimRewardReq>(OnClaim);
+        }
+
+        private static int Int(Dictionary<string, string> row, string column)
+        {
+            int value;
+            return int.TryParse(row[column], out value) ? value : 0;
+        }
+
+        private static int Bottles(ActivityRoleData data, Dictionary<string, string> row)
+        {
+            int count;
+            data.Bottles.TryGetValue(Int(row, "Id"), out count);
+            return count;
+        }
+
+        private static int Sum(ActivityRoleData data, string column)
+        {
+            int sum = 0;
+            ActivityModule.Table("StarDanceBottleConf").ForEach(r => sum += Int(r, column) * Bottles(data, r));
+            return sum;
+        }
+
+        private static DateTime EndTime()
+        {
+            Dictionary<string, string> activity = ActivityModule.Activity(ActivityModule.ActivityIdOf(StarDance));
+            return activity == null ? DateTime.MinValue : DateTime.Parse(activity["EndTime"]);
+        }
+
+        public static void SendState(ClientSession session)
+        {
+            Dictionary<string, string> activity = ActivityModule.Activity(ActivityModule.ActivityIdOf(StarDance));
+            if (activity == null)
+            {
+                return;
+            }
+            ActivityRoleData data = ActivityRoleData.Of(session.Role);
+            PlayerActivityStarDanceStateNtf ntf = new PlayerActivityStarDanceStateNtf { beginTime = DateTime.Parse(activity["BeginTime"]), endTime = EndTime(), maxStarLight = Sum(data, "capacity"), curGravitation = Sum(data, "gravitation"), starLightEmptyTime = EndTime() };
+            ntf.curStarLight = Math.Min(data.StarLight, ntf.maxStarLight);
+            foreach (Dictionary<string, string> row in ActivityModule.Table("StarDanceBottleConf"))
+            {
+                ntf.bottles.Add(new StarLightBottleInfo { itemName = row["itemName"], capacity = Int(row, "capacity"), gravitation = Int(row, "gravitation"), price = Int(row, "price"), priceType = Int(row, "priceType"), isDanceGroup = Int(row, "isDanceGroup") != 0, curbottleCount = Bottles(data, row), maxBottleCount = Int(row, "maxBottleCount") });
+            }
+            session.Send(ntf);
+        }
+
+        private void OnBuyBottle(ClientSession session, PlayerActivityStarDanceBuyBottleReq req)
+        {
+            List<Dictionary<string, string>> rows = ActivityModule.Table("StarDanceBottleConf");
+            Dictionary<string, string> row = req.bottleIndex >= 0 && req.bottleIndex < rows.Count ? rows[req.bottleIndex] : null;
+            ActivityRoleData data = ActivityRoleData.Of(session.Role);
+            ErrorID error = ErrorID.Success;
+            if (row == null)
+            {
+                error = ErrorID.Activity_StarDanceBottleError;
+            }
+            else if (!ActivityModule.IsOpen(req.activityId))
+            {
+                error = ErrorID.Activity_StarDanceCanotBuyBottle;
+            }
+            else if (Bottles(data, row) >= Int(row, "maxBottleCount"))
+            {
+                error = ErrorID.Activity_StarDanceBottleNumExceed;
+            }
+            else if (Int(row, "isDanceGroup") != 0 && session.Role.DanceGroupId == 0)
+            {
+                error = ErrorID.Activity_StarDanceNotDanceGroup;
+            }
+            else if (Int(row, "price") > 0 && !ActivityModule.Spend(session, Int(row, "priceType"), Int(row, "price")))
+            {
+                error = ErrorID.NotEnoughCurrencyM;
+            }
+            else
+            {
+                data.Bottles[Int(row, "Id")] = Bottles(data, row) + 1;
+            }
+            session.Send(new PlayerActivityStarDanceBuyBottleRsp { errCode = error });
+            SendState(session);
+        }
+
+        private static PlayerActivityStarDanceOpenExchangeUIRsp Goods()
+        {
+            PlayerActivityStarDanceOpenExchangeUIRsp rsp = new PlayerActivityStarDanceOpenExchangeUIRsp { starLightEmptyTime = EndTime() };
+            foreach (Dictionary<string, string> row in ActivityModule.Table("StarDanceExchangeConf"))
+            {
+                rsp.itemList.Add(new ItemAddInfo { itemId = Int(row, "ItemId"), itemCount = Int(row, "ItemCount"), itemDuration = Int(row, "ItemDuration") });
+                rsp.starLightList.Add(Int(row, "StarLight"));
+            }
+            return rsp;
+        }
+
+        private void OnExchange(ClientSession session, PlayerActivityStarDanceExchangeReq req)
+        {
+            List<Dictionary<string, string>> rows = ActivityModule.Table("StarDanceExchangeConf");
+            ActivityRoleData data = ActivityRoleData.Of(session.Role);
+            ErrorID error = ErrorID.Success;
+            if (req.index < 0 || req.index >= rows.Count)
+            {
+                error = ErrorID.Activity_StarDanceItemNotExist;
+            }
+            else if (Math.Min(data.StarLight, Sum(data, "capacity")) < Int(rows[req.index], "StarLight"))
+            {
+                error = ErrorID.Activity_StarDanceNotEnoughLight;
+            }
+            else
+            {
+                data.StarLight = Math.Min(data.StarLight, Sum(data, "capacity")) - Int(rows[req.index], "StarLight");
+                ActivityModule.Pay(session, rows[req.index]["ItemId"] + "," + rows[req.index]["ItemCount"] + ",0");
+            }
+            session.Send(new PlayerActivityStarDanceExchangeRsp { errCode = error });
+            SendState(session);
+        }
+
+        /// The dance groups by their members' star light, most first, as far as the ranking table goes.
+        private List<KeyValuePair<uint, int>> Ranking()
+        {
+            Dictionary<uint, int> totals = new Dictionary<uint, int>();
+            foreach (RoleData role in m_Server.Data.Roles.Values)
+            {
+                if (role.DanceGroupId != 0)
+                {
+                    int total;
+                    totals.TryGetValue(role.DanceGroupId, out total);
+                    ActivityRoleData data = ActivityRoleData.Of(role);
+                    totals[role.DanceGroupId] = total + Math.Min(data.StarLight, Sum(data, "capacity"));
+                }
+            }
+            List<KeyValuePair<uint, int>> ranking = new List<KeyValuePair<uint, int>>(totals);
+            ranking.Sort((a, b) => b.Value != a.Value ? b.Value.CompareTo(a.Value) : a.Key.CompareTo(b.Key));
+            return ranking.GetRange(0, Math.Min(ranking.Count, ActivityModule.Table("StarDanceRankingConf").Count));
+        }
+
+        private static string GroupName(uint groupId)
+        {
+            DanceGroupData group = DanceGroupModule.Instance.Find(groupId);
+            return group == null ? string.Empty : group.Info.name;
+        }
+
+        private static List<ItemAddInfo> Rewards(RoleData role, int rank)
+        {
+            List<ItemAddInfo> rewards = new List<ItemAddInfo>();
+            Dictionary<string, string> row = ActivityModule.Table("StarDanceRankingConf").Find(r => Int(r, "Rank") == rank);
+            string config = row == null ? string.Empty : row[role.Sex == ESex.Female ? "FemaleReward" : "MaleReward"] + "|" + row["ResourceReward"];
+            foreach (string entry in config.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] f = entry.Split(',');
+                rewards.Add(new ItemAddInfo { itemId = int.Parse(f[0]), itemCount = int.Parse(f[1]), itemDuration = f.Length > 2 ? int.Parse(f[2]) : 0 });
+            }
+            return rewards;
+        }
+
+        private void OnList(ClientSession session, PlayerActivityStarDanceListReq req)
+        {
+            PlayerActivityStarDanceListRsp rsp = new PlayerActivityStarDanceListRsp();
+            List<KeyValuePair<uint, int>> ranking = Ranking();
+            for (int i = 0; i < ranking.Count; i++)
+            {
+                rsp.rankingList.Add(new StarLightRankingInfo { danceGroupName = GroupName(ranking[i].Key), totalStarLight = ranking[i].Value, rewards = Rewards(session.Role, i + 1) });
+            }
+            rsp.rewardAvailable = ranking.Exists(r => r.Key == session.Role.DanceGroupId) && !ActivityRoleData.Of(session.Role).StarRankClaimed;
+            session.Send(rsp);
+        }
+
+        /// The rank reward of the role's dance group, once, after the activity's end; outside the ranking nothing is paid.
+        private void OnClaim(ClientSession session, PlayerActivityStarDanceListClaimRewardReq req)
+        {
+            ActivityRoleData data = ActivityRoleData.Of(session.Role);
+            PlayerActivityStarDanceListClaimRewardRsp rsp = new PlayerActivityStarDanceListClaimRewardRsp { arg = req.arg, danceGroupName = GroupName(session.Role.DanceGroupId) };
+            if (session.Role.DanceGroupId == 0)
+            {
+                rsp.errCode = ErrorID.Activity_StarDanceNotDanceGroup;
+            }
+            else if (DateTime.Now <= EndTime())
+            {
+                rsp.errCode = ErrorID.Activity_StarDanceActivityNotEnd;
+            }
+            else if (data.StarRankClaimed)
+            {
+                rsp.errCode = ErrorID.Activity_StarDanceAlreadyClaimed;
+            }
+            else
+            {
+                rsp.rank = Ranking().FindIndex(r => r.Key == session.Role.DanceGroupId) + 1;
+                rsp.rewards = Rewards(session.Role, rsp.rank);
+                data.StarRankClaimed = rsp.rank > 0;
+                foreach (ItemAddInfo reward in rsp.rewards)
+                {
+                    ActivityModule.Pay(session, reward.itemId + "," + reward.itemCount + ",0");
+                }
+            }
+            session.Send(rsp);
+        }
+    }
+}
