@@ -1,0 +1,86 @@
+using Protocols;
+using Protocols.Error;
+using Xunit;
+using static GameHarness;
+
+/// Incoming invitations: to another player's room (shown only where the player is free to go) and to a dance group.
+/// Sending a room invitation is the wait room's job (RoomInviteModule); here the server hands one to this client.
+[Collection("Game")]
+public class SocialInviteJobTests
+{
+    private static void Invite(OtherPlayer host)
+    {
+        GameServer.RoomData room = RoomJobTests.Rooms.Rooms.Find(r => r.Find(host.Role.RoleId) != null);
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        Server.Sessions().Find(s => s.Role != null && s.Role.RoleId == me).Send(new PlayerInvitePlayerJoinSceneReqNtf
+        {
+            inviterInfo = new PlayerBaseInfo { id = host.Role.RoleId, name = host.Role.Name, sex = host.Role.Sex, level = host.Role.Level },
+            targetSceneId = room.Index, targetSceneName = room.Name, targetSceneIndex = room.Index, targetSceneType = (int)ESceneTypeDef.DanceScene, targetSceneMode = room.Info.mode,
+        });
+    }
+
+    private static OtherPlayer HostOfARoom(string name)
+    {
+        OtherPlayer host = new OtherPlayer();
+        host.Send(new PlayerCreateSceneReq { sceneName = name, password = string.Empty });
+        Assert.Equal(ErrorID.Success, host.WaitFor<PlayerCreateSceneRsp>().errorCode);
+        return host;
+    }
+
+    [Fact]
+    public void RoomInvitationIgnoredThenAccepted()
+    {
+        RoomJobTests.EnterLobby();
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        using (OtherPlayer host = HostOfARoom("Party"))
+        {
+            BeInvitedSceneControl view = CommonUI.Instance.BeInvitedSceneView;
+            Invite(host);
+            Assert.True(RunUntil(() => view.IsShowing() && Shows(host.Role.Name)));
+            BusinessCardItem card = Field<BusinessCardItem>(view, "m_CardItem");
+            Assert.Equal("Lv.1", Field<UnityEngine.UI.Text>(card, "m_PlayerLvText").text);
+            card.OnClickPlayerInfo();
+            Assert.True(RunUntil(() => Window<OperatePanel>() != null && CommonUI.Instance.OperatePanel.CurPlayerId == host.Role.RoleId));
+            CommonUI.Instance.OperatePanel.SetViewVisible(false);
+            view.OnIgnoreBtnClick();
+            Assert.NotNull(host.WaitFor<PlayerRefuseInvitedJoinSceneReqRsp>());
+            Assert.False(view.IsShowing());
+            Invite(host);
+            Assert.True(RunUntil(() => view.IsShowing()));
+            view.OnAcceptBtnClick();
+            Assert.NotNull(host.WaitFor<PlayerJoinSceneNtf>(n => n.playerInfo.playerId == me));
+            Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && Shows("Party")));
+        }
+    }
+
+    [Fact]
+    public void RoomInvitationWhileBusyInTheWorldIsRefusedUnseen()
+    {
+        EnterWorld();
+        using (OtherPlayer host = HostOfARoom("Busy"))
+        {
+            Invite(host);
+            Assert.NotNull(host.WaitFor<PlayerRefuseInvitedJoinSceneReqRsp>());
+            Assert.False(CommonUI.Instance.BeInvitedSceneView.IsShowing());
+        }
+    }
+
+    [Fact]
+    public void DanceGroupInvitationIgnoredTellsTheInviter()
+    {
+        EnterWorld();
+        using (OtherPlayer leader = new OtherPlayer())
+        {
+            leader.Send(new PlayerCreateDanceGroupReq { name = "Crew" + leader.Role.RoleId, badge = 2 });
+            Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
+            uint groupId = Server.Data.Roles[leader.Role.RoleId].DanceGroupId;
+            leader.Send(new InviteFriendJoinDanceGroupReq { GroupId = groupId, InviteeId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
+            DanceGroupInviteControl invite = CommonUI.Instance.DGInviteControl;
+            Assert.True(RunUntil(() => invite.DGId == groupId && Shows(leader.Role.Name)));
+            invite.OnClickCancle();
+            Assert.Equal(ErrorID.DG_RejectInvitation, leader.WaitFor<ConfirmFriendJoinDanceGroupInvitingRsp>().Error);
+            Assert.False(invite.gameObject.activeSelf);
+            Assert.Equal(0u, GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId);
+        }
+    }
+}
