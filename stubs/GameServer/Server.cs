@@ -35,7 +35,6 @@ namespace GameServer
             new WorldModule(this);
             new ActivityModule(this);
             new ActivityDrawModule(this);
-            new StarDanceModule(this);
             new DanceGroupModule(this);
             new CoupleModule(this);
             new CoupleDateModule(this);
@@ -51,6 +50,7 @@ namespace GameServer
             new RankModule(this);
             new RoomModule(this);
             new SongModule(this);
+            new StarDanceModule(this);
             new RoomStatusModule(this);
             new RoomInviteModule(this);
             new WeddingModule(this);

@@ -5,8 +5,8 @@ using Protocols.Error;
 
 namespace GameServer
 {
-    /// The star dance: the role's star light, held up to the capacity of the bottles it bought (each bottle a price and a
-    /// most count), exchanged for goods; dance groups ranked by their members' star light, the rank's reward claimed once
+    /// The star dance: the role's star light, drawn by each dance and held up to the capacity of the bottles it bought (each
+    /// bottle a price and a most count), exchanged for goods; dance groups ranked by their members' star light, the rank's reward claimed once
     /// the activity has ended.
     public class StarDanceModule
     {
@@ -21,6 +21,22 @@ namespace GameServer
             server.Register<PlayerActivityStarDanceExchangeReq>(OnExchange);
             server.Register<PlayerActivityStarDanceListReq>(OnList);
             server.Register<PlayerActivityStarDanceListClaimRewardReq>(OnClaim);
+            RoomModule.Of(server).StageEnded += OnStageEnded;
+        }
+
+        /// Each dance while the activity is open draws star light by the dancer's gravitation, up to its bottles' capacity.
+        private void OnStageEnded(RoomData room, List<RoomMember> dancers)
+        {
+            if (!ActivityModule.IsOpen(ActivityModule.ActivityIdOf(StarDance)))
+            {
+                return;
+            }
+            foreach (RoomMember dancer in dancers)
+            {
+                ActivityRoleData data = ActivityRoleData.Of(dancer.Session.Role);
+                data.StarLight = Math.Min(Math.Min(data.StarLight, Sum(data, "capacity")) + Sum(data, "gravitation"), Sum(data, "capacity"));
+                SendState(dancer.Session);
+            }
         }
 
         private static int Int(Dictionary<string, string> row, string column)

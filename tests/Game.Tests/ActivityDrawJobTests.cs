@@ -124,7 +124,9 @@ public class ActivityDrawJobTests
         GameServer.ActivityRoleData data = Enter(out role);
         data.StarLight = 150;
         role.DanceGroupId = 77;
-        UIManager.ShowUISync(EWndID.UI_StarDance, null, EWndID.UI_World);
+        RightTopUI rightTop = Field<RightTopUI>(Window<WorldUIControl>(), "m_TopRightUI");
+        Assert.True(RunUntil(() => Field<StarDanceMenuButton>(rightTop, "m_StarDanceBtn").State == EStarDanceMenuButtonState.Opening));
+        rightTop.OnClickStarDanceBtn();
         Assert.True(RunUntil(() => Window<StarDanceControl>() != null && UnityHost.ActiveComponents<StarBottleItem>().Count == 4));
         List<StarBottleItem> bottles = UnityHost.ActiveComponents<StarBottleItem>();
         bottles[0].OnBuyBtnClick();
@@ -162,6 +164,29 @@ public class ActivityDrawJobTests
         finally
         {
             activity["EndTime"] = end;
+        }
+    }
+
+    [Fact]
+    public void EachDanceDrawsStarLightByTheGravitationUpToTheCapacity()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            GameServer.ActivityRoleData data = GameServer.ActivityRoleData.Of(other.Role);
+            data.Bottles[1] = 1;
+            data.StarLight = 85;
+            other.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.DanceScene, sceneName = "Stars" });
+            other.WaitFor<PlayerJoinSceneRsp>();
+            foreach (int expected in new[] { 95, 100 })
+            {
+                other.Send(new PlayerStartReq());
+                other.WaitFor<PrepareStartNtf>();
+                other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToStart });
+                other.WaitFor<StartStageNtf>();
+                other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
+                Assert.Equal(expected, other.WaitFor<PlayerActivityStarDanceStateNtf>().curStarLight);
+            }
         }
     }
 
