@@ -30,6 +30,21 @@ namespace GameServer
             server.Register<PlayerActivityCrazyInfoReq>(OnCrazyInfo);
             server.Register<PlayerActivityCrazyRewardReq>(OnCrazyReward);
             server.SessionClosed += OnSessionClosed;
+            RoomModule.Of(server).StageEnded += OnStageEnded;
+        }
+
+        /// Each dance counts for the daily target of songs completed.
+        private void OnStageEnded(RoomData room, List<RoomMember> dancers)
+        {
+            foreach (RoomMember dancer in dancers)
+            {
+                Dictionary<int, int> times = ActivityRoleData.Of(dancer.Session.Role).DailyTargetTimes;
+                int done;
+                times.TryGetValue((int)EDailyActivityTarget.DA_CompleteSong, out done);
+                times[(int)EDailyActivityTarget.DA_CompleteSong] = done + 1;
+                SendState(dancer.Session, DailyActivity);
+                SendAvailable(dancer.Session);
+            }
         }
 
         public static List<Dictionary<string, string>> Table(string name)
@@ -181,7 +196,7 @@ namespace GameServer
             SendMoney(session);
         }
 
-        public static void AddMoney(RoleData role, int type, long amount)
+        private static void AddMoney(RoleData role, int type, long amount)
         {
             switch ((GameResourceTypes)type)
             {

@@ -33,8 +33,6 @@ namespace GameServer
             new LoginModule(this);
             new RoleModule(this);
             new WorldModule(this);
-            new ActivityModule(this);
-            new ActivityDrawModule(this);
             new DanceGroupModule(this);
             new CoupleModule(this);
             new CoupleDateModule(this);
@@ -50,6 +48,8 @@ namespace GameServer
             new RankModule(this);
             new RoomModule(this);
             new SongModule(this);
+            new ActivityModule(this);
+            new ActivityDrawModule(this);
             new StarDanceModule(this);
             new RoomStatusModule(this);
             new RoomInviteModule(this);

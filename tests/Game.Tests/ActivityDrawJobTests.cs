@@ -168,7 +168,7 @@ public class ActivityDrawJobTests
     }
 
     [Fact]
-    public void EachDanceDrawsStarLightByTheGravitationUpToTheCapacity()
+    public void EachDanceDrawsStarLightUpToTheCapacityAndCountsForTheDailyTarget()
     {
         EnterWorld();
         using (OtherPlayer other = new OtherPlayer())
@@ -187,6 +187,7 @@ public class ActivityDrawJobTests
                 other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
                 Assert.Equal(expected, other.WaitFor<PlayerActivityStarDanceStateNtf>().curStarLight);
             }
+            Assert.Equal(2, data.DailyTargetTimes[(int)EDailyActivityTarget.DA_CompleteSong]);
         }
     }
 

@@ -294,7 +294,7 @@ public class ActivityJobTests
     public void DailyActivityPointsOpenTheChestsReached()
     {
         GameServer.RoleData role;
-        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => { d.DailyTargetTimes[1] = 3; d.DailyTargetTimes[2] = 4; });
+        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => { d.DailyTargetTimes[3] = 3; d.DailyTargetTimes[1] = 4; });
         UIManager.ShowUISync(EWndID.UI_World);
         Assert.True(RunUntil(() => Window<WorldUIControl>() != null));
         Window<WorldUIControl>().OnClickDailyActivityBtn();
