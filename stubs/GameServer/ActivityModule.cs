@@ -247,7 +247,19 @@ namespace GameServer
                 AddMoney(role, currency, -amount);
             }
             SendMoney(session);
+            if (currency != 1)
+            {
+                Consumed(session, amount);
+            }
             return true;
+        }
+
+        /// M coins (or coupons) spent count for the total consumption.
+        public static void Consumed(ClientSession session, long amount)
+        {
+            ActivityRoleData.Of(session.Role).TotalConsumption += (int)amount;
+            SendState(session, TotalConsumption);
+            SendAvailable(session);
         }
 
         private static ACTIVITY_TARGET_STATUS_TYPE Status(RoleData role, int type, int activityId, int index, KeyValuePair<int, int> target)
@@ -436,7 +448,7 @@ namespace GameServer
             session.Send(rsp);
         }
 
-        private void SendState(ClientSession session, int type)
+        private static void SendState(ClientSession session, int type)
         {
             RoleData role = session.Role;
             ActivityRoleData data = ActivityRoleData.Of(role);
@@ -502,7 +514,7 @@ namespace GameServer
         }
 
         /// The red dots: each activity of the list with a target reached and not yet claimed.
-        private void SendAvailable(ClientSession session)
+        private static void SendAvailable(ClientSession session)
         {
             PlayerActivityAvailableRewardsNtf ntf = new PlayerActivityAvailableRewardsNtf();
             foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, Compensate, DailyActivity })

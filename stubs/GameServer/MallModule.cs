@@ -68,6 +68,7 @@ namespace GameServer
             role.Coupon -= fromCoupon;
             role.CurrencyM -= priceM - fromCoupon;
             role.CurrencyG -= priceG;
+            ActivityModule.Consumed(session, priceM);
             foreach (BuyGoodsItem item in items)
             {
                 MomoGoods goods = Goods.Find(g => g.Id == item.id);

@@ -132,6 +132,8 @@ public class ActivityDrawJobTests
         bottles[0].OnBuyBtnClick();
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().StarDanceData.MaxStarLight == 100));
         Assert.Equal(100, ActivityLogic.Instance.GetActivityData().StarDanceData.CurStarLight);
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+        CommonUI.Instance.TipsBox.OnClickOK();
         bottles[0].OnBuyBtnClick();
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_StarDanceBottleNumExceed.ToString()))));
         bottles[1].OnBuyBtnClick();

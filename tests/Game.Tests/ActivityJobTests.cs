@@ -252,6 +252,11 @@ public class ActivityJobTests
         Assert.True(RunUntil(() => discount.GetInfoById(1) == 1));
         Assert.Equal(0, role.Coupon);
         Assert.Equal(10, role.CurrencyM);
+        TotalConsumptionData consumption = ActivityLogic.Instance.GetActivityData().TotalConsumptionData;
+        Assert.True(RunUntil(() => consumption.CurTotalConsumption == 50));
+        role.CurrencyM += 100;
+        ClientNet.SendMessage(new PlayerQuickBuyGoodsReq { id = 1 });
+        Assert.True(RunUntil(() => consumption.CurTotalConsumption == 150));
         Assert.NotNull(role.Items.Find(i => i.ItemId == (role.Sex == ESex.Female ? 1006 : 1002)));
         Assert.True(RunUntil(() => !Field<Button>(UnityHost.ActiveComponents<ActivityDiscountBuyRewardElem>()[0], "m_BuyButton").interactable));
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 18, targetId = 2 });
