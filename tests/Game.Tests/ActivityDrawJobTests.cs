@@ -41,7 +41,8 @@ public class ActivityDrawJobTests
         Window<WorldUIControl>().OnClickPuzzleBtn();
         Assert.True(RunUntil(() => Window<PuzzleControl>() != null && UnityHost.ActiveComponents<PuzzlePiece>().Count == 6));
         UnityHost.ActiveComponents<PuzzlePiece>()[2].Click();
-        Assert.True(RunUntil(() => Count(role, 30002) == 6));
+        Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().PuzzleActivityData.GetDataByPage(1).alreadyScrapeRankeIndex.Contains(2)));
+        Assert.Equal(6, Count(role, 30002));
         Assert.Equal(new[] { 2 }, data.Scraped[1].ToArray());
         Window<PuzzleControl>().ClickAllButton();
         CommonUI.Instance.TipsBox.OnClickYes();
@@ -113,8 +114,8 @@ public class ActivityDrawJobTests
         charm.OnExchangeBtnClick();
         RunFrames(3);
         UnityHost.ActiveComponents<RltExchangeBox>()[0].OnClickOk();
-        Assert.True(RunUntil(() => data.RoulettePoints == 0));
-        Assert.Equal(charms + 2, Count(role, 5003));
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5003) == charms + 2));
+        Assert.Equal(0, data.RoulettePoints);
     }
 
     [Fact]

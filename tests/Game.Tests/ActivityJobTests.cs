@@ -126,7 +126,7 @@ public class ActivityJobTests
         elems[0].OnClickReceiveBtn();
         Assert.True(RunUntil(() => Status(elems[0], "m_Status") == "Claimed"));
         Assert.Contains(1, data.ClaimedOf(1));
-        Assert.False(Field<GameObject>(Tab("Seven-Day Target"), "m_RedPoint").activeSelf);
+        Assert.True(RunUntil(() => !Field<GameObject>(Tab("Seven-Day Target"), "m_RedPoint").activeSelf));
     }
 
     [Fact]

@@ -337,7 +337,7 @@ public class ItemsShopTests
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
             Assert.Equal(new[] { 1, 2 }, ShoppingCartData.Instance.GetCartGoodList().Select(g => g.GoodId).OrderBy(i => i));
             Window<ShoppingCartControl>().OnPay();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess")) && ItemModule.Find(role, 1003) != null));
             Assert.NotNull(ItemModule.Find(role, 1002));
             Assert.NotNull(ItemModule.Find(role, 1003));
             Assert.Equal(0, role.Coupon);
