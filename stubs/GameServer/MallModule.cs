@@ -20,6 +20,9 @@ namespace GameServer
             AddGoods(6, 5030, 1, 200);
             AddGoods(21, 5101, 1, 200);
             AddGoods(14, 5011, 1, 20);
+            AddGoods(31, 30002, 1, 10);
+            AddGoods(32, 30003, 1, 20);
+            AddGoods(33, 30004, 1, 10);
             server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success, listGoods = Goods }));
             server.Register<PlayerBuyMerchandiseReq>((session, req) => session.Send(new PlayerBuyMerchandiseRsp { req = req, error = Buy(session, req.items) }));
             server.Register<PlayerQuickBuyGoodsReq>((session, req) => session.Send(new PlayerQuickBuyGoodsRsp { error = Buy(session, new List<BuyGoodsItem> { new BuyGoodsItem { id = req.id, index = 1, count = 1 } }) }));

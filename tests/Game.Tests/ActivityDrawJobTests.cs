@@ -76,10 +76,6 @@ public class ActivityDrawJobTests
         Assert.Equal(1, data.SecretCards[1].opened);
         Assert.Equal(1, Count(role, 30003));
         Assert.True((prize <= 3 ? (int)role.CurrencyG : Count(role, prize)) > had);
-        view.OnDrawBtnClick();
-        CommonUI.Instance.TipsBox.OnClickYes();
-        RunFrames(10);
-        Assert.Equal(1, data.SecretCards.Count(c => c.opened == 1));
         view.OnRefreshBtnClick();
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.NotEnoughCurrencyM.ToString()))));
@@ -88,6 +84,13 @@ public class ActivityDrawJobTests
         view.OnRefreshBtnClick();
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => role.CurrencyM == 0 && !cards[1].IsOpen));
+        Assert.Equal(0, data.SecretCards.Count(c => c.opened == 1));
+        view.OnDrawBtnClick();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Secret Key")));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        Assert.Equal(new[] { 32 }, ShoppingCartData.Instance.GetCartGoodList().Select(g => g.GoodId).ToArray());
         Assert.Equal(0, data.SecretCards.Count(c => c.opened == 1));
     }
 
