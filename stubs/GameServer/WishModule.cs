@@ -42,7 +42,7 @@ namespace GameServer
             return wishes;
         }
 
-        public List<WishStarRecord> Records(ulong roleId)
+        private List<WishStarRecord> Records(ulong roleId)
         {
             if (!m_Records.TryGetValue(roleId, out List<WishStarRecord> records))
             {
@@ -83,7 +83,7 @@ namespace GameServer
             else
             {
                 Wishes(session.Role.RoleId).Remove(req.wishId);
-                ItemModule.Give(session, wish.itemId, wish.count);
+                ItemModule.Give(session, wish.itemId, wish.count, wish.duration);
             }
             session.Send(rsp);
         }

@@ -7,8 +7,9 @@ using UnityEngine.UI;
 using Xunit;
 using static GameHarness;
 
-/// Roles in the wait room: a guest moves to the audience and back to a free seat, the host makes it judge and
-/// hands it the host; a guest can't make itself judge, nor dance with every seat taken or closed.
+/// Roles in the wait room: a guest moves to the audience and back to a free seat, the host makes it judge (a
+/// dancer made judge leaves its team) and hands it the host; a guest can't make itself judge, nor dance with every
+/// seat taken or closed.
 [Collection("Game")]
 public class WaitRoomRoleTests
 {
@@ -53,14 +54,68 @@ public class WaitRoomRoleTests
 
         state.OnJudgeButton();
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("TransStatusFail"))));
+        other.Send(new TeamOperationReq { roleId = me, opCode = TeamOpCode.JoinTeam1, teamId = TeamId.Team1 });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetTeamIdById(me) == TeamId.Team1));
         other.Send(new PlayerChangeStatusReq { targetPlayerId = me, status = (int)EDanceScenePlayerStatus.Judge });
-        Assert.True(RunUntil(() => Is(me, EDanceScenePlayerStatus.Judge)));
+        Assert.True(RunUntil(() => Is(me, EDanceScenePlayerStatus.Judge) && WaitRoomLogic.waitRoomlogic.GetTeamIdById(me) == TeamId.None));
         other.Send(new PlayerChangeStatusReq { targetPlayerId = other.Role.RoleId, status = (int)EDanceScenePlayerStatus.Judge });
         Assert.Equal(ErrorID.OverMaxStatusCount, other.WaitFor<PlayerChangeStatusFailRsp>().error);
 
         other.Send(new PlayerChangeStatusReq { targetPlayerId = me, status = (int)EDanceScenePlayerStatus.Host });
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.MyInfo.PlayerInfo.bHost && !WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.bHost));
         Assert.Equal(me, room.Host.RoleId);
+        other.Dispose();
+    }
+
+    [Fact]
+    public void HostLeavingPassesTheHostWhoKicks()
+    {
+        DanceLobbyControl lobby = RoomJobTests.EnterLobby();
+        OtherPlayer host = new OtherPlayer();
+        host.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.DanceScene, sceneName = "Hosts" });
+        host.WaitFor<PlayerJoinSceneRsp>();
+        RoomData room = RoomJobTests.Rooms.Rooms.Single();
+        UnityHost.SetInputText(Field<InputField>(lobby, "m_RoomNo"), room.Index.ToString());
+        lobby.OnClickJoinByRoomNo();
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
+        OtherPlayer guest = new OtherPlayer();
+        guest.Send(new PlayerTryJoinSceneReq { sceneIndex = room.Index });
+        guest.WaitFor<PlayerJoinSceneRsp>();
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(guest.Role.RoleId) != null));
+
+        ClientNet.SendMessage(new PlayerKickPlayerInSceneReq { kickedPlayerId = guest.Role.RoleId });
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("CantKickInCurState"))));
+        host.Send(new PlayerLeaveSceneReq());
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.MyInfo.PlayerInfo.bHost && Field<Button>(Window<WaitRoomControl>(), "m_BtnSeat").gameObject.activeSelf));
+        Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, room.Host.RoleId);
+
+        ClientNet.SendMessage(new PlayerKickPlayerInSceneReq { kickedPlayerId = guest.Role.RoleId });
+        guest.WaitFor<PlayerIsKickedInSceneNtf>();
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(guest.Role.RoleId) == null));
+        Assert.Single(room.Members);
+        host.Dispose();
+        guest.Dispose();
+    }
+
+    /// The host opens the spectators' cards and, from a card's operate panel, makes the spectator the judge.
+    [Fact]
+    public void HostMakesASpectatorJudgeFromItsCard()
+    {
+        OtherPlayer other;
+        RoomData room = WaitRoomJobTests.HostWithOther(out other);
+        other.Send(new PlayerChangeStatusReq { targetPlayerId = other.Role.RoleId, status = (int)EDanceScenePlayerStatus.Audiance });
+        Assert.True(RunUntil(() => Is(other.Role.RoleId, EDanceScenePlayerStatus.Audiance)));
+        StandPlayerPosition places = MSceneBehaviour.Current.StandPlayerPosition[0];
+        places.m_PlayerPosition = places.m_PlayerPosition.Concat(new[] { new GameObject("Judge").transform }).ToArray();
+
+        Field<PlayerCardManager>(Window<WaitRoomControl>(), "m_PlayerInfoManger").OnClickShowCards();
+        System.Reflection.PropertyInfo info = typeof(BusinessCardItem).GetProperty("m_CardInfo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        BusinessCardItem card = UnityHost.ActiveComponents<BusinessCardItem>().Single(c => info.GetValue(c) != null && ((BusinessCardInfo)info.GetValue(c)).RoleId == other.Role.RoleId);
+        card.OnClickPlayerInfo();
+        CommonUI.Instance.OperatePanel.OnClickAppintJudge();
+        Assert.Equal((int)EDanceScenePlayerStatus.Judge, other.WaitFor<PlayerChangeStatusNtf>(n => n.playerId == other.Role.RoleId && n.status == (int)EDanceScenePlayerStatus.Judge).status);
+        Assert.True(RunUntil(() => Is(other.Role.RoleId, EDanceScenePlayerStatus.Judge)));
+        Assert.Equal(EDanceScenePlayerStatus.Judge, room.Find(other.Role.RoleId).Status);
         other.Dispose();
     }
 }

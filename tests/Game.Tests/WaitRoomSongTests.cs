@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 using static GameHarness;
 
-/// The wait room's songs: the host's song list (favourites, song, mode, difficulty) and the song's champion board.
+/// The wait room's songs: the host's song list (favourites, song, mode, difficulty, stage) and the song's champion board.
 [Collection("Game")]
 public class WaitRoomSongTests
 {
@@ -34,19 +34,41 @@ public class WaitRoomSongTests
         Assert.Equal(new[] { 3 }, items.Where(i => i.gameObject.activeSelf).Select(i => i.MusicInfo.MusicID));
 
         song.OnClickSelect();
+        Assert.True(Shows("Unranked"));
         list.OnChangeDiffLevel();
         list.OnGONextModePage();
+        list.OnGONextScenePage();
         list.OnClickConfirm();
         DanceSceneMutableInfo info = other.WaitFor<PlayerChangeMusicNtf>().info;
         Assert.Equal(3, info.musicId);
         Assert.Equal(EDanceMode.Bubble, info.mode);
         Assert.Equal(EDifficulty.Normal, info.difficulty);
+        Assert.Equal((int)EDanceScene.SweetingWorld, info.backgroundId);
         Assert.Equal(3, room.Info.musicId);
         Assert.True(RunUntil(() => Shows("Night Lights") && Shows("Bubble")));
 
         song.OnClickUnCollectButton();
         Assert.True(RunUntil(() => !MusicData.GetIsCollectById(3) && !song.gameObject.activeSelf));
         other.Dispose();
+    }
+
+    [Fact]
+    public void ARandomSongIsDrawnAtTheStart()
+    {
+        DanceLobbyControl lobby = RoomJobTests.EnterLobby();
+        RoomJobTests.CreateRoom(lobby, "Random");
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
+        RoomData room = RoomJobTests.Rooms.Rooms.Single();
+        WaitRoomControl control = Window<WaitRoomControl>();
+        control.OnShowMusicList();
+        MusicListWnd list = Field<MusicListWnd>(control, "m_MusicListWnd");
+        Field<WaitRoomMusicItem>(list, "m_RandomMusicItem").OnClickSelect();
+        list.OnClickConfirm();
+        Assert.True(RunUntil(() => room.Info.musicId == 0 && Shows("Random")));
+        Field<StateBtnManager>(control, "m_StateBtnManger").OnStateButton();
+        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null, 600));
+        Assert.Contains(room.Stage.musicId, new[] { 1, 3 });
+        Assert.Equal(room.Stage.musicId, MatchLogic.matchlogic.MatchMusicInfo.MusicID);
     }
 
     /// The other player plays a song alone; in its room the board's champion shows and the board lists its mark.
