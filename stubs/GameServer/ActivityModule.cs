@@ -11,8 +11,9 @@ namespace GameServer
     /// what the role has reached and the tables of Res/StaticData.
     public class ActivityModule
     {
-        private const int SevenDayTarget = 1, TotalOnline = 4, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, Compensate = 14, ShoppingStreet = 15, DayRecharge = 16, DiscountBuy = 18, DailyActivity = 19;
+        private const int SevenDayTarget = 1, TotalOnline = 4, TotalOnlineGift = 9, TotalRecharge = 5, TotalConsumption = 6, ItemExchange = 7, Compensate = 14, ShoppingStreet = 15, DayRecharge = 16, DiscountBuy = 18, DailyActivity = 19;
         private static readonly Dictionary<string, List<Dictionary<string, string>>> s_Tables = new Dictionary<string, List<Dictionary<string, string>>>();
+        private static readonly Random s_Random = new Random();
         private readonly Server m_Server;
 
         public ActivityModule(Server server)
@@ -27,7 +28,23 @@ namespace GameServer
             server.Register<PlayerAttrLevelUpRewardReq>(OnLevelUpReward);
             server.Register<PlayerAttrLevelUpRewardCloseUIReq>((session, req) => { });
             server.Register<PlayerActivityCrazyInfoReq>(OnCrazyInfo);
+            server.Register<PlayerActivityCrazyRewardReq>(OnCrazyReward);
             server.SessionClosed += OnSessionClosed;
+            RoomModule.Of(server).StageEnded += OnStageEnded;
+        }
+
+        /// Each dance counts for the daily target of songs completed.
+        private void OnStageEnded(RoomData room, List<RoomMember> dancers)
+        {
+            foreach (RoomMember dancer in dancers)
+            {
+                Dictionary<int, int> times = ActivityRoleData.Of(dancer.Session.Role).DailyTargetTimes;
+                int done;
+                times.TryGetValue((int)EDailyActivityTarget.DA_CompleteSong, out done);
+                times[(int)EDailyActivityTarget.DA_CompleteSong] = done + 1;
+                SendState(dancer.Session, DailyActivity);
+                SendAvailable(dancer.Session);
+            }
         }
 
         public static List<Dictionary<string, string>> Table(string name)
@@ -90,9 +107,15 @@ namespace GameServer
             return items;
         }
 
-        private static Dictionary<string, string> Activity(int activityId)
+        public static Dictionary<string, string> Activity(int activityId)
         {
             return Table("ActivityStaticData").Find(r => Int(r, "ActivityId") == activityId);
+        }
+
+        public static bool IsOpen(int activityId)
+        {
+            Dictionary<string, string> activity = Activity(activityId);
+            return activity != null && IsOpen(activity);
         }
 
         private static bool IsOpen(Dictionary<string, string> activity)
@@ -104,11 +127,31 @@ namespace GameServer
         /// The targets of an activity in table order: the config row and the amount that reaches it.
         private static List<KeyValuePair<int, int>> Targets(int type, int activityId)
         {
-            string table = null, column = null;
+            string column;
+            string table = TableOf(type, out column);
+            List<KeyValuePair<int, int>> targets = new List<KeyValuePair<int, int>>();
+            if (table != null)
+            {
+                foreach (Dictionary<string, string> row in Table(table))
+                {
+                    if (Int(row, "ActivityId") == activityId || type == DailyActivity || type == TotalOnlineGift)
+                    {
+                        targets.Add(new KeyValuePair<int, int>(Int(row, "Id"), column == null ? 0 : Int(row, column)));
+                    }
+                }
+            }
+            return targets;
+        }
+
+        private static string TableOf(int type, out string column)
+        {
+            string table = null;
+            column = null;
             switch (type)
             {
                 case SevenDayTarget: table = "SevenDayTargetConf"; break;
                 case TotalOnline: table = "TotalOnlineConf"; column = "TotalOnlineTime"; break;
+                case TotalOnlineGift: table = "TotalOnlineGiftConf"; column = "#OnlineSeconds"; break;
                 case TotalRecharge: table = "TotalRechargeConf"; column = "TotalRecharge"; break;
                 case TotalConsumption: table = "TotalConsumptionConf"; column = "TotalConsumption"; break;
                 case DayRecharge: table = "DayRechargeConf"; column = "TotalRecharge"; break;
@@ -118,18 +161,105 @@ namespace GameServer
                 case DailyActivity: table = "DailyActivityChestConf"; column = "activityPoints"; break;
                 case ShoppingStreet: table = "ShoppingStreetConf"; column = "TotalShoppingTime"; break;
             }
-            List<KeyValuePair<int, int>> targets = new List<KeyValuePair<int, int>>();
-            if (table != null)
+            return table;
+        }
+
+        /// Pays a config row's rewards for the role's sex (items, or money by its resource type) into RoleData and tells the client.
+        public static void PayRow(ClientSession session, Dictionary<string, string> row)
+        {
+            string sex = session.Role.Sex == ESex.Female ? "Female" : "Male";
+            foreach (KeyValuePair<string, string> cell in row)
             {
-                foreach (Dictionary<string, string> row in Table(table))
+                if (cell.Key == sex + "RewardItem" || cell.Key == sex + "Reward" || cell.Key == "RewardResource" || cell.Key == "ResourceReward" || cell.Key == "rewards")
                 {
-                    if (Int(row, "ActivityId") == activityId || type == DailyActivity)
-                    {
-                        targets.Add(new KeyValuePair<int, int>(Int(row, "Id"), column == null ? 0 : Int(row, column)));
-                    }
+                    Pay(session, cell.Value);
                 }
             }
-            return targets;
+        }
+
+        public static void Pay(ClientSession session, string config)
+        {
+            RoleData role = session.Role;
+            foreach (string entry in config.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] f = entry.Split(',');
+                int id = int.Parse(f[0]), count = int.Parse(f[1]);
+                if (f.Length > 2 && !Enum.IsDefined(typeof(GameResourceTypes), (short)id))
+                {
+                    ItemModule.Give(session, id, count);
+                }
+                else
+                {
+                    AddMoney(role, id, count);
+                }
+            }
+            SendMoney(session);
+        }
+
+        private static void AddMoney(RoleData role, int type, long amount)
+        {
+            switch ((GameResourceTypes)type)
+            {
+                case GameResourceTypes.CurrencyG: role.CurrencyG += amount; break;
+                case GameResourceTypes.CurrencyM: role.CurrencyM += amount; break;
+                case GameResourceTypes.Coupon: role.Coupon += amount; break;
+                case GameResourceTypes.RoleExp: role.Exp += amount; break;
+            }
+        }
+
+        public static void SendMoney(ClientSession session)
+        {
+            RoleData role = session.Role;
+            ItemModule.SendAttrs(session, new Dictionary<string, object> { { "CurrencyG", role.CurrencyG }, { "CurrencyM", role.CurrencyM }, { "Coupon", role.Coupon }, { "Exp", role.Exp } });
+        }
+
+        /// Spends an amount of a currency (1 G, 2 M, 3 coupons topped up with M) or of an item; false when short.
+        public static bool Spend(ClientSession session, int currency, int amount)
+        {
+            RoleData role = session.Role;
+            if (currency > 3)
+            {
+                GridItem item = ItemModule.Find(role, currency);
+                if (item == null || item.Count < amount)
+                {
+                    return false;
+                }
+                ItemModule.Give(session, currency, -amount);
+                if (item.Count == 0)
+                {
+                    role.Items.Remove(item);
+                }
+                return true;
+            }
+            long have = currency == 1 ? role.CurrencyG : currency == 2 ? role.CurrencyM : role.Coupon + role.CurrencyM;
+            if (have < amount)
+            {
+                return false;
+            }
+            if (currency == 3)
+            {
+                long fromCoupon = Math.Min(role.Coupon, amount);
+                role.Coupon -= fromCoupon;
+                role.CurrencyM -= amount - fromCoupon;
+            }
+            else
+            {
+                AddMoney(role, currency, -amount);
+            }
+            SendMoney(session);
+            if (currency != 1)
+            {
+                Consumed(session, amount);
+            }
+            return true;
+        }
+
+        /// M coins (or coupons) spent count for the total consumption.
+        public static void Consumed(ClientSession session, long amount)
+        {
+            ActivityRoleData.Of(session.Role).TotalConsumption += (int)amount;
+            SendState(session, TotalConsumption);
+            SendAvailable(session);
         }
 
         private static ACTIVITY_TARGET_STATUS_TYPE Status(RoleData role, int type, int activityId, int index, KeyValuePair<int, int> target)
@@ -158,6 +288,13 @@ namespace GameServer
                     reached = data.TotalOnline() / 60;
                     break;
                 case TotalOnline: reached = data.TotalOnline() / 60; break;
+                case TotalOnlineGift:
+                    reached = data.TotalOnline();
+                    if (index > 0 && Targets(type, activityId)[index - 1].Value > reached)
+                    {
+                        return ACTIVITY_TARGET_STATUS_TYPE.UNOPENED;
+                    }
+                    break;
                 case TotalRecharge: reached = data.TotalRecharge; break;
                 case TotalConsumption: reached = data.TotalConsumption; break;
                 case DayRecharge: reached = data.DayRecharge; break;
@@ -178,7 +315,7 @@ namespace GameServer
             return list;
         }
 
-        private static int ActivityIdOf(int type)
+        public static int ActivityIdOf(int type)
         {
             Dictionary<string, string> activity = Table("ActivityStaticData").Find(r => Int(r, "ActivityType") == type);
             return activity == null ? 0 : Int(activity, "ActivityId");
@@ -203,10 +340,11 @@ namespace GameServer
                 });
             }
             session.Send(ntf);
-            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, DailyActivity, ShoppingStreet })
+            foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, DailyActivity, ShoppingStreet, TotalOnlineGift })
             {
                 SendState(session, type);
             }
+            StarDanceModule.SendState(session);
             SendFirstCharge(session);
             SendAvailable(session);
             SendLevelUpRewardLevel(session);
@@ -235,6 +373,7 @@ namespace GameServer
             if (level != 0)
             {
                 data.LevelUpRewardLevel = level;
+                PayRow(session, Table("LevelUpRewardConf").Find(r => Int(r, "Level") == level));
                 SendLevelUpRewardLevel(session);
             }
             session.Send(new PlayerAttrLevelUpRewardRsp { errCode = level != 0 ? ErrorID.Success : ErrorID.FailedToClaimLevelUpReward });
@@ -263,6 +402,36 @@ namespace GameServer
             session.Send(rsp);
         }
 
+        /// A carnival purchase: goods of an opened day, once, at the goods' (discount) price in its pay type (1 coupons then M, 2 M, 3 G).
+        private void OnCrazyReward(ClientSession session, PlayerActivityCrazyRewardReq req)
+        {
+            HashSet<int> bought = ActivityRoleData.Of(session.Role).ClaimedOf(req.activityId);
+            Dictionary<string, string> conf = Table("SevenDayCrazyConf").Find(r => Int(r, "Day") == req.id && Int(r, "GoodsId") == req.goodsId);
+            Dictionary<string, string> goods = Table("SevenDayCrazyGoods").Find(r => Int(r, "Id") == req.goodsId);
+            int days = Math.Min(7, (DateTime.Now.Date - session.Role.CreateTime.Date).Days + 1), payType = goods == null ? 0 : Int(goods, "PayType");
+            ErrorID error = ErrorID.Success;
+            if (conf == null || goods == null || req.id > days)
+            {
+                error = ErrorID.Activity_TargetNotFound;
+            }
+            else if (bought.Contains(req.goodsId))
+            {
+                error = ErrorID.Activity_TargetAlreadyClaimed;
+            }
+            else if (!Spend(session, 4 - payType, Int(goods, Int(goods, "PriceDiscount") != -1 ? "PriceDiscount" : "Price")))
+            {
+                error = payType == 3 ? ErrorID.NotEnoughCurrencyG : ErrorID.NotEnoughCurrencyM;
+            }
+            else
+            {
+                bought.Add(req.goodsId);
+                StaticData.ItemStaticData item = StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.ItemStaticData>(Int(goods, "ItemId"));
+                ItemModule.Give(session, Int(goods, "ItemId"), item != null && item.BagMaxStackCount > 1 ? Int(goods, "TimeOrCount") : 1);
+            }
+            session.Send(new PlayerActivityCrazyRewardRsp { errorCode = error });
+            OnCrazyInfo(session, new PlayerActivityCrazyInfoReq { activityId = req.activityId });
+        }
+
         private void OnCompensateOpenUI(ClientSession session, PlayerActivityCompensateOpenUIReq req)
         {
             PlayerActivityCompensateOpenUIRsp rsp = new PlayerActivityCompensateOpenUIRsp { activityId = req.activityId };
@@ -279,7 +448,7 @@ namespace GameServer
             session.Send(rsp);
         }
 
-        private void SendState(ClientSession session, int type)
+        private static void SendState(ClientSession session, int type)
         {
             RoleData role = session.Role;
             ActivityRoleData data = ActivityRoleData.Of(role);
@@ -322,6 +491,15 @@ namespace GameServer
                     ShoppingStreetStatus street = claimed >= stages.Count ? ShoppingStreetStatus.Claimed : stages[claimed] == ACTIVITY_TARGET_STATUS_TYPE.COMPLETED ? ShoppingStreetStatus.Avaliable : ShoppingStreetStatus.UnAvaliable;
                     session.Send(new PlayerActivityShoppingStreetStateNtf { activityId = ActivityIdOf(type), targetId = claimed, claimStatus = street, totalShoppingTimeMs = data.TotalOnline() * 1000d });
                     break;
+                case TotalOnlineGift:
+                    List<ACTIVITY_TARGET_STATUS_TYPE> gifts = StatusList(role, type);
+                    List<KeyValuePair<int, int>> giftTargets = Targets(type, ActivityIdOf(type));
+                    int next = gifts.IndexOf(ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED);
+                    PlayerActivityTotalOnlineGiftStateNtf gift = new PlayerActivityTotalOnlineGiftStateNtf { activityId = ActivityIdOf(type), targetStatus = gifts, claimedItems = new ActivityClaimedItems() };
+                    gift.countdownTargetId = next < 0 ? 0 : giftTargets[next].Key;
+                    gift.countdownSeconds = next < 0 ? 0 : giftTargets[next].Value - data.TotalOnline();
+                    session.Send(gift);
+                    break;
                 case DayRecharge:
                     PlayerActivityDayRechargeStateNtf ntf = new PlayerActivityDayRechargeStateNtf { totalRecharge = data.DayRecharge };
                     List<KeyValuePair<int, int>> targets = Targets(type, ActivityIdOf(type));
@@ -336,7 +514,7 @@ namespace GameServer
         }
 
         /// The red dots: each activity of the list with a target reached and not yet claimed.
-        private void SendAvailable(ClientSession session)
+        private static void SendAvailable(ClientSession session)
         {
             PlayerActivityAvailableRewardsNtf ntf = new PlayerActivityAvailableRewardsNtf();
             foreach (int type in new[] { SevenDayTarget, TotalOnline, TotalRecharge, TotalConsumption, DayRecharge, Compensate, DailyActivity })
@@ -364,7 +542,9 @@ namespace GameServer
 
         private static PlayerGetActivityItemExchangeRsp ExchangeState(RoleData role)
         {
-            return new PlayerGetActivityItemExchangeRsp { currencyExchangeCount = ActivityRoleData.Of(role).Currency, goodsExchangeMap = Counts(role, ItemExchange) };
+            Dictionary<string, string> row = Table("ItemExchangeStaticData").Find(r => true);
+            GridItem currency = row == null ? null : ItemModule.Find(role, Int(row, "ActivityCurrencyID"));
+            return new PlayerGetActivityItemExchangeRsp { currencyExchangeCount = currency == null ? 0 : currency.Count, goodsExchangeMap = Counts(role, ItemExchange) };
         }
 
         private void OnClaim(ClientSession session, PlayerActivityClaimRewardReq req)
@@ -381,7 +561,7 @@ namespace GameServer
             }
             else if (type == ItemExchange || type == DiscountBuy)
             {
-                error = Exchange(session.Role, type, targets[index]);
+                error = Exchange(session, type, targets[index]);
             }
             else
             {
@@ -391,6 +571,20 @@ namespace GameServer
                 if (error == ErrorID.Success)
                 {
                     ActivityRoleData.Of(session.Role).ClaimedOf(req.activityId).Add(targets[index].Key);
+                }
+            }
+            if (error == ErrorID.Success)
+            {
+                string column;
+                Dictionary<string, string> row = Table(TableOf(type, out column)).Find(r => Int(r, "Id") == targets[index].Key);
+                if (type == TotalOnlineGift)
+                {
+                    string[] library = row["DemonstrateLibrary" + session.Role.Sex + Int(row, "RewardQuality")].Split('|');
+                    Pay(session, library[s_Random.Next(library.Length)]);
+                }
+                else
+                {
+                    PayRow(session, row);
                 }
             }
             session.Send(new PlayerActivityClaimRewardRsp { errorId = error, targetId = req.targetId });
@@ -413,10 +607,10 @@ namespace GameServer
             }
         }
 
-        /// An exchange (or discount buy) of one row: within the row's count, paid with the activity currency.
-        private static ErrorID Exchange(RoleData role, int type, KeyValuePair<int, int> target)
+        /// An exchange (or discount buy) of one row: within the row's count, paid with the row's currency or item.
+        private static ErrorID Exchange(ClientSession session, int type, KeyValuePair<int, int> target)
         {
-            ActivityRoleData data = ActivityRoleData.Of(role);
+            ActivityRoleData data = ActivityRoleData.Of(session.Role);
             Dictionary<string, string> row = Table(type == ItemExchange ? "ItemExchangeStaticData" : "DiscountBuyStaticData").Find(r => Int(r, "Id") == target.Key);
             int key = type * 100000 + target.Key, count;
             data.Exchanges.TryGetValue(key, out count);
@@ -424,11 +618,11 @@ namespace GameServer
             {
                 return ErrorID.Exchange_CountIsEnough;
             }
-            if (data.Currency < target.Value)
+            int currency = Int(row, "ActivityCurrencyID");
+            if (!Spend(session, currency, target.Value))
             {
-                return ErrorID.ItemNotEnough;
+                return currency == 1 ? ErrorID.NotEnoughCurrencyG : currency <= 3 ? ErrorID.NotEnoughCurrencyM : ErrorID.ItemNotEnough;
             }
-            data.Currency -= target.Value;
             data.Exchanges[key] = count + 1;
             return ErrorID.Success;
         }
