@@ -273,7 +273,7 @@ public class SecretZoneView : MonoBehaviour {
     private void PlayDrawAllAnim(List<int> cardList, List<SecretZoneCard> cards) {
         for (int i = 0; i < cardList.Count; ++i) {
             if (!m_ItemList[cardList[i]].IsOpen) {
-                m_ItemList[i].WaitForRsp = false;
+                m_ItemList[cardList[i]].WaitForRsp = false;
                 m_ItemList[cardList[i]].RefreshItem(cards[i]);
                 m_ItemList[cardList[i]].PlayAnim(i * 0.08f);
             }
