@@ -38,13 +38,18 @@ namespace GameServer
         {
             foreach (RoomMember dancer in dancers)
             {
-                Dictionary<int, int> times = ActivityRoleData.Of(dancer.Session.Role).DailyTargetTimes;
-                int done;
-                times.TryGetValue((int)EDailyActivityTarget.DA_CompleteSong, out done);
-                times[(int)EDailyActivityTarget.DA_CompleteSong] = done + 1;
-                SendState(dancer.Session, DailyActivity);
-                SendAvailable(dancer.Session);
+                CountDaily(dancer.Session, EDailyActivityTarget.DA_CompleteSong);
             }
+        }
+
+        public static void CountDaily(ClientSession session, EDailyActivityTarget target)
+        {
+            Dictionary<int, int> times = ActivityRoleData.Of(session.Role).DailyTargetTimes;
+            int done;
+            times.TryGetValue((int)target, out done);
+            times[(int)target] = done + 1;
+            SendState(session, DailyActivity);
+            SendAvailable(session);
         }
 
         public static List<Dictionary<string, string>> Table(string name)

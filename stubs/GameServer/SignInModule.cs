@@ -72,6 +72,7 @@ namespace GameServer
             {
                 session.Role.SignIns.Add(DateTime.Today);
                 ItemModule.Give(session, RewardItemId, Rewards()[DateTime.Today.Day - 1].ItemCount);
+                ActivityModule.CountDaily(session, EDailyActivityTarget.DA_Sign);
             }
             rsp.listNewSignInRecord = Records(session.Role);
             session.Send(rsp);

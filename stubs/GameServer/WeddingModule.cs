@@ -36,6 +36,7 @@ namespace GameServer
             setting.normalFireworkCostItemCount = 1;
             setting.advanceFireworkCostItemId = 5012;
             setting.advanceFireworkCostItemCount = 1;
+            setting.createWeddingSceneItemId = 5013;
             server.SessionClosed += session => Leave(session);
             Before<PlayerJoinSceneReq>(OnJoin);
             Before<SceneBriefInfoListReq>(OnList);
@@ -50,6 +51,54 @@ namespace GameServer
             server.Register<PlayerAnswerApplyForMarryReq>((session, req) => { answer(session, req); StartCeremony(session); });
             server.Register<PlayerJoinMyWeddingSceneReq>(OnJoinMine);
             server.Register<FireworksReq>(OnFireworks);
+            Before<PlayerInvitePlayerJoinSceneReq>(OnInvite);
+            Before<PlayerIsInvitedJoinSceneReqNtfRsp>(OnInviteAnswer);
+            Action<ClientSession, ProtoBody> breakUp = server.HandlerOf<PlayerBreakUpCoupleReq>();
+            server.Register<PlayerBreakUpCoupleReq>((session, req) => { breakUp(session, req); RemoveBrokenUp(); });
+        }
+
+        /// A room whose couple broke up goes; those in it are told.
+        private void RemoveBrokenUp()
+        {
+            foreach (WeddingRoom room in Rooms.FindAll(r => !r.Couple.Together))
+            {
+                Rooms.Remove(room);
+                room.SendAll(new WeddingSceneBreakUpCoupleDestoryNtf());
+            }
+        }
+
+        /// The couple or a guest invites an online role in no room; the invitee who agrees comes in as a guest.
+        private bool OnInvite(ClientSession session, PlayerInvitePlayerJoinSceneReq req)
+        {
+            WeddingRoom room = RoomOf(session);
+            if (room == null)
+            {
+                return false;
+            }
+            ClientSession invitee = m_Server.Sessions().Find(o => o.Role != null && o.Role.Online && o.Role.RoleId == req.inviteePlayerId);
+            if (room.State != EWeddingSceneState.Idle || invitee == null || RoomOf(invitee) != null || RoomModule.Of(m_Server).RoomOf(invitee) != null)
+            {
+                session.Send(new PlayerInvitePlayerJoinSceneFailRsp());
+                return true;
+            }
+            invitee.Send(new PlayerInvitePlayerJoinSceneReqNtf { inviterInfo = ChatModule.BaseInfo(session.Role), targetSceneId = room.Index, targetSceneName = room.Name, targetSceneIndex = room.Index, targetSceneType = (int)ESceneTypeDef.WeddingScene });
+            return true;
+        }
+
+        private bool OnInviteAnswer(ClientSession session, PlayerIsInvitedJoinSceneReqNtfRsp req)
+        {
+            WeddingRoom room = Rooms.Find(r => r.Index == req.sceneId && r.Find(req.inviterPlayerId) != null);
+            if (room == null)
+            {
+                return false;
+            }
+            if (!req.agreed)
+            {
+                room.Find(req.inviterPlayerId).Send(new PlayerRefuseInvitedJoinSceneReqRsp());
+                return true;
+            }
+            Join(session, room, new PlayerJoinSceneReq { sceneId = room.Index });
+            return true;
         }
 
         private void Before<T>(Func<ClientSession, T, bool> handler) where T : ProtoBody

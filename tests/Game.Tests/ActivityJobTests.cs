@@ -407,4 +407,27 @@ public class ActivityJobTests
         Assert.Equal(new[] { "2026-12-12 00:00:00 - 2026-12-13 23:59:59", "2026-12-19 00:00:00 - 2026-12-20 23:59:59" }, elems.Select(e => Status(e, "m_TxtTimeRange")).ToArray());
         Assert.True(Shows("Double experience on weekends"));
     }
+    [Fact]
+    public void SigningInCountsForTheDailyChestThatGivesActivityTokens()
+    {
+        string name = EnterWorld();
+        GameServer.RoleData role = Server.Data.FindRoleByName(name);
+        GameServer.ActivityRoleData.Of(role).DailyTargetTimes[3] = 1;
+        Window<WorldUIControl>().OnClickSignInBtn();
+        Assert.True(RunUntil(() => Window<SignInControl>() != null && SignInLogic.signInLogic.HasInitSignInRewardList));
+        RunFrames(5);
+        Window<SignInControl>().OnSignIn();
+        MoodBoard board = Window<MoodBoard>();
+        Field<List<MoodItem>>(board, "m_MoodItems")[0].Toggle.isOn = true;
+        board.OnClickConfirmBtn();
+        Assert.True(RunUntil(() => role.SignIns.Contains(DateTime.Today)));
+        Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().DailyActivityData.Chests[0].status == 1));
+        UIManager.ShowUISync(EWndID.UI_World);
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null));
+        Window<WorldUIControl>().OnClickDailyActivityBtn();
+        Assert.True(RunUntil(() => Window<DailyActivityControl>() != null));
+        Assert.Equal("20", Field<Text>(Window<DailyActivityControl>(), "m_CurActivity").text);
+        Window<DailyActivityControl>().GetReward(0);
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(30001) == 10));
+    }
 }

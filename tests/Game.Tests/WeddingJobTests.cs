@@ -374,4 +374,81 @@ public class WeddingJobTests
             OtherPlayer.CloseAll();
         }
     }
+    [Fact]
+    public void HoldingTheCertificateTheCoupleConfirmBeforeCreatingARoom()
+    {
+        using (OtherPlayer partner = CoupleJobTests.Couple())
+        {
+            WeddingHallControl hall = OpenHall();
+            ItemModule.Give(SessionOf(CoupleJobTests.s_Me.RoleId), ServerSetting.CoupleSetting.createWeddingSceneItemId, 1);
+            Assert.True(RunUntil(() => ServerSetting.CoupleSetting.createWeddingSceneItemId == 5013 && ItemBagLogic.Instance.GetItemCount(5013) == 1));
+            CreateRoom(hall, string.Empty);
+            Assert.True(Shows(SystemTips.GetTipsContent("Wedding_CreateExistItem")));
+            Assert.Empty(Weddings.Rooms);
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => Weddings.Rooms.Count == 1));
+        }
+    }
+
+    [Fact]
+    public void TheCoupleInviteAFriendIntoTheirRoom()
+    {
+        using (OtherPlayer partner = CoupleJobTests.Couple())
+        using (OtherPlayer friend = new OtherPlayer())
+        {
+            CoupleJobTests.s_Me.Friends.Add(friend.Role.RoleId);
+            WeddingHallControl hall = OpenHall();
+            CreateRoom(hall, string.Empty);
+            Assert.True(RunUntil(() => Weddings.Rooms.Count == 1));
+            WeddingRoomControl roomView = EnterMyRoom(hall);
+            roomView.OnInvitePlayer();
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<InvitationItem>().Exists(i => Field<PlayerBaseInfo>(i, "m_PlayerInfo").id == friend.Role.RoleId)));
+            UnityHost.ActiveComponents<InvitationItem>().Find(i => Field<PlayerBaseInfo>(i, "m_PlayerInfo").id == friend.Role.RoleId).OnInviteBtnClick();
+            PlayerInvitePlayerJoinSceneReqNtf invitation = friend.WaitFor<PlayerInvitePlayerJoinSceneReqNtf>();
+            Assert.Equal((int)ESceneTypeDef.WeddingScene, invitation.targetSceneType);
+            friend.Send(new PlayerIsInvitedJoinSceneReqNtfRsp { agreed = true, inviterPlayerId = CoupleJobTests.s_Me.RoleId, sceneId = invitation.targetSceneId });
+            Assert.Equal((int)EWeddingScenePlayerStatus.Guest, friend.WaitFor<PlayerJoinSceneRsp>(r => r.sceneType == (int)ESceneTypeDef.WeddingScene).status);
+            Assert.True(RunUntil(() => WeddingRoomLogic.Instance.GetPlayerById(friend.Role.RoleId) != null));
+            QuitToHall();
+        }
+    }
+
+    [Fact]
+    public void ARoomGoesFromTheHallWhenItsCoupleBreakUp()
+    {
+        EnterWorld();
+        OpenHall();
+        try
+        {
+            OtherPlayer[] couple = OtherCouple(string.Empty);
+            OtherPlayer guest = Guest(Weddings.Rooms.Single(), ESex.Female);
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<WeddingRoomItem>().Count == 1, 900));
+            couple[1].Send(new PlayerBreakUpCoupleReq());
+            Assert.NotNull(guest.WaitFor<WeddingSceneBreakUpCoupleDestoryNtf>());
+            Assert.Empty(Weddings.Rooms);
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<WeddingRoomItem>().Count == 0, 900));
+        }
+        finally
+        {
+            OtherPlayer.CloseAll();
+        }
+    }
+
+    [Fact]
+    public void TheLevelUpAwardsIntimacyStepGoesIntoTheHall()
+    {
+        EnterWorld();
+        Weddings.Rooms.Clear();
+        try
+        {
+            OtherCouple(string.Empty);
+            typeof(UpgradeAwardBox).GetMethod("HandleOpenUI", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(CommonUI.Instance.UpgradeAwardBox, new object[] { EUpgradeDescType.Intimacy });
+            Assert.True(RunUntil(() => Window<WeddingHallControl>() != null && UnityHost.ActiveComponents<WeddingRoomItem>().Count == 1));
+            Assert.Equal(EPlayerLocation.WEDDINGHALL, GlobalDefine.s_CurPlayerLocation);
+        }
+        finally
+        {
+            OtherPlayer.CloseAll();
+        }
+    }
 }

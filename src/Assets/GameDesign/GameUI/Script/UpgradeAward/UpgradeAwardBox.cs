@@ -465,6 +465,8 @@ public class UpgradeAwardBox : MonoBehaviour
                 }
                 break;
             case EUpgradeDescType.Intimacy:
+                SceneLogic.Instance.JoinLobbyReq(ESceneTypeDef.WeddingLobby, false);
+                GlobalDefine.s_CurPlayerLocation = EPlayerLocation.WEDDINGHALL;
                 UIManager.ShowUISync(EWndID.UI_WeddingHall);
                 break;
         }
