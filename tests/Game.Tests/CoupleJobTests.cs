@@ -171,17 +171,18 @@ public class CoupleJobTests
             partner.Send(new PlayerInviteDateReq { loverId = s_Me.RoleId, word = "dinner?" });
             Assert.Equal(ErrorID.Success, partner.WaitFor<PlayerInviteDateRsp>().code);
             Assert.True(RunUntil(() => date.Status == EDateStatus.DateStatusBeInvited && date.InviteWord == "dinner?"));
-            UnityEngine.GameObject view = new UnityEngine.GameObject("Date");
-            view.AddComponent<InviteView>().OnAcceptBtn();
-            Assert.True(RunUntil(() => date.Status == EDateStatus.DateStatusAccepted));
+            RightTopUI rightTop = Field<RightTopUI>(Window<WorldUIControl>(), "m_TopRightUI");
+            Assert.True(RunUntil(() => Field<CoupleDateMenuBtn>(rightTop, "m_CoupleDateBtn").State == ECoupleDateMenuBtnState.Opening));
+            rightTop.OnClickCoupleDateBtn();
+            Assert.True(RunUntil(() => Window<CoupleDateControl>() != null && Window<InviteView>() != null));
+            Window<InviteView>().OnAcceptBtn();
+            Assert.True(RunUntil(() => date.Status == EDateStatus.DateStatusAccepted && Window<SelectClothView>() != null));
             Assert.NotNull(partner.WaitFor<CoupleDateActivityStatusNtf>(n => n.status == EDateStatus.DateStatusAccepted));
-            SelectClothView clothes = view.AddComponent<SelectClothView>();
-            clothes.GetType().GetField("m_CurSelectClothId", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(clothes, 2);
-            clothes.OnClickSelectClothBtn();
-            Assert.True(RunUntil(() => date.Status == EDateStatus.DateStatusDressUp && date.SelectClothesId == 2));
+            Field<Dictionary<int, SelectClothItem>>(Window<SelectClothView>(), "m_Items")[2].OnClickSelectBtn();
+            Window<SelectClothView>().OnClickSelectClothBtn();
+            Assert.True(RunUntil(() => date.Status == EDateStatus.DateStatusDressUp && date.SelectClothesId == 2 && Window<DanceLobbyControl>() != null));
             partner.Send(new PlayerAcceptInvitationReq());
             Assert.Equal(ErrorID.CoupleDateMyStatusError, partner.WaitFor<PlayerAcceptInvitationRsp>().code);
-            UnityEngine.Object.Destroy(view);
         }
     }
 
