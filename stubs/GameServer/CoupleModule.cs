@@ -32,6 +32,18 @@ namespace GameServer
             server.Register<PlayerGoBackBreakUpMarryReq>(OnCancelDivorce);
             server.Register<PlayerApplyForMarryReq>(OnApplyMarry);
             server.Register<PlayerAnswerApplyForMarryReq>(OnAnswerMarry);
+            server.Register<PlayerBreakUpMarryNowReq>(OnDivorceNow);
+            CoupleSetting setting = server.Data.SystemSetting.coupleSetting;
+            setting.applyCoupleItemId = 5800006;
+            setting.addBlessItemId = 5001;
+            setting.breakUpMarryItemId = 5014;
+            setting.changeOathItemId = 5015;
+            setting.changeOathItemCount = 1;
+        }
+
+        private CoupleSetting Setting
+        {
+            get { return m_Server.Data.SystemSetting.coupleSetting; }
         }
 
         public CoupleRecord CoupleOf(ulong roleId)
@@ -198,6 +210,10 @@ namespace GameServer
             {
                 rsp.errorCode = ErrorID.Couple_NoCoupleInfo;
             }
+            else if (!ActivityModule.Spend(session, Setting.addBlessItemId, Math.Max(1, req.itemCount)))
+            {
+                rsp.errorCode = ErrorID.ItemNotEnough;
+            }
             else
             {
                 couple.Blessing += (uint)Math.Max(1, req.itemCount);
@@ -214,6 +230,8 @@ namespace GameServer
                 rsp.errorCode = ErrorID.Couple_NoCoupleInfo;
             else if (string.IsNullOrEmpty(req.oath))
                 rsp.errorCode = ErrorID.Couple_OathInvalid;
+            else if (!ActivityModule.Spend(session, Setting.changeOathItemId, Setting.changeOathItemCount))
+                rsp.errorCode = ErrorID.ItemNotEnough;
             else
                 couple.Oath = req.oath;
             session.Send(rsp);
@@ -247,6 +265,23 @@ namespace GameServer
             couple.DivorceCountDown = DivorceCountDown;
             session.Send(new PlayerBreakUpMarryRsp { errorCode = ErrorID.Success, breakUpMarryCountDown = DivorceCountDown });
             SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpMarryNtf { breakUpMarryCountDown = DivorceCountDown });
+        }
+
+        /// A divorce under way ends at once for the item of it; both are told that the couple is over.
+        private void OnDivorceNow(ClientSession session, PlayerBreakUpMarryNowReq req)
+        {
+            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            ErrorID error = couple == null || couple.State != 3 ? ErrorID.Couple_NoCoupleInfo : !ActivityModule.Spend(session, Setting.breakUpMarryItemId, 1) ? ErrorID.ItemNotEnough : ErrorID.Success;
+            if (error != ErrorID.Success)
+            {
+                session.Send(new PlayerBreakUpMarryNowFailRsp { errorCode = error });
+                return;
+            }
+            Protocols.CoupleMsgItem item = AddMessage(couple, session.Role, CoupleMsgType.BreakUpMarry, string.Empty);
+            couple.State = 5;
+            Role(couple.MaleId).CoupleId = Role(couple.FemaleId).CoupleId = 0;
+            SendTo(couple.MaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
+            SendTo(couple.FemaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
         }
 
         private void OnCancelDivorce(ClientSession session, PlayerGoBackBreakUpMarryReq req)

@@ -24,6 +24,9 @@ namespace GameServer
             AddGoods(31, 30002, 1, 10);
             AddGoods(32, 30003, 1, 20);
             AddGoods(33, 30004, 1, 10);
+            AddGoods(34, 5014, 1, 50);
+            AddGoods(35, 5015, 1, 20);
+            AddGoods(36, 5800006, 1, 20);
             server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success, listGoods = Goods }));
             server.Register<PlayerBuyMerchandiseReq>((session, req) => session.Send(new PlayerBuyMerchandiseRsp { req = req, error = Buy(session, req.items) }));
             server.Register<PlayerQuickBuyGoodsReq>((session, req) => session.Send(new PlayerQuickBuyGoodsRsp { error = Buy(session, new List<BuyGoodsItem> { new BuyGoodsItem { id = req.id, index = 1, count = 1 } }) }));

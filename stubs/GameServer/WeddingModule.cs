@@ -55,6 +55,8 @@ namespace GameServer
             Before<PlayerIsInvitedJoinSceneReqNtfRsp>(OnInviteAnswer);
             Action<ClientSession, ProtoBody> breakUp = server.HandlerOf<PlayerBreakUpCoupleReq>();
             server.Register<PlayerBreakUpCoupleReq>((session, req) => { breakUp(session, req); RemoveBrokenUp(); });
+            Action<ClientSession, ProtoBody> divorceNow = server.HandlerOf<PlayerBreakUpMarryNowReq>();
+            server.Register<PlayerBreakUpMarryNowReq>((session, req) => { divorceNow(session, req); RemoveBrokenUp(); });
         }
 
         /// A room whose couple broke up goes; those in it are told.

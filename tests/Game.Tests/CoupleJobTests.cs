@@ -63,36 +63,92 @@ public class CoupleJobTests
         }
     }
 
+    /// Opens my own personal board on its couple tab.
+    private static CoupleInfoView OpenCoupleBoard()
+    {
+        PersonalBoardControl board = CommonUI.Instance.PersonalBoard;
+        board.OnCloseBtnClick();
+        RunFrames(2);
+        ClientNet.SendMessage(new GetPlayerAttrReq { playerId = s_Me.RoleId });
+        Assert.True(RunUntil(() => Window<PersonalInfoView>() != null && board.PlayerAttrData != null && board.PlayerAttrData.RoleId == s_Me.RoleId && board.PlayerAttrData.CoupleId != 0));
+        board.OnCoupleBtnClick();
+        Assert.True(RunUntil(() => Window<CoupleInfoView>() != null && Window<CoupleInfoView>().CoupleData != null));
+        return Window<CoupleInfoView>();
+    }
+
     [Fact]
     public void CoupleBoardShowsInfoMessagesInPagesBlessAndOath()
     {
         using (OtherPlayer partner = Couple())
         {
-            CoupleData shown = null;
-            Callback<CoupleData> onInfo = d => shown = d;
-            EventManager.AddL2UEventListener<CoupleData>(Constants.L2U_EVENT_Couple_PlayerGetCoupleInfoRsp, onInfo);
+            CoupleInfoView view = OpenCoupleBoard();
+            Assert.Equal(MyCouple().CoupleId, view.CoupleData.CoupleId);
             for (int i = 0; i < 6; i++)
             {
-                ClientNet.SendMessage(new PlayerSendCoupleMessageInfoReq { message = "m" + i });
+                view.OnAddMsgBtnClick();
+                CoupleInputView input = Window<CoupleInputView>();
+                UnityEngine.UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(input, "m_InputField"), "m" + i);
+                input.OnConfirmBtnClick();
+                string sent = "m" + i;
+                Assert.True(RunUntil(() => MyCouple().CoupleMessageList.Exists(m => m.Msg == sent)));
             }
-            Assert.True(RunUntil(() => MyCouple().CoupleMessageList.Exists(m => m.Msg == "m5")));
-            CoupleLogic.Instance.SendGetCoupleInfoReq(partner.Role.RoleId, false);
-            Assert.True(RunUntil(() => shown != null));
-            EventManager.RemoveL2UEventListener<CoupleData>(Constants.L2U_EVENT_Couple_PlayerGetCoupleInfoRsp, onInfo);
-            Assert.Equal(MyCouple().CoupleId, shown.CoupleId);
-            Assert.Equal(CoupleModulePage, shown.CoupleMessageList.Count);
 
-            // the client's page view stops in PageScrollRect on a placeholder; the partner reads the page
+            view.OnMoreMsgBtnClick();
+            Assert.True(RunUntil(() => Window<CoupleMoreMsgView>() != null && Shows("1/2")));
+            Window<CoupleMoreMsgView>().OnNextBtnClick();
+            Assert.True(RunUntil(() => Shows("2/2")));
+            Window<CoupleMoreMsgView>().OnCloseBtnClick();
             partner.Send(new PlayerGetCoupleMessageInfoReq { pageIndex = 2, targetPlayerId = s_Me.RoleId });
             PlayerGetCoupleMessageInfoRsp page = partner.WaitFor<PlayerGetCoupleMessageInfoRsp>();
             Assert.Equal(2, page.totalPage);
             Assert.Equal(2, page.coupleMessage.Count);
             Assert.Equal((int)CoupleMsgType.StartLove, page.coupleMessage[1].MsgType);
 
-            ClientNet.SendMessage(new PlayerBlessForCoupleReq { coupleId = MyCouple().CoupleId, itemCount = 3 });
-            Assert.True(RunUntil(() => MyCouple().BlessingValue == 3));
-            CoupleLogic.Instance.SendPlayerChangeOathReq("forever");
-            Assert.True(RunUntil(() => MyCouple().OathMsg == "forever"));
+            PersonalBoardJobTests.GiveMe(ServerSetting.CoupleSetting.addBlessItemId, 3);
+            view.OnBlessBtnClick();
+            UseItemControl use = Window<UseItemControl>();
+            use.OnMaxBtnClick();
+            use.OnConfirmBtnClick();
+            Assert.True(RunUntil(() => MyCouple().BlessingValue == 3 && ItemBagLogic.Instance.GetItemCount(5001) == 0));
+
+            PersonalBoardJobTests.GiveMe(ServerSetting.CoupleSetting.changeOathItemId, 1);
+            view.OnEditOathBtnClick();
+            ModifyOathView oath = Window<ModifyOathView>();
+            UnityEngine.UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(oath, "m_OathInput"), "forever");
+            oath.OnClickConfirm();
+            Assert.True(RunUntil(() => MyCouple().OathMsg == "forever" && ItemBagLogic.Instance.GetItemCount(5015) == 0));
+            view.OnEditOathBtnClick();
+            Assert.True(Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Oath Card")));
+            CommonUI.Instance.TipsBox.OnClickNo();
+            CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
+        }
+    }
+
+    [Fact]
+    public void DivorceNowTakesAYellowRoseAndEndsTheMarriageForBoth()
+    {
+        using (OtherPlayer partner = Couple())
+        {
+            Server.Data.Couples.Find(c => c.Id == s_Me.CoupleId).State = (int)CoupleState.Married;
+            CoupleInfoView view = OpenCoupleBoard();
+            Assert.True(RunUntil(() => MyCouple().CoupleState == CoupleState.Married));
+            view.OnBreakUpBtnClick();
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => MyCouple().CoupleState == CoupleState.Divorcing));
+            view.OnBreakUpNowBtnClick();
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+            Assert.Contains(34, ShoppingCartData.Instance.GetCartGoodList().ConvertAll(g => g.GoodId));
+            UIManager.HideUI(EWndID.UI_ShoppingCart);
+            PersonalBoardJobTests.GiveMe(ServerSetting.CoupleSetting.breakUpMarryItemId, 1);
+            view.OnBreakUpNowBtnClick();
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => MyCouple().CoupleId == 0 && ItemBagLogic.Instance.GetItemCount(5014) == 0));
+            Assert.Equal(CoupleMsgType.BreakUpMarry, (CoupleMsgType)partner.WaitFor<PlayerBreakUpCoupleNtf>().msgItem.MsgType);
+            Assert.Equal(0UL, partner.Role.CoupleId);
+            partner.Send(new PlayerBreakUpMarryNowReq());
+            Assert.Equal(ErrorID.Couple_NoCoupleInfo, partner.WaitFor<PlayerBreakUpMarryNowFailRsp>().errorCode);
+            CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
         }
     }
 
