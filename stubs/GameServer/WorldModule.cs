@@ -52,6 +52,7 @@ namespace GameServer
             {
                 session.Role.LineId = req.lineId;
                 rsp.error = ErrorID.Success;
+                ItemModule.SendAttrs(session, new System.Collections.Generic.Dictionary<string, object> { { "LineId", req.lineId }, { "LineName", data.FindLine(req.lineId).Name } });
             }
             session.Send(rsp);
         }

@@ -111,6 +111,7 @@ public class StartJobTests
         Window<LinesCtrl>().SlelectLine(target);
         Assert.True(RunUntil(() => role.LineId == target));
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Line_Changed", new string[] { target.ToString() }))));
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurLineId == target));
     }
 
     [Fact]
