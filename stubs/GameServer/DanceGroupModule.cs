@@ -45,8 +45,8 @@ namespace GameServer
         public int MaxWeeklyBoom = 1000;
         public readonly Dictionary<int, int> BoomStageContribution = new Dictionary<int, int> { { 50, 20 }, { 200, 50 }, { 500, 100 } };
         public const int CharterItemId = 5101;
-        // The item founding a group takes (the lobby offers CharterItemId in the cart when it is missing); 0: none.
-        public int CreateItemId;
+        // The item founding a group takes (the lobby offers it in the cart when it is missing); 0: none.
+        public int CreateItemId = CharterItemId;
         public readonly Dictionary<int, int> DonateExchange = new Dictionary<int, int> { { 5102, 10 } };
         public readonly List<DanceGroupStoreItemBody> Store = new List<DanceGroupStoreItemBody>
         {

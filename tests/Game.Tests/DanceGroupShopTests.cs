@@ -101,32 +101,24 @@ public class DanceGroupShopTests : System.IDisposable
     public void CreatingWithoutTheCharterOffersItInTheCart()
     {
         string name = EnterWorld();
-        Groups.CreateItemId = DanceGroupModule.CharterItemId;
-        try
-        {
-            RoleData role = Server.Data.FindRoleByName(name);
-            role.CurrencyM = 300;
-            ItemModule.SendAttrs(SessionOf(role.RoleId), new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
-            OpenLobby().OnCreateBtnClick();
-            CreateGuildView create = Window<CreateGuildView>();
-            UnityHost.SetInputText(Field<InputField>(create, "m_GuildNameInput"), UniqueName("Crew"));
-            create.OnCreateBtnClick();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("DG_LackOfCertificate"))));
-            CommonUI.Instance.TipsBox.OnClickYes();
-            Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
-            Window<ShoppingCartControl>().OnPay();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
-            CommonUI.Instance.TipsBox.OnClickYes();
-            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(DanceGroupModule.CharterItemId) == 1));
-            Assert.Equal(100, role.CurrencyM);
-            create.OnCreateBtnClick();
-            Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId != 0));
-            Assert.Null(ItemModule.Find(role, DanceGroupModule.CharterItemId));
-        }
-        finally
-        {
-            Groups.CreateItemId = 0;
-        }
+        RoleData role = Server.Data.FindRoleByName(name);
+        role.CurrencyM = 300;
+        ItemModule.SendAttrs(SessionOf(role.RoleId), new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
+        OpenLobby().OnCreateBtnClick();
+        CreateGuildView create = Window<CreateGuildView>();
+        UnityHost.SetInputText(Field<InputField>(create, "m_GuildNameInput"), UniqueName("Crew"));
+        create.OnCreateBtnClick();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("DG_LackOfCertificate"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        Window<ShoppingCartControl>().OnPay();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(DanceGroupModule.CharterItemId) == 1));
+        Assert.Equal(100, role.CurrencyM);
+        create.OnCreateBtnClick();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId != 0));
+        Assert.Null(ItemModule.Find(role, DanceGroupModule.CharterItemId));
     }
 
     [Fact]

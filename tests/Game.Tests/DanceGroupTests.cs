@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DanceGroupData = GameServer.DanceGroupData;
 using DanceGroupModule = GameServer.DanceGroupModule;
+using ItemModule = GameServer.ItemModule;
 using RoleData = GameServer.RoleData;
 using Protocols;
 using Protocols.Error;
@@ -30,11 +31,22 @@ public class DanceGroupTests : System.IDisposable
         return Window<GuildLobbyView>();
     }
 
+    /// Gives a role the charter that founding a group takes, as the server gives items; the game's own player has it in its bag on return.
+    internal static void GiveCharter(ulong roleId)
+    {
+        ItemModule.Give(Server.Sessions().First(s => s.Role != null && s.Role.RoleId == roleId), DanceGroupModule.CharterItemId, 1);
+        if (GamePlayer.MainPlayer != null && GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId == roleId)
+        {
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(DanceGroupModule.CharterItemId) > 0));
+        }
+    }
+
     /// Enters the world, creates a group in the lobby and opens My Guild; returns the group.
     internal static DanceGroupData CreateAndOpen(string groupName)
     {
         string name = EnterWorld();
         RoleData role = Server.Data.FindRoleByName(name);
+        GiveCharter(role.RoleId);
         GuildLobbyView lobby = OpenLobby();
         lobby.OnCreateBtnClick();
         CreateGuildView create = Window<CreateGuildView>();
@@ -75,6 +87,7 @@ public class DanceGroupTests : System.IDisposable
     private static DanceGroupData RawGroup(out OtherPlayer leader)
     {
         leader = new OtherPlayer();
+        GiveCharter(leader.Role.RoleId);
         string name = UniqueName("Raw");
         leader.Send(new PlayerCreateDanceGroupReq { name = name, badge = 2 });
         Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);

@@ -43,6 +43,8 @@ public static class GameHarness
         }
         else
         {
+            // A room still loading finishes first: logging out half way through leaves its flag set for good.
+            RunUntil(() => !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 300);
             GameMain.maingame.LogoutGame();
         }
         Assert.True(RunUntil(() => Window<SelectServerControl>() != null));

@@ -21,19 +21,9 @@ public class GuildBattleTests
     /// Enters the world, creates a group in the lobby, opens My Guild and sets the battle's phase; returns the group.
     private static DanceGroupData OpenMyGuild(DanceGroupWarPhase phase)
     {
-        string name = EnterWorld();
-        MSceneBehaviour.Current.gameObject.SendMessage("OnEnterDanceGroupLobby");
-        Assert.True(RunUntil(() => Window<GuildLobbyView>() != null));
-        GuildLobbyView lobby = Window<GuildLobbyView>();
-        lobby.OnCreateBtnClick();
-        CreateGuildView create = Window<CreateGuildView>();
-        UnityHost.SetInputText(Field<InputField>(create, "m_GuildNameInput"), "B" + name);
-        create.OnCreateBtnClick();
-        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId != 0));
-        lobby.OnMyGuildBtnClick();
-        Assert.True(RunUntil(() => Window<MyGuildControl>() != null));
+        DanceGroupData group = DanceGroupTests.CreateAndOpen(DanceGroupTests.UniqueName("B"));
         SetPhase(phase);
-        return DanceGroupModule.Instance.Find(GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId);
+        return group;
     }
 
     private static void SetPhase(DanceGroupWarPhase phase)
@@ -131,6 +121,7 @@ public class GuildBattleTests
         Assert.Equal(Battle.ChallengeTimes - 1, GuildBattleLogic.Instance.LeftChallengeTimes);
         Window<SummarizeWnd>().OnLeaveDanceRoom();
         Assert.True(RunUntil(() => Window<GBChallengeResultView>() != null));
+        Assert.Null(Window<SummarizeWnd>());
         Assert.True(Field<Text>(Window<GBChallengeResultView>(), "m_OccupyLabel").gameObject.activeSelf);
         battle = Window<GuildBattleControl>();
         Assert.True(RunUntil(() => Field<Text>(Field<GBChallengeInfo>(battle, "m_ChallengeInfo"), "m_ChallengeTimes").text == (Battle.ChallengeTimes - 1) + "/" + Battle.ChallengeTimes));
@@ -142,8 +133,9 @@ public class GuildBattleTests
         rank.OnClickClose();
         RunFrames(5);
         Assert.False(rank.gameObject.activeSelf);
+        Assert.NotEqual("NewWorldMap", MSceneBehaviour.Current.name);
         battle.OnClickCloseBtn();
-        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && Window<GuildBattleControl>() == null));
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && Window<GuildBattleControl>() == null && MSceneBehaviour.Current.name == "NewWorldMap"));
     }
 
     [Fact]
@@ -151,6 +143,7 @@ public class GuildBattleTests
     {
         Start();
         OtherPlayer leader = new OtherPlayer();
+        DanceGroupTests.GiveCharter(leader.Role.RoleId);
         leader.Send(new PlayerCreateDanceGroupReq { name = "L" + leader.Role.Name, badge = 1 });
         Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
         Battle.SetPhase(DanceGroupWarPhase.Enroll);
@@ -215,6 +208,7 @@ public class GuildBattleTests
         Start();
         Battle.SetPhase(DanceGroupWarPhase.Enroll);
         OtherPlayer leader = new OtherPlayer();
+        DanceGroupTests.GiveCharter(leader.Role.RoleId);
         leader.Send(new PlayerCreateDanceGroupReq { name = "C" + leader.Role.Name, badge = 1 });
         Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
         leader.Send(new DanceGroupWarStartChallengeReq { StageId = 1 });
@@ -241,6 +235,7 @@ public class GuildBattleTests
     {
         Start();
         OtherPlayer leader = new OtherPlayer();
+        DanceGroupTests.GiveCharter(leader.Role.RoleId);
         leader.Send(new PlayerCreateDanceGroupReq { name = "U" + leader.Role.Name, badge = 1 });
         Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
         uint groupId = Server.Data.Roles[leader.Role.RoleId].DanceGroupId;

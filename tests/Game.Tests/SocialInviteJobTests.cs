@@ -81,6 +81,7 @@ public class SocialInviteJobTests
         EnterWorld();
         using (OtherPlayer leader = new OtherPlayer())
         {
+            DanceGroupTests.GiveCharter(leader.Role.RoleId);
             leader.Send(new PlayerCreateDanceGroupReq { name = "Crew" + leader.Role.RoleId, badge = 2 });
             Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
             uint groupId = Server.Data.Roles[leader.Role.RoleId].DanceGroupId;

@@ -64,7 +64,7 @@ public class GuildBattleLogic : LogicModule
 
     public void EnterGBScene(DanceGroupWarChallengeResultNtf result)
     {
-        UIManager.ShowUISync(EWndID.UI_GuildBattle, result, GlobalFunc.GetCurSceneWndID());
+        UIManager.ShowUISync(EWndID.UI_GuildBattle, result, GlobalFunc.GetCurSceneWndID(), EWndID.UI_Summarize);
         DanceGroupWarMainUIReq req = new DanceGroupWarMainUIReq();
         req.opCode = 1;
         ClientNet.SendMessage(req);

@@ -1,3 +1,4 @@
+using System.Collections;
 using Protocols;
 using UnityEngine;
 
@@ -51,7 +52,19 @@ public class GuildBattleControl : UIWindow
 
     public void OnClickCloseBtn()
     {
-        UIManager.ShowUISync(EWndID.UI_World, null, EWndID.UI_GuildBattle);
+        GameMain.maingame.StartCoroutine(BackToWorld());
+    }
+
+    /// As the wait room's way out does: a challenge left its dance stage loaded, so the world scene loads again before its window shows.
+    private IEnumerator BackToWorld()
+    {
+        GamePlayer.MainPlayer.transform.SetParent(null);
+        UIManager.DestroyAllUI();
+        IEnumerator itor = SceneLoader.LoadStageScene("NewWorldMap");
+        while (itor.MoveNext()) yield return null;
+        MSceneBehaviour.Current.GetComponent<WorldScene>().ReFreshBuildingStaus();
+        itor = UIManager.ShowUIAsync(EWndID.UI_World);
+        while (itor.MoveNext()) yield return null;
     }
 
     private void OnHandleMainUIStateNtf(DanceGroupWarMainUIStateNtf ntf)
