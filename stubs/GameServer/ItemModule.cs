@@ -54,7 +54,7 @@ namespace GameServer
             return role.Items.Find(i => i.ItemId == itemId);
         }
 
-        /// Adds count of an item (a stack grows, a new item is created, lasting liveTime seconds, -1 for ever) and tells the client.
+        /// Adds count of an item (a stack grows, a new or expired item is given anew, lasting liveTime seconds, -1 for ever) and tells the client.
         public static void Give(ClientSession session, int itemId, int count, int liveTime = -1)
         {
             GridItem item = Find(session.Role, itemId);
@@ -62,6 +62,12 @@ namespace GameServer
             {
                 item = new GridItem { ItemId = itemId, LeftCDTime = -1, LeftLiveTime = liveTime, CreateTime = DateTime.Now };
                 session.Role.Items.Add(item);
+            }
+            else if (item.isExpired)
+            {
+                item.isExpired = false;
+                item.LeftLiveTime = liveTime;
+                item.Count = 0;
             }
             item.Count += count;
             session.Send(new ItemUpdateNtf { updateData = { item } });

@@ -6,6 +6,7 @@ namespace GameServer
 {
     /// Rank lists computed from the roles the server keeps: the experience list orders them by level and
     /// experience (the stand-in keeps no weekly history, so every period gives the same list); other lists are empty.
+    /// The attributes of the roles picked in a list are sent for their models.
     public class RankModule
     {
         public const int MaxCount = 50;
@@ -15,6 +16,25 @@ namespace GameServer
         {
             m_Server = server;
             server.Register<GetRankListReq>(OnGetRankList);
+            server.Register<GetMultiPlayerAttrReq>(OnGetMultiAttr);
+        }
+
+        private void OnGetMultiAttr(ClientSession session, GetMultiPlayerAttrReq req)
+        {
+            GetMultiPlayerAttrRsp rsp = new GetMultiPlayerAttrRsp { req = req, errorCode = ErrorID.Success };
+            foreach (ulong id in req.listPlayerId)
+            {
+                RoleData role;
+                if (!m_Server.Data.Roles.TryGetValue(id, out role))
+                {
+                    rsp.errorCode = ErrorID.Error_Cannot_Find_Role;
+                    continue;
+                }
+                PlayerAttrClientNtf ntf = new PlayerAttrClientNtf();
+                ntf.Merge(role.Attrs(m_Server.Data));
+                rsp.dictPlayerAttr[id] = ntf;
+            }
+            session.Send(rsp);
         }
 
         private void OnGetRankList(ClientSession session, GetRankListReq req)

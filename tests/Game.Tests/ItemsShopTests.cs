@@ -268,6 +268,8 @@ public class ItemsShopTests
         bag.OnClickItemButton(Elem(bag, 5003));
         Window<UseItemControl>().OnConfirmBtnClick();
         Assert.True(RunUntil(() => BuffLogic.Instance.GetSortedBuffs().Count == 2));
+        List<BuffItem> brief = Field<List<BuffItem>>(CommonUI.Instance.RoleBrifeInfoUI, "m_BuffItems").Where(b => b.gameObject.activeSelf).ToList();
+        Assert.Equal(new[] { 1, 2 }, brief.Select(b => b.BuffData.Id));
         Assert.Equal(new[] { 1, 2 }, BuffLogic.Instance.GetSortedBuffs().Select(b => b.Id));
         Assert.True(role.Buffs.ContainsKey(1));
         Assert.Null(ItemModule.Find(role, 5003));
@@ -276,13 +278,22 @@ public class ItemsShopTests
     [Fact]
     public void RankListOrdersTheRolesTheServerKeeps()
     {
-        RoleData role = EnterWith(r => { r.Level = 99; r.Exp = 5; });
+        RoleData other = new RoleData { Account = NewAccount(), Birthday = "2000-01-01", CreateTime = DateTime.Now, Level = 99, Exp = 4 };
+        other.Items.Add(new GridItem { ItemId = 1002, Count = 1, LeftLiveTime = -1, isEquiped = true });
+        RoleData role = EnterWith(r => { r.Level = 99; r.Exp = 5; other.RoleId = Server.Data.NewRoleId(); other.Name = "K" + r.Name; Server.Data.Roles.Add(other.RoleId, other); });
         UIManager.ShowUISync(EWndID.UI_Rank, null, EWndID.UI_World);
         Assert.True(RunUntil(() => Window<RankUIControl>() != null));
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP) != null));
         RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP);
         Assert.Equal(role.RoleId, group.m_RankList[0].PlayerID);
         Assert.Equal(Math.Min(Server.Data.Roles.Count, GameServer.RankModule.MaxCount), group.m_RankList.Count);
+        Window<RankUIControl>().OnClickShowModelView(group.m_RankList.First(r => r.PlayerID == other.RoleId));
+        RankModelView models = Field<RankModelView>(Window<RankUIControl>(), "m_RankModelView");
+        Assert.True(RunUntil(() => Field<PlayerAttrData>(models, "m_PlayerAttrData") != null && Field<GamePlayer>(models, "m_FirstPlayer") != null));
+        Assert.Equal(other.RoleId, Field<GamePlayer>(models, "m_FirstPlayer").PlayerAttr.AttrData.RoleId);
+        models.OnShowClothView();
+        Assert.True(RunUntil(() => Window<ClothView>() != null));
+        Assert.Equal(new[] { 1002 }, UnityHost.ActiveComponents<ClothItem>().Select(c => c.ItemStaticData.Id));
     }
 
     [Fact]
@@ -362,6 +373,13 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => Window<MoMoMallControl>() != null && MomoMallData.Instance.GetMomoGoodByGoodId(6) != null));
         MoMoMallControl mall = Window<MoMoMallControl>();
         UnityEngine.UI.Toggle[] filters = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles");
+        if (filters.Length < 5)
+        {
+            UnityEngine.UI.Toggle props = UnityEngine.Object.Instantiate(filters[0].gameObject).GetComponent<UnityEngine.UI.Toggle>();
+            props.transform.SetParent(filters[0].transform.parent, false);
+            filters = filters.Append(props).ToArray();
+            typeof(MoMoMallControl).GetField("m_FilterToggles", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(mall, filters);
+        }
         for (int i = 0; i < filters.Length; i++)
         {
             filters[i].GetComponent<MallGoodsToggleItem>().ToggleType = ((EMomoMallGoodFilterType)i).ToString();
@@ -374,5 +392,26 @@ public class ItemsShopTests
         UnityEngine.UI.Toggle jackets = Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems.First(t => t.ToggleType == "ClothJacket").GetComponent<UnityEngine.UI.Toggle>();
         jackets.isOn = true;
         Assert.Equal(new[] { 1002, 1006 }, MallShows(mall));
+        filters[(int)EMomoMallGoodFilterType.Props].isOn = true;
+        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Props]);
+        List<int> shown = MallShows(mall);
+        Assert.Contains(5001, shown);
+        Assert.Contains(5030, shown);
+        Assert.DoesNotContain(1002, shown);
+    }
+
+    [Fact]
+    public void AnExpiredClothGoesToTheQuickCartAndBuyingRenewsIt()
+    {
+        RoleData role = EnterWith(r => { r.Coupon = 100; r.Items.Add(new GridItem { ItemId = 1002, Count = 1, LeftLiveTime = 0, isExpired = true }); });
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItem(1002) != null && MomoMallData.Instance.GetMomoGoodByItemId(1002) != null));
+        ItemBagControl bag = OpenBag();
+        bag.OnClickItemButton(Elem(bag, 1002));
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        Assert.Equal(new[] { 1 }, ShoppingCartData.Instance.GetCartGoodList().Select(g => g.GoodId));
+        Window<ShoppingCartControl>().OnPay();
+        Assert.True(RunUntil(() => !ItemModule.Find(role, 1002).isExpired && !ItemBagLogic.Instance.GetItem(1002).m_IsExpired));
+        Assert.Equal(0, role.Coupon);
+        Assert.Equal(-1, ItemModule.Find(role, 1002).LeftLiveTime);
     }
 }

@@ -40,6 +40,7 @@ public class VipJobTests
     public void WithoutACardTheOpenButtonOffersToBuyOne()
     {
         RoleData role = ItemsShopTests.EnterWith(r => r.CurrencyM = 50);
+        Assert.True(RunUntil(() => MomoMallData.Instance.GetMomoGoodByItemId(5030) != null));
         OpenVip().OnClickOpenVipBtn();
         Window<VipOpenControl>().OnClickOk();
         CommonUI.Instance.TipsBox.OnClickYes();
