@@ -7,10 +7,15 @@ namespace GameServer
 {
     /// The mall: its goods (pay type 1 spends coupons then M coins, 2 spends G coins; a price a time-or-count row:
     /// seconds of wear for clothes, -1 for ever, a count for the rest)
-    /// and buying them, from the cart or quick buy, refused when the role's money is short.
+    /// and buying them, from the cart or quick buy, refused when the role's money is short; the suits it recommends.
     public class MallModule
     {
         public readonly List<MomoGoods> Goods = new List<MomoGoods>();
+        public readonly List<RecommendClothStaticData> Suits = new List<RecommendClothStaticData>
+        {
+            new RecommendClothStaticData { Id = 1, Sex = (int)ESex.Male, ItemList = "1002,1003" },
+            new RecommendClothStaticData { Id = 2, Sex = (int)ESex.Female, ItemList = "1002,1003" },
+        };
 
         public MallModule(Server server)
         {
@@ -25,6 +30,7 @@ namespace GameServer
             AddGoods(32, 30003, 1, 20);
             AddGoods(33, 30004, 1, 10);
             server.Register<GetAllGoodsListReq>((session, req) => session.Send(new GetAllGoodsListRsp { error = ErrorID.Success, listGoods = Goods }));
+            server.Register<GetRecommendClothListReq>((session, req) => session.Send(new GetRecommendClothListRsp { error = ErrorID.Success, listRandomGoods = Suits }));
             server.Register<PlayerBuyMerchandiseReq>((session, req) => session.Send(new PlayerBuyMerchandiseRsp { req = req, error = Buy(session, req.items) }));
             server.Register<PlayerQuickBuyGoodsReq>((session, req) => session.Send(new PlayerQuickBuyGoodsRsp { error = Buy(session, new List<BuyGoodsItem> { new BuyGoodsItem { id = req.id, index = 1, count = 1 } }) }));
         }

@@ -126,11 +126,7 @@ public class ItemsShopTests
 
     private static ShoppingCartControl CartWith(int goodId)
     {
-        Window<MenuBarControl>().OnBagBtnClick();
-        Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
-        Window<ItemBagControl>().OnMallBtnClick();
-        Assert.True(RunUntil(() => Window<MoMoMallControl>() != null));
-        MoMoMallControl mall = Window<MoMoMallControl>();
+        MoMoMallControl mall = OpenMall();
         mall.PutGoodShoppingCart(goodId);
         mall.OnShowShoppingCart(false);
         Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
@@ -363,15 +359,12 @@ public class ItemsShopTests
         return UnityHost.ActiveComponents<MallGoodElement>().Select(e => e.ItemStaticData.Id).OrderBy(i => i).ToList();
     }
 
-    [Fact]
-    public void MallFiltersShowTheGoodsOfTheChosenKind()
+    /// The mall window's prefab as it is made: the other-accessories box closed, a filter toggle for each of the five kinds.
+    internal static void MallPrefab()
     {
-        EnterWithItems();
-        Window<MenuBarControl>().OnBagBtnClick();
-        Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
-        Window<ItemBagControl>().OnMallBtnClick();
-        Assert.True(RunUntil(() => Window<MoMoMallControl>() != null && MomoMallData.Instance.GetMomoGoodByGoodId(6) != null));
-        MoMoMallControl mall = Window<MoMoMallControl>();
+        AssetBundle bundle = Field<AssetBundle>(UIManager.uimanager, "m_UIAssetBundle");
+        MoMoMallControl mall = ((GameObject)bundle.Load(EWndID.UI_MomoMall.ToString())).GetComponent<MoMoMallControl>();
+        Field<GameObject>(mall, "m_OtherBox").SetActive(false);
         UnityEngine.UI.Toggle[] filters = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles");
         if (filters.Length < 5)
         {
@@ -384,9 +377,28 @@ public class ItemsShopTests
         {
             filters[i].GetComponent<MallGoodsToggleItem>().ToggleType = ((EMomoMallGoodFilterType)i).ToString();
         }
-        mall.OnClickOtherBoxClose();
+    }
+
+    internal static MoMoMallControl OpenMall()
+    {
+        MallPrefab();
+        Window<MenuBarControl>().OnBagBtnClick();
+        Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
+        Window<ItemBagControl>().OnMallBtnClick();
+        Assert.True(RunUntil(() => Window<MoMoMallControl>() != null && MomoMallData.Instance.GetMomoGoodByGoodId(6) != null));
+        return Window<MoMoMallControl>();
+    }
+
+    [Fact]
+    public void MallFiltersShowTheGoodsOfTheChosenKind()
+    {
+        EnterWithItems();
+        MoMoMallControl mall = OpenMall();
+        UnityEngine.UI.Toggle[] filters = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles");
+        filters[(int)EMomoMallGoodFilterType.Accessories].isOn = true;
         mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Accessories]);
         Assert.Empty(MallShows(mall));
+        filters[(int)EMomoMallGoodFilterType.Clothes].isOn = true;
         mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Clothes]);
         Assert.Equal(new[] { 1002, 1003, 1003, 1006 }, MallShows(mall));
         UnityEngine.UI.Toggle jackets = Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems.First(t => t.ToggleType == "ClothJacket").GetComponent<UnityEngine.UI.Toggle>();
@@ -413,5 +425,28 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => !ItemModule.Find(role, 1002).isExpired && !ItemBagLogic.Instance.GetItem(1002).m_IsExpired));
         Assert.Equal(0, role.Coupon);
         Assert.Equal(-1, ItemModule.Find(role, 1002).LeftLiveTime);
+    }
+
+    [Fact]
+    public void TheMallTriesOnARecommendedSuitAndAClothThenBuysTheOutfit()
+    {
+        RoleData role = EnterWith(r => { r.Sex = ESex.Female; r.Coupon = 100; r.CurrencyG = 500; });
+        MoMoMallControl mall = OpenMall();
+        Assert.True(RunUntil(() => Field<bool>(mall, "m_HasInited")));
+        UnityEngine.UI.Toggle recommend = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles")[(int)EMomoMallGoodFilterType.Recommend];
+        recommend.isOn = true;
+        mall.OnClickToggleItem(recommend);
+        Func<int, bool> wears = id => mall.IsOnCloth(GlobalFunc.GetStaticDataById<ItemStaticData>(id));
+        Assert.True(RunUntil(() => wears(1002) && wears(1003)));
+        mall.OnTryOnCloth(GlobalFunc.GetStaticDataById<ItemStaticData>(1006));
+        Assert.True(RunUntil(() => wears(1006) && !wears(1002)));
+        mall.OnShowShoppingCart(true);
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        Assert.Equal(new[] { 2, 3 }, ShoppingCartData.Instance.GetCartGoodList().Select(g => g.GoodId).OrderBy(i => i));
+        Window<ShoppingCartControl>().OnPay();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItem(1003) != null && ItemBagLogic.Instance.GetItem(1006) != null));
+        Assert.Null(ItemModule.Find(role, 1002));
+        Assert.Equal(20, role.Coupon);
+        Assert.Equal(0, role.CurrencyG);
     }
 }

@@ -10,12 +10,7 @@ public class WishJobTests
 {
     private static MoMoMallControl MallWithAWish()
     {
-        Window<MenuBarControl>().OnBagBtnClick();
-        Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
-        Window<ItemBagControl>().OnMallBtnClick();
-        Assert.True(RunUntil(() => Window<MoMoMallControl>() != null));
-        MoMoMallControl mall = Window<MoMoMallControl>();
-        Assert.True(RunUntil(() => MomoMallData.Instance.GetMomoGoodByGoodId(5) != null));
+        MoMoMallControl mall = ItemsShopTests.OpenMall();
         mall.OnShowWishOption(MomoMallData.Instance.GetMomoGoodByGoodId(5));
         Field<WishPanelControl>(mall, "m_WishPanelControl").OnClickWish();
         Assert.True(RunUntil(() => WishLogic.wishLogic.OwnWishData.WishItems.Count == 1));

@@ -61,6 +61,9 @@ public class GamePlayer : MonoBehaviour, IPointerClickHandler
         player.RoleFitting = go.AddComponent<PlayerFitting>();
         player.RoleFitting.AttachTo(player);
         player.RoleAni = go.AddComponent<PlayerAni>();
+        player.RoleBody = go.AddComponent<PlayerBody>();
+        player.RolePivot = go.AddComponent<PlayerPivot>();
+        player.RoleAni.AttachTo(player);
         return player;
     }
 
@@ -89,16 +92,6 @@ public class GamePlayer : MonoBehaviour, IPointerClickHandler
 
     public IEnumerator CreatePlayerPhysic(EGameLayer layer, bool createTitle = true)
     {
-        if (RoleBody == null)
-        {
-            bool active = gameObject.activeSelf;
-            gameObject.SetActive(true);
-            RoleBody = gameObject.AddComponent<PlayerBody>();
-            RolePivot = gameObject.AddComponent<PlayerPivot>();
-            RoleAni.AttachTo(this);
-            gameObject.SetActive(active);
-        }
-
         Dictionary<EItemType, FigureInfo> figureInfos = new Dictionary<EItemType, FigureInfo>();
         ItemStaticData[] cloths = RoleFitting.FittingCloths;
         for (int i = (int)EItemType.None + 1; i < cloths.Length; i++)
