@@ -1,0 +1,123 @@
+using Protocols;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static GameHarness;
+
+/// The Bubble, Super Idol and Hot Dancer tutorials from the settings window, step by step with next, the
+/// mode's own input, and skip or the end back to the world.
+[Collection("Game")]
+public class NoviceTeachModeTests
+{
+    private static NoviceTeachControl Open(EDanceMode mode)
+    {
+        EnterWorld();
+        Window<WorldUIControl>().OnClickSettingBtn();
+        Assert.True(RunUntil(() => Window<SetControl>() != null));
+        Window<SetControl>().OnClickMatchTeach((int)mode);
+        Assert.True(RunUntil(() => Window<NoviceTeachControl>() != null, 900));
+        return Window<NoviceTeachControl>();
+    }
+
+    private static bool At(ENoviceTeachStep step)
+    {
+        return RunUntil(() => NoviceTeachLogic.Instance.CurrentStep == step, 300);
+    }
+
+    private static void BackToTheWorld()
+    {
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 900));
+        Assert.Null(Window<NoviceTeachControl>());
+    }
+
+    [Fact]
+    public void HotDancerTutorialFromTapsAndPressToTheEnd()
+    {
+        NoviceTeachControl control = Open(EDanceMode.Beatup);
+        Assert.True(At(ENoviceTeachStep.BeatupStartDialog0));
+        Assert.True(Shows("Welcome to the Hot Dancer Mode tutorial"));
+        control.OnClickNext();
+        NoviceTeachBeatup beatup = Window<NoviceTeachBeatup>();
+        Assert.Equal(EGuideStep.NTBeatup_OneClickFirst, GuideData.Instance.CurrentStep);
+        beatup.OnLTDown(null);
+        beatup.OnLTUp(null);
+        beatup.OnRTDown(null);
+        beatup.OnRTUp(null);
+        beatup.OnLTDown(null);
+        beatup.OnRTDown(null);
+        beatup.OnLTUp(null);
+        beatup.OnRTUp(null);
+        beatup.OnLBDown(null);
+        beatup.OnRBDown(null);
+        Assert.True(At(ENoviceTeachStep.BeatupMixClickDialog1));
+        beatup.OnLBUp(null);
+        beatup.OnRBUp(null);
+        control.OnClickNext();
+        control.OnClickNext();
+        Assert.True(At(ENoviceTeachStep.BeatupUpdatePress));
+        beatup.OnLTDown(null);
+        beatup.OnLTUp(null);
+        Assert.True(At(ENoviceTeachStep.BeatupFailPressDialog3));
+        control.OnClickNext();
+        beatup.OnLTDown(null);
+        Assert.True(At(ENoviceTeachStep.BeatupGoodPressDialog4));
+        beatup.OnLTUp(null);
+        control.OnClickNext();
+        Assert.True(At(ENoviceTeachStep.BeatupEndDialog5) && Shows("Congratulations, you have completed the tutorial"));
+        control.OnClickNext();
+        BackToTheWorld();
+    }
+
+    [Fact]
+    public void BubbleTutorialClickOnTheCircleThenSkip()
+    {
+        NoviceTeachControl control = Open(EDanceMode.Bubble);
+        Assert.True(At(ENoviceTeachStep.OsuStartDialog0));
+        control.OnClickNext();
+        Assert.True(At(ENoviceTeachStep.OsuShowOneClickDialog1) && Shows("Solo Bubble"));
+        control.OnClickNext();
+        Assert.True(At(ENoviceTeachStep.OsuOneClickReachP));
+        NoviceTeachOsu osu = Window<NoviceTeachOsu>();
+        osu.CurOsuElement.OnClickBall(null);
+        Assert.True(At(ENoviceTeachStep.OsuGoodOneClickDialog2));
+        control.OnClickSkip();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        BackToTheWorld();
+    }
+
+    [Fact]
+    public void SuperIdolTutorialTapsOnTheNotesThenSkip()
+    {
+        NoviceTeachControl control = Open(EDanceMode.Karaoke);
+        Assert.True(At(ENoviceTeachStep.LyrciStartDialog0));
+        Assert.True(Shows("Welcome to the Super Idol Mode tutorial"));
+        control.OnClickNext();
+        Assert.True(At(ENoviceTeachStep.LyricOneClickReachPFirst));
+        NoviceTeachLyric lyric = Window<NoviceTeachLyric>();
+        lyric.OnLeftDown(null);
+        lyric.OnLeftUp(null);
+        Assert.True(At(ENoviceTeachStep.LyricOneClickReachPSecond));
+        lyric.OnRightDown(null);
+        lyric.OnRightUp(null);
+        Assert.True(At(ENoviceTeachStep.LyricMixClickDialog1));
+        control.OnClickSkip();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        BackToTheWorld();
+    }
+
+    /// The guide of the quest "Mode Tutorial" (143, in progress for a new role) in the settings window: it points
+    /// at the tutorial tab, then at the Dancer tutorial's button.
+    [Fact]
+    public void ModeTutorialGuidePointsAtTheTabThenTheButton()
+    {
+        EnterWorld();
+        Assert.Equal(AcceptedQuestStatus.InProgress, QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.MatchTeach));
+        Window<WorldUIControl>().OnClickSettingBtn();
+        Assert.True(RunUntil(() => Window<SetControl>() != null && CommonUI.Instance.CommonGuide.gameObject.activeInHierarchy && Shows("Select the Mode Tutorial screen")));
+        Toggle tab = Field<System.Collections.Generic.List<Toggle>>(Window<SetControl>(), "m_Toggles")[1];
+        tab.isOn = true;
+        Window<SetControl>().OnClickTab(tab);
+        Assert.True(RunUntil(() => Shows("Get a hang of the Dancer Mode")));
+        Assert.Equal(EGuideStep.MatchTeach_ClickTeachBtn, GuideData.Instance.CurrentStep);
+    }
+}
