@@ -22,7 +22,7 @@ public class MatchJobTests
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 900));
         Assert.Equal(EDanceSceneState.Waiting, room.State);
         Window<SummarizeWnd>().OnLeaveDanceRoom();
-        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null, 600));
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
     }
 
     private static void Place(AuditionMatchControl control, string field, float x)
@@ -76,5 +76,24 @@ public class MatchJobTests
         int mark = AuditionScoreAlgorithm.CalculateAuScore(EDifficulty.Easy, 0, 0, new AuditionModeRoundInfo { rank = ERoundRank.Perfect, ballCount = 1 });
         Assert.True(RunUntil(() => room.Members[0].Mark == mark));
         Assert.Equal(1, room.Members[0].Ranks[ERoundRank.Perfect]);
+    }
+
+    /// Two dancers: the other's round mark comes back to the room and shows on the mark panel, then on the results.
+    [Fact]
+    public void TheOtherDancersMarkShowsOnThePanelAndTheResults()
+    {
+        OtherPlayer other;
+        RoomData room = WaitRoomJobTests.HostWithOther(out other);
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
+        Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
+        other.WaitFor<PrepareStartNtf>();
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToStart });
+        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && room.State == EDanceSceneState.Playing, 600));
+        other.Send(new ReportRoundInfoReq { curRound = 1, mark = 777, listInfo = { new AuditionModeRoundInfo { rank = ERoundRank.Perfect, ballCount = 1 } } });
+        Assert.True(RunUntil(() => Shows("777") && Shows(other.Role.Name)));
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 900));
+        other.Dispose();
     }
 }

@@ -105,4 +105,37 @@ public class WaitRoomJobTests
         Assert.True(RunUntil(() => Shows("Renamed") && WaitRoomLogic.waitRoomlogic.PassWord == "5678"));
         other.Dispose();
     }
+
+    /// A guest readies and un-readies with the state button; in the bag it is equipping, and the host's hurry
+    /// tells it so; back from the bag it waits (the room window's show forgets that it was ready).
+    [Fact]
+    public void GuestReadiesEquipsInTheBagAndIsHurried()
+    {
+        DanceLobbyControl lobby = RoomJobTests.EnterLobby();
+        OtherPlayer host = new OtherPlayer();
+        host.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.DanceScene, sceneName = "Ready" });
+        host.WaitFor<PlayerJoinSceneRsp>();
+        RoomData room = RoomJobTests.Rooms.Rooms.Single();
+        UnityEngine.UI.InputField number = Field<UnityEngine.UI.InputField>(lobby, "m_RoomNo");
+        UnityHost.SetInputText(number, room.Index.ToString());
+        lobby.OnClickJoinByRoomNo();
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        WaitRoomControl control = Window<WaitRoomControl>();
+        StateBtnManager state = Field<StateBtnManager>(control, "m_StateBtnManger");
+        state.OnStateButton();
+        Assert.True(RunUntil(() => room.Find(me).State == EDanceScenePlayerState.Ready && WaitRoomLogic.waitRoomlogic.MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
+        state.OnStateButton();
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Wait));
+        state.OnStateButton();
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
+
+        CommonUI.Instance.MenuBar.OnBagBtnClick();
+        Assert.True(RunUntil(() => room.Find(me).State == EDanceScenePlayerState.Equip, 600));
+        host.Send(new HastenToReadyReq());
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("WaitRoom_Equip"))));
+        Window<ItemBagControl>().OnCloseBtnClick();
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && room.Find(me).State == EDanceScenePlayerState.Wait, 600));
+        host.Dispose();
+    }
 }

@@ -91,9 +91,12 @@ public class GamePlayer : MonoBehaviour, IPointerClickHandler
     {
         if (RoleBody == null)
         {
+            bool active = gameObject.activeSelf;
+            gameObject.SetActive(true);
             RoleBody = gameObject.AddComponent<PlayerBody>();
             RolePivot = gameObject.AddComponent<PlayerPivot>();
             RoleAni.AttachTo(this);
+            gameObject.SetActive(active);
         }
 
         Dictionary<EItemType, FigureInfo> figureInfos = new Dictionary<EItemType, FigureInfo>();
