@@ -342,6 +342,7 @@ namespace GameServer
                     activityId = Int(activity, "ActivityId"),
                     activityStatus = IsOpen(activity) ? ACTIVITY_STATUS_TYPE.OPENING : DateTime.Now < DateTime.Parse(activity["BeginTime"]) ? ACTIVITY_STATUS_TYPE.UNOPENED : ACTIVITY_STATUS_TYPE.CLOSED,
                     isActivityCenter = template != null && Int(template, "IsActivityCenter") != 0,
+                    BigIcon = activity["#BigIcon"],
                 });
             }
             session.Send(ntf);

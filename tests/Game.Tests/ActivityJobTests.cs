@@ -430,4 +430,26 @@ public class ActivityJobTests
         Window<DailyActivityControl>().GetReward(0);
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(30001) == 10));
     }
+    [Fact]
+    public void TheFirstOpeningShowsTheAnnouncementsThatLeadToTheirActivity()
+    {
+        EnterWorld();
+        Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().GetAllActivityStatus().Count > 0));
+        GlobalDefine.FirstTimeEnterWorld = true;
+        try
+        {
+            CommonUI.Instance.MenuBar.OnActivityBtnClick();
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<ActivityAnnouncementItem>().Count == 2));
+            RunFrames(5);
+            UnityHost.ActiveComponents<ActivityAnnouncementItem>().Find(i => Field<PlayerActivityStatus>(i, "m_ActivityInfo").activityId == 5).OnClick();
+            ActivityContent content = Field<ActivityContent>(Window<ActivityCenterControl>(), "m_ActivityContent");
+            Assert.True(RunUntil(() => content.gameObject.activeSelf && Tab("Total Recharge") != null));
+            Assert.Equal(5, Field<int>(content, "m_SelectedActivityId"));
+            Assert.Empty(UnityHost.ActiveComponents<ActivityAnnouncementItem>());
+        }
+        finally
+        {
+            GlobalDefine.FirstTimeEnterWorld = false;
+        }
+    }
 }
