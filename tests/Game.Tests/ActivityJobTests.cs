@@ -407,6 +407,7 @@ public class ActivityJobTests
         Assert.Equal(new[] { "2026-12-12 00:00:00 - 2026-12-13 23:59:59", "2026-12-19 00:00:00 - 2026-12-20 23:59:59" }, elems.Select(e => Status(e, "m_TxtTimeRange")).ToArray());
         Assert.True(Shows("Double experience on weekends"));
     }
+
     [Fact]
     public void SigningInCountsForTheDailyChestThatGivesActivityTokens()
     {
@@ -430,6 +431,7 @@ public class ActivityJobTests
         Window<DailyActivityControl>().GetReward(0);
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(30001) == 10));
     }
+
     [Fact]
     public void TheFirstOpeningShowsTheAnnouncementsThatLeadToTheirActivity()
     {

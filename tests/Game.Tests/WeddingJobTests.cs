@@ -374,6 +374,7 @@ public class WeddingJobTests
             OtherPlayer.CloseAll();
         }
     }
+
     [Fact]
     public void HoldingTheCertificateTheCoupleConfirmBeforeCreatingARoom()
     {
@@ -409,6 +410,24 @@ public class WeddingJobTests
             friend.Send(new PlayerIsInvitedJoinSceneReqNtfRsp { agreed = true, inviterPlayerId = CoupleJobTests.s_Me.RoleId, sceneId = invitation.targetSceneId });
             Assert.Equal((int)EWeddingScenePlayerStatus.Guest, friend.WaitFor<PlayerJoinSceneRsp>(r => r.sceneType == (int)ESceneTypeDef.WeddingScene).status);
             Assert.True(RunUntil(() => WeddingRoomLogic.Instance.GetPlayerById(friend.Role.RoleId) != null));
+            QuitToHall();
+        }
+    }
+
+    [Fact]
+    public void TheLoversInvitationIntoTheRoomIsTakenAtOnce()
+    {
+        using (OtherPlayer partner = CoupleJobTests.Couple())
+        {
+            OpenHall();
+            partner.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.WeddingScene, sceneName = "Church" });
+            Assert.Equal(ErrorID.Success, partner.WaitFor<PlayerCreateSceneRsp>().errorCode);
+            partner.Send(new PlayerJoinMyWeddingSceneReq());
+            partner.WaitFor<PlayerJoinSceneRsp>();
+            partner.Send(new PlayerInvitePlayerJoinSceneReq { inviteePlayerId = CoupleJobTests.s_Me.RoleId });
+            Assert.True(RunUntil(() => Window<WeddingRoomControl>() != null, 900));
+            Assert.Equal(CoupleJobTests.s_Me.Sex == ESex.Male ? EWeddingScenePlayerStatus.Groom : EWeddingScenePlayerStatus.Bride, WeddingRoomLogic.Instance.m_PlayerStatus);
+            Assert.Equal(CoupleJobTests.s_Me.RoleId, partner.WaitFor<PlayerJoinSceneNtf>().playerInfo.playerId);
             QuitToHall();
         }
     }
