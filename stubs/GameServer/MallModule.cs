@@ -82,6 +82,7 @@ namespace GameServer
             role.CurrencyM -= priceM - fromCoupon;
             role.CurrencyG -= priceG;
             ActivityModule.Consumed(session, priceM);
+            ActivityModule.CountDaily(session, EDailyActivityTarget.DA_Mall);
             foreach (BuyGoodsItem item in items)
             {
                 MomoGoods goods = Goods.Find(g => g.Id == item.id);

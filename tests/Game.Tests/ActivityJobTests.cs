@@ -454,4 +454,34 @@ public class ActivityJobTests
             GlobalDefine.FirstTimeEnterWorld = false;
         }
     }
+
+    [Fact]
+    public void BuyingInTheMallCountsForTheDailyTarget()
+    {
+        string name = EnterWorld();
+        GameServer.RoleData role = Server.Data.FindRoleByName(name);
+        role.CurrencyG = 100;
+        GameServer.ActivityModule.SendMoney(Server.Sessions().Find(s => s.Role == role));
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG == 100));
+        ShoppingCartData.Instance.ClearAllCartGood();
+        ShoppingCartLogic.Instance.OnQuickBuyItem(5001);
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        Window<ShoppingCartControl>().OnPay();
+        DailyActivityData daily = ActivityLogic.Instance.GetActivityData().DailyActivityData;
+        Assert.True(RunUntil(() => GameServer.ItemModule.Find(role, 5001) != null && daily.CurActivityPoints == 5));
+        Assert.Equal(1, GameServer.ActivityRoleData.Of(role).DailyTargetTimes[(int)EDailyActivityTarget.DA_Mall]);
+    }
+
+    [Fact]
+    public void ADailyTargetsGoLeadsToWhereItIsDone()
+    {
+        EnterWorld();
+        Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().DailyActivityData.Chests != null));
+        Window<WorldUIControl>().OnClickDailyActivityBtn();
+        Assert.True(RunUntil(() => Window<DailyActivityControl>() != null));
+        typeof(DailyActivityControl).GetMethod("OnClickElementGo", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Window<DailyActivityControl>(), new object[] { (int)EDailyActivityTarget.DA_CompleteSong });
+        Assert.True(RunUntil(() => Window<DanceLobbyControl>() != null));
+        Assert.Equal(EPlayerLocation.DANCELOBBY, GlobalDefine.s_CurPlayerLocation);
+        Assert.Null(Window<DailyActivityControl>());
+    }
 }
