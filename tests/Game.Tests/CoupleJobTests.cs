@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Protocols;
 using Protocols.Error;
 using Xunit;
@@ -103,6 +104,11 @@ public class CoupleJobTests
             Assert.Equal(2, page.totalPage);
             Assert.Equal(2, page.coupleMessage.Count);
             Assert.Equal((int)CoupleMsgType.StartLove, page.coupleMessage[1].MsgType);
+
+            UnityEngine.UI.Text wish = new[] { "m_LeftWishBtnText", "m_RightWishBtnText" }.Select(f => Field<UnityEngine.UI.Text>(view, f)).First(t => t.text == SystemTips.GetTipsContent("Couple_TAWishText"));
+            view.OnWishBtnClick(wish.gameObject);
+            Assert.True(RunUntil(() => CommonUI.Instance.WishView.gameObject.activeInHierarchy && Field<WishData>(CommonUI.Instance.WishView, "m_WishData") != WishLogic.wishLogic.OwnWishData));
+            CommonUI.Instance.WishView.OnCloseBtn();
 
             PersonalBoardJobTests.GiveMe(ServerSetting.CoupleSetting.addBlessItemId, 3);
             view.OnBlessBtnClick();
