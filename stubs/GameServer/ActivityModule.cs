@@ -540,8 +540,10 @@ namespace GameServer
             foreach (KeyValuePair<int, int> target in Targets(type, ActivityIdOf(type)))
             {
                 int count;
-                data.Exchanges.TryGetValue(type * 100000 + target.Key, out count);
-                counts[target.Key] = count;
+                if (data.Exchanges.TryGetValue(type * 100000 + target.Key, out count))
+                {
+                    counts[target.Key] = count;
+                }
             }
             return counts;
         }
