@@ -373,4 +373,48 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_InvalidReward.ToString()))));
         Assert.Equal(20, group.Members[group.Info.leaderId].contribution);
     }
+
+    [Fact]
+    public void MyApplicationsListTheGroupToContactItsLeaderOrCancel()
+    {
+        EnterWorld();
+        OtherPlayer leader;
+        DanceGroupData group = RawGroup(out leader);
+        ClientNet.SendMessage(new PlayerApplyJoinDanceGroupReq { id = group.Info.id });
+        Assert.True(RunUntil(() => group.Applicants.Contains(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)));
+        GuildLobbyView lobby = OpenLobby();
+        AppliedGuildView view = lobby.GetComponentInChildren<AppliedGuildView>(true);
+        // The prefab holds five rows, a placeholder four.
+        List<AppliedGuildListItem> rows = Field<AppliedGuildListItem[]>(view, "m_ItemList").ToList();
+        rows.Add(rows[0].transform.parent.Find("Row5").gameObject.AddComponent<AppliedGuildListItem>());
+        typeof(AppliedGuildView).GetField("m_ItemList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(view, rows.ToArray());
+        lobby.OnAppliedListBtnClick();
+        AppliedGuildListItem item = null;
+        Assert.True(RunUntil(() => (item = UnityHost.ActiveComponents<AppliedGuildListItem>().FirstOrDefault(i => Field<Text>(i, "m_GuildIdTxt").text == "ID:" + group.Info.id)) != null));
+        Assert.Equal("1/" + Groups.MaxApplications, Field<Text>(Window<AppliedGuildView>(), "m_CountTxt").text);
+        item.OnContractBtnClick();
+        Assert.True(RunUntil(() => Window<FriendControl>() != null && Window<FriendControl>().CurId == leader.Role.RoleId));
+        item.OnApplyBtnClick();
+        Assert.True(RunUntil(() => group.Applicants.Count == 0));
+    }
+
+    [Fact]
+    public void AMemberLeavesFromMyGuild()
+    {
+        EnterWorld();
+        OtherPlayer leader;
+        DanceGroupData group = RawGroup(out leader);
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        ClientNet.SendMessage(new PlayerApplyJoinDanceGroupReq { id = group.Info.id });
+        Assert.True(RunUntil(() => group.Applicants.Contains(me)));
+        leader.Send(new ApproveJoinDanceGroupApplyReq { GroupId = group.Info.id, RoleId = me });
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == group.Info.id));
+        CommonUI.Instance.MenuBar.OnDanceGroupBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildControl>() != null && Shows(group.Info.name)));
+        Window<MyGuildControl>().OnExitDGButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Window<MyGuildControl>() == null && Window<WorldUIControl>() != null));
+        Assert.Equal(0u, GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId);
+        Assert.False(group.Members.ContainsKey(me));
+    }
 }

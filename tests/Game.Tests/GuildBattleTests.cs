@@ -90,12 +90,16 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
         Battle.Contribute(group.Info.id, GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, 12);
         SetPhase(DanceGroupWarPhase.Prepare);
-        Window<MyGuildControl>().ShowGBWar();
+        Window<MyGuildControl>().OnActivityBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildActivityView>() != null));
+        Window<MyGuildActivityView>().OnShowGBWar();
         Assert.True(RunUntil(() => Window<GBPrepare>() != null));
         Assert.Equal("120/600", Field<Text>(Window<GBPrepare>(), "m_ResourcePersentText").text);
         Assert.Equal("12/60", Field<Text>(Window<GBPrepare>(), "m_ContriButionPersentText").text);
         Window<GBPrepare>().OnClickRewardBtn();
         Assert.True(RunUntil(() => Window<GBRewardView>() != null));
+        Window<GBPrepare>().OnClickDonateBtn();
+        Assert.True(RunUntil(() => Window<PlayerDGDonateResBox>() != null && Window<GBPrepare>() == null));
     }
 
     [Fact]

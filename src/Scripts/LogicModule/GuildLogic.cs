@@ -134,7 +134,8 @@ public class GuildLogic : LogicModule
     private void OnHandleGetAppliedListRsp(Protocol protocol)
     {
         PlayerGetDanceGroupInfoAppliedListRsp rsp = protocol.GetBody() as PlayerGetDanceGroupInfoAppliedListRsp;
-        AppliedGuildView view = FindView<AppliedGuildView>();
+        GuildLobbyView lobby = FindView<GuildLobbyView>();
+        AppliedGuildView view = lobby != null ? lobby.GetComponentInChildren<AppliedGuildView>(true) : null;
         if (rsp != null && view != null)
         {
             view.ShowView(rsp.AppliedList ?? new List<DanceGroupInfoApplied>(), rsp.AppliedCount, rsp.AvailableCount);
