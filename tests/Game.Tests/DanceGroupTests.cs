@@ -231,6 +231,9 @@ public class DanceGroupTests : System.IDisposable
         names.OnAffirmModify();
         Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.GetDGJobName(EDGJob.Elite) == "Star"));
         Assert.Equal("Star", group.JobNames[EDGJob.Elite]);
+        guild.OnShowModifyJobName();
+        names.OnDefaultButton();
+        Assert.True(RunUntil(() => group.JobNames[EDGJob.Elite] == SystemTips.GetTipsContent("Guild_DefaultEliteName")));
 
         MyGuildInfoView info = Field<MyGuildInfoView>(guild, "m_MyGuildInfoView");
         info.OnClickModifySummary();
@@ -416,5 +419,32 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(RunUntil(() => Window<MyGuildControl>() == null && Window<WorldUIControl>() != null));
         Assert.Equal(0u, GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId);
         Assert.False(group.Members.ContainsKey(me));
+    }
+
+    private static bool MemberShown(ulong roleId)
+    {
+        return UnityHost.ActiveComponents<MyGuildMemberItem>().Any(i => i.MemberInfo != null && i.MemberInfo.id == roleId);
+    }
+
+    [Fact]
+    public void MembersComePageByPage()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        OtherPlayer member = Member(group);
+        int size = Groups.MemberPageSize;
+        Groups.MemberPageSize = 1;
+        try
+        {
+            Window<MyGuildControl>().OnMembersBtnClick();
+            Assert.True(RunUntil(() => MemberShown(group.Info.leaderId) && Window<MyGuildMemberView>() != null));
+            Window<MyGuildMemberView>().NextPage();
+            Assert.True(RunUntil(() => MemberShown(member.Role.RoleId) && !MemberShown(group.Info.leaderId)));
+            Window<MyGuildMemberView>().PrePage();
+            Assert.True(RunUntil(() => MemberShown(group.Info.leaderId) && !MemberShown(member.Role.RoleId)));
+        }
+        finally
+        {
+            Groups.MemberPageSize = size;
+        }
     }
 }
