@@ -165,6 +165,8 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => Window<GuildBattleMenuButton>() != null));
         Window<GuildBattleMenuButton>().OnClick();
         Assert.True(RunUntil(() => Window<GBPrepare>() != null));
+        Window<GBPrepare>().OnClickDonateBtn();
+        Assert.True(RunUntil(() => Window<MyGuildActivityView>() != null && Window<PlayerDGDonateResBox>() != null));
     }
 
     [Fact]
@@ -261,6 +263,7 @@ public class GuildBattleTests
         Assert.True(Field<Button>(enroll, "m_UrgeButton").gameObject.activeSelf);
         enroll.OnClickUgreBtn();
         Assert.True(RunUntil(() => Window<TipsBoxControl>() != null));
+        Assert.Contains(SystemTips.GetTipsContent("GuildBattle_UrgeLeaderEnrollTip"), leader.WaitFor<PlayerChatNtf>(n => n.info.id == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId).req.message);
         leader.Dispose();
     }
 }
