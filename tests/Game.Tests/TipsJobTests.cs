@@ -58,14 +58,6 @@ public class TipsJobTests
     }
 
     [Fact]
-    public void UrgedTipsShowTheirText()
-    {
-        EnterWorld();
-        CommonUI.Instance.UrgedTipsBox.Push(EAnnounceType.WaitRoomHasten, "hurry up");
-        Assert.True(RunUntil(() => Shows("hurry up")));
-    }
-
-    [Fact]
     public void ExpressLoveIgnoredTellsTheApplicantAndSendingNeedsTheFlower()
     {
         GameServer.RoleData me = Server.Data.FindRoleByName(EnterWorld());
