@@ -139,7 +139,7 @@ public class GuildBattleTests
         Assert.False(rank.gameObject.activeSelf);
         Assert.NotEqual("NewWorldMap", MSceneBehaviour.Current.name);
         battle.OnClickCloseBtn();
-        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && Window<GuildBattleControl>() == null && MSceneBehaviour.Current.name == "NewWorldMap"));
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && Window<GuildBattleControl>() == null && MSceneBehaviour.Current.name == "NewWorldMap" && GamePlayer.MainPlayer != null));
     }
 
     [Fact]

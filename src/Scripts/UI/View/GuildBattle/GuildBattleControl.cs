@@ -58,7 +58,6 @@ public class GuildBattleControl : UIWindow
     /// As the wait room's way out does: a challenge left its dance stage loaded, so the world scene loads again before its window shows.
     private IEnumerator BackToWorld()
     {
-        GamePlayer.MainPlayer.transform.SetParent(null);
         UIManager.DestroyAllUI();
         IEnumerator itor = SceneLoader.LoadStageScene("NewWorldMap");
         while (itor.MoveNext()) yield return null;
