@@ -199,6 +199,10 @@ namespace GameServer
                 room.Members.Insert(0, next);
                 RoomStatusModule.Notify(room, next);
             }
+            if (room.Members.Count > 0 && room.State == EDanceSceneState.Playing && room.Dancers().TrueForAll(d => d.State == EDanceScenePlayerState.ToEnd))
+            {
+                EndStage(room, room.Dancers());
+            }
         }
 
         private bool IsHost(ClientSession session, out RoomData room)

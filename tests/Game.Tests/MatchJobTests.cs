@@ -96,4 +96,29 @@ public class MatchJobTests
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 900));
         other.Dispose();
     }
+
+    /// A dancer quits the match (yes in the box) back to the lobby; the other, who has finished, gets the results.
+    [Fact]
+    public void QuittingTheMatchGoesToTheLobbyAndTheOtherGetsTheResults()
+    {
+        OtherPlayer other;
+        RoomData room = WaitRoomJobTests.HostWithOther(out other);
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
+        Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
+        other.WaitFor<PrepareStartNtf>();
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToStart });
+        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && room.State == EDanceSceneState.Playing, 600));
+        MatchLogic.matchlogic.MatchMusicClip.length = 60f;
+        Window<AuditionMatchControl>().StartMatch();
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
+        Assert.True(RunUntil(() => room.Find(other.Role.RoleId).State == EDanceScenePlayerState.ToEnd));
+
+        Window<AuditionMatchControl>().OnQuitClick();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Window<DanceLobbyControl>() != null, 600));
+        Assert.Single(room.Members);
+        Assert.Equal(other.Role.RoleId, other.WaitFor<EndStageNtf>().listPlayer.Single().id);
+        other.Dispose();
+    }
 }
