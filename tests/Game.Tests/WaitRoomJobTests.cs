@@ -82,6 +82,7 @@ public class WaitRoomJobTests
         PrepareStartNtf start = other.WaitFor<PrepareStartNtf>();
         Assert.Equal(room.Info.musicId, start.musicId);
         Assert.Equal(EDanceSceneState.Preparing, room.State);
+        Assert.True(RunUntil(() => room.Host.State == EDanceScenePlayerState.ToStart, 600));
         other.Dispose();
     }
 
