@@ -30,6 +30,40 @@ public class NoviceTeachModeTests
         Assert.Null(Window<NoviceTeachControl>());
     }
 
+    /// The Dancer tutorial's two taught rounds (arrows on a standing ball, space when it stops), the warm-up
+    /// on the tutorial stage and the end.
+    [Fact]
+    public void DancerTutorialRoundsWarmUpAndEnd()
+    {
+        NoviceTeachControl control = Open(EDanceMode.Audition);
+        Assert.True(At(ENoviceTeachStep.AuditionDialog0));
+        control.OnClickNext();
+        NoviceTeachAudition audition = Window<NoviceTeachAudition>();
+        // what the prefab holds: the four arrow balls, each of its own kind
+        GameObject[] balls = Field<GameObject[]>(Field<AuditionMatchRound>(audition, "m_AuMatchRound"), "m_AuBallPrefab");
+        for (int i = 0; i < balls.Length; i++)
+        {
+            typeof(AuditionBallElem).GetField("m_AuBallType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(balls[i].GetComponent<AuditionBallElem>(), (EAuditionBallType)i);
+        }
+        Assert.True(At(ENoviceTeachStep.Round0_ImmobileBall));
+        audition.OnLeftPressed();
+        Assert.True(At(ENoviceTeachStep.Round0_ClickSpace));
+        audition.OnSpacePressed();
+        Assert.True(At(ENoviceTeachStep.AuditionDialog1));
+        control.OnClickNext();
+        control.OnClickNext();
+        Assert.True(At(ENoviceTeachStep.Round1_ImmobileBall));
+        audition.OnLeftPressed();
+        audition.OnUpPressed();
+        Assert.True(At(ENoviceTeachStep.Round1_ClickSpace));
+        audition.OnSpacePressed();
+        Assert.True(At(ENoviceTeachStep.AuditionDialog3));
+        control.OnClickNext();
+        Assert.True(At(ENoviceTeachStep.AuditionDialog4) && Shows("Congratulations, you have completed the tutorial"));
+        control.OnClickNext();
+        BackToTheWorld();
+    }
+
     [Fact]
     public void HotDancerTutorialFromTapsAndPressToTheEnd()
     {
