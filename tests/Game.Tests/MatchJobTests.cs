@@ -78,7 +78,8 @@ public class MatchJobTests
         Assert.Equal(1, room.Members[0].Ranks[ERoundRank.Perfect]);
     }
 
-    /// Two dancers: the other's round mark comes back to the room and shows on the mark panel, then on the results.
+    /// Two dancers: the other's round mark comes back to the room and shows on the mark panel, then on the results,
+    /// which close by themselves back to the room.
     [Fact]
     public void TheOtherDancersMarkShowsOnThePanelAndTheResults()
     {
@@ -94,6 +95,7 @@ public class MatchJobTests
         Assert.True(RunUntil(() => Shows("777") && Shows(other.Role.Name)));
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 900));
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
         other.Dispose();
     }
 

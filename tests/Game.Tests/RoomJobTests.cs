@@ -150,4 +150,15 @@ public class RoomJobTests
         Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
         Assert.Equal(EPlayerLocation.WORLD, GlobalDefine.s_CurPlayerLocation);
     }
+
+    [Fact]
+    public void TheListRefreshesItselfEveryTenSeconds()
+    {
+        DanceLobbyControl lobby = EnterLobby();
+        RunFrames(2);
+        Rooms.Rooms.Add(new RoomData { Index = 3001, Name = "Later" });
+        float start = Time.time;
+        Assert.True(RunUntil(() => ListedRooms().Contains("Later"), 450));
+        Assert.InRange(Time.time - start, 9f, 10.5f);
+    }
 }
