@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using Xunit;
 using static GameHarness;
 
-/// The Bubble, Super Idol and Hot Dancer tutorials from the settings window, step by step with next, the
-/// mode's own input, and skip or the end back to the world.
+/// The mode tutorials from the settings window, step by step with next and the mode's own input, to skip or the
+/// end back to the world; the guide of the tutorial quest in the settings window.
 [Collection("Game")]
 public class NoviceTeachModeTests
 {
