@@ -124,6 +124,33 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => ItemModule.Find(role, 1006).isEquiped));
     }
 
+    [Fact]
+    public void APresetWithAnExpiredClothOffersToBuyItAgain()
+    {
+        RoleData role = EnterWith(r => r.Coupon = 100, 1002, 1006);
+        ItemBagControl bag = OpenBag();
+        bag.OnClickItemButton(Elem(bag, 1006));
+        RunFrames(5);
+        bag.OnClickFilterType(EItemBagTopBtnType.CollocationBtn);
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetAllCollocations().Count == 5));
+        bag.OnSaveCollocationClick();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetCollocationById(1).ClothDict.ContainsValue(1006)));
+        GridItem coat = ItemModule.Find(role, 1006);
+        coat.isExpired = true;
+        coat.LeftLiveTime = 0;
+        Server.Sessions().Find(s => s.Role == role).Send(new ItemUpdateNtf { updateData = { coat } });
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItem(1006).m_IsExpired && MomoMallData.Instance.GetMomoGoodByItemId(1006) != null));
+        bag.OnTryOnCollocationClick();
+        CollocationErrorView error = Window<CollocationErrorView>();
+        Assert.Equal(new[] { 1006 }, error.GetComponentsInChildren<ItemElem>().Select(e => e.ItemData.m_nId));
+        error.OnBuyExpired();
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        Assert.Equal(new[] { 3 }, ShoppingCartData.Instance.GetCartGoodList().Select(g => g.GoodId));
+        Window<ShoppingCartControl>().OnPay();
+        Assert.True(RunUntil(() => !ItemBagLogic.Instance.GetItem(1006).m_IsExpired));
+        Assert.Equal(20, role.Coupon);
+    }
+
     private static ShoppingCartControl CartWith(int goodId)
     {
         MoMoMallControl mall = OpenMall();
@@ -271,13 +298,26 @@ public class ItemsShopTests
         Assert.Null(ItemModule.Find(role, 5003));
     }
 
+    /// Clicks a building of the world scene, which has seven of them as it is built (the stand-in's placeholder array holds four).
+    internal static void EnterBuilding(string message)
+    {
+        WorldScene scene = UnityHost.ActiveComponents<WorldScene>()[0];
+        Transform[] buildings = Field<Transform[]>(scene, "m_BuildingTrans");
+        if (buildings.Length < 7)
+        {
+            buildings = buildings.Concat(Enumerable.Range(buildings.Length, 7 - buildings.Length).Select(i => UnityHost.NewPlaceholder("Building" + i).transform)).ToArray();
+            typeof(WorldScene).GetField("m_BuildingTrans", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(scene, buildings);
+        }
+        scene.gameObject.SendMessage(message);
+    }
+
     [Fact]
     public void RankListOrdersTheRolesTheServerKeeps()
     {
         RoleData other = new RoleData { Account = NewAccount(), Birthday = "2000-01-01", CreateTime = DateTime.Now, Level = 99, Exp = 4 };
         other.Items.Add(new GridItem { ItemId = 1002, Count = 1, LeftLiveTime = -1, isEquiped = true });
         RoleData role = EnterWith(r => { r.Level = 99; r.Exp = 5; other.RoleId = Server.Data.NewRoleId(); other.Name = "K" + r.Name; Server.Data.Roles.Add(other.RoleId, other); });
-        UIManager.ShowUISync(EWndID.UI_Rank, null, EWndID.UI_World);
+        EnterBuilding("OnShowRank");
         Assert.True(RunUntil(() => Window<RankUIControl>() != null));
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP) != null));
         RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP);
@@ -431,7 +471,10 @@ public class ItemsShopTests
     public void TheMallTriesOnARecommendedSuitAndAClothThenBuysTheOutfit()
     {
         RoleData role = EnterWith(r => { r.Sex = ESex.Female; r.Coupon = 100; r.CurrencyG = 500; });
-        MoMoMallControl mall = OpenMall();
+        MallPrefab();
+        EnterBuilding("OnEnterMall");
+        Assert.True(RunUntil(() => Window<MoMoMallControl>() != null && MomoMallData.Instance.GetMomoGoodByGoodId(6) != null));
+        MoMoMallControl mall = Window<MoMoMallControl>();
         Assert.True(RunUntil(() => Field<bool>(mall, "m_HasInited")));
         UnityEngine.UI.Toggle recommend = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles")[(int)EMomoMallGoodFilterType.Recommend];
         recommend.isOn = true;
