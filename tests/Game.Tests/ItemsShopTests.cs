@@ -230,6 +230,9 @@ public class ItemsShopTests
             Assert.Equal(5, role.CurrencyM);
             Assert.Equal(5, GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM);
             Assert.NotNull(Window<RechargeControl>());
+            ClientNet.SendMessage(new GetOrderIdReq { productId = "no.such.product" });
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.InvalidPayType.ToString()))));
+            Assert.Equal(1, recharge.UnpaidOrders.Values.Count(o => o.Key == role.RoleId));
         }
         finally
         {
