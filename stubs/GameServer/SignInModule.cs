@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Protocols;
 using Protocols.Error;
 using StaticData;
@@ -7,10 +8,12 @@ using StaticData;
 namespace GameServer
 {
     /// Daily sign-in: this month's records and rewards (a flower a day, two on days ending in 0), signing in once a
-    /// day for the current month with its reward into the bag, and the day's mood, set once after signing in.
+    /// day for the current month with its reward into the bag, and the day's mood, set once after signing in, which
+    /// gives a buff for the day drawn by the rates of the mood buff table.
     public class SignInModule
     {
         public const int RewardItemId = 5001;
+        private static readonly Random s_Random = new Random();
         private readonly Dictionary<ulong, Dictionary<DateTime, int>> m_Moods = new Dictionary<ulong, Dictionary<DateTime, int>>();
 
         public SignInModule(Server server)
@@ -78,6 +81,20 @@ namespace GameServer
             session.Send(rsp);
         }
 
+        private int MoodBuffId()
+        {
+            List<SignInMoodBuffStaticData> buffs = new List<SignInMoodBuffStaticData>(StaticDataVisitor.Instance.GetDataEnumerator<SignInMoodBuffStaticData>());
+            int roll = s_Random.Next(buffs.ConvertAll(b => b.Rate).Sum());
+            foreach (SignInMoodBuffStaticData b in buffs)
+            {
+                if ((roll -= b.Rate) < 0)
+                {
+                    return b.Id;
+                }
+            }
+            return buffs[0].Id;
+        }
+
         private void OnSetMood(ClientSession session, SetSignInMoodReq req)
         {
             SetSignInMoodRsp rsp = new SetSignInMoodRsp { month = DateTime.Today.Month, moodId = req.moodId, error = ErrorID.Success };
@@ -102,7 +119,10 @@ namespace GameServer
             else
             {
                 Moods(session.Role)[DateTime.Today] = req.moodId;
-                rsp.buffDesc = mood.Name;
+                BuffStaticData buff = StaticDataVisitor.Instance.GetDataById<BuffStaticData>(MoodBuffId());
+                BuffData buffData = session.Role.Buffs[buff.Id] = new BuffData { Id = buff.Id, Timeout = DateTime.Today.AddDays(1) };
+                session.Send(new PlayerAddBuffNtf { buff = buffData });
+                rsp.buffDesc = buff.Desc;
             }
             session.Send(rsp);
         }

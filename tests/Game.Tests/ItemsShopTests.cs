@@ -277,8 +277,10 @@ public class ItemsShopTests
         Assert.Equal(3, moods.Count);
         moods[1].Toggle.isOn = true;
         board.OnClickConfirmBtn();
-        Assert.True(RunUntil(() => SignInData.Instance.MoodId == 2));
+        Assert.True(RunUntil(() => SignInData.Instance.MoodId == 2 && BuffLogic.Instance.GetSortedBuffs().Count == 1));
         Assert.Contains(DateTime.Today, role.SignIns);
+        BuffStaticData buff = StaticDataVisitor.Instance.GetDataById<BuffStaticData>(role.Buffs.Keys.Single());
+        Assert.True(Window<BuffTipsBox>() != null && Shows(SystemTips.GetTipsContent("SignIn_BuffDesc", buff.Desc)));
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(GameServer.SignInModule.RewardItemId) > 0));
         Assert.Single(SignInData.Instance.SignInRecords);
         ClientNet.SendMessage(new SignInReq { month = SignInData.Instance.Month });
