@@ -78,7 +78,8 @@ public class MatchJobTests
         Assert.Equal(1, room.Members[0].Ranks[ERoundRank.Perfect]);
     }
 
-    /// Two dancers: the other's round mark comes back to the room and shows on the mark panel, then on the results.
+    /// Two dancers: the other's round mark comes back to the room and shows on the mark panel, then on the results,
+    /// which close by themselves back to the room.
     [Fact]
     public void TheOtherDancersMarkShowsOnThePanelAndTheResults()
     {
@@ -94,6 +95,32 @@ public class MatchJobTests
         Assert.True(RunUntil(() => Shows("777") && Shows(other.Role.Name)));
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 900));
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
+        other.Dispose();
+    }
+
+    /// A dancer quits the match (yes in the box) back to the lobby; the other, who has finished, gets the results.
+    [Fact]
+    public void QuittingTheMatchGoesToTheLobbyAndTheOtherGetsTheResults()
+    {
+        OtherPlayer other;
+        RoomData room = WaitRoomJobTests.HostWithOther(out other);
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
+        Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
+        other.WaitFor<PrepareStartNtf>();
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToStart });
+        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && room.State == EDanceSceneState.Playing, 600));
+        MatchLogic.matchlogic.MatchMusicClip.length = 60f;
+        Window<AuditionMatchControl>().StartMatch();
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
+        Assert.True(RunUntil(() => room.Find(other.Role.RoleId).State == EDanceScenePlayerState.ToEnd));
+
+        Window<AuditionMatchControl>().OnQuitClick();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Window<DanceLobbyControl>() != null, 600));
+        Assert.Single(room.Members);
+        Assert.Equal(other.Role.RoleId, other.WaitFor<EndStageNtf>().listPlayer.Single().id);
         other.Dispose();
     }
 }
