@@ -94,8 +94,12 @@ namespace GameServer
                 error = ErrorID.Couple_SameSex;
             else if (target.Settings.ContainsKey((byte)EPlayerSettingType.ApplyForCouple) && target.Settings[(byte)EPlayerSettingType.ApplyForCouple] == 0)
                 error = ErrorID.Couple_PlayerSettingRefuse;
-            else if (!m_Applies.Add(new KeyValuePair<ulong, ulong>(session.Role.RoleId, target.RoleId)))
+            else if (m_Applies.Contains(new KeyValuePair<ulong, ulong>(session.Role.RoleId, target.RoleId)))
                 error = ErrorID.Couple_AlreadyApply;
+            else if (!ActivityModule.Spend(session, m_Server.Data.SystemSetting.coupleSetting.applyCoupleItemId, 1))
+                error = ErrorID.ItemNotEnough;
+            else
+                m_Applies.Add(new KeyValuePair<ulong, ulong>(session.Role.RoleId, target.RoleId));
             session.Send(new PlayerApplyForCoupleRsp { errorCode = error });
             if (error == ErrorID.Success)
             {

@@ -12,6 +12,9 @@ public class ChatJobTests
         CommonUI.Instance.MiniChatControl.OnShowHalfChat(null);
         HalfChatControl half = CommonUI.Instance.HalfChatControl;
         Assert.True(RunUntil(() => half.gameObject.activeInHierarchy));
+        Toggle city = Field<System.Collections.Generic.List<Toggle>>(half, "m_ChatTagToggles")[(int)EChatTag.City];
+        city.isOn = true;
+        half.OnClickTag(city);
         return half;
     }
 
@@ -19,6 +22,72 @@ public class ChatJobTests
     {
         UnityHost.SetInputText(Field<InputField>(half, "m_SendText"), text);
         half.OnSend();
+    }
+
+    private static bool ShowsIn(Component root, string text)
+    {
+        return System.Array.Exists(root.GetComponentsInChildren<Text>(), t => t.text != null && t.text.Contains(text));
+    }
+
+    [Fact]
+    public void MiniChatStripShowsTheWorldAndTheLoudSpeaker()
+    {
+        EnterWorld();
+        MiniChatControl mini = CommonUI.Instance.MiniChatControl;
+        Assert.True(RunUntil(() => mini.gameObject.activeInHierarchy));
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Role.Items.Add(new GridItem { ItemId = 5006, Count = 1 });
+            other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "strip hello" });
+            other.Send(new PlayerChatReq { channel = EChatChannel.SmallLoudSpeaker, message = "strip loud" });
+            Assert.True(RunUntil(() => ShowsIn(mini, other.Role.Name + "：strip hello")));
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<HornMiniChatElem>().Exists(h => ShowsIn(h, "strip loud"))));
+        }
+    }
+
+    [Fact]
+    public void GuildChatShowsOnlyTheGroupsMessages()
+    {
+        GameServer.DanceGroupData group = DanceGroupTests.CreateAndOpen(DanceGroupTests.UniqueName("Chat"));
+        using (OtherPlayer member = DanceGroupTests.Member(group))
+        {
+            Window<MyGuildControl>().OnActivityBtnClick();
+            Assert.True(RunUntil(() => Window<MyGuildActivityView>() != null));
+            Window<MyGuildActivityView>().OnShowEnvelopeView();
+            GuildChatControl chat = null;
+            Assert.True(RunUntil(() => (chat = Window<GuildChatControl>()) != null));
+            member.Send(new PlayerChatReq { channel = EChatChannel.City, message = "city only" });
+            member.Send(new PlayerChatReq { channel = EChatChannel.DanceGroup, message = "crew only" });
+            Assert.True(RunUntil(() => ShowsIn(chat, "crew only")));
+            Assert.False(ShowsIn(chat, "city only"));
+        }
+    }
+
+    /// The match prefab's dance mini chat, as the prefab holds it (a placeholder grows only what the code asks it for).
+    [Fact]
+    public void DanceMiniChatInAMatchShowsTheCurrentChannelAndExpands()
+    {
+        DanceLobbyControl lobby = RoomJobTests.EnterLobby();
+        AssetBundle bundle = Field<AssetBundle>(UIManager.uimanager, "m_UIAssetBundle");
+        AuditionMatchControl prefab = ((GameObject)bundle.Load("UI_AuditionMode")).GetComponent<AuditionMatchControl>();
+        ((GameObject)typeof(MatchControlBase).GetField("m_DanceMiniChatPreb", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(prefab)).GetComponent<DanceMiniChatControl>();
+        RoomJobTests.CreateRoom(lobby, "Chat");
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            Assert.True(RunUntil(() => Window<WaitRoomControl>() != null));
+            Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
+            DanceMiniChatControl chat = null;
+            Assert.True(RunUntil(() => (chat = Window<DanceMiniChatControl>()) != null));
+            other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "not here" });
+            other.Send(new PlayerChatReq { channel = EChatChannel.Current, message = "gg" });
+            Assert.True(RunUntil(() => ShowsIn(chat, "：gg")));
+            Assert.False(ShowsIn(chat, "not here"));
+            RectTransform bg = Field<RectTransform>(chat, "m_Bg");
+            float height = bg.sizeDelta.y;
+            chat.OnExpend();
+            Assert.NotEqual(height, bg.sizeDelta.y);
+        }
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 900));
     }
 
     [Fact]

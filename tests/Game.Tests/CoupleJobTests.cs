@@ -8,12 +8,15 @@ using static GameHarness;
 public class CoupleJobTests
 {
     internal static GameServer.RoleData s_Me;
+    private const int Flower = 5001;
 
     private static OtherPlayer EnterWithPartner()
     {
         string name = EnterWorld();
         s_Me = Server.Data.FindRoleByName(name);
-        return new OtherPlayer(s_Me.Sex == ESex.Male ? ESex.Female : ESex.Male);
+        OtherPlayer partner = new OtherPlayer(s_Me.Sex == ESex.Male ? ESex.Female : ESex.Male);
+        partner.Role.Items.Add(new GridItem { ItemId = Flower, Count = 1 });
+        return partner;
     }
 
     private static CoupleData MyCouple()
@@ -145,7 +148,11 @@ public class CoupleJobTests
             partner.Send(new PlayerApplyForCoupleReq { targetPlayerId = other.Role.RoleId });
             Assert.Equal(ErrorID.Couple_NotSingle, partner.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
             rival.Send(new PlayerApplyForCoupleReq { targetPlayerId = other.Role.RoleId });
+            Assert.Equal(ErrorID.ItemNotEnough, rival.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
+            rival.Role.Items.Add(new GridItem { ItemId = Flower, Count = 1 });
+            rival.Send(new PlayerApplyForCoupleReq { targetPlayerId = other.Role.RoleId });
             Assert.Equal(ErrorID.Success, rival.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
+            Assert.Equal(0, rival.WaitFor<ItemUpdateNtf>().updateData[0].Count);
             rival.Send(new PlayerApplyForCoupleReq { targetPlayerId = other.Role.RoleId });
             Assert.Equal(ErrorID.Couple_AlreadyApply, rival.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
             other.Send(new PlayerApplyForCoupleReq { targetPlayerId = partner.Role.RoleId });

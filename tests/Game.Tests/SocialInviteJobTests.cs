@@ -42,7 +42,7 @@ public class SocialInviteJobTests
             Assert.True(RunUntil(() => view.IsShowing()));
             view.OnAcceptBtnClick();
             Assert.NotNull(host.WaitFor<PlayerJoinSceneNtf>(n => n.playerInfo.playerId == me));
-            Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && Shows("Party")));
+            Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && Shows("Party") && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom));
         }
     }
 

@@ -68,10 +68,12 @@ public class TipsJobTests
     [Fact]
     public void ExpressLoveIgnoredTellsTheApplicantAndSendingNeedsTheFlower()
     {
-        GameServer.RoleData me = Server.Data.FindRoleByName(EnterWorld());
+        string name = EnterWorld();
+        GameServer.RoleData me = Server.Data.FindRoleByName(name);
         using (OtherPlayer lover = new OtherPlayer(me.Sex == ESex.Male ? ESex.Female : ESex.Male))
         {
             ExpressLoveControl box = CommonUI.Instance.ExpressLoveControl;
+            lover.Role.Items.Add(new GridItem { ItemId = 5001, Count = 1 });
             lover.Send(new PlayerApplyForCoupleReq { targetPlayerId = me.RoleId, applyMsg = "be mine" });
             Assert.True(RunUntil(() => box.IsShowing() && Shows("From: " + lover.Role.Name)));
             box.OnIgnoreBtnClick();

@@ -31,7 +31,7 @@ namespace UnityEngine
             return data != null && data.Length > 0;
         }
 
-        public byte[] EncodeToPNG() => m_Data ?? new byte[0];
+        public byte[] EncodeToPNG() => m_Data ?? new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps) { }
         public void Apply() { }

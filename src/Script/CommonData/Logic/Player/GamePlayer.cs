@@ -91,8 +91,12 @@ public class GamePlayer : MonoBehaviour, IPointerClickHandler
     {
         if (RoleBody == null)
         {
+            // the body's bones are cloned in its Awake, which an inactive player (a board's hidden model) defers
+            bool active = gameObject.activeSelf;
+            gameObject.SetActive(true);
             RoleBody = gameObject.AddComponent<PlayerBody>();
             RolePivot = gameObject.AddComponent<PlayerPivot>();
+            gameObject.SetActive(active);
             RoleAni.AttachTo(this);
         }
 
