@@ -111,7 +111,9 @@ public class FriendJobTests
             MakeFriends(other);
             CommonUI.Instance.MenuBar.OnFriendBtnClick();
             Assert.True(RunUntil(() => Window<FriendControl>() != null));
-            CommonUI.Instance.OperatePanel.InitView(EOperateFromType.Friend, new List<EOperateBtnId> { EOperateBtnId.ChangeRemarkName }, other.Role.RoleId);
+            FriendElem row = null;
+            Assert.True(RunUntil(() => (row = UnityHost.ActiveComponents<FriendElem>().Find(e => e.Id == other.Role.RoleId)) != null));
+            row.OnShowOperateBoard();
             Assert.True(RunUntil(() => Window<OperatePanel>() != null));
             Window<OperatePanel>().OnClickChangeRemarkName();
             ChangeRemarkName remark = Window<ChangeRemarkName>();

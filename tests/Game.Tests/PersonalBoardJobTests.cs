@@ -36,6 +36,21 @@ public class PersonalBoardJobTests
     }
 
     [Fact]
+    public void TheOtherPlayersWishListOpensFromTheBoard()
+    {
+        EnterWorld();
+        using (OtherPlayer other = new OtherPlayer())
+        {
+            other.Send(new PlayerAddWishReq { goodsId = 5, index = 1 });
+            Assert.Equal(Protocols.Error.ErrorID.Success, other.WaitFor<PlayerAddWishRsp>().errorCode);
+            OpenBoard(other.Role.RoleId).OnWishClick();
+            WishView wishes = CommonUI.Instance.WishView;
+            Assert.True(RunUntil(() => wishes.gameObject.activeInHierarchy && Field<ulong>(wishes, "m_RoleId") == other.Role.RoleId));
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<WishItemCtrl>().Exists(w => w.WishItem.itemId == 1003)));
+        }
+    }
+
+    [Fact]
     public void SignatureIsKeptAndShownToOthers()
     {
         EnterWorld();
