@@ -25,9 +25,14 @@ public class PhotoWallTests
         Assert.Equal(s_Storage.Address, OSSPhotoLoader.stsToken.EndPoiont);
         // the world's head icon lists the face photos through the shared loader that PicGroup takes: let that answer come first
         ulong roleId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
-        System.Collections.Generic.Dictionary<string, OSSPhotoLoader> loaders = (System.Collections.Generic.Dictionary<string, OSSPhotoLoader>)typeof(OSSPhotoLoader).GetField("s_AllPhotoLoader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-        Assert.True(RunUntil(() => { Thread.Sleep(1); return loaders.Where(l => l.Key.StartsWith(roleId + "_Face_")).All(l => l.Value.m_Progress != 10); }));
+        WaitLists(roleId + "_Face_");
         return roleId;
+    }
+
+    private static void WaitLists(string keyPrefix)
+    {
+        System.Collections.Generic.Dictionary<string, OSSPhotoLoader> loaders = (System.Collections.Generic.Dictionary<string, OSSPhotoLoader>)typeof(OSSPhotoLoader).GetField("s_AllPhotoLoader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return loaders.Where(l => l.Key.StartsWith(keyPrefix)).All(l => l.Value.m_Progress != 10); }));
     }
 
     private static OSSPhotoLoader Run(OSSPhotoLoader loader, IEnumerator steps)
@@ -143,6 +148,29 @@ public class PhotoWallTests
         Assert.Single(List(roleId, EPhotoType.PersonalPhotoWall));
     }
 
+    /// The phone's photo picker is the platform stand-in: the test saves the picked photo where the SDK would and sends its answer.
+    [Fact]
+    public void APhotoPickedOnThePhoneIsUploadedToTheWall()
+    {
+        ulong roleId = EnterWithToken();
+        CommonUI.Instance.PersonalBoard.gameObject.SetActive(true);
+        PhotoWallInfoView view = Field<PhotoWallInfoView>(CommonUI.Instance.PersonalBoard, "m_PhotoWallInfoView");
+        view.ClearData();
+        view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
+        PicGroup group = Field<PicGroup[]>(view, "m_PicGroups").First(g => g.m_PhotoType == EPhotoType.PersonalPhotoWall);
+        WaitLists(roleId + "_");
+        group.OnClickShowPicAddView();
+        PicAddView add = CommonUI.Instance.PersonalBoard.GetPicAddView();
+        Assert.True(add.gameObject.activeSelf);
+        add.OnBtnPhoto();
+        System.IO.File.WriteAllBytes(GlobalDefine.AppDir + GlobalDefine.s_PhotoThirdMidDir + "/CaptureTextureTmp.jpg", new byte[] { 5, 6, 7 });
+        PT_ThirdNoticer.Notify("OnCaptureTextureResult", string.Empty);
+        System.Collections.Generic.List<PhotoWallItem> items = Field<System.Collections.Generic.List<PhotoWallItem>>(group, "m_PhotoItemList");
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 1; }, 3000));
+        Assert.False(add.gameObject.activeSelf);
+        Assert.Equal(new[] { items[0].m_ObjectName }, List(roleId, EPhotoType.PersonalPhotoWall));
+    }
+
     /// The share SDK is the platform stand-in (sharing does nothing), so the test sends its success callback.
     [Fact]
     public void ShareFromTheBagEarnsItsRewardOnce()
@@ -154,7 +182,8 @@ public class PhotoWallTests
         UnityEngine.GameObject redDot = Field<UnityEngine.GameObject>(share, "m_RewardIcon");
         Assert.True(RunUntil(() => redDot.activeSelf));
         share.OnClickCaptureToShareBtn();
-        Assert.True(RunUntil(() => CommonUI.Instance.ShareControl.gameObject.activeSelf && CommonUI.Instance.ShareControl.m_SharePhotoCtrl.gameObject.activeSelf));
+        Assert.True(RunUntil(() => CommonUI.Instance.ShareControl.gameObject.activeSelf && CommonUI.Instance.ShareControl.m_SharePhotoCtrl.gameObject.activeSelf
+            && Field<UnityEngine.UI.RawImage>(CommonUI.Instance.ShareControl.m_SharePhotoCtrl, "m_PhotoTexture").gameObject.activeSelf));
         CommonUI.Instance.ShareControl.m_SharePhotoCtrl.OnClickShareToWeChatBtn();
         GameMain.maingame.gameObject.SendMessage("OnShareSuc", "0");
         Assert.True(RunUntil(() => !CommonUI.Instance.ShareControl.gameObject.activeSelf && !redDot.activeSelf));

@@ -1,5 +1,6 @@
 using Protocols;
 using Protocols.Error;
+using UnityEngine;
 using Xunit;
 using static GameHarness;
 
@@ -72,6 +73,21 @@ public class SocialInviteJobTests
             Invite(host);
             Assert.NotNull(host.WaitFor<PlayerRefuseInvitedJoinSceneReqRsp>());
             Assert.False(CommonUI.Instance.BeInvitedSceneView.IsShowing());
+        }
+    }
+
+    [Fact]
+    public void CoupleDateInvitationIsSentFromTheDateWindow()
+    {
+        using (OtherPlayer partner = CoupleJobTests.Couple())
+        {
+            Field<RightTopUI>(Window<WorldUIControl>(), "m_TopRightUI").OnClickCoupleDateBtn();
+            Assert.True(RunUntil(() => Window<InviteView>() != null));
+            InviteView invite = Window<InviteView>();
+            UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(invite, "m_InviteInputField"), "picnic?");
+            invite.OnSendBtn();
+            Assert.NotNull(partner.WaitFor<CoupleDateActivityStatusNtf>(n => n.status == EDateStatus.DateStatusBeInvited && n.word == "picnic?"));
+            Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().CoupleDateData.Status == EDateStatus.DateStatusInvited));
         }
     }
 

@@ -14,4 +14,14 @@ public class PT_ThirdNoticer
     {
         s_MessageCallbacks.Clear();
     }
+
+    // The SDK's side: a message it sends back is handed to the callback registered under its name.
+    public static void Notify(string msgKey, string msg)
+    {
+        PCallback<string> cb;
+        if (s_MessageCallbacks.TryGetValue(msgKey, out cb))
+        {
+            cb(msg);
+        }
+    }
 }

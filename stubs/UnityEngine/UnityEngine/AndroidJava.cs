@@ -10,7 +10,7 @@ namespace UnityEngine
         public ReturnType Call<ReturnType>(string methodName, params object[] args) => default(ReturnType);
         public FieldType Get<FieldType>(string fieldName) => default(FieldType);
         public void Set<FieldType>(string fieldName, FieldType val) { }
-        public FieldType GetStatic<FieldType>(string fieldName) => default(FieldType);
+        public FieldType GetStatic<FieldType>(string fieldName) => typeof(FieldType) == typeof(AndroidJavaObject) ? (FieldType)(object)new AndroidJavaObject(fieldName) : default(FieldType);
         public void SetStatic<FieldType>(string fieldName, FieldType val) { }
         public void Dispose() { }
     }
