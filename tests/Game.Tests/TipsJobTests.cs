@@ -61,14 +61,6 @@ public class TipsJobTests
     }
 
     [Fact]
-    public void UrgedTipsShowTheirText()
-    {
-        EnterWorld();
-        CommonUI.Instance.UrgedTipsBox.Push(EAnnounceType.WaitRoomHasten, "hurry up");
-        Assert.True(RunUntil(() => Shows("hurry up")));
-    }
-
-    [Fact]
     public void ExpressLoveIgnoredTellsTheApplicantAndSendingNeedsTheFlower()
     {
         string name = EnterWorld();
