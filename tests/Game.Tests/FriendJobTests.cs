@@ -78,6 +78,9 @@ public class FriendJobTests
         {
             other.Send(new ApplyAddFriendReq { targetPlayerId = myId, call = 3 });
             Assert.True(RunUntil(() => Window<BeApplyFriendTipsBox>() != null));
+            CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
+            Window<BeApplyFriendTipsBox>().OnClickFriendItem();
+            Assert.True(RunUntil(() => Window<PersonalInfoView>() != null && Window<PersonalInfoView>().AttrData != null && Window<PersonalInfoView>().AttrData.RoleId == other.Role.RoleId));
             Window<BeApplyFriendTipsBox>().OnClickCancel();
             Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.Name, other.WaitFor<RefuseApplyFriendNtf>().targetName);
             other.Send(new ApplyAddFriendReq { targetPlayerId = myId, call = 3 });
