@@ -231,6 +231,9 @@ public class DanceGroupTests : System.IDisposable
         names.OnAffirmModify();
         Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.GetDGJobName(EDGJob.Elite) == "Star"));
         Assert.Equal("Star", group.JobNames[EDGJob.Elite]);
+        guild.OnShowModifyJobName();
+        names.OnDefaultButton();
+        Assert.True(RunUntil(() => group.JobNames[EDGJob.Elite] == SystemTips.GetTipsContent("Guild_DefaultEliteName")));
 
         MyGuildInfoView info = Field<MyGuildInfoView>(guild, "m_MyGuildInfoView");
         info.OnClickModifySummary();
@@ -372,5 +375,76 @@ public class DanceGroupTests : System.IDisposable
         first.OnGetReward();
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_InvalidReward.ToString()))));
         Assert.Equal(20, group.Members[group.Info.leaderId].contribution);
+    }
+
+    [Fact]
+    public void MyApplicationsListTheGroupToContactItsLeaderOrCancel()
+    {
+        EnterWorld();
+        OtherPlayer leader;
+        DanceGroupData group = RawGroup(out leader);
+        ClientNet.SendMessage(new PlayerApplyJoinDanceGroupReq { id = group.Info.id });
+        Assert.True(RunUntil(() => group.Applicants.Contains(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)));
+        GuildLobbyView lobby = OpenLobby();
+        AppliedGuildView view = lobby.GetComponentInChildren<AppliedGuildView>(true);
+        // The prefab holds five rows, a placeholder four.
+        List<AppliedGuildListItem> rows = Field<AppliedGuildListItem[]>(view, "m_ItemList").ToList();
+        rows.Add(rows[0].transform.parent.Find("Row5").gameObject.AddComponent<AppliedGuildListItem>());
+        typeof(AppliedGuildView).GetField("m_ItemList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(view, rows.ToArray());
+        lobby.OnAppliedListBtnClick();
+        AppliedGuildListItem item = null;
+        Assert.True(RunUntil(() => (item = UnityHost.ActiveComponents<AppliedGuildListItem>().FirstOrDefault(i => Field<Text>(i, "m_GuildIdTxt").text == "ID:" + group.Info.id)) != null));
+        Assert.Equal("1/" + Groups.MaxApplications, Field<Text>(Window<AppliedGuildView>(), "m_CountTxt").text);
+        item.OnContractBtnClick();
+        Assert.True(RunUntil(() => Window<FriendControl>() != null && Window<FriendControl>().CurId == leader.Role.RoleId));
+        item.OnApplyBtnClick();
+        Assert.True(RunUntil(() => group.Applicants.Count == 0));
+    }
+
+    [Fact]
+    public void AMemberLeavesFromMyGuild()
+    {
+        EnterWorld();
+        OtherPlayer leader;
+        DanceGroupData group = RawGroup(out leader);
+        ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
+        ClientNet.SendMessage(new PlayerApplyJoinDanceGroupReq { id = group.Info.id });
+        Assert.True(RunUntil(() => group.Applicants.Contains(me)));
+        leader.Send(new ApproveJoinDanceGroupApplyReq { GroupId = group.Info.id, RoleId = me });
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == group.Info.id));
+        CommonUI.Instance.MenuBar.OnDanceGroupBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildControl>() != null && Shows(group.Info.name)));
+        Window<MyGuildControl>().OnExitDGButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Window<MyGuildControl>() == null && Window<WorldUIControl>() != null));
+        Assert.Equal(0u, GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId);
+        Assert.False(group.Members.ContainsKey(me));
+    }
+
+    private static bool MemberShown(ulong roleId)
+    {
+        return UnityHost.ActiveComponents<MyGuildMemberItem>().Any(i => i.MemberInfo != null && i.MemberInfo.id == roleId);
+    }
+
+    [Fact]
+    public void MembersComePageByPage()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        OtherPlayer member = Member(group);
+        int size = Groups.MemberPageSize;
+        Groups.MemberPageSize = 1;
+        try
+        {
+            Window<MyGuildControl>().OnMembersBtnClick();
+            Assert.True(RunUntil(() => MemberShown(group.Info.leaderId) && Window<MyGuildMemberView>() != null));
+            Window<MyGuildMemberView>().NextPage();
+            Assert.True(RunUntil(() => MemberShown(member.Role.RoleId) && !MemberShown(group.Info.leaderId)));
+            Window<MyGuildMemberView>().PrePage();
+            Assert.True(RunUntil(() => MemberShown(group.Info.leaderId) && !MemberShown(member.Role.RoleId)));
+        }
+        finally
+        {
+            Groups.MemberPageSize = size;
+        }
     }
 }

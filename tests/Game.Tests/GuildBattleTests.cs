@@ -90,12 +90,16 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
         Battle.Contribute(group.Info.id, GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, 12);
         SetPhase(DanceGroupWarPhase.Prepare);
-        Window<MyGuildControl>().ShowGBWar();
+        Window<MyGuildControl>().OnActivityBtnClick();
+        Assert.True(RunUntil(() => Window<MyGuildActivityView>() != null));
+        Window<MyGuildActivityView>().OnShowGBWar();
         Assert.True(RunUntil(() => Window<GBPrepare>() != null));
         Assert.Equal("120/600", Field<Text>(Window<GBPrepare>(), "m_ResourcePersentText").text);
         Assert.Equal("12/60", Field<Text>(Window<GBPrepare>(), "m_ContriButionPersentText").text);
         Window<GBPrepare>().OnClickRewardBtn();
         Assert.True(RunUntil(() => Window<GBRewardView>() != null));
+        Window<GBPrepare>().OnClickDonateBtn();
+        Assert.True(RunUntil(() => Window<PlayerDGDonateResBox>() != null && Window<GBPrepare>() == null));
     }
 
     [Fact]
@@ -135,7 +139,7 @@ public class GuildBattleTests
         Assert.False(rank.gameObject.activeSelf);
         Assert.NotEqual("NewWorldMap", MSceneBehaviour.Current.name);
         battle.OnClickCloseBtn();
-        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && Window<GuildBattleControl>() == null && MSceneBehaviour.Current.name == "NewWorldMap"));
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && Window<GuildBattleControl>() == null && MSceneBehaviour.Current.name == "NewWorldMap" && GamePlayer.MainPlayer != null));
     }
 
     [Fact]
@@ -161,6 +165,8 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => Window<GuildBattleMenuButton>() != null));
         Window<GuildBattleMenuButton>().OnClick();
         Assert.True(RunUntil(() => Window<GBPrepare>() != null));
+        Window<GBPrepare>().OnClickDonateBtn();
+        Assert.True(RunUntil(() => Window<MyGuildActivityView>() != null && Window<PlayerDGDonateResBox>() != null));
     }
 
     [Fact]
@@ -257,6 +263,7 @@ public class GuildBattleTests
         Assert.True(Field<Button>(enroll, "m_UrgeButton").gameObject.activeSelf);
         enroll.OnClickUgreBtn();
         Assert.True(RunUntil(() => Window<TipsBoxControl>() != null));
+        Assert.Contains(SystemTips.GetTipsContent("GuildBattle_UrgeLeaderEnrollTip"), leader.WaitFor<PlayerChatNtf>(n => n.info.id == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId).req.message);
         leader.Dispose();
     }
 }
