@@ -25,14 +25,9 @@ public class PhotoWallTests
         Assert.Equal(s_Storage.Address, OSSPhotoLoader.stsToken.EndPoiont);
         // the world's head icon lists the face photos through the shared loader that PicGroup takes: let that answer come first
         ulong roleId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
-        WaitLists(roleId + "_Face_");
-        return roleId;
-    }
-
-    private static void WaitLists(string keyPrefix)
-    {
         System.Collections.Generic.Dictionary<string, OSSPhotoLoader> loaders = (System.Collections.Generic.Dictionary<string, OSSPhotoLoader>)typeof(OSSPhotoLoader).GetField("s_AllPhotoLoader", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
-        Assert.True(RunUntil(() => { Thread.Sleep(1); return loaders.Where(l => l.Key.StartsWith(keyPrefix)).All(l => l.Value.m_Progress != 10); }));
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return loaders.Where(l => l.Key.StartsWith(roleId + "_Face_")).All(l => l.Value.m_Progress != 10); }));
+        return roleId;
     }
 
     private static OSSPhotoLoader Run(OSSPhotoLoader loader, IEnumerator steps)
@@ -158,7 +153,7 @@ public class PhotoWallTests
         view.ClearData();
         view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
         PicGroup group = Field<PicGroup[]>(view, "m_PicGroups").First(g => g.m_PhotoType == EPhotoType.PersonalPhotoWall);
-        WaitLists(roleId + "_");
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return Field<bool>(Field<UnityEngine.Coroutine>(group, "m_Coroutine"), "m_Done"); }, 3000));
         group.OnClickShowPicAddView();
         PicAddView add = CommonUI.Instance.PersonalBoard.GetPicAddView();
         Assert.True(add.gameObject.activeSelf);
