@@ -78,6 +78,9 @@ public class FriendJobTests
         {
             other.Send(new ApplyAddFriendReq { targetPlayerId = myId, call = 3 });
             Assert.True(RunUntil(() => Window<BeApplyFriendTipsBox>() != null));
+            CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
+            Window<BeApplyFriendTipsBox>().OnClickFriendItem();
+            Assert.True(RunUntil(() => Window<PersonalInfoView>() != null && Window<PersonalInfoView>().AttrData != null && Window<PersonalInfoView>().AttrData.RoleId == other.Role.RoleId));
             Window<BeApplyFriendTipsBox>().OnClickCancel();
             Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.Name, other.WaitFor<RefuseApplyFriendNtf>().targetName);
             other.Send(new ApplyAddFriendReq { targetPlayerId = myId, call = 3 });
@@ -111,7 +114,9 @@ public class FriendJobTests
             MakeFriends(other);
             CommonUI.Instance.MenuBar.OnFriendBtnClick();
             Assert.True(RunUntil(() => Window<FriendControl>() != null));
-            CommonUI.Instance.OperatePanel.InitView(EOperateFromType.Friend, new List<EOperateBtnId> { EOperateBtnId.ChangeRemarkName }, other.Role.RoleId);
+            FriendElem row = null;
+            Assert.True(RunUntil(() => (row = UnityHost.ActiveComponents<FriendElem>().Find(e => e.Id == other.Role.RoleId)) != null));
+            row.OnShowOperateBoard();
             Assert.True(RunUntil(() => Window<OperatePanel>() != null));
             Window<OperatePanel>().OnClickChangeRemarkName();
             ChangeRemarkName remark = Window<ChangeRemarkName>();

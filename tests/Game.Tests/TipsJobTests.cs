@@ -35,7 +35,10 @@ public class TipsJobTests
         MsgBoxItemModel model = new MsgBoxItemModel { IconType = EMsgBoxItemIconType.Default, MsgText = "you got a gift", ReceivedTime = new DateTime(2026, 12, 10, 20, 0, 0), OnCheckAction = () => checkedIt = true };
         CommonUI.Instance.TieshiTips.Push("gift!", model);
         Assert.Contains(model, CommonUI.Instance.MsgBox.GetMsgList());
-        CommonUI.Instance.MsgBox.ShowUI(null, null, true);
+        Assert.True(RunUntil(() => Field<UnityEngine.UI.Image>(CommonUI.Instance.MsgBoxBtn, "m_Image").gameObject.activeInHierarchy));
+        // the CommonUI prefab links its message box button to its message box; a placeholder grows a box of its own
+        typeof(MsgBoxBtnControl).GetField("m_MsgBoxControl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(CommonUI.Instance.MsgBoxBtn, CommonUI.Instance.MsgBox);
+        CommonUI.Instance.MsgBoxBtn.OnMsgBoxBtnClick();
         Assert.True(RunUntil(() => Shows("you got a gift")));
         Assert.True(Shows("2026-12-10 20:00:00"));
         Assert.False(checkedIt);
@@ -60,10 +63,12 @@ public class TipsJobTests
     [Fact]
     public void ExpressLoveIgnoredTellsTheApplicantAndSendingNeedsTheFlower()
     {
-        GameServer.RoleData me = Server.Data.FindRoleByName(EnterWorld());
+        string name = EnterWorld();
+        GameServer.RoleData me = Server.Data.FindRoleByName(name);
         using (OtherPlayer lover = new OtherPlayer(me.Sex == ESex.Male ? ESex.Female : ESex.Male))
         {
             ExpressLoveControl box = CommonUI.Instance.ExpressLoveControl;
+            lover.Role.Items.Add(new GridItem { ItemId = 5001, Count = 1 });
             lover.Send(new PlayerApplyForCoupleReq { targetPlayerId = me.RoleId, applyMsg = "be mine" });
             Assert.True(RunUntil(() => box.IsShowing() && Shows("From: " + lover.Role.Name)));
             box.OnIgnoreBtnClick();
