@@ -33,12 +33,6 @@ namespace GameServer
             server.Register<PlayerApplyForMarryReq>(OnApplyMarry);
             server.Register<PlayerAnswerApplyForMarryReq>(OnAnswerMarry);
             server.Register<PlayerBreakUpMarryNowReq>(OnDivorceNow);
-            CoupleSetting setting = server.Data.SystemSetting.coupleSetting;
-            setting.applyCoupleItemId = 5800006;
-            setting.addBlessItemId = 5001;
-            setting.breakUpMarryItemId = 5014;
-            setting.changeOathItemId = 5015;
-            setting.changeOathItemCount = 1;
         }
 
         private CoupleSetting Setting

@@ -17,7 +17,7 @@ namespace GameServer
         {
             itemSetting = new ItemSetting { renameItemId = 5008, changeAttrItemId = 5009, popularityItemId = 5001 },
             chatSetting = new ChatSetting { smallLoudSpeakerItemId = 5006, smallLoudSpeakerItemCount = 1, bigLoudSpeakerItemId = 5007, bigLoudSpeakerItemCount = 1 },
-            coupleSetting = new CoupleSetting { applyCoupleItemId = 5001 },
+            coupleSetting = new CoupleSetting { applyCoupleItemId = 5800006, addBlessItemId = 5001, breakUpMarryItemId = 5014, changeOathItemId = 5015, changeOathItemCount = 1 },
             sceneSetting = new SceneSetting { inviteCountDownSeconds = 30 },
             wishSetting = new WishSetting { wishItemId = 5004 },
             vipItemSetting = new VipItemSetting(),

@@ -9,14 +9,14 @@ using static GameHarness;
 public class CoupleJobTests
 {
     internal static GameServer.RoleData s_Me;
-    private const int Flower = 5001;
+    private const int LoveLetter = 5800006;
 
     private static OtherPlayer EnterWithPartner()
     {
         string name = EnterWorld();
         s_Me = Server.Data.FindRoleByName(name);
         OtherPlayer partner = new OtherPlayer(s_Me.Sex == ESex.Male ? ESex.Female : ESex.Male);
-        partner.Role.Items.Add(new GridItem { ItemId = Flower, Count = 1 });
+        partner.Role.Items.Add(new GridItem { ItemId = LoveLetter, Count = 1 });
         return partner;
     }
 
@@ -211,7 +211,7 @@ public class CoupleJobTests
             Assert.Equal(ErrorID.Couple_NotSingle, partner.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
             rival.Send(new PlayerApplyForCoupleReq { targetPlayerId = other.Role.RoleId });
             Assert.Equal(ErrorID.ItemNotEnough, rival.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
-            rival.Role.Items.Add(new GridItem { ItemId = Flower, Count = 1 });
+            rival.Role.Items.Add(new GridItem { ItemId = LoveLetter, Count = 1 });
             rival.Send(new PlayerApplyForCoupleReq { targetPlayerId = other.Role.RoleId });
             Assert.Equal(ErrorID.Success, rival.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
             Assert.Equal(0, rival.WaitFor<ItemUpdateNtf>().updateData[0].Count);

@@ -61,14 +61,14 @@ public class TipsJobTests
     }
 
     [Fact]
-    public void ExpressLoveIgnoredTellsTheApplicantAndSendingNeedsTheFlower()
+    public void ExpressLoveIgnoredTellsTheApplicantAndSendingNeedsTheLoveLetter()
     {
         string name = EnterWorld();
         GameServer.RoleData me = Server.Data.FindRoleByName(name);
         using (OtherPlayer lover = new OtherPlayer(me.Sex == ESex.Male ? ESex.Female : ESex.Male))
         {
             ExpressLoveControl box = CommonUI.Instance.ExpressLoveControl;
-            lover.Role.Items.Add(new GridItem { ItemId = 5001, Count = 1 });
+            lover.Role.Items.Add(new GridItem { ItemId = 5800006, Count = 1 });
             lover.Send(new PlayerApplyForCoupleReq { targetPlayerId = me.RoleId, applyMsg = "be mine" });
             Assert.True(RunUntil(() => box.IsShowing() && Shows("From: " + lover.Role.Name)));
             box.OnIgnoreBtnClick();
@@ -79,10 +79,10 @@ public class TipsJobTests
             Assert.True(Shows("To: " + lover.Role.Name));
             UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(box, "m_ApplyMsgText"), "will you?");
             box.OnExpressBtnClick();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Flower"))));
+            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Love Letter"))));
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
-            PersonalBoardJobTests.GiveMe(5001, 1);
+            PersonalBoardJobTests.GiveMe(5800006, 1);
             box.OnExpressBtnClick();
             Assert.Equal("will you?", lover.WaitFor<PlayerApplyForCoupleNtf>().applyMsg);
             Assert.False(box.IsShowing());

@@ -106,7 +106,7 @@ public class WeddingJobTests
     private static OtherPlayer[] OtherCouple(string password)
     {
         OtherPlayer groom = new OtherPlayer(ESex.Male), bride = new OtherPlayer(ESex.Female);
-        groom.Role.Items.Add(new GridItem { ItemId = 5001, Count = 1 });
+        groom.Role.Items.Add(new GridItem { ItemId = 5800006, Count = 1 });
         groom.Send(new PlayerApplyForCoupleReq { targetPlayerId = bride.Role.RoleId });
         bride.WaitFor<PlayerApplyForCoupleNtf>();
         bride.Send(new PlayerAnswerApplyForCoupleReq { applyPlayerId = groom.Role.RoleId, answerType = EAnswerType.Agree });
