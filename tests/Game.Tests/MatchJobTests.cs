@@ -78,19 +78,27 @@ public class MatchJobTests
         Assert.Equal(1, room.Members[0].Ranks[ERoundRank.Perfect]);
     }
 
+    /// The host starts a Dancer match with another player who is ready.
+    private static RoomData StartWithOther(out OtherPlayer other)
+    {
+        RoomData room = WaitRoomJobTests.HostWithOther(out other);
+        ulong otherId = other.Role.RoleId;
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(otherId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
+        Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
+        other.WaitFor<PrepareStartNtf>();
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToStart });
+        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && room.State == EDanceSceneState.Playing, 600));
+        return room;
+    }
+
     /// Two dancers: the other's round mark comes back to the room and shows on the mark panel, then on the results,
     /// which close by themselves back to the room.
     [Fact]
     public void TheOtherDancersMarkShowsOnThePanelAndTheResults()
     {
         OtherPlayer other;
-        RoomData room = WaitRoomJobTests.HostWithOther(out other);
-        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
-        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
-        Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
-        other.WaitFor<PrepareStartNtf>();
-        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToStart });
-        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && room.State == EDanceSceneState.Playing, 600));
+        RoomData room = StartWithOther(out other);
         other.Send(new ReportRoundInfoReq { curRound = 1, mark = 777, listInfo = { new AuditionModeRoundInfo { rank = ERoundRank.Perfect, ballCount = 1 } } });
         Assert.True(RunUntil(() => Shows("777") && Shows(other.Role.Name)));
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
@@ -104,13 +112,7 @@ public class MatchJobTests
     public void QuittingTheMatchGoesToTheLobbyAndTheOtherGetsTheResults()
     {
         OtherPlayer other;
-        RoomData room = WaitRoomJobTests.HostWithOther(out other);
-        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
-        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
-        Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
-        other.WaitFor<PrepareStartNtf>();
-        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToStart });
-        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && room.State == EDanceSceneState.Playing, 600));
+        RoomData room = StartWithOther(out other);
         MatchLogic.matchlogic.MatchMusicClip.length = 60f;
         Window<AuditionMatchControl>().StartMatch();
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
