@@ -52,7 +52,6 @@ public class MailControl : UIWindow
         EventManager.AddL2UEventListener("L2U_Mail_MailStatusChanged", RefreshMailList);
         EventManager.AddL2UEventListener<MailBriefBody>("L2U_Mail_ReadMailRsp", OnHandleReadMailRsp);
         EventManager.AddL2UEventListener<List<long>>("L2U_Mail_DrawAttacherRsp", OnHandleDrawAttacherRsp);
-        EventManager.AddL2UEventListener("L2U_Mail_DeleteMailRsp", OnHandleDeleteMailRsp);
     }
 
     protected override void OnDoDisable()
@@ -60,7 +59,6 @@ public class MailControl : UIWindow
         EventManager.RemoveL2UEventListener("L2U_Mail_MailStatusChanged", RefreshMailList);
         EventManager.RemoveL2UEventListener<MailBriefBody>("L2U_Mail_ReadMailRsp", OnHandleReadMailRsp);
         EventManager.RemoveL2UEventListener<List<long>>("L2U_Mail_DrawAttacherRsp", OnHandleDrawAttacherRsp);
-        EventManager.RemoveL2UEventListener("L2U_Mail_DeleteMailRsp", OnHandleDeleteMailRsp);
     }
 
     private void RefreshMailList()
@@ -153,11 +151,6 @@ public class MailControl : UIWindow
         {
             m_DrawBtn.gameObject.SetActive(false);
         }
-    }
-
-    private void OnHandleDeleteMailRsp()
-    {
-        RefreshMailList();
     }
 
     public void OnClickDrawAttacher()
