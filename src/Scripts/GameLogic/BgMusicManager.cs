@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // The background music of each place and the match song's pause and resume. The engine stand-in plays no sound,
-// so the background music is the state of what would be playing.
+// so the place music calls do nothing; the match song keeps its time for the resume.
 public class BgMusicManager
 {
     private static BgMusicManager s_Instance = null;
@@ -18,10 +18,7 @@ public class BgMusicManager
     }
 
     private bool m_EnableBgMusic = true;
-    private bool m_Paused = false;
     private float m_MatchMusicTime = -1f;
-    private EBgMusicType m_CurMusicType;
-    private int m_CurMusicId;
 
     public AudioSource MatchAudioSource { get; set; }
 
@@ -33,19 +30,14 @@ public class BgMusicManager
 
     public void PlayBgMusic(EBgMusicType musicType, int musicId = 0)
     {
-        m_CurMusicType = musicType;
-        m_CurMusicId = musicId;
-        m_Paused = false;
     }
 
     public void PauseCurMusic()
     {
-        m_Paused = true;
     }
 
     public void ResumeCurMusic()
     {
-        m_Paused = false;
     }
 
     public void PauseMatchMusic()

@@ -6,14 +6,12 @@ public class OsuMatchOperator
     public static float BadTime = 0.3f;
 
     public float OperatorTime { get; private set; }
-    public float JudgeTime { get; private set; }
     public Vector2 Position { get; private set; }
     public float Rotation { get; private set; }
 
     public void InitOperatorBasic(float fOperatorTime, float fJudgeTime, Vector2 position, float fRotation)
     {
         OperatorTime = fOperatorTime;
-        JudgeTime = fJudgeTime;
         Position = position;
         Rotation = fRotation;
     }

@@ -7,7 +7,6 @@ public class ChatInfo
     public string Message { get; private set; }
     public PlayerBaseInfo PlayerInfo { get; private set; }
     public PlayerChatReq PlayerChatReq { get; private set; }
-    public bool IsLogicData { get; private set; }
 
     public ulong PlayerId
     {
@@ -30,7 +29,6 @@ public class ChatInfo
         Message = ntf.req.message;
         PlayerInfo = ntf.info;
         PlayerChatReq = ntf.req;
-        IsLogicData = isLogicData;
     }
 
     public ChatInfo(SystemChatNtf ntf)
@@ -38,7 +36,6 @@ public class ChatInfo
         Channel = (EChatChannel)ntf.channel;
         IsSystem = true;
         Message = ntf.message;
-        IsLogicData = true;
     }
 
     public ChatInfo(RedEnvelopeInfo info)
@@ -47,6 +44,5 @@ public class ChatInfo
         IsSystem = false;
         Message = info.message;
         PlayerInfo = info.baseInfo;
-        IsLogicData = true;
     }
 }

@@ -4,7 +4,6 @@ public class MSceneCamera : MonoBehaviour
 {
     [SerializeField] private Camera m_TargetCamera;
 
-    private ESceneCameraState m_CurState = ESceneCameraState.Normal;
     private int m_PlayerCount = 0;
 
     public Camera TargetCamera
@@ -19,7 +18,6 @@ public class MSceneCamera : MonoBehaviour
 
     public void ChangeState(ESceneCameraState state, int playerCount)
     {
-        m_CurState = state;
         m_PlayerCount = playerCount;
     }
 }
