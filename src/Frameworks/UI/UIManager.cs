@@ -105,6 +105,17 @@ public class UIManager : MonoBehaviour
         }
     }
 
+    /// A view that a logic module fills: an open one, else one under the windows (hidden ones too).
+    public static T FindView<T>() where T : Component
+    {
+        T view = FindObjectOfType<T>();
+        if (view == null && uimanager != null)
+        {
+            view = uimanager.GetComponentInChildren<T>(true);
+        }
+        return view;
+    }
+
     public static Camera GetUICamera()
     {
         return s_UIManager != null ? s_UIManager.m_UICamera : null;

@@ -91,36 +91,16 @@ public class GuildLogic : LogicModule
         get { return MyDanceGroupData.s_MyDanceGroupData; }
     }
 
-    private static T FindView<T>() where T : Component
-    {
-        T view = Object.FindObjectOfType<T>();
-        if (view == null && UIManager.uimanager != null)
-        {
-            view = UIManager.uimanager.GetComponentInChildren<T>(true);
-        }
-        return view;
-    }
-
     private void SetDismissLeftTime(int leftTime)
     {
         Data.DismissCount = leftTime;
         Data.DismissTimeOffset = Time.realtimeSinceStartup;
     }
 
-    private bool CheckError(ErrorID error)
-    {
-        if (error != ErrorID.Success)
-        {
-            CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(error.ToString()));
-            return false;
-        }
-        return true;
-    }
-
     private void OnHandleGetGroupListRsp(Protocol protocol)
     {
         GetDanceGroupListPagingInfoRsp rsp = protocol.GetBody() as GetDanceGroupListPagingInfoRsp;
-        GuildLobbyView view = FindView<GuildLobbyView>();
+        GuildLobbyView view = UIManager.FindView<GuildLobbyView>();
         if (rsp != null)
         {
             DanceGroupLobbyData.dancegGroupLobbyData.SetDanceGroupPagination(rsp);
@@ -134,7 +114,7 @@ public class GuildLogic : LogicModule
     private void OnHandleGetAppliedListRsp(Protocol protocol)
     {
         PlayerGetDanceGroupInfoAppliedListRsp rsp = protocol.GetBody() as PlayerGetDanceGroupInfoAppliedListRsp;
-        GuildLobbyView lobby = FindView<GuildLobbyView>();
+        GuildLobbyView lobby = UIManager.FindView<GuildLobbyView>();
         AppliedGuildView view = lobby != null ? lobby.GetComponentInChildren<AppliedGuildView>(true) : null;
         if (rsp != null && view != null)
         {

@@ -13,6 +13,17 @@ public class LogicModule
         get { return true; }
     }
 
+    /// A failed answer shows its error as a bubble tip; true on success.
+    protected bool CheckError(Protocols.Error.ErrorID error)
+    {
+        if (error != Protocols.Error.ErrorID.Success)
+        {
+            CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(error.ToString()));
+            return false;
+        }
+        return true;
+    }
+
     protected void AttachLogicEventProcesser(string nEventType, Callback<Protocol> eventProcesser)
     {
         if(!m_LogicEventProcesser.ContainsKey(nEventType))

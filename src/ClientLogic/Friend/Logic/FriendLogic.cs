@@ -207,14 +207,6 @@ public class FriendLogic : LogicModule
         return null;
     }
 
-    private void ShowError(ErrorID error)
-    {
-        if (error != ErrorID.Success)
-        {
-            CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(error.ToString()));
-        }
-    }
-
     private void SetFriends(Dictionary<ulong, WrapFriendInfo> dict, List<FriendInfo> infos)
     {
         dict.Clear();
@@ -316,7 +308,7 @@ public class FriendLogic : LogicModule
     {
         ApplyAddFriendFailRsp rsp = protocol.GetBody() as ApplyAddFriendFailRsp;
         if (rsp != null)
-            ShowError(rsp.error);
+            CheckError(rsp.error);
     }
 
     private void OnHandleBeApplyAddFriendNtf(Protocol protocol)
@@ -334,7 +326,7 @@ public class FriendLogic : LogicModule
     {
         AnswerApplyFriendFailRsp rsp = protocol.GetBody() as AnswerApplyFriendFailRsp;
         if (rsp != null)
-            ShowError(rsp.error);
+            CheckError(rsp.error);
     }
 
     private void OnHandleRefuseApplyFriendNtf(Protocol protocol)
@@ -358,7 +350,7 @@ public class FriendLogic : LogicModule
     {
         RemoveFriendFailRsp rsp = protocol.GetBody() as RemoveFriendFailRsp;
         if (rsp != null)
-            ShowError(rsp.error);
+            CheckError(rsp.error);
     }
 
     private void OnHandleRemoveFriendNtf(Protocol protocol)
@@ -375,7 +367,7 @@ public class FriendLogic : LogicModule
         AddBlackRsp rsp = protocol.GetBody() as AddBlackRsp;
         if (rsp == null)
             return;
-        ShowError(rsp.error);
+        CheckError(rsp.error);
         if (rsp.error == ErrorID.Success && rsp.info != null)
         {
             MoveTo(m_WrapBlacks, rsp.info);
@@ -388,7 +380,7 @@ public class FriendLogic : LogicModule
         RemoveBlackRsp rsp = protocol.GetBody() as RemoveBlackRsp;
         if (rsp == null)
             return;
-        ShowError(rsp.error);
+        CheckError(rsp.error);
         if (rsp.error == ErrorID.Success && m_WrapBlacks.Remove(rsp.playerId))
         {
             EventManager.BroadcastL2UEvent("L2U_Friend_FriendListChangeNtf", MessengerMode.DONT_REQUIRE_LISTENER);
@@ -400,7 +392,7 @@ public class FriendLogic : LogicModule
         ChangeRemarkNameRsp rsp = protocol.GetBody() as ChangeRemarkNameRsp;
         if (rsp == null)
             return;
-        ShowError(rsp.error);
+        CheckError(rsp.error);
         WrapFriendInfo wrap;
         if (rsp.error == ErrorID.Success && m_WrapFriends.TryGetValue(rsp.playerId, out wrap))
         {

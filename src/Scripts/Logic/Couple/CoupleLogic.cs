@@ -122,16 +122,6 @@ public class CoupleLogic : LogicModule
         ClientNet.SendMessage(req);
     }
 
-    private bool CheckError(ErrorID error)
-    {
-        if (error != ErrorID.Success)
-        {
-            CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(error.ToString()));
-            return false;
-        }
-        return true;
-    }
-
     private void RefreshMyCoupleInfo()
     {
         SendGetCoupleInfoReq(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, false);

@@ -85,26 +85,6 @@ public class GuildBattleLogic : LogicModule
         return "GB_Stage_" + stageId;
     }
 
-    private static T FindView<T>() where T : UnityEngine.Component
-    {
-        T view = UnityEngine.Object.FindObjectOfType<T>();
-        if (view == null && UIManager.uimanager != null)
-        {
-            view = UIManager.uimanager.GetComponentInChildren<T>(true);
-        }
-        return view;
-    }
-
-    private bool CheckError(ErrorID error)
-    {
-        if (error != ErrorID.Success)
-        {
-            CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(error.ToString()));
-            return false;
-        }
-        return true;
-    }
-
     private void OnHandlePhaseNtf(Protocol protocol)
     {
         DanceGroupWarPhaseNtf ntf = protocol.GetBody() as DanceGroupWarPhaseNtf;
@@ -198,7 +178,7 @@ public class GuildBattleLogic : LogicModule
     private void OnHandleStageInfoUIStateNtf(Protocol protocol)
     {
         DanceGroupWarStageInfoUIStateNtf ntf = protocol.GetBody() as DanceGroupWarStageInfoUIStateNtf;
-        GBStageInfoView view = FindView<GBStageInfoView>();
+        GBStageInfoView view = UIManager.FindView<GBStageInfoView>();
         if (ntf != null && view != null)
         {
             view.ShowView(ntf, GetStageIconName(ntf.stageId));
@@ -217,7 +197,7 @@ public class GuildBattleLogic : LogicModule
     private void OnHandleRankingListUIStateNtf(Protocol protocol)
     {
         DanceGroupWarRankingListUIStateNtf ntf = protocol.GetBody() as DanceGroupWarRankingListUIStateNtf;
-        GBRankRecordView view = FindView<GBRankRecordView>();
+        GBRankRecordView view = UIManager.FindView<GBRankRecordView>();
         if (ntf != null && view != null)
         {
             view.ShowView(ntf);
