@@ -320,10 +320,8 @@ public class ActivityJobTests
     {
         string name = EnterWorld();
         GameServer.RoleData role = Server.Data.FindRoleByName(name);
-        Start();
+        EnterServer();
         role.Level = 5;
-        Window<SelectServerControl>().OnEnterGame();
-        Assert.True(RunUntil(() => Window<LoginControl>() != null));
         Login(role.Account, "pw");
         Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 600));
         UpgradeAwardBox box = CommonUI.Instance.UpgradeAwardBox;

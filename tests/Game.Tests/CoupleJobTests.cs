@@ -161,8 +161,6 @@ public class CoupleJobTests
         }
     }
 
-    private const int CoupleModulePage = GameServer.CoupleModule.PageSize;
-
     [Fact]
     public void BreakUpEndsTheCoupleForBoth()
     {

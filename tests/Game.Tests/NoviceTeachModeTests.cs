@@ -30,6 +30,22 @@ public class NoviceTeachModeTests
         Assert.Null(Window<NoviceTeachControl>());
     }
 
+    /// The Dancer tutorial's first dialog with the teacher, next, then skip (yes in the box) back to the world.
+    [Fact]
+    public void DancerTutorialStepsThenSkipBackToTheWorld()
+    {
+        NoviceTeachControl control = Open(EDanceMode.Audition);
+        Assert.Equal(EPlayerLocation.NOVICETEACH, GlobalDefine.s_CurPlayerLocation);
+        Assert.Equal(ENoviceTeachStep.AuditionDialog0, NoviceTeachLogic.Instance.CurrentStep);
+        Assert.Equal("Teacher", Field<Text>(control, "m_NameTxt").text);
+        control.OnClickNext();
+        Assert.Equal(ENoviceTeachStep.AuditionDialog0 + 1, NoviceTeachLogic.Instance.CurrentStep);
+
+        control.OnClickSkip();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        BackToTheWorld();
+    }
+
     /// The Dancer tutorial's two taught rounds (arrows on a standing ball, space when it stops), the warm-up
     /// on the tutorial stage and the end.
     [Fact]

@@ -14,7 +14,7 @@ public class QuestJobTests
     public void QuestsListFilterReadAndSubmit()
     {
         string name = EnterWorld();
-        RoleData role = Server.Data.Roles.Values.First(r => r.Name == name);
+        RoleData role = Server.Data.FindRoleByName(name);
         Window<MenuBarControl>().OnQuestBtnClick();
         Assert.True(RunUntil(() => Window<QuestUIControl>() != null && Shows("First Steps")));
         Assert.True(Shows("Rising Star"));

@@ -65,9 +65,7 @@ public class StartJobTests
         string name = EnterWorld();
         GameServer.RoleData role = Server.Data.FindRoleByName(name);
         Assert.NotNull(role);
-        Start();
-        Window<SelectServerControl>().OnEnterGame();
-        Assert.True(RunUntil(() => Window<LoginControl>() != null));
+        EnterServer();
         Login(role.Account, "pw");
         Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 900));
         Assert.Equal(role.RoleId, GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId);
