@@ -204,8 +204,7 @@ public class WaitRoomLogic : LogicModule
             {
                 CommonUI.Instance.UrgedTipsBox.Push(EAnnounceType.WaitRoomHasten, SystemTips.GetTipsContent("WaitRoom_Equip"));
             }
-            else if (MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Busy ||
-                MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Busy)
+            else if (MyInfo.PlayerInfo.state == (int)EDanceScenePlayerState.Busy)
             {
                 CommonUI.Instance.UrgedTipsBox.Push(EAnnounceType.WaitRoomHasten, SystemTips.GetTipsContent("WaitRoom_Busy"));
             }
