@@ -65,7 +65,7 @@ namespace UnityEngine
             }
             RunInvokes();
             ResumeCoroutines(false);
-            foreach (MonoBehaviour mb in ActiveBehaviours())
+            foreach (MonoBehaviour mb in behaviours)
             {
                 if (mb.m_Started && mb.isActiveAndEnabled && !mb.m_Destroyed)
                 {
