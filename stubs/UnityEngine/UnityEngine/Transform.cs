@@ -121,8 +121,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) => m_Children[index];
 
-        public int GetSiblingIndex() => m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this);
-
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null)

@@ -1,8 +1,8 @@
 // The engine stand-in's host side: not Unity's API. The player and the tests drive the stand-in through this class:
-// RunFrame()/RunFrames(n) run frames (Time.time advances by FrameTime each), Reset() clears every object;
+// RunFrame() runs a frame (Time.time advances by FrameTime);
 // NewPlaceholder(name) makes an object that grows what the code asks of it (the scene object holding GameMain);
 // Roots/Find(path)/PathOf/ActiveComponents<T> read what is shown, Click(go) and SetInputText do what the EventSystem
-// and the keyboard would; Exceptions collects what the scripts threw; SceneLoading is told each scene load;
+// and the keyboard would; SceneLoading is told each scene load;
 // LogOut/LogErr take what Debug.Log* prints.
 // Paths: Application.dataPath, persistentDataPath and streamingAssetsPath are settable.
 using System;
@@ -32,7 +32,6 @@ namespace UnityEngine
         private static readonly List<string> s_PendingScenes = new List<string>();
 
         public static float FrameTime = 1f / 30f;
-        public static readonly List<Exception> Exceptions = new List<Exception>();
         public static Action<string> SceneLoading;
         public static System.IO.TextWriter LogOut = Console.Out;
         public static System.IO.TextWriter LogErr = Console.Error;
@@ -74,37 +73,6 @@ namespace UnityEngine
             }
             ResumeCoroutines(true);
             ProcessDestroyQueue();
-        }
-
-        public static void RunFrames(int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                RunFrame();
-            }
-        }
-
-        public static void Reset()
-        {
-            foreach (GameObject go in s_GameObjects.ToArray())
-            {
-                go.m_Destroyed = true;
-                foreach (Component c in go.m_Components)
-                {
-                    c.m_Destroyed = true;
-                }
-            }
-            s_GameObjects.Clear();
-            s_Coroutines.Clear();
-            s_Invokes.Clear();
-            s_DestroyQueue.Clear();
-            s_PendingScenes.Clear();
-            Exceptions.Clear();
-            Time.s_FrameCount = 0;
-            Time.s_Time = 0f;
-            Time.s_DeltaTime = 0f;
-            Time.timeScale = 1f;
-            EventSystem.current = null;
         }
 
         public static GameObject[] Roots()
@@ -169,8 +137,6 @@ namespace UnityEngine
             }
             return path;
         }
-
-        public static bool IsPlaceholder(Object o) => o != null && o.m_IsPlaceholder;
 
         public static GameObject NewPlaceholder(string name) => Placeholders.NewObject(name, false);
 
