@@ -1,10 +1,7 @@
-// Stand-in for the Bugly crash-reporting plugin: no reports leave the machine; it keeps the user id it is given.
+// Stand-in for the Bugly crash-reporting plugin: no reports leave the machine.
 public class BuglyAgent
 {
-    private static string s_UserId = string.Empty;
-
     public static void SetUserId(string userId)
     {
-        s_UserId = userId ?? string.Empty;
     }
 }
