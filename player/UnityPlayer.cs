@@ -39,7 +39,8 @@ public static class UnityPlayer
             }
             else if (cmd == "type" && words.Length > 1)
             {
-                InputField field = UnityHost.Find(words[1]) != null ? UnityHost.Find(words[1]).GetComponent<InputField>() : null;
+                GameObject go = UnityHost.Find(words[1]);
+                InputField field = go != null ? go.GetComponent<InputField>() : null;
                 if (field != null)
                 {
                     UnityHost.SetInputText(field, words.Length > 2 ? words[2] : string.Empty);
