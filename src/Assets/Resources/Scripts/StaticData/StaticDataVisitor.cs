@@ -41,11 +41,12 @@ namespace StaticData
                 logError("static data dir does not exist: {0}", dir);
                 return count;
             }
+            Dictionary<string, Type> tableTypes = TableTypes();
             foreach (string file in Directory.GetFiles(dir, "*.tsv"))
             {
                 string typeName = Path.GetFileNameWithoutExtension(file);
-                Type type = FindTableType(typeName);
-                if (type == null)
+                Type type;
+                if (!tableTypes.TryGetValue(typeName, out type))
                 {
                     logError("no class for static data table: {0}", file);
                     continue;
@@ -60,16 +61,18 @@ namespace StaticData
             return count;
         }
 
-        private Type FindTableType(string typeName)
+        // A table's class by its name, among the global, StaticData and Protocols classes; the first of a name wins.
+        private static Dictionary<string, Type> TableTypes()
         {
+            Dictionary<string, Type> types = new Dictionary<string, Type>();
             foreach (Type type in typeof(StaticDataVisitor).Assembly.GetTypes())
             {
-                if (type.Name == typeName && (type.Namespace == null || type.Namespace == "StaticData" || type.Namespace == "Protocols"))
+                if ((type.Namespace == null || type.Namespace == "StaticData" || type.Namespace == "Protocols") && !types.ContainsKey(type.Name))
                 {
-                    return type;
+                    types.Add(type.Name, type);
                 }
             }
-            return null;
+            return types;
         }
 
         public void AddLoader(string suffix, StaticDataLoader loader)
