@@ -6,7 +6,7 @@ using Protocols.Error;
 namespace GameServer
 {
     /// Roles: creating one, selecting it (the role login notification with its settings, buffs and attributes),
-    /// and the loads the client starts on entering the world, each answered from what the role holds.
+    /// and changing one of its settings.
     public class RoleModule
     {
         private readonly Server m_Server;
@@ -17,10 +17,6 @@ namespace GameServer
             server.Register<CreateRoleReq>(OnCreateRole);
             server.Register<SelectRoleReq>(OnSelectRole);
             server.Register<PlayerSettingReq>(OnPlayerSetting);
-            server.Register<PlayerGetSpecialFairyReq>((session, req) => session.Send(new PlayerGetSpecialFairyRsp()));
-            server.Register<GetRecommendClothListReq>((session, req) => session.Send(new GetRecommendClothListRsp { error = ErrorID.Success }));
-            server.Register<GetFriendListReq>((session, req) => session.Send(new GetFriendListRsp { friendList = FriendInfos(session.Role.Friends) }));
-            server.Register<GetBlackListReq>((session, req) => session.Send(new GetBlackListRsp { blackList = FriendInfos(session.Role.BlackList) }));
         }
 
         private void OnCreateRole(ClientSession session, CreateRoleReq req)
@@ -123,20 +119,6 @@ namespace GameServer
                 rsp.errorCode = ErrorID.Success;
             }
             session.Send(rsp);
-        }
-
-        private List<FriendInfo> FriendInfos(List<ulong> ids)
-        {
-            List<FriendInfo> list = new List<FriendInfo>();
-            foreach (ulong id in ids)
-            {
-                RoleData role;
-                if (m_Server.Data.Roles.TryGetValue(id, out role))
-                {
-                    list.Add(new FriendInfo { id = role.RoleId, puid = role.Account, name = role.Name, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon, isOnline = role.Online });
-                }
-            }
-            return list;
         }
     }
 }
