@@ -7,7 +7,7 @@ namespace GameServer
 {
     /// What the server keeps of one role's activities: targets reached, targets claimed by activity, recharge and
     /// consumption totals, online time, the exchanges made, puzzle pieces, secret zone cards, roulette
-    /// and star dance points, bottles bought and online gifts claimed.
+    /// and star dance points and bottles bought.
     public class ActivityRoleData
     {
         private static readonly ConditionalWeakTable<RoleData, ActivityRoleData> s_Roles = new ConditionalWeakTable<RoleData, ActivityRoleData>();
@@ -29,8 +29,6 @@ namespace GameServer
         public int StarLight;
         public readonly Dictionary<int, int> Bottles = new Dictionary<int, int>();
         public bool StarRankClaimed;
-        public readonly HashSet<int> OnlineGiftClaimed = new HashSet<int>();
-        public DateTime OnlineGiftSince;
 
         public static ActivityRoleData Of(RoleData role)
         {
