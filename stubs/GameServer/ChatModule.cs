@@ -28,13 +28,7 @@ namespace GameServer
             }
             if (LoudSpeakerItem(req.channel) != 0)
             {
-                GridItem item = ItemModule.Find(role, LoudSpeakerItem(req.channel));
-                item.Count -= LoudSpeakerCount(req.channel);
-                if (item.Count == 0)
-                {
-                    role.Items.Remove(item);
-                }
-                session.Send(new ItemUpdateNtf { updateData = { item } });
+                ItemModule.Take(session, LoudSpeakerItem(req.channel), LoudSpeakerCount(req.channel));
             }
             PlayerChatNtf ntf = new PlayerChatNtf { req = req, info = BaseInfo(role) };
             foreach (ClientSession other in m_Server.Sessions())

@@ -335,7 +335,7 @@ namespace GameServer
             {
                 if (CreateItemId != 0)
                 {
-                    Spend(session, ItemModule.Find(role, CreateItemId), 1);
+                    ItemModule.Take(session, CreateItemId, 1);
                 }
                 DanceGroupData group = new DanceGroupData();
                 group.Info = new DanceGroupBaseInfo
@@ -791,16 +791,6 @@ namespace GameServer
             };
         }
 
-        private static void Spend(ClientSession session, GridItem item, int count)
-        {
-            item.Count -= count;
-            if (item.Count == 0)
-            {
-                session.Role.Items.Remove(item);
-            }
-            session.Send(new ItemUpdateNtf { updateData = { item } });
-        }
-
         private void SendMemberChange(DGMemberInfo me)
         {
             SendTo(me.id, new RoleMemberChangedNtf { MemberInfo = new DGMemberInfo { id = me.id, contribution = me.contribution, merits = me.merits } });
@@ -830,7 +820,7 @@ namespace GameServer
                 int amount = 0;
                 foreach (KeyValuePair<int, int> kv in items)
                 {
-                    Spend(session, ItemModule.Find(session.Role, kv.Key), kv.Value);
+                    ItemModule.Take(session, kv.Key, kv.Value);
                     amount += DonateExchange[kv.Key] * kv.Value;
                 }
                 group.Info.resource += amount;

@@ -73,6 +73,23 @@ namespace GameServer
             session.Send(new ItemUpdateNtf { updateData = { item } });
         }
 
+        /// Spends count of an item (removed from the bag at none left) and tells the client; false, spending nothing, when the role holds fewer.
+        public static bool Take(ClientSession session, int itemId, int count)
+        {
+            GridItem item = Find(session.Role, itemId);
+            if (item == null || item.Count < count)
+            {
+                return false;
+            }
+            item.Count -= count;
+            if (item.Count == 0)
+            {
+                session.Role.Items.Remove(item);
+            }
+            session.Send(new ItemUpdateNtf { updateData = { item } });
+            return true;
+        }
+
         public static void SendAttrs(ClientSession session, Dictionary<string, object> attrs)
         {
             PlayerAttrClientNtf ntf = new PlayerAttrClientNtf();
@@ -145,12 +162,7 @@ namespace GameServer
             }
             else
             {
-                item.Count -= req.count;
-                if (item.Count == 0)
-                {
-                    session.Role.Items.Remove(item);
-                }
-                session.Send(new ItemUpdateNtf { updateData = { item } });
+                Take(session, req.itemId, req.count);
                 data.OnInit();
                 foreach (BuffTemplate buff in data.ListBuff)
                 {

@@ -92,7 +92,7 @@ namespace GameServer
             }
             if (cardId != 0 && rsp.dictErrors.Count == 0)
             {
-                Spend(session, cardId, 1);
+                ItemModule.Take(session, cardId, 1);
             }
             session.Send(rsp);
         }
@@ -105,7 +105,7 @@ namespace GameServer
             {
                 rsp.errorCode = ErrorID.Error_Internal;
             }
-            else if (!Spend(session, req.itemId, req.itemCount))
+            else if (!ItemModule.Take(session, req.itemId, req.itemCount))
             {
                 rsp.errorCode = ErrorID.ItemNotEnough;
             }
@@ -116,22 +116,6 @@ namespace GameServer
                 rsp.popularityValue = (uint)(popularity + req.itemCount);
             }
             session.Send(rsp);
-        }
-
-        private static bool Spend(ClientSession session, int itemId, int count)
-        {
-            GridItem item = ItemModule.Find(session.Role, itemId);
-            if (item == null || item.Count < count)
-            {
-                return false;
-            }
-            item.Count -= count;
-            if (item.Count == 0)
-            {
-                session.Role.Items.Remove(item);
-            }
-            session.Send(new ItemUpdateNtf { updateData = { item } });
-            return true;
         }
     }
 }

@@ -379,12 +379,7 @@ namespace GameServer
             }
             if (count > 0)
             {
-                item.Count -= count;
-                if (item.Count == 0)
-                {
-                    session.Role.Items.Remove(item);
-                }
-                session.Send(new ItemUpdateNtf { updateData = { item } });
+                ItemModule.Take(session, itemId, count);
             }
             room.SendAll(new FireworksNtf { playerId = session.Role.RoleId, req = req });
         }
