@@ -37,22 +37,11 @@ namespace GameServer
             return couple != null ? couple.LoverOf(role.RoleId) : 0;
         }
 
-        private void Tell(ulong roleId)
-        {
-            foreach (ClientSession s in m_Server.Sessions())
-            {
-                if (s.Role != null && s.Role.RoleId == roleId)
-                {
-                    s.Send(Status(roleId));
-                }
-            }
-        }
-
         private void SetStatus(ulong roleId, EDateStatus status, string word)
         {
             Status(roleId).status = status;
             Status(roleId).word = word;
-            Tell(roleId);
+            m_Server.SendTo(roleId, Status(roleId));
         }
 
         private void OnInvite(ClientSession session, PlayerInviteDateReq req)

@@ -50,17 +50,6 @@ namespace GameServer
             return m_Server.Data.Couples.Find(c => c.Id == id);
         }
 
-        private void SendTo(ulong roleId, ProtoBody body)
-        {
-            foreach (ClientSession s in m_Server.Sessions())
-            {
-                if (s.Role != null && s.Role.RoleId == roleId)
-                {
-                    s.Send(body);
-                }
-            }
-        }
-
         private RoleData Role(ulong id)
         {
             RoleData role;
@@ -109,7 +98,7 @@ namespace GameServer
             session.Send(new PlayerApplyForCoupleRsp { errorCode = error });
             if (error == ErrorID.Success)
             {
-                SendTo(target.RoleId, new PlayerApplyForCoupleNtf { applyPlayerId = session.Role.RoleId, applyPlayerName = session.Role.Name, applyMsg = req.applyMsg });
+                m_Server.SendTo(target.RoleId, new PlayerApplyForCoupleNtf { applyPlayerId = session.Role.RoleId, applyPlayerName = session.Role.Name, applyMsg = req.applyMsg });
             }
         }
 
@@ -129,11 +118,11 @@ namespace GameServer
                 m_Server.Data.Couples.Add(couple);
                 me.CoupleId = applicant.CoupleId = couple.Id;
                 AddMessage(couple, applicant, CoupleMsgType.StartLove, req.applyMsg);
-                SendTo(applicant.RoleId, new PlayerUpdateCoupleInfoNtf());
+                m_Server.SendTo(applicant.RoleId, new PlayerUpdateCoupleInfoNtf());
             }
             else
             {
-                SendTo(applicant.RoleId, new PlayerApplyForCoupleRsp { errorCode = req.answerType == EAnswerType.Refuse ? ErrorID.Couple_TargetRefuse : ErrorID.Couple_TargetIgnoreApply });
+                m_Server.SendTo(applicant.RoleId, new PlayerApplyForCoupleRsp { errorCode = req.answerType == EAnswerType.Refuse ? ErrorID.Couple_TargetRefuse : ErrorID.Couple_TargetIgnoreApply });
             }
             session.Send(rsp);
         }
@@ -195,7 +184,7 @@ namespace GameServer
                 rsp.msgItem = AddMessage(couple, session.Role, CoupleMsgType.NormalMessage, req.message);
                 rsp.coupleId = couple.Id;
                 rsp.msgNumRemaining = MaxMessages - couple.Messages.Count;
-                SendTo(couple.LoverOf(session.Role.RoleId), new PlayerUpdateCoupleInfoNtf());
+                m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerUpdateCoupleInfoNtf());
             }
             session.Send(rsp);
         }
@@ -247,7 +236,7 @@ namespace GameServer
             couple.State = 4;
             Role(couple.MaleId).CoupleId = Role(couple.FemaleId).CoupleId = 0;
             session.Send(new PlayerBreakUpCoupleRsp { errorCode = ErrorID.Success, msgItem = item });
-            SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpCoupleNtf { msgItem = item });
+            m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpCoupleNtf { msgItem = item });
         }
 
         private void OnDivorce(ClientSession session, PlayerBreakUpMarryReq req)
@@ -262,7 +251,7 @@ namespace GameServer
             couple.DivorceOriginator = session.Role.RoleId;
             couple.DivorceCountDown = DivorceCountDown;
             session.Send(new PlayerBreakUpMarryRsp { errorCode = ErrorID.Success, breakUpMarryCountDown = DivorceCountDown });
-            SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpMarryNtf { breakUpMarryCountDown = DivorceCountDown });
+            m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpMarryNtf { breakUpMarryCountDown = DivorceCountDown });
         }
 
         /// A divorce under way ends at once for the item of it; both are told that the couple is over.
@@ -278,8 +267,8 @@ namespace GameServer
             Protocols.CoupleMsgItem item = AddMessage(couple, session.Role, CoupleMsgType.BreakUpMarry, string.Empty);
             couple.State = 5;
             Role(couple.MaleId).CoupleId = Role(couple.FemaleId).CoupleId = 0;
-            SendTo(couple.MaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
-            SendTo(couple.FemaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
+            m_Server.SendTo(couple.MaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
+            m_Server.SendTo(couple.FemaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
         }
 
         private void OnCancelDivorce(ClientSession session, PlayerGoBackBreakUpMarryReq req)
@@ -294,7 +283,7 @@ namespace GameServer
             couple.DivorceOriginator = 0;
             couple.DivorceCountDown = 0;
             session.Send(new PlayerGoBackBreakUpMarryRsp { errorCode = ErrorID.Success });
-            SendTo(couple.LoverOf(session.Role.RoleId), new PlayerGoBackBreakUpMarryNtf());
+            m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerGoBackBreakUpMarryNtf());
         }
     
         private void OnApplyMarry(ClientSession session, PlayerApplyForMarryReq req)
@@ -313,7 +302,7 @@ namespace GameServer
             if (error == ErrorID.Success)
             {
                 m_Applies.Add(new KeyValuePair<ulong, ulong>(session.Role.RoleId, couple.LoverOf(session.Role.RoleId)));
-                SendTo(couple.LoverOf(session.Role.RoleId), new PlayerApplyForMarryNtf { ntf = new PlayerApplyForCoupleNtf { applyPlayerId = session.Role.RoleId, applyPlayerName = session.Role.Name, oath = req.oath } });
+                m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerApplyForMarryNtf { ntf = new PlayerApplyForCoupleNtf { applyPlayerId = session.Role.RoleId, applyPlayerName = session.Role.Name, oath = req.oath } });
             }
         }
 
@@ -325,13 +314,13 @@ namespace GameServer
             if (couple == null || couple.LoverOf(session.Role.RoleId) != applicant || !m_Applies.Remove(new KeyValuePair<ulong, ulong>(applicant, session.Role.RoleId)))
                 error = ErrorID.Couple_NoCoupleInfo;
             else if (req.req.answerType != EAnswerType.Agree)
-                SendTo(applicant, new PlayerApplyForMarryRsp { rsp = new PlayerApplyForCoupleRsp { errorCode = ErrorID.Couple_RefuseMarry } });
+                m_Server.SendTo(applicant, new PlayerApplyForMarryRsp { rsp = new PlayerApplyForCoupleRsp { errorCode = ErrorID.Couple_RefuseMarry } });
             else
             {
                 couple.State = 2;
                 couple.WeddingDate = DateTime.Now;
-                SendTo(couple.MaleId, new PlayerMarriedToCoupleNtf());
-                SendTo(couple.FemaleId, new PlayerMarriedToCoupleNtf());
+                m_Server.SendTo(couple.MaleId, new PlayerMarriedToCoupleNtf());
+                m_Server.SendTo(couple.FemaleId, new PlayerMarriedToCoupleNtf());
             }
             session.Send(new PlayerAnswerApplyForMarryRsp { errorCode = error });
         }

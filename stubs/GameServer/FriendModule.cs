@@ -116,7 +116,7 @@ namespace GameServer
                 m_Applies[target.RoleId] = applies = new HashSet<ulong>();
             }
             applies.Add(me.RoleId);
-            SendTo(target.RoleId, new BeApplyAddFriendNtf { applyInfo = Info(target, me), call = req.call });
+            m_Server.SessionOf(target.RoleId)?.Send(new BeApplyAddFriendNtf { applyInfo = Info(target, me), call = req.call });
         }
 
         private void OnAnswer(ClientSession session, AnswerApplyFriendReq req)
@@ -131,7 +131,7 @@ namespace GameServer
             }
             if (!req.agree)
             {
-                SendTo(applicant.RoleId, new RefuseApplyFriendNtf { targetName = me.Name });
+                m_Server.SessionOf(applicant.RoleId)?.Send(new RefuseApplyFriendNtf { targetName = me.Name });
                 return;
             }
             if (me.Friends.Contains(applicant.RoleId))
@@ -143,7 +143,7 @@ namespace GameServer
             me.Friends.Add(applicant.RoleId);
             applicant.Friends.Add(me.RoleId);
             session.Send(new AddFriendNtf { info = Info(me, applicant) });
-            SendTo(applicant.RoleId, new AddFriendNtf { info = Info(applicant, me) });
+            m_Server.SessionOf(applicant.RoleId)?.Send(new AddFriendNtf { info = Info(applicant, me) });
         }
 
         private void OnChangeRemark(ClientSession session, ChangeRemarkNameReq req)
@@ -188,7 +188,7 @@ namespace GameServer
                     me.BlackList.Add(target.RoleId);
                 }
                 rsp.info = Info(me, target);
-                SendTo(target.RoleId, new RemoveFriendNtf { playerId = me.RoleId });
+                m_Server.SessionOf(target.RoleId)?.Send(new RemoveFriendNtf { playerId = me.RoleId });
             }
             session.Send(rsp);
         }
@@ -225,19 +225,6 @@ namespace GameServer
                 }
             }
             session.Send(rsp);
-        }
-
-        public bool SendTo(ulong roleId, ProtoBody body)
-        {
-            foreach (ClientSession other in m_Server.Sessions())
-            {
-                if (other.Role != null && other.Role.RoleId == roleId)
-                {
-                    other.Send(body);
-                    return true;
-                }
-            }
-            return false;
         }
     }
 }

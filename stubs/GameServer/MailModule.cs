@@ -45,13 +45,7 @@ namespace GameServer
             mail.attachers.AddRange(attachers);
             mail.hasAttacher = attachers.Count > 0;
             Mailbox(roleId).Add(mail);
-            foreach (ClientSession session in m_Server.Sessions())
-            {
-                if (session.Role != null && session.Role.RoleId == roleId)
-                {
-                    session.Send(new MailReceivingNtf { briefBody = mail });
-                }
-            }
+            m_Server.SendTo(roleId, new MailReceivingNtf { briefBody = mail });
             return mail;
         }
 

@@ -58,8 +58,8 @@ namespace GameServer
         private void OnInvite(ClientSession session, PlayerInvitePlayerJoinSceneReq req)
         {
             RoomData room = m_Rooms.RoomOf(session);
-            ClientSession invitee = m_Server.Sessions().Find(o => o.Role != null && o.Role.Online && o.Role.RoleId == req.inviteePlayerId);
-            if (room == null || room.State != EDanceSceneState.Waiting || invitee == null || m_Rooms.RoomOf(invitee) != null)
+            ClientSession invitee = m_Server.SessionOf(req.inviteePlayerId);
+            if (room == null || room.State != EDanceSceneState.Waiting || invitee == null || !invitee.Role.Online || m_Rooms.RoomOf(invitee) != null)
             {
                 session.Send(new PlayerInvitePlayerJoinSceneFailRsp());
                 return;

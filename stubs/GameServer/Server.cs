@@ -102,6 +102,24 @@ namespace GameServer
             }
         }
 
+        /// Sends body to every session playing the role roleId.
+        public void SendTo(ulong roleId, ProtoBody body)
+        {
+            foreach (ClientSession session in Sessions())
+            {
+                if (session.Role != null && session.Role.RoleId == roleId)
+                {
+                    session.Send(body);
+                }
+            }
+        }
+
+        /// The first session playing the role roleId, null if none.
+        public ClientSession SessionOf(ulong roleId)
+        {
+            return Sessions().Find(s => s.Role != null && s.Role.RoleId == roleId);
+        }
+
         private void AcceptLoop()
         {
             while (true)

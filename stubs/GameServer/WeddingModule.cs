@@ -77,8 +77,8 @@ namespace GameServer
             {
                 return false;
             }
-            ClientSession invitee = m_Server.Sessions().Find(o => o.Role != null && o.Role.Online && o.Role.RoleId == req.inviteePlayerId);
-            if (room.State != EWeddingSceneState.Idle || invitee == null || RoomOf(invitee) != null || RoomModule.Of(m_Server).RoomOf(invitee) != null)
+            ClientSession invitee = m_Server.SessionOf(req.inviteePlayerId);
+            if (room.State != EWeddingSceneState.Idle || invitee == null || !invitee.Role.Online || RoomOf(invitee) != null || RoomModule.Of(m_Server).RoomOf(invitee) != null)
             {
                 session.Send(new PlayerInvitePlayerJoinSceneFailRsp());
                 return true;

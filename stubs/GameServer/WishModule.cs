@@ -108,7 +108,7 @@ namespace GameServer
                 wish.wishStar += req.wishStar;
                 bool complete = wish.wishStar >= wish.needWishStar;
                 Records(req.targetId).Add(new WishStarRecord { playerInfo = ChatModule.BaseInfo(session.Role), itemId = wish.itemId, wishStar = req.wishStar, isGetWish = complete });
-                ClientSession owner = m_Server.Sessions().Find(s => s.Role != null && s.Role.RoleId == req.targetId);
+                ClientSession owner = m_Server.SessionOf(req.targetId);
                 owner?.Send(new PlayerUpdateWishStarNtf { wishId = wish.wishId, wishStar = wish.wishStar });
                 if (complete)
                 {
