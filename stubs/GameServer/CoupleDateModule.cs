@@ -33,7 +33,7 @@ namespace GameServer
 
         private ulong Lover(RoleData role)
         {
-            CoupleRecord couple = m_Server.Data.Couples.Find(c => c.Together && (c.MaleId == role.RoleId || c.FemaleId == role.RoleId));
+            CoupleRecord couple = m_Server.Data.CoupleOf(role.RoleId);
             return couple != null ? couple.LoverOf(role.RoleId) : 0;
         }
 

@@ -40,11 +40,6 @@ namespace GameServer
             get { return m_Server.Data.SystemSetting.coupleSetting; }
         }
 
-        public CoupleRecord CoupleOf(ulong roleId)
-        {
-            return m_Server.Data.Couples.Find(c => c.Together && (c.MaleId == roleId || c.FemaleId == roleId));
-        }
-
         public CoupleRecord FindCouple(ulong id)
         {
             return m_Server.Data.Couples.Find(c => c.Id == id);
@@ -81,9 +76,9 @@ namespace GameServer
             ErrorID error = ErrorID.Success;
             if (target == null || !target.Online)
                 error = ErrorID.Couple_PlayerOffline;
-            else if (CoupleOf(session.Role.RoleId) != null)
+            else if (m_Server.Data.CoupleOf(session.Role.RoleId) != null)
                 error = ErrorID.Couple_NotSingle;
-            else if (CoupleOf(target.RoleId) != null)
+            else if (m_Server.Data.CoupleOf(target.RoleId) != null)
                 error = ErrorID.Couple_TargetNotSingle;
             else if (target.Sex == session.Role.Sex)
                 error = ErrorID.Couple_SameSex;
@@ -109,8 +104,8 @@ namespace GameServer
             PlayerAnswerApplyForCoupleRsp rsp = new PlayerAnswerApplyForCoupleRsp { answerType = req.answerType, errorCode = ErrorID.Success };
             if (applicant == null || !m_Applies.Remove(new KeyValuePair<ulong, ulong>(applicant.RoleId, me.RoleId)))
                 rsp.errorCode = ErrorID.Couple_NoCoupleInfo;
-            else if (req.answerType == EAnswerType.Agree && (CoupleOf(me.RoleId) != null || CoupleOf(applicant.RoleId) != null))
-                rsp.errorCode = CoupleOf(me.RoleId) != null ? ErrorID.Couple_NotSingle : ErrorID.Couple_TargetNotSingle;
+            else if (req.answerType == EAnswerType.Agree && (m_Server.Data.CoupleOf(me.RoleId) != null || m_Server.Data.CoupleOf(applicant.RoleId) != null))
+                rsp.errorCode = m_Server.Data.CoupleOf(me.RoleId) != null ? ErrorID.Couple_NotSingle : ErrorID.Couple_TargetNotSingle;
             else if (req.answerType == EAnswerType.Agree)
             {
                 bool male = me.Sex == ESex.Male;
@@ -129,7 +124,7 @@ namespace GameServer
 
         private void OnGetInfo(ClientSession session, PlayerGetCoupleInfoReq req)
         {
-            CoupleRecord couple = CoupleOf(req.targetPlayerId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(req.targetPlayerId);
             if (couple == null)
             {
                 session.Send(new PlayerGetCoupleInfoRsp { errorCode = ErrorID.Couple_NoCoupleInfo });
@@ -151,7 +146,7 @@ namespace GameServer
 
         private void OnGetMessages(ClientSession session, PlayerGetCoupleMessageInfoReq req)
         {
-            CoupleRecord couple = CoupleOf(req.targetPlayerId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(req.targetPlayerId);
             PlayerGetCoupleMessageInfoRsp rsp = new PlayerGetCoupleMessageInfoRsp { pageIndex = req.pageIndex, coupleMessage = new List<Protocols.CoupleMsgItem>() };
             if (couple == null || req.pageIndex < 1)
             {
@@ -171,7 +166,7 @@ namespace GameServer
 
         private void OnSendMessage(ClientSession session, PlayerSendCoupleMessageInfoReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             PlayerSendCoupleMessageInfoRsp rsp = new PlayerSendCoupleMessageInfoRsp();
             if (couple == null)
                 rsp.errorCode = ErrorID.Couple_NoCoupleInfo;
@@ -211,7 +206,7 @@ namespace GameServer
 
         private void OnChangeOath(ClientSession session, PlayerChangeOathReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             PlayerChangeOathRsp rsp = new PlayerChangeOathRsp { oath = req.oath };
             if (couple == null)
                 rsp.errorCode = ErrorID.Couple_NoCoupleInfo;
@@ -226,7 +221,7 @@ namespace GameServer
 
         private void OnBreakUp(ClientSession session, PlayerBreakUpCoupleReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             if (couple == null || couple.State != 1)
             {
                 session.Send(new PlayerBreakUpCoupleRsp { errorCode = couple == null ? ErrorID.Couple_NoCoupleInfo : ErrorID.Couple_AlreadyMarried });
@@ -241,7 +236,7 @@ namespace GameServer
 
         private void OnDivorce(ClientSession session, PlayerBreakUpMarryReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             if (couple == null || couple.State != 2)
             {
                 session.Send(new PlayerBreakUpMarryRsp { errorCode = ErrorID.Couple_NoCoupleInfo });
@@ -257,7 +252,7 @@ namespace GameServer
         /// A divorce under way ends at once for the item of it; both are told that the couple is over.
         private void OnDivorceNow(ClientSession session, PlayerBreakUpMarryNowReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             ErrorID error = couple == null || couple.State != 3 ? ErrorID.Couple_NoCoupleInfo : !ActivityModule.Spend(session, Setting.breakUpMarryItemId, 1) ? ErrorID.ItemNotEnough : ErrorID.Success;
             if (error != ErrorID.Success)
             {
@@ -273,7 +268,7 @@ namespace GameServer
 
         private void OnCancelDivorce(ClientSession session, PlayerGoBackBreakUpMarryReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             if (couple == null || couple.State != 3 || couple.DivorceOriginator != session.Role.RoleId)
             {
                 session.Send(new PlayerGoBackBreakUpMarryRsp { errorCode = ErrorID.Couple_NoCoupleInfo });
@@ -288,7 +283,7 @@ namespace GameServer
     
         private void OnApplyMarry(ClientSession session, PlayerApplyForMarryReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             ErrorID error = ErrorID.Success;
             if (couple == null)
                 error = ErrorID.Couple_NoCoupleInfo;
@@ -308,7 +303,7 @@ namespace GameServer
 
         private void OnAnswerMarry(ClientSession session, PlayerAnswerApplyForMarryReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             ulong applicant = req.req != null ? req.req.applyPlayerId : 0;
             ErrorID error = ErrorID.Success;
             if (couple == null || couple.LoverOf(session.Role.RoleId) != applicant || !m_Applies.Remove(new KeyValuePair<ulong, ulong>(applicant, session.Role.RoleId)))

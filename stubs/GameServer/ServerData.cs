@@ -53,6 +53,12 @@ namespace GameServer
             return null;
         }
 
+        /// The couple the role roleId is in together, null if none.
+        public CoupleRecord CoupleOf(ulong roleId)
+        {
+            return Couples.Find(c => c.Together && (c.MaleId == roleId || c.FemaleId == roleId));
+        }
+
         public LineData LeastBusyLine()
         {
             LineData best = null;

@@ -120,11 +120,6 @@ namespace GameServer
             return Rooms.Find(r => r.Members.ContainsKey(session));
         }
 
-        private CoupleRecord CoupleOf(RoleData role)
-        {
-            return m_Server.Data.Couples.Find(c => c.Together && (c.MaleId == role.RoleId || c.FemaleId == role.RoleId));
-        }
-
         private static bool IsCouple(EWeddingScenePlayerStatus status)
         {
             return status == EWeddingScenePlayerStatus.Groom || status == EWeddingScenePlayerStatus.Bride;
@@ -237,7 +232,7 @@ namespace GameServer
 
         private void OnJoinMine(ClientSession session, PlayerJoinMyWeddingSceneReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             WeddingRoom room = couple == null ? null : Rooms.Find(r => r.Couple == couple);
             if (room == null)
             {
@@ -253,7 +248,7 @@ namespace GameServer
             {
                 return false;
             }
-            CoupleRecord couple = CoupleOf(session.Role);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             string pwd = req.password ?? string.Empty;
             ErrorID error = couple == null ? ErrorID.Couple_NoCoupleInfo : couple.State != 1 ? ErrorID.Couple_AlreadyMarried
                 : Rooms.Exists(r => r.Couple == couple) ? ErrorID.Couple_HasWeddingRoom
