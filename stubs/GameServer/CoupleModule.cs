@@ -40,25 +40,9 @@ namespace GameServer
             get { return m_Server.Data.SystemSetting.coupleSetting; }
         }
 
-        public CoupleRecord CoupleOf(ulong roleId)
-        {
-            return m_Server.Data.Couples.Find(c => c.Together && (c.MaleId == roleId || c.FemaleId == roleId));
-        }
-
         public CoupleRecord FindCouple(ulong id)
         {
             return m_Server.Data.Couples.Find(c => c.Id == id);
-        }
-
-        private void SendTo(ulong roleId, ProtoBody body)
-        {
-            foreach (ClientSession s in m_Server.Sessions())
-            {
-                if (s.Role != null && s.Role.RoleId == roleId)
-                {
-                    s.Send(body);
-                }
-            }
         }
 
         private RoleData Role(ulong id)
@@ -92,9 +76,9 @@ namespace GameServer
             ErrorID error = ErrorID.Success;
             if (target == null || !target.Online)
                 error = ErrorID.Couple_PlayerOffline;
-            else if (CoupleOf(session.Role.RoleId) != null)
+            else if (m_Server.Data.CoupleOf(session.Role.RoleId) != null)
                 error = ErrorID.Couple_NotSingle;
-            else if (CoupleOf(target.RoleId) != null)
+            else if (m_Server.Data.CoupleOf(target.RoleId) != null)
                 error = ErrorID.Couple_TargetNotSingle;
             else if (target.Sex == session.Role.Sex)
                 error = ErrorID.Couple_SameSex;
@@ -109,7 +93,7 @@ namespace GameServer
             session.Send(new PlayerApplyForCoupleRsp { errorCode = error });
             if (error == ErrorID.Success)
             {
-                SendTo(target.RoleId, new PlayerApplyForCoupleNtf { applyPlayerId = session.Role.RoleId, applyPlayerName = session.Role.Name, applyMsg = req.applyMsg });
+                m_Server.SendTo(target.RoleId, new PlayerApplyForCoupleNtf { applyPlayerId = session.Role.RoleId, applyPlayerName = session.Role.Name, applyMsg = req.applyMsg });
             }
         }
 
@@ -120,8 +104,8 @@ namespace GameServer
             PlayerAnswerApplyForCoupleRsp rsp = new PlayerAnswerApplyForCoupleRsp { answerType = req.answerType, errorCode = ErrorID.Success };
             if (applicant == null || !m_Applies.Remove(new KeyValuePair<ulong, ulong>(applicant.RoleId, me.RoleId)))
                 rsp.errorCode = ErrorID.Couple_NoCoupleInfo;
-            else if (req.answerType == EAnswerType.Agree && (CoupleOf(me.RoleId) != null || CoupleOf(applicant.RoleId) != null))
-                rsp.errorCode = CoupleOf(me.RoleId) != null ? ErrorID.Couple_NotSingle : ErrorID.Couple_TargetNotSingle;
+            else if (req.answerType == EAnswerType.Agree && (m_Server.Data.CoupleOf(me.RoleId) != null || m_Server.Data.CoupleOf(applicant.RoleId) != null))
+                rsp.errorCode = m_Server.Data.CoupleOf(me.RoleId) != null ? ErrorID.Couple_NotSingle : ErrorID.Couple_TargetNotSingle;
             else if (req.answerType == EAnswerType.Agree)
             {
                 bool male = me.Sex == ESex.Male;
@@ -129,18 +113,18 @@ namespace GameServer
                 m_Server.Data.Couples.Add(couple);
                 me.CoupleId = applicant.CoupleId = couple.Id;
                 AddMessage(couple, applicant, CoupleMsgType.StartLove, req.applyMsg);
-                SendTo(applicant.RoleId, new PlayerUpdateCoupleInfoNtf());
+                m_Server.SendTo(applicant.RoleId, new PlayerUpdateCoupleInfoNtf());
             }
             else
             {
-                SendTo(applicant.RoleId, new PlayerApplyForCoupleRsp { errorCode = req.answerType == EAnswerType.Refuse ? ErrorID.Couple_TargetRefuse : ErrorID.Couple_TargetIgnoreApply });
+                m_Server.SendTo(applicant.RoleId, new PlayerApplyForCoupleRsp { errorCode = req.answerType == EAnswerType.Refuse ? ErrorID.Couple_TargetRefuse : ErrorID.Couple_TargetIgnoreApply });
             }
             session.Send(rsp);
         }
 
         private void OnGetInfo(ClientSession session, PlayerGetCoupleInfoReq req)
         {
-            CoupleRecord couple = CoupleOf(req.targetPlayerId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(req.targetPlayerId);
             if (couple == null)
             {
                 session.Send(new PlayerGetCoupleInfoRsp { errorCode = ErrorID.Couple_NoCoupleInfo });
@@ -162,7 +146,7 @@ namespace GameServer
 
         private void OnGetMessages(ClientSession session, PlayerGetCoupleMessageInfoReq req)
         {
-            CoupleRecord couple = CoupleOf(req.targetPlayerId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(req.targetPlayerId);
             PlayerGetCoupleMessageInfoRsp rsp = new PlayerGetCoupleMessageInfoRsp { pageIndex = req.pageIndex, coupleMessage = new List<Protocols.CoupleMsgItem>() };
             if (couple == null || req.pageIndex < 1)
             {
@@ -182,7 +166,7 @@ namespace GameServer
 
         private void OnSendMessage(ClientSession session, PlayerSendCoupleMessageInfoReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             PlayerSendCoupleMessageInfoRsp rsp = new PlayerSendCoupleMessageInfoRsp();
             if (couple == null)
                 rsp.errorCode = ErrorID.Couple_NoCoupleInfo;
@@ -195,7 +179,7 @@ namespace GameServer
                 rsp.msgItem = AddMessage(couple, session.Role, CoupleMsgType.NormalMessage, req.message);
                 rsp.coupleId = couple.Id;
                 rsp.msgNumRemaining = MaxMessages - couple.Messages.Count;
-                SendTo(couple.LoverOf(session.Role.RoleId), new PlayerUpdateCoupleInfoNtf());
+                m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerUpdateCoupleInfoNtf());
             }
             session.Send(rsp);
         }
@@ -222,7 +206,7 @@ namespace GameServer
 
         private void OnChangeOath(ClientSession session, PlayerChangeOathReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             PlayerChangeOathRsp rsp = new PlayerChangeOathRsp { oath = req.oath };
             if (couple == null)
                 rsp.errorCode = ErrorID.Couple_NoCoupleInfo;
@@ -237,7 +221,7 @@ namespace GameServer
 
         private void OnBreakUp(ClientSession session, PlayerBreakUpCoupleReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             if (couple == null || couple.State != 1)
             {
                 session.Send(new PlayerBreakUpCoupleRsp { errorCode = couple == null ? ErrorID.Couple_NoCoupleInfo : ErrorID.Couple_AlreadyMarried });
@@ -247,12 +231,12 @@ namespace GameServer
             couple.State = 4;
             Role(couple.MaleId).CoupleId = Role(couple.FemaleId).CoupleId = 0;
             session.Send(new PlayerBreakUpCoupleRsp { errorCode = ErrorID.Success, msgItem = item });
-            SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpCoupleNtf { msgItem = item });
+            m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpCoupleNtf { msgItem = item });
         }
 
         private void OnDivorce(ClientSession session, PlayerBreakUpMarryReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             if (couple == null || couple.State != 2)
             {
                 session.Send(new PlayerBreakUpMarryRsp { errorCode = ErrorID.Couple_NoCoupleInfo });
@@ -262,13 +246,13 @@ namespace GameServer
             couple.DivorceOriginator = session.Role.RoleId;
             couple.DivorceCountDown = DivorceCountDown;
             session.Send(new PlayerBreakUpMarryRsp { errorCode = ErrorID.Success, breakUpMarryCountDown = DivorceCountDown });
-            SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpMarryNtf { breakUpMarryCountDown = DivorceCountDown });
+            m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpMarryNtf { breakUpMarryCountDown = DivorceCountDown });
         }
 
         /// A divorce under way ends at once for the item of it; both are told that the couple is over.
         private void OnDivorceNow(ClientSession session, PlayerBreakUpMarryNowReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             ErrorID error = couple == null || couple.State != 3 ? ErrorID.Couple_NoCoupleInfo : !ActivityModule.Spend(session, Setting.breakUpMarryItemId, 1) ? ErrorID.ItemNotEnough : ErrorID.Success;
             if (error != ErrorID.Success)
             {
@@ -278,13 +262,13 @@ namespace GameServer
             Protocols.CoupleMsgItem item = AddMessage(couple, session.Role, CoupleMsgType.BreakUpMarry, string.Empty);
             couple.State = 5;
             Role(couple.MaleId).CoupleId = Role(couple.FemaleId).CoupleId = 0;
-            SendTo(couple.MaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
-            SendTo(couple.FemaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
+            m_Server.SendTo(couple.MaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
+            m_Server.SendTo(couple.FemaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
         }
 
         private void OnCancelDivorce(ClientSession session, PlayerGoBackBreakUpMarryReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             if (couple == null || couple.State != 3 || couple.DivorceOriginator != session.Role.RoleId)
             {
                 session.Send(new PlayerGoBackBreakUpMarryRsp { errorCode = ErrorID.Couple_NoCoupleInfo });
@@ -294,12 +278,12 @@ namespace GameServer
             couple.DivorceOriginator = 0;
             couple.DivorceCountDown = 0;
             session.Send(new PlayerGoBackBreakUpMarryRsp { errorCode = ErrorID.Success });
-            SendTo(couple.LoverOf(session.Role.RoleId), new PlayerGoBackBreakUpMarryNtf());
+            m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerGoBackBreakUpMarryNtf());
         }
     
         private void OnApplyMarry(ClientSession session, PlayerApplyForMarryReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             ErrorID error = ErrorID.Success;
             if (couple == null)
                 error = ErrorID.Couple_NoCoupleInfo;
@@ -313,25 +297,25 @@ namespace GameServer
             if (error == ErrorID.Success)
             {
                 m_Applies.Add(new KeyValuePair<ulong, ulong>(session.Role.RoleId, couple.LoverOf(session.Role.RoleId)));
-                SendTo(couple.LoverOf(session.Role.RoleId), new PlayerApplyForMarryNtf { ntf = new PlayerApplyForCoupleNtf { applyPlayerId = session.Role.RoleId, applyPlayerName = session.Role.Name, oath = req.oath } });
+                m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerApplyForMarryNtf { ntf = new PlayerApplyForCoupleNtf { applyPlayerId = session.Role.RoleId, applyPlayerName = session.Role.Name, oath = req.oath } });
             }
         }
 
         private void OnAnswerMarry(ClientSession session, PlayerAnswerApplyForMarryReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role.RoleId);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             ulong applicant = req.req != null ? req.req.applyPlayerId : 0;
             ErrorID error = ErrorID.Success;
             if (couple == null || couple.LoverOf(session.Role.RoleId) != applicant || !m_Applies.Remove(new KeyValuePair<ulong, ulong>(applicant, session.Role.RoleId)))
                 error = ErrorID.Couple_NoCoupleInfo;
             else if (req.req.answerType != EAnswerType.Agree)
-                SendTo(applicant, new PlayerApplyForMarryRsp { rsp = new PlayerApplyForCoupleRsp { errorCode = ErrorID.Couple_RefuseMarry } });
+                m_Server.SendTo(applicant, new PlayerApplyForMarryRsp { rsp = new PlayerApplyForCoupleRsp { errorCode = ErrorID.Couple_RefuseMarry } });
             else
             {
                 couple.State = 2;
                 couple.WeddingDate = DateTime.Now;
-                SendTo(couple.MaleId, new PlayerMarriedToCoupleNtf());
-                SendTo(couple.FemaleId, new PlayerMarriedToCoupleNtf());
+                m_Server.SendTo(couple.MaleId, new PlayerMarriedToCoupleNtf());
+                m_Server.SendTo(couple.FemaleId, new PlayerMarriedToCoupleNtf());
             }
             session.Send(new PlayerAnswerApplyForMarryRsp { errorCode = error });
         }

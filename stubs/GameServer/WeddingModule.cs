@@ -77,8 +77,8 @@ namespace GameServer
             {
                 return false;
             }
-            ClientSession invitee = m_Server.Sessions().Find(o => o.Role != null && o.Role.Online && o.Role.RoleId == req.inviteePlayerId);
-            if (room.State != EWeddingSceneState.Idle || invitee == null || RoomOf(invitee) != null || RoomModule.Of(m_Server).RoomOf(invitee) != null)
+            ClientSession invitee = m_Server.SessionOf(req.inviteePlayerId);
+            if (room.State != EWeddingSceneState.Idle || invitee == null || !invitee.Role.Online || RoomOf(invitee) != null || RoomModule.Of(m_Server).RoomOf(invitee) != null)
             {
                 session.Send(new PlayerInvitePlayerJoinSceneFailRsp());
                 return true;
@@ -118,11 +118,6 @@ namespace GameServer
         public WeddingRoom RoomOf(ClientSession session)
         {
             return Rooms.Find(r => r.Members.ContainsKey(session));
-        }
-
-        private CoupleRecord CoupleOf(RoleData role)
-        {
-            return m_Server.Data.Couples.Find(c => c.Together && (c.MaleId == role.RoleId || c.FemaleId == role.RoleId));
         }
 
         private static bool IsCouple(EWeddingScenePlayerStatus status)
@@ -237,7 +232,7 @@ namespace GameServer
 
         private void OnJoinMine(ClientSession session, PlayerJoinMyWeddingSceneReq req)
         {
-            CoupleRecord couple = CoupleOf(session.Role);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             WeddingRoom room = couple == null ? null : Rooms.Find(r => r.Couple == couple);
             if (room == null)
             {
@@ -253,7 +248,7 @@ namespace GameServer
             {
                 return false;
             }
-            CoupleRecord couple = CoupleOf(session.Role);
+            CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             string pwd = req.password ?? string.Empty;
             ErrorID error = couple == null ? ErrorID.Couple_NoCoupleInfo : couple.State != 1 ? ErrorID.Couple_AlreadyMarried
                 : Rooms.Exists(r => r.Couple == couple) ? ErrorID.Couple_HasWeddingRoom
@@ -379,12 +374,7 @@ namespace GameServer
             }
             if (count > 0)
             {
-                item.Count -= count;
-                if (item.Count == 0)
-                {
-                    session.Role.Items.Remove(item);
-                }
-                session.Send(new ItemUpdateNtf { updateData = { item } });
+                ItemModule.Take(session, itemId, count);
             }
             room.SendAll(new FireworksNtf { playerId = session.Role.RoleId, req = req });
         }
