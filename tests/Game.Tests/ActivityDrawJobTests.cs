@@ -22,7 +22,7 @@ public class ActivityDrawJobTests
     /// Gives the role items (or money) on the server, which tells the client as a reward would.
     private static void Give(GameServer.RoleData role, int itemId, int count)
     {
-        GameServer.ActivityModule.Pay(Server.Sessions().Find(s => s.Role == role), itemId + "," + count + ",0");
+        GameServer.ActivityModule.Pay(Server.SessionOf(role.RoleId), itemId + "," + count + ",0");
         RunFrames(5);
     }
 

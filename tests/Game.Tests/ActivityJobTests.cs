@@ -239,7 +239,7 @@ public class ActivityJobTests
         EnterWithCenter(out role);
         role.Coupon = 20;
         role.CurrencyM = 40;
-        GameServer.ActivityModule.SendMoney(Server.Sessions().Find(s => s.Role == role));
+        GameServer.ActivityModule.SendMoney(Server.SessionOf(role.RoleId));
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 40));
         OpenTab("Discount Buy");
         Assert.True(RunUntil(() => UnityHost.ActiveComponents<ActivityDiscountBuyRewardElem>().Count == 2));
@@ -383,7 +383,7 @@ public class ActivityJobTests
         Assert.Equal(new[] { "Bought", "Buy" }, goods.Select(g => g.GetComponentInChildren<Text>().text).ToArray());
         Assert.True(carnival.m_HasRecord);
         role.CurrencyM = 200;
-        GameServer.ActivityModule.SendMoney(Server.Sessions().Find(s => s.Role == role));
+        GameServer.ActivityModule.SendMoney(Server.SessionOf(role.RoleId));
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 200));
         goods[1].onClick.Invoke();
         CommonUI.Instance.QuickBuyControl.Onpay();
@@ -459,7 +459,7 @@ public class ActivityJobTests
         string name = EnterWorld();
         GameServer.RoleData role = Server.Data.FindRoleByName(name);
         role.CurrencyG = 100;
-        GameServer.ActivityModule.SendMoney(Server.Sessions().Find(s => s.Role == role));
+        GameServer.ActivityModule.SendMoney(Server.SessionOf(role.RoleId));
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG == 100));
         ShoppingCartData.Instance.ClearAllCartGood();
         ShoppingCartLogic.Instance.OnQuickBuyItem(5001);

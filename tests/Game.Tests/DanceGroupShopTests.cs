@@ -21,11 +21,6 @@ public class DanceGroupShopTests : System.IDisposable
         OtherPlayer.CloseAll();
     }
 
-    private static ClientSession SessionOf(ulong roleId)
-    {
-        return Server.Sessions().First(s => s.Role != null && s.Role.RoleId == roleId);
-    }
-
     private static bool ShowsTip(ErrorID error)
     {
         return Shows(SystemTips.GetTipsContent(error.ToString()));
@@ -43,7 +38,7 @@ public class DanceGroupShopTests : System.IDisposable
     {
         DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
         DGMemberInfo me = group.Members[group.Info.leaderId];
-        ItemModule.Give(SessionOf(me.id), 5102, 5);
+        ItemModule.Give(GameHarness.Server.SessionOf(me.id), 5102, 5);
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5102) == 5));
         OpenActivities().OnDonateBtnClick();
         PlayerDGDonateResBox box = Window<PlayerDGDonateResBox>();
@@ -103,7 +98,7 @@ public class DanceGroupShopTests : System.IDisposable
         string name = EnterWorld();
         RoleData role = Server.Data.FindRoleByName(name);
         role.CurrencyM = 300;
-        ItemModule.SendAttrs(SessionOf(role.RoleId), new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
+        ItemModule.SendAttrs(GameHarness.Server.SessionOf(role.RoleId), new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
         OpenLobby().OnCreateBtnClick();
         CreateGuildView create = Window<CreateGuildView>();
         UnityHost.SetInputText(Field<InputField>(create, "m_GuildNameInput"), UniqueName("Crew"));
@@ -185,7 +180,7 @@ public class DanceGroupShopTests : System.IDisposable
         DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
         RoleData role = Server.Data.Roles[group.Info.leaderId];
         role.CurrencyM = 120;
-        ItemModule.SendAttrs(SessionOf(role.RoleId), new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
+        ItemModule.SendAttrs(GameHarness.Server.SessionOf(role.RoleId), new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
         OtherPlayer member = Member(group);
         OpenActivities().OnShowEnvelopeView();
         Assert.True(RunUntil(() => Window<MyGuildFortuneEnvelope>() != null));

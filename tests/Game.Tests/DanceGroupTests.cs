@@ -34,7 +34,7 @@ public class DanceGroupTests : System.IDisposable
     /// Gives a role the charter that founding a group takes, as the server gives items; the game's own player has it in its bag on return.
     internal static void GiveCharter(ulong roleId)
     {
-        ItemModule.Give(Server.Sessions().First(s => s.Role != null && s.Role.RoleId == roleId), DanceGroupModule.CharterItemId, 1);
+        ItemModule.Give(Server.SessionOf(roleId), DanceGroupModule.CharterItemId, 1);
         if (GamePlayer.MainPlayer != null && GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId == roleId)
         {
             Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(DanceGroupModule.CharterItemId) > 0));

@@ -140,7 +140,7 @@ public class ItemsShopTests
         GridItem coat = ItemModule.Find(role, 1006);
         coat.isExpired = true;
         coat.LeftLiveTime = 0;
-        Server.Sessions().Find(s => s.Role == role).Send(new ItemUpdateNtf { updateData = { coat } });
+        Server.SessionOf(role.RoleId).Send(new ItemUpdateNtf { updateData = { coat } });
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItem(1006).m_IsExpired && MomoMallData.Instance.GetMomoGoodByItemId(1006) != null));
         bag.OnTryOnCollocationClick();
         CollocationErrorView error = Window<CollocationErrorView>();

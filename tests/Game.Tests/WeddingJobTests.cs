@@ -97,11 +97,6 @@ public class WeddingJobTests
         MSceneBehaviour.Current.StandPlayerPosition[0].m_PlayerPosition = Enumerable.Range(0, 10).Select(i => new GameObject("Stand" + i).transform).ToArray();
     }
 
-    private static ClientSession SessionOf(ulong roleId)
-    {
-        return GameHarness.Server.Sessions().First(s => s.Role != null && s.Role.RoleId == roleId);
-    }
-
     /// Two other players become a couple; the groom creates a wedding room and goes in.
     private static OtherPlayer[] OtherCouple(string password)
     {
@@ -158,7 +153,7 @@ public class WeddingJobTests
             Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, couple[0].WaitFor<PlayerJoinSceneNtf>().playerInfo.playerId);
             couple[0].Send(new PlayerKickPlayerInSceneReq { kickedPlayerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId });
             BackInHall();
-            Assert.Null(Weddings.RoomOf(SessionOf(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)));
+            Assert.Null(Weddings.RoomOf(GameHarness.Server.SessionOf(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)));
         }
         finally
         {
@@ -267,7 +262,7 @@ public class WeddingJobTests
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
             UIManager.HideUI(EWndID.UI_ShoppingCart);
 
-            ItemModule.Give(SessionOf(CoupleJobTests.s_Me.RoleId), 5011, 2);
+            ItemModule.Give(GameHarness.Server.SessionOf(CoupleJobTests.s_Me.RoleId), 5011, 2);
             Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5011) == 2 && Field<Text>(firework, "m_TxtCount").text == "X2"));
             firework.OnClickEmission();
             FireworksNtf ntf = partner.WaitFor<FireworksNtf>();
@@ -382,7 +377,7 @@ public class WeddingJobTests
         using (OtherPlayer partner = CoupleJobTests.Couple())
         {
             WeddingHallControl hall = OpenHall();
-            ItemModule.Give(SessionOf(CoupleJobTests.s_Me.RoleId), ServerSetting.CoupleSetting.createWeddingSceneItemId, 1);
+            ItemModule.Give(GameHarness.Server.SessionOf(CoupleJobTests.s_Me.RoleId), ServerSetting.CoupleSetting.createWeddingSceneItemId, 1);
             Assert.True(RunUntil(() => ServerSetting.CoupleSetting.createWeddingSceneItemId == 5013 && ItemBagLogic.Instance.GetItemCount(5013) == 1));
             CreateRoom(hall, string.Empty);
             Assert.True(Shows(SystemTips.GetTipsContent("Wedding_CreateExistItem")));

@@ -55,7 +55,7 @@ public class WishJobTests
         WishItem wish = WishLogic.wishLogic.OwnWishData.WishItems[0];
         using (OtherPlayer other = new OtherPlayer())
         {
-            GameServer.ClientSession otherSession = Server.Sessions().Find(s => s.Role == other.Role);
+            GameServer.ClientSession otherSession = Server.SessionOf(other.Role.RoleId);
             other.Send(new PlayerUseWishStarReq { targetId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, wishId = wish.wishId, wishStar = wish.needWishStar });
             Assert.Equal(ErrorID.Wish_StarNotEnough, other.WaitFor<PlayerUseWishStarRsp>().errorCode);
             GameServer.ItemModule.Give(otherSession, 5004, wish.needWishStar);
