@@ -198,9 +198,7 @@ public class ChatJobTests
             Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Small Loudspeaker"))));
             RunFrames(20);
             Assert.Null(other.Take<PlayerChatNtf>());
-            ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
-            GameServer.ItemModule.Give(System.Linq.Enumerable.First(Server.Sessions(), s => s.Role != null && s.Role.RoleId == myId), 5006, 2);
-            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5006) == 2));
+            GiveMe(5006, 2);
             Say(half, "loud hello");
             PlayerChatNtf ntf = other.WaitFor<PlayerChatNtf>();
             Assert.Equal(EChatChannel.SmallLoudSpeaker, ntf.req.channel);

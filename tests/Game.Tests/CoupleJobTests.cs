@@ -113,14 +113,14 @@ public class CoupleJobTests
             Assert.True(RunUntil(() => CommonUI.Instance.WishView.gameObject.activeInHierarchy && Field<WishData>(CommonUI.Instance.WishView, "m_WishData") != WishLogic.wishLogic.OwnWishData));
             CommonUI.Instance.WishView.OnCloseBtn();
 
-            PersonalBoardJobTests.GiveMe(ServerSetting.CoupleSetting.addBlessItemId, 3);
+            GiveMe(ServerSetting.CoupleSetting.addBlessItemId, 3);
             view.OnBlessBtnClick();
             UseItemControl use = Window<UseItemControl>();
             use.OnMaxBtnClick();
             use.OnConfirmBtnClick();
             Assert.True(RunUntil(() => MyCouple().BlessingValue == 3 && ItemBagLogic.Instance.GetItemCount(5001) == 0));
 
-            PersonalBoardJobTests.GiveMe(ServerSetting.CoupleSetting.changeOathItemId, 1);
+            GiveMe(ServerSetting.CoupleSetting.changeOathItemId, 1);
             view.OnEditOathBtnClick();
             ModifyOathView oath = Window<ModifyOathView>();
             UnityEngine.UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(oath, "m_OathInput"), "forever");
@@ -149,7 +149,7 @@ public class CoupleJobTests
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
             Assert.Contains(34, ShoppingCartData.Instance.GetCartGoodList().ConvertAll(g => g.GoodId));
             UIManager.HideUI(EWndID.UI_ShoppingCart);
-            PersonalBoardJobTests.GiveMe(ServerSetting.CoupleSetting.breakUpMarryItemId, 1);
+            GiveMe(ServerSetting.CoupleSetting.breakUpMarryItemId, 1);
             view.OnBreakUpNowBtnClick();
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => MyCouple().CoupleId == 0 && ItemBagLogic.Instance.GetItemCount(5014) == 0));

@@ -38,8 +38,7 @@ public class DanceGroupShopTests : System.IDisposable
     {
         DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
         DGMemberInfo me = group.Members[group.Info.leaderId];
-        ItemModule.Give(GameHarness.Server.SessionOf(me.id), 5102, 5);
-        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5102) == 5));
+        GiveMe(5102, 5);
         OpenActivities().OnDonateBtnClick();
         PlayerDGDonateResBox box = Window<PlayerDGDonateResBox>();
         box.OnMaxResCount(1);

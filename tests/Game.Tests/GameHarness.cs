@@ -105,6 +105,13 @@ public static class GameHarness
         Assert.True(RunUntil(() => Window<LoginControl>() != null && Server.Sessions().Exists(s => !before.Contains(s))));
     }
 
+    /// The server gives the main player count of an item (none before) and the bag shows them.
+    public static void GiveMe(int itemId, int count)
+    {
+        ItemModule.Give(Server.SessionOf(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId), itemId, count);
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(itemId) == count));
+    }
+
     public static void Login(string account, string password)
     {
         LoginControl login = Window<LoginControl>();

@@ -68,13 +68,6 @@ public class PersonalBoardJobTests
         }
     }
 
-    internal static void GiveMe(int itemId, int count)
-    {
-        ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
-        GameServer.ItemModule.Give(System.Linq.Enumerable.First(Server.Sessions(), s => s.Role != null && s.Role.RoleId == myId), itemId, count);
-        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(itemId) == count));
-    }
-
     [Fact]
     public void RenameSpendsTheRenameCardAndATakenNameIsRefused()
     {

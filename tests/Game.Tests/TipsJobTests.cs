@@ -82,7 +82,7 @@ public class TipsJobTests
             Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Love Letter"))));
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
-            PersonalBoardJobTests.GiveMe(5800006, 1);
+            GiveMe(5800006, 1);
             box.OnExpressBtnClick();
             Assert.Equal("will you?", lover.WaitFor<PlayerApplyForCoupleNtf>().applyMsg);
             Assert.False(box.IsShowing());

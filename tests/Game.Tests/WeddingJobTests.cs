@@ -262,8 +262,8 @@ public class WeddingJobTests
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
             UIManager.HideUI(EWndID.UI_ShoppingCart);
 
-            ItemModule.Give(GameHarness.Server.SessionOf(CoupleJobTests.s_Me.RoleId), 5011, 2);
-            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5011) == 2 && Field<Text>(firework, "m_TxtCount").text == "X2"));
+            GiveMe(5011, 2);
+            Assert.True(RunUntil(() => Field<Text>(firework, "m_TxtCount").text == "X2"));
             firework.OnClickEmission();
             FireworksNtf ntf = partner.WaitFor<FireworksNtf>();
             Assert.Equal(CoupleJobTests.s_Me.RoleId, ntf.playerId);

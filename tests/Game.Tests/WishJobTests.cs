@@ -35,16 +35,14 @@ public class WishJobTests
     public void LightingAWishSpendsWishStars()
     {
         string name = EnterWorld();
-        GameServer.ClientSession session = Server.Sessions().Find(s => s.Role != null && s.Role.Name == name);
-        GameServer.ItemModule.Give(session, 5004, 2);
-        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5004) == 2));
+        GiveMe(5004, 2);
         MallWithAWish();
         Assert.True(RunUntil(() => UnityHost.ActiveComponents<WishItemCtrl>().Count == 1));
         UnityHost.ActiveComponents<WishItemCtrl>()[0].OnLightBtn();
         Assert.True(RunUntil(() => UnityHost.ActiveComponents<UseItemControl>().Count == 1));
         UnityHost.ActiveComponents<UseItemControl>()[0].OnConfirmBtnClick();
         Assert.True(RunUntil(() => WishLogic.wishLogic.OwnWishData.WishItems[0].wishStar == 1));
-        Assert.Equal(1, GameServer.ItemModule.Find(session.Role, 5004).Count);
+        Assert.Equal(1, GameServer.ItemModule.Find(Server.Data.FindRoleByName(name), 5004).Count);
     }
 
     [Fact]
