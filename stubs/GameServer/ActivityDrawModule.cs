@@ -29,12 +29,6 @@ namespace GameServer
             server.Register<PlayerActivityRouletteExchangeReq>(OnRouletteExchange);
         }
 
-        private static int Int(Dictionary<string, string> row, string column)
-        {
-            int value;
-            return int.TryParse(row[column], out value) ? value : 0;
-        }
-
         private static int Count(RoleData role, int itemId)
         {
             GridItem item = ItemModule.Find(role, itemId);
@@ -48,9 +42,9 @@ namespace GameServer
 
         private static ScrapePageData Page(RoleData role, Dictionary<string, string> row)
         {
-            ScrapePageData page = new ScrapePageData { BigIconName = row["BigIconName"], CostItemId = Int(row, "CostItemId"), CostItemNum = Int(row, "CostItemNum"), RankNum = Int(row, "RankNum") };
+            ScrapePageData page = new ScrapePageData { BigIconName = row["BigIconName"], CostItemId = ActivityModule.Int(row, "CostItemId"), CostItemNum = ActivityModule.Int(row, "CostItemNum"), RankNum = ActivityModule.Int(row, "RankNum") };
             HashSet<int> scraped;
-            if (ActivityRoleData.Of(role).Scraped.TryGetValue(Int(row, "Page"), out scraped))
+            if (ActivityRoleData.Of(role).Scraped.TryGetValue(ActivityModule.Int(row, "Page"), out scraped))
             {
                 page.alreadyScrapeRankeIndex.UnionWith(scraped);
             }
@@ -65,7 +59,7 @@ namespace GameServer
             PlayerActivityScrapeOpenUIRsp rsp = new PlayerActivityScrapeOpenUIRsp { activityId = activityId };
             foreach (Dictionary<string, string> row in ActivityModule.Table("ScrapePageConf"))
             {
-                rsp.scrapeData[Int(row, "Page")] = Page(session.Role, row);
+                rsp.scrapeData[ActivityModule.Int(row, "Page")] = Page(session.Role, row);
             }
             session.Send(rsp);
         }
@@ -73,7 +67,7 @@ namespace GameServer
         /// Scrapes one piece (or all that the cards pay for); each piece costs the page's cards; the last piece pays its reward.
         private void OnScrape(ClientSession session, PlayerActivityScrapeActionReq req)
         {
-            Dictionary<string, string> row = ActivityModule.Table("ScrapePageConf").Find(r => Int(r, "Page") == req.pageIndex);
+            Dictionary<string, string> row = ActivityModule.Table("ScrapePageConf").Find(r => ActivityModule.Int(r, "Page") == req.pageIndex);
             PlayerActivityScrapeActionRsp rsp = new PlayerActivityScrapeActionRsp { pageIndex = req.pageIndex };
             ScrapePageData page = row == null ? null : Page(session.Role, row);
             List<int> pieces = new List<int>();
@@ -121,7 +115,7 @@ namespace GameServer
 
         private static SecretZoneReward Reward(Dictionary<string, string> row)
         {
-            return new SecretZoneReward { ItemId = Int(row, "ItemId"), ItemCount = Int(row, "ItemCount"), ItemDuration = Int(row, "ItemDuration"), quality = Int(row, "Quality") };
+            return new SecretZoneReward { ItemId = ActivityModule.Int(row, "ItemId"), ItemCount = ActivityModule.Int(row, "ItemCount"), ItemDuration = ActivityModule.Int(row, "ItemDuration"), quality = ActivityModule.Int(row, "Quality") };
         }
 
         /// Deals the cards: distinct rows of the pool, each row drawn by its weight.
@@ -133,10 +127,10 @@ namespace GameServer
             while (cards.Count < SecretZoneCards && pool.Count > 0)
             {
                 int total = 0, pick = 0;
-                pool.ForEach(r => total += Int(r, "Weight"));
-                for (int roll = m_Random.Next(total); roll >= Int(pool[pick], "Weight"); pick++)
+                pool.ForEach(r => total += ActivityModule.Int(r, "Weight"));
+                for (int roll = m_Random.Next(total); roll >= ActivityModule.Int(pool[pick], "Weight"); pick++)
                 {
-                    roll -= Int(pool[pick], "Weight");
+                    roll -= ActivityModule.Int(pool[pick], "Weight");
                 }
                 SecretZoneReward reward = Reward(pool[pick]);
                 cards.Add(new SecretZoneCard { cardItem = reward, quality = reward.quality });
@@ -158,7 +152,7 @@ namespace GameServer
             state.drawRecords.AddRange(m_SecretZoneRecords);
             foreach (Dictionary<string, string> row in ActivityModule.Table("SecretZoneConf"))
             {
-                if (Int(row, "Quality") == 2)
+                if (ActivityModule.Int(row, "Quality") == 2)
                 {
                     state.rewardsPreview.Add(Reward(row));
                 }
@@ -226,7 +220,7 @@ namespace GameServer
             PlayerActivityRouletteStateNtf ntf = new PlayerActivityRouletteStateNtf { version = RouletteVersion, serverTime = DateTime.Now, resetTime = DateTime.Today.AddDays(1), luckyPoints = data.LuckyPoints, rouletteCoinNumber = Count(session.Role, RouletteItemId), rouletteItemId = RouletteItemId, roulettePoints = data.RoulettePoints };
             foreach (Dictionary<string, string> row in ActivityModule.Table("RouletteSlotConf"))
             {
-                ntf.lootSlots.Add(new ItemAddInfo { itemId = Int(row, "ItemId"), itemCount = Int(row, "ItemCount"), itemDuration = Int(row, "ItemDuration") });
+                ntf.lootSlots.Add(new ItemAddInfo { itemId = ActivityModule.Int(row, "ItemId"), itemCount = ActivityModule.Int(row, "ItemCount"), itemDuration = ActivityModule.Int(row, "ItemDuration") });
             }
             ntf.drawRecords.AddRange(m_RouletteRecords);
             session.Send(ntf);
@@ -253,16 +247,16 @@ namespace GameServer
             for (int n = 0; rsp.errorCode == ErrorID.Success && n < req.drawCount; n++)
             {
                 int total = 0, pick = 0;
-                slots.ForEach(r => total += Int(r, "Weight"));
-                for (int roll = m_Random.Next(total); roll >= Int(slots[pick], "Weight"); pick++)
+                slots.ForEach(r => total += ActivityModule.Int(r, "Weight"));
+                for (int roll = m_Random.Next(total); roll >= ActivityModule.Int(slots[pick], "Weight"); pick++)
                 {
-                    roll -= Int(slots[pick], "Weight");
+                    roll -= ActivityModule.Int(slots[pick], "Weight");
                 }
                 Dictionary<string, string> slot = slots[pick];
-                rsp.rewardTypeList.Add(Int(slot, "Special") != 0 ? ERltRewardType.Special : ERltRewardType.Normal);
-                rsp.rewardList.Add(new ItemAddInfo { itemId = Int(slot, "ItemId"), itemCount = Int(slot, "ItemCount"), itemDuration = Int(slot, "ItemDuration") });
-                Give(session, Int(slot, "ItemId"), Int(slot, "ItemCount"));
-                m_RouletteRecords.Add(new RouletteDrawRecord { roleName = session.Role.Name, itemId = Int(slot, "ItemId"), itemCount = Int(slot, "ItemCount"), itemDuration = Int(slot, "ItemDuration"), createTime = DateTime.Now });
+                rsp.rewardTypeList.Add(ActivityModule.Int(slot, "Special") != 0 ? ERltRewardType.Special : ERltRewardType.Normal);
+                rsp.rewardList.Add(new ItemAddInfo { itemId = ActivityModule.Int(slot, "ItemId"), itemCount = ActivityModule.Int(slot, "ItemCount"), itemDuration = ActivityModule.Int(slot, "ItemDuration") });
+                Give(session, ActivityModule.Int(slot, "ItemId"), ActivityModule.Int(slot, "ItemCount"));
+                m_RouletteRecords.Add(new RouletteDrawRecord { roleName = session.Role.Name, itemId = ActivityModule.Int(slot, "ItemId"), itemCount = ActivityModule.Int(slot, "ItemCount"), itemDuration = ActivityModule.Int(slot, "ItemDuration"), createTime = DateTime.Now });
                 data.RoulettePoints += PointsPerDraw;
                 data.LuckyPoints++;
             }
@@ -272,7 +266,7 @@ namespace GameServer
 
         private static List<Dictionary<string, string>> RouletteExchange(RoleData role)
         {
-            return ActivityModule.Table("RouletteExchangeConf").FindAll(r => Int(r, "Sex") == 0 || Int(r, "Sex") == (int)role.Sex);
+            return ActivityModule.Table("RouletteExchangeConf").FindAll(r => ActivityModule.Int(r, "Sex") == 0 || ActivityModule.Int(r, "Sex") == (int)role.Sex);
         }
 
         private static PlayerActivityRouletteOpenExchangeUIRsp RouletteGoods(RoleData role)
@@ -280,8 +274,8 @@ namespace GameServer
             PlayerActivityRouletteOpenExchangeUIRsp rsp = new PlayerActivityRouletteOpenExchangeUIRsp { roulettePoints = ActivityRoleData.Of(role).RoulettePoints };
             foreach (Dictionary<string, string> row in RouletteExchange(role))
             {
-                rsp.itemList.Add(new ItemAddInfo { itemId = Int(row, "ItemId"), itemCount = Int(row, "Count"), itemDuration = Int(row, "Duration") });
-                rsp.roulettePointList.Add(Int(row, "RoulettePoints"));
+                rsp.itemList.Add(new ItemAddInfo { itemId = ActivityModule.Int(row, "ItemId"), itemCount = ActivityModule.Int(row, "Count"), itemDuration = ActivityModule.Int(row, "Duration") });
+                rsp.roulettePointList.Add(ActivityModule.Int(row, "RoulettePoints"));
             }
             return rsp;
         }
@@ -291,10 +285,10 @@ namespace GameServer
         {
             ActivityRoleData data = ActivityRoleData.Of(session.Role);
             List<Dictionary<string, string>> goods = RouletteExchange(session.Role);
-            if (req.index >= 0 && req.index < goods.Count && data.RoulettePoints >= Int(goods[req.index], "RoulettePoints"))
+            if (req.index >= 0 && req.index < goods.Count && data.RoulettePoints >= ActivityModule.Int(goods[req.index], "RoulettePoints"))
             {
-                data.RoulettePoints -= Int(goods[req.index], "RoulettePoints");
-                Give(session, Int(goods[req.index], "ItemId"), Int(goods[req.index], "Count"));
+                data.RoulettePoints -= ActivityModule.Int(goods[req.index], "RoulettePoints");
+                Give(session, ActivityModule.Int(goods[req.index], "ItemId"), ActivityModule.Int(goods[req.index], "Count"));
             }
             session.Send(new PlayerActivityRouletteExchangeRsp());
             SendRoulette(session);

@@ -79,7 +79,8 @@ namespace GameServer
             }
         }
 
-        private static int Int(Dictionary<string, string> row, string column)
+        /// A table cell as a number: 0 when the column is missing or not a number.
+        public static int Int(Dictionary<string, string> row, string column)
         {
             string value;
             int result;

@@ -39,24 +39,18 @@ namespace GameServer
             session.Send(rsp);
         }
 
-        private static int Int(Dictionary<string, string> row, string column)
-        {
-            int value;
-            return int.TryParse(row[column], out value) ? value : 0;
-        }
-
         private static Dictionary<string, string> Row(long questId)
         {
-            return ActivityModule.Table("QuestStaticData").Find(r => Int(r, "Id") == questId);
+            return ActivityModule.Table("QuestStaticData").Find(r => ActivityModule.Int(r, "Id") == questId);
         }
 
         private static QuestInfoBody Info(RoleData role, Dictionary<string, string> row)
         {
             RoleQuests quests = s_Quests.GetOrCreateValue(role);
-            int id = Int(row, "Id");
-            AcceptedQuestStatus status = quests.Submitted.Contains(id) ? AcceptedQuestStatus.Submitted : role.Level >= Int(row, "ReachNum") ? AcceptedQuestStatus.Completed : AcceptedQuestStatus.InProgress;
+            int id = ActivityModule.Int(row, "Id");
+            AcceptedQuestStatus status = quests.Submitted.Contains(id) ? AcceptedQuestStatus.Submitted : role.Level >= ActivityModule.Int(row, "ReachNum") ? AcceptedQuestStatus.Completed : AcceptedQuestStatus.InProgress;
             QuestInfoBody info = new QuestInfoBody { Id = id, TemplateId = id, Status = (byte)status, IsRead = quests.Read.Contains(id) };
-            info.ReachItemSet.Add(new QuestReachItemInfoBody { ItemType = (ushort)Int(row, "ReachType"), ReachedNum = role.Level });
+            info.ReachItemSet.Add(new QuestReachItemInfoBody { ItemType = (ushort)ActivityModule.Int(row, "ReachType"), ReachedNum = role.Level });
             return info;
         }
 
@@ -68,9 +62,9 @@ namespace GameServer
                 Dictionary<string, string> row = Row(id);
                 if (row != null)
                 {
-                    QuestTemplateBody body = new QuestTemplateBody { QuestTemplateId = id, Catalog = (byte)Int(row, "Catalog"), Name = row["Name"], Description = row["Description"], Reward = new QuestRewardTemplateBody() };
-                    body.ReachItemSet.Add(new QuestReachItemTemplateBody { ItemType = (ushort)Int(row, "ReachType"), ReachNum = Int(row, "ReachNum"), Description = row["Description"] });
-                    body.Reward.GameItemSet.Add(new GameNormalItem { itemId = Int(row, "RewardItemId"), quantity = Int(row, "RewardCount") });
+                    QuestTemplateBody body = new QuestTemplateBody { QuestTemplateId = id, Catalog = (byte)ActivityModule.Int(row, "Catalog"), Name = row["Name"], Description = row["Description"], Reward = new QuestRewardTemplateBody() };
+                    body.ReachItemSet.Add(new QuestReachItemTemplateBody { ItemType = (ushort)ActivityModule.Int(row, "ReachType"), ReachNum = ActivityModule.Int(row, "ReachNum"), Description = row["Description"] });
+                    body.Reward.GameItemSet.Add(new GameNormalItem { itemId = ActivityModule.Int(row, "RewardItemId"), quantity = ActivityModule.Int(row, "RewardCount") });
                     rsp.TemplateSet.Add(body);
                 }
             }
@@ -104,7 +98,7 @@ namespace GameServer
                 else
                 {
                     s_Quests.GetOrCreateValue(session.Role).Submitted.Add((int)questId);
-                    ItemModule.Give(session, Int(row, "RewardItemId"), Int(row, "RewardCount"));
+                    ItemModule.Give(session, ActivityModule.Int(row, "RewardItemId"), ActivityModule.Int(row, "RewardCount"));
                     rsp.ResultSet[questId] = ErrorID.Success;
                 }
             }

@@ -39,23 +39,17 @@ namespace GameServer
             }
         }
 
-        private static int Int(Dictionary<string, string> row, string column)
-        {
-            int value;
-            return int.TryParse(row[column], out value) ? value : 0;
-        }
-
         private static int Bottles(ActivityRoleData data, Dictionary<string, string> row)
         {
             int count;
-            data.Bottles.TryGetValue(Int(row, "Id"), out count);
+            data.Bottles.TryGetValue(ActivityModule.Int(row, "Id"), out count);
             return count;
         }
 
         private static int Sum(ActivityRoleData data, string column)
         {
             int sum = 0;
-            ActivityModule.Table("StarDanceBottleConf").ForEach(r => sum += Int(r, column) * Bottles(data, r));
+            ActivityModule.Table("StarDanceBottleConf").ForEach(r => sum += ActivityModule.Int(r, column) * Bottles(data, r));
             return sum;
         }
 
@@ -77,7 +71,7 @@ namespace GameServer
             ntf.curStarLight = Math.Min(data.StarLight, ntf.maxStarLight);
             foreach (Dictionary<string, string> row in ActivityModule.Table("StarDanceBottleConf"))
             {
-                ntf.bottles.Add(new StarLightBottleInfo { itemName = row["itemName"], capacity = Int(row, "capacity"), gravitation = Int(row, "gravitation"), price = Int(row, "price"), priceType = Int(row, "priceType"), isDanceGroup = Int(row, "isDanceGroup") != 0, curbottleCount = Bottles(data, row), maxBottleCount = Int(row, "maxBottleCount") });
+                ntf.bottles.Add(new StarLightBottleInfo { itemName = row["itemName"], capacity = ActivityModule.Int(row, "capacity"), gravitation = ActivityModule.Int(row, "gravitation"), price = ActivityModule.Int(row, "price"), priceType = ActivityModule.Int(row, "priceType"), isDanceGroup = ActivityModule.Int(row, "isDanceGroup") != 0, curbottleCount = Bottles(data, row), maxBottleCount = ActivityModule.Int(row, "maxBottleCount") });
             }
             session.Send(ntf);
         }
@@ -96,21 +90,21 @@ namespace GameServer
             {
                 error = ErrorID.Activity_StarDanceCanotBuyBottle;
             }
-            else if (Bottles(data, row) >= Int(row, "maxBottleCount"))
+            else if (Bottles(data, row) >= ActivityModule.Int(row, "maxBottleCount"))
             {
                 error = ErrorID.Activity_StarDanceBottleNumExceed;
             }
-            else if (Int(row, "isDanceGroup") != 0 && session.Role.DanceGroupId == 0)
+            else if (ActivityModule.Int(row, "isDanceGroup") != 0 && session.Role.DanceGroupId == 0)
             {
                 error = ErrorID.Activity_StarDanceNotDanceGroup;
             }
-            else if (Int(row, "price") > 0 && !ActivityModule.Spend(session, Int(row, "priceType"), Int(row, "price")))
+            else if (ActivityModule.Int(row, "price") > 0 && !ActivityModule.Spend(session, ActivityModule.Int(row, "priceType"), ActivityModule.Int(row, "price")))
             {
                 error = ErrorID.NotEnoughCurrencyM;
             }
             else
             {
-                data.Bottles[Int(row, "Id")] = Bottles(data, row) + 1;
+                data.Bottles[ActivityModule.Int(row, "Id")] = Bottles(data, row) + 1;
             }
             session.Send(new PlayerActivityStarDanceBuyBottleRsp { errCode = error });
             SendState(session);
@@ -121,8 +115,8 @@ namespace GameServer
             PlayerActivityStarDanceOpenExchangeUIRsp rsp = new PlayerActivityStarDanceOpenExchangeUIRsp { starLightEmptyTime = EndTime() };
             foreach (Dictionary<string, string> row in ActivityModule.Table("StarDanceExchangeConf"))
             {
-                rsp.itemList.Add(new ItemAddInfo { itemId = Int(row, "ItemId"), itemCount = Int(row, "ItemCount"), itemDuration = Int(row, "ItemDuration") });
-                rsp.starLightList.Add(Int(row, "StarLight"));
+                rsp.itemList.Add(new ItemAddInfo { itemId = ActivityModule.Int(row, "ItemId"), itemCount = ActivityModule.Int(row, "ItemCount"), itemDuration = ActivityModule.Int(row, "ItemDuration") });
+                rsp.starLightList.Add(ActivityModule.Int(row, "StarLight"));
             }
             return rsp;
         }
@@ -136,13 +130,13 @@ namespace GameServer
             {
                 error = ErrorID.Activity_StarDanceItemNotExist;
             }
-            else if (Math.Min(data.StarLight, Sum(data, "capacity")) < Int(rows[req.index], "StarLight"))
+            else if (Math.Min(data.StarLight, Sum(data, "capacity")) < ActivityModule.Int(rows[req.index], "StarLight"))
             {
                 error = ErrorID.Activity_StarDanceNotEnoughLight;
             }
             else
             {
-                data.StarLight = Math.Min(data.StarLight, Sum(data, "capacity")) - Int(rows[req.index], "StarLight");
+                data.StarLight = Math.Min(data.StarLight, Sum(data, "capacity")) - ActivityModule.Int(rows[req.index], "StarLight");
                 ActivityModule.Pay(session, rows[req.index]["ItemId"] + "," + rows[req.index]["ItemCount"] + ",0");
             }
             session.Send(new PlayerActivityStarDanceExchangeRsp { errCode = error });
@@ -177,7 +171,7 @@ namespace GameServer
         private static List<ItemAddInfo> Rewards(RoleData role, int rank)
         {
             List<ItemAddInfo> rewards = new List<ItemAddInfo>();
-            Dictionary<string, string> row = ActivityModule.Table("StarDanceRankingConf").Find(r => Int(r, "Rank") == rank);
+            Dictionary<string, string> row = ActivityModule.Table("StarDanceRankingConf").Find(r => ActivityModule.Int(r, "Rank") == rank);
             string config = row == null ? string.Empty : row[role.Sex == ESex.Female ? "FemaleReward" : "MaleReward"] + "|" + row["ResourceReward"];
             foreach (string entry in config.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
             {
