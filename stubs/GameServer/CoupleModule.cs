@@ -60,16 +60,6 @@ namespace GameServer
             return item;
         }
 
-        private PlayerAttrClientNtf Attrs(RoleData role)
-        {
-            PlayerAttrClientNtf attrs = new PlayerAttrClientNtf();
-            foreach (KeyValuePair<string, object> kv in role.Attrs(m_Server.Data))
-            {
-                attrs.AttrsDict[kv.Key] = kv.Value;
-            }
-            return attrs;
-        }
-
         private void OnApply(ClientSession session, PlayerApplyForCoupleReq req)
         {
             RoleData target = Role(req.targetPlayerId);
@@ -138,7 +128,7 @@ namespace GameServer
                 msgNumRemaining = MaxMessages - couple.Messages.Count, breakUpMarryCountDown = couple.DivorceCountDown,
                 BreakUpMarryOriginator = couple.DivorceOriginator, coupleState = couple.State, weddingDate = couple.WeddingDate,
                 maleId = male.RoleId, maleName = male.Name, femaleId = female.RoleId, femaleName = female.Name,
-                maleAttr = Attrs(male), feMaleAttr = Attrs(female),
+                maleAttr = male.AttrNtf(m_Server.Data), feMaleAttr = female.AttrNtf(m_Server.Data),
             };
             rsp.coupleMessage.AddRange(couple.Messages.GetRange(0, Math.Min(PageSize, couple.Messages.Count)));
             session.Send(rsp);

@@ -260,12 +260,7 @@ namespace GameServer
             if (m_Occupiers.TryGetValue(req.stageId, out occupier))
             {
                 ntf.occupierInfos.Add(occupier);
-                PlayerAttrClientNtf attrs = new PlayerAttrClientNtf();
-                foreach (KeyValuePair<string, object> kv in m_Server.Data.Roles[occupier.playerInfo.id].Attrs(m_Server.Data))
-                {
-                    attrs.AttrsDict[kv.Key] = kv.Value;
-                }
-                ntf.occupierPlayerAttrClientNtfs.Add(attrs);
+                ntf.occupierPlayerAttrClientNtfs.Add(m_Server.Data.Roles[occupier.playerInfo.id].AttrNtf(m_Server.Data));
             }
             ntf.challengeRecords.AddRange(m_Records.Where(r => r.stageName == ntf.stageName));
             session.Send(ntf);

@@ -93,10 +93,7 @@ namespace GameServer
         public static void SendAttrs(ClientSession session, Dictionary<string, object> attrs)
         {
             PlayerAttrClientNtf ntf = new PlayerAttrClientNtf();
-            foreach (KeyValuePair<string, object> kv in attrs)
-            {
-                ntf.AttrsDict[kv.Key] = kv.Value;
-            }
+            ntf.Merge(attrs);
             session.Send(ntf);
         }
 

@@ -30,9 +30,7 @@ namespace GameServer
                     rsp.errorCode = ErrorID.Error_Cannot_Find_Role;
                     continue;
                 }
-                PlayerAttrClientNtf ntf = new PlayerAttrClientNtf();
-                ntf.Merge(role.Attrs(m_Server.Data));
-                rsp.dictPlayerAttr[id] = ntf;
+                rsp.dictPlayerAttr[id] = role.AttrNtf(m_Server.Data);
             }
             session.Send(rsp);
         }

@@ -35,6 +35,14 @@ namespace GameServer
         public readonly List<ulong> BlackList = new List<ulong>();
         public readonly List<DateTime> SignIns = new List<DateTime>();
 
+        /// The role's attributes as the client's attribute message carries them.
+        public PlayerAttrClientNtf AttrNtf(ServerData data)
+        {
+            PlayerAttrClientNtf ntf = new PlayerAttrClientNtf();
+            ntf.Merge(Attrs(data));
+            return ntf;
+        }
+
         public Dictionary<string, object> Attrs(ServerData data)
         {
             LineData line = data.FindLine(LineId);

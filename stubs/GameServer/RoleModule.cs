@@ -88,14 +88,9 @@ namespace GameServer
             session.Send(new SelectRoleRsp { errorCode = (ushort)ErrorID.Success });
 
             RoleLoginNtf ntf = new RoleLoginNtf { errorCode = (ushort)ErrorID.Success, roleId = role.RoleId };
-            PlayerAttrClientNtf attrs = new PlayerAttrClientNtf();
-            foreach (KeyValuePair<string, object> kv in role.Attrs(m_Server.Data))
-            {
-                attrs.AttrsDict[kv.Key] = kv.Value;
-            }
             ntf.infos[EPlayerInfoType.SystemSetting] = m_Server.Data.SystemSetting;
             ntf.infos[EPlayerInfoType.Buff] = new PlayerBuffNtf { m_dictBuffs = new Dictionary<int, BuffData>(role.Buffs) };
-            ntf.infos[EPlayerInfoType.Attr] = attrs;
+            ntf.infos[EPlayerInfoType.Attr] = role.AttrNtf(m_Server.Data);
             session.Send(ntf);
             session.Send(new PlayerSettingNtf { settingMap = new Dictionary<byte, byte>(role.Settings) });
             QuestModule.Refresh(session);

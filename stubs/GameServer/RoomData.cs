@@ -63,12 +63,7 @@ namespace GameServer
 
         public DanceScenePlayerDetailInfo Detail(RoomMember member, ServerData data)
         {
-            DanceScenePlayerDetailInfo info = new DanceScenePlayerDetailInfo { playerId = member.RoleId, playerName = member.Session.Role.Name, sex = (int)member.Session.Role.Sex, status = (int)member.Status, position = member.Position, state = (int)member.State, bHost = member == Host, attrs = new PlayerAttrClientNtf() };
-            foreach (KeyValuePair<string, object> kv in member.Session.Role.Attrs(data))
-            {
-                info.attrs.AttrsDict[kv.Key] = kv.Value;
-            }
-            return info;
+            return new DanceScenePlayerDetailInfo { playerId = member.RoleId, playerName = member.Session.Role.Name, sex = (int)member.Session.Role.Sex, status = (int)member.Status, position = member.Position, state = (int)member.State, bHost = member == Host, attrs = member.Session.Role.AttrNtf(data) };
         }
 
         public void SendAll(ProtoBody body)

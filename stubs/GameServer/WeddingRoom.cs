@@ -58,12 +58,7 @@ namespace GameServer
         public WeddingScenePlayerDetailInfo Detail(ClientSession session, ServerData data)
         {
             RoleData role = session.Role;
-            WeddingScenePlayerDetailInfo info = new WeddingScenePlayerDetailInfo { playerId = role.RoleId, playerName = role.Name, sex = (int)role.Sex, status = (int)Members[session], level = role.Level, attrs = new PlayerAttrClientNtf() };
-            foreach (KeyValuePair<string, object> kv in role.Attrs(data))
-            {
-                info.attrs.AttrsDict[kv.Key] = kv.Value;
-            }
-            return info;
+            return new WeddingScenePlayerDetailInfo { playerId = role.RoleId, playerName = role.Name, sex = (int)role.Sex, status = (int)Members[session], level = role.Level, attrs = role.AttrNtf(data) };
         }
 
         public void SendAll(ProtoBody body, ClientSession except = null)
