@@ -225,17 +225,7 @@ namespace GameServer
             RoleData role = session.Role;
             if (currency > 3)
             {
-                GridItem item = ItemModule.Find(role, currency);
-                if (item == null || item.Count < amount)
-                {
-                    return false;
-                }
-                ItemModule.Give(session, currency, -amount);
-                if (item.Count == 0)
-                {
-                    role.Items.Remove(item);
-                }
-                return true;
+                return ItemModule.Take(session, currency, amount);
             }
             long have = currency == 1 ? role.CurrencyG : currency == 2 ? role.CurrencyM : role.Coupon + role.CurrencyM;
             if (have < amount)
