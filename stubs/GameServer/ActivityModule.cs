@@ -102,13 +102,14 @@ namespace GameServer
             return conf;
         }
 
-        private static List<ItemAddInfo> Items(string config)
+        /// A reward list as the config tables write it: "id,count,duration|..." (the duration may be left out).
+        public static List<ItemAddInfo> Items(string config)
         {
             List<ItemAddInfo> items = new List<ItemAddInfo>();
             foreach (string entry in config.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] f = entry.Split(',');
-                items.Add(new ItemAddInfo { itemId = int.Parse(f[0]), itemCount = int.Parse(f[1]), itemDuration = int.Parse(f[2]) });
+                items.Add(new ItemAddInfo { itemId = int.Parse(f[0]), itemCount = int.Parse(f[1]), itemDuration = f.Length > 2 ? int.Parse(f[2]) : 0 });
             }
             return items;
         }

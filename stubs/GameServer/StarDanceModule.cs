@@ -170,15 +170,9 @@ namespace GameServer
 
         private static List<ItemAddInfo> Rewards(RoleData role, int rank)
         {
-            List<ItemAddInfo> rewards = new List<ItemAddInfo>();
             Dictionary<string, string> row = ActivityModule.Table("StarDanceRankingConf").Find(r => ActivityModule.Int(r, "Rank") == rank);
             string config = row == null ? string.Empty : row[role.Sex == ESex.Female ? "FemaleReward" : "MaleReward"] + "|" + row["ResourceReward"];
-            foreach (string entry in config.Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                string[] f = entry.Split(',');
-                rewards.Add(new ItemAddInfo { itemId = int.Parse(f[0]), itemCount = int.Parse(f[1]), itemDuration = f.Length > 2 ? int.Parse(f[2]) : 0 });
-            }
-            return rewards;
+            return ActivityModule.Items(config);
         }
 
         private void OnList(ClientSession session, PlayerActivityStarDanceListReq req)

@@ -83,13 +83,10 @@ namespace GameServer
             {
                 m_DailyRewardDays[role.RoleId] = DateTime.Today;
                 VIPStaticData row = StaticDataVisitor.Instance.GetDataById<VIPStaticData>(role.VipLevel);
-                List<ItemAddInfo> items = new List<ItemAddInfo>();
-                foreach (string entry in (role.Sex == ESex.Female ? row.VipDailyRewardFemale : row.VipDailyRewardMale).Split('|', StringSplitOptions.RemoveEmptyEntries))
+                List<ItemAddInfo> items = ActivityModule.Items(role.Sex == ESex.Female ? row.VipDailyRewardFemale : row.VipDailyRewardMale);
+                foreach (ItemAddInfo item in items)
                 {
-                    string[] fields = entry.Split(',');
-                    ItemAddInfo item = new ItemAddInfo { itemId = int.Parse(fields[0]), itemCount = int.Parse(fields[1]), itemDuration = int.Parse(fields[2]) };
                     ItemModule.Give(session, item.itemId, item.itemCount);
-                    items.Add(item);
                 }
                 session.Send(new ItemAddNtf { actionSrc = EItemActionSrc.VIP, listItems = items });
             }
