@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Net.Sockets;
 using System.Threading;
 using Network;
@@ -36,12 +35,7 @@ namespace GameServer
 
         public void Send(ProtoBody body)
         {
-            Protocol proto = new Protocol(body);
-            byte[] data = proto.ToBytes();
-            byte[] frame = new byte[TcpSessionManager.HeaderSize + data.Length];
-            BitConverter.TryWriteBytes(new Span<byte>(frame, 0, 4), (uint)(data.Length + 2));
-            BitConverter.TryWriteBytes(new Span<byte>(frame, 4, 2), (ushort)proto.GetID());
-            Buffer.BlockCopy(data, 0, frame, TcpSessionManager.HeaderSize, data.Length);
+            byte[] frame = TcpSessionManager.ToFrame(new Protocol(body));
             try
             {
                 lock (m_Stream)
@@ -70,19 +64,9 @@ namespace GameServer
         {
             try
             {
-                byte[] header = new byte[TcpSessionManager.HeaderSize];
                 while (true)
                 {
-                    ReadFully(header, header.Length);
-                    uint length = BitConverter.ToUInt32(header, 0);
-                    ushort id = BitConverter.ToUInt16(header, 4);
-                    if (length < 2)
-                    {
-                        throw new InvalidDataException("bad message length " + length);
-                    }
-                    byte[] body = new byte[length - 2];
-                    ReadFully(body, body.Length);
-                    m_Server.Dispatch(this, Protocol.FromBytes(id, body, 0, body.Length));
+                    m_Server.Dispatch(this, TcpSessionManager.ReadFrame(m_Stream));
                 }
             }
             catch (Exception)
@@ -90,20 +74,6 @@ namespace GameServer
             }
             Close();
             m_Server.OnClosed(this);
-        }
-
-        private void ReadFully(byte[] buffer, int count)
-        {
-            int read = 0;
-            while (read < count)
-            {
-                int n = m_Stream.Read(buffer, read, count - read);
-                if (n <= 0)
-                {
-                    throw new EndOfStreamException();
-                }
-                read += n;
-            }
         }
     }
 }

@@ -81,11 +81,7 @@ namespace Network
             {
                 return -1;
             }
-            byte[] body = proto.ToBytes();
-            byte[] data = new byte[HeaderSize + body.Length];
-            BinaryPrimitives.WriteUInt32LittleEndian(new Span<byte>(data, 0, 4), (uint)(body.Length + 2));
-            BinaryPrimitives.WriteUInt16LittleEndian(new Span<byte>(data, 4, 2), (ushort)proto.GetID());
-            Buffer.BlockCopy(body, 0, data, HeaderSize, body.Length);
+            byte[] data = ToFrame(proto);
             try
             {
                 lock (session)
@@ -157,19 +153,9 @@ namespace Network
             AddSessionEvent(session.m_Id, true);
             try
             {
-                byte[] header = new byte[HeaderSize];
                 while (!session.m_Closed)
                 {
-                    ReadFully(session.m_Stream, header, HeaderSize);
-                    uint length = BinaryPrimitives.ReadUInt32LittleEndian(new ReadOnlySpan<byte>(header, 0, 4));
-                    ushort id = BinaryPrimitives.ReadUInt16LittleEndian(new ReadOnlySpan<byte>(header, 4, 2));
-                    if (length < 2 || length > MaxMessageSize)
-                    {
-                        throw new InvalidDataException("bad message length " + length);
-                    }
-                    byte[] body = new byte[length - 2];
-                    ReadFully(session.m_Stream, body, body.Length);
-                    Protocol proto = Protocol.FromBytes(id, body, 0, body.Length);
+                    Protocol proto = ReadFrame(session.m_Stream);
                     lock (m_Lock)
                     {
                         m_Received.Enqueue(new KeyValuePair<uint, Protocol>(session.m_Id, proto));
@@ -204,7 +190,34 @@ namespace Network
             }
         }
 
-        private static void ReadFully(NetworkStream stream, byte[] buffer, int count)
+        /// A message as it goes on the wire: its length (id and body), its id, its body.
+        public static byte[] ToFrame(Protocol proto)
+        {
+            byte[] body = proto.ToBytes();
+            byte[] data = new byte[HeaderSize + body.Length];
+            BinaryPrimitives.WriteUInt32LittleEndian(new Span<byte>(data, 0, 4), (uint)(body.Length + 2));
+            BinaryPrimitives.WriteUInt16LittleEndian(new Span<byte>(data, 4, 2), (ushort)proto.GetID());
+            Buffer.BlockCopy(body, 0, data, HeaderSize, body.Length);
+            return data;
+        }
+
+        /// Reads the next whole message from the stream; throws when it ends or the length is out of bounds.
+        public static Protocol ReadFrame(Stream stream)
+        {
+            byte[] header = new byte[HeaderSize];
+            ReadFully(stream, header, HeaderSize);
+            uint length = BinaryPrimitives.ReadUInt32LittleEndian(new ReadOnlySpan<byte>(header, 0, 4));
+            ushort id = BinaryPrimitives.ReadUInt16LittleEndian(new ReadOnlySpan<byte>(header, 4, 2));
+            if (length < 2 || length > MaxMessageSize)
+            {
+                throw new InvalidDataException("bad message length " + length);
+            }
+            byte[] body = new byte[length - 2];
+            ReadFully(stream, body, body.Length);
+            return Protocol.FromBytes(id, body, 0, body.Length);
+        }
+
+        private static void ReadFully(Stream stream, byte[] buffer, int count)
         {
             int read = 0;
             while (read < count)
