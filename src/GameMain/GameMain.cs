@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.IO;
 using Protocols;
 using StaticData;
 using UnityEngine;
@@ -36,7 +34,7 @@ public class GameMain : MonoBehaviour
         s_MainGame = this;
         DontDestroyOnLoad(gameObject);
 
-        PCommonLogic.StrPlatform = ReadPlatformSetting();
+        PCommonLogic.StrPlatform = SystemSetting.Platform;
         PCommonLogic.InitMessageCallBack();
 
         StaticDataVisitor.Instance.LoadAllTables(GlobalDefine.AppDir + GlobalDefine.s_StaDataMidDir);
@@ -97,14 +95,6 @@ public class GameMain : MonoBehaviour
 
         Application.LoadLevel("EmptyScene");
         UIManager.ShowUISync(EWndID.UI_SelectServer);
-    }
-
-    private string ReadPlatformSetting()
-    {
-        string path = GlobalDefine.s_ConfDir + "/SystemSetting.json";
-        Hashtable setting = File.Exists(path) ? MiniJSON.jsonDecode(File.ReadAllText(path)) as Hashtable : null;
-        string platform = setting != null ? setting["Platform"] as string : null;
-        return string.IsNullOrEmpty(platform) ? EPID.Internal.ToString() : platform;
     }
 
     private void OnServerConnected()

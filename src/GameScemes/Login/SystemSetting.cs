@@ -9,18 +9,23 @@ public class SystemSetting
     private static bool s_Loaded = false;
     private static int s_GatePort = 10000;
     private static int s_HeartRate = 30;
+    private static string s_Platform = Protocols.EPID.Internal.ToString();
     private static List<ServerInfo> s_ServerList = new List<ServerInfo>();
 
     public static int GatePort
     {
         get { Load(); return s_GatePort; }
-        set { Load(); s_GatePort = value; }
     }
 
     public static int HeartRate
     {
         get { Load(); return s_HeartRate; }
-        set { Load(); s_HeartRate = value; }
+    }
+
+    /// The phone platform the game runs on (EPID's name); the internal one when the file names none.
+    public static string Platform
+    {
+        get { Load(); return s_Platform; }
     }
 
     public static List<ServerInfo> ServerList
@@ -49,6 +54,11 @@ public class SystemSetting
         }
         s_GatePort = GetInt(setting, "GatePort", s_GatePort);
         s_HeartRate = GetInt(setting, "HeartRate", s_HeartRate);
+        string platform = setting["Platform"] as string;
+        if (!string.IsNullOrEmpty(platform))
+        {
+            s_Platform = platform;
+        }
         ArrayList servers = setting["ServerList"] as ArrayList;
         if (servers == null)
         {
