@@ -28,7 +28,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         private static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         private static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
-        private static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<(Type, string, bool), MethodInfo> s_Methods = new Dictionary<(Type, string, bool), MethodInfo>();
         private static readonly List<string> s_PendingScenes = new List<string>();
 
         public static float FrameTime = 1f / 30f;
@@ -341,7 +341,7 @@ namespace UnityEngine
 
         private static MethodInfo FindMethod(Type type, string name, bool oneArg)
         {
-            (Type, string) key = (type, (oneArg ? "1:" : "0:") + name);
+            (Type, string, bool) key = (type, name, oneArg);
             if (s_Methods.TryGetValue(key, out MethodInfo found))
             {
                 return found;
