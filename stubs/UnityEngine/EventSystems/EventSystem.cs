@@ -4,54 +4,17 @@ namespace UnityEngine.EventSystems
     {
         protected virtual void Awake() { }
         protected virtual void OnEnable() { }
-        protected virtual void Start() { }
         protected virtual void OnDisable() { }
-        protected virtual void OnDestroy() { }
 
         public virtual bool IsActive() => isActiveAndEnabled;
     }
 
-    public class EventSystem : UIBehaviour
-    {
-        private static EventSystem s_Current;
-        private GameObject m_Selected;
-
-        public static EventSystem current
-        {
-            get { return s_Current; }
-            set { s_Current = value; }
-        }
-
-        public GameObject currentSelectedGameObject => m_Selected;
-
-        public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
-
-        protected override void OnEnable()
-        {
-            if (s_Current == null)
-            {
-                s_Current = this;
-            }
-        }
-
-        protected override void OnDisable()
-        {
-            if (s_Current == this)
-            {
-                s_Current = null;
-            }
-        }
-    }
-
     public class BaseEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-
         public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
         public Vector2 position { get; set; }

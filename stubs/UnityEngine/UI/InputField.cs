@@ -58,12 +58,6 @@ namespace UnityEngine.UI
 
         public void DeactivateInputField() { }
 
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
-            {
-                Select();
-            }
-        }
+        public virtual void OnPointerClick(PointerEventData eventData) { }
     }
 }

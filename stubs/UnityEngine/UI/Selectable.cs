@@ -36,11 +36,6 @@ namespace UnityEngine.UI
             }
             return true;
         }
-
-        public virtual void Select()
-        {
-            EventSystem.current?.SetSelectedGameObject(gameObject);
-        }
     }
 
     [Serializable]

@@ -162,7 +162,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            PointerEventData data = new PointerEventData(EventSystem.current);
+            PointerEventData data = new PointerEventData();
             data.pointerEnter = go;
             data.position = Input.mousePosition;
             GameObject down = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
