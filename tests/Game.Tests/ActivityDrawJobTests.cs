@@ -78,7 +78,7 @@ public class ActivityDrawJobTests
         Assert.True((prize <= 3 ? (int)role.CurrencyG : Count(role, prize)) > had);
         view.OnRefreshBtnClick();
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.NotEnoughCurrencyM.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.NotEnoughCurrencyM.ToString()))));
         Assert.Equal(1, data.SecretCards.Count(c => c.opened == 1));
         Give(role, 2, 20);
         view.OnRefreshBtnClick();
@@ -87,7 +87,7 @@ public class ActivityDrawJobTests
         Assert.Equal(0, data.SecretCards.Count(c => c.opened == 1));
         view.OnDrawBtnClick();
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.True(Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Secret Key")));
+        Assert.True(Shows(Tip("Item_NeedBuyItem", "Secret Key")));
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
         Assert.Equal(new[] { 32 }, ShoppingCartData.Instance.GetCartGoodList().Select(g => g.GoodId).ToArray());
@@ -109,7 +109,7 @@ public class ActivityDrawJobTests
         Assert.Equal(0, Count(role, 30004));
         Assert.True(RunUntil(() => Field<Text>(Window<RouletteControl>(), "m_RoulettePointsText").text == "10"));
         ClientNet.SendMessage(new PlayerActivityRouletteDrawReq { activityId = 13, drawCount = 1, version = 1 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.ItemNotEnough.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.ItemNotEnough.ToString()))));
         Window<RouletteControl>().OnExchangeBtnClick();
         Assert.True(RunUntil(() => UnityHost.ActiveComponents<RltPointsExchangeItem>().Count == 2));
         RltPointsExchangeItem charm = UnityHost.ActiveComponents<RltPointsExchangeItem>().Find(i => i.ItemInfo.ItemId == 5003);
@@ -136,12 +136,12 @@ public class ActivityDrawJobTests
         bottles[0].OnBuyBtnClick();
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().StarDanceData.MaxStarLight == 100));
         Assert.Equal(100, ActivityLogic.Instance.GetActivityData().StarDanceData.CurStarLight);
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+        Assert.True(RunUntil(() => Shows(Tip("Mall_BuySuccess"))));
         CommonUI.Instance.TipsBox.OnClickOK();
         bottles[0].OnBuyBtnClick();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_StarDanceBottleNumExceed.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Activity_StarDanceBottleNumExceed.ToString()))));
         bottles[1].OnBuyBtnClick();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.NotEnoughCurrencyM.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.NotEnoughCurrencyM.ToString()))));
         Window<StarDanceControl>().OnExchangeBtnClick();
         Assert.True(RunUntil(() => UnityHost.ActiveComponents<StarDanceExgItem>().Count == 3));
         Window<StarDanceControl>().ExgView.OnExgBtnClick(0, 50, new ItemAddInfo { itemId = 5001, itemCount = 2 });
@@ -153,7 +153,7 @@ public class ActivityDrawJobTests
         Assert.True(RunUntil(() => UnityHost.ActiveComponents<StarDanceRankItem>().Count > 0));
         StarDanceRankView rank = UnityHost.ActiveComponents<StarDanceRankView>()[0];
         rank.OnDrawBtnClick();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_StarDanceActivityNotEnd.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Activity_StarDanceActivityNotEnd.ToString()))));
         Dictionary<string, string> activity = GameServer.ActivityModule.Activity(17);
         string end = activity["EndTime"];
         try
@@ -165,7 +165,7 @@ public class ActivityDrawJobTests
             Assert.Equal(g + 3000, role.CurrencyG);
             Assert.True(data.StarRankClaimed);
             rank.OnDrawBtnClick();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_StarDanceAlreadyClaimed.ToString()))));
+            Assert.True(RunUntil(() => Shows(Tip(ErrorID.Activity_StarDanceAlreadyClaimed.ToString()))));
         }
         finally
         {
@@ -214,8 +214,8 @@ public class ActivityDrawJobTests
         Assert.True(RunUntil(() => gift.TargetStatus[0] == ACTIVITY_TARGET_STATUS_TYPE.CLAIMED));
         Assert.True(Count(role, 5001) == 1 || role.CurrencyG == 300);
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = gift.ActivityId, targetId = 1 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetAlreadyClaimed.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Activity_TargetAlreadyClaimed.ToString()))));
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = gift.ActivityId, targetId = 3 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetNotCompleted.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Activity_TargetNotCompleted.ToString()))));
     }
 }

@@ -189,11 +189,11 @@ public class ActivityJobTests
         OpenTab("Total Recharge");
         List<ActivityTRechargeElem> elems = UnityHost.ActiveComponents<ActivityTRechargeElem>();
         elems[1].OnClickReceiveBtn();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetNotCompleted.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Activity_TargetNotCompleted.ToString()))));
         elems[0].OnClickReceiveBtn();
         Assert.True(RunUntil(() => Status(elems[0]) == "Claimed"));
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 5, targetId = 1 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetAlreadyClaimed.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Activity_TargetAlreadyClaimed.ToString()))));
         Assert.Equal(new[] { 1 }, data.ClaimedOf(5).ToArray());
     }
 
@@ -225,9 +225,9 @@ public class ActivityJobTests
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG == 1000));
         Assert.False(Field<Button>(UnityHost.ActiveComponents<ExchangeInfo>()[0], "m_ExchangeButton").interactable);
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 7, targetId = 1 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Exchange_CountIsEnough.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Exchange_CountIsEnough.ToString()))));
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 7, targetId = 2 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.ItemNotEnough.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.ItemNotEnough.ToString()))));
         Assert.Equal(5, role.Items.Find(i => i.ItemId == 30001).Count);
         Assert.Equal(0, exchange.GetTimesById(2));
     }
@@ -260,7 +260,7 @@ public class ActivityJobTests
         Assert.NotNull(role.Items.Find(i => i.ItemId == (role.Sex == ESex.Female ? 1006 : 1002)));
         Assert.True(RunUntil(() => !Field<Button>(UnityHost.ActiveComponents<ActivityDiscountBuyRewardElem>()[0], "m_BuyButton").interactable));
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 18, targetId = 2 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.ItemNotEnough.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.ItemNotEnough.ToString()))));
     }
 
     [Fact]
@@ -312,7 +312,7 @@ public class ActivityJobTests
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().DailyActivityData.Chests[0].status == 2));
         Assert.Equal(new[] { 0 }, data.ClaimedOf(19).ToArray());
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 19, targetId = 1 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetNotCompleted.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Activity_TargetNotCompleted.ToString()))));
     }
 
     [Fact]
@@ -361,7 +361,7 @@ public class ActivityJobTests
         Assert.Equal(ShoppingStreetStatus.UnAvaliable, street.ClaimStatus);
         Assert.Equal(new[] { 1 }, data.ClaimedOf(15).ToArray());
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 15, targetId = 1 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_TargetNotCompleted.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Activity_TargetNotCompleted.ToString()))));
     }
 
     [Fact]
@@ -391,7 +391,7 @@ public class ActivityJobTests
         Assert.Equal(90, role.CurrencyM);
         Assert.Equal(1, role.Items.Find(i => i.ItemId == 1002).Count);
         ClientNet.SendMessage(new PlayerActivityCrazyRewardReq { activityId = 9, id = 2, goodsId = 1004 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.NotEnoughCurrencyM.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.NotEnoughCurrencyM.ToString()))));
         Assert.Equal(90, role.CurrencyM);
     }
 

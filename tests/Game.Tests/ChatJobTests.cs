@@ -133,7 +133,7 @@ public class ChatJobTests
             HalfChatControl half = OpenHalfChat();
             Field<CustomComboBox>(half, "m_ComboBox").OnClickSelectBtn(1);
             Say(half, "group hello");
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Chat_NoDanceGroup"))));
+            Assert.True(RunUntil(() => Shows(Tip("Chat_NoDanceGroup"))));
             GameServer.RoleData me = Server.Data.Roles[GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId];
             me.DanceGroupId = member.Role.DanceGroupId = 7;
             GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId = 7;
@@ -195,7 +195,7 @@ public class ChatJobTests
             HalfChatControl half = OpenHalfChat();
             Field<CustomComboBox>(half, "m_ComboBox").OnClickSelectBtn(4);
             Say(half, "loud hello");
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Small Loudspeaker"))));
+            Assert.True(RunUntil(() => Shows(Tip("Item_NeedBuyItem", "Small Loudspeaker"))));
             RunFrames(20);
             Assert.Null(other.Take<PlayerChatNtf>());
             GiveMe(5006, 2);

@@ -108,7 +108,7 @@ public class CoupleJobTests
             Assert.Equal(2, page.coupleMessage.Count);
             Assert.Equal((int)CoupleMsgType.StartLove, page.coupleMessage[1].MsgType);
 
-            UnityEngine.UI.Text wish = new[] { "m_LeftWishBtnText", "m_RightWishBtnText" }.Select(f => Field<UnityEngine.UI.Text>(view, f)).First(t => t.text == SystemTips.GetTipsContent("Couple_TAWishText"));
+            UnityEngine.UI.Text wish = new[] { "m_LeftWishBtnText", "m_RightWishBtnText" }.Select(f => Field<UnityEngine.UI.Text>(view, f)).First(t => t.text == Tip("Couple_TAWishText"));
             view.OnWishBtnClick(wish.gameObject);
             Assert.True(RunUntil(() => CommonUI.Instance.WishView.gameObject.activeInHierarchy && Field<WishData>(CommonUI.Instance.WishView, "m_WishData") != WishLogic.wishLogic.OwnWishData));
             CommonUI.Instance.WishView.OnCloseBtn();
@@ -127,7 +127,7 @@ public class CoupleJobTests
             oath.OnClickConfirm();
             Assert.True(RunUntil(() => MyCouple().OathMsg == "forever" && ItemBagLogic.Instance.GetItemCount(5015) == 0));
             view.OnEditOathBtnClick();
-            Assert.True(Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Oath Card")));
+            Assert.True(Shows(Tip("Item_NeedBuyItem", "Oath Card")));
             CommonUI.Instance.TipsBox.OnClickNo();
             CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
         }

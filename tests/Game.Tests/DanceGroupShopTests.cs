@@ -23,7 +23,7 @@ public class DanceGroupShopTests : System.IDisposable
 
     private static bool ShowsTip(ErrorID error)
     {
-        return Shows(SystemTips.GetTipsContent(error.ToString()));
+        return Shows(Tip(error.ToString()));
     }
 
     private static MyGuildActivityView OpenActivities()
@@ -44,7 +44,7 @@ public class DanceGroupShopTests : System.IDisposable
         box.OnMaxResCount(1);
         Assert.Equal("X50", Field<Text>(box, "m_GetDGResouce").text);
         box.OnAffirmDonateRes();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("DG_DonateSuccess", new[] { "50", "50" })) && ItemBagLogic.Instance.GetItemCount(5102) == 0));
+        Assert.True(RunUntil(() => Shows(Tip("DG_DonateSuccess", new[] { "50", "50" })) && ItemBagLogic.Instance.GetItemCount(5102) == 0));
         Assert.Equal(50, group.Info.resource);
         Assert.Equal(50, me.contribution);
         Assert.Equal(50, me.merits);
@@ -102,11 +102,11 @@ public class DanceGroupShopTests : System.IDisposable
         CreateGuildView create = Window<CreateGuildView>();
         UnityHost.SetInputText(Field<InputField>(create, "m_GuildNameInput"), UniqueName("Crew"));
         create.OnCreateBtnClick();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("DG_LackOfCertificate"))));
+        Assert.True(RunUntil(() => Shows(Tip("DG_LackOfCertificate"))));
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
         Window<ShoppingCartControl>().OnPay();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        Assert.True(RunUntil(() => Shows(Tip("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(DanceGroupModule.CharterItemId) == 1));
         Assert.Equal(100, role.CurrencyM);

@@ -233,7 +233,7 @@ public class DanceGroupTests : System.IDisposable
         Assert.Equal("Star", group.JobNames[EDGJob.Elite]);
         guild.OnShowModifyJobName();
         names.OnDefaultButton();
-        Assert.True(RunUntil(() => group.JobNames[EDGJob.Elite] == SystemTips.GetTipsContent("Guild_DefaultEliteName")));
+        Assert.True(RunUntil(() => group.JobNames[EDGJob.Elite] == "Elite"));
 
         MyGuildInfoView info = Field<MyGuildInfoView>(guild, "m_MyGuildInfoView");
         info.OnClickModifySummary();
@@ -254,7 +254,7 @@ public class DanceGroupTests : System.IDisposable
         badge.OnSelectBadgeButton(third);
         badge.OnAffirmModifyButton();
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.True(RunUntil(() => Shows(ErrorID.DG_NotEnoughResource.ToString()) || Shows(SystemTips.GetTipsContent(ErrorID.DG_NotEnoughResource.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.DG_NotEnoughResource.ToString()))));
         group.Info.resource = Groups.BadgeChangeResource;
         badge.OnAffirmModifyButton();
         CommonUI.Instance.TipsBox.OnClickYes();
@@ -328,13 +328,13 @@ public class DanceGroupTests : System.IDisposable
 
         OtherPlayer friend = new OtherPlayer();
         GuildLogic.Instance.InviteJoinDanceGroup(friend.Role.RoleId);
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_NotEnoughQualification.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.DG_NotEnoughQualification.ToString()))));
         group.Members[me].job = EDGJob.Elite;
         GuildLogic.Instance.InviteJoinDanceGroup(friend.Role.RoleId);
         ConfirmFriendJoinDanceGroupInvitingNtf ntf = friend.WaitFor<ConfirmFriendJoinDanceGroupInvitingNtf>();
         Assert.Equal(group.Info.name, ntf.GroupName);
         friend.Send(new ConfirmFriendJoinDanceGroupInvitingReq { InviterId = ntf.InviterId, JoiningDanceGroupId = ntf.GroupId, Accepted = false });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_RejectInvitation.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.DG_RejectInvitation.ToString()))));
         Assert.False(group.Members.ContainsKey(friend.Role.RoleId));
     }
 
@@ -354,7 +354,7 @@ public class DanceGroupTests : System.IDisposable
         Assert.Equal(Groups.SignInReward, group.Info.resource);
         Assert.Equal(Groups.SignInReward, group.Members[group.Info.leaderId].contribution);
         box.OnSignInButtonClick();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_ActivitySignInAlreadySignIn.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.DG_ActivitySignInAlreadySignIn.ToString()))));
         Assert.Equal(Groups.SignInReward, group.Info.resource);
     }
 
@@ -373,7 +373,7 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(RunUntil(() => group.Members[group.Info.leaderId].contribution == 20));
         Assert.True(RunUntil(() => !Field<Button>(first, "m_GetReward").gameObject.activeSelf));
         first.OnGetReward();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_InvalidReward.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.DG_InvalidReward.ToString()))));
         Assert.Equal(20, group.Members[group.Info.leaderId].contribution);
     }
 

@@ -100,7 +100,7 @@ public class FriendJobTests
             ClientNet.SendMessage(new ApplyAddFriendReq { targetPlayerId = other.Role.RoleId, call = 1 });
             other.WaitFor<BeApplyAddFriendNtf>();
             other.Send(new AnswerApplyFriendReq { applyPlayerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, agree = false });
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Friend_RefuseApplyFriend", other.Role.Name))));
+            Assert.True(RunUntil(() => Shows(Tip("Friend_RefuseApplyFriend", other.Role.Name))));
             Assert.Equal(ERelationType.Stranger, FriendLogic.Instance.GetRelationById(other.Role.RoleId));
         }
     }
@@ -122,11 +122,11 @@ public class FriendJobTests
             ChangeRemarkName remark = Window<ChangeRemarkName>();
             Assert.NotNull(remark);
             remark.OnOk();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Friend_RemarkNameNull"))));
+            Assert.True(RunUntil(() => Shows(Tip("Friend_RemarkNameNull"))));
             remark.ShowUI(null, null, true);
             UnityHost.SetInputText(Field<InputField>(remark, "m_Text"), new string('r', 13));
             remark.OnOk();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Social_RemarkTooLong"))));
+            Assert.True(RunUntil(() => Shows(Tip("Social_RemarkTooLong"))));
             remark.ShowUI(null, null, true);
             UnityHost.SetInputText(Field<InputField>(remark, "m_Text"), "Bestie");
             remark.OnOk();

@@ -97,6 +97,14 @@ public static class GameHarness
         return UnityHost.ActiveComponents<Text>().Exists(t => t.text != null && t.text.Contains(text));
     }
 
+    /// The text that the tips table holds for a key, filled with args; fails when the table has no row for the key.
+    public static string Tip(string key, params object[] args)
+    {
+        string text = SystemTips.GetTipsContent(key, args);
+        Assert.NotEqual(key, text);
+        return text;
+    }
+
     public static void EnterServer()
     {
         Start();

@@ -263,7 +263,7 @@ public class GuildBattleTests
         Assert.True(Field<Button>(enroll, "m_UrgeButton").gameObject.activeSelf);
         enroll.OnClickUgreBtn();
         Assert.True(RunUntil(() => Window<TipsBoxControl>() != null));
-        Assert.Contains(SystemTips.GetTipsContent("GuildBattle_UrgeLeaderEnrollTip"), leader.WaitFor<PlayerChatNtf>(n => n.info.id == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId).req.message);
+        Assert.Contains(Tip("GuildBattle_UrgeLeaderEnrollTip"), leader.WaitFor<PlayerChatNtf>(n => n.info.id == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId).req.message);
         leader.Dispose();
     }
 }

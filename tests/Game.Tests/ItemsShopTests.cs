@@ -71,7 +71,7 @@ public class ItemsShopTests
         bag.OnClickItemButton(coat);
         RunFrames(5);
         bag.OnSaveBtnClick();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ClothSaveSuccess"))));
+        Assert.True(RunUntil(() => Shows(Tip("ClothSaveSuccess"))));
         Assert.True(ItemModule.Find(role, 1002).isEquiped);
         Assert.Equal(1002, GamePlayer.MainPlayer.PlayerAttr.AttrData.GetAttrOfInt("Cloth_Coat"));
         UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Pant).gameObject);
@@ -90,7 +90,7 @@ public class ItemsShopTests
         ItemBagControl bag = OpenBag();
         bag.OnClickFilterType(EItemBagTopBtnType.PropsBtn);
         bag.OnClickItemButton(Elem(bag, 5002));
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ItemCannotUse"))));
+        Assert.True(RunUntil(() => Shows(Tip("ItemCannotUse"))));
         bag.OnClickItemButton(Elem(bag, 5001));
         UseItemControl use = Window<UseItemControl>();
         Assert.NotNull(use);
@@ -115,7 +115,7 @@ public class ItemsShopTests
         RenameCollocation rename = Window<RenameCollocation>();
         UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Party");
         rename.OnClickOkBtn();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ItemBag_RenameCollocationTooLong"))));
+        Assert.True(RunUntil(() => Shows(Tip("ItemBag_RenameCollocationTooLong"))));
         UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Pty");
         rename.OnClickOkBtn();
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetCollocationById(1).Name == "Pty"));
@@ -168,9 +168,9 @@ public class ItemsShopTests
         RoleData role = EnterWith(r => { r.Coupon = 30; r.CurrencyM = 100; });
         ShoppingCartControl cart = CartWith(1);
         cart.OnPay();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        Assert.True(RunUntil(() => Shows(Tip("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+        Assert.True(RunUntil(() => Shows(Tip("Mall_BuySuccess"))));
         Assert.Equal(1, ItemModule.Find(role, 1002).Count);
         Assert.Equal(0, role.Coupon);
         Assert.Equal(30, role.CurrencyM);
@@ -183,9 +183,9 @@ public class ItemsShopTests
         RoleData role = EnterWith(r => r.CurrencyM = 10);
         ShoppingCartControl cart = CartWith(1);
         cart.OnPay();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        Assert.True(RunUntil(() => Shows(Tip("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCurrencyM"))));
+        Assert.True(RunUntil(() => Shows(Tip("NotEnoughCurrencyM"))));
         Assert.Null(ItemModule.Find(role, 1002));
         Assert.Equal(10, role.CurrencyM);
         CommonUI.Instance.TipsBox.OnClickYes();
@@ -231,7 +231,7 @@ public class ItemsShopTests
             Assert.Equal(5, GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM);
             Assert.NotNull(Window<RechargeControl>());
             ClientNet.SendMessage(new GetOrderIdReq { productId = "no.such.product" });
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.InvalidPayType.ToString()))));
+            Assert.True(RunUntil(() => Shows(Tip(Protocols.Error.ErrorID.InvalidPayType.ToString()))));
             Assert.Equal(1, recharge.UnpaidOrders.Values.Count(o => o.Key == role.RoleId));
         }
         finally
@@ -249,7 +249,7 @@ public class ItemsShopTests
         ExchangeControl exchange = Window<ExchangeControl>();
         UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum"), "12345");
         exchange.OnClickExchange();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Gift_CodeLengthIsInval"))));
+        Assert.True(RunUntil(() => Shows(Tip("Gift_CodeLengthIsInval"))));
         CommonUI.Instance.TipsBox.OnClickOK();
         UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum"), "1234567890");
         exchange.OnClickExchange();
@@ -258,7 +258,7 @@ public class ItemsShopTests
         Assert.Equal(3, ItemModule.Find(role, 5001).Count);
         UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum"), "1234567890");
         exchange.OnClickExchange();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Gift_RoleRewarded"))));
+        Assert.True(RunUntil(() => Shows(Tip("Gift_RoleRewarded"))));
         Assert.Equal(3, ItemModule.Find(role, 5001).Count);
     }
 
@@ -272,7 +272,7 @@ public class ItemsShopTests
         Window<SignInControl>().OnSignIn();
         MoodBoard board = Window<MoodBoard>();
         board.OnClickConfirmBtn();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SignIn_SetMood"))));
+        Assert.True(RunUntil(() => Shows(Tip("SignIn_SetMood"))));
         List<MoodItem> moods = Field<List<MoodItem>>(board, "m_MoodItems");
         Assert.Equal(3, moods.Count);
         moods[1].Toggle.isOn = true;
@@ -280,11 +280,11 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => SignInData.Instance.MoodId == 2 && BuffLogic.Instance.GetSortedBuffs().Count == 1));
         Assert.Contains(DateTime.Today, role.SignIns);
         BuffStaticData buff = StaticDataVisitor.Instance.GetDataById<BuffStaticData>(role.Buffs.Keys.Single());
-        Assert.True(Window<BuffTipsBox>() != null && Shows(SystemTips.GetTipsContent("SignIn_BuffDesc", buff.Desc)));
+        Assert.True(Window<BuffTipsBox>() != null && Shows("Today's buff: " + buff.Desc));
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(GameServer.SignInModule.RewardItemId) > 0));
         Assert.Single(SignInData.Instance.SignInRecords);
         ClientNet.SendMessage(new SignInReq { month = SignInData.Instance.Month });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SignIn_AlreadySignIn"))));
+        Assert.True(RunUntil(() => Shows(Tip("SignIn_AlreadySignIn"))));
         Assert.Single(role.SignIns);
     }
 
@@ -365,11 +365,11 @@ public class ItemsShopTests
         Window<ItemDetailView>().OnBuyItemButton();
         Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
         Window<ShoppingCartControl>().OnPay();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_WhetherContinueBuyOwnedCloth"))));
+        Assert.True(RunUntil(() => Shows(Tip("Mall_WhetherContinueBuyOwnedCloth"))));
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        Assert.True(RunUntil(() => Shows(Tip("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 50 && Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 50 && Shows(Tip("Mall_BuySuccess"))));
         Assert.Equal(50, role.CurrencyM);
         Assert.Equal(2, ItemModule.Find(role, 1002).Count);
     }

@@ -24,7 +24,7 @@ public class MoodBoardJobTests
         Assert.True(RunUntil(() => SignInData.Instance.MoodId == 3));
         Assert.Contains(role.SignIns, t => t.Date == DateTime.Today);
         ClientNet.SendMessage(new SetSignInMoodReq { month = DateTime.Today.Month, moodId = 1 });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SignIn_AlreadySetMood"))));
+        Assert.True(RunUntil(() => Shows(Tip("SignIn_AlreadySetMood"))));
         Assert.Equal(3, SignInData.Instance.MoodId);
     }
 }

@@ -85,7 +85,7 @@ public class PersonalBoardJobTests
                 rename.OnClickConfirm();
                 if (newName == other.Role.Name)
                 {
-                    Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.Error_Create_Duplicated_Role.ToString()))));
+                    Assert.True(RunUntil(() => Shows(Tip(Protocols.Error.ErrorID.Error_Create_Duplicated_Role.ToString()))));
                     CommonUI.Instance.TipsBox.OnClickOK();
                     Assert.Equal(1, ItemBagLogic.Instance.GetItemCount(5008));
                 }
@@ -93,10 +93,10 @@ public class PersonalBoardJobTests
             Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.Name == name + "x" && ItemBagLogic.Instance.GetItemCount(5008) == 0));
             Assert.NotNull(Server.Data.FindRoleByName(name + "x"));
             view.OnChangeNameBtnClick();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Rename Card"))));
+            Assert.True(RunUntil(() => Shows(Tip("Item_NeedBuyItem", "Rename Card"))));
             CommonUI.Instance.TipsBox.OnClickNo();
             ClientNet.SendMessage(new PlayerChangeAttrReq { dictAttrs = new Dictionary<string, string> { { "Name", name + "y" } } });
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.ItemNotEnough.ToString(), "Rename Card"))));
+            Assert.True(RunUntil(() => Shows(Tip(Protocols.Error.ErrorID.ItemNotEnough.ToString(), "Rename Card"))));
             Assert.Equal(name + "x", GamePlayer.MainPlayer.PlayerAttr.AttrData.Name);
         }
     }
@@ -141,7 +141,7 @@ public class PersonalBoardJobTests
             ClientNet.SendMessage(new PlayerAddPopularityForSomeoneReq { targetPlayerId = other.Role.RoleId, itemId = 5001, itemCount = 1 });
             Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5001) == 0));
             view.OnPopularityBtnClick();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Flower"))));
+            Assert.True(RunUntil(() => Shows(Tip("Item_NeedBuyItem", "Flower"))));
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
         }

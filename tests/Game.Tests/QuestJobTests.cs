@@ -30,7 +30,7 @@ public class QuestJobTests
         Assert.True(RunUntil(() => Shows("Daily Dance"), 60));
 
         QuestLogic.Instance.SendSubmitQuestReq(9002);
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Quest_InvalidQuestStatus.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Quest_InvalidQuestStatus.ToString()))));
         Assert.Null(ItemModule.Find(role, 5002));
         Assert.NotNull(QuestLogic.Instance.GetQuestInfoBodyByTemplateId(9002));
     }

@@ -107,7 +107,7 @@ public class RoomJobTests
         Assert.True(RunUntil(() => password.gameObject.activeSelf));
         UnityHost.SetInputText(Field<InputField>(password, "m_PasswordInput"), "999");
         password.OnClickSubmitPassword();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("PasswordIsNotRight"))));
+        Assert.True(RunUntil(() => Shows(Tip("PasswordIsNotRight"))));
         Assert.Single(room.Members);
 
         lobby.OnClickRefreshPage();

@@ -59,7 +59,7 @@ public class SocialInviteJobTests
             host.Send(new PlayerLeaveSceneReq());
             Assert.True(RunUntil(() => RoomJobTests.Rooms.Rooms.Count == 0));
             view.OnAcceptBtnClick();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.SceneDontExist.ToString()))));
+            Assert.True(RunUntil(() => Shows(Tip(ErrorID.SceneDontExist.ToString()))));
             Assert.NotNull(Window<DanceLobbyControl>());
         }
     }

@@ -41,7 +41,7 @@ public class StartJobTests
         string account = NewAccount();
         Server.Data.Accounts.Add(account, new GameServer.AccountData { Name = account, Password = "right" });
         Login(account, "wrong");
-        string tips = SystemTips.GetTipsContent("Error_Password_Check_Failed");
+        string tips = Tip("Error_Password_Check_Failed");
         Assert.NotEqual("Error_Password_Check_Failed", tips);
         Assert.True(RunUntil(() => Shows(tips)));
         Assert.Null(Window<CreateRoleControl>());
@@ -53,7 +53,7 @@ public class StartJobTests
         EnterServer();
         int accounts = Server.Data.Accounts.Count;
         Login(string.Empty, "pw");
-        string tips = SystemTips.GetTipsContent("Login_MainEmptyAcc");
+        string tips = Tip("Login_MainEmptyAcc");
         Assert.NotEqual("Login_MainEmptyAcc", tips);
         Assert.True(RunUntil(() => Shows(tips)));
         Assert.Equal(accounts, Server.Data.Accounts.Count);
@@ -79,7 +79,7 @@ public class StartJobTests
         Assert.True(RunUntil(() => Window<CreateRoleControl>() != null));
         int roles = Server.Data.Roles.Count;
         CreateRole(new string('n', 17));
-        string tips = SystemTips.GetTipsContent("Greate_RoleNameTooLong");
+        string tips = Tip("Greate_RoleNameTooLong");
         Assert.NotEqual("Greate_RoleNameTooLong", tips);
         Assert.True(RunUntil(() => Shows(tips)));
         Assert.Equal(roles, Server.Data.Roles.Count);
@@ -108,7 +108,7 @@ public class StartJobTests
         int target = Server.Data.Lines.First(l => l.Id != role.LineId).Id;
         Window<LinesCtrl>().SlelectLine(target);
         Assert.True(RunUntil(() => role.LineId == target));
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Line_Changed", new string[] { target.ToString() }))));
+        Assert.True(RunUntil(() => Shows(Tip("Line_Changed", new string[] { target.ToString() }))));
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurLineId == target));
     }
 

@@ -79,7 +79,7 @@ public class TipsJobTests
             Assert.True(Shows("To: " + lover.Role.Name));
             UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(box, "m_ApplyMsgText"), "will you?");
             box.OnExpressBtnClick();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Love Letter"))));
+            Assert.True(RunUntil(() => Shows(Tip("Item_NeedBuyItem", "Love Letter"))));
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
             GiveMe(5800006, 1);

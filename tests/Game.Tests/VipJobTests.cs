@@ -47,9 +47,9 @@ public class VipJobTests
         Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
         Assert.Equal(5030, ShoppingCartData.Instance.GetCartGoodList().Single().MomoGood.ItemId);
         Window<ShoppingCartControl>().OnPay();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        Assert.True(RunUntil(() => Shows(Tip("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCurrencyM"))));
+        Assert.True(RunUntil(() => Shows(Tip("NotEnoughCurrencyM"))));
         Assert.Null(ItemModule.Find(role, 5030));
         Assert.False(GameServer.VipModule.IsVip(role));
     }
@@ -64,9 +64,9 @@ public class VipJobTests
         Assert.Single(UnityHost.ActiveComponents<VipRewardItem>());
         daily.OnClickVipDailyRewardBtn();
         Assert.True(RunUntil(() => VipLogic.Instance.VipGetDailyReward && ItemBagLogic.Instance.GetItemCount(5001) == 2));
-        Assert.True(Shows(SystemTips.GetTipsContent("All_HaveGet")));
+        Assert.True(Shows(Tip("All_HaveGet")));
         daily.OnClickVipDailyRewardBtn();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Vip_HaveBeenGetReward"))));
+        Assert.True(RunUntil(() => Shows(Tip("Vip_HaveBeenGetReward"))));
         Assert.Equal(2, ItemModule.Find(role, 5001).Count);
     }
 
@@ -76,9 +76,9 @@ public class VipJobTests
         RoleData role = ItemsShopTests.EnterWith(r => { });
         VipControl vip = OpenVip();
         vip.OnClickDailyRewardBtn();
-        Assert.True(Shows(SystemTips.GetTipsContent("Vip_OpenVipToGetDailyRewardTip")));
+        Assert.True(Shows(Tip("Vip_OpenVipToGetDailyRewardTip")));
         Window<VipDailyRewardInfo>().OnClickVipDailyRewardBtn();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Vip_NotActivated"))));
+        Assert.True(RunUntil(() => Shows(Tip("Vip_NotActivated"))));
         Assert.Null(ItemModule.Find(role, 5001));
         vip.OnClickFairyBtn();
         Assert.True(RunUntil(() => Window<VipFairyControl>() != null));
@@ -94,7 +94,7 @@ public class VipJobTests
         Assert.True(RunUntil(() => VipLogic.Instance.VipFairyDic.Count == 4));
         Assert.Equal(role.VipDueDate, VipLogic.Instance.VipFairyDic[EVipSpecialFairy.Cupid]);
         Window<VipFairyControl>().OnClickWishButton();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Couple_NoCoupleInfo"))));
+        Assert.True(RunUntil(() => Shows(Tip("Couple_NoCoupleInfo"))));
     }
 
     [Fact]
@@ -115,7 +115,7 @@ public class VipJobTests
             Assert.Equal(1, groups[0].GetComponentsInChildren<MMVIPRewardItem>().Length);
             Assert.False(Field<GameObject>(groups[0], "m_GetRewardBtn").GetComponent<UnityEngine.UI.Button>().interactable);
             groups[0].OnClickGetReward();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("MomoMember_VipWrong"))));
+            Assert.True(RunUntil(() => Shows(Tip("MomoMember_VipWrong"))));
         }
         finally
         {

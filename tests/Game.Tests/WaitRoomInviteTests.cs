@@ -32,7 +32,7 @@ public class WaitRoomInviteTests
         InvitationItem item = UnityHost.ActiveComponents<InvitationItem>().Single();
         item.OnInviteBtnClick();
         item.OnInviteBtnClick();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("InviteSceneTimeLimit"))));
+        Assert.True(RunUntil(() => Shows(Tip("InviteSceneTimeLimit"))));
         PlayerInvitePlayerJoinSceneReqNtf invitation = friend.WaitFor<PlayerInvitePlayerJoinSceneReqNtf>();
         Assert.Equal(room.Index, invitation.targetSceneIndex);
         Assert.Equal("Invite", invitation.targetSceneName);

@@ -97,7 +97,7 @@ public class WaitRoomJobTests
         UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(modify, "m_RoomName"), "Renamed");
         UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(modify, "m_RoomPassWord"), "12ab");
         modify.OnAffirmChange();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ScenePwdInvalid"))));
+        Assert.True(RunUntil(() => Shows(Tip("ScenePwdInvalid"))));
         UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(modify, "m_RoomPassWord"), "5678");
         modify.OnAffirmChange();
         Assert.Equal("5678", other.WaitFor<PlayerChangeSceneBriefInfoNtf>().req.newPwd);
@@ -134,7 +134,7 @@ public class WaitRoomJobTests
         CommonUI.Instance.MenuBar.OnBagBtnClick();
         Assert.True(RunUntil(() => room.Find(me).State == EDanceScenePlayerState.Equip, 600));
         host.Send(new HastenToReadyReq());
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("WaitRoom_Equip"))));
+        Assert.True(RunUntil(() => Shows(Tip("WaitRoom_Equip"))));
         Window<ItemBagControl>().OnCloseBtnClick();
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && room.Find(me).State == EDanceScenePlayerState.Wait, 600));
         host.Dispose();

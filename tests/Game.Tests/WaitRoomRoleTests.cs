@@ -45,7 +45,7 @@ public class WaitRoomRoleTests
         }
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPosStateByPosIndex(3) == EPositionState.Closed));
         state.OnAttendDanceButton();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SceneIsFullOfStatus"))));
+        Assert.True(RunUntil(() => Shows(Tip("SceneIsFullOfStatus"))));
         other.Send(new OpenDancePositionReq { pos = 2 });
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPosStateByPosIndex(2) == EPositionState.None));
         state.OnAttendDanceButton();
@@ -53,7 +53,7 @@ public class WaitRoomRoleTests
         Assert.NotEqual(EPositionState.None, WaitRoomLogic.waitRoomlogic.GetPosStateByPosIndex(2));
 
         state.OnJudgeButton();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("TransStatusFail"))));
+        Assert.True(RunUntil(() => Shows(Tip("TransStatusFail"))));
         other.Send(new TeamOperationReq { roleId = me, opCode = TeamOpCode.JoinTeam1, teamId = TeamId.Team1 });
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetTeamIdById(me) == TeamId.Team1));
         other.Send(new PlayerChangeStatusReq { targetPlayerId = me, status = (int)EDanceScenePlayerStatus.Judge });
@@ -84,7 +84,7 @@ public class WaitRoomRoleTests
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(guest.Role.RoleId) != null));
 
         ClientNet.SendMessage(new PlayerKickPlayerInSceneReq { kickedPlayerId = guest.Role.RoleId });
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("CantKickInCurState"))));
+        Assert.True(RunUntil(() => Shows(Tip("CantKickInCurState"))));
         host.Send(new PlayerLeaveSceneReq());
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.MyInfo.PlayerInfo.bHost && Field<Button>(Window<WaitRoomControl>(), "m_BtnSeat").gameObject.activeSelf));
         Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, room.Host.RoleId);

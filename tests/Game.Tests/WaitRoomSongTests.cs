@@ -25,7 +25,7 @@ public class WaitRoomSongTests
 
         song.OnClickCollectButton();
         song.OnClickCollectButton();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Music_AlreadyCollectSong"))));
+        Assert.True(RunUntil(() => Shows(Tip("Music_AlreadyCollectSong"))));
         Assert.True(MusicData.GetIsCollectById(3));
         Assert.True(Field<GameObject>(song, "m_CollectButton").activeSelf);
         GameObject filter = new GameObject(EFilterMusicType.CollectArea.ToString());

@@ -139,7 +139,7 @@ public class WeddingJobTests
             Assert.True(RunUntil(() => password.gameObject.activeSelf));
             UnityHost.SetInputText(Field<InputField>(password, "m_InputPassword"), "99");
             password.OnJoinWeddingRoomWithPW();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("PasswordIsNotRight"))));
+            Assert.True(RunUntil(() => Shows(Tip("PasswordIsNotRight"))));
             CommonUI.Instance.TipsBox.OnClickOK();
             UnityHost.SetInputText(Field<InputField>(hall, "m_InputRoomNum"), Weddings.Rooms.Single().Index.ToString());
             hall.OnEnterSelectedWeddingRoom();
@@ -176,7 +176,7 @@ public class WeddingJobTests
                 Assert.True(RunUntil(() => WeddingRoomLogic.Instance.GetPlayerById(guest.Role.RoleId) != null));
                 roomView.OnShowGuestList();
                 WeddingGuestItem item = UnityHost.ActiveComponents<WeddingGuestItem>().Single(i => i.PlayerInfo.m_RoleId == guest.Role.RoleId);
-                Assert.True(Shows(SystemTips.GetTipsContent("Wedding_Guest")));
+                Assert.True(Shows(Tip("Wedding_Guest")));
                 item.OnShowStustsList();
                 Assert.True(RunUntil(() => UnityHost.ActiveComponents<GuestStatusItem>().Count == 3));
                 UnityHost.ActiveComponents<GuestStatusItem>().Single(i => Field<EWeddingScenePlayerStatus>(i, "m_GuestStatus") == EWeddingScenePlayerStatus.Bridesmaid).OnClickChangeStatus();
@@ -257,7 +257,7 @@ public class WeddingJobTests
             firework.m_FireWorkLevel = EFireWorkLevel.Normal;
             firework.InitFireWork(3, fireworks);
             firework.OnClickEmission();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Firework"))));
+            Assert.True(RunUntil(() => Shows(Tip("Item_NeedBuyItem", "Firework"))));
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
             UIManager.HideUI(EWndID.UI_ShoppingCart);
@@ -279,7 +279,7 @@ public class WeddingJobTests
         EnterWorld();
         WeddingHallControl hall = OpenHall();
         hall.OnEnterMyWeddingRoom();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Couple_NotExistsWeddingRoom"))));
+        Assert.True(RunUntil(() => Shows(Tip("Couple_NotExistsWeddingRoom"))));
         CommonUI.Instance.TipsBox.OnClickOK();
         try
         {
@@ -296,7 +296,7 @@ public class WeddingJobTests
             }
             Assert.True(RunUntil(() => UnityHost.ActiveComponents<WeddingRoomItem>().Count == 1 && Shows(WeddingRoom.MaxGuests + "/" + WeddingRoom.MaxGuests)));
             UnityHost.ActiveComponents<WeddingRoomItem>()[0].OnClickEnterRoom();
-            Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Wedding_AudianceJoinRoom"))));
+            Assert.True(RunUntil(() => Shows(Tip("Wedding_AudianceJoinRoom"))));
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => Window<WeddingRoomControl>() != null, 900));
             Assert.Equal(EWeddingScenePlayerStatus.Audiance, WeddingRoomLogic.Instance.m_PlayerStatus);
@@ -380,7 +380,7 @@ public class WeddingJobTests
             ItemModule.Give(GameHarness.Server.SessionOf(CoupleJobTests.s_Me.RoleId), ServerSetting.CoupleSetting.createWeddingSceneItemId, 1);
             Assert.True(RunUntil(() => ServerSetting.CoupleSetting.createWeddingSceneItemId == 5013 && ItemBagLogic.Instance.GetItemCount(5013) == 1));
             CreateRoom(hall, string.Empty);
-            Assert.True(Shows(SystemTips.GetTipsContent("Wedding_CreateExistItem")));
+            Assert.True(Shows(Tip("Wedding_CreateExistItem")));
             Assert.Empty(Weddings.Rooms);
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => Weddings.Rooms.Count == 1));

@@ -79,7 +79,7 @@ public class WishJobTests
         MallWithAWish();
         Assert.True(RunUntil(() => UnityHost.ActiveComponents<WishItemCtrl>().Count == 1));
         UnityHost.ActiveComponents<WishItemCtrl>()[0].OnReceiveBtn();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Wish_StarNotEnough.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.Wish_StarNotEnough.ToString()))));
         Assert.Single(WishLogic.wishLogic.OwnWishData.WishItems);
         Assert.Null(GameServer.ItemModule.Find(Server.Data.FindRoleByName(name), 1003));
     }
