@@ -347,7 +347,7 @@ namespace GameServer
                 group.Info.rank = m_Groups.Count + 1;
                 foreach (EDGJob job in s_Authority.Keys)
                 {
-                    group.JobNames[job] = job.ToString();
+                    group.JobNames[job] = SystemTips.GetTipsContent("Guild_Default" + job + "Name");
                 }
                 m_Groups.Add(group.Info.id, group);
                 DropApplications(role.RoleId);

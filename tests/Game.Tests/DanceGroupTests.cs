@@ -197,6 +197,7 @@ public class DanceGroupTests : System.IDisposable
         guild.OnMemberClick(MemberRow(member.Role.RoleId));
         CommonUI.Instance.OperatePanel.OnClickAppintJob();
         AppointJobBox box = Window<AppointJobBox>();
+        Assert.True(Shows("Vice Leader"));
         box.OnSelectJobButton(Field<JobButtonElem[]>(box, "m_JobButtonElems").Single(j => j.m_DGJob == EDGJob.Manager));
         box.OnAffirmModify();
         Assert.Equal(EDGJob.Manager, member.WaitFor<RoleMemberChangedNtf>().MemberInfo.job);
