@@ -83,6 +83,7 @@ namespace UnityEngine
             GameObject go = new GameObject(source.name, false);
             go.m_ActiveSelf = source.m_ActiveSelf;
             go.m_IsPlaceholder = source.m_IsPlaceholder;
+            go.m_Prefab = source.m_Prefab;
             go.tag = source.tag;
             go.layer = source.layer;
             map[source] = go;

@@ -9,6 +9,7 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true;
         internal bool m_DontDestroyOnLoad;
         internal bool m_IsAsset;
+        internal PrefabData m_Prefab;
         private Transform m_Transform;
 
         public GameObject() : this("New Game Object") { }

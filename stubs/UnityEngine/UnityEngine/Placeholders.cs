@@ -29,8 +29,12 @@ namespace UnityEngine
         {
             GameObject go = NewObject(name, false);
             go.transform.SetParent(parent, false);
+            PrefabData.ApplyObject(go);
             return go;
         }
+
+        // A part of the prefab that the rows already made, else a new one.
+        private static GameObject Child(Transform parent, string name) => parent.FindNoGrow(name)?.gameObject ?? NewChild(parent, name);
 
         internal static Component Grow(GameObject go, Type type) => Grow(go, type, new List<Component>());
 
@@ -80,6 +84,7 @@ namespace UnityEngine
         private static void Wire(Component c, List<Component> path)
         {
             path = new List<Component>(path) { c };
+            Dictionary<string, string> rows = PrefabData.Fields(c.gameObject, c.GetType().Name);
             for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -88,12 +93,18 @@ namespace UnityEngine
                     {
                         continue;
                     }
+                    rows.TryGetValue(f.Name, out string row);
+                    if (row != null && !HoldsObjects(f.FieldType))
+                    {
+                        f.SetValue(c, PrefabData.Parse(row, f.FieldType));
+                        continue;
+                    }
                     object value = f.GetValue(c);
                     if (value != null && !(value is Object o && o == null) && !(value is ICollection list && HoldsObjects(f.FieldType) && AllNull(list)))
                     {
                         continue;
                     }
-                    object made = Make(f.FieldType, f.Name, c, path);
+                    object made = Make(f.FieldType, f.Name, c, path, row != null ? int.Parse(row) : -1);
                     if (made != null)
                     {
                         f.SetValue(c, made);
@@ -129,7 +140,7 @@ namespace UnityEngine
             return et != null && typeof(Object).IsAssignableFrom(et);
         }
 
-        private static object Make(Type ft, string name, Component owner, List<Component> path)
+        private static object Make(Type ft, string name, Component owner, List<Component> path, int rows = -1)
         {
             if (ft == typeof(string))
             {
@@ -156,17 +167,17 @@ namespace UnityEngine
             }
             if (ft == typeof(GameObject))
             {
-                return NewChild(owner.transform, name);
+                return Child(owner.transform, name);
             }
             if (typeof(Component).IsAssignableFrom(ft))
             {
-                GameObject child = typeof(Text).IsAssignableFrom(ft) ? NewChild(NewChild(owner.transform, name + "Holder").transform, name) : NewChild(owner.transform, name);
-                return typeof(Transform).IsAssignableFrom(ft) ? child.transform : Grow(child, ft, path);
+                GameObject child = typeof(Text).IsAssignableFrom(ft) ? Child(Child(owner.transform, name + "Holder").transform, name) : Child(owner.transform, name);
+                return typeof(Transform).IsAssignableFrom(ft) ? child.transform : child.GetComponentNoGrow(ft) ?? Grow(child, ft, path);
             }
             if (ft.IsArray)
             {
                 Type et = ft.GetElementType();
-                Array a = Array.CreateInstance(et, Count(et));
+                Array a = Array.CreateInstance(et, rows >= 0 ? rows : Count(et));
                 for (int i = 0; i < a.Length; i++)
                 {
                     a.SetValue(Make(et, name + i, owner, path), i);
@@ -177,7 +188,7 @@ namespace UnityEngine
             {
                 Type et = ft.GetGenericArguments()[0];
                 IList list = (IList)Activator.CreateInstance(ft);
-                for (int i = 0; i < Count(et); i++)
+                for (int i = 0; i < (rows >= 0 ? rows : Count(et)); i++)
                 {
                     list.Add(Make(et, name + i, owner, path));
                 }
@@ -203,6 +214,8 @@ namespace UnityEngine
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 GameObject go = NewObject(name, true);
+                go.m_Prefab = PrefabData.Load(name);
+                PrefabData.ApplyObject(go);
                 return type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
             }
             if (type.IsAbstract)

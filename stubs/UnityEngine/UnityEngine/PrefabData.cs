@@ -1,0 +1,120 @@
+// What a prefab holds that the code reads, as the game ships it: Res/Prefabs/<prefab name>.txt beside the built game.
+// One row a line, "PATH COMPONENT FIELD VALUE" ('#' starts a comment line):
+//   PATH       the object's path from the prefab root, "." for the root (a Text field's object is FIELDHolder/FIELD)
+//   COMPONENT  GameObject with FIELD "active": the part's starting active state (the row also makes the part);
+//              Transform with a property (localPosition, localScale, sizeDelta ...); or a component's class name
+//              with one of its inspector fields
+//   VALUE      a number, true/false, an enum's name, a vector "x y z", a text (the rest of the line); for a list or
+//              array of objects, how many rows it holds
+// A prefab that a prefab field holds is named after the field (m_BallPrefab2 for the third of an array). The
+// placeholders apply a row when they make the object (GameObject, Transform) or grow the component (the others).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+
+namespace UnityEngine
+{
+    internal sealed class PrefabData
+    {
+        private static readonly Dictionary<string, PrefabData> s_Loaded = new Dictionary<string, PrefabData>();
+        private readonly List<string[]> m_Rows = new List<string[]>();
+
+        internal static PrefabData Load(string name)
+        {
+            if (!s_Loaded.TryGetValue(name, out PrefabData data))
+            {
+                s_Loaded[name] = data = new PrefabData();
+                string file = Path.Combine(Application.dataPath, "..", "Res", "Prefabs", name + ".txt");
+                foreach (string line in File.Exists(file) ? File.ReadAllLines(file) : new string[0])
+                {
+                    string[] row = line.Split(' ', 4, StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+                    if (row.Length == 4 && !row[0].StartsWith("#"))
+                    {
+                        data.m_Rows.Add(row);
+                    }
+                }
+            }
+            return data;
+        }
+
+        /// The rows of the object's component (by class name), field to value.
+        internal static Dictionary<string, string> Fields(GameObject go, string component)
+        {
+            Dictionary<string, string> fields = new Dictionary<string, string>();
+            PrefabData data = Of(go, out string path);
+            foreach (string[] row in data != null ? data.m_Rows : new List<string[]>())
+            {
+                if (row[0] == path && row[1] == component)
+                {
+                    fields[row[2]] = row[3];
+                }
+            }
+            return fields;
+        }
+
+        /// A newly made object: its active state and transform, and the parts under it that the rows name.
+        internal static void ApplyObject(GameObject go)
+        {
+            PrefabData data = Of(go, out string path);
+            foreach (string[] row in data != null ? data.m_Rows : new List<string[]>())
+            {
+                int slash = row[0].LastIndexOf('/');
+                if (row[0] == path && row[1] == "GameObject")
+                {
+                    go.SetActive((bool)Parse(row[3], typeof(bool)));
+                }
+                else if (row[0] == path && row[1] == "Transform")
+                {
+                    System.Reflection.PropertyInfo p = go.transform.GetType().GetProperty(row[2]);
+                    p.SetValue(go.transform, Parse(row[3], p.PropertyType));
+                }
+                else if (row[1] == "GameObject" && (slash < 0 ? path == "." : row[0].Substring(0, slash) == path) && go.transform.FindNoGrow(row[0].Substring(slash + 1)) == null)
+                {
+                    Placeholders.NewChild(go.transform, row[0].Substring(slash + 1));
+                }
+            }
+        }
+
+        internal static object Parse(string value, Type type)
+        {
+            if (type == typeof(string))
+            {
+                return value;
+            }
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, value);
+            }
+            if (type == typeof(bool))
+            {
+                return bool.Parse(value);
+            }
+            float[] v = Array.ConvertAll(value.Split(' ', StringSplitOptions.RemoveEmptyEntries), s => float.Parse(s, CultureInfo.InvariantCulture));
+            if (type == typeof(Vector3))
+            {
+                return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0f);
+            }
+            if (type == typeof(Vector2))
+            {
+                return new Vector2(v[0], v[1]);
+            }
+            return Convert.ChangeType(v[0], type, CultureInfo.InvariantCulture);
+        }
+
+        /// The prefab that holds the object (the nearest prefab root above it), and the object's path from that root.
+        private static PrefabData Of(GameObject go, out string path)
+        {
+            path = ".";
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                if (t.gameObject.m_Prefab != null)
+                {
+                    return t.gameObject.m_Prefab;
+                }
+                path = path == "." ? t.gameObject.name : t.gameObject.name + "/" + path;
+            }
+            return null;
+        }
+    }
+}
