@@ -25,11 +25,6 @@ public class MatchJobTests
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
     }
 
-    private static void Place(AuditionMatchControl control, string field, float x)
-    {
-        Field<Transform>(control, field).localPosition = new Vector3(x, 0, 0);
-    }
-
     [Fact]
     public void SpaceOnTheBeatScoresAPerfectRound()
     {
@@ -37,30 +32,6 @@ public class MatchJobTests
         RoomJobTests.CreateRoom(lobby, "Beat");
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null, 600));
         RoomData room = RoomJobTests.Rooms.Rooms.Single();
-        // what the UI_AuditionMode prefab holds: the track (the ball runs from -400 to 400, judged around 300,
-        // Perfect within 4 of it), five rank marks and the four arrow balls, each of its own kind
-        AssetBundle bundle = Field<AssetBundle>(UIManager.uimanager, "m_UIAssetBundle");
-        AuditionMatchControl prefab = ((GameObject)bundle.Load("UI_AuditionMode")).GetComponent<AuditionMatchControl>();
-        Place(prefab, "m_TrackBegin", -400f);
-        Place(prefab, "m_TrackEnd", 400f);
-        Place(prefab, "m_CheckCenter", 300f);
-        Place(prefab, "m_CheckEnd", 340f);
-        Place(prefab, "m_CheckValid", 200f);
-        AuditionMatchRound round = Field<AuditionMatchRound>(prefab, "m_AuMatchRound");
-        new GameObject("Stretch").transform.SetParent(Field<ParticleSystem>(round, "m_WillShowTimeSfx").transform);
-        AuditionMatchRank rank = Field<AuditionMatchRank>(prefab, "m_AuMatchRank");
-        Transform[] ranks = new Transform[5];
-        for (int i = 0; i < ranks.Length; i++)
-        {
-            ranks[i] = new GameObject("Rank" + i).transform;
-            ranks[i].SetParent(rank.transform);
-        }
-        typeof(AuditionMatchRank).GetField("m_RankTrans", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(rank, ranks);
-        GameObject[] balls = Field<GameObject[]>(round, "m_AuBallPrefab");
-        for (int i = 0; i < balls.Length; i++)
-        {
-            typeof(AuditionBallElem).GetField("m_AuBallType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(balls[i].GetComponent<AuditionBallElem>(), (EAuditionBallType)i);
-        }
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
         Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null, 600));
         AuditionMatchControl control = Window<AuditionMatchControl>();

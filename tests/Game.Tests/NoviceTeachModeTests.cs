@@ -55,12 +55,6 @@ public class NoviceTeachModeTests
         Assert.True(At(ENoviceTeachStep.AuditionDialog0));
         control.OnClickNext();
         NoviceTeachAudition audition = Window<NoviceTeachAudition>();
-        // what the prefab holds: the four arrow balls, each of its own kind
-        GameObject[] balls = Field<GameObject[]>(Field<AuditionMatchRound>(audition, "m_AuMatchRound"), "m_AuBallPrefab");
-        for (int i = 0; i < balls.Length; i++)
-        {
-            typeof(AuditionBallElem).GetField("m_AuBallType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(balls[i].GetComponent<AuditionBallElem>(), (EAuditionBallType)i);
-        }
         Assert.True(At(ENoviceTeachStep.Round0_ImmobileBall));
         audition.OnLeftPressed();
         Assert.True(At(ENoviceTeachStep.Round0_ClickSpace));
