@@ -19,7 +19,7 @@ public class MatchJobTests
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
         Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null, 600));
         Assert.Equal(EDanceSceneState.Playing, room.State);
-        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 900));
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 2400)); // the song lasts 60 s
         Assert.Equal(EDanceSceneState.Waiting, room.State);
         Window<SummarizeWnd>().OnLeaveDanceRoom();
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
@@ -35,9 +35,6 @@ public class MatchJobTests
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
         Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null, 600));
         AuditionMatchControl control = Window<AuditionMatchControl>();
-        // the song's music is a blank placeholder of no length: give it 20 s and start again
-        MatchLogic.matchlogic.MatchMusicClip.length = 20f;
-        control.StartMatch();
         Assert.True(RunUntil(() => Field<bool>(control, "m_bRoundOpen"), 300));
         control.OnUpPressed();
         Transform ball = Field<Transform>(control, "m_CheckBall");
@@ -73,7 +70,7 @@ public class MatchJobTests
         other.Send(new ReportRoundInfoReq { curRound = 1, mark = 777, listInfo = { new AuditionModeRoundInfo { rank = ERoundRank.Perfect, ballCount = 1 } } });
         Assert.True(RunUntil(() => Shows("777") && Shows(other.Role.Name)));
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
-        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 900));
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 2400));
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
         other.Dispose();
     }
@@ -84,8 +81,6 @@ public class MatchJobTests
     {
         OtherPlayer other;
         RoomData room = StartWithOther(out other);
-        MatchLogic.matchlogic.MatchMusicClip.length = 60f;
-        Window<AuditionMatchControl>().StartMatch();
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
         Assert.True(RunUntil(() => room.Find(other.Role.RoleId).State == EDanceScenePlayerState.ToEnd));
 

@@ -19,9 +19,9 @@ public class NoviceTeachModeTests
         return Window<NoviceTeachControl>();
     }
 
-    private static bool At(ENoviceTeachStep step)
+    private static bool At(ENoviceTeachStep step, int frames = 300)
     {
-        return RunUntil(() => NoviceTeachLogic.Instance.CurrentStep == step, 300);
+        return RunUntil(() => NoviceTeachLogic.Instance.CurrentStep == step, frames);
     }
 
     private static void BackToTheWorld()
@@ -69,7 +69,7 @@ public class NoviceTeachModeTests
         audition.OnSpacePressed();
         Assert.True(At(ENoviceTeachStep.AuditionDialog3));
         control.OnClickNext();
-        Assert.True(At(ENoviceTeachStep.AuditionDialog4) && Shows("Congratulations, you have completed the tutorial"));
+        Assert.True(At(ENoviceTeachStep.AuditionDialog4, 1200) && Shows("Congratulations, you have completed the tutorial")); // a warm-up song of 30 s
         control.OnClickNext();
         BackToTheWorld();
     }

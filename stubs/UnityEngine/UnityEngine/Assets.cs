@@ -90,7 +90,7 @@ namespace UnityEngine
 
     public sealed class AudioClip : Object
     {
-        public float length { get; set; }
+        public float length { get; internal set; }
     }
 
     public enum TextureFormat

@@ -47,7 +47,8 @@ namespace UnityEngine
 
         public AssetBundle assetBundle => m_Bundle ?? (m_Bundle = new AssetBundle(m_Name) { m_Hint = Path.GetFileName(Path.GetDirectoryName(url.Split('?')[0])) + "/" + m_Name });
 
-        public AudioClip GetAudioClip(bool threeD) => new AudioClip { name = m_Name, m_IsPlaceholder = true };
+        // A song's music file here is a blank placeholder that holds its length: "length SECONDS".
+        public AudioClip GetAudioClip(bool threeD) => new AudioClip { name = m_Name, m_IsPlaceholder = true, length = text.StartsWith("length ") ? float.Parse(text.Substring(7), System.Globalization.CultureInfo.InvariantCulture) : 0f };
         public AudioClip GetAudioClip(bool threeD, bool stream) => GetAudioClip(threeD);
         public AudioClip GetAudioClip(bool threeD, bool stream, AudioType audioType) => GetAudioClip(threeD);
 
