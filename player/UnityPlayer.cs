@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public static class UnityPlayer
 {
-    private const string Help = "commands: click PATH | click PATH#Method | type PATH TEXT | run N | show | quit";
+    private const string Help = "commands: click PATH | click PATH#Method | press PATH#Method | type PATH TEXT | run N | show | quit";
 
     public static void Main(string[] args)
     {
@@ -37,6 +37,12 @@ public static class UnityPlayer
             {
                 Console.WriteLine(Click(words[1] + (words.Length > 2 ? " " + words[2] : string.Empty)) ? "clicked" : "nothing to click there");
             }
+            else if (cmd == "press" && words.Length > 1)
+            {
+                // a key of the match pressed at this very frame: no frames run after it
+                Console.WriteLine(Click(words[1]) ? "pressed" : "nothing to press there");
+                continue;
+            }
             else if (cmd == "type" && words.Length > 1)
             {
                 GameObject go = UnityHost.Find(words[1]);
@@ -50,6 +56,8 @@ public static class UnityPlayer
             else if (cmd == "run" && words.Length > 1 && int.TryParse(words[1], out int n))
             {
                 Run(n);
+                Show();
+                continue;
             }
             else if (cmd != "show")
             {
