@@ -19,9 +19,9 @@ public class NoviceTeachModeTests
         return Window<NoviceTeachControl>();
     }
 
-    private static bool At(ENoviceTeachStep step)
+    private static bool At(ENoviceTeachStep step, int frames = 300)
     {
-        return RunUntil(() => NoviceTeachLogic.Instance.CurrentStep == step, 300);
+        return RunUntil(() => NoviceTeachLogic.Instance.CurrentStep == step, frames);
     }
 
     private static void BackToTheWorld()
@@ -55,12 +55,6 @@ public class NoviceTeachModeTests
         Assert.True(At(ENoviceTeachStep.AuditionDialog0));
         control.OnClickNext();
         NoviceTeachAudition audition = Window<NoviceTeachAudition>();
-        // what the prefab holds: the four arrow balls, each of its own kind
-        GameObject[] balls = Field<GameObject[]>(Field<AuditionMatchRound>(audition, "m_AuMatchRound"), "m_AuBallPrefab");
-        for (int i = 0; i < balls.Length; i++)
-        {
-            typeof(AuditionBallElem).GetField("m_AuBallType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(balls[i].GetComponent<AuditionBallElem>(), (EAuditionBallType)i);
-        }
         Assert.True(At(ENoviceTeachStep.Round0_ImmobileBall));
         audition.OnLeftPressed();
         Assert.True(At(ENoviceTeachStep.Round0_ClickSpace));
@@ -75,7 +69,7 @@ public class NoviceTeachModeTests
         audition.OnSpacePressed();
         Assert.True(At(ENoviceTeachStep.AuditionDialog3));
         control.OnClickNext();
-        Assert.True(At(ENoviceTeachStep.AuditionDialog4) && Shows("Congratulations, you have completed the tutorial"));
+        Assert.True(At(ENoviceTeachStep.AuditionDialog4, 1200) && Shows("Congratulations, you have completed the tutorial")); // a warm-up song of 30 s
         control.OnClickNext();
         BackToTheWorld();
     }
