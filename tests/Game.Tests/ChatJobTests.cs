@@ -87,7 +87,7 @@ public class ChatJobTests
             chat.OnExpend();
             Assert.NotEqual(height, bg.sizeDelta.y);
         }
-        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 900));
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 2400)); // the song lasts 60 s
     }
 
     [Fact]
