@@ -6,7 +6,8 @@ using Protocols.Error;
 namespace GameServer
 {
     /// Accounts: login (an unknown account is created and told with CreateAccountRsp, the client then logs in
-    /// again), registering, the heartbeat and the end of a session.
+    /// again), a guest's login (a new guest account each time, logged in at once), registering, the heartbeat and
+    /// the end of a session.
     public class LoginModule
     {
         private readonly Server m_Server;
@@ -16,6 +17,7 @@ namespace GameServer
             m_Server = server;
             server.Register<UserLoginReq>(OnUserLogin);
             server.Register<CreateAccountReq>(OnCreateAccount);
+            server.Register<GuestLoginReq>(OnGuestLogin);
             server.Register<GateClientHeartNtf>((session, ntf) => { });
             server.SessionClosed += OnSessionClosed;
         }
@@ -45,14 +47,34 @@ namespace GameServer
             }
             else
             {
-                session.Account = account;
-                rsp.errorCode = (ushort)ErrorID.Success;
-                rsp.roleID = account.RoleId;
-                rsp.zoneID = data.ZoneId;
-                rsp.serverTime = DateTime.Now;
-                rsp.openSkinColour = 1;
-                rsp.pictureServerHostUrl = data.PictureServerHostUrl;
+                LoggedIn(session, account, rsp);
             }
+            session.Send(rsp);
+        }
+
+        private void LoggedIn(ClientSession session, AccountData account, UserLoginRsp rsp)
+        {
+            session.Account = account;
+            rsp.errorCode = (ushort)ErrorID.Success;
+            rsp.roleID = account.RoleId;
+            rsp.zoneID = m_Server.Data.ZoneId;
+            rsp.serverTime = DateTime.Now;
+            rsp.openSkinColour = 1;
+            rsp.pictureServerHostUrl = m_Server.Data.PictureServerHostUrl;
+        }
+
+        private void OnGuestLogin(ClientSession session, GuestLoginReq req)
+        {
+            ServerData data = m_Server.Data;
+            int number = data.Accounts.Count + 1;
+            while (data.Accounts.ContainsKey("guest" + number))
+            {
+                number++;
+            }
+            AccountData account = new AccountData { Name = "guest" + number, Password = Guid.NewGuid().ToString("N") };
+            data.Accounts.Add(account.Name, account);
+            UserLoginRsp rsp = new UserLoginRsp();
+            LoggedIn(session, account, rsp);
             session.Send(rsp);
         }
 

@@ -35,6 +35,21 @@ public class StartJobTests
     }
 
     [Fact]
+    public void GuestLoginMakesANewGuestAccountThenAsksForARole()
+    {
+        EnterServer();
+        int accounts = Server.Data.Accounts.Count;
+        Window<LoginControl>().OnClickQuickLogic();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("LoginIn_Tourist"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Window<CreateRoleControl>() != null));
+        Assert.Equal(accounts + 1, Server.Data.Accounts.Count);
+        CreateRole("G" + NewAccount().Split('_')[1]);
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 900));
+        Assert.StartsWith("guest", Server.Data.Roles[GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId].Account);
+    }
+
+    [Fact]
     public void WrongPasswordShowsItsTips()
     {
         EnterServer();
