@@ -287,6 +287,10 @@ namespace GameServer
             {
                 SendPage(session, index / PageSize + 1, req.GroupId);
             }
+            else
+            {
+                session.Send(new EnterRoleDanceGroupRsp { Error = ErrorID.DG_InvalidGroup });
+            }
         }
 
         private void OnApply(ClientSession session, PlayerApplyJoinDanceGroupReq req)
@@ -331,6 +335,10 @@ namespace GameServer
                 : req.badge < 1 || req.badge > BadgeCount ? ErrorID.DG_InvalidBadge
                 : CreateItemId != 0 && ItemModule.Find(role, CreateItemId) == null ? ErrorID.DG_CreatingGroupNotEnoughItem
                 : ErrorID.Success;
+            if (rsp.Error == ErrorID.DG_CreatingGroupNotEnoughItem)
+            {
+                session.Send(CommonConfig());
+            }
             if (rsp.Error == ErrorID.Success)
             {
                 if (CreateItemId != 0)
@@ -406,12 +414,17 @@ namespace GameServer
         {
             DanceGroupData group;
             DGMemberInfo me = MemberOf(session, out group);
-            if (me == null || group.Info.id != req.GroupId)
+            session.Send(CommonConfig());
+            if (me == null)
             {
-                session.Send(new EnterRoleDanceGroupRsp { Error = me == null ? ErrorID.DG_NotInAnyGroup : ErrorID.DG_InvalidGroup });
+                session.Send(new GetRoleDanceGroupInfoRsp());
                 return;
             }
-            session.Send(new DanceGroupCommonConfigInfoNtf { DanceGroupBadgeChangeResourceAmount = BadgeChangeResource, RequiredItemId = CreateItemId });
+            if (group.Info.id != req.GroupId)
+            {
+                session.Send(new EnterRoleDanceGroupRsp { Error = ErrorID.DG_InvalidGroup });
+                return;
+            }
             DanceGroupActivityConfigBoomBody boom = new DanceGroupActivityConfigBoomBody { Type = EDGActivityTypes.WeeklyBoom };
             foreach (KeyValuePair<int, int> stage in BoomStageContribution)
             {
@@ -433,6 +446,11 @@ namespace GameServer
             {
                 GroupInfo = group.Overall(), AuthorityList = s_Authority[me.job].ToList(), MemberInfo = Filled(me), DismissLeftTime = group.DismissLeftSeconds(),
             });
+        }
+
+        private DanceGroupCommonConfigInfoNtf CommonConfig()
+        {
+            return new DanceGroupCommonConfigInfoNtf { DanceGroupBadgeChangeResourceAmount = BadgeChangeResource, RequiredItemId = CreateItemId };
         }
 
         private void OnMemberPage(ClientSession session, GetRoleDanceGroupMemberPagingInfoReq req)

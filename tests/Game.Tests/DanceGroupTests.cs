@@ -109,8 +109,13 @@ public class DanceGroupTests : System.IDisposable
         EnterWorld();
         OtherPlayer leader;
         DanceGroupData group = RawGroup(out leader);
-        GuildLobbyView lobby = OpenLobby();
+        CommonUI.Instance.MenuBar.OnDanceGroupBtnClick();
+        Assert.True(RunUntil(() => Window<GuildLobbyView>() != null));
+        GuildLobbyView lobby = Window<GuildLobbyView>();
         Assert.True(RunUntil(() => Field<Text>(lobby, "m_PageTxt").text.StartsWith("1/")));
+        UnityHost.SetInputText(Field<InputField>(lobby, "m_SearchInput"), (group.Info.id + 1000).ToString());
+        lobby.OnSearchBtnClick();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_InvalidGroup.ToString()))));
         UnityHost.SetInputText(Field<InputField>(lobby, "m_SearchInput"), group.Info.id.ToString());
         lobby.OnSearchBtnClick();
         Assert.True(RunUntil(() => Field<Text>(lobby, "m_GuildNameTxt").text == group.Info.name));

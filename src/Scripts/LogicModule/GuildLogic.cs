@@ -164,6 +164,12 @@ public class GuildLogic : LogicModule
         GetRoleDanceGroupInfoRsp rsp = protocol.GetBody() as GetRoleDanceGroupInfoRsp;
         if (rsp == null)
             return;
+        if (rsp.GroupInfo == null)
+        {
+            // No group: the lobby, which asks for its first page, as the world's dance group building opens it.
+            UIManager.ShowUISync(EWndID.UI_GuildLobby, 1, GlobalFunc.GetCurSceneWndID());
+            return;
+        }
         Data.SetMyDanceGroup(rsp);
         if (rsp.MemberInfo != null)
         {
