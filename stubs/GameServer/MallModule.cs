@@ -6,7 +6,9 @@ using StaticData;
 namespace GameServer
 {
     /// The mall: its goods (pay type 1 spends coupons then M coins, 2 spends G coins; a price a time-or-count row:
-    /// seconds of wear for clothes, -1 for ever, a count for the rest)
+    /// seconds of wear for clothes, -1 for ever, a count for the rest). What the jobs spend (loudspeakers, the
+    /// rename and info cards, wish stars, dance coins, the wedding's fireworks, the group charter) is priced so
+    /// that a new role buys each with what the game gives it: the compensation alone pays 2000 G and 50 M.
     /// and buying them, from the cart or quick buy, refused when the role's money is short; the suits it recommends.
     public class MallModule
     {
@@ -24,7 +26,15 @@ namespace GameServer
             AddGoods(3, 1006, 1, 80, -1);
             AddGoods(4, 5001, 2, 10);
             AddGoods(6, 5030, 1, 200);
-            AddGoods(21, 5101, 1, 200);
+            AddGoods(21, 5101, 1, 30);
+            AddGoods(7, 5006, 2, 100);
+            AddGoods(8, 5007, 2, 200);
+            AddGoods(9, 5008, 2, 300);
+            AddGoods(10, 5009, 2, 200);
+            AddGoods(11, 5004, 2, 20);
+            AddGoods(12, 5102, 2, 10);
+            AddGoods(13, 5010, 2, 50);
+            AddGoods(15, 5012, 1, 20);
             AddGoods(14, 5011, 1, 20);
             AddGoods(31, 30002, 1, 10);
             AddGoods(32, 30003, 1, 20);

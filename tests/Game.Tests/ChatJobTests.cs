@@ -190,6 +190,8 @@ public class ChatJobTests
     public void LoudSpeakerNeedsTheItemAndSpendsOne()
     {
         EnterWorld();
+        ClaimCompensation();
+        long g = GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG;
         using (OtherPlayer other = new OtherPlayer())
         {
             HalfChatControl half = OpenHalfChat();
@@ -198,11 +200,15 @@ public class ChatJobTests
             Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Small Loudspeaker"))));
             RunFrames(20);
             Assert.Null(other.Take<PlayerChatNtf>());
-            GiveMe(5006, 2);
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+            Window<ShoppingCartControl>().OnPay();
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5006) == 1));
+            Assert.True(GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG < g);
             Say(half, "loud hello");
             PlayerChatNtf ntf = other.WaitFor<PlayerChatNtf>();
             Assert.Equal(EChatChannel.SmallLoudSpeaker, ntf.req.channel);
-            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5006) == 1));
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5006) == 0));
         }
     }
 

@@ -96,8 +96,8 @@ public class DanceGroupShopTests : System.IDisposable
     {
         string name = EnterWorld();
         RoleData role = Server.Data.FindRoleByName(name);
-        role.CurrencyM = 300;
-        ItemModule.SendAttrs(GameHarness.Server.SessionOf(role.RoleId), new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
+        ClaimCompensation();
+        long m = role.CurrencyM;
         OpenLobby().OnCreateBtnClick();
         CreateGuildView create = Window<CreateGuildView>();
         UnityHost.SetInputText(Field<InputField>(create, "m_GuildNameInput"), UniqueName("Crew"));
@@ -109,7 +109,7 @@ public class DanceGroupShopTests : System.IDisposable
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(DanceGroupModule.CharterItemId) == 1));
-        Assert.Equal(100, role.CurrencyM);
+        Assert.True(role.CurrencyM < m);
         create.OnCreateBtnClick();
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId != 0));
         Assert.Null(ItemModule.Find(role, DanceGroupModule.CharterItemId));

@@ -112,6 +112,17 @@ public static class GameHarness
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(itemId) == count));
     }
 
+    /// Claims the compensation in the world window as a new player does: the G and M coins the game gives a new role.
+    public static void ClaimCompensation()
+    {
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && ActivityLogic.Instance.GetActivityData().CompensateData.GetCompensateList().Count > 0));
+        WorldUIControl world = Window<WorldUIControl>();
+        world.OnClickCompensate();
+        Assert.True(RunUntil(() => Field<CompensateRewardControl>(world, "m_CompenstateRewardControl") != null));
+        Field<CompensateRewardControl>(world, "m_CompenstateRewardControl").OnClickReceiveBtn();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG > 0));
+    }
+
     public static void Login(string account, string password)
     {
         LoginControl login = Window<LoginControl>();
