@@ -4,8 +4,9 @@ using Protocols.Error;
 
 namespace GameServer
 {
-    /// Gift codes: each code a gift package; a role redeems a code once, the items go into its bag and the client
-    /// is told they came from a gift package (which opens the chest window).
+    /// Gift codes (ServerData/GiftCodes.tsv: the code, ten digits as the client's exchange window takes them, and
+    /// its items "id,count|..."): each code a gift package; a role redeems a code once, the items go into its bag
+    /// and the client is told they came from a gift package (which opens the chest window).
     public class GiftModule
     {
         private static readonly Dictionary<Server, GiftModule> s_Modules = new Dictionary<Server, GiftModule>();
@@ -15,6 +16,10 @@ namespace GameServer
         public GiftModule(Server server)
         {
             s_Modules[server] = this;
+            foreach (Dictionary<string, string> row in ActivityModule.Table("GiftCodes"))
+            {
+                Codes[row["Code"]] = ActivityModule.Items(row["Rewards"]);
+            }
             server.Register<PlayerGiftRewardReq>(OnGiftReward);
         }
 

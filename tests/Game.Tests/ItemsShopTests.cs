@@ -213,6 +213,32 @@ public class ItemsShopTests
     }
 
     [Fact]
+    public void AGiftCodeGivesItsItemsOnceAndOthersAreRefused()
+    {
+        EnterWith(r => { });
+        Window<WorldUIControl>().OnExchangeBtn();
+        Assert.True(RunUntil(() => Window<ExchangeControl>() != null));
+        ExchangeControl exchange = Window<ExchangeControl>();
+        UnityEngine.UI.InputField input = Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum");
+        UnityHost.SetInputText(input, "12345");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Gift_CodeLengthIsInval"))));
+        CommonUI.Instance.TipsBox.OnClickOK();
+        UnityHost.SetInputText(input, "1000000009");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.Gift_CodeInvalid.ToString()))));
+        CommonUI.Instance.TipsBox.OnClickOK();
+        List<ItemAddInfo> gift = GameServer.GiftModule.Of(Server).Codes["1000000001"];
+        UnityHost.SetInputText(input, "1000000001");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Window<ChestControl>() != null && gift.All(i => ItemBagLogic.Instance.GetItemCount(i.itemId) == i.itemCount)));
+        UnityHost.SetInputText(input, "1000000001");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.Gift_RoleRewarded.ToString()))));
+        Assert.Equal(gift[0].itemCount, ItemBagLogic.Instance.GetItemCount(gift[0].itemId));
+    }
+
+    [Fact]
     public void RechargeOrdersButTheUnpaidBillingCreditsNothing()
     {
         RoleData role = EnterWith(r => r.CurrencyM = 5);
