@@ -1,5 +1,6 @@
 // The game server stand-in: a plain in-memory server on 127.0.0.1 speaking the game's framing with the game's own
-// protocol classes. Usage: GameServer <port> [<picture-server URL, e.g. http://127.0.0.1:8091/>]
+// protocol classes. Usage: GameServer <port> [<picture-server URL, e.g. http://127.0.0.1:8091/>]; the operator's
+// commands (OperatorConsole) are read from its standard input.
 using System;
 using System.Threading;
 
@@ -23,6 +24,16 @@ namespace GameServer
             Console.WriteLine("GameServer listening on 127.0.0.1:" + server.Port);
             ManualResetEvent quit = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; quit.Set(); };
+            OperatorConsole console = new OperatorConsole(server);
+            Thread input = new Thread(() =>
+            {
+                for (string line = Console.ReadLine(); line != null; line = Console.ReadLine())
+                {
+                    Console.WriteLine(line.Trim().Length > 0 ? console.Run(line) : OperatorConsole.Usage);
+                }
+            });
+            input.IsBackground = true;
+            input.Start();
             quit.WaitOne();
             server.Stop();
             return 0;

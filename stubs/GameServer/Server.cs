@@ -102,6 +102,15 @@ namespace GameServer
             }
         }
 
+        /// Runs an action one at a time with the handlers (the operator's console).
+        public void Run(Action action)
+        {
+            lock (m_Lock)
+            {
+                action();
+            }
+        }
+
         /// Sends body to every session playing the role roleId.
         public void SendTo(ulong roleId, ProtoBody body)
         {

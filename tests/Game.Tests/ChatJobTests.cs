@@ -216,10 +216,7 @@ public class ChatJobTests
     public void SystemMessageReachesTheAnnounceTips()
     {
         EnterWorld();
-        foreach (GameServer.ClientSession session in Server.Sessions())
-        {
-            session.Send(new SystemChatNtf { channel = (int)EChatChannel.System_News, message = "server restarts soon" });
-        }
+        new GameServer.OperatorConsole(Server).Run("announce server restarts soon");
         Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.System).Exists(c => c.Message == "server restarts soon")));
         Assert.True(RunUntil(() => Shows("server restarts soon")));
     }

@@ -195,7 +195,7 @@ public class ItemsShopTests
     [Fact]
     public void MailListsReadsDrawsAttachmentsAndDeletes()
     {
-        RoleData role = EnterWith(r => GameServer.MailModule.Of(Server).Deliver(r.RoleId, MailType.MAILTYPE_SYSTEM, "GM", "Welcome", "Two flowers for you", new List<ItemAddInfo> { new ItemAddInfo { itemId = 5001, itemCount = 2 } }));
+        RoleData role = EnterWith(r => new GameServer.OperatorConsole(Server).Run("mail " + r.Name + " | Welcome | Two flowers for you | 5001,2"));
         Window<MenuBarControl>().OnMailBtnClick();
         Assert.True(RunUntil(() => Window<MailControl>() != null && Shows("Welcome")));
         MailControl mail = Window<MailControl>();

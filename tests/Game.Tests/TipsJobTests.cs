@@ -7,23 +7,17 @@ using static GameHarness;
 [Collection("Game")]
 public class TipsJobTests
 {
-    private static void ServerText(ETipType type, string message)
-    {
-        foreach (GameServer.ClientSession session in Server.Sessions())
-        {
-            session.Send(new ServerTextNtf { tipType = type, announceType = (int)EAnnounceType.Normal, message = message });
-        }
-    }
-
     [Fact]
-    public void ServerTextReachesTheAnnounceBubbleAndSideTips()
+    public void OperatorNoticesReachTheAnnounceBubbleAndSideTips()
     {
         EnterWorld();
-        ServerText(ETipType.Announce, "event starts at eight");
-        Assert.True(RunUntil(() => Shows("event starts at eight")));
-        ServerText(ETipType.Bubble, "a bubble tip");
+        GameServer.OperatorConsole console = new GameServer.OperatorConsole(Server);
+        console.Run("announce emergency event starts at eight");
+        // The emergency line shows for the prefab's time, which a placeholder holds as none.
+        Assert.True(RunUntil(() => Field<UnityEngine.UI.Text>(CommonUI.Instance.AnnounceTips, "m_EmergencyText").text == "event starts at eight"));
+        console.Run("announce bubble a bubble tip");
         Assert.True(RunUntil(() => Shows("a bubble tip")));
-        ServerText(ETipType.Tieshi, "a side tip");
+        console.Run("announce tieshi a side tip");
         Assert.True(RunUntil(() => Shows("a side tip")));
     }
 
