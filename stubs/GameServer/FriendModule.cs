@@ -4,8 +4,9 @@ using Protocols.Error;
 
 namespace GameServer
 {
-    /// Friends: lists with remark names, search by name, recommend online strangers, apply and answer, remark
-    /// names, the black list and nearby roles. Pending applications and remarks are kept here.
+    /// Friends: lists with remark names, what each calls the other and where a friend is (the dance room and its
+    /// state), search by name, recommend online strangers, apply and answer, remark names, the black list and
+    /// nearby roles. Pending applications, remarks and calls are kept here.
     public class FriendModule
     {
         public const int RemarkMaxLength = 12;
@@ -13,6 +14,7 @@ namespace GameServer
         private readonly Server m_Server;
         private readonly Dictionary<ulong, HashSet<ulong>> m_Applies = new Dictionary<ulong, HashSet<ulong>>();
         private readonly Dictionary<ulong, Dictionary<ulong, string>> m_Remarks = new Dictionary<ulong, Dictionary<ulong, string>>();
+        private readonly Dictionary<ulong, Dictionary<ulong, int>> m_Calls = new Dictionary<ulong, Dictionary<ulong, int>>();
 
         public FriendModule(Server server)
         {
@@ -38,8 +40,16 @@ namespace GameServer
             {
                 remarks.TryGetValue(role.RoleId, out remark);
             }
+            Dictionary<ulong, int> calls;
+            int call = 0;
+            if (viewer != null && m_Calls.TryGetValue(viewer.RoleId, out calls))
+            {
+                calls.TryGetValue(role.RoleId, out call);
+            }
+            RoomData room = RoomModule.Of(m_Server).Rooms.Find(r => r.Find(role.RoleId) != null);
             return new FriendInfo { id = role.RoleId, puid = role.Account, name = role.Name, remarksName = remark, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon, isOnline = role.Online,
-                isInSameDanceGroup = viewer != null && role.DanceGroupId != 0 && role.DanceGroupId == viewer.DanceGroupId };
+                isInSameDanceGroup = viewer != null && role.DanceGroupId != 0 && role.DanceGroupId == viewer.DanceGroupId, call = call,
+                position = room == null ? new FriendPositionInfo() : new FriendPositionInfo { sceneIndex = room.Index, inSceneState = (int)room.State } };
         }
 
         private List<FriendInfo> Infos(RoleData viewer, IEnumerable<ulong> ids)
@@ -116,6 +126,12 @@ namespace GameServer
                 m_Applies[target.RoleId] = applies = new HashSet<ulong>();
             }
             applies.Add(me.RoleId);
+            Dictionary<ulong, int> calls;
+            if (!m_Calls.TryGetValue(me.RoleId, out calls))
+            {
+                m_Calls[me.RoleId] = calls = new Dictionary<ulong, int>();
+            }
+            calls[target.RoleId] = req.call;
             m_Server.SessionOf(target.RoleId)?.Send(new BeApplyAddFriendNtf { applyInfo = Info(target, me), call = req.call });
         }
 
@@ -205,7 +221,9 @@ namespace GameServer
             GetPlayerOpPanelAttrRsp rsp = new GetPlayerOpPanelAttrRsp { errorCode = ErrorID.Success, guildName = string.Empty };
             if (m_Server.Data.Roles.TryGetValue(req.playerId, out role))
             {
+                DanceGroupData group = DanceGroupModule.Instance.Find(role.DanceGroupId);
                 rsp.info = ChatModule.BaseInfo(role);
+                rsp.guildName = group != null ? group.Info.name : string.Empty;
             }
             else
             {

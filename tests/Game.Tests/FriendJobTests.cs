@@ -36,6 +36,12 @@ public class FriendJobTests
         ulong myId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
         using (OtherPlayer other = new OtherPlayer())
         {
+            DanceGroupTests.GiveCharter(other.Role.RoleId);
+            string groupName = DanceGroupTests.UniqueName("Pals");
+            other.Send(new PlayerCreateDanceGroupReq { name = groupName, badge = 2 });
+            Assert.Equal(ErrorID.Success, other.WaitFor<PlayerCreateDanceGroupRsp>().Error);
+            other.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.DanceScene, sceneName = "Ours" });
+            other.WaitFor<PlayerJoinSceneRsp>();
             AddFriendPanel panel = OpenAddFriend(1);
             UnityHost.SetInputText(Field<InputField>(panel, "m_SearchInputField"), other.Role.Name);
             panel.OnClickSearch();
@@ -44,9 +50,11 @@ public class FriendJobTests
             UnityHost.ActiveComponents<AddFriendItem>().Find(i => i.FriendInfo.id == other.Role.RoleId).OnClickExpend();
             Assert.True(RunUntil(() => Window<OperatePanel>() != null));
             Assert.True(Shows("Lv.1"));
+            Assert.True(RunUntil(() => Shows(groupName)));
             Window<OperatePanel>().OnClickAddFriend();
             ApplyFriendTipsBox apply = Window<ApplyFriendTipsBox>();
             Assert.NotNull(apply);
+            Field<CustomComboBox>(apply, "m_ComboBox").OnClickSelectBtn(1);
             apply.OnClickOk();
             BeApplyAddFriendNtf ntf = other.WaitFor<BeApplyAddFriendNtf>();
             Assert.Equal(myId, ntf.applyInfo.id);
@@ -54,6 +62,16 @@ public class FriendJobTests
             Assert.True(RunUntil(() => FriendLogic.Instance.GetRelationById(other.Role.RoleId) == ERelationType.Friend));
             Assert.Contains(myId, other.Role.Friends);
             other.WaitFor<AddFriendNtf>();
+            FriendElem row = null;
+            CommonUI.Instance.MenuBar.OnFriendBtnClick();
+            Assert.True(RunUntil(() => (row = UnityHost.ActiveComponents<FriendElem>().Find(e => e.Id == other.Role.RoleId)) != null));
+            row.OnShowOperateBoard();
+            Assert.True(RunUntil(() => Window<OperatePanel>() != null));
+            Window<OperatePanel>().OnClickPrivateChat();
+            Assert.True(RunUntil(() => Window<PrivateChatControl>() != null));
+            int room = GameServer.RoomModule.Of(Server).Rooms.Find(r => r.Find(other.Role.RoleId) != null).Index;
+            Assert.True(Shows(SystemTips.GetTipsContent("Friend_LocationMessage", room.ToString(), SystemTips.GetTipsContent("DanceSceneState_Waiting"))));
+            Assert.Equal(StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.SocialCallStaticData>(3).Name, Field<Text>(Window<PrivateChatControl>(), "m_CallName").text);
         }
     }
 
