@@ -190,6 +190,8 @@ public class ChatJobTests
     public void LoudSpeakerNeedsTheItemAndSpendsOne()
     {
         EnterWorld();
+        ClaimCompensation();
+        long g = GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG;
         using (OtherPlayer other = new OtherPlayer())
         {
             HalfChatControl half = OpenHalfChat();
@@ -198,11 +200,15 @@ public class ChatJobTests
             Assert.True(RunUntil(() => Shows(Tip("Item_NeedBuyItem", "Small Loudspeaker"))));
             RunFrames(20);
             Assert.Null(other.Take<PlayerChatNtf>());
-            GiveMe(5006, 2);
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+            Window<ShoppingCartControl>().OnPay();
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5006) == 1));
+            Assert.True(GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG < g);
             Say(half, "loud hello");
             PlayerChatNtf ntf = other.WaitFor<PlayerChatNtf>();
             Assert.Equal(EChatChannel.SmallLoudSpeaker, ntf.req.channel);
-            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5006) == 1));
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5006) == 0));
         }
     }
 
@@ -210,10 +216,7 @@ public class ChatJobTests
     public void SystemMessageReachesTheAnnounceTips()
     {
         EnterWorld();
-        foreach (GameServer.ClientSession session in Server.Sessions())
-        {
-            session.Send(new SystemChatNtf { channel = (int)EChatChannel.System_News, message = "server restarts soon" });
-        }
+        new GameServer.OperatorConsole(Server).Run("announce server restarts soon");
         Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.System).Exists(c => c.Message == "server restarts soon")));
         Assert.True(RunUntil(() => Shows("server restarts soon")));
     }

@@ -195,7 +195,7 @@ public class ItemsShopTests
     [Fact]
     public void MailListsReadsDrawsAttachmentsAndDeletes()
     {
-        RoleData role = EnterWith(r => GameServer.MailModule.Of(Server).Deliver(r.RoleId, MailType.MAILTYPE_SYSTEM, "GM", "Welcome", "Two flowers for you", new List<ItemAddInfo> { new ItemAddInfo { itemId = 5001, itemCount = 2 } }));
+        RoleData role = EnterWith(r => new GameServer.OperatorConsole(Server).Run("mail " + r.Name + " | Welcome | Two flowers for you | 5001,2"));
         Window<MenuBarControl>().OnMailBtnClick();
         Assert.True(RunUntil(() => Window<MailControl>() != null && Shows("Welcome")));
         MailControl mail = Window<MailControl>();
@@ -210,6 +210,32 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => MailLogic.Instance.GetMailList().Count == 0));
         Assert.Empty(GameServer.MailModule.Of(Server).Mailbox(role.RoleId));
         Assert.Equal(2, ItemModule.Find(role, 5001).Count);
+    }
+
+    [Fact]
+    public void AGiftCodeGivesItsItemsOnceAndOthersAreRefused()
+    {
+        EnterWith(r => { });
+        Window<WorldUIControl>().OnExchangeBtn();
+        Assert.True(RunUntil(() => Window<ExchangeControl>() != null));
+        ExchangeControl exchange = Window<ExchangeControl>();
+        UnityEngine.UI.InputField input = Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum");
+        UnityHost.SetInputText(input, "12345");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Gift_CodeLengthIsInval"))));
+        CommonUI.Instance.TipsBox.OnClickOK();
+        UnityHost.SetInputText(input, "1000000009");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.Gift_CodeInvalid.ToString()))));
+        CommonUI.Instance.TipsBox.OnClickOK();
+        List<ItemAddInfo> gift = GameServer.GiftModule.Of(Server).Codes["1000000001"];
+        UnityHost.SetInputText(input, "1000000001");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Window<ChestControl>() != null && gift.All(i => ItemBagLogic.Instance.GetItemCount(i.itemId) == i.itemCount)));
+        UnityHost.SetInputText(input, "1000000001");
+        exchange.OnClickExchange();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.Gift_RoleRewarded.ToString()))));
+        Assert.Equal(gift[0].itemCount, ItemBagLogic.Instance.GetItemCount(gift[0].itemId));
     }
 
     [Fact]
