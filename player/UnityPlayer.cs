@@ -3,6 +3,7 @@
 // input fields of the windows, by object path; "path#Method" for a handler that a prefab's button would call;
 // the texts of the common popups) and takes typed commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -12,6 +13,16 @@ using UnityEngine.UI;
 public static class UnityPlayer
 {
     private const string Help = "commands: click PATH | click PATH#Method | type PATH TEXT | run N | show | quit";
+
+    // How many stand points the code of a stage scene reads (MSceneBehaviour.StandPlayerPosition[set].m_PlayerPosition,
+    // one count a set): the world map's seven (WorldScene.FocusCamera(0..6)), the wedding party's five (WeddingOutScene
+    // reads 0..4), the church's ten (WeddingInScene: the guests up to 8, the bride's effect at 9) and nine (the poses).
+    private static readonly Dictionary<string, int[]> s_StandPoints = new Dictionary<string, int[]>
+    {
+        { "NewWorldMap", new[] { 7 } },
+        { "MarryParty", new[] { 5 } },
+        { "Church", new[] { 10, 9 } },
+    };
 
     public static void Main(string[] args)
     {
@@ -70,7 +81,8 @@ public static class UnityPlayer
         new GameObject("GameMain").AddComponent<GameMain>();
     }
 
-    // What a stage scene holds: its root with the scene behaviour, and the world's buildings in the world map.
+    // What a stage scene holds: its root with the scene behaviour, whose camera is the main camera, and the stand
+    // points its code reads; the world map's WorldScene, the tutorial stage's NoviceTeachScene.
     private static void OnSceneLoading(string scene)
     {
         if (scene == "EmptyScene")
@@ -78,7 +90,23 @@ public static class UnityPlayer
             return;
         }
         GameObject root = UnityHost.NewPlaceholder(scene);
-        root.AddComponent<MSceneBehaviour>();
+        MSceneBehaviour behaviour = root.AddComponent<MSceneBehaviour>();
+        behaviour.CurSceneCamera.tag = "MainCamera";
+        if (s_StandPoints.TryGetValue(scene, out int[] counts))
+        {
+            for (int set = 0; set < counts.Length; set++)
+            {
+                StandPlayerPosition stand = behaviour.StandPlayerPosition[set];
+                List<Transform> points = new List<Transform>(stand.m_PlayerPosition);
+                while (points.Count < counts[set])
+                {
+                    GameObject point = new GameObject("m_PlayerPosition" + points.Count);
+                    point.transform.SetParent(stand.transform, false);
+                    points.Add(point.transform);
+                }
+                stand.m_PlayerPosition = points.ToArray();
+            }
+        }
         if (scene == "NewWorldMap")
         {
             root.AddComponent<WorldScene>();

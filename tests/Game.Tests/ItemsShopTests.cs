@@ -305,17 +305,10 @@ public class ItemsShopTests
         Assert.Null(ItemModule.Find(role, 5003));
     }
 
-    /// Clicks a building of the world scene, which has seven of them as it is built (the stand-in's placeholder array holds four).
+    /// Clicks a building of the world scene.
     internal static void EnterBuilding(string message)
     {
-        WorldScene scene = UnityHost.ActiveComponents<WorldScene>()[0];
-        Transform[] buildings = Field<Transform[]>(scene, "m_BuildingTrans");
-        if (buildings.Length < 7)
-        {
-            buildings = buildings.Concat(Enumerable.Range(buildings.Length, 7 - buildings.Length).Select(i => UnityHost.NewPlaceholder("Building" + i).transform)).ToArray();
-            typeof(WorldScene).GetField("m_BuildingTrans", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(scene, buildings);
-        }
-        scene.gameObject.SendMessage(message);
+        UnityHost.ActiveComponents<WorldScene>()[0].gameObject.SendMessage(message);
     }
 
     [Fact]

@@ -91,12 +91,6 @@ public class WeddingJobTests
         }
     }
 
-    /// The wedding scene's stand positions, as its art has them (more than a placeholder's few).
-    private static void StandPositions()
-    {
-        MSceneBehaviour.Current.StandPlayerPosition[0].m_PlayerPosition = Enumerable.Range(0, 10).Select(i => new GameObject("Stand" + i).transform).ToArray();
-    }
-
     /// Two other players become a couple; the groom creates a wedding room and goes in.
     private static OtherPlayer[] OtherCouple(string password)
     {
@@ -207,7 +201,6 @@ public class WeddingJobTests
             CreateRoom(hall, string.Empty);
             Assert.True(RunUntil(() => Weddings.Rooms.Count == 1));
             WeddingRoomControl roomView = EnterMyRoom(hall);
-            StandPositions();
             partner.Send(new PlayerJoinMyWeddingSceneReq());
             partner.WaitFor<PlayerJoinSceneRsp>();
             if (CoupleJobTests.s_Me.Sex == ESex.Male)
@@ -301,7 +294,6 @@ public class WeddingJobTests
             Assert.True(RunUntil(() => Window<WeddingRoomControl>() != null, 900));
             Assert.Equal(EWeddingScenePlayerStatus.Audiance, WeddingRoomLogic.Instance.m_PlayerStatus);
             Assert.Equal(1, room.Count(st => st == EWeddingScenePlayerStatus.Audiance));
-            StandPositions();
 
             couple[0].Send(new PlayerApplyForMarryReq { oath = "yes" });
             Assert.Equal(ErrorID.Couple_TargetNotInWeddingScene, couple[0].WaitFor<PlayerApplyForMarryRsp>().rsp.errorCode);
