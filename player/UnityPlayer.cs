@@ -1,18 +1,21 @@
 // Unity's part, and no more: sets the engine stand-in's paths, creates the object holding GameMain and runs
 // frames. As the stand-in for screen and touch it prints what the open windows show (texts, buttons, toggles,
-// input fields of the windows, by object path; "path#Method" for a handler that a prefab's button would call;
-// the texts of the common popups) and takes typed commands.
+// input fields of the windows, by object path; "path#Method" for a handler that a prefab's button would call,
+// followed by its parameter's type when it takes one; a stage scene's own message handlers; the texts of the common
+// popups) and takes typed commands.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class UnityPlayer
 {
-    private const string Help = "commands: click PATH | click PATH#Method | type PATH TEXT | run N | show | quit";
+    private const string Help = "commands: click PATH | click PATH#Method [ARG] | type PATH TEXT | run N | show | quit";
 
     // How many stand points the code of a stage scene reads (MSceneBehaviour.StandPlayerPosition[set].m_PlayerPosition,
     // one count a set): the world map's seven (WorldScene.FocusCamera(0..6)), the wedding party's five (WeddingOutScene
@@ -23,6 +26,7 @@ public static class UnityPlayer
         { "MarryParty", new[] { 5 } },
         { "Church", new[] { 10, 9 } },
     };
+    private static readonly string[] s_UnityMessages = { "OnEnable", "OnDisable", "OnDestroy" };
 
     public static void Main(string[] args)
     {
@@ -126,14 +130,17 @@ public static class UnityPlayer
         }
     }
 
-    public static bool Click(string path)
+    /// "PATH" clicks as the EventSystem does; "PATH#Method [ARG]" calls a behaviour's handler (public or not, as
+    /// SendMessage reaches it) on the object or the nearest object above it that has one, with the argument its
+    /// prefab would pass: ARG converted to the parameter's type, the object's own Toggle, or an empty event data.
+    public static bool Click(string line)
     {
-        int hash = path.LastIndexOf('#');
-        if (hash >= 0 && (hash + 1 == path.Length || !char.IsLetter(path[hash + 1])))
+        int hash = line.IndexOf('#');
+        while (hash >= 0 && (hash + 1 == line.Length || !char.IsLetter(line[hash + 1])))
         {
-            hash = -1;
+            hash = line.IndexOf('#', hash + 1);
         }
-        GameObject go = UnityHost.Find(hash < 0 ? path : path.Substring(0, hash));
+        GameObject go = UnityHost.Find(hash < 0 ? line : line.Substring(0, hash));
         if (go == null || !go.activeInHierarchy)
         {
             return false;
@@ -142,16 +149,65 @@ public static class UnityPlayer
         {
             return UnityHost.Click(go);
         }
-        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+        string[] call = line.Substring(hash + 1).Split(' ', 2);
+        string arg = call.Length > 1 ? call[1] : null;
+        for (Transform t = go.transform; t != null; t = t.parent)
         {
-            MethodInfo m = mb.GetType().GetMethod(path.Substring(hash + 1), Type.EmptyTypes);
-            if (m != null)
+            foreach (MonoBehaviour mb in t.gameObject.GetComponents<MonoBehaviour>())
             {
-                m.Invoke(mb, null);
-                return true;
+                MethodInfo m = Handler(mb.GetType(), call[0], arg != null);
+                if (m != null)
+                {
+                    ParameterInfo[] p = m.GetParameters();
+                    m.Invoke(mb, p.Length == 0 ? null : new[] { Argument(p[0].ParameterType, go, arg) });
+                    return true;
+                }
             }
         }
         return false;
+    }
+
+    private static MethodInfo Handler(Type type, string name, bool withArg)
+    {
+        MethodInfo found = null;
+        for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+        {
+            foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                ParameterInfo[] p = m.GetParameters();
+                if (m.Name != name || p.Length > 1 || (p.Length == 1 && !Passable(p[0].ParameterType)))
+                {
+                    continue;
+                }
+                if (p.Length == (withArg ? 1 : 0))
+                {
+                    return m;
+                }
+                if (p.Length == 1 && !Typed(p[0].ParameterType))
+                {
+                    found = found ?? m;
+                }
+            }
+        }
+        return found;
+    }
+
+    // What a prefab's event passes: a value typed after the handler, a Toggle (the toggle itself) or event data.
+    private static bool Passable(Type type) => Typed(type) || type == typeof(Toggle) || type == typeof(BaseEventData);
+
+    private static bool Typed(Type type) => type.IsPrimitive || type == typeof(string);
+
+    private static object Argument(Type type, GameObject go, string arg)
+    {
+        if (type == typeof(Toggle))
+        {
+            return go.GetComponent<Toggle>();
+        }
+        if (!Typed(type))
+        {
+            return new BaseEventData();
+        }
+        return type == typeof(bool) ? bool.Parse(arg) : Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }
 
     public static void Show()
@@ -166,7 +222,8 @@ public static class UnityPlayer
             foreach (MonoBehaviour mb in UnityHost.ActiveComponents<MonoBehaviour>(root))
             {
                 string path = UnityHost.PathOf(mb.gameObject);
-                if (!windows && !(mb is Text))
+                bool scene = MSceneBehaviour.Current != null && mb.gameObject == MSceneBehaviour.Current.gameObject;
+                if (!windows && !scene && !(mb is Text))
                 {
                     continue;
                 }
@@ -192,11 +249,15 @@ public static class UnityPlayer
                     {
                         Console.WriteLine("window " + path);
                     }
-                    foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                    // The windows' handlers that a prefab's control calls, and the stage scene's own message handlers.
+                    foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                     {
-                        if (m.Name.StartsWith("On") && m.GetParameters().Length == 0 && m.ReturnType == typeof(void))
+                        ParameterInfo[] p = m.GetParameters();
+                        bool listed = scene ? !m.IsPublic && p.Length == 0 && Array.IndexOf(s_UnityMessages, m.Name) < 0
+                            : m.IsPublic && (p.Length == 0 || (p.Length == 1 && Passable(p[0].ParameterType)));
+                        if (listed && m.Name.StartsWith("On") && m.ReturnType == typeof(void))
                         {
-                            Console.WriteLine("  button " + path + "#" + m.Name);
+                            Console.WriteLine("  button " + path + "#" + m.Name + (p.Length == 1 ? " " + p[0].ParameterType.Name : string.Empty));
                         }
                     }
                 }
