@@ -2,7 +2,7 @@
 // frames. As the stand-in for screen and touch it prints what the open windows show (texts, buttons, toggles,
 // input fields of the windows, by object path; "path#Method" for a handler that a prefab's button would call,
 // followed by its parameter's type when it takes one; a stage scene's own message handlers; the texts of the common
-// popups) and takes typed commands.
+// popups and each bubble tip as it shows) and takes typed commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -27,6 +27,7 @@ public static class UnityPlayer
         { "Church", new[] { 10, 9 } },
     };
     private static readonly string[] s_UnityMessages = { "OnEnable", "OnDisable", "OnDestroy" };
+    private static readonly HashSet<string> s_Bubbles = new HashSet<string>();
 
     public static void Main(string[] args)
     {
@@ -50,17 +51,13 @@ public static class UnityPlayer
             }
             else if (cmd == "click" && words.Length > 1)
             {
-                Console.WriteLine(Click(words[1] + (words.Length > 2 ? " " + words[2] : string.Empty)) ? "clicked" : "nothing to click there");
+                Console.WriteLine(Command(() => Click(words[1] + (words.Length > 2 ? " " + words[2] : string.Empty))) ? "clicked" : "nothing to click there");
             }
             else if (cmd == "type" && words.Length > 1)
             {
                 GameObject go = UnityHost.Find(words[1]);
                 InputField field = go != null ? go.GetComponent<InputField>() : null;
-                if (field != null)
-                {
-                    UnityHost.SetInputText(field, words.Length > 2 ? words[2] : string.Empty);
-                }
-                Console.WriteLine(field != null ? "typed" : "no input field there");
+                Console.WriteLine(field != null && Command(() => { UnityHost.SetInputText(field, words.Length > 2 ? words[2] : string.Empty); return true; }) ? "typed" : "no input field there");
             }
             else if (cmd == "run" && words.Length > 1 && int.TryParse(words[1], out int n))
             {
@@ -83,6 +80,20 @@ public static class UnityPlayer
         Application.dataPath = Path.Combine(AppContext.BaseDirectory, "Game_Data").Replace('\\', '/');
         UnityHost.SceneLoading = OnSceneLoading;
         new GameObject("GameMain").AddComponent<GameMain>();
+    }
+
+    /// Does what a typed command asks; an exception thrown by the game is logged and the game goes on, as in Unity.
+    private static bool Command(Func<bool> command)
+    {
+        try
+        {
+            return command();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+            return true;
+        }
     }
 
     // What a stage scene holds: its root with the scene behaviour, whose camera is the main camera, and the stand
@@ -126,8 +137,31 @@ public static class UnityPlayer
         for (int i = 0; i < frames; i++)
         {
             UnityHost.RunFrame();
+            ShowBubbles();
             Thread.Sleep(5);
         }
+    }
+
+    // A bubble tip lasts two seconds: each is printed as it shows.
+    private static void ShowBubbles()
+    {
+        if (CommonUI.Instance == null || CommonUI.Instance.BubbleTips == null)
+        {
+            return;
+        }
+        HashSet<string> shown = new HashSet<string>();
+        foreach (TipItem tip in UnityHost.ActiveComponents<TipItem>(CommonUI.Instance.BubbleTips.gameObject))
+        {
+            string text = tip.GetComponentInChildren<Text>().text;
+            string key = UnityHost.PathOf(tip.gameObject) + ": " + text;
+            shown.Add(key);
+            if (!s_Bubbles.Contains(key))
+            {
+                Console.WriteLine("  bubble " + text);
+            }
+        }
+        s_Bubbles.Clear();
+        s_Bubbles.UnionWith(shown);
     }
 
     /// "PATH" clicks as the EventSystem does; "PATH#Method [ARG]" calls a behaviour's handler (public or not, as
