@@ -96,7 +96,8 @@ public class PersonalBoardJobTests
             Assert.True(RunUntil(() => Shows(Tip("Item_NeedBuyItem", "Rename Card"))));
             CommonUI.Instance.TipsBox.OnClickNo();
             ClientNet.SendMessage(new PlayerChangeAttrReq { dictAttrs = new Dictionary<string, string> { { "Name", name + "y" } } });
-            Assert.True(RunUntil(() => Shows(Tip(Protocols.Error.ErrorID.ItemNotEnough.ToString(), "Rename Card"))));
+            // the server refuses it, and the card (sold in the mall) is offered again
+            Assert.True(RunUntil(() => CommonUI.Instance.TipsBox.gameObject.activeSelf && Shows(Tip("Item_NeedBuyItem", "Rename Card"))));
             Assert.Equal(name + "x", GamePlayer.MainPlayer.PlayerAttr.AttrData.Name);
         }
     }
