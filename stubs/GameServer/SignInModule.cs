@@ -7,9 +7,9 @@ using StaticData;
 
 namespace GameServer
 {
-    /// Daily sign-in: this month's records and rewards (a flower a day, two on days ending in 0), signing in once a
-    /// day for the current month with its reward into the bag, and the day's mood, set once after signing in, which
-    /// gives a buff for the day drawn by the rates of the mood buff table.
+    /// Daily sign-in: this month's records and rewards (a flower a sign-in, two for every tenth), signing in once a
+    /// day for the current month with the reward of the month's n-th sign-in (the cell it marks) into the bag, and
+    /// the day's mood, set once after signing in, which gives a buff for the day drawn by the rates of the mood buff table.
     public class SignInModule
     {
         public const int RewardItemId = 5001;
@@ -74,7 +74,7 @@ namespace GameServer
             else
             {
                 session.Role.SignIns.Add(DateTime.Today);
-                ItemModule.Give(session, RewardItemId, Rewards()[DateTime.Today.Day - 1].ItemCount);
+                ItemModule.Give(session, RewardItemId, Rewards()[Records(session.Role).Count - 1].ItemCount);
                 ActivityModule.CountDaily(session, EDailyActivityTarget.DA_Sign);
             }
             rsp.listNewSignInRecord = Records(session.Role);

@@ -262,10 +262,13 @@ public class ItemsShopTests
         Assert.Equal(3, ItemModule.Find(role, 5001).Count);
     }
 
+    /// Signing in pays the reward of the cell it marks, the month's n-th: past the 10th (and not on a tenth) the role
+    /// has signed in on the nine days before, so the 10th sign-in's cell (two flowers) differs from the day's (one).
     [Fact]
     public void SignInWithAMoodOncePerDay()
     {
-        RoleData role = EnterWithItems();
+        int before = DateTime.Today.Day > 10 && DateTime.Today.Day % 10 != 0 ? 9 : 0;
+        RoleData role = EnterWith(r => r.SignIns.AddRange(Enumerable.Range(1, before).Select(d => DateTime.Today.AddDays(-d))));
         Window<WorldUIControl>().OnClickSignInBtn();
         Assert.True(RunUntil(() => Window<SignInControl>() != null && SignInLogic.signInLogic.HasInitSignInRewardList));
         RunFrames(5);
@@ -282,10 +285,11 @@ public class ItemsShopTests
         BuffStaticData buff = StaticDataVisitor.Instance.GetDataById<BuffStaticData>(role.Buffs.Keys.Single());
         Assert.True(Window<BuffTipsBox>() != null && Shows(SystemTips.GetTipsContent("SignIn_BuffDesc", buff.Desc)));
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(GameServer.SignInModule.RewardItemId) > 0));
-        Assert.Single(SignInData.Instance.SignInRecords);
+        Assert.Equal(before + 1, SignInData.Instance.SignInRecords.Count);
+        Assert.Equal(SignInData.Instance.SignInRewards[before].ItemCount, ItemBagLogic.Instance.GetItemCount(GameServer.SignInModule.RewardItemId));
         ClientNet.SendMessage(new SignInReq { month = SignInData.Instance.Month });
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("SignIn_AlreadySignIn"))));
-        Assert.Single(role.SignIns);
+        Assert.Equal(before + 1, role.SignIns.Count);
     }
 
     [Fact]
