@@ -30,7 +30,7 @@ namespace GameServer
 
         private static TimeOrCountData Row(int timeOrCount, int price)
         {
-            return new TimeOrCountData { timeOrCount = timeOrCount, price = price };
+            return new TimeOrCountData { timeOrCount = timeOrCount, price = price, wishStar = price / 100 };
         }
 
         public Dictionary<int, WishItem> Wishes(ulong roleId)
@@ -135,7 +135,7 @@ namespace GameServer
             else
             {
                 TimeOrCountData row = goods.listTimerOrCountData[req.index - 1];
-                rsp.item = new WishItem { wishId = m_NextWishId++, itemId = goods.ItemId, count = 1, duration = row.timeOrCount, needWishStar = row.price / 100, startTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
+                rsp.item = new WishItem { wishId = m_NextWishId++, itemId = goods.ItemId, count = 1, duration = row.timeOrCount, needWishStar = row.wishStar, startTime = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
                 wishes[rsp.item.wishId] = rsp.item;
             }
             session.Send(rsp);

@@ -2,6 +2,7 @@ using System.Linq;
 using Protocols;
 using Protocols.Error;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static GameHarness;
 
@@ -12,9 +13,13 @@ public class WishJobTests
     {
         MoMoMallControl mall = ItemsShopTests.OpenMall();
         mall.OnShowWishOption(MomoMallData.Instance.GetMomoGoodByGoodId(5));
-        Field<WishPanelControl>(mall, "m_WishPanelControl").OnClickWish();
+        WishPanelControl panel = Field<WishPanelControl>(mall, "m_WishPanelControl");
+        string stars = Field<Text>(panel, "m_TxtStarNum").text;
+        panel.OnClickWish();
         Assert.True(RunUntil(() => WishLogic.wishLogic.OwnWishData.WishItems.Count == 1));
         Assert.Equal(1003, WishLogic.wishLogic.OwnWishData.WishItems[0].itemId);
+        Assert.NotEqual("0", stars);
+        Assert.Equal(stars, WishLogic.wishLogic.OwnWishData.WishItems[0].needWishStar.ToString());
         mall.OnShowWishPanel();
         return mall;
     }
