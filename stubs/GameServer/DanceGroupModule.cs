@@ -825,6 +825,7 @@ namespace GameServer
                 }
                 group.Info.resource += amount;
                 me.contribution += amount;
+                GuildBattleModule.Instance.Contribute(group.Info.id, me.id, items.Values.Sum());
                 me.merits += amount;
                 rsp.dictResource = new Dictionary<GameResourceTypes, int> { { GameResourceTypes.DanceGroupResource, amount }, { GameResourceTypes.DanceGroupMemberContribution, amount } };
                 Record(group, session.Role.Name + " donated " + amount);

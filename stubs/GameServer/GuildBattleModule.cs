@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Protocols;
 using Protocols.Error;
 
 namespace GameServer
 {
-    /// The guild battle for the dance groups that DanceGroupModule holds: the phase and its times, enrolment
-    /// (leader only), participants (leader picks), prepare contributions and rewards, the stages with their
+    /// The guild battle for the dance groups that DanceGroupModule holds: the phase and its times on the schedule of
+    /// its settings, enrolment (leader only), participants (leader picks), prepare contributions (donations to the
+    /// group in the prepare phase) and rewards, the stages with their
     /// occupiers, challenges (counted per role), records and the ranking. A challenge is danced alone in a
     /// group-war dance scene (RoomModule's stage) and settled at its end: the challenger's mark against the occupier's.
     public class GuildBattleModule
@@ -23,6 +25,14 @@ namespace GameServer
         public DateTime PrepareBeginTime;
         public DateTime PrepareEndTime;
         public DateTime StartEndTime;
+        // The schedule: rounds one after another from ScheduleStart (unopened before it), each with its enrolment,
+        // prepare, battle and end phases lasting these seconds; a round's enrolment starts the battle afresh.
+        public DateTime ScheduleStart = DateTime.Now;
+        public int EnrollSeconds = 60;
+        public int PrepareSeconds = 60;
+        public int BattleSeconds = 180;
+        public int EndSeconds = 60;
+        private readonly Timer m_Timer;
         public int MaxParticipants = 10;
         public int ChallengeTimes = 3;
         public int StageCount = 6;
@@ -47,6 +57,7 @@ namespace GameServer
             On<DanceGroupWarOpenStageInfoUIReq>(OnStageInfo);
             On<DanceGroupWarStartChallengeReq>(OnChallenge);
             On<DanceGroupWarOpenRankingListUIReq>((s, g, b, r) => { if (r.opCode == 1) s.Send(Ranking()); });
+            m_Timer = new Timer(_ => Tick(), null, 200, 200);
         }
 
         public GuildBattleData BattleOf(uint groupId)
@@ -59,13 +70,37 @@ namespace GameServer
             return battle;
         }
 
-        /// Moves the battle to a phase and tells every member of a group online.
-        public void SetPhase(DanceGroupWarPhase phase)
+        /// Moves the battle along its schedule: when the phase or its times change, every member of a group online is
+        /// told. The sessions are taken first, so that the timer never waits on the server's lock while holding this one.
+        private void Tick()
         {
+            List<ClientSession> sessions = m_Server.Sessions();
             lock (m_Battles)
             {
+                DateTime now = DateTime.Now, round = ScheduleStart;
+                int[] ends = { EnrollSeconds, EnrollSeconds + PrepareSeconds, EnrollSeconds + PrepareSeconds + BattleSeconds, EnrollSeconds + PrepareSeconds + BattleSeconds + EndSeconds };
+                if (now >= round && ends[3] > 0)
+                {
+                    round = round.AddSeconds(Math.Floor((now - round).TotalSeconds / ends[3]) * ends[3]);
+                }
+                double at = (now - round).TotalSeconds;
+                DanceGroupWarPhase phase = at < 0 ? DanceGroupWarPhase.UnOpened : at < ends[0] ? DanceGroupWarPhase.Enroll : at < ends[1] ? DanceGroupWarPhase.Prepare
+                    : at < ends[2] ? DanceGroupWarPhase.Start : DanceGroupWarPhase.Closed;
+                if (phase == Phase && EnrollEndTime == round.AddSeconds(ends[0]) && PrepareEndTime == round.AddSeconds(ends[1]) && StartEndTime == round.AddSeconds(ends[2]))
+                {
+                    return;
+                }
+                if (phase == DanceGroupWarPhase.Enroll && Phase != DanceGroupWarPhase.Enroll)
+                {
+                    m_Battles.Clear();
+                    m_Occupiers.Clear();
+                    m_Records.Clear();
+                }
                 Phase = phase;
-                foreach (ClientSession session in m_Server.Sessions())
+                EnrollEndTime = PrepareBeginTime = round.AddSeconds(ends[0]);
+                PrepareEndTime = round.AddSeconds(ends[1]);
+                StartEndTime = round.AddSeconds(ends[2]);
+                foreach (ClientSession session in sessions)
                 {
                     DanceGroupData group = session.Role == null ? null : DanceGroupModule.Instance.Find(session.Role.DanceGroupId);
                     if (group != null)
@@ -89,14 +124,18 @@ namespace GameServer
             }
         }
 
-        /// Adds a member's prepare contribution, and the group's resource with it.
+        /// Adds a member's prepare contribution (what it donates in the prepare phase of an enrolled group), and the
+        /// group's resource with it.
         public void Contribute(uint groupId, ulong roleId, int amount)
         {
             lock (m_Battles)
             {
                 GuildBattleData battle = BattleOf(groupId);
-                battle.Contributions[roleId] = Contribution(battle, roleId) + amount;
-                battle.Resource += amount * ContributePerDonate;
+                if (Phase == DanceGroupWarPhase.Prepare && battle.Enrolled)
+                {
+                    battle.Contributions[roleId] = Contribution(battle, roleId) + amount;
+                    battle.Resource += amount * ContributePerDonate;
+                }
             }
         }
 

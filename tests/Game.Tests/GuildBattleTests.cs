@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Protocols;
 using Protocols.Error;
@@ -26,10 +27,18 @@ public class GuildBattleTests
         return group;
     }
 
+    /// The schedule's settings put the battle half way through a phase an hour long; the server's timer moves it there.
+    private static void Schedule(DanceGroupWarPhase phase)
+    {
+        Battle.EnrollSeconds = Battle.PrepareSeconds = Battle.BattleSeconds = Battle.EndSeconds = 3600;
+        int index = new[] { DanceGroupWarPhase.Enroll, DanceGroupWarPhase.Prepare, DanceGroupWarPhase.Start, DanceGroupWarPhase.Closed }.ToList().IndexOf(phase);
+        Battle.ScheduleStart = DateTime.Now.AddSeconds(-3600 * index - 1800);
+        Assert.True(RunUntil(() => Battle.Phase == phase && Battle.StartEndTime == Battle.ScheduleStart.AddSeconds(3 * 3600)));
+    }
+
     private static void SetPhase(DanceGroupWarPhase phase)
     {
-        Battle.EnrollEndTime = Battle.PrepareBeginTime = Battle.PrepareEndTime = Battle.StartEndTime = DateTime.Now.AddHours(1);
-        Battle.SetPhase(phase);
+        Schedule(phase);
         Assert.True(RunUntil(() => GuildBattleLogic.Instance.State == phase));
     }
 
@@ -80,6 +89,38 @@ public class GuildBattleTests
         member.Dispose();
     }
 
+    /// The schedule runs the phases in turn, each with the round's times, as its settings say.
+    [Fact]
+    public void TheScheduleRunsThePhasesInTurnWithTheirTimes()
+    {
+        OpenMyGuild(DanceGroupWarPhase.UnOpened);
+        GuildBattleLogic logic = GuildBattleLogic.Instance;
+        List<DanceGroupWarPhase> phases = new List<DanceGroupWarPhase>();
+        List<DateTime[]> times = new List<DateTime[]>();
+        Callback listener = () =>
+        {
+            phases.Add(logic.State);
+            times.Add(new[] { logic.EnrollEndTime, logic.PrepareBeginTime, logic.PrepareEndTime, logic.StartEndTime });
+        };
+        EventManager.AddL2UEventListener("L2U_GuildBattle_WarPhaseNtf", listener);
+        try
+        {
+            Battle.EnrollSeconds = Battle.PrepareSeconds = Battle.BattleSeconds = Battle.EndSeconds = 3;
+            DateTime start = DateTime.Now.AddSeconds(1);
+            Battle.ScheduleStart = start;
+            Assert.True(RunUntil(() => phases.Contains(DanceGroupWarPhase.Closed), 20000));
+            int first = phases.IndexOf(DanceGroupWarPhase.Enroll);
+            Assert.Equal(new[] { DanceGroupWarPhase.Enroll, DanceGroupWarPhase.Prepare, DanceGroupWarPhase.Start, DanceGroupWarPhase.Closed }, phases.Skip(first).Take(4));
+            Assert.All(times.Skip(first).Take(4), t => Assert.Equal(new[] { start.AddSeconds(3), start.AddSeconds(3), start.AddSeconds(6), start.AddSeconds(9) }, t));
+        }
+        finally
+        {
+            EventManager.RemoveL2UEventListener("L2U_GuildBattle_WarPhaseNtf", listener);
+            Schedule(DanceGroupWarPhase.UnOpened);
+        }
+    }
+
+    /// Donations in the prepare phase count for the group's prepare progress.
     [Fact]
     public void ThePreparePhaseShowsProgressAndRewards()
     {
@@ -88,10 +129,14 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => Window<GBEnrollView>() != null));
         Window<GBEnrollView>().OnClickEnrollBtn();
         Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
-        Battle.Contribute(group.Info.id, GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, 12);
         SetPhase(DanceGroupWarPhase.Prepare);
+        GiveMe(5102, 12);
         Window<MyGuildControl>().OnActivityBtnClick();
         Assert.True(RunUntil(() => Window<MyGuildActivityView>() != null));
+        Window<MyGuildActivityView>().OnDonateBtnClick();
+        Window<PlayerDGDonateResBox>().OnMaxResCount(1);
+        Window<PlayerDGDonateResBox>().OnAffirmDonateRes();
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5102) == 0));
         Window<MyGuildActivityView>().OnShowGBWar();
         Assert.True(RunUntil(() => Window<GBPrepare>() != null));
         Assert.Equal("120/600", Field<Text>(Window<GBPrepare>(), "m_ResourcePersentText").text);
@@ -150,10 +195,10 @@ public class GuildBattleTests
         DanceGroupTests.GiveCharter(leader.Role.RoleId);
         leader.Send(new PlayerCreateDanceGroupReq { name = "L" + leader.Role.Name, badge = 1 });
         Assert.Equal(ErrorID.Success, leader.WaitFor<PlayerCreateDanceGroupRsp>().Error);
-        Battle.SetPhase(DanceGroupWarPhase.Enroll);
+        Schedule(DanceGroupWarPhase.Enroll);
         leader.Send(new DanceGroupWarEnrollReq());
         Assert.Equal(ErrorID.Success, leader.WaitFor<DanceGroupWarEnrollRsp>().error);
-        Battle.SetPhase(DanceGroupWarPhase.Prepare);
+        Schedule(DanceGroupWarPhase.Prepare);
         OtherPlayer.CloseAll();
         EnterServer();
         Assert.Equal(DanceGroupWarPhase.UnOpened, GuildBattleLogic.Instance.State);
@@ -212,7 +257,7 @@ public class GuildBattleTests
     public void ChallengesStopAtTheirCount()
     {
         Start();
-        Battle.SetPhase(DanceGroupWarPhase.Enroll);
+        Schedule(DanceGroupWarPhase.Enroll);
         OtherPlayer leader = new OtherPlayer();
         DanceGroupTests.GiveCharter(leader.Role.RoleId);
         leader.Send(new PlayerCreateDanceGroupReq { name = "C" + leader.Role.Name, badge = 1 });
@@ -221,7 +266,7 @@ public class GuildBattleTests
         Assert.Equal(ErrorID.War_FightNotReady, leader.WaitFor<DanceGroupWarStartChallengeRsp>().error);
         leader.Send(new DanceGroupWarEnrollReq());
         Assert.Equal(ErrorID.Success, leader.WaitFor<DanceGroupWarEnrollRsp>().error);
-        Battle.SetPhase(DanceGroupWarPhase.Start);
+        Schedule(DanceGroupWarPhase.Start);
         Assert.Equal(Battle.ChallengeTimes, leader.WaitFor<DanceGroupWarPhaseNtf>(n => n.phase == DanceGroupWarPhase.Start).leftChallengeTimes);
         for (int i = 1; i <= Battle.ChallengeTimes; i++)
         {
