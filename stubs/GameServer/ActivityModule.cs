@@ -255,6 +255,7 @@ namespace GameServer
         public static void Consumed(ClientSession session, long amount)
         {
             ActivityRoleData.Of(session.Role).TotalConsumption += (int)amount;
+            RankModule.Add(RANK_TYPE.CONSUME, session.Role.RoleId, amount);
             SendState(session, TotalConsumption);
             SendAvailable(session);
         }

@@ -29,6 +29,7 @@ namespace GameServer
             if (LoudSpeakerItem(req.channel) != 0)
             {
                 ItemModule.Take(session, LoudSpeakerItem(req.channel), LoudSpeakerCount(req.channel));
+                RankModule.Add(RANK_TYPE.HORN, role.RoleId, LoudSpeakerCount(req.channel));
             }
             PlayerChatNtf ntf = new PlayerChatNtf { req = req, info = BaseInfo(role) };
             foreach (ClientSession other in m_Server.Sessions())

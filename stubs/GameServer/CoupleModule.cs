@@ -189,6 +189,7 @@ namespace GameServer
             else
             {
                 couple.Blessing += (uint)Math.Max(1, req.itemCount);
+                RankModule.Add(RANK_TYPE.COUPLE, couple.Id, Math.Max(1, req.itemCount));
                 rsp.blessingValue = couple.Blessing;
             }
             session.Send(rsp);

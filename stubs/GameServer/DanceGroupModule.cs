@@ -749,6 +749,7 @@ namespace GameServer
                 group.Info.resource += SignInReward;
                 group.WeeklyBoom += SignInReward;
                 me.contribution += SignInReward;
+                RankModule.Add(RANK_TYPE.CONTRIBUTE, me.id, SignInReward);
                 rsp.RewardDict = new Dictionary<GameResourceTypes, int> { { GameResourceTypes.DanceGroupResource, SignInReward }, { GameResourceTypes.DanceGroupMemberContribution, SignInReward } };
             }
             session.Send(rsp);
@@ -778,6 +779,7 @@ namespace GameServer
             {
                 Of(group.BoomDrawn, me.id).Add(req.ReachPoints);
                 me.contribution += BoomStageContribution[req.ReachPoints];
+                RankModule.Add(RANK_TYPE.CONTRIBUTE, me.id, BoomStageContribution[req.ReachPoints]);
             }
             session.Send(rsp);
         }
@@ -825,6 +827,7 @@ namespace GameServer
                 }
                 group.Info.resource += amount;
                 me.contribution += amount;
+                RankModule.Add(RANK_TYPE.CONTRIBUTE, me.id, amount);
                 GuildBattleModule.Instance.Contribute(group.Info.id, me.id, items.Values.Sum());
                 me.merits += amount;
                 rsp.dictResource = new Dictionary<GameResourceTypes, int> { { GameResourceTypes.DanceGroupResource, amount }, { GameResourceTypes.DanceGroupMemberContribution, amount } };
@@ -1002,6 +1005,7 @@ namespace GameServer
             if (rsp.errorCode == ErrorID.Success)
             {
                 role.CurrencyM -= costAndShares[0];
+                RankModule.Add(RANK_TYPE.ENVELOPE, role.RoleId, costAndShares[0]);
                 ItemModule.SendAttrs(session, new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
                 RedEnvelopeInfo envelope = new RedEnvelopeInfo
                 {

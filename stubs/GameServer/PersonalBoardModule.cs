@@ -114,6 +114,7 @@ namespace GameServer
                 m_Popularity.TryGetValue(req.targetPlayerId, out popularity);
                 m_Popularity[req.targetPlayerId] = popularity + req.itemCount;
                 rsp.popularityValue = (uint)(popularity + req.itemCount);
+                RankModule.Add(RANK_TYPE.POPULARITY, req.targetPlayerId, req.itemCount);
             }
             session.Send(rsp);
         }

@@ -322,18 +322,36 @@ public class ItemsShopTests
         scene.gameObject.SendMessage(message);
     }
 
+    /// The rank lists count what the roles did, by the period asked: the role's mall spending is in this week's
+    /// consumption list and not in last week's; the all-time experience list orders the roles by their levels' total
+    /// experience (LevelStaticData) and their experience.
     [Fact]
-    public void RankListOrdersTheRolesTheServerKeeps()
+    public void RankListsCountWhatTheRolesDidByPeriod()
     {
-        RoleData other = new RoleData { Account = NewAccount(), Birthday = "2000-01-01", CreateTime = DateTime.Now, Level = 99, Exp = 4 };
+        RoleData other = new RoleData { Account = NewAccount(), Birthday = "2000-01-01", CreateTime = DateTime.Now, Level = 5, Exp = 4 };
         other.Items.Add(new GridItem { ItemId = 1002, Count = 1, LeftLiveTime = -1, isEquiped = true });
-        RoleData role = EnterWith(r => { r.Level = 99; r.Exp = 5; other.RoleId = Server.Data.NewRoleId(); other.Name = "K" + r.Name; Server.Data.Roles.Add(other.RoleId, other); });
+        RoleData role = EnterWith(r => { r.CurrencyM = 100; other.RoleId = Server.Data.NewRoleId(); other.Name = "K" + r.Name; Server.Data.Roles.Add(other.RoleId, other); });
+        CartWith(1).OnPay();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Mall_BuySuccess"))));
         EnterBuilding("OnShowRank");
-        Assert.True(RunUntil(() => Window<RankUIControl>() != null));
-        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP) != null));
-        RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP);
-        Assert.Equal(role.RoleId, group.m_RankList[0].PlayerID);
-        Assert.Equal(Math.Min(Server.Data.Roles.Count, GameServer.RankModule.MaxCount), group.m_RankList.Count);
+        Assert.True(RunUntil(() => Window<RankUIControl>() != null && RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP) != null));
+        Window<RankUIControl>().OnToggleConsume(true);
+        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME) != null));
+        RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME);
+        Assert.Equal(100, group.m_RankList.Single(r => r.PlayerID == role.RoleId).KeyValue);
+        Assert.Equal(100, group.m_SelfValue);
+        Window<RankUIControl>().OnToggleLastWeek(true);
+        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME) != null));
+        Assert.DoesNotContain(RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME).m_RankList, r => r.PlayerID == role.RoleId);
+        Window<RankUIControl>().OnToggleTotal(true);
+        Window<RankUIControl>().OnToggleLevel(true);
+        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.TOTAL, RANK_TYPE.EXP) != null));
+        group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.TOTAL, RANK_TYPE.EXP);
+        Assert.Equal(StaticDataVisitor.Instance.GetDataById<LevelStaticData>(5).TotalExp + 4, group.m_RankList.Single(r => r.PlayerID == other.RoleId).KeyValue);
+        int mine = group.m_RankList.FindIndex(r => r.PlayerID == role.RoleId);
+        Assert.True(mine < 0 || group.m_RankList.FindIndex(r => r.PlayerID == other.RoleId) < mine);
         Window<RankUIControl>().OnClickShowModelView(group.m_RankList.First(r => r.PlayerID == other.RoleId));
         RankModelView models = Field<RankModelView>(Window<RankUIControl>(), "m_RankModelView");
         Assert.True(RunUntil(() => Field<PlayerAttrData>(models, "m_PlayerAttrData") != null && Field<GamePlayer>(models, "m_FirstPlayer") != null));
