@@ -32,7 +32,6 @@ namespace GameServer
         public int PrepareSeconds = 60;
         public int BattleSeconds = 180;
         public int EndSeconds = 60;
-        private readonly Timer m_Timer;
         public int MaxParticipants = 10;
         public int ChallengeTimes = 3;
         public int StageCount = 6;
@@ -57,7 +56,10 @@ namespace GameServer
             On<DanceGroupWarOpenStageInfoUIReq>(OnStageInfo);
             On<DanceGroupWarStartChallengeReq>(OnChallenge);
             On<DanceGroupWarOpenRankingListUIReq>((s, g, b, r) => { if (r.opCode == 1) s.Send(Ranking()); });
-            m_Timer = new Timer(_ => Tick(), null, 200, 200);
+            Thread schedule = new Thread(() => { while (true) { Tick(); Thread.Sleep(200); } });
+            schedule.IsBackground = true;
+            schedule.Name = "GuildBattleSchedule";
+            schedule.Start();
         }
 
         public GuildBattleData BattleOf(uint groupId)
@@ -70,8 +72,9 @@ namespace GameServer
             return battle;
         }
 
-        /// Moves the battle along its schedule: when the phase or its times change, every member of a group online is
-        /// told. The sessions are taken first, so that the timer never waits on the server's lock while holding this one.
+        /// Moves the battle along its schedule (on a thread of its own, not the thread pool, so that it keeps time): when
+        /// the phase or its times change, every member of a group online is told. The sessions are taken first, so
+        /// that it never waits on the server's lock while holding this one.
         private void Tick()
         {
             List<ClientSession> sessions = m_Server.Sessions();
