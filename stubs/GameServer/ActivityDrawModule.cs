@@ -259,9 +259,11 @@ namespace GameServer
                 m_RouletteRecords.Add(new RouletteDrawRecord { roleName = session.Role.Name, itemId = ActivityModule.Int(slot, "ItemId"), itemCount = ActivityModule.Int(slot, "ItemCount"), itemDuration = ActivityModule.Int(slot, "ItemDuration"), createTime = DateTime.Now });
                 data.RoulettePoints += PointsPerDraw;
                 data.LuckyPoints++;
+                data.RouletteDraws++;
             }
             SendRoulette(session);
             session.Send(rsp);
+            ActivityModule.Progressed(session);
         }
 
         private static List<Dictionary<string, string>> RouletteExchange(RoleData role)

@@ -156,7 +156,7 @@ namespace GameServer
             column = null;
             switch (type)
             {
-                case SevenDayTarget: table = "SevenDayTargetConf"; break;
+                case SevenDayTarget: table = "SevenDayTargetConf"; column = "#TargetNum"; break;
                 case TotalOnline: table = "TotalOnlineConf"; column = "TotalOnlineTime"; break;
                 case TotalOnlineGift: table = "TotalOnlineGiftConf"; column = "#OnlineSeconds"; break;
                 case TotalRecharge: table = "TotalRechargeConf"; column = "TotalRecharge"; break;
@@ -195,6 +195,10 @@ namespace GameServer
                 {
                     ItemModule.Give(session, id, count);
                 }
+                else if (id == (int)GameResourceTypes.RoleExp)
+                {
+                    LevelModule.AddExp(session, count);
+                }
                 else
                 {
                     AddMoney(role, id, count);
@@ -210,7 +214,6 @@ namespace GameServer
                 case GameResourceTypes.CurrencyG: role.CurrencyG += amount; break;
                 case GameResourceTypes.CurrencyM: role.CurrencyM += amount; break;
                 case GameResourceTypes.Coupon: role.Coupon += amount; break;
-                case GameResourceTypes.RoleExp: role.Exp += amount; break;
             }
         }
 
@@ -271,11 +274,15 @@ namespace GameServer
             switch (type)
             {
                 case SevenDayTarget:
-                    if (data.Reached.Contains(target.Key))
+                    if (index > (DateTime.Now.Date - role.CreateTime.Date).Days)
                     {
-                        return ACTIVITY_TARGET_STATUS_TYPE.COMPLETED;
+                        return ACTIVITY_TARGET_STATUS_TYPE.UNOPENED;
                     }
-                    return index <= (DateTime.Now.Date - role.CreateTime.Date).Days ? ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED : ACTIVITY_TARGET_STATUS_TYPE.UNOPENED;
+                    if (SevenDayReached(role, Table("SevenDayTargetConf").Find(r => Int(r, "Id") == target.Key)) >= target.Value)
+                    {
+                        data.Reached.Add(target.Key);
+                    }
+                    return data.Reached.Contains(target.Key) ? ACTIVITY_TARGET_STATUS_TYPE.COMPLETED : ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED;
                 case Compensate: return ACTIVITY_TARGET_STATUS_TYPE.COMPLETED;
                 case DailyActivity: reached = DailyPoints(data); break;
                 case ShoppingStreet:
@@ -299,6 +306,32 @@ namespace GameServer
                 default: return ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED;
             }
             return reached >= target.Value ? ACTIVITY_TARGET_STATUS_TYPE.COMPLETED : ACTIVITY_TARGET_STATUS_TYPE.NOTCOMPLETED;
+        }
+
+        /// What the role has reached of a seven-day target's kind (#TargetType, a SEVEN_DAY_TARGET_TYPE).
+        private static int SevenDayReached(RoleData role, Dictionary<string, string> row)
+        {
+            ActivityRoleData data = ActivityRoleData.Of(role);
+            switch ((SEVEN_DAY_TARGET_TYPE)Int(row, "#TargetType"))
+            {
+                case SEVEN_DAY_TARGET_TYPE.RoleLevel: return role.Level;
+                case SEVEN_DAY_TARGET_TYPE.DanceGrade: return (int)data.BestGrade;
+                case SEVEN_DAY_TARGET_TYPE.FriendsNum: return role.Friends.Count;
+                case SEVEN_DAY_TARGET_TYPE.JoinDancegroup: return role.DanceGroupId != 0 ? 1 : 0;
+                case SEVEN_DAY_TARGET_TYPE.Roulette: return data.RouletteDraws;
+            }
+            return 0;
+        }
+
+        /// Tells the role (if online) what its acts have moved: the seven-day targets, the red dots and the quests.
+        public static void Progressed(ClientSession session)
+        {
+            if (session != null && session.Role != null)
+            {
+                SendState(session, SevenDayTarget);
+                SendAvailable(session);
+                QuestModule.Sync(session);
+            }
         }
 
         private static List<ACTIVITY_TARGET_STATUS_TYPE> StatusList(RoleData role, int type)

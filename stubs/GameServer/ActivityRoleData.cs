@@ -7,7 +7,8 @@ namespace GameServer
 {
     /// What the server keeps of one role's activities: targets reached, targets claimed by activity, recharge and
     /// consumption totals, online time, the exchanges made, puzzle pieces, secret zone cards, roulette
-    /// and star dance points and bottles bought.
+    /// and star dance points and bottles bought, and what the role has done that targets and quests count
+    /// (matches danced and tutorials begun with their times, its best grade, roulette draws).
     public class ActivityRoleData
     {
         private static readonly ConditionalWeakTable<RoleData, ActivityRoleData> s_Roles = new ConditionalWeakTable<RoleData, ActivityRoleData>();
@@ -29,6 +30,10 @@ namespace GameServer
         public int StarLight;
         public readonly Dictionary<int, int> Bottles = new Dictionary<int, int>();
         public bool StarRankClaimed;
+        public readonly List<DateTime> Matches = new List<DateTime>();
+        public readonly List<DateTime> Tutorials = new List<DateTime>();
+        public EDanceGrade BestGrade;
+        public int RouletteDraws;
 
         public static ActivityRoleData Of(RoleData role)
         {

@@ -204,6 +204,10 @@ namespace GameServer
             PlayerAttrClientNtf ntf = new PlayerAttrClientNtf();
             ntf.AttrsDict["DanceGroupId"] = groupId;
             SendTo(role.RoleId, ntf);
+            if (groupId != 0)
+            {
+                ActivityModule.Progressed(SessionOf(role.RoleId));
+            }
         }
 
         private void Record(DanceGroupData group, string message)

@@ -144,6 +144,8 @@ namespace GameServer
             applicant.Friends.Add(me.RoleId);
             session.Send(new AddFriendNtf { info = Info(me, applicant) });
             m_Server.SessionOf(applicant.RoleId)?.Send(new AddFriendNtf { info = Info(applicant, me) });
+            ActivityModule.Progressed(session);
+            ActivityModule.Progressed(m_Server.SessionOf(applicant.RoleId));
         }
 
         private void OnChangeRemark(ClientSession session, ChangeRemarkNameReq req)

@@ -5,12 +5,14 @@ using Protocols.Error;
 
 namespace GameServer
 {
-    /// The mode tutorial: its teacher and the tutorial song's stage file (Res/Stage/Novice_{mode}.txt).
+    /// The mode tutorial: its teacher and the tutorial song's stage file (Res/Stage/Novice_{mode}.txt); a tutorial begun
+    /// counts for the quests.
     public class NoviceTeachModule
     {
         public NoviceTeachModule(Server server)
         {
             server.Register<GetNewbieTeachReq>(OnGetNewbieTeach);
+            server.Register<BeginNewbieTeachNtf>((session, ntf) => { ActivityRoleData.Of(session.Role).Tutorials.Add(DateTime.Now); ActivityModule.Progressed(session); });
         }
 
         private void OnGetNewbieTeach(ClientSession session, GetNewbieTeachReq req)

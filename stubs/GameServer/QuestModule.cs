@@ -1,18 +1,25 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Protocols;
 using Protocols.Error;
 
 namespace GameServer
 {
-    /// The role's quests from QuestStaticData: a quest is completed when the role's level reaches its target
-    /// (ReachType 1, the only one kept); read marks are kept; submitting a completed quest gives its reward items.
+    /// The role's quests from QuestStaticData: a quest is completed when what the role has done of its kind
+    /// (ReachType: 1 the role's level, 2 matches danced, 3 mode tutorials begun) reaches its ReachNum; a daily quest
+    /// counts today's, a weekly one this week's, and comes again the next day or week once submitted. The progress
+    /// comes at login and whenever it moves; read marks are kept; submitting a completed quest gives its reward items.
     public class QuestModule
     {
+        public const int ReachLevel = 1, ReachMatches = 2, ReachTutorials = 3;
+
         private class RoleQuests
         {
             public readonly HashSet<int> Read = new HashSet<int>();
-            public readonly HashSet<int> Submitted = new HashSet<int>();
+            public readonly Dictionary<int, DateTime> Submitted = new Dictionary<int, DateTime>();
+            public readonly Dictionary<int, string> Sent = new Dictionary<int, string>();
         }
 
         private static readonly ConditionalWeakTable<RoleData, RoleQuests> s_Quests = new ConditionalWeakTable<RoleData, RoleQuests>();
@@ -24,19 +31,66 @@ namespace GameServer
             server.Register<SubmitQuestReq>(OnSubmit);
         }
 
-        /// Sends the role's open quests (at role login).
+        /// Sends the role's open quests with their progress (at role login).
         public static void Refresh(ClientSession session)
         {
             RefreshQuestInfoRsp rsp = new RefreshQuestInfoRsp();
+            s_Quests.GetOrCreateValue(session.Role).Sent.Clear();
+            rsp.QuestInfoSet.AddRange(Changed(session.Role));
+            session.Send(rsp);
+        }
+
+        /// Sends the open quests whose progress or status has moved since last sent.
+        public static void Sync(ClientSession session)
+        {
+            List<QuestInfoBody> changed = Changed(session.Role);
+            if (changed.Count > 0)
+            {
+                SyncQuestInfoRsp rsp = new SyncQuestInfoRsp();
+                rsp.QuestInfoSet.AddRange(changed);
+                session.Send(rsp);
+            }
+        }
+
+        private static List<QuestInfoBody> Changed(RoleData role)
+        {
+            Dictionary<int, string> sent = s_Quests.GetOrCreateValue(role).Sent;
+            List<QuestInfoBody> changed = new List<QuestInfoBody>();
             foreach (Dictionary<string, string> row in ActivityModule.Table("QuestStaticData"))
             {
-                QuestInfoBody info = Info(session.Role, row);
-                if (info.Status != (byte)AcceptedQuestStatus.Submitted)
+                QuestInfoBody info = Info(role, row);
+                string state = info.Status + "/" + info.ReachItemSet[0].ReachedNum;
+                string last;
+                if (info.Status != (byte)AcceptedQuestStatus.Submitted && (!sent.TryGetValue(info.TemplateId, out last) || last != state))
                 {
-                    rsp.QuestInfoSet.Add(info);
+                    sent[info.TemplateId] = state;
+                    changed.Add(info);
                 }
             }
-            session.Send(rsp);
+            return changed;
+        }
+
+        /// From when a quest of the catalog counts: today for a daily one, this week (from Monday) for a weekly one.
+        private static DateTime Since(Dictionary<string, string> row)
+        {
+            switch ((QuestCatalogues)ActivityModule.Int(row, "Catalog"))
+            {
+                case QuestCatalogues.Daily: return DateTime.Today;
+                case QuestCatalogues.Weekly: return RankModule.WeekStart();
+            }
+            return DateTime.MinValue;
+        }
+
+        private static int Reached(RoleData role, int kind, DateTime since)
+        {
+            ActivityRoleData data = ActivityRoleData.Of(role);
+            switch (kind)
+            {
+                case ReachLevel: return role.Level;
+                case ReachMatches: return data.Matches.Count(t => t >= since);
+                case ReachTutorials: return data.Tutorials.Count(t => t >= since);
+            }
+            return 0;
         }
 
         private static Dictionary<string, string> Row(long questId)
@@ -47,10 +101,13 @@ namespace GameServer
         private static QuestInfoBody Info(RoleData role, Dictionary<string, string> row)
         {
             RoleQuests quests = s_Quests.GetOrCreateValue(role);
-            int id = ActivityModule.Int(row, "Id");
-            AcceptedQuestStatus status = quests.Submitted.Contains(id) ? AcceptedQuestStatus.Submitted : role.Level >= ActivityModule.Int(row, "ReachNum") ? AcceptedQuestStatus.Completed : AcceptedQuestStatus.InProgress;
+            int id = ActivityModule.Int(row, "Id"), kind = ActivityModule.Int(row, "ReachType");
+            DateTime since = Since(row), submitted;
+            int reached = Reached(role, kind, since);
+            AcceptedQuestStatus status = quests.Submitted.TryGetValue(id, out submitted) && submitted >= since ? AcceptedQuestStatus.Submitted
+                : reached >= ActivityModule.Int(row, "ReachNum") ? AcceptedQuestStatus.Completed : AcceptedQuestStatus.InProgress;
             QuestInfoBody info = new QuestInfoBody { Id = id, TemplateId = id, Status = (byte)status, IsRead = quests.Read.Contains(id) };
-            info.ReachItemSet.Add(new QuestReachItemInfoBody { ItemType = (ushort)ActivityModule.Int(row, "ReachType"), ReachedNum = role.Level });
+            info.ReachItemSet.Add(new QuestReachItemInfoBody { ItemType = (ushort)kind, ReachedNum = reached });
             return info;
         }
 
@@ -97,7 +154,7 @@ namespace GameServer
                 }
                 else
                 {
-                    s_Quests.GetOrCreateValue(session.Role).Submitted.Add((int)questId);
+                    s_Quests.GetOrCreateValue(session.Role).Submitted[(int)questId] = DateTime.Now;
                     ItemModule.Give(session, ActivityModule.Int(row, "RewardItemId"), ActivityModule.Int(row, "RewardCount"));
                     rsp.ResultSet[questId] = ErrorID.Success;
                 }

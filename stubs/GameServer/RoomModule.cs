@@ -346,8 +346,8 @@ namespace GameServer
             room.SendAll(new SyncRoundMarkNtf { id = member.RoleId, mark = req.mark, totalMark = member.Mark, listInfo = req.listInfo });
         }
 
-        /// The results: each dancer's mark and rank counts, and a grade from the mean rank of its rounds (all
-        /// Perfect SSS, all Miss or none D); the room waits again.
+        /// The results: each dancer's mark and rank counts, a grade from the mean rank of its rounds (all
+        /// Perfect SSS, all Miss or none D) and the experience it gives; the room waits again.
         private void EndStage(RoomData room, List<RoomMember> dancers)
         {
             EndStageNtf ntf = new EndStageNtf();
@@ -356,7 +356,7 @@ namespace GameServer
                 int rounds = d.Ranks.Values.Sum();
                 int ranks = d.Ranks.Sum(kv => (int)kv.Key * kv.Value);
                 EDanceGrade grade = EDanceGrade.D + (rounds == 0 ? 0 : (int)Math.Round(6.0 * ranks / (4 * rounds)));
-                EndStagePlayerInfo player = new EndStagePlayerInfo { id = d.RoleId, mark = d.Mark, grade = grade };
+                EndStagePlayerInfo player = new EndStagePlayerInfo { id = d.RoleId, mark = d.Mark, grade = grade, exp = LevelModule.Danced(d.Session, grade) };
                 for (ERoundRank rank = ERoundRank.Miss; rank < ERoundRank.Max; rank++)
                 {
                     player.dictRankNum[rank] = d.Ranks.ContainsKey(rank) ? d.Ranks[rank] : 0;

@@ -27,10 +27,10 @@ public class ActivityJobTests
 
     /// Enters the world, keeps the role's activity state, and opens the activity center from the menu bar with
     /// its detail panels as the prefab holds them (one a type).
-    private static GameServer.ActivityRoleData EnterWithCenter(out GameServer.RoleData role, Action<GameServer.ActivityRoleData> before = null)
+    private static GameServer.ActivityRoleData EnterWithCenter(out GameServer.RoleData role, Action<GameServer.ActivityRoleData> before = null, Action enter = null)
     {
-        string name = EnterWorld();
-        role = Server.Data.FindRoleByName(name);
+        (enter ?? (() => EnterWorld()))();
+        role = Server.Data.Roles[GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId];
         GameServer.ActivityRoleData data = GameServer.ActivityRoleData.Of(role);
         if (before != null)
         {
@@ -113,11 +113,18 @@ public class ActivityJobTests
         return Field<Text>(elem, field).text;
     }
 
+    /// The first day's target (level 2) is reached by dancing a match; the next days' are not open yet.
     [Fact]
     public void SevenDayTargetClaimsAReachedTarget()
     {
         GameServer.RoleData role;
-        GameServer.ActivityRoleData data = EnterWithCenter(out role, d => d.Reached.Add(1));
+        GameServer.ActivityRoleData data = EnterWithCenter(out role, null, () =>
+        {
+            MatchJobTests.DanceAlone("Target");
+            Window<SummarizeWnd>().OnLeaveDanceRoom();
+            Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
+        });
+        Assert.True(RunUntil(() => Field<GameObject>(Tab("Seven-Day Target"), "m_RedPoint").activeSelf));
         OpenTab("Seven-Day Target");
         List<ActivityElem7DaysTarget> elems = UnityHost.ActiveComponents<ActivityElem7DaysTarget>();
         Assert.Equal(7, elems.Count);

@@ -9,20 +9,38 @@ using static GameHarness;
 [Collection("Game")]
 public class MatchJobTests
 {
+    /// The match's end gives experience (shown in the results) that raises a new role to level 2 by LevelStaticData,
+    /// so the level-up award is claimed and the personal board's bar counts toward level 3.
     [Fact]
     public void DancerMatchToResultsAndBackToTheRoom()
     {
+        RoomData room = DanceAlone("Match");
+        RoleData role = GameHarness.Server.SessionOf(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId).Role;
+        Assert.Equal(EDanceSceneState.Waiting, room.State);
+        GameResourceItem exp = (GameResourceItem)Field<System.Collections.Generic.List<GameItemBase>>(Window<SummarizeWnd>(), "m_UpgradeRewards")[0];
+        Assert.Equal(LevelModule.MatchExp, exp.amount);
+        Assert.Equal(2, GamePlayer.MainPlayer.PlayerAttr.AttrData.Level);
+        Window<SummarizeWnd>().OnLeaveDanceRoom();
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
+        Assert.True(RunUntil(() => ActivityRoleData.Of(role).LevelUpRewardLevel == 2 && GamePlayer.MainPlayer.PlayerAttr.AttrData.LevelUpRewardLevel == 2));
+        ClientNet.SendMessage(new GetPlayerAttrReq { playerId = role.RoleId });
+        Assert.True(RunUntil(() => Window<PersonalInfoView>() != null));
+        Assert.Equal(LevelModule.MatchExp - StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.LevelStaticData>(2).Exp + " / "
+            + StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.LevelStaticData>(3).Exp, Field<UnityEngine.UI.Text>(Window<PersonalInfoView>(), "m_ExpText").text);
+    }
+
+    /// A new role creates a room in the lobby and dances its Dancer match alone, to the results.
+    internal static RoomData DanceAlone(string roomName)
+    {
         DanceLobbyControl lobby = RoomJobTests.EnterLobby();
-        RoomJobTests.CreateRoom(lobby, "Match");
+        RoomJobTests.CreateRoom(lobby, roomName);
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null, 600));
         RoomData room = RoomJobTests.Rooms.Rooms.Single();
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
         Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null, 600));
         Assert.Equal(EDanceSceneState.Playing, room.State);
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 900));
-        Assert.Equal(EDanceSceneState.Waiting, room.State);
-        Window<SummarizeWnd>().OnLeaveDanceRoom();
-        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
+        return room;
     }
 
     private static void Place(AuditionMatchControl control, string field, float x)

@@ -1,4 +1,5 @@
 using System.Linq;
+using Protocols;
 using RoleData = GameServer.RoleData;
 using ItemModule = GameServer.ItemModule;
 using Protocols.Error;
@@ -33,5 +34,28 @@ public class QuestJobTests
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Quest_InvalidQuestStatus.ToString()))));
         Assert.Null(ItemModule.Find(role, 5002));
         Assert.NotNull(QuestLogic.Instance.GetQuestInfoBodyByTemplateId(9002));
+    }
+
+    /// A match counts for the quests of matches danced (Daily Dance, Set Up a Room) and not for the others; after a
+    /// new login the progress comes again and the quest window shows it.
+    [Fact]
+    public void AMatchCompletesTheMatchQuestsAndTheProgressComesAtLogin()
+    {
+        MatchJobTests.DanceAlone("Quests");
+        Assert.True(RunUntil(() => QuestLogic.Instance.GetStatusByTemplateId(9003) == AcceptedQuestStatus.Completed));
+        Assert.Equal(1, QuestLogic.Instance.GetQuestInfoBodyByTemplateId(9003).ReachItemSet[0].ReachedNum);
+        Assert.Equal(AcceptedQuestStatus.Completed, QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.SetWaitRoom));
+        Assert.Equal(AcceptedQuestStatus.InProgress, QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.MatchTeach));
+        string account = Server.Data.Roles[GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId].Account;
+        Window<SummarizeWnd>().OnLeaveDanceRoom();
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
+        EnterServer();
+        Assert.Null(QuestLogic.Instance.GetQuestInfoBodyByTemplateId(9003));
+        Login(account, "pw");
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && QuestLogic.Instance.GetStatusByTemplateId(9003) == AcceptedQuestStatus.Completed, 900));
+        Window<MenuBarControl>().OnQuestBtnClick();
+        Assert.True(RunUntil(() => Window<QuestUIControl>() != null && Shows("First Steps")));
+        Window<QuestUIControl>().OnHandleFilter(EQuestFIlterType.Daily);
+        Assert.True(RunUntil(() => Shows("Daily Dance") && Shows("(1/1)"), 60));
     }
 }

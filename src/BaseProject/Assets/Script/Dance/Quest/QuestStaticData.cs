@@ -2,7 +2,8 @@ using ProtoBuf;
 
 namespace StaticData
 {
-    /// A quest row: its catalog (QuestCatalogues), one target (ReachType reached ReachNum times) and one reward item.
+    /// A quest row: its catalog (QuestCatalogues), one target (ReachType reached ReachNum times; the kinds: 1 the role's
+    /// level, 2 matches danced, 3 mode tutorials begun) and one reward item.
     [ProtoContract]
     public class QuestStaticData
     {
