@@ -30,7 +30,8 @@ public class NoviceTeachModeTests
         Assert.Null(Window<NoviceTeachControl>());
     }
 
-    /// The Dancer tutorial's first dialog with the teacher, next, then skip (yes in the box) back to the world.
+    /// The Dancer tutorial's first dialog with the teacher, next, then skip (yes in the box) back to the world; the
+    /// tutorial begun completes the quest "Mode Tutorial".
     [Fact]
     public void DancerTutorialStepsThenSkipBackToTheWorld()
     {
@@ -44,6 +45,7 @@ public class NoviceTeachModeTests
         control.OnClickSkip();
         CommonUI.Instance.TipsBox.OnClickYes();
         BackToTheWorld();
+        Assert.True(RunUntil(() => QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.MatchTeach) == AcceptedQuestStatus.Completed));
     }
 
     /// The Dancer tutorial's two taught rounds (arrows on a standing ball, space when it stops), the warm-up
