@@ -204,6 +204,10 @@ namespace GameServer
             PlayerAttrClientNtf ntf = new PlayerAttrClientNtf();
             ntf.AttrsDict["DanceGroupId"] = groupId;
             SendTo(role.RoleId, ntf);
+            if (groupId != 0)
+            {
+                ActivityModule.Progressed(SessionOf(role.RoleId));
+            }
         }
 
         private void Record(DanceGroupData group, string message)
@@ -767,6 +771,7 @@ namespace GameServer
                 group.Info.resource += SignInReward;
                 group.WeeklyBoom += SignInReward;
                 me.contribution += SignInReward;
+                RankModule.Add(RANK_TYPE.CONTRIBUTE, me.id, SignInReward);
                 rsp.RewardDict = new Dictionary<GameResourceTypes, int> { { GameResourceTypes.DanceGroupResource, SignInReward }, { GameResourceTypes.DanceGroupMemberContribution, SignInReward } };
             }
             session.Send(rsp);
@@ -796,6 +801,7 @@ namespace GameServer
             {
                 Of(group.BoomDrawn, me.id).Add(req.ReachPoints);
                 me.contribution += BoomStageContribution[req.ReachPoints];
+                RankModule.Add(RANK_TYPE.CONTRIBUTE, me.id, BoomStageContribution[req.ReachPoints]);
             }
             session.Send(rsp);
         }
@@ -843,6 +849,8 @@ namespace GameServer
                 }
                 group.Info.resource += amount;
                 me.contribution += amount;
+                RankModule.Add(RANK_TYPE.CONTRIBUTE, me.id, amount);
+                GuildBattleModule.Instance.Contribute(group.Info.id, me.id, items.Values.Sum());
                 me.merits += amount;
                 rsp.dictResource = new Dictionary<GameResourceTypes, int> { { GameResourceTypes.DanceGroupResource, amount }, { GameResourceTypes.DanceGroupMemberContribution, amount } };
                 Record(group, session.Role.Name + " donated " + amount);
@@ -1019,6 +1027,7 @@ namespace GameServer
             if (rsp.errorCode == ErrorID.Success)
             {
                 role.CurrencyM -= costAndShares[0];
+                RankModule.Add(RANK_TYPE.ENVELOPE, role.RoleId, costAndShares[0]);
                 ItemModule.SendAttrs(session, new Dictionary<string, object> { { "CurrencyM", role.CurrencyM } });
                 RedEnvelopeInfo envelope = new RedEnvelopeInfo
                 {

@@ -115,7 +115,7 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(RunUntil(() => Field<Text>(lobby, "m_PageTxt").text.StartsWith("1/")));
         UnityHost.SetInputText(Field<InputField>(lobby, "m_SearchInput"), (group.Info.id + 1000).ToString());
         lobby.OnSearchBtnClick();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.DG_InvalidGroup.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(ErrorID.DG_InvalidGroup.ToString()))));
         UnityHost.SetInputText(Field<InputField>(lobby, "m_SearchInput"), group.Info.id.ToString());
         lobby.OnSearchBtnClick();
         Assert.True(RunUntil(() => Field<Text>(lobby, "m_GuildNameTxt").text == group.Info.name));

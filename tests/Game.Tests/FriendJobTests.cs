@@ -70,7 +70,7 @@ public class FriendJobTests
             Window<OperatePanel>().OnClickPrivateChat();
             Assert.True(RunUntil(() => Window<PrivateChatControl>() != null));
             int room = GameServer.RoomModule.Of(Server).Rooms.Find(r => r.Find(other.Role.RoleId) != null).Index;
-            Assert.True(Shows(SystemTips.GetTipsContent("Friend_LocationMessage", room.ToString(), SystemTips.GetTipsContent("DanceSceneState_Waiting"))));
+            Assert.True(Shows(Tip("Friend_LocationMessage", room.ToString(), SystemTips.GetTipsContent("DanceSceneState_Waiting"))));
             Assert.Equal(StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.SocialCallStaticData>(3).Name, Field<Text>(Window<PrivateChatControl>(), "m_CallName").text);
         }
     }

@@ -222,11 +222,11 @@ public class ItemsShopTests
         UnityEngine.UI.InputField input = Field<UnityEngine.UI.InputField>(exchange, "ExchangeNum");
         UnityHost.SetInputText(input, "12345");
         exchange.OnClickExchange();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Gift_CodeLengthIsInval"))));
+        Assert.True(RunUntil(() => Shows(Tip("Gift_CodeLengthIsInval"))));
         CommonUI.Instance.TipsBox.OnClickOK();
         UnityHost.SetInputText(input, "1000000009");
         exchange.OnClickExchange();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.Gift_CodeInvalid.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(Protocols.Error.ErrorID.Gift_CodeInvalid.ToString()))));
         CommonUI.Instance.TipsBox.OnClickOK();
         List<ItemAddInfo> gift = GameServer.GiftModule.Of(Server).Codes["1000000001"];
         UnityHost.SetInputText(input, "1000000001");
@@ -234,7 +234,7 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => Window<ChestControl>() != null && gift.All(i => ItemBagLogic.Instance.GetItemCount(i.itemId) == i.itemCount)));
         UnityHost.SetInputText(input, "1000000001");
         exchange.OnClickExchange();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(Protocols.Error.ErrorID.Gift_RoleRewarded.ToString()))));
+        Assert.True(RunUntil(() => Shows(Tip(Protocols.Error.ErrorID.Gift_RoleRewarded.ToString()))));
         Assert.Equal(gift[0].itemCount, ItemBagLogic.Instance.GetItemCount(gift[0].itemId));
     }
 
@@ -288,10 +288,13 @@ public class ItemsShopTests
         Assert.Equal(3, ItemModule.Find(role, 5001).Count);
     }
 
+    /// Signing in pays the reward of the cell it marks, the month's n-th: past the 10th (and not on a tenth) the role
+    /// has signed in on the nine days before, so the 10th sign-in's cell (two flowers) differs from the day's (one).
     [Fact]
     public void SignInWithAMoodOncePerDay()
     {
-        RoleData role = EnterWithItems();
+        int before = DateTime.Today.Day > 10 && DateTime.Today.Day % 10 != 0 ? 9 : 0;
+        RoleData role = EnterWith(r => r.SignIns.AddRange(Enumerable.Range(1, before).Select(d => DateTime.Today.AddDays(-d))));
         Window<WorldUIControl>().OnClickSignInBtn();
         Assert.True(RunUntil(() => Window<SignInControl>() != null && SignInLogic.signInLogic.HasInitSignInRewardList));
         RunFrames(5);
@@ -308,10 +311,11 @@ public class ItemsShopTests
         BuffStaticData buff = StaticDataVisitor.Instance.GetDataById<BuffStaticData>(role.Buffs.Keys.Single());
         Assert.True(Window<BuffTipsBox>() != null && Shows("Today's buff: " + buff.Desc));
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(GameServer.SignInModule.RewardItemId) > 0));
-        Assert.Single(SignInData.Instance.SignInRecords);
+        Assert.Equal(before + 1, SignInData.Instance.SignInRecords.Count);
+        Assert.Equal(SignInData.Instance.SignInRewards[before].ItemCount, ItemBagLogic.Instance.GetItemCount(GameServer.SignInModule.RewardItemId));
         ClientNet.SendMessage(new SignInReq { month = SignInData.Instance.Month });
         Assert.True(RunUntil(() => Shows(Tip("SignIn_AlreadySignIn"))));
-        Assert.Single(role.SignIns);
+        Assert.Equal(before + 1, role.SignIns.Count);
     }
 
     [Fact]
@@ -337,18 +341,36 @@ public class ItemsShopTests
         UnityHost.ActiveComponents<WorldScene>()[0].gameObject.SendMessage(message);
     }
 
+    /// The rank lists count what the roles did, by the period asked: the role's mall spending is in this week's
+    /// consumption list and not in last week's; the all-time experience list orders the roles by their levels' total
+    /// experience (LevelStaticData) and their experience.
     [Fact]
-    public void RankListOrdersTheRolesTheServerKeeps()
+    public void RankListsCountWhatTheRolesDidByPeriod()
     {
-        RoleData other = new RoleData { Account = NewAccount(), Birthday = "2000-01-01", CreateTime = DateTime.Now, Level = 99, Exp = 4 };
+        RoleData other = new RoleData { Account = NewAccount(), Birthday = "2000-01-01", CreateTime = DateTime.Now, Level = 5, Exp = 4 };
         other.Items.Add(new GridItem { ItemId = 1002, Count = 1, LeftLiveTime = -1, isEquiped = true });
-        RoleData role = EnterWith(r => { r.Level = 99; r.Exp = 5; other.RoleId = Server.Data.NewRoleId(); other.Name = "K" + r.Name; Server.Data.Roles.Add(other.RoleId, other); });
+        RoleData role = EnterWith(r => { r.CurrencyM = 100; other.RoleId = Server.Data.NewRoleId(); other.Name = "K" + r.Name; Server.Data.Roles.Add(other.RoleId, other); });
+        CartWith(1).OnPay();
+        Assert.True(RunUntil(() => Shows(Tip("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Shows(Tip("Mall_BuySuccess"))));
         EnterBuilding("OnShowRank");
-        Assert.True(RunUntil(() => Window<RankUIControl>() != null));
-        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP) != null));
-        RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP);
-        Assert.Equal(role.RoleId, group.m_RankList[0].PlayerID);
-        Assert.Equal(Math.Min(Server.Data.Roles.Count, GameServer.RankModule.MaxCount), group.m_RankList.Count);
+        Assert.True(RunUntil(() => Window<RankUIControl>() != null && RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP) != null));
+        Window<RankUIControl>().OnToggleConsume(true);
+        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME) != null));
+        RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME);
+        Assert.Equal(100, group.m_RankList.Single(r => r.PlayerID == role.RoleId).KeyValue);
+        Assert.Equal(100, group.m_SelfValue);
+        Window<RankUIControl>().OnToggleLastWeek(true);
+        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME) != null));
+        Assert.DoesNotContain(RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME).m_RankList, r => r.PlayerID == role.RoleId);
+        Window<RankUIControl>().OnToggleTotal(true);
+        Window<RankUIControl>().OnToggleLevel(true);
+        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.TOTAL, RANK_TYPE.EXP) != null));
+        group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.TOTAL, RANK_TYPE.EXP);
+        Assert.Equal(StaticDataVisitor.Instance.GetDataById<LevelStaticData>(5).TotalExp + 4, group.m_RankList.Single(r => r.PlayerID == other.RoleId).KeyValue);
+        int mine = group.m_RankList.FindIndex(r => r.PlayerID == role.RoleId);
+        Assert.True(mine < 0 || group.m_RankList.FindIndex(r => r.PlayerID == other.RoleId) < mine);
         Window<RankUIControl>().OnClickShowModelView(group.m_RankList.First(r => r.PlayerID == other.RoleId));
         RankModelView models = Field<RankModelView>(Window<RankUIControl>(), "m_RankModelView");
         Assert.True(RunUntil(() => Field<PlayerAttrData>(models, "m_PlayerAttrData") != null && Field<GamePlayer>(models, "m_FirstPlayer") != null));

@@ -40,7 +40,7 @@ public class StartJobTests
         EnterServer();
         int accounts = Server.Data.Accounts.Count;
         Window<LoginControl>().OnClickQuickLogic();
-        Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("LoginIn_Tourist"))));
+        Assert.True(RunUntil(() => Shows(Tip("LoginIn_Tourist"))));
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Window<CreateRoleControl>() != null));
         Assert.Equal(accounts + 1, Server.Data.Accounts.Count);
