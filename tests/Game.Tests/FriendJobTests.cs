@@ -132,6 +132,8 @@ public class FriendJobTests
             remark.OnOk();
             Assert.True(RunUntil(() => FriendLogic.Instance.WrapFriends[other.Role.RoleId].friendInfo.remarksName == "Bestie"));
             Assert.True(RunUntil(() => Shows("Bestie")));
+            Window<FriendControl>().OnClickClose();
+            Assert.True(RunUntil(() => Window<FriendControl>() == null && Window<WorldUIControl>() != null));
         }
     }
 

@@ -33,5 +33,7 @@ public class QuestJobTests
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Quest_InvalidQuestStatus.ToString()))));
         Assert.Null(ItemModule.Find(role, 5002));
         Assert.NotNull(QuestLogic.Instance.GetQuestInfoBodyByTemplateId(9002));
+        Window<QuestUIControl>().OnCloseBtnClick();
+        Assert.True(RunUntil(() => Window<QuestUIControl>() == null && Window<WorldUIControl>() != null));
     }
 }

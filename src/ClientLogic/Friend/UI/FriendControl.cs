@@ -100,7 +100,7 @@ public class FriendControl : UIWindow
 
     public void OnClickClose()
     {
-        UIManager.HideUI(EWndID.UI_Friend);
+        UIManager.ShowUISync(GlobalFunc.GetCurSceneWndID(), null, EWndID.UI_Friend);
     }
 
     private void ShowTab(int tab)

@@ -235,6 +235,6 @@ public class MailControl : UIWindow
 
     public void OnClickClose()
     {
-        UIManager.HideUI(EWndID.UI_Mail);
+        UIManager.ShowUISync(GlobalFunc.GetCurSceneWndID(), null, EWndID.UI_Mail);
     }
 }

@@ -68,7 +68,7 @@ public class QuestUIControl : UIWindow
 
     public void OnCloseBtnClick()
     {
-        UIManager.HideUI(EWndID.UI_Quest);
+        UIManager.ShowUISync(GlobalFunc.GetCurSceneWndID(), null, EWndID.UI_Quest);
     }
 
     private void OnHandleSubmitQuestRsp(List<int> submitSuccedList)
