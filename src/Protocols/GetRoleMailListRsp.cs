@@ -9,6 +9,6 @@ namespace Protocols
         [ProtoMember(1)]
         public ErrorID error;
         [ProtoMember(2)]
-        public MailBriefBody[] mails;
+        public MailBriefBody[] mails = new MailBriefBody[0];
     }
 }

@@ -10,6 +10,6 @@ namespace Protocols
         [ProtoMember(1)]
         public SaveClothesGroupReq req;
         [ProtoMember(2)]
-        public Dictionary<int, ErrorID> dictErrors = new Dictionary<int, ErrorID>();
+        public Dictionary<int, ErrorID> dictErrors;
     }
 }

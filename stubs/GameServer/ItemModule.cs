@@ -206,6 +206,7 @@ namespace GameServer
                 {
                     if (Find(session.Role, kv.Value) == null)
                     {
+                        rsp.dictErrors = rsp.dictErrors ?? new Dictionary<int, ErrorID>();
                         rsp.dictErrors[kv.Value] = ErrorID.ItemInvalid;
                     }
                     else

@@ -111,6 +111,7 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetAllCollocations().Count == 5));
         bag.OnSaveCollocationClick();
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetCollocationById(1).ClothDict.ContainsValue(1006)));
+        Assert.False(Shows("ClothSaveFail"));
         bag.OnRenameCollocationClick();
         RenameCollocation rename = Window<RenameCollocation>();
         UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Party");
@@ -195,9 +196,11 @@ public class ItemsShopTests
     [Fact]
     public void MailListsReadsDrawsAttachmentsAndDeletes()
     {
-        RoleData role = EnterWith(r => GameServer.MailModule.Of(Server).Deliver(r.RoleId, MailType.MAILTYPE_SYSTEM, "GM", "Welcome", "Two flowers for you", new List<ItemAddInfo> { new ItemAddInfo { itemId = 5001, itemCount = 2 } }));
+        RoleData role = EnterWithItems();
         Window<MenuBarControl>().OnMailBtnClick();
-        Assert.True(RunUntil(() => Window<MailControl>() != null && Shows("Welcome")));
+        Assert.True(RunUntil(() => Window<MailControl>() != null));
+        GameServer.MailModule.Of(Server).Deliver(role.RoleId, MailType.MAILTYPE_SYSTEM, "GM", "Welcome", "Two flowers for you", new List<ItemAddInfo> { new ItemAddInfo { itemId = 5001, itemCount = 2 } });
+        Assert.True(RunUntil(() => Shows("Welcome")));
         MailControl mail = Window<MailControl>();
         long id = MailLogic.Instance.GetMailList()[0].mailItemId;
         UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Button>().First(b => b.name == "Mail" + id).gameObject);
@@ -210,6 +213,11 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => MailLogic.Instance.GetMailList().Count == 0));
         Assert.Empty(GameServer.MailModule.Of(Server).Mailbox(role.RoleId));
         Assert.Equal(2, ItemModule.Find(role, 5001).Count);
+        mail.OnClickClose();
+        Window<MenuBarControl>().OnMailBtnClick();
+        Assert.True(RunUntil(() => Window<MailControl>() != null && Window<WorldUIControl>() == null));
+        mail.OnClickClose();
+        Assert.True(RunUntil(() => Window<MailControl>() == null && Window<WorldUIControl>() != null));
     }
 
     [Fact]
