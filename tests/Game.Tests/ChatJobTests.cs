@@ -12,9 +12,9 @@ public class ChatJobTests
         CommonUI.Instance.MiniChatControl.OnShowHalfChat(null);
         HalfChatControl half = CommonUI.Instance.HalfChatControl;
         Assert.True(RunUntil(() => half.gameObject.activeInHierarchy));
-        Toggle city = Field<System.Collections.Generic.List<Toggle>>(half, "m_ChatTagToggles")[(int)EChatTag.City];
-        city.isOn = true;
-        half.OnClickTag(city);
+        Toggle all = Field<System.Collections.Generic.List<Toggle>>(half, "m_ChatTagToggles")[(int)EChatTag.Multiple];
+        all.isOn = true;
+        half.OnClickTag(all);
         return half;
     }
 
@@ -42,6 +42,10 @@ public class ChatJobTests
             other.Send(new PlayerChatReq { channel = EChatChannel.SmallLoudSpeaker, message = "strip loud" });
             Assert.True(RunUntil(() => ShowsIn(mini, other.Role.Name + "：strip hello")));
             Assert.True(RunUntil(() => UnityHost.ActiveComponents<HornMiniChatElem>().Exists(h => ShowsIn(h, "strip loud"))));
+            mini.OnShowHalfChat_Horn(null);
+            HalfChatControl half = CommonUI.Instance.HalfChatControl;
+            Assert.True(RunUntil(() => half.gameObject.activeInHierarchy && ShowsIn(half, "strip loud")));
+            Assert.False(ShowsIn(half, "strip hello"));
         }
     }
 

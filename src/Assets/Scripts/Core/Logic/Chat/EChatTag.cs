@@ -1,12 +1,12 @@
 public enum EChatTag
 {
+    System,
+    loudSpeaker,
     Multiple,
     Current,
     DanceGroup,
     City,
-    loudSpeaker,
-    System,
-    Visible,
+    MiniLoudSpeaker,
     MiniMultiple,
-    MiniLoudSpeaker
+    Visible
 }
