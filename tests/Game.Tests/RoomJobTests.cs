@@ -49,6 +49,8 @@ public class RoomJobTests
         RoomData room = Rooms.Rooms.Single();
         Assert.Equal("42", room.Password);
         Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, room.Host.RoleId);
+        Window<WaitRoomControl>().OnShowModifyRoomWnd();
+        Assert.Equal("42", Field<InputField>(Field<ModifyRoomInfoWnd>(Window<WaitRoomControl>(), "m_ModifyRoomInfoWnd"), "m_RoomPassWord").text);
 
         Window<WaitRoomControl>().OnLeaveWaitRoom();
         Assert.True(RunUntil(() => Window<DanceLobbyControl>() != null, 600));

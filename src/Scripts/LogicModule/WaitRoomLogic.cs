@@ -839,7 +839,9 @@ public class WaitRoomLogic : LogicModule
     }
     public void InitializeWaitRoom(PlayerJoinSceneRsp msg)
     {
+        string passWord = PassWord;
         ClearLogicData();       
+        PassWord = passWord;
         m_WaitRoomBriefInfo = msg.sceneInfo.briefInfo as DanceSceneBriefInfoNtf;
         MusicID = m_WaitRoomBriefInfo.info.musicId;
         List<ScenePlayerDetailInfo> infoArray = msg.sceneInfo.listPlayerInfo;
