@@ -187,6 +187,8 @@ public class FriendJobTests
         using (OtherPlayer other = new OtherPlayer())
         {
             CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
+            other.Send(new PlayerChatReq { channel = EChatChannel.Private, targetID = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, message = "hi stranger" });
+            Assert.True(RunUntil(() => FriendLogic.Instance.GetUnReadNum(ERelationType.Stranger) == 1));
             CommonUI.Instance.OperatePanel.InitView(EOperateFromType.None, null, other.Role.RoleId);
             Assert.True(RunUntil(() => Window<OperatePanel>() != null));
             Window<OperatePanel>().OnClickPlayerInfo();
@@ -197,6 +199,7 @@ public class FriendJobTests
             Window<OperatePanel>().OnClickPrivateChat();
             Assert.True(RunUntil(() => Window<FriendControl>() != null && Window<FriendControl>().CurId == other.Role.RoleId));
             Assert.NotNull(Window<PrivateChatControl>());
+            Assert.True(RunUntil(() => Shows("hi stranger")));
         }
     }
 }

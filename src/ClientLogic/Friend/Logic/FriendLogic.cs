@@ -193,7 +193,7 @@ public class FriendLogic : LogicModule
         return list;
     }
 
-    private Dictionary<ulong, WrapFriendInfo> GetWrapDict(ERelationType type)
+    public Dictionary<ulong, WrapFriendInfo> GetWrapDict(ERelationType type)
     {
         switch (type)
         {

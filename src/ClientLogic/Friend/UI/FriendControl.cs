@@ -29,7 +29,6 @@ public class FriendControl : UIWindow
     private int m_CurTab = c_FriendTab;
     private List<FriendElem> m_FriendElems = new List<FriendElem>();
     private List<MomoFriendElem> m_MomoFriendElems = new List<MomoFriendElem>();
-    private Dictionary<ulong, WrapFriendInfo> m_Chatters = new Dictionary<ulong, WrapFriendInfo>();
 
     public ulong CurId { get; private set; }
 
@@ -69,11 +68,8 @@ public class FriendControl : UIWindow
         WrapFriendInfo wrap = GetWrapFriendInfo(info.id);
         if (wrap == null)
         {
-            if (!m_Chatters.TryGetValue(info.id, out wrap))
-            {
-                wrap = new WrapFriendInfo(info);
-                m_Chatters.Add(info.id, wrap);
-            }
+            wrap = new WrapFriendInfo(info);
+            FriendLogic.Instance.GetWrapDict(ERelationType.Stranger).Add(info.id, wrap);
         }
         ShowPrivateChat(wrap);
     }
@@ -204,7 +200,8 @@ public class FriendControl : UIWindow
     private WrapFriendInfo GetWrapFriendInfo(ulong id)
     {
         WrapFriendInfo wrap;
-        if (FriendLogic.Instance.WrapFriends.TryGetValue(id, out wrap) || FriendLogic.Instance.WrapBlacks.TryGetValue(id, out wrap))
+        if (FriendLogic.Instance.WrapFriends.TryGetValue(id, out wrap) || FriendLogic.Instance.WrapBlacks.TryGetValue(id, out wrap)
+            || FriendLogic.Instance.GetWrapDict(ERelationType.Stranger).TryGetValue(id, out wrap))
         {
             return wrap;
         }
