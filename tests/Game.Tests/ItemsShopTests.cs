@@ -74,6 +74,8 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("ClothSaveSuccess"))));
         Assert.True(ItemModule.Find(role, 1002).isEquiped);
         Assert.Equal(1002, GamePlayer.MainPlayer.PlayerAttr.AttrData.GetAttrOfInt("Cloth_Coat"));
+        UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Coat).gameObject);
+        Assert.Equal(new[] { 1002 }, Shown(bag));
         UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Pant).gameObject);
         Assert.Equal(new[] { 1003 }, Shown(bag));
     }

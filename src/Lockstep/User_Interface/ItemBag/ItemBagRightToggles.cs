@@ -34,7 +34,7 @@ public class ItemBagRightToggles : MonoBehaviour
                 Toggle newToggle = Instantiate(m_TogglePreb.gameObject).GetComponent<Toggle>();
                 newToggle.transform.SetParent(m_Layout);
                 newToggle.transform.localScale = Vector3.one;
-                newToggle.onValueChanged.AddListener(OnToggleValueChanged);
+                newToggle.onValueChanged.AddListener(isOn => OnToggleValueChanged(newToggle, isOn));
                 m_Toggles.Add(newToggle);
             }
             Toggle toggle = m_Toggles[i];
@@ -56,7 +56,7 @@ public class ItemBagRightToggles : MonoBehaviour
         return index >= 0 && index < m_Toggles.Count ? m_Toggles[index] : null;
     }
 
-    private void OnToggleValueChanged(bool isOn)
+    private void OnToggleValueChanged(Toggle clicked, bool isOn)
     {
         if (m_IsRefreshing || !isOn)
         {
@@ -64,7 +64,7 @@ public class ItemBagRightToggles : MonoBehaviour
         }
         for (int i = 0; i < m_ToggleIds.Count; i++)
         {
-            if (m_Toggles[i].isOn && m_ToggleIds[i] != m_SelectedToggleId)
+            if (m_Toggles[i] == clicked && m_ToggleIds[i] != m_SelectedToggleId)
             {
                 m_SelectedToggleId = m_ToggleIds[i];
                 if (m_OnClickToggle != null)
