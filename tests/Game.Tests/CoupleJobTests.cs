@@ -144,6 +144,7 @@ public class CoupleJobTests
             view.OnBreakUpBtnClick();
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => MyCouple().CoupleState == CoupleState.Divorcing));
+            Assert.True(RunUntil(() => Field<UnityEngine.UI.Button>(view, "m_BreakUpBtn").gameObject.activeSelf));
             view.OnBreakUpNowBtnClick();
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));

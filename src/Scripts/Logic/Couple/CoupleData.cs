@@ -325,12 +325,13 @@ public class MyCoupleData
         }
     }
 
-    public void Divorcing(uint divorceCountDown)
+    public void Divorcing(uint divorceCountDown, ulong originator = 0)
     {
         if (m_CoupleData != null)
         {
             m_CoupleData.CoupleState = CoupleState.Divorcing;
             m_CoupleData.DivorceCountDown = divorceCountDown;
+            m_CoupleData.BreakUpMarryOriginator = originator != 0 ? originator : m_CoupleData.BreakUpMarryOriginator;
         } 
     }
 

@@ -233,7 +233,7 @@ public class CoupleLogic : LogicModule
         PlayerBreakUpMarryRsp rsp = protocol.GetBody() as PlayerBreakUpMarryRsp;
         if (rsp != null && CheckError(rsp.errorCode))
         {
-            m_MyCoupleData.Divorcing(rsp.breakUpMarryCountDown);
+            m_MyCoupleData.Divorcing(rsp.breakUpMarryCountDown, GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId);
             EventManager.BroadcastL2UEvent(Constants.L2U_EVENT_Couple_DivorceRsp, MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
@@ -243,7 +243,8 @@ public class CoupleLogic : LogicModule
         PlayerBreakUpMarryNtf ntf = protocol.GetBody() as PlayerBreakUpMarryNtf;
         if (ntf != null)
         {
-            m_MyCoupleData.Divorcing(ntf.breakUpMarryCountDown);
+            CoupleData data = m_MyCoupleData.GetCoupleData();
+            m_MyCoupleData.Divorcing(ntf.breakUpMarryCountDown, data != null ? data.GetLoverId(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId) : 0);
             EventManager.BroadcastL2UEvent(Constants.L2U_EVENT_Couple_DivorceNtf, MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
