@@ -415,6 +415,9 @@ public class WeddingJobTests
     {
         using (OtherPlayer partner = CoupleJobTests.Couple())
         {
+            EnterServer();
+            Login(CoupleJobTests.s_Me.Account, "pw");
+            Assert.True(RunUntil(() => Window<WorldUIControl>() != null && CoupleLogic.Instance.IsMyLover(partner.Role.RoleId), 900));
             OpenHall();
             partner.Send(new PlayerCreateSceneReq { sceneType = (int)ESceneTypeDef.WeddingScene, sceneName = "Church" });
             Assert.Equal(ErrorID.Success, partner.WaitFor<PlayerCreateSceneRsp>().errorCode);

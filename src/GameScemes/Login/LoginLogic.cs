@@ -372,6 +372,10 @@ public class LoginLogic : LogicModule
         SceneLoadingControl.ShowLoading(false);
 
         RequestOwnWishData();
+        if (data.CoupleId != 0)
+        {
+            CoupleLogic.Instance.RefreshMyCoupleInfo();
+        }
         CommonUI.Instance.CommonRecord.BeginRecord(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId.ToString());
         loginLogic.InitMainGame = true;
 

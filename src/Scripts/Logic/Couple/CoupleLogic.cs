@@ -122,7 +122,7 @@ public class CoupleLogic : LogicModule
         ClientNet.SendMessage(req);
     }
 
-    private void RefreshMyCoupleInfo()
+    public void RefreshMyCoupleInfo()
     {
         SendGetCoupleInfoReq(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, false);
     }
