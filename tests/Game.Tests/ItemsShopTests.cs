@@ -336,6 +336,9 @@ public class ItemsShopTests
         RoleData role = EnterWith(r => { r.Level = 99; r.Exp = 5; other.RoleId = Server.Data.NewRoleId(); other.Name = "K" + r.Name; Server.Data.Roles.Add(other.RoleId, other); });
         EnterBuilding("OnShowRank");
         Assert.True(RunUntil(() => Window<RankUIControl>() != null));
+        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME) != null));
+        Assert.Null(RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP));
+        Window<RankUIControl>().OnToggleLevel(true);
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP) != null));
         RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP);
         Assert.Equal(role.RoleId, group.m_RankList[0].PlayerID);

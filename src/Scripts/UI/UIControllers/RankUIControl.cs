@@ -198,7 +198,7 @@ public class RankUIControl : UIWindow
         m_SelfRankGO.gameObject.SetActive(false);
         m_ToggleThisWeek.isOn = true;
         m_ToggleConsume.isOn = true;
-        GetRankListFromServer(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP);
+        GetRankListFromServer(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME);
         m_Inited = true;
         LoadingControl.ShowLoading(true);
         StartCoroutine(PrepareAniResource());
