@@ -55,6 +55,9 @@ public class DanceGroupShopTests : System.IDisposable
         ClientNet.SendMessage(new PlayerDonateDGResourceReq { GroupId = group.Info.id, dictItemCount = { { 5001, 1 } } });
         Assert.True(RunUntil(() => ShowsTip(ErrorID.DG_InvalidDonatedItem)));
         Assert.Equal(50, group.Info.resource);
+        GiveMe(5102, 20);
+        Window<MyGuildControl>().OnDonateClick();
+        Assert.True(RunUntil(() => group.Info.resource == 250 && ItemBagLogic.Instance.GetItemCount(5102) == 0));
     }
 
     [Fact]

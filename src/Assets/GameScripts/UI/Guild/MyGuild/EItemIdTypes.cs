@@ -1,4 +1,4 @@
 public enum EItemIdTypes
 {
-    DG_Donate_Money_id
+    DG_Donate_Money_id = 5102
 }
