@@ -100,6 +100,8 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => Window<GBRewardView>() != null));
         Window<GBPrepare>().OnClickDonateBtn();
         Assert.True(RunUntil(() => Window<PlayerDGDonateResBox>() != null && Window<GBPrepare>() == null));
+        Window<MyGuildActivityView>().OnShowGBWar();
+        Assert.True(RunUntil(() => Window<GBPrepare>() != null));
     }
 
     [Fact]

@@ -31,7 +31,7 @@ public class MyProgress : MonoBehaviour
             GameObject node = m_Nodes[i];
             float ratio = max > 0 ? Mathf.Clamp01((float)nodeValues[i] / max) : 0f;
             node.GetComponent<RectTransform>().anchoredPosition = new Vector2(width * ratio, 0f);
-            node.GetComponentInChildren<Text>().text = nodeValues[i].ToString();
+            node.GetComponentInChildren<Text>(true).text = nodeValues[i].ToString();
             node.GetComponent<Image>().color = cur >= nodeValues[i] ? Color.white : Color.gray;
             node.SetActive(true);
         }
