@@ -203,6 +203,7 @@ namespace GameServer
             role.DanceGroupId = groupId;
             PlayerAttrClientNtf ntf = new PlayerAttrClientNtf();
             ntf.AttrsDict["DanceGroupId"] = groupId;
+            ntf.AttrsDict["DanceGroupName"] = groupId != 0 ? m_Groups[groupId].Info.name : string.Empty;
             SendTo(role.RoleId, ntf);
         }
 

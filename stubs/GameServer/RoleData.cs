@@ -60,6 +60,8 @@ namespace GameServer
             attrs["CreateTimeStamp"] = CreateTime.Ticks;
             attrs["LineId"] = LineId;
             attrs["DanceGroupId"] = DanceGroupId;
+            DanceGroupData group = DanceGroupModule.Instance != null ? DanceGroupModule.Instance.Find(DanceGroupId) : null;
+            attrs["DanceGroupName"] = group != null ? group.Info.name : string.Empty;
             attrs["CoupleId"] = CoupleId;
             attrs["LineName"] = line != null ? line.Name : string.Empty;
             attrs["CurrencyG"] = CurrencyG;

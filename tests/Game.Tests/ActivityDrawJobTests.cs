@@ -124,10 +124,11 @@ public class ActivityDrawJobTests
     [Fact]
     public void StarDanceBottlesHoldTheStarLightThatBuysGoodsAndTheRankRewardComesAfterTheEnd()
     {
-        GameServer.RoleData role;
-        GameServer.ActivityRoleData data = Enter(out role);
+        DanceGroupTests.CreateAndOpen(DanceGroupTests.UniqueName("Star"));
+        Window<MyGuildControl>().OnCloseMyDanceGroupWnd();
+        GameServer.RoleData role = Server.Data.Roles[GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId];
+        GameServer.ActivityRoleData data = GameServer.ActivityRoleData.Of(role);
         data.StarLight = 150;
-        role.DanceGroupId = 77;
         RightTopUI rightTop = Field<RightTopUI>(Window<WorldUIControl>(), "m_TopRightUI");
         Assert.True(RunUntil(() => Field<StarDanceMenuButton>(rightTop, "m_StarDanceBtn").State == EStarDanceMenuButtonState.Opening));
         rightTop.OnClickStarDanceBtn();
@@ -166,6 +167,8 @@ public class ActivityDrawJobTests
             Assert.True(data.StarRankClaimed);
             rank.OnDrawBtnClick();
             Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent(ErrorID.Activity_StarDanceAlreadyClaimed.ToString()))));
+            Window<StarDanceControl>().OnRankBtnClick();
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<StarDanceRankRewardItem>().Exists(r => Field<UnityEngine.GameObject>(r, "m_IsDrawnObj").activeSelf)));
         }
         finally
         {

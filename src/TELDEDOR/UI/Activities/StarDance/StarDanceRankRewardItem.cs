@@ -25,7 +25,7 @@ public class StarDanceRankRewardItem : CommonItemBrief
     public void InitItem(CommonItemInfo itemInfo, bool isDrawn = false)
     {
         InitItem(itemInfo, true, true);
-        IsDrawn = false;
+        IsDrawn = isDrawn;
         m_VipLabel.SetActive(ItemStaticData != null && ItemStaticData.VIPLevelReq > 0);
         m_TimeLimited.SetActive(ItemStaticData != null && !GlobalFunc.IsMaxDateTime(ItemStaticData.Timeout));
     }
