@@ -74,6 +74,8 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => Shows(Tip("ClothSaveSuccess"))));
         Assert.True(ItemModule.Find(role, 1002).isEquiped);
         Assert.Equal(1002, GamePlayer.MainPlayer.PlayerAttr.AttrData.GetAttrOfInt("Cloth_Coat"));
+        UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Coat).gameObject);
+        Assert.Equal(new[] { 1002 }, Shown(bag));
         UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Pant).gameObject);
         Assert.Equal(new[] { 1003 }, Shown(bag));
     }
@@ -111,6 +113,7 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetAllCollocations().Count == 5));
         bag.OnSaveCollocationClick();
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetCollocationById(1).ClothDict.ContainsValue(1006)));
+        Assert.False(Shows("ClothSaveFail"));
         bag.OnRenameCollocationClick();
         RenameCollocation rename = Window<RenameCollocation>();
         UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Party");
@@ -195,9 +198,11 @@ public class ItemsShopTests
     [Fact]
     public void MailListsReadsDrawsAttachmentsAndDeletes()
     {
-        RoleData role = EnterWith(r => new GameServer.OperatorConsole(Server).Run("mail " + r.Name + " | Welcome | Two flowers for you | 5001,2"));
+        RoleData role = EnterWith(r => { });
         Window<MenuBarControl>().OnMailBtnClick();
-        Assert.True(RunUntil(() => Window<MailControl>() != null && Shows("Welcome")));
+        Assert.True(RunUntil(() => Window<MailControl>() != null));
+        new GameServer.OperatorConsole(Server).Run("mail " + role.Name + " | Welcome | Two flowers for you | 5001,2");
+        Assert.True(RunUntil(() => Shows("Welcome")));
         MailControl mail = Window<MailControl>();
         long id = MailLogic.Instance.GetMailList()[0].mailItemId;
         UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Button>().First(b => b.name == "Mail" + id).gameObject);
@@ -210,6 +215,11 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => MailLogic.Instance.GetMailList().Count == 0));
         Assert.Empty(GameServer.MailModule.Of(Server).Mailbox(role.RoleId));
         Assert.Equal(2, ItemModule.Find(role, 5001).Count);
+        mail.OnClickClose();
+        Window<MenuBarControl>().OnMailBtnClick();
+        Assert.True(RunUntil(() => Window<MailControl>() != null && Window<WorldUIControl>() == null));
+        mail.OnClickClose();
+        Assert.True(RunUntil(() => Window<MailControl>() == null && Window<WorldUIControl>() != null));
     }
 
     [Fact]
@@ -355,9 +365,8 @@ public class ItemsShopTests
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Shows(Tip("Mall_BuySuccess"))));
         EnterBuilding("OnShowRank");
-        Assert.True(RunUntil(() => Window<RankUIControl>() != null && RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP) != null));
-        Window<RankUIControl>().OnToggleConsume(true);
-        Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME) != null));
+        Assert.True(RunUntil(() => Window<RankUIControl>() != null && RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME) != null));
+        Assert.Null(RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP));
         RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME);
         Assert.Equal(100, group.m_RankList.Single(r => r.PlayerID == role.RoleId).KeyValue);
         Assert.Equal(100, group.m_SelfValue);

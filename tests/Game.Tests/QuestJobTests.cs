@@ -34,6 +34,8 @@ public class QuestJobTests
         Assert.True(RunUntil(() => Shows(Tip(ErrorID.Quest_InvalidQuestStatus.ToString()))));
         Assert.Null(ItemModule.Find(role, 5002));
         Assert.NotNull(QuestLogic.Instance.GetQuestInfoBodyByTemplateId(9002));
+        Window<QuestUIControl>().OnCloseBtnClick();
+        Assert.True(RunUntil(() => Window<QuestUIControl>() == null && Window<WorldUIControl>() != null));
     }
 
     /// A match counts for the quests of matches danced (Daily Dance, Set Up a Room) and not for the others; after a
