@@ -351,7 +351,7 @@ namespace GameServer
         private void EndStage(RoomData room, List<RoomMember> dancers)
         {
             EndStageNtf ntf = new EndStageNtf();
-            foreach (RoomMember d in dancers)
+            foreach (RoomMember d in dancers.OrderByDescending(d => d.Mark))
             {
                 int rounds = d.Ranks.Values.Sum();
                 int ranks = d.Ranks.Sum(kv => (int)kv.Key * kv.Value);

@@ -89,6 +89,8 @@ public class MatchJobTests
         Assert.True(RunUntil(() => Shows("777") && Shows(other.Role.Name)));
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 2400));
+        // the results list the dancers by their marks, best first
+        Assert.Equal(other.Role.RoleId, Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys.First());
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
         other.Dispose();
     }
