@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using GameServer;
 using Protocols;
 using UnityEngine;
@@ -31,11 +30,6 @@ public class WaitRoomJobTests
         WaitRoomControl control = Window<WaitRoomControl>();
         control.OnShowDancerSeatWnd();
         WaitRoomSeatItem[] holes = Field<WaitRoomSeatItem[]>(Field<WaitRoomSeatWnd>(control, "m_WaitRoomSeatWnd"), "m_HoleList");
-        for (int i = 0; i < holes.Length; i++)
-        {
-            typeof(WaitRoomSeatItem).GetField("m_PositionId", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(holes[i], i);
-            holes[i].RefreshHole(control);
-        }
         holes[2].OnClickSeatHole();
         Assert.Equal(2, other.WaitFor<CloseDancePositionNtf>().pos);
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPosStateByPosIndex(2) == EPositionState.Closed));
