@@ -44,6 +44,7 @@ namespace UnityEngine
             {
                 return null;
             }
+            type = PrefabData.Kind(go, type);
             if (type.IsAbstract)
             {
                 type = type.IsAssignableFrom(typeof(Image)) ? typeof(Image)

@@ -3,7 +3,7 @@
 //   PATH       the object's path from the prefab root, "." for the root (a Text field's object is FIELDHolder/FIELD)
 //   COMPONENT  GameObject with FIELD "active": the part's starting active state (the row also makes the part);
 //              Transform with a property (localPosition, localScale, sizeDelta ...); or a component's class name
-//              with one of its inspector fields
+//              with one of its inspector fields (a class derived from the one a field holds is the component grown there)
 //   VALUE      a number, true/false, an enum's name, a vector "x y z", a text (the rest of the line); for a list or
 //              array of objects, how many rows it holds
 // A prefab that a prefab field holds is named after the field (m_BallPrefab2 for the third of an array). The
@@ -51,6 +51,21 @@ namespace UnityEngine
                 }
             }
             return fields;
+        }
+
+        /// The class that the rows give the object's component where the code asks for a class it derives from.
+        internal static Type Kind(GameObject go, Type type)
+        {
+            PrefabData data = Of(go, out string path);
+            foreach (string[] row in data != null ? data.m_Rows : new List<string[]>())
+            {
+                Type kind = row[0] == path ? type.Assembly.GetType(row[1]) : null;
+                if (kind != null && type.IsAssignableFrom(kind))
+                {
+                    return kind;
+                }
+            }
+            return type;
         }
 
         /// A newly made object: its active state and transform, and the parts under it that the rows name.
