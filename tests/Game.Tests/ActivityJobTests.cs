@@ -4,7 +4,6 @@ using System.Linq;
 using System.Reflection;
 using Protocols;
 using Protocols.Error;
-using StaticData;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,20 +12,8 @@ using static GameHarness;
 [Collection("Game")]
 public class ActivityJobTests
 {
-    private static readonly KeyValuePair<Type, ACTIVITY_TYPE>[] s_Details =
-    {
-        new KeyValuePair<Type, ACTIVITY_TYPE>(typeof(ActivityDetail7DaysTarget), ACTIVITY_TYPE.SevenDayTarget),
-        new KeyValuePair<Type, ACTIVITY_TYPE>(typeof(TRechargeContent), ACTIVITY_TYPE.TotalRecharge),
-        new KeyValuePair<Type, ACTIVITY_TYPE>(typeof(ActivityDayRecharge), ACTIVITY_TYPE.DayRecharge),
-        new KeyValuePair<Type, ACTIVITY_TYPE>(typeof(TConsumptionContent), ACTIVITY_TYPE.TotalConsumption),
-        new KeyValuePair<Type, ACTIVITY_TYPE>(typeof(TOnlineContent), ACTIVITY_TYPE.TotalOnlineReward),
-        new KeyValuePair<Type, ACTIVITY_TYPE>(typeof(ExchangeActivity), ACTIVITY_TYPE.ItemExchange),
-        new KeyValuePair<Type, ACTIVITY_TYPE>(typeof(ActivityDiscountBuyControl), ACTIVITY_TYPE.DiscountBuy),
-        new KeyValuePair<Type, ACTIVITY_TYPE>(typeof(DoubleRewardContent), ACTIVITY_TYPE.DoubleReward),
-    };
-
     /// Enters the world, keeps the role's activity state, and opens the activity center from the menu bar with
-    /// its detail panels as the prefab holds them (one a type).
+    /// its detail panels.
     private static GameServer.ActivityRoleData EnterWithCenter(out GameServer.RoleData role, Action<GameServer.ActivityRoleData> before = null)
     {
         string name = EnterWorld();
@@ -40,20 +27,6 @@ public class ActivityJobTests
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().GetAllActivityStatus().Count > 0));
         CommonUI.Instance.MenuBar.OnActivityBtnClick();
         Assert.True(RunUntil(() => Window<ActivityCenterControl>() != null));
-        ActivityContent content = Field<ActivityContent>(Window<ActivityCenterControl>(), "m_ActivityContent");
-        if (Field<ActivityDetailBase[]>(content, "m_ActivityDetailList")[0].GetType() == typeof(ActivityDetailBase))
-        {
-            ActivityDetailBase[] details = new ActivityDetailBase[s_Details.Length];
-            for (int i = 0; i < details.Length; i++)
-            {
-                GameObject go = UnityHost.NewPlaceholder(s_Details[i].Value.ToString());
-                go.transform.SetParent(content.transform, false);
-                go.SetActive(false);
-                details[i] = (ActivityDetailBase)go.GetComponent(s_Details[i].Key);
-                typeof(ActivityDetailBase).GetField("m_ActivityType", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(details[i], s_Details[i].Value);
-            }
-            typeof(ActivityContent).GetField("m_ActivityDetailList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(content, details);
-        }
         RunFrames(5);
         return data;
     }
