@@ -95,7 +95,7 @@ namespace UnityEngine
                         continue;
                     }
                     rows.TryGetValue(f.Name, out string row);
-                    if (row != null && !HoldsObjects(f.FieldType))
+                    if (row != null && !HoldsObjects(f.FieldType) && !f.FieldType.IsArray)
                     {
                         f.SetValue(c, PrefabData.Parse(row, f.FieldType));
                         continue;
@@ -181,7 +181,7 @@ namespace UnityEngine
                 Array a = Array.CreateInstance(et, rows >= 0 ? rows : Count(et));
                 for (int i = 0; i < a.Length; i++)
                 {
-                    a.SetValue(Make(et, name + i, owner, path), i);
+                    a.SetValue(rows >= 0 && !typeof(Object).IsAssignableFrom(et) ? Plain(et, Child(owner.transform, name + i).transform, path) : Make(et, name + i, owner, path), i);
                 }
                 return a;
             }
@@ -204,6 +204,23 @@ namespace UnityEngine
                 return Asset(name, ft);
             }
             return null;
+        }
+
+        // A row of a list of plain classes that the prefab's rows count: its fields are wired under a part of its own.
+        private static object Plain(Type type, Transform part, List<Component> path)
+        {
+            object o = Activator.CreateInstance(type, true);
+            Dictionary<string, string> rows = PrefabData.Fields(part.gameObject, type.Name);
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                rows.TryGetValue(f.Name, out string row);
+                object made = row != null && !HoldsObjects(f.FieldType) && !f.FieldType.IsArray ? PrefabData.Parse(row, f.FieldType) : Make(f.FieldType, f.Name, part, path, row != null ? int.Parse(row) : -1);
+                if (made != null)
+                {
+                    f.SetValue(o, made);
+                }
+            }
+            return o;
         }
 
         internal static Object Asset(string name, Type type, string hint = null)

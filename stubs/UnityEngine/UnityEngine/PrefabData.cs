@@ -5,7 +5,8 @@
 //              Transform with a property (localPosition, localScale, sizeDelta ...); or a component's class name
 //              with one of its inspector fields (a class derived from the one a field holds is the component grown there)
 //   VALUE      a number, true/false, an enum's name, a vector "x y z", a text (the rest of the line); for a list or
-//              array of objects, how many rows it holds
+//              array of objects or of a plain class, how many rows it holds (a plain class's row N is the part
+//              FIELDN, whose rows give its fields)
 // A prefab that a prefab field holds is named after the field (m_BallPrefab2 for the third of an array). The
 // placeholders apply a row when they make the object (GameObject, Transform) or grow the component (the others).
 using System;
