@@ -316,15 +316,7 @@ public class ActivityJobTests
         UIManager.ShowUISync(EWndID.UI_World);
         Assert.True(RunUntil(() => Window<WorldUIControl>() != null));
         ShoppingStreetBox box = Field<ShoppingStreetBox>(Window<WorldUIControl>(), "m_ShoppingStreetBox");
-        FieldInfo stagesField = typeof(ShoppingStreetBox).GetField("m_StagePoints", BindingFlags.Instance | BindingFlags.NonPublic);
-        Array stages = Array.CreateInstance(stagesField.FieldType.GetElementType(), 3);
-        for (int i = 0; i < stages.Length; i++)
-        {
-            object stage = Activator.CreateInstance(stagesField.FieldType.GetElementType(), true);
-            stage.GetType().GetField("m_Points").SetValue(stage, new[] { UnityHost.NewPlaceholder("p0").transform, UnityHost.NewPlaceholder("p1").transform });
-            stages.SetValue(stage, i);
-        }
-        stagesField.SetValue(box, stages);
+        Assert.False(box.gameObject.activeSelf);
         Window<WorldUIControl>().OnClickShoppingStreet();
         ShoppingStreetData street = ActivityLogic.Instance.GetActivityData().ShoppingStreetData;
         Assert.Equal(ShoppingStreetStatus.Avaliable, street.ClaimStatus);
