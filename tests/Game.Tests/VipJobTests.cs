@@ -23,6 +23,7 @@ public class VipJobTests
         RoleData role = ItemsShopTests.EnterWith(r => { }, 5030);
         VipControl vip = OpenVip();
         Assert.True(Shows("Not activated"));
+        Assert.Null(Window<VipOpenControl>());
         vip.OnClickOpenVipBtn();
         VipOpenControl open = Window<VipOpenControl>();
         Assert.True(Shows("VIP Week Card(1)"));
