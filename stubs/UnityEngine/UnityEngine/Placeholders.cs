@@ -33,8 +33,8 @@ namespace UnityEngine
             return go;
         }
 
-        // A part of the prefab that the rows already made, else a new one.
-        private static GameObject Child(Transform parent, string name) => parent.FindNoGrow(name)?.gameObject ?? NewChild(parent, name);
+        // A part of the prefab that the rows already made (under the parent or deeper), else a new one.
+        private static GameObject Child(Transform parent, string name) => (parent.FindNoGrow(name) ?? PrefabData.Part(parent, name))?.gameObject ?? NewChild(parent, name);
 
         internal static Component Grow(GameObject go, Type type) => Grow(go, type, new List<Component>());
 

@@ -1,6 +1,7 @@
 // What a prefab holds that the code reads, as the game ships it: Res/Prefabs/<prefab name>.txt beside the built game.
 // One row a line, "PATH COMPONENT FIELD VALUE" ('#' starts a comment line):
-//   PATH       the object's path from the prefab root, "." for the root (a Text field's object is FIELDHolder/FIELD)
+//   PATH       the object's path from the prefab root, "." for the root (a Text field's object is FIELDHolder/FIELD;
+//              a field's object that a GameObject row places deeper under the component's object is found there)
 //   COMPONENT  GameObject with FIELD "active": the part's starting active state (the row also makes the part);
 //              Transform with a property (localPosition, localScale, sizeDelta ...); or a component's class name
 //              with one of its inspector fields (a class derived from the one a field holds is the component grown there)
@@ -67,6 +68,23 @@ namespace UnityEngine
                 }
             }
             return type;
+        }
+
+        /// A part that the rows make deeper under the object (a field's object that the prefab keeps inside another
+        /// part), found by its name.
+        internal static Transform Part(Transform parent, string name)
+        {
+            PrefabData data = Of(parent.gameObject, out string path);
+            foreach (string[] row in data != null ? data.m_Rows : new List<string[]>())
+            {
+                string under = "/" + (path == "." ? row[0] : row[0].StartsWith(path + "/") ? row[0].Substring(path.Length + 1) : "") + "/";
+                int at = under.IndexOf("/" + name + "/");
+                if (row[1] == "GameObject" && at > 0)
+                {
+                    return parent.FindNoGrow(under.Substring(1, at + name.Length));
+                }
+            }
+            return null;
         }
 
         /// A newly made object: its active state and transform, and the parts under it that the rows name.
