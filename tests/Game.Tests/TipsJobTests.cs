@@ -58,6 +58,7 @@ public class TipsJobTests
         Assert.True(RunUntil(() => Shows("done")));
         CommonUI.Instance.TipsBox.OnClickOK();
         Assert.True(ok);
+        Assert.False(Shows("done"));
     }
 
     [Fact]
