@@ -33,8 +33,8 @@ namespace UnityEngine
             return go;
         }
 
-        // A part of the prefab that the rows already made, else a new one.
-        private static GameObject Child(Transform parent, string name) => parent.FindNoGrow(name)?.gameObject ?? NewChild(parent, name);
+        // A part of the prefab that the rows already made (under the parent or deeper), else a new one.
+        private static GameObject Child(Transform parent, string name) => (parent.FindNoGrow(name) ?? PrefabData.Part(parent, name))?.gameObject ?? NewChild(parent, name);
 
         internal static Component Grow(GameObject go, Type type) => Grow(go, type, new List<Component>());
 
@@ -44,6 +44,7 @@ namespace UnityEngine
             {
                 return null;
             }
+            type = PrefabData.Kind(go, type);
             if (type.IsAbstract)
             {
                 type = type.IsAssignableFrom(typeof(Image)) ? typeof(Image)
@@ -94,7 +95,7 @@ namespace UnityEngine
                         continue;
                     }
                     rows.TryGetValue(f.Name, out string row);
-                    if (row != null && !HoldsObjects(f.FieldType))
+                    if (row != null && !HoldsObjects(f.FieldType) && !f.FieldType.IsArray)
                     {
                         f.SetValue(c, PrefabData.Parse(row, f.FieldType));
                         continue;
@@ -180,7 +181,7 @@ namespace UnityEngine
                 Array a = Array.CreateInstance(et, rows >= 0 ? rows : Count(et));
                 for (int i = 0; i < a.Length; i++)
                 {
-                    a.SetValue(Make(et, name + i, owner, path), i);
+                    a.SetValue(rows >= 0 && !typeof(Object).IsAssignableFrom(et) ? Plain(et, Child(owner.transform, name + i).transform, path) : Make(et, name + i, owner, path), i);
                 }
                 return a;
             }
@@ -203,6 +204,23 @@ namespace UnityEngine
                 return Asset(name, ft);
             }
             return null;
+        }
+
+        // A row of a list of plain classes that the prefab's rows count: its fields are wired under a part of its own.
+        private static object Plain(Type type, Transform part, List<Component> path)
+        {
+            object o = Activator.CreateInstance(type, true);
+            Dictionary<string, string> rows = PrefabData.Fields(part.gameObject, type.Name);
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                rows.TryGetValue(f.Name, out string row);
+                object made = row != null && !HoldsObjects(f.FieldType) && !f.FieldType.IsArray ? PrefabData.Parse(row, f.FieldType) : Make(f.FieldType, f.Name, part, path, row != null ? int.Parse(row) : -1);
+                if (made != null)
+                {
+                    f.SetValue(o, made);
+                }
+            }
+            return o;
         }
 
         internal static Object Asset(string name, Type type, string hint = null)
