@@ -406,29 +406,8 @@ public class ItemsShopTests
         return UnityHost.ActiveComponents<MallGoodElement>().Select(e => e.ItemStaticData.Id).OrderBy(i => i).ToList();
     }
 
-    /// The mall window's prefab as it is made: the other-accessories box closed, a filter toggle for each of the five kinds.
-    internal static void MallPrefab()
-    {
-        AssetBundle bundle = Field<AssetBundle>(UIManager.uimanager, "m_UIAssetBundle");
-        MoMoMallControl mall = ((GameObject)bundle.Load(EWndID.UI_MomoMall.ToString())).GetComponent<MoMoMallControl>();
-        Field<GameObject>(mall, "m_OtherBox").SetActive(false);
-        UnityEngine.UI.Toggle[] filters = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles");
-        if (filters.Length < 5)
-        {
-            UnityEngine.UI.Toggle props = UnityEngine.Object.Instantiate(filters[0].gameObject).GetComponent<UnityEngine.UI.Toggle>();
-            props.transform.SetParent(filters[0].transform.parent, false);
-            filters = filters.Append(props).ToArray();
-            typeof(MoMoMallControl).GetField("m_FilterToggles", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(mall, filters);
-        }
-        for (int i = 0; i < filters.Length; i++)
-        {
-            filters[i].GetComponent<MallGoodsToggleItem>().ToggleType = ((EMomoMallGoodFilterType)i).ToString();
-        }
-    }
-
     internal static MoMoMallControl OpenMall()
     {
-        MallPrefab();
         Window<MenuBarControl>().OnBagBtnClick();
         Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
         Window<ItemBagControl>().OnMallBtnClick();
@@ -478,7 +457,6 @@ public class ItemsShopTests
     public void TheMallTriesOnARecommendedSuitAndAClothThenBuysTheOutfit()
     {
         RoleData role = EnterWith(r => { r.Sex = ESex.Female; r.Coupon = 100; r.CurrencyG = 500; });
-        MallPrefab();
         EnterBuilding("OnEnterMall");
         Assert.True(RunUntil(() => Window<MoMoMallControl>() != null && MomoMallData.Instance.GetMomoGoodByGoodId(6) != null));
         MoMoMallControl mall = Window<MoMoMallControl>();
