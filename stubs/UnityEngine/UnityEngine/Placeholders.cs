@@ -216,6 +216,7 @@ namespace UnityEngine
                 GameObject go = NewObject(name, true);
                 go.m_Prefab = PrefabData.Load(name);
                 PrefabData.ApplyObject(go);
+                PrefabData.AddComponents(go);
                 return type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
             }
             if (type.IsAbstract)

@@ -8,6 +8,8 @@
 //              array of objects, how many rows it holds
 // A prefab that a prefab field holds is named after the field (m_BallPrefab2 for the third of an array). The
 // placeholders apply a row when they make the object (GameObject, Transform) or grow the component (the others).
+// A part that a GameObject row makes, and a prefab's root, hold from the start the components that their rows name
+// (for a component that the code finds without asking for it, its enabled state "m_Enabled true" names it).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,6 +20,7 @@ namespace UnityEngine
     internal sealed class PrefabData
     {
         private static readonly Dictionary<string, PrefabData> s_Loaded = new Dictionary<string, PrefabData>();
+        private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
         private readonly List<string[]> m_Rows = new List<string[]>();
 
         internal static PrefabData Load(string name)
@@ -71,9 +74,46 @@ namespace UnityEngine
                 }
                 else if (row[1] == "GameObject" && (slash < 0 ? path == "." : row[0].Substring(0, slash) == path) && go.transform.FindNoGrow(row[0].Substring(slash + 1)) == null)
                 {
-                    Placeholders.NewChild(go.transform, row[0].Substring(slash + 1));
+                    AddComponents(Placeholders.NewChild(go.transform, row[0].Substring(slash + 1)));
                 }
             }
+        }
+
+        /// The components that the rows of a part (or of a prefab's root) name, as the prefab holds them.
+        internal static void AddComponents(GameObject go)
+        {
+            PrefabData data = Of(go, out string path);
+            foreach (string[] row in data != null ? data.m_Rows : new List<string[]>())
+            {
+                Type type = row[0] == path ? ComponentType(row[1]) : null;
+                Component c = type != null ? go.GetComponentNoGrow(type) ?? go.GetComponent(type) : null;
+                if (c is Behaviour b && row[2] == "m_Enabled")
+                {
+                    b.enabled = bool.Parse(row[3]);
+                }
+            }
+        }
+
+        private static Type ComponentType(string name)
+        {
+            if (!s_Types.TryGetValue(name, out Type type))
+            {
+                foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    Type[] types;
+                    try
+                    {
+                        types = a.GetTypes();
+                    }
+                    catch (System.Reflection.ReflectionTypeLoadException e)
+                    {
+                        types = e.Types;
+                    }
+                    type = type ?? Array.Find(types, t => t != null && t.Name == name && typeof(Component).IsAssignableFrom(t) && !typeof(Transform).IsAssignableFrom(t));
+                }
+                s_Types[name] = type;
+            }
+            return type;
         }
 
         internal static object Parse(string value, Type type)
