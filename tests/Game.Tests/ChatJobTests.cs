@@ -63,14 +63,10 @@ public class ChatJobTests
         }
     }
 
-    /// The match prefab's dance mini chat, as the prefab holds it (a placeholder grows only what the code asks it for).
     [Fact]
     public void DanceMiniChatInAMatchShowsTheCurrentChannelAndExpands()
     {
         DanceLobbyControl lobby = RoomJobTests.EnterLobby();
-        AssetBundle bundle = Field<AssetBundle>(UIManager.uimanager, "m_UIAssetBundle");
-        AuditionMatchControl prefab = ((GameObject)bundle.Load("UI_AuditionMode")).GetComponent<AuditionMatchControl>();
-        ((GameObject)typeof(MatchControlBase).GetField("m_DanceMiniChatPreb", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(prefab)).GetComponent<DanceMiniChatControl>();
         RoomJobTests.CreateRoom(lobby, "Chat");
         using (OtherPlayer other = new OtherPlayer())
         {
