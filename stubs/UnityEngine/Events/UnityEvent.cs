@@ -11,8 +11,19 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [NonSerialized] protected readonly List<Delegate> m_Calls = new List<Delegate>();
+        // The call that the prefab gives the event (Unity's persistent call): a public method of a component, given the
+        // event's argument, the object argument or nothing.
+        [SerializeField] internal Object m_Target;
+        [SerializeField] internal string m_MethodName;
+        [SerializeField] internal Object m_ObjectArgument;
 
         public void RemoveAllListeners() { m_Calls.Clear(); }
+
+        protected void InvokePersistent(object arg)
+        {
+            System.Reflection.MethodInfo m = m_Target != null ? Array.Find(m_Target.GetType().GetMethods(), x => x.Name == m_MethodName && x.GetParameters().Length <= 1) : null;
+            m?.Invoke(m_Target, m.GetParameters().Length == 0 ? null : new[] { m_ObjectArgument ?? arg });
+        }
     }
 
     [Serializable]
@@ -27,6 +38,7 @@ namespace UnityEngine.Events
             {
                 ((UnityAction)d)();
             }
+            InvokePersistent(null);
         }
     }
 
@@ -42,6 +54,7 @@ namespace UnityEngine.Events
             {
                 ((UnityAction<T0>)d)(arg0);
             }
+            InvokePersistent(arg0);
         }
     }
 }

@@ -147,7 +147,9 @@ namespace UnityEngine
                 case Object o:
                     return map.TryGetValue(o, out Object mapped) ? mapped : o;
                 case UnityEventBase e:
-                    return Activator.CreateInstance(e.GetType(), true);
+                    object calls = Activator.CreateInstance(e.GetType(), true);
+                    CopyFields(e, calls, typeof(object), map);
+                    return calls;
                 case Array a when a.Rank > 1:
                     return a.Clone();
                 case Array a:

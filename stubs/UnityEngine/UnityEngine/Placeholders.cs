@@ -89,11 +89,21 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Cloner.IsSerialized(f) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                    rows.TryGetValue(f.Name, out string row);
+                    if (!Cloner.IsSerialized(f) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false) || row != null))
                     {
                         continue;
                     }
-                    rows.TryGetValue(f.Name, out string row);
+                    if (row != null && typeof(UnityEventBase).IsAssignableFrom(f.FieldType))
+                    {
+                        PrefabData.Call((UnityEventBase)f.GetValue(c), c, row);
+                        continue;
+                    }
+                    if (row != null && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+                    {
+                        f.SetValue(c, PrefabData.Part(c.gameObject, row, f.FieldType));
+                        continue;
+                    }
                     if (row != null && !HoldsObjects(f.FieldType))
                     {
                         f.SetValue(c, PrefabData.Parse(row, f.FieldType));

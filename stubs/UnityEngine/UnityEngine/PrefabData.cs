@@ -5,7 +5,9 @@
 //              Transform with a property (localPosition, localScale, sizeDelta ...); or a component's class name
 //              with one of its inspector fields
 //   VALUE      a number, true/false, an enum's name, a vector "x y z", a text (the rest of the line); for a list or
-//              array of objects, how many rows it holds
+//              array of objects, how many rows it holds; for a field that holds an object, the path of that part
+//              from the prefab root; for an event, the method it calls (the nearest component up to the prefab's
+//              root that has it; given the event's component when it takes one)
 // A prefab that a prefab field holds is named after the field (m_BallPrefab2 for the third of an array). The
 // placeholders apply a row when they make the object (GameObject, Transform) or grow the component (the others).
 // A part that a GameObject row makes, and a prefab's root, hold from the start the components that their rows name
@@ -114,6 +116,36 @@ namespace UnityEngine
                 s_Types[name] = type;
             }
             return type;
+        }
+
+        /// The part of the object's prefab at that path from its root (made as the placeholders make parts), or its component.
+        internal static object Part(GameObject go, string path, Type type)
+        {
+            Transform root = go.transform;
+            while (root.gameObject.m_Prefab == null && root.parent != null)
+            {
+                root = root.parent;
+            }
+            Transform t = path == "." ? root : root.Find(path);
+            return type == typeof(GameObject) ? t.gameObject : typeof(Transform).IsAssignableFrom(type) ? t : (object)t.GetComponent(type);
+        }
+
+        /// An event's call as the prefab gives it.
+        internal static void Call(UnityEngine.Events.UnityEventBase e, Component owner, string method)
+        {
+            for (Transform t = owner.transform; t != null && e.m_Target == null; t = t.gameObject.m_Prefab != null ? null : t.parent)
+            {
+                foreach (Component c in t.gameObject.m_Components)
+                {
+                    System.Reflection.MethodInfo m = Array.Find(c.GetType().GetMethods(), x => x.Name == method && x.GetParameters().Length <= 1);
+                    if (m != null && e.m_Target == null)
+                    {
+                        e.m_Target = c;
+                        e.m_MethodName = method;
+                        e.m_ObjectArgument = m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(owner) ? owner : null;
+                    }
+                }
+            }
         }
 
         internal static object Parse(string value, Type type)
