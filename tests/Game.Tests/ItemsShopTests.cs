@@ -167,6 +167,13 @@ public class ItemsShopTests
     {
         RoleData role = EnterWith(r => { r.Coupon = 30; r.CurrencyM = 100; });
         ShoppingCartControl cart = CartWith(1);
+        Assert.True(Shows("-1: 100"));
+        UnityHost.ActiveComponents<CartItem>().Single().OnDeleteBtnClick();
+        Assert.False(Shows("-1: 100"));
+        cart.OnCloseShoppingCart();
+        Window<MoMoMallControl>().PutGoodShoppingCart(1);
+        Window<MoMoMallControl>().OnShowShoppingCart(false);
+        Assert.True(RunUntil(() => Shows("-1: 100")));
         cart.OnPay();
         Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();

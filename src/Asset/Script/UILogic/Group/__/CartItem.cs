@@ -44,7 +44,7 @@ public class CartItem : CommonItemBase
             m_BuyTypeToggles[i].gameObject.SetActive(show);
             if (show)
             {
-                m_BuyTypeToggles[i].GetComponentInChildren<Text>().text = good.MomoGood.listTimerOrCountData[i].timeOrCount + ": " + good.MomoGood.listTimerOrCountData[i].price;
+                m_BuyTypeToggles[i].GetComponentInChildren<Text>(true).text = good.MomoGood.listTimerOrCountData[i].timeOrCount + ": " + good.MomoGood.listTimerOrCountData[i].price;
                 m_BuyTypeToggles[i].isOn = i == good.Index;
             }
         }
