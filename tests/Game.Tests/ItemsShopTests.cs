@@ -429,16 +429,13 @@ public class ItemsShopTests
         MoMoMallControl mall = OpenMall();
         UnityEngine.UI.Toggle[] filters = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles");
         filters[(int)EMomoMallGoodFilterType.Accessories].isOn = true;
-        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Accessories]);
         Assert.Empty(MallShows(mall));
         filters[(int)EMomoMallGoodFilterType.Clothes].isOn = true;
-        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Clothes]);
         Assert.Equal(new[] { 1002, 1003, 1003, 1006 }, MallShows(mall));
         UnityEngine.UI.Toggle jackets = Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems.First(t => t.ToggleType == "ClothJacket").GetComponent<UnityEngine.UI.Toggle>();
         jackets.isOn = true;
         Assert.Equal(new[] { 1002, 1006 }, MallShows(mall));
         filters[(int)EMomoMallGoodFilterType.Props].isOn = true;
-        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Props]);
         List<int> shown = MallShows(mall);
         Assert.Contains(5001, shown);
         Assert.Contains(5030, shown);
@@ -470,7 +467,6 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => Field<bool>(mall, "m_HasInited")));
         UnityEngine.UI.Toggle recommend = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles")[(int)EMomoMallGoodFilterType.Recommend];
         recommend.isOn = true;
-        mall.OnClickToggleItem(recommend);
         Func<int, bool> wears = id => mall.IsOnCloth(GlobalFunc.GetStaticDataById<ItemStaticData>(id));
         Assert.True(RunUntil(() => wears(1002) && wears(1003)));
         mall.OnTryOnCloth(GlobalFunc.GetStaticDataById<ItemStaticData>(1006));
