@@ -36,8 +36,6 @@ public class TipsJobTests
         CommonUI.Instance.TieshiTips.Push("gift!", model);
         Assert.Contains(model, CommonUI.Instance.MsgBox.GetMsgList());
         Assert.True(RunUntil(() => Field<UnityEngine.UI.Image>(CommonUI.Instance.MsgBoxBtn, "m_Image").gameObject.activeInHierarchy));
-        // the CommonUI prefab links its message box button to its message box; a placeholder grows a box of its own
-        typeof(MsgBoxBtnControl).GetField("m_MsgBoxControl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(CommonUI.Instance.MsgBoxBtn, CommonUI.Instance.MsgBox);
         CommonUI.Instance.MsgBoxBtn.OnMsgBoxBtnClick();
         Assert.True(RunUntil(() => Shows("you got a gift")));
         Assert.True(Shows("2026-12-10 20:00:00"));
