@@ -119,10 +119,7 @@ public class StartJobTests
         GameServer.RoleData role = Server.Data.FindRoleByName(name);
         Window<WorldUIControl>().OnClickSettingBtn();
         Assert.True(RunUntil(() => Window<SetControl>() != null));
-        SettingsSwitchItem item = UnityHost.ActiveComponents<SettingsSwitchItem>()[0];
-        // the switch's type is prefab data, which the placeholder does not carry
-        item.GetType().GetField("m_SettingType", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(item, EPlayerSettingType.GameSound);
-        item.RefreshItem();
+        SettingsSwitchItem item = UnityHost.ActiveComponents<SettingsSwitchItem>().Single(i => i.SettingType == EPlayerSettingType.GameSound);
         Assert.True(item.IsOn);
         item.OnSwitchClick();
         Assert.True(RunUntil(() => !item.IsOn));
