@@ -26,7 +26,7 @@ public class QuestJobTests
         Assert.Equal(2, ItemModule.Find(role, 5001).Count);
         Assert.False(Shows("First Steps"));
 
-        Window<QuestUIControl>().OnHandleFilter(EQuestFIlterType.Daily);
+        Field<QuestFilterToggle[]>(Window<QuestUIControl>(), "m_FilterToggles").Single(t => t.m_QuestFilterType == EQuestFIlterType.Daily).OnToggleSelect(true);
         Assert.True(RunUntil(() => Shows("Daily Dance"), 60));
 
         QuestLogic.Instance.SendSubmitQuestReq(9002);
