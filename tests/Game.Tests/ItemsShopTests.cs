@@ -337,6 +337,7 @@ public class ItemsShopTests
         RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.EXP);
         Assert.Equal(role.RoleId, group.m_RankList[0].PlayerID);
         Assert.Equal(Math.Min(Server.Data.Roles.Count, GameServer.RankModule.MaxCount), group.m_RankList.Count);
+        Assert.True(RunUntil(() => Shows(role.Name) && Shows(other.Name)));
         Window<RankUIControl>().OnClickShowModelView(group.m_RankList.First(r => r.PlayerID == other.RoleId));
         RankModelView models = Field<RankModelView>(Window<RankUIControl>(), "m_RankModelView");
         Assert.True(RunUntil(() => Field<PlayerAttrData>(models, "m_PlayerAttrData") != null && Field<GamePlayer>(models, "m_FirstPlayer") != null));
