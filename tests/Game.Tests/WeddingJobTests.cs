@@ -253,9 +253,7 @@ public class WeddingJobTests
             partner.WaitFor<PlayerJoinSceneRsp>();
             Assert.True(RunUntil(() => Window<FireWorksControl>() != null));
             FireWorksControl fireworks = Window<FireWorksControl>();
-            FireWorkItem firework = Field<FireWorkItem[]>(fireworks, "m_FireWorks")[1];
-            firework.m_FireWorkLevel = EFireWorkLevel.Normal;
-            firework.InitFireWork(3, fireworks);
+            FireWorkItem firework = Field<FireWorkItem[]>(fireworks, "m_FireWorks").Single(f => f.m_FireWorkLevel == EFireWorkLevel.Normal);
             firework.OnClickEmission();
             Assert.True(RunUntil(() => Shows(SystemTips.GetTipsContent("Item_NeedBuyItem", "Firework"))));
             CommonUI.Instance.TipsBox.OnClickYes();
