@@ -96,6 +96,7 @@ public class CoupleJobTests
                 string sent = "m" + i;
                 Assert.True(RunUntil(() => MyCouple().CoupleMessageList.Exists(m => m.Msg == sent)));
             }
+            Assert.True(RunUntil(() => Shows("]: m5") && Shows("]: m0")));
 
             view.OnMoreMsgBtnClick();
             Assert.True(RunUntil(() => Window<CoupleMoreMsgView>() != null && Shows("1/2")));
