@@ -75,11 +75,11 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(Shows(group.Info.leaderName));
     }
 
-    /// The applicant's row as the prefab's list would hold it (the placeholder list has no rows of its own).
-    private static DGAppliedInfoElem Row(DGAppliedPagination pages, ulong roleId)
+    /// The applicant's row that the applicant list shows.
+    private static DGAppliedInfoElem Row(ulong roleId)
     {
-        DGAppliedInfoElem row = Field<GameObject>(pages, "m_DGInfoGroup").transform.Find("Row" + roleId).GetComponent<DGAppliedInfoElem>();
-        row.InitDgAppliedInfo(Field<List<JoinDanceGroupApplicantBody>>(pages, "m_DGInfoList").Single(a => a.roleId == roleId));
+        DGAppliedInfoElem row = null;
+        Assert.True(RunUntil(() => (row = UnityHost.ActiveComponents<DGAppliedInfoElem>().FirstOrDefault(e => e.DgApplyInfo != null && e.DgApplyInfo.roleId == roleId)) != null));
         return row;
     }
 
@@ -159,11 +159,11 @@ public class DanceGroupTests : System.IDisposable
         Window<MyGuildControl>().OnApplicationBtnClick();
         DGAppliedPagination pages = Field<DGAppliedPagination>(Window<MyGuildControl>(), "m_AppliedPagination");
         Assert.True(RunUntil(() => Field<List<JoinDanceGroupApplicantBody>>(pages, "m_DGInfoList").Count == 2));
-        Row(pages, agreed.Role.RoleId).OnAgreeApplyButton();
+        Row(agreed.Role.RoleId).OnAgreeApplyButton();
         Assert.Equal(group.Info.id, agreed.WaitFor<UpdateDanceGroupInfoNtf>().GroupInfo.GroupBaseInfo.id);
         Assert.Equal(EDGJob.Member, group.Members[agreed.Role.RoleId].job);
         Assert.True(RunUntil(() => Field<List<JoinDanceGroupApplicantBody>>(pages, "m_DGInfoList").Count == 1));
-        Row(pages, refused.Role.RoleId).OnRefuseApplyButton();
+        Row(refused.Role.RoleId).OnRefuseApplyButton();
         Assert.Equal(group.Info.id, refused.WaitFor<RejectJoinDanceGroupApplyNtf>().GroupId);
         Assert.Empty(group.Applicants);
         Assert.False(group.Members.ContainsKey(refused.Role.RoleId));
@@ -308,6 +308,7 @@ public class DanceGroupTests : System.IDisposable
         Window<MyGuildControl>().OnNotesBtnClick();
         Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList.Count == 3));
         Assert.Contains(member.Role.Name + " left", MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList[0].Message);
+        Assert.True(RunUntil(() => Shows(member.Role.Name + " left")));
         Assert.True(group.Members.ContainsKey(group.Info.leaderId));
     }
 
@@ -349,6 +350,7 @@ public class DanceGroupTests : System.IDisposable
         Window<MyGuildActivityView>().OnShowSignInBox();
         Assert.True(RunUntil(() => data.GetDGSignInInfo() != null && data.GetDGSignInInfo().TotalMemberCount == 1));
         DanceGroupSignInBox box = UnityHost.ActiveComponents<DanceGroupSignInBox>().FirstOrDefault() ?? Window<MyGuildControl>().GetComponentInChildren<DanceGroupSignInBox>(true);
+        Assert.True(RunUntil(() => UnityHost.ActiveComponents<SignMemberElem>().Count == 1));
         box.OnSignInButtonClick();
         Assert.True(RunUntil(() => data.GetDGSignInBody().IsRoleSignIn && data.GetDGSignInInfo().SignedInMemberCount == 1));
         Assert.Equal(Groups.SignInReward, group.Info.resource);
@@ -383,18 +385,20 @@ public class DanceGroupTests : System.IDisposable
         EnterWorld();
         OtherPlayer leader;
         DanceGroupData group = RawGroup(out leader);
-        ClientNet.SendMessage(new PlayerApplyJoinDanceGroupReq { id = group.Info.id });
-        Assert.True(RunUntil(() => group.Applicants.Contains(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)));
+        List<DanceGroupData> groups = new List<DanceGroupData> { group };
+        while (groups.Count < Groups.MaxApplications)
+        {
+            OtherPlayer other;
+            groups.Add(RawGroup(out other));
+        }
+        groups.ForEach(g => ClientNet.SendMessage(new PlayerApplyJoinDanceGroupReq { id = g.Info.id }));
+        Assert.True(RunUntil(() => groups.All(g => g.Applicants.Contains(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId))));
         GuildLobbyView lobby = OpenLobby();
-        AppliedGuildView view = lobby.GetComponentInChildren<AppliedGuildView>(true);
-        // The prefab holds five rows, a placeholder four.
-        List<AppliedGuildListItem> rows = Field<AppliedGuildListItem[]>(view, "m_ItemList").ToList();
-        rows.Add(rows[0].transform.parent.Find("Row5").gameObject.AddComponent<AppliedGuildListItem>());
-        typeof(AppliedGuildView).GetField("m_ItemList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(view, rows.ToArray());
         lobby.OnAppliedListBtnClick();
-        AppliedGuildListItem item = null;
-        Assert.True(RunUntil(() => (item = UnityHost.ActiveComponents<AppliedGuildListItem>().FirstOrDefault(i => Field<Text>(i, "m_GuildIdTxt").text == "ID:" + group.Info.id)) != null));
-        Assert.Equal("1/" + Groups.MaxApplications, Field<Text>(Window<AppliedGuildView>(), "m_CountTxt").text);
+        System.Func<DanceGroupData, AppliedGuildListItem> row = g => UnityHost.ActiveComponents<AppliedGuildListItem>().FirstOrDefault(i => Field<Text>(i, "m_GuildIdTxt").text == "ID:" + g.Info.id);
+        Assert.True(RunUntil(() => groups.All(g => row(g) != null)));
+        AppliedGuildListItem item = row(group);
+        Assert.Equal(Groups.MaxApplications + "/" + Groups.MaxApplications, Field<Text>(Window<AppliedGuildView>(), "m_CountTxt").text);
         item.OnContractBtnClick();
         Assert.True(RunUntil(() => Window<FriendControl>() != null && Window<FriendControl>().CurId == leader.Role.RoleId));
         item.OnApplyBtnClick();
