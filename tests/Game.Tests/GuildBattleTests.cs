@@ -134,6 +134,8 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => rank.gameObject.activeSelf));
         Assert.Contains(Field<System.Collections.Generic.List<DanceGroupWarGroupRankingInfo>>(Field<GBRankView>(rank, "m_RankView"), "groupRankingList"), r => r.groupId == group.Info.id);
         Assert.Contains(Field<System.Collections.Generic.List<ChallengeRecord>>(Field<GBRealTimeRecordView>(rank, "m_RecordView"), "challengeRecords"), r => r.attacker.groupId == group.Info.id && r.stageName == "Stage2");
+        rank.OnClickRecordBtn();
+        Assert.True(RunUntil(() => Shows("All attacks") && UnityHost.ActiveComponents<GBRealTimeRecordItem>().Count == 1));
         rank.OnClickClose();
         RunFrames(5);
         Assert.False(rank.gameObject.activeSelf);
