@@ -170,6 +170,13 @@ public class ItemsShopTests
     {
         RoleData role = EnterWith(r => { r.Coupon = 30; r.CurrencyM = 100; });
         ShoppingCartControl cart = CartWith(1);
+        Assert.True(Shows("-1: 100"));
+        UnityHost.ActiveComponents<CartItem>().Single().OnDeleteBtnClick();
+        Assert.False(Shows("-1: 100"));
+        cart.OnCloseShoppingCart();
+        Window<MoMoMallControl>().PutGoodShoppingCart(1);
+        Window<MoMoMallControl>().OnShowShoppingCart(false);
+        Assert.True(RunUntil(() => Shows("-1: 100")));
         cart.OnPay();
         Assert.True(RunUntil(() => Shows(Tip("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();
@@ -380,6 +387,7 @@ public class ItemsShopTests
         Assert.Equal(StaticDataVisitor.Instance.GetDataById<LevelStaticData>(5).TotalExp + 4, group.m_RankList.Single(r => r.PlayerID == other.RoleId).KeyValue);
         int mine = group.m_RankList.FindIndex(r => r.PlayerID == role.RoleId);
         Assert.True(mine < 0 || group.m_RankList.FindIndex(r => r.PlayerID == other.RoleId) < mine);
+        Assert.True(RunUntil(() => Shows(other.Name)));
         Window<RankUIControl>().OnClickShowModelView(group.m_RankList.First(r => r.PlayerID == other.RoleId));
         RankModelView models = Field<RankModelView>(Window<RankUIControl>(), "m_RankModelView");
         Assert.True(RunUntil(() => Field<PlayerAttrData>(models, "m_PlayerAttrData") != null && Field<GamePlayer>(models, "m_FirstPlayer") != null));
@@ -456,29 +464,8 @@ public class ItemsShopTests
         return UnityHost.ActiveComponents<MallGoodElement>().Select(e => e.ItemStaticData.Id).OrderBy(i => i).ToList();
     }
 
-    /// The mall window's prefab as it is made: the other-accessories box closed, a filter toggle for each of the five kinds.
-    internal static void MallPrefab()
-    {
-        AssetBundle bundle = Field<AssetBundle>(UIManager.uimanager, "m_UIAssetBundle");
-        MoMoMallControl mall = ((GameObject)bundle.Load(EWndID.UI_MomoMall.ToString())).GetComponent<MoMoMallControl>();
-        Field<GameObject>(mall, "m_OtherBox").SetActive(false);
-        UnityEngine.UI.Toggle[] filters = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles");
-        if (filters.Length < 5)
-        {
-            UnityEngine.UI.Toggle props = UnityEngine.Object.Instantiate(filters[0].gameObject).GetComponent<UnityEngine.UI.Toggle>();
-            props.transform.SetParent(filters[0].transform.parent, false);
-            filters = filters.Append(props).ToArray();
-            typeof(MoMoMallControl).GetField("m_FilterToggles", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(mall, filters);
-        }
-        for (int i = 0; i < filters.Length; i++)
-        {
-            filters[i].GetComponent<MallGoodsToggleItem>().ToggleType = ((EMomoMallGoodFilterType)i).ToString();
-        }
-    }
-
     internal static MoMoMallControl OpenMall()
     {
-        MallPrefab();
         Window<MenuBarControl>().OnBagBtnClick();
         Assert.True(RunUntil(() => Window<ItemBagControl>() != null));
         Window<ItemBagControl>().OnMallBtnClick();
@@ -493,16 +480,13 @@ public class ItemsShopTests
         MoMoMallControl mall = OpenMall();
         UnityEngine.UI.Toggle[] filters = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles");
         filters[(int)EMomoMallGoodFilterType.Accessories].isOn = true;
-        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Accessories]);
         Assert.Empty(MallShows(mall));
         filters[(int)EMomoMallGoodFilterType.Clothes].isOn = true;
-        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Clothes]);
         Assert.Equal(new[] { 1002, 1003, 1003, 1006 }, MallShows(mall));
         UnityEngine.UI.Toggle jackets = Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems.First(t => t.ToggleType == "ClothJacket").GetComponent<UnityEngine.UI.Toggle>();
         jackets.isOn = true;
         Assert.Equal(new[] { 1002, 1006 }, MallShows(mall));
         filters[(int)EMomoMallGoodFilterType.Props].isOn = true;
-        mall.OnClickToggleItem(filters[(int)EMomoMallGoodFilterType.Props]);
         List<int> shown = MallShows(mall);
         Assert.Contains(5001, shown);
         Assert.Contains(5030, shown);
@@ -528,14 +512,12 @@ public class ItemsShopTests
     public void TheMallTriesOnARecommendedSuitAndAClothThenBuysTheOutfit()
     {
         RoleData role = EnterWith(r => { r.Sex = ESex.Female; r.Coupon = 100; r.CurrencyG = 500; });
-        MallPrefab();
         EnterBuilding("OnEnterMall");
         Assert.True(RunUntil(() => Window<MoMoMallControl>() != null && MomoMallData.Instance.GetMomoGoodByGoodId(6) != null));
         MoMoMallControl mall = Window<MoMoMallControl>();
         Assert.True(RunUntil(() => Field<bool>(mall, "m_HasInited")));
         UnityEngine.UI.Toggle recommend = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles")[(int)EMomoMallGoodFilterType.Recommend];
         recommend.isOn = true;
-        mall.OnClickToggleItem(recommend);
         Func<int, bool> wears = id => mall.IsOnCloth(GlobalFunc.GetStaticDataById<ItemStaticData>(id));
         Assert.True(RunUntil(() => wears(1002) && wears(1003)));
         mall.OnTryOnCloth(GlobalFunc.GetStaticDataById<ItemStaticData>(1006));

@@ -34,7 +34,7 @@ namespace UnityEngine
         }
 
         // A part of the prefab that the rows already made (under the parent or deeper), else a new one.
-        private static GameObject Child(Transform parent, string name) => (parent.FindNoGrow(name) ?? PrefabData.Part(parent, name))?.gameObject ?? NewChild(parent, name);
+        private static GameObject Child(Transform parent, string name) => (parent.FindNoGrow(name) ?? PrefabData.Below(parent, name))?.gameObject ?? NewChild(parent, name);
 
         internal static Component Grow(GameObject go, Type type) => Grow(go, type, new List<Component>());
 
@@ -90,11 +90,21 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!Cloner.IsSerialized(f) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                    rows.TryGetValue(f.Name, out string row);
+                    if (!Cloner.IsSerialized(f) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false) || row != null))
                     {
                         continue;
                     }
-                    rows.TryGetValue(f.Name, out string row);
+                    if (row != null && typeof(UnityEventBase).IsAssignableFrom(f.FieldType))
+                    {
+                        PrefabData.Call((UnityEventBase)f.GetValue(c), c, row);
+                        continue;
+                    }
+                    if (row != null && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+                    {
+                        f.SetValue(c, PrefabData.Part(c.gameObject, row, f.FieldType));
+                        continue;
+                    }
                     if (row != null && !HoldsObjects(f.FieldType) && !f.FieldType.IsArray)
                     {
                         f.SetValue(c, PrefabData.Parse(row, f.FieldType));
@@ -234,6 +244,7 @@ namespace UnityEngine
                 GameObject go = NewObject(name, true);
                 go.m_Prefab = PrefabData.Load(name);
                 PrefabData.ApplyObject(go);
+                PrefabData.AddComponents(go);
                 return type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
             }
             if (type.IsAbstract)

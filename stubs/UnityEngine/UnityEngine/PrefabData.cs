@@ -7,9 +7,13 @@
 //              with one of its inspector fields (a class derived from the one a field holds is the component grown there)
 //   VALUE      a number, true/false, an enum's name, a vector "x y z", a text (the rest of the line); for a list or
 //              array of objects or of a plain class, how many rows it holds (a plain class's row N is the part
-//              FIELDN, whose rows give its fields)
+//              FIELDN, whose rows give its fields); for a field that holds an object, the path of that part from the
+//              prefab root; for an event, the method it calls (the nearest component up to the prefab's root that has
+//              it; given the event's component when it takes one)
 // A prefab that a prefab field holds is named after the field (m_BallPrefab2 for the third of an array). The
 // placeholders apply a row when they make the object (GameObject, Transform) or grow the component (the others).
+// A part that a GameObject row makes, and a prefab's root, hold from the start the components that their rows name
+// (for a component that the code finds without asking for it, its enabled state "m_Enabled true" names it).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,6 +24,7 @@ namespace UnityEngine
     internal sealed class PrefabData
     {
         private static readonly Dictionary<string, PrefabData> s_Loaded = new Dictionary<string, PrefabData>();
+        private static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
         private readonly List<string[]> m_Rows = new List<string[]>();
 
         internal static PrefabData Load(string name)
@@ -72,7 +77,7 @@ namespace UnityEngine
 
         /// A part that the rows make deeper under the object (a field's object that the prefab keeps inside another
         /// part), found by its name.
-        internal static Transform Part(Transform parent, string name)
+        internal static Transform Below(Transform parent, string name)
         {
             PrefabData data = Of(parent.gameObject, out string path);
             foreach (string[] row in data != null ? data.m_Rows : new List<string[]>())
@@ -105,7 +110,74 @@ namespace UnityEngine
                 }
                 else if (row[1] == "GameObject" && (slash < 0 ? path == "." : row[0].Substring(0, slash) == path) && go.transform.FindNoGrow(row[0].Substring(slash + 1)) == null)
                 {
-                    Placeholders.NewChild(go.transform, row[0].Substring(slash + 1));
+                    AddComponents(Placeholders.NewChild(go.transform, row[0].Substring(slash + 1)));
+                }
+            }
+        }
+
+        /// The components that the rows of a part (or of a prefab's root) name, as the prefab holds them.
+        internal static void AddComponents(GameObject go)
+        {
+            PrefabData data = Of(go, out string path);
+            foreach (string[] row in data != null ? data.m_Rows : new List<string[]>())
+            {
+                Type type = row[0] == path ? ComponentType(row[1]) : null;
+                Component c = type != null ? go.GetComponentNoGrow(type) ?? go.GetComponent(type) : null;
+                if (c is Behaviour b && row[2] == "m_Enabled")
+                {
+                    b.enabled = bool.Parse(row[3]);
+                }
+            }
+        }
+
+        private static Type ComponentType(string name)
+        {
+            if (!s_Types.TryGetValue(name, out Type type))
+            {
+                foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    Type[] types;
+                    try
+                    {
+                        types = a.GetTypes();
+                    }
+                    catch (System.Reflection.ReflectionTypeLoadException e)
+                    {
+                        types = e.Types;
+                    }
+                    type = type ?? Array.Find(types, t => t != null && t.Name == name && typeof(Component).IsAssignableFrom(t) && !typeof(Transform).IsAssignableFrom(t));
+                }
+                s_Types[name] = type;
+            }
+            return type;
+        }
+
+        /// The part of the object's prefab at that path from its root (made as the placeholders make parts), or its component.
+        internal static object Part(GameObject go, string path, Type type)
+        {
+            Transform root = go.transform;
+            while (root.gameObject.m_Prefab == null && root.parent != null)
+            {
+                root = root.parent;
+            }
+            Transform t = path == "." ? root : root.Find(path);
+            return type == typeof(GameObject) ? t.gameObject : typeof(Transform).IsAssignableFrom(type) ? t : (object)t.GetComponent(type);
+        }
+
+        /// An event's call as the prefab gives it.
+        internal static void Call(UnityEngine.Events.UnityEventBase e, Component owner, string method)
+        {
+            for (Transform t = owner.transform; t != null && e.m_Target == null; t = t.gameObject.m_Prefab != null ? null : t.parent)
+            {
+                foreach (Component c in t.gameObject.m_Components)
+                {
+                    System.Reflection.MethodInfo m = Array.Find(c.GetType().GetMethods(), x => x.Name == method && x.GetParameters().Length <= 1);
+                    if (m != null && e.m_Target == null)
+                    {
+                        e.m_Target = c;
+                        e.m_MethodName = method;
+                        e.m_ObjectArgument = m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(owner) ? owner : null;
+                    }
                 }
             }
         }
