@@ -25,32 +25,70 @@ public class CoupleJobTests
         return CoupleLogic.Instance.MyCoupleData.GetCoupleData();
     }
 
+    /// Opens the other's personal board from the operate panel, its couple tab (the express box to them), and sends.
+    private static void ExpressLove(OtherPlayer partner)
+    {
+        CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
+        CommonUI.Instance.OperatePanel.InitView(EOperateFromType.None, null, partner.Role.RoleId);
+        Assert.True(RunUntil(() => Window<OperatePanel>() != null));
+        Window<OperatePanel>().OnClickPlayerInfo();
+        Assert.True(RunUntil(() => CommonUI.Instance.PersonalBoard.PlayerAttrData != null && CommonUI.Instance.PersonalBoard.PlayerAttrData.RoleId == partner.Role.RoleId));
+        CommonUI.Instance.PersonalBoard.OnCoupleBtnClick();
+        Assert.True(RunUntil(() => CommonUI.Instance.ExpressLoveControl.IsShowing() && Shows("To: " + partner.Role.Name)));
+        UnityEngine.UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(CommonUI.Instance.ExpressLoveControl, "m_ApplyMsgText"), "be mine");
+        CommonUI.Instance.ExpressLoveControl.OnExpressBtnClick();
+    }
+
+    private static void PartnerAgrees(OtherPlayer partner)
+    {
+        PlayerApplyForCoupleNtf ntf = partner.WaitFor<PlayerApplyForCoupleNtf>();
+        Assert.Equal(s_Me.RoleId, ntf.applyPlayerId);
+        Assert.Equal("be mine", ntf.applyMsg);
+        partner.Send(new PlayerAnswerApplyForCoupleReq { applyPlayerId = ntf.applyPlayerId, answerType = EAnswerType.Agree, applyMsg = ntf.applyMsg });
+        Assert.True(RunUntil(() => MyCouple() != null && MyCouple().CoupleId != 0));
+    }
+
     internal static OtherPlayer Couple()
     {
         OtherPlayer partner = EnterWithPartner();
-        partner.Send(new PlayerApplyForCoupleReq { targetPlayerId = s_Me.RoleId, applyMsg = "be mine" });
-        Assert.True(RunUntil(() => CommonUI.Instance.ExpressLoveControl.IsShowing()));
-        CommonUI.Instance.ExpressLoveControl.OnAgreeBtnClick();
-        Assert.True(RunUntil(() => MyCouple() != null && MyCouple().CoupleId != 0));
-        Assert.NotNull(partner.WaitFor<PlayerApplyForCoupleRsp>());
+        GiveMe(LoveLetter, 1);
+        ExpressLove(partner);
+        PartnerAgrees(partner);
+        CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
         return partner;
     }
 
+    /// The couple tab of a single player's board offers the express box (the love letter bought when there is none);
+    /// once in a couple, a single player's couple tab only tells there is no couple.
     [Fact]
-    public void ExpressLoveShownAndAgreedMakesACouple()
+    public void LoveSentFromTheCoupleTabAndAgreedMakesACouple()
     {
         using (OtherPlayer partner = EnterWithPartner())
+        using (OtherPlayer single = new OtherPlayer(partner.Role.Sex))
         {
-            partner.Send(new PlayerApplyForCoupleReq { targetPlayerId = s_Me.RoleId, applyMsg = "be mine" });
-            Assert.Equal(ErrorID.Success, partner.WaitFor<PlayerApplyForCoupleRsp>().errorCode);
-            Assert.True(RunUntil(() => CommonUI.Instance.ExpressLoveControl.IsShowing()));
-            Assert.True(Shows("From: " + partner.Role.Name));
-            CommonUI.Instance.ExpressLoveControl.OnAgreeBtnClick();
-            Assert.True(RunUntil(() => MyCouple() != null && MyCouple().CoupleId != 0));
+            ExpressLove(partner);
+            Assert.True(Shows(Tip("Item_NeedBuyItem", "Love Letter")));
+            CommonUI.Instance.TipsBox.OnClickNo();
+            Assert.True(CommonUI.Instance.ExpressLoveControl.IsShowing());
+            GiveMe(LoveLetter, 1);
+            CommonUI.Instance.ExpressLoveControl.OnExpressBtnClick();
+            Assert.False(CommonUI.Instance.ExpressLoveControl.IsShowing());
+            PartnerAgrees(partner);
             Assert.Equal(CoupleState.InLove, MyCouple().CoupleState);
             Assert.True(CoupleLogic.Instance.IsMyLover(partner.Role.RoleId));
-            Assert.NotNull(partner.WaitFor<PlayerUpdateCoupleInfoNtf>());
+            Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(LoveLetter) == 0));
             Assert.Equal(s_Me.CoupleId, partner.Role.CoupleId);
+
+            CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
+            CommonUI.Instance.OperatePanel.InitView(EOperateFromType.None, null, single.Role.RoleId);
+            Assert.True(RunUntil(() => Window<OperatePanel>() != null));
+            Window<OperatePanel>().OnClickPlayerInfo();
+            Assert.True(RunUntil(() => CommonUI.Instance.PersonalBoard.PlayerAttrData != null && CommonUI.Instance.PersonalBoard.PlayerAttrData.RoleId == single.Role.RoleId));
+            CommonUI.Instance.PersonalBoard.OnCoupleBtnClick();
+            Assert.True(Shows(Tip("Couple_NoCoupleInfo")));
+            Assert.False(CommonUI.Instance.ExpressLoveControl.IsShowing());
+            CommonUI.Instance.TipsBox.OnClickOK();
+            CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
         }
     }
 

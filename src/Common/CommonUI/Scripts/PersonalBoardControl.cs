@@ -347,7 +347,12 @@ public class PersonalBoardControl : MonoBehaviour
     {
         if (State != EPersonalBoardState.CoupleInfo)
         {
-            if (PlayerAttrData.CoupleId == 0)
+            CoupleData myCouple = CoupleLogic.Instance.MyCoupleData.GetCoupleData();
+            if (PlayerAttrData.CoupleId == 0 && !IsSelf() && (myCouple == null || myCouple.CoupleId == 0))
+            {
+                CommonUI.Instance.ExpressLoveControl.Push(new ExpressLoveModel { ToId = PlayerAttrData.RoleId, ToName = PlayerAttrData.Name, IsReceive = false });
+            }
+            else if (PlayerAttrData.CoupleId == 0)
             {
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Couple_NoCoupleInfo"),
                                                                     string.Empty, null), null, false);
