@@ -136,10 +136,13 @@ public class CoupleJobTests
             }
             Assert.True(RunUntil(() => Shows("]: m5") && Shows("]: m0")));
 
+            Assert.Null(Window<CoupleMoreMsgView>());
             view.OnMoreMsgBtnClick();
             Assert.True(RunUntil(() => Window<CoupleMoreMsgView>() != null && Shows("1/2")));
+            Assert.Equal(5, UnityEngine.UnityHost.ActiveComponents<CoupleMoreMsgItem>().Count);
             Window<CoupleMoreMsgView>().OnNextBtnClick();
             Assert.True(RunUntil(() => Shows("2/2")));
+            Assert.Equal(2, UnityEngine.UnityHost.ActiveComponents<CoupleMoreMsgItem>().Count);
             Window<CoupleMoreMsgView>().OnCloseBtnClick();
             partner.Send(new PlayerGetCoupleMessageInfoReq { pageIndex = 2, targetPlayerId = s_Me.RoleId });
             PlayerGetCoupleMessageInfoRsp page = partner.WaitFor<PlayerGetCoupleMessageInfoRsp>();
