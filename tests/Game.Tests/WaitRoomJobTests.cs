@@ -64,8 +64,11 @@ public class WaitRoomJobTests
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
 
+        Assert.Null(Window<TeamBtnsView>());
+        Assert.Null(Window<WaitRoomPlayerInfoView>());
         control.OnClickTeamBtn();
-        Field<TeamBtnsView>(control, "m_TeamBtnsView").OnTeamBtnClick(1);
+        Window<TeamBtnsView>().OnTeamBtnClick(1);
+        Assert.Null(Window<TeamBtnsView>());
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.TeamDic[TeamId.Team1].Count == 1));
         state.OnStateButton();
         Assert.True(RunUntil(() => Shows("Unable to start game because the team composition does not fulfill requirements")));
