@@ -350,7 +350,8 @@ public class PersonalBoardControl : MonoBehaviour
             CoupleData myCouple = CoupleLogic.Instance.MyCoupleData.GetCoupleData();
             if (PlayerAttrData.CoupleId == 0 && !IsSelf() && (myCouple == null || myCouple.CoupleId == 0))
             {
-                CommonUI.Instance.ExpressLoveControl.Push(new ExpressLoveModel { ToId = PlayerAttrData.RoleId, ToName = PlayerAttrData.Name, IsReceive = false });
+                CommonUI.Instance.ExpressLoveControl.Push(new ExpressLoveModel { ToId = PlayerAttrData.RoleId, ToName = PlayerAttrData.Name,
+                    FromId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, FromName = GamePlayer.MainPlayer.PlayerAttr.AttrData.Name, IsReceive = false });
             }
             else if (PlayerAttrData.CoupleId == 0)
             {
