@@ -46,6 +46,10 @@ public class ChatJobTests
             HalfChatControl half = CommonUI.Instance.HalfChatControl;
             Assert.True(RunUntil(() => half.gameObject.activeInHierarchy && ShowsIn(half, "strip loud")));
             Assert.False(ShowsIn(half, "strip hello"));
+            System.Collections.Generic.List<Toggle> tabs = Field<System.Collections.Generic.List<Toggle>>(half, "m_ChatTagToggles");
+            Assert.Equal(new[] { tabs[(int)EChatTag.loudSpeaker] }, tabs.FindAll(t => t.isOn));
+            UnityHost.Click(tabs[(int)EChatTag.City].gameObject);
+            Assert.True(RunUntil(() => ShowsIn(half, "strip hello")));
         }
     }
 
