@@ -78,6 +78,8 @@ public class ItemsShopTests
         Assert.Equal(new[] { 1002 }, Shown(bag));
         UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Pant).gameObject);
         Assert.Equal(new[] { 1003 }, Shown(bag));
+        UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Coat).gameObject);
+        Assert.Equal(new[] { 1002 }, Shown(bag));
     }
 
     private static ItemElem Elem(ItemBagControl bag, int itemId)

@@ -34,6 +34,7 @@ public class ItemBagRightToggles : MonoBehaviour
                 Toggle newToggle = Instantiate(m_TogglePreb.gameObject).GetComponent<Toggle>();
                 newToggle.transform.SetParent(m_Layout);
                 newToggle.transform.localScale = Vector3.one;
+                newToggle.group = m_Layout.GetComponent<ToggleGroup>();
                 newToggle.onValueChanged.AddListener(isOn => OnToggleValueChanged(newToggle, isOn));
                 m_Toggles.Add(newToggle);
             }
