@@ -15,9 +15,7 @@ public class FriendJobTests
         Assert.True(RunUntil(() => Window<FriendControl>() != null));
         Window<FriendControl>().OnClickAddFriend();
         AddFriendPanel panel = Window<AddFriendPanel>();
-        Toggle toggle = Field<List<Toggle>>(panel, "m_Toggles")[tab];
-        toggle.isOn = true;
-        panel.OnClickTab(toggle);
+        UnityHost.Click(Field<List<Toggle>>(panel, "m_Toggles")[tab].gameObject);
         return panel;
     }
 
