@@ -38,9 +38,8 @@ public class WaitRoomInviteTests
         Assert.Equal("Invite", invitation.targetSceneName);
         Assert.Equal(me.Name, invitation.inviterInfo.name);
 
-        Toggle random = new GameObject("ToggleRandom").AddComponent<Toggle>();
-        random.isOn = true;
-        view.OnToggleTabClick(random);
+        UnityHost.Click(Field<Toggle>(view, "m_RandomToggle").gameObject);
+        Assert.False(Field<Toggle>(view, "m_FriendToggle").isOn);
         Assert.True(RunUntil(() => Shows(stranger.Role.Name) && Shows(friend.Role.Name)));
 
         stranger.Send(new PlayerTryJoinSceneReq { sceneIndex = room.Index });
