@@ -14,7 +14,10 @@ public class WishJobTests
         MoMoMallControl mall = ItemsShopTests.OpenMall();
         mall.OnShowWishOption(MomoMallData.Instance.GetMomoGoodByGoodId(5));
         WishPanelControl panel = Field<WishPanelControl>(mall, "m_WishPanelControl");
+        string week = Field<Text>(panel, "m_TxtStarNum").text;
+        UnityHost.Click(Field<Toggle[]>(panel, "m_ToggleBuyType")[1].gameObject);
         string stars = Field<Text>(panel, "m_TxtStarNum").text;
+        Assert.NotEqual(week, stars);
         panel.OnClickWish();
         Assert.True(RunUntil(() => WishLogic.wishLogic.OwnWishData.WishItems.Count == 1));
         Assert.Equal(1003, WishLogic.wishLogic.OwnWishData.WishItems[0].itemId);
