@@ -382,6 +382,7 @@ public class ItemsShopTests
         Window<RankUIControl>().OnToggleLastWeek(true);
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME) != null));
         Assert.DoesNotContain(RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME).m_RankList, r => r.PlayerID == role.RoleId);
+        Assert.False(Field<UnityEngine.UI.Text>(Window<RankUIControl>(), "m_TxtSelfKeyValue").gameObject.activeInHierarchy);
         Window<RankUIControl>().OnToggleTotal(true);
         Window<RankUIControl>().OnToggleLevel(true);
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.TOTAL, RANK_TYPE.EXP) != null));
