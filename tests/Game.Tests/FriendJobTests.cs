@@ -174,6 +174,11 @@ public class FriendJobTests
             other.Send(new PlayerChatReq { channel = EChatChannel.Private, targetID = myId, message = "hello?" });
             RunFrames(20);
             Assert.Equal(chats, FriendLogic.Instance.WrapBlacks[other.Role.RoleId].privateChats.Count);
+            CommonUI.Instance.MenuBar.OnFriendBtnClick();
+            Assert.True(RunUntil(() => Window<FriendControl>() != null));
+            Assert.DoesNotContain(UnityHost.ActiveComponents<FriendElem>(), e => e.Id == other.Role.RoleId);
+            UnityHost.Click(Field<List<Toggle>>(Window<FriendControl>(), "m_Tabs")[1].gameObject);
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<FriendElem>().Exists(e => e.Id == other.Role.RoleId)));
         }
     }
 
