@@ -1,3 +1,4 @@
+using System.Linq;
 using Protocols;
 using UnityEngine;
 using UnityEngine.UI;
@@ -50,6 +51,7 @@ public class ChatJobTests
             Assert.Equal(new[] { tabs[(int)EChatTag.loudSpeaker] }, tabs.FindAll(t => t.isOn));
             UnityHost.Click(tabs[(int)EChatTag.City].gameObject);
             Assert.True(RunUntil(() => ShowsIn(half, "strip hello")));
+            Assert.Equal(5, Field<CustomComboBox>(half, "m_ComboBox").m_SelectBtns.Count(b => b.gameObject.activeSelf));
         }
     }
 
