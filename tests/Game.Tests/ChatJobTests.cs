@@ -52,6 +52,9 @@ public class ChatJobTests
             UnityHost.Click(tabs[(int)EChatTag.City].gameObject);
             Assert.True(RunUntil(() => ShowsIn(half, "strip hello")));
             Assert.Equal(5, Field<CustomComboBox>(half, "m_ComboBox").m_SelectBtns.Count(b => b.gameObject.activeSelf));
+            UnityHost.Click(tabs[(int)EChatTag.System].gameObject);
+            Assert.True(RunUntil(() => !ShowsIn(half, "strip hello")));
+            Assert.False(ShowsIn(half, "strip loud"));
         }
     }
 
