@@ -1,3 +1,4 @@
+using System.Linq;
 using Protocols;
 using UnityEngine;
 using UnityEngine.UI;
@@ -46,6 +47,14 @@ public class ChatJobTests
             HalfChatControl half = CommonUI.Instance.HalfChatControl;
             Assert.True(RunUntil(() => half.gameObject.activeInHierarchy && ShowsIn(half, "strip loud")));
             Assert.False(ShowsIn(half, "strip hello"));
+            System.Collections.Generic.List<Toggle> tabs = Field<System.Collections.Generic.List<Toggle>>(half, "m_ChatTagToggles");
+            Assert.Equal(new[] { tabs[(int)EChatTag.loudSpeaker] }, tabs.FindAll(t => t.isOn));
+            UnityHost.Click(tabs[(int)EChatTag.City].gameObject);
+            Assert.True(RunUntil(() => ShowsIn(half, "strip hello")));
+            Assert.Equal(5, Field<CustomComboBox>(half, "m_ComboBox").m_SelectBtns.Count(b => b.gameObject.activeSelf));
+            UnityHost.Click(tabs[(int)EChatTag.System].gameObject);
+            Assert.True(RunUntil(() => !ShowsIn(half, "strip hello")));
+            Assert.False(ShowsIn(half, "strip loud"));
         }
     }
 

@@ -15,9 +15,7 @@ public class FriendJobTests
         Assert.True(RunUntil(() => Window<FriendControl>() != null));
         Window<FriendControl>().OnClickAddFriend();
         AddFriendPanel panel = Window<AddFriendPanel>();
-        Toggle toggle = Field<List<Toggle>>(panel, "m_Toggles")[tab];
-        toggle.isOn = true;
-        panel.OnClickTab(toggle);
+        UnityHost.Click(Field<List<Toggle>>(panel, "m_Toggles")[tab].gameObject);
         return panel;
     }
 
@@ -176,6 +174,11 @@ public class FriendJobTests
             other.Send(new PlayerChatReq { channel = EChatChannel.Private, targetID = myId, message = "hello?" });
             RunFrames(20);
             Assert.Equal(chats, FriendLogic.Instance.WrapBlacks[other.Role.RoleId].privateChats.Count);
+            CommonUI.Instance.MenuBar.OnFriendBtnClick();
+            Assert.True(RunUntil(() => Window<FriendControl>() != null));
+            Assert.DoesNotContain(UnityHost.ActiveComponents<FriendElem>(), e => e.Id == other.Role.RoleId);
+            UnityHost.Click(Field<List<Toggle>>(Window<FriendControl>(), "m_Tabs")[1].gameObject);
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<FriendElem>().Exists(e => e.Id == other.Role.RoleId)));
         }
     }
 

@@ -78,6 +78,8 @@ public class ItemsShopTests
         Assert.Equal(new[] { 1002 }, Shown(bag));
         UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Pant).gameObject);
         Assert.Equal(new[] { 1003 }, Shown(bag));
+        UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Coat).gameObject);
+        Assert.Equal(new[] { 1002 }, Shown(bag));
     }
 
     private static ItemElem Elem(ItemBagControl bag, int itemId)
@@ -380,6 +382,7 @@ public class ItemsShopTests
         Window<RankUIControl>().OnToggleLastWeek(true);
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME) != null));
         Assert.DoesNotContain(RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME).m_RankList, r => r.PlayerID == role.RoleId);
+        Assert.False(Field<UnityEngine.UI.Text>(Window<RankUIControl>(), "m_TxtSelfKeyValue").gameObject.activeInHierarchy);
         Window<RankUIControl>().OnToggleTotal(true);
         Window<RankUIControl>().OnToggleLevel(true);
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.TOTAL, RANK_TYPE.EXP) != null));
