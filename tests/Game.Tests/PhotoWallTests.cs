@@ -111,7 +111,8 @@ public class PhotoWallTests
         view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
         PicGroup group = Field<PicGroup[]>(view, "m_PicGroups").First(g => g.m_PhotoType == EPhotoType.PersonalPhotoWall);
         System.Collections.Generic.List<PhotoWallItem> items = Field<System.Collections.Generic.List<PhotoWallItem>>(group, "m_PhotoItemList");
-        Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 18; }, 3000));
+        // the face and the wall lists load apart: the face comes first once both are in, whichever came first
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 18 && items[0].m_ObjectName == "face"; }, 3000));
         RunFrames(20);
         Assert.Equal(18, items.Count);
         Assert.Equal("face", items[0].m_ObjectName);
