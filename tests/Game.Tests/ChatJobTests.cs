@@ -96,7 +96,7 @@ public class ChatJobTests
             chat.OnExpend();
             Assert.NotEqual(height, bg.sizeDelta.y);
         }
-        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 2400)); // the song lasts 60 s
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600)); // the song lasts 60 s (1800 frames), and the start waits on the server
     }
 
     [Fact]

@@ -39,7 +39,7 @@ public class MatchJobTests
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
         Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null, 600));
         Assert.Equal(EDanceSceneState.Playing, room.State);
-        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 2400)); // the song lasts 60 s
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600)); // the song lasts 60 s (1800 frames), and the start waits on the server
         return room;
     }
 
@@ -88,7 +88,7 @@ public class MatchJobTests
         other.Send(new ReportRoundInfoReq { curRound = 1, mark = 777, listInfo = { new AuditionModeRoundInfo { rank = ERoundRank.Perfect, ballCount = 1 } } });
         Assert.True(RunUntil(() => Shows("777") && Shows(other.Role.Name)));
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
-        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 2400));
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 3600));
         // the results list the dancers by their marks, best first
         Assert.Equal(other.Role.RoleId, Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys.First());
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
