@@ -234,7 +234,7 @@ public static class UnityPlayer
         return found;
     }
 
-    // What a prefab's event passes: a value typed after the handler, a Toggle (the toggle itself) or event data.
+    // What a prefab's event passes: a value typed after the handler, a Toggle (the toggle itself, turned on) or event data.
     private static bool Passable(Type type) => Typed(type) || type == typeof(Toggle) || type == typeof(BaseEventData);
 
     private static bool Typed(Type type) => type.IsPrimitive || type == typeof(string);
@@ -243,7 +243,10 @@ public static class UnityPlayer
     {
         if (type == typeof(Toggle))
         {
-            return go.GetComponent<Toggle>();
+            // the toggle as the tap leaves it: on (its group's others off), the handler being the call its event makes
+            Toggle toggle = go.GetComponent<Toggle>();
+            toggle.SetIsOnWithoutNotify(true);
+            return toggle;
         }
         if (!Typed(type))
         {

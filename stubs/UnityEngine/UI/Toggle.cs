@@ -43,6 +43,8 @@ namespace UnityEngine.UI
             set { Set(value, true); }
         }
 
+        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
+
         internal void Set(bool value, bool sendCallback)
         {
             if (m_IsOn == value)
