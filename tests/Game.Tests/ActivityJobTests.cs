@@ -72,10 +72,10 @@ public class ActivityJobTests
         if (daily)
         {
             ActivityContent content = Field<ActivityContent>(Window<ActivityCenterControl>(), "m_ActivityContent");
-            Toggle toggle = Field<Toggle[]>(content, "m_ActivityGroupToggles")[(int)ActivityGroupType.Daily];
-            toggle.isOn = true;
-            content.OnClickDailyActivityToggle(toggle);
+            Toggle[] toggles = Field<Toggle[]>(content, "m_ActivityGroupToggles");
+            UnityHost.Click(toggles[(int)ActivityGroupType.Daily].gameObject);
             Assert.True(RunUntil(() => Tab(name) != null));
+            Assert.False(toggles[(int)ActivityGroupType.Limit].isOn);
         }
         Tab(name).OnClick();
         RunFrames(3);
