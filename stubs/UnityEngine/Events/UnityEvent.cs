@@ -11,16 +11,21 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         [NonSerialized] protected readonly List<Delegate> m_Calls = new List<Delegate>();
-        // The call that the prefab gives the event (Unity's persistent call): a public method of a component, given the
-        // event's argument, the object argument or nothing.
+        // The call that the prefab gives the event (Unity's persistent call): a public method of a component (found
+        // from the event's own component, m_Owner), given the event's argument, the object argument or nothing.
         [SerializeField] internal Object m_Target;
         [SerializeField] internal string m_MethodName;
         [SerializeField] internal Object m_ObjectArgument;
+        [SerializeField] internal Object m_Owner;
 
         public void RemoveAllListeners() { m_Calls.Clear(); }
 
         protected void InvokePersistent(object arg)
         {
+            if (m_Target == null && m_Owner is Component owner)
+            {
+                PrefabData.Call(this, owner, m_MethodName);
+            }
             System.Reflection.MethodInfo m = m_Target != null ? Array.Find(m_Target.GetType().GetMethods(), x => x.Name == m_MethodName && x.GetParameters().Length <= 1) : null;
             m?.Invoke(m_Target, m.GetParameters().Length == 0 ? null : new[] { m_ObjectArgument ?? arg });
         }

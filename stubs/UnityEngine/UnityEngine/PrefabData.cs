@@ -9,7 +9,7 @@
 //              array of objects or of a plain class, how many rows it holds (a plain class's row N is the part
 //              FIELDN, whose rows give its fields); for a field that holds an object, the path of that part from the
 //              prefab root; for an event, the method it calls (the nearest component up to the prefab's root that has
-//              it; given the event's component when it takes one)
+//              it; given the event's component, or the component of its object, that it takes)
 // A prefab that a prefab field holds is named after the field (m_BallPrefab2 for the third of an array). The
 // placeholders apply a row when they make the object (GameObject, Transform) or grow the component (the others).
 // A part that a GameObject row makes, and a prefab's root, hold from the start the components that their rows name
@@ -164,9 +164,11 @@ namespace UnityEngine
             return type == typeof(GameObject) ? t.gameObject : typeof(Transform).IsAssignableFrom(type) ? t : (object)t.GetComponent(type);
         }
 
-        /// An event's call as the prefab gives it.
+        /// An event's call as the prefab gives it (found again when the event calls, if no component had it yet).
         internal static void Call(UnityEngine.Events.UnityEventBase e, Component owner, string method)
         {
+            e.m_Owner = owner;
+            e.m_MethodName = method;
             for (Transform t = owner.transform; t != null && e.m_Target == null; t = t.gameObject.m_Prefab != null ? null : t.parent)
             {
                 foreach (Component c in t.gameObject.m_Components)
@@ -175,8 +177,8 @@ namespace UnityEngine
                     if (m != null && e.m_Target == null)
                     {
                         e.m_Target = c;
-                        e.m_MethodName = method;
-                        e.m_ObjectArgument = m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType.IsInstanceOfType(owner) ? owner : null;
+                        Type p = m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
+                        e.m_ObjectArgument = p == null ? null : p.IsInstanceOfType(owner) ? owner : owner.gameObject.GetComponentNoGrow(p);
                     }
                 }
             }
