@@ -255,9 +255,7 @@ public class DanceGroupTests : System.IDisposable
 
         guild.OnButtonModifyBadge();
         ModifyBadgeBox badge = Window<ModifyBadgeBox>();
-        DGBadgeTogglElem third = badge.transform.Find("Badge3").GetComponent<DGBadgeTogglElem>();
-        third.m_BadgeId = 3;
-        badge.OnSelectBadgeButton(third);
+        UnityHost.Click(badge.transform.Find("m_BadgeGroup/Badge3").gameObject);
         badge.OnAffirmModifyButton();
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Shows(Tip(ErrorID.DG_NotEnoughResource.ToString()))));
