@@ -4,7 +4,7 @@ using Protocols;
 
 namespace GameServer
 {
-    /// A dance group as the server keeps it: its info, members by role id, job names, applicants, records and
+    /// A dance group as the server keeps it: its info, members by role id, job names, applicants (with when they applied), records and
     /// the end of its dismissal countdown (MinValue when not dismissing).
     public class DanceGroupData
     {
@@ -12,6 +12,7 @@ namespace GameServer
         public readonly Dictionary<ulong, DGMemberInfo> Members = new Dictionary<ulong, DGMemberInfo>();
         public readonly Dictionary<EDGJob, string> JobNames = new Dictionary<EDGJob, string>();
         public readonly List<ulong> Applicants = new List<ulong>();
+        public readonly Dictionary<ulong, DateTime> AppliedAt = new Dictionary<ulong, DateTime>();
         public readonly List<string> Records = new List<string>();
         public DateTime DismissAt = DateTime.MinValue;
         public readonly Dictionary<ulong, DateTime> SignIns = new Dictionary<ulong, DateTime>();
@@ -28,6 +29,12 @@ namespace GameServer
             Info.memberCount = Members.Count;
             Info.GroupStatus = DismissAt == DateTime.MinValue ? DanceGroupStatus.Normal : DanceGroupStatus.Dismissing;
             return new DanceGroupOverallInfoBody { GroupBaseInfo = Info, JobNameSet = new Dictionary<EDGJob, string>(JobNames) };
+        }
+
+        /// The seconds left before an applicant's application, standing for the given seconds, lapses.
+        public int ApplyLeftSeconds(ulong roleId, int seconds)
+        {
+            return Math.Max(0, (int)Math.Ceiling((AppliedAt[roleId].AddSeconds(seconds) - DateTime.UtcNow).TotalSeconds));
         }
 
         public int DismissLeftSeconds()

@@ -7,10 +7,10 @@ using Protocols.Error;
 
 namespace GameServer
 {
-    /// Dance groups: the lobby (pages, search, applications, create, invitations) and a member's group (info,
-    /// members, applicants, jobs and their authority, names, badge, texts, records, leave and dismissal with its
-    /// countdown, donations, the shop, missions, the doodle and red envelopes). Its handlers and its dismissal timer
-    /// share one lock.
+    /// Dance groups: the lobby (pages, search, applications, which lapse after ApplySeconds, create, invitations) and a
+    /// member's group (info, members, applicants, jobs and their authority, names, badge, texts, records, leave and
+    /// dismissal with its countdown, donations, the shop, missions, the doodle and red envelopes). Its handlers and its
+    /// dismissal timer share one lock.
     public class DanceGroupModule
     {
         private static readonly Dictionary<EDGJob, EDGJobAuthority[]> s_Authority = new Dictionary<EDGJob, EDGJobAuthority[]>
@@ -34,6 +34,7 @@ namespace GameServer
         public int MemberPageSize = 8;
         public int ApplicantPageSize = 5;
         public int MaxApplications = 5;
+        public int ApplySeconds = 24 * 3600;
         public int MaxMembers = 50;
         public int NameMaxLength = 17;
         public int TextMaxLength = 100;
@@ -312,6 +313,7 @@ namespace GameServer
             if (rsp.Error == ErrorID.Success)
             {
                 group.Applicants.Add(roleId);
+                group.AppliedAt[roleId] = DateTime.UtcNow;
             }
             session.Send(rsp);
         }
@@ -484,13 +486,14 @@ namespace GameServer
             GetJoinDanceGroupApplicantListRsp rsp = new GetJoinDanceGroupApplicantListRsp { Error = Check(session, req.GroupId, EDGJobAuthority.MangerApply, out group, out me) };
             if (rsp.Error == ErrorID.Success)
             {
+                group.Applicants.RemoveAll(id => group.ApplyLeftSeconds(id, ApplySeconds) == 0);
                 rsp.TotalPage = PageCount(group.Applicants.Count, ApplicantPageSize);
                 int page = Math.Min(Math.Max(req.page, 1), rsp.TotalPage);
                 rsp.ApplicantList = new List<JoinDanceGroupApplicantBody>();
                 foreach (ulong id in group.Applicants.Skip((page - 1) * ApplicantPageSize).Take(ApplicantPageSize))
                 {
                     RoleData role = m_Server.Data.Roles[id];
-                    rsp.ApplicantList.Add(new JoinDanceGroupApplicantBody { roleId = id, name = role.Name, level = role.Level, isMale = role.Sex == ESex.Male, isOnline = role.Online });
+                    rsp.ApplicantList.Add(new JoinDanceGroupApplicantBody { roleId = id, name = role.Name, level = role.Level, isMale = role.Sex == ESex.Male, isOnline = role.Online, leftTime = group.ApplyLeftSeconds(id, ApplySeconds) });
                 }
             }
             session.Send(rsp);

@@ -164,6 +164,7 @@ public class DanceGroupTests : System.IDisposable
         Window<MyGuildControl>().OnApplicationBtnClick();
         DGAppliedPagination pages = Field<DGAppliedPagination>(Window<MyGuildControl>(), "m_AppliedPagination");
         Assert.True(RunUntil(() => Field<List<JoinDanceGroupApplicantBody>>(pages, "m_DGInfoList").Count == 2));
+        Assert.True(Row(refused.Role.RoleId).DgApplyInfo.leftTime > Groups.ApplySeconds - 60);
         Row(agreed.Role.RoleId).OnAgreeApplyButton();
         Assert.Equal(group.Info.id, agreed.WaitFor<UpdateDanceGroupInfoNtf>().GroupInfo.GroupBaseInfo.id);
         Assert.Equal(EDGJob.Member, group.Members[agreed.Role.RoleId].job);
