@@ -175,6 +175,26 @@ public class DanceGroupTests : System.IDisposable
         Assert.False(group.Members.ContainsKey(refused.Role.RoleId));
     }
 
+    [Fact]
+    public void AnApplicationLapsesAtTheEndOfItsCountdown()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        int seconds = Groups.ApplySeconds;
+        Groups.ApplySeconds = 2;
+        try
+        {
+            OtherPlayer applicant = Applicant(group);
+            Window<MyGuildControl>().OnApplicationBtnClick();
+            Row(applicant.Role.RoleId);
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<DGAppliedInfoElem>().Count == 0 && group.Applicants.Count == 0));
+            Assert.False(Shows(Tip(ErrorID.DG_InvalidGroup.ToString())));
+        }
+        finally
+        {
+            Groups.ApplySeconds = seconds;
+        }
+    }
+
     /// A raw client that applies and is approved by the leader playing in the game; returns it.
     internal static OtherPlayer Member(DanceGroupData group)
     {

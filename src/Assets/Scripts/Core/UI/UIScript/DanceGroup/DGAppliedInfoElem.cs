@@ -52,6 +52,7 @@ public class DGAppliedInfoElem : MonoBehaviour
                 {
                     GetJoinDanceGroupApplicantListReq req = new GetJoinDanceGroupApplicantListReq();
                     req.page = 1;
+                    req.GroupId = GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId;
                     ClientNet.SendMessage(req);
                     MyDanceGroupData.s_MyDanceGroupData.m_ListBeApplyInfo.Remove(DgApplyInfo);
                 }
