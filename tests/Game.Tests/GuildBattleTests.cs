@@ -183,6 +183,8 @@ public class GuildBattleTests
         Assert.Contains(Field<System.Collections.Generic.List<ChallengeRecord>>(Field<GBRealTimeRecordView>(rank, "m_RecordView"), "challengeRecords"), r => r.attacker.groupId == group.Info.id && r.stageName == "Stage2");
         rank.OnClickRecordBtn();
         Assert.True(RunUntil(() => Shows("All attacks") && UnityHost.ActiveComponents<GBRealTimeRecordItem>().Count == 1));
+        Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.Name + " of " + group.Info.name + " took Stage2 and won " + Battle.BattleOf(group.Info.id).Scores + " stars",
+            Field<Text>(UnityHost.ActiveComponents<GBRealTimeRecordItem>()[0], "m_TopTxt").text);
         rank.OnClickClose();
         RunFrames(5);
         Assert.False(rank.gameObject.activeSelf);

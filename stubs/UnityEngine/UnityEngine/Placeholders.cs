@@ -191,7 +191,8 @@ namespace UnityEngine
                 Array a = Array.CreateInstance(et, rows >= 0 ? rows : Count(et));
                 for (int i = 0; i < a.Length; i++)
                 {
-                    a.SetValue(rows >= 0 && !typeof(Object).IsAssignableFrom(et) ? Plain(et, Child(owner.transform, name + i).transform, path) : Make(et, name + i, owner, path), i);
+                    a.SetValue(rows >= 0 && et == typeof(string) ? PrefabData.Fields(owner.gameObject, owner.GetType().Name)[name + i]
+                        : rows >= 0 && !typeof(Object).IsAssignableFrom(et) ? Plain(et, Child(owner.transform, name + i).transform, path) : Make(et, name + i, owner, path), i);
                 }
                 return a;
             }

@@ -6,10 +6,11 @@
 //              Transform with a property (localPosition, localScale, sizeDelta ...); or a component's class name
 //              with one of its inspector fields (a class derived from the one a field holds is the component grown there)
 //   VALUE      a number, true/false, an enum's name, a vector "x y z", a text (the rest of the line); for a list or
-//              array of objects or of a plain class, how many rows it holds (a plain class's row N is the part
-//              FIELDN, whose rows give its fields); for a field that holds an object, the path of that part from the
-//              prefab root; for an event, the method it calls (the nearest component up to the prefab's root that has
-//              it; given the event's component, or the component of its object, that it takes)
+//              array of objects, of texts or of a plain class, how many rows it holds (a text's row N is the field
+//              FIELDN of the same component; a plain class's row N is the part FIELDN, whose rows give its fields);
+//              for a field that holds an object, the path of that part from the prefab root; for an event, the
+//              method it calls (the nearest component up to the prefab's root that has it; given the event's
+//              component, or the component of its object, that it takes)
 // A prefab that a prefab field holds is named after the field (m_BallPrefab2 for the third of an array). The
 // placeholders apply a row when they make the object (GameObject, Transform) or grow the component (the others).
 // A part that a GameObject row makes, and a prefab's root, hold from the start the components that their rows name
