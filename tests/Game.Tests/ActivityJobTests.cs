@@ -312,6 +312,7 @@ public class ActivityJobTests
         box.OnClickClose();
         RunFrames(30);
         Assert.False(Field<GameObject>(box, "m_ViewObject").activeSelf);
+        Assert.False(Field<Transform>(box, "m_ItemGroup").gameObject.activeInHierarchy);
         Assert.Equal(5, GamePlayer.MainPlayer.PlayerAttr.AttrData.LevelUpRewardLevel);
     }
 
