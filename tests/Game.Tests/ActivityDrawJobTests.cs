@@ -104,8 +104,11 @@ public class ActivityDrawJobTests
         Assert.True(RunUntil(() => Window<RouletteControl>() != null));
         RltDrawView draw = Field<RltDrawView>(Window<RouletteControl>(), "m_RltDrawView");
         Assert.True(RunUntil(() => Field<Text>(draw, "m_RltItemCountText").text == "1"));
+        Assert.Equal(6, UnityHost.ActiveComponents<RltRewardItem>(draw.gameObject).Count);
+        GameObject result = Field<RltResultView>(draw, "m_ResultView").gameObject;
+        Assert.False(result.activeSelf);
         draw.OnDrawBtnClick(1);
-        Assert.True(RunUntil(() => !draw.IsDrawing && data.RoulettePoints == 10));
+        Assert.True(RunUntil(() => !draw.IsDrawing && data.RoulettePoints == 10 && result.activeSelf));
         Assert.Equal(0, Count(role, 30004));
         Assert.True(RunUntil(() => Field<Text>(Window<RouletteControl>(), "m_RoulettePointsText").text == "10"));
         ClientNet.SendMessage(new PlayerActivityRouletteDrawReq { activityId = 13, drawCount = 1, version = 1 });
