@@ -334,6 +334,7 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList.Count == 3));
         Assert.Contains(member.Role.Name + " left", MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList[0].Message);
         Assert.True(RunUntil(() => Shows(member.Role.Name + " left")));
+        Assert.False(Field<Text>(UnityHost.ActiveComponents<DGNotesPagination>()[0], "m_ChText").gameObject.activeInHierarchy);
         Assert.True(group.Members.ContainsKey(group.Info.leaderId));
     }
 
