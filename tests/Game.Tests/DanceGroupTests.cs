@@ -164,6 +164,7 @@ public class DanceGroupTests : System.IDisposable
         Window<MyGuildControl>().OnApplicationBtnClick();
         DGAppliedPagination pages = Field<DGAppliedPagination>(Window<MyGuildControl>(), "m_AppliedPagination");
         Assert.True(RunUntil(() => Field<List<JoinDanceGroupApplicantBody>>(pages, "m_DGInfoList").Count == 2));
+        Assert.True(Row(refused.Role.RoleId).DgApplyInfo.leftTime > Groups.ApplySeconds - 60);
         Row(agreed.Role.RoleId).OnAgreeApplyButton();
         Assert.Equal(group.Info.id, agreed.WaitFor<UpdateDanceGroupInfoNtf>().GroupInfo.GroupBaseInfo.id);
         Assert.Equal(EDGJob.Member, group.Members[agreed.Role.RoleId].job);
@@ -172,6 +173,26 @@ public class DanceGroupTests : System.IDisposable
         Assert.Equal(group.Info.id, refused.WaitFor<RejectJoinDanceGroupApplyNtf>().GroupId);
         Assert.Empty(group.Applicants);
         Assert.False(group.Members.ContainsKey(refused.Role.RoleId));
+    }
+
+    [Fact]
+    public void AnApplicationLapsesAtTheEndOfItsCountdown()
+    {
+        DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
+        int seconds = Groups.ApplySeconds;
+        Groups.ApplySeconds = 2;
+        try
+        {
+            OtherPlayer applicant = Applicant(group);
+            Window<MyGuildControl>().OnApplicationBtnClick();
+            Row(applicant.Role.RoleId);
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<DGAppliedInfoElem>().Count == 0 && group.Applicants.Count == 0));
+            Assert.False(Shows(Tip(ErrorID.DG_InvalidGroup.ToString())));
+        }
+        finally
+        {
+            Groups.ApplySeconds = seconds;
+        }
     }
 
     /// A raw client that applies and is approved by the leader playing in the game; returns it.
@@ -255,9 +276,7 @@ public class DanceGroupTests : System.IDisposable
 
         guild.OnButtonModifyBadge();
         ModifyBadgeBox badge = Window<ModifyBadgeBox>();
-        DGBadgeTogglElem third = badge.transform.Find("Badge3").GetComponent<DGBadgeTogglElem>();
-        third.m_BadgeId = 3;
-        badge.OnSelectBadgeButton(third);
+        UnityHost.Click(badge.transform.Find("m_BadgeGroup/Badge3").gameObject);
         badge.OnAffirmModifyButton();
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Shows(Tip(ErrorID.DG_NotEnoughResource.ToString()))));
@@ -315,6 +334,7 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList.Count == 3));
         Assert.Contains(member.Role.Name + " left", MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList[0].Message);
         Assert.True(RunUntil(() => Shows(member.Role.Name + " left")));
+        Assert.False(Field<Text>(UnityHost.ActiveComponents<DGNotesPagination>()[0], "m_ChText").gameObject.activeInHierarchy);
         Assert.True(group.Members.ContainsKey(group.Info.leaderId));
     }
 
