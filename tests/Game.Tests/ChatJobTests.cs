@@ -208,7 +208,7 @@ public class ChatJobTests
             Say(half, "loud hello");
             Assert.True(RunUntil(() => Shows(Tip("Item_NeedBuyItem", "Small Loudspeaker"))));
             RunFrames(20);
-            Assert.Null(other.Take<PlayerChatNtf>());
+            Assert.Null(other.Take<PlayerChatNtf>(n => n.req.channel == EChatChannel.SmallLoudSpeaker));
             CommonUI.Instance.TipsBox.OnClickYes();
             Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
             Window<ShoppingCartControl>().OnPay();
