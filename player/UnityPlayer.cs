@@ -19,12 +19,14 @@ public static class UnityPlayer
 
     // How many stand points the code of a stage scene reads (MSceneBehaviour.StandPlayerPosition[set].m_PlayerPosition,
     // one count a set): the world map's seven (WorldScene.FocusCamera(0..6)), the wedding party's five (WeddingOutScene
-    // reads 0..4), the church's ten (WeddingInScene: the guests up to 8, the bride's effect at 9) and nine (the poses).
+    // reads 0..4), the church's ten (WeddingInScene: the guests up to 8, the bride's effect at 9) and nine (the poses),
+    // the dance room's five dancers' places and five wait tables (MSceneBehaviour: four seats and the judge's, at 4).
     private static readonly Dictionary<string, int[]> s_StandPoints = new Dictionary<string, int[]>
     {
         { "NewWorldMap", new[] { 7 } },
         { "MarryParty", new[] { 5 } },
         { "Church", new[] { 10, 9 } },
+        { "New_house", new[] { 5, 5 } },
     };
     private static readonly string[] s_UnityMessages = { "OnEnable", "OnDisable", "OnDestroy" };
     private static readonly HashSet<string> s_Bubbles = new HashSet<string>();

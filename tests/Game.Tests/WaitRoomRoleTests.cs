@@ -30,9 +30,6 @@ public class WaitRoomRoleTests
         lobby.OnClickJoinByRoomNo();
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
         ulong me = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
-        // what New_house holds: the four dancers' places and the judge's
-        StandPlayerPosition places = MSceneBehaviour.Current.StandPlayerPosition[0];
-        places.m_PlayerPosition = places.m_PlayerPosition.Concat(new[] { new GameObject("Judge").transform }).ToArray();
         StateBtnManager state = Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger");
 
         state.OnAudianceButton();
@@ -105,8 +102,6 @@ public class WaitRoomRoleTests
         RoomData room = WaitRoomJobTests.HostWithOther(out other);
         other.Send(new PlayerChangeStatusReq { targetPlayerId = other.Role.RoleId, status = (int)EDanceScenePlayerStatus.Audiance });
         Assert.True(RunUntil(() => Is(other.Role.RoleId, EDanceScenePlayerStatus.Audiance)));
-        StandPlayerPosition places = MSceneBehaviour.Current.StandPlayerPosition[0];
-        places.m_PlayerPosition = places.m_PlayerPosition.Concat(new[] { new GameObject("Judge").transform }).ToArray();
 
         Field<PlayerCardManager>(Window<WaitRoomControl>(), "m_PlayerInfoManger").OnClickShowCards();
         System.Reflection.PropertyInfo info = typeof(BusinessCardItem).GetProperty("m_CardInfo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
