@@ -28,9 +28,7 @@ public class WaitRoomSongTests
         Assert.True(RunUntil(() => Shows(Tip("Music_AlreadyCollectSong"))));
         Assert.True(MusicData.GetIsCollectById(3));
         Assert.True(Field<GameObject>(song, "m_CollectButton").activeSelf);
-        GameObject filter = new GameObject(EFilterMusicType.CollectArea.ToString());
-        filter.AddComponent<Toggle>().isOn = true;
-        list.OnToggleFilterMusic(filter);
+        UnityHost.Click(UnityHost.Find(UnityHost.PathOf(list.gameObject) + "/Filters/CollectArea"));
         Assert.Equal(new[] { 3 }, items.Where(i => i.gameObject.activeSelf).Select(i => i.MusicInfo.MusicID));
 
         song.OnClickSelect();

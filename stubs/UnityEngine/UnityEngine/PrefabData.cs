@@ -179,7 +179,7 @@ namespace UnityEngine
                     {
                         e.m_Target = c;
                         Type p = m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
-                        e.m_ObjectArgument = p == null ? null : p.IsInstanceOfType(owner) ? owner : owner.gameObject.GetComponentNoGrow(p);
+                        e.m_ObjectArgument = p == null ? null : p.IsInstanceOfType(owner) ? owner : p == typeof(GameObject) ? owner.gameObject : owner.gameObject.GetComponentNoGrow(p);
                     }
                 }
             }
