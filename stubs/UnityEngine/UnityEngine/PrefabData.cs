@@ -10,7 +10,7 @@
 //              FIELDN of the same component; a plain class's row N is the part FIELDN, whose rows give its fields);
 //              for a field that holds an object, the path of that part from the prefab root; for an event, the
 //              method it calls (the nearest component up to the prefab's root that has it; given the event's
-//              component, or the component of its object, that it takes)
+//              component, its object, or the component of its object, that it takes)
 // A prefab that a prefab field holds is named after the field (m_BallPrefab2 for the third of an array). The
 // placeholders apply a row when they make the object (GameObject, Transform) or grow the component (the others).
 // A part that a GameObject row makes, and a prefab's root, hold from the start the components that their rows name
