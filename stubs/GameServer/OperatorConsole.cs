@@ -9,9 +9,10 @@ namespace GameServer
     ///   mail ROLE | TITLE | TEXT | ITEM,COUNT ITEM,COUNT ...   mails a role (by name or id), the items attached
     ///   announce TEXT                                          a system chat line to all online (chat and marquee)
     ///   announce emergency|tieshi|bubble TEXT                  a server notice to all online, shown as that tip
+    ///   end ACTIVITY                                           ends an activity now (what it pays after its end is due); the online are told
     public class OperatorConsole
     {
-        public const string Usage = "commands: mail ROLE | TITLE | TEXT | ITEM,COUNT ... | announce [emergency|tieshi|bubble] TEXT";
+        public const string Usage = "commands: mail ROLE | TITLE | TEXT | ITEM,COUNT ... | announce [emergency|tieshi|bubble] TEXT | end ACTIVITY";
         private readonly Server m_Server;
 
         public OperatorConsole(Server server)
@@ -31,6 +32,10 @@ namespace GameServer
             else if (words.Length == 2 && words[0] == "announce")
             {
                 m_Server.Run(() => result = Announce(words[1]));
+            }
+            else if (words.Length == 2 && words[0] == "end")
+            {
+                m_Server.Run(() => result = End(words[1]));
             }
             return result;
         }
@@ -62,6 +67,25 @@ namespace GameServer
             }
             MailModule.Of(m_Server).Deliver(role.RoleId, MailType.MAILTYPE_SYSTEM, "System", parts[1].Trim(), parts[2].Trim(), items);
             return "mailed " + role.Name;
+        }
+
+        private string End(string id)
+        {
+            int activityId;
+            Dictionary<string, string> activity = int.TryParse(id, out activityId) ? ActivityModule.Activity(activityId) : null;
+            if (activity == null)
+            {
+                return "no activity " + id;
+            }
+            activity["EndTime"] = DateTime.Now.AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss");
+            foreach (ClientSession session in m_Server.Sessions())
+            {
+                if (session.Role != null)
+                {
+                    m_Server.HandlerOf<PlayerActivityGetListReq>()(session, new PlayerActivityGetListReq());
+                }
+            }
+            return "ended " + activity["ActivityName"];
         }
 
         private string Announce(string text)
