@@ -489,6 +489,7 @@ public class ItemsShopTests
         UnityEngine.UI.Toggle jackets = Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems.First(t => t.ToggleType == "ClothJacket").GetComponent<UnityEngine.UI.Toggle>();
         jackets.isOn = true;
         Assert.Equal(new[] { 1002, 1006 }, MallShows(mall));
+        Assert.Single(Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems, t => t.GetComponent<UnityEngine.UI.Toggle>().isOn);
         filters[(int)EMomoMallGoodFilterType.Props].isOn = true;
         List<int> shown = MallShows(mall);
         Assert.Contains(5001, shown);

@@ -31,6 +31,7 @@ public class MallGoodsTogglesGroup : MonoBehaviour
                 go.transform.localScale = Vector3.one;
                 go.transform.localPosition = Vector3.zero;
                 Toggle newToggle = go.GetComponent<Toggle>();
+                newToggle.group = m_Layout.GetComponent<ToggleGroup>();
                 newToggle.onValueChanged.AddListener(isOn => OnToggleValueChanged(newToggle));
                 m_ToggleItems.Add(go.GetComponent<MallGoodsToggleItem>());
             }
