@@ -44,7 +44,8 @@ public class CartItem : CommonItemBase
             m_BuyTypeToggles[i].gameObject.SetActive(show);
             if (show)
             {
-                m_BuyTypeToggles[i].GetComponentInChildren<Text>(true).text = good.MomoGood.listTimerOrCountData[i].timeOrCount + ": " + good.MomoGood.listTimerOrCountData[i].price;
+                int timeOrCount = good.MomoGood.listTimerOrCountData[i].timeOrCount;
+                m_BuyTypeToggles[i].GetComponentInChildren<Text>(true).text = (good.itemStaticData != null && good.itemStaticData.IsEquip() ? GlobalFunc.GetItemDurationStr(timeOrCount) : timeOrCount + SystemTips.GetTipsContent("All_One")) + ": " + good.MomoGood.listTimerOrCountData[i].price;
                 m_BuyTypeToggles[i].isOn = i == good.Index;
             }
         }
