@@ -172,9 +172,9 @@ public class ItemsShopTests
     {
         RoleData role = EnterWith(r => { r.Coupon = 30; r.CurrencyM = 100; });
         ShoppingCartControl cart = CartWith(1);
-        Assert.True(Shows("-1: 100"));
+        Assert.True(Shows("Forever: 100"));
         UnityHost.ActiveComponents<CartItem>().Single().OnDeleteBtnClick();
-        Assert.False(Shows("-1: 100"));
+        Assert.False(Shows("Forever: 100"));
         cart.OnCloseShoppingCart();
         Window<MoMoMallControl>().PutGoodShoppingCart(1);
         Window<MoMoMallControl>().OnShowShoppingCart(false);
