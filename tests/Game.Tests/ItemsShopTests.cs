@@ -178,7 +178,7 @@ public class ItemsShopTests
         cart.OnCloseShoppingCart();
         Window<MoMoMallControl>().PutGoodShoppingCart(1);
         Window<MoMoMallControl>().OnShowShoppingCart(false);
-        Assert.True(RunUntil(() => Shows("-1: 100")));
+        Assert.True(RunUntil(() => Shows("Forever: 100")));
         cart.OnPay();
         Assert.True(RunUntil(() => Shows(Tip("NotEnoughCoupon"))));
         CommonUI.Instance.TipsBox.OnClickYes();
