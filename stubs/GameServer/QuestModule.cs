@@ -107,7 +107,7 @@ namespace GameServer
             AcceptedQuestStatus status = quests.Submitted.TryGetValue(id, out submitted) && submitted >= since ? AcceptedQuestStatus.Submitted
                 : reached >= ActivityModule.Int(row, "ReachNum") ? AcceptedQuestStatus.Completed : AcceptedQuestStatus.InProgress;
             QuestInfoBody info = new QuestInfoBody { Id = id, TemplateId = id, Status = (byte)status, IsRead = quests.Read.Contains(id) };
-            info.ReachItemSet.Add(new QuestReachItemInfoBody { ItemType = (ushort)kind, ReachedNum = reached });
+            info.ReachItemSet.Add(new QuestReachItemInfoBody { ItemType = (ushort)kind, ReachedNum = Math.Min(reached, ActivityModule.Int(row, "ReachNum")) });
             return info;
         }
 
