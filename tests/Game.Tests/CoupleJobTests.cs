@@ -113,6 +113,7 @@ public class CoupleJobTests
         RunFrames(2);
         ClientNet.SendMessage(new GetPlayerAttrReq { playerId = s_Me.RoleId });
         Assert.True(RunUntil(() => Window<PersonalInfoView>() != null && board.PlayerAttrData != null && board.PlayerAttrData.RoleId == s_Me.RoleId && board.PlayerAttrData.CoupleId != 0));
+        Assert.True(RunUntil(() => Field<UnityEngine.UI.Text>(Window<PersonalInfoView>(), "m_LoverText").text == Server.Data.Roles[Server.Data.Couples.Find(c => c.Id == s_Me.CoupleId).LoverOf(s_Me.RoleId)].Name));
         board.OnCoupleBtnClick();
         Assert.True(RunUntil(() => Window<CoupleInfoView>() != null && Window<CoupleInfoView>().CoupleData != null));
         return Window<CoupleInfoView>();
