@@ -91,7 +91,10 @@ namespace GameServer
             role.Coupon -= fromCoupon;
             role.CurrencyM -= priceM - fromCoupon;
             role.CurrencyG -= priceG;
-            ActivityModule.Consumed(session, priceM);
+            if (priceM > 0)
+            {
+                ActivityModule.Consumed(session, priceM);
+            }
             ActivityModule.CountDaily(session, EDailyActivityTarget.DA_Mall);
             foreach (BuyGoodsItem item in items)
             {
