@@ -103,11 +103,11 @@ namespace GameServer
             RoleQuests quests = s_Quests.GetOrCreateValue(role);
             int id = ActivityModule.Int(row, "Id"), kind = ActivityModule.Int(row, "ReachType");
             DateTime since = Since(row), submitted;
-            int reached = Reached(role, kind, since);
+            int reached = Reached(role, kind, since), target = ActivityModule.Int(row, "ReachNum");
             AcceptedQuestStatus status = quests.Submitted.TryGetValue(id, out submitted) && submitted >= since ? AcceptedQuestStatus.Submitted
-                : reached >= ActivityModule.Int(row, "ReachNum") ? AcceptedQuestStatus.Completed : AcceptedQuestStatus.InProgress;
+                : reached >= target ? AcceptedQuestStatus.Completed : AcceptedQuestStatus.InProgress;
             QuestInfoBody info = new QuestInfoBody { Id = id, TemplateId = id, Status = (byte)status, IsRead = quests.Read.Contains(id) };
-            info.ReachItemSet.Add(new QuestReachItemInfoBody { ItemType = (ushort)kind, ReachedNum = Math.Min(reached, ActivityModule.Int(row, "ReachNum")) });
+            info.ReachItemSet.Add(new QuestReachItemInfoBody { ItemType = (ushort)kind, ReachedNum = Math.Min(reached, target) });
             return info;
         }
 

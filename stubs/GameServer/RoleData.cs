@@ -63,8 +63,13 @@ namespace GameServer
             DanceGroupData group = DanceGroupModule.Instance != null ? DanceGroupModule.Instance.Find(DanceGroupId) : null;
             attrs["DanceGroupName"] = group != null ? group.Info.name : string.Empty;
             attrs["CoupleId"] = CoupleId;
-            CoupleRecord couple = data.Couples.Find(c => c.Id == CoupleId);
-            attrs["LoverName"] = couple != null && data.Roles.ContainsKey(couple.LoverOf(RoleId)) ? data.Roles[couple.LoverOf(RoleId)].Name : string.Empty;
+            CoupleRecord couple = data.CoupleOf(RoleId);
+            RoleData lover = null;
+            if (couple != null)
+            {
+                data.Roles.TryGetValue(couple.LoverOf(RoleId), out lover);
+            }
+            attrs["LoverName"] = lover != null ? lover.Name : string.Empty;
             attrs["LineName"] = line != null ? line.Name : string.Empty;
             attrs["CurrencyG"] = CurrencyG;
             attrs["CurrencyM"] = CurrencyM;
