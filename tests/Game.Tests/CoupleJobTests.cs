@@ -25,15 +25,21 @@ public class CoupleJobTests
         return CoupleLogic.Instance.MyCoupleData.GetCoupleData();
     }
 
-    /// Opens the other's personal board from the operate panel, its couple tab (the express box to them), and sends.
-    private static void ExpressLove(OtherPlayer partner)
+    /// Opens another's personal board from the operate panel, on its couple tab.
+    private static void OpenCoupleTabOf(ulong roleId)
     {
         CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
-        CommonUI.Instance.OperatePanel.InitView(EOperateFromType.None, null, partner.Role.RoleId);
+        CommonUI.Instance.OperatePanel.InitView(EOperateFromType.None, null, roleId);
         Assert.True(RunUntil(() => Window<OperatePanel>() != null));
         Window<OperatePanel>().OnClickPlayerInfo();
-        Assert.True(RunUntil(() => CommonUI.Instance.PersonalBoard.PlayerAttrData != null && CommonUI.Instance.PersonalBoard.PlayerAttrData.RoleId == partner.Role.RoleId));
+        Assert.True(RunUntil(() => CommonUI.Instance.PersonalBoard.PlayerAttrData != null && CommonUI.Instance.PersonalBoard.PlayerAttrData.RoleId == roleId));
         CommonUI.Instance.PersonalBoard.OnCoupleBtnClick();
+    }
+
+    /// Opens the other's couple tab (the express box to them), and sends.
+    private static void ExpressLove(OtherPlayer partner)
+    {
+        OpenCoupleTabOf(partner.Role.RoleId);
         Assert.True(RunUntil(() => CommonUI.Instance.ExpressLoveControl.IsShowing() && Shows("To: " + partner.Role.Name)));
         UnityEngine.UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(CommonUI.Instance.ExpressLoveControl, "m_ApplyMsgText"), "be mine");
         CommonUI.Instance.ExpressLoveControl.OnExpressBtnClick();
@@ -79,12 +85,7 @@ public class CoupleJobTests
             Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(LoveLetter) == 0));
             Assert.Equal(s_Me.CoupleId, partner.Role.CoupleId);
 
-            CommonUI.Instance.PersonalBoard.OnCloseBtnClick();
-            CommonUI.Instance.OperatePanel.InitView(EOperateFromType.None, null, single.Role.RoleId);
-            Assert.True(RunUntil(() => Window<OperatePanel>() != null));
-            Window<OperatePanel>().OnClickPlayerInfo();
-            Assert.True(RunUntil(() => CommonUI.Instance.PersonalBoard.PlayerAttrData != null && CommonUI.Instance.PersonalBoard.PlayerAttrData.RoleId == single.Role.RoleId));
-            CommonUI.Instance.PersonalBoard.OnCoupleBtnClick();
+            OpenCoupleTabOf(single.Role.RoleId);
             Assert.True(Shows(Tip("Couple_NoCoupleInfo")));
             Assert.False(CommonUI.Instance.ExpressLoveControl.IsShowing());
             CommonUI.Instance.TipsBox.OnClickOK();
