@@ -113,6 +113,18 @@ public class ChatJobTests
             Assert.Equal(EChatChannel.City, ntf.req.channel);
             other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "hi back" });
             Assert.True(RunUntil(() => Shows("hi back")));
+            // a line that comes back while the tab refills shows once, after the others
+            Say(half, "once more");
+            Toggle city = Field<System.Collections.Generic.List<Toggle>>(half, "m_ChatTagToggles")[(int)EChatTag.City];
+            city.isOn = true;
+            half.OnClickTag(city);
+            Assert.True(RunUntil(() => ShowsIn(half, "once more")));
+            RunFrames(30);
+            Transform rows = Field<RectTransform>(Field<HalfChatLayout>(half, "m_HalfChatLayout"), "m_Container");
+            string[] lines = Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i)).Where(r => r.gameObject.activeSelf)
+                .Select(r => string.Concat(r.GetComponentsInChildren<Text>().Select(t => t.text))).ToArray();
+            Assert.Single(lines, l => l.Contains("once more"));
+            Assert.Contains("once more", lines.Last());
         }
     }
 

@@ -64,18 +64,11 @@ public class HalfChatLayout : MonoBehaviour
         m_ScrollRect.verticalNormalizedPosition = 0;
     }
 
+    // built in one frame: a line that arrives later is added once, after the tab's lines (infos is ChatLogic's own list)
     public IEnumerator RefreshChatNtf_Async(List<ChatInfo> infos)
     {
-        ClearItems();
-        if (infos != null)
-        {
-            for (int i = Mathf.Max(0, infos.Count - ItemMaxCount); i < infos.Count; i++)
-            {
-                AddChatItem(infos[i]);
-                yield return null;
-            }
-        }
-        m_ScrollRect.verticalNormalizedPosition = 0;
+        RefreshChatNtf(infos);
+        yield break;
     }
 
     private void ClearItems()
