@@ -74,7 +74,9 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => Shows(Tip("ClothSaveSuccess"))));
         Assert.True(ItemModule.Find(role, 1002).isEquiped);
         Assert.Equal(1002, GamePlayer.MainPlayer.PlayerAttr.AttrData.GetAttrOfInt("Cloth_Coat"));
-        UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Coat).gameObject);
+        UnityEngine.UI.Toggle coats = UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Coat);
+        Assert.Equal(Tip("ItemBag_Cloth_Coat"), coats.GetComponentInChildren<UnityEngine.UI.Text>(true).text);
+        UnityHost.Click(coats.gameObject);
         Assert.Equal(new[] { 1002 }, Shown(bag));
         UnityHost.Click(UnityHost.ActiveComponents<UnityEngine.UI.Toggle>().First(t => t.name == "Toggle" + (int)EItemBagRightToggleType.Cloth_Pant).gameObject);
         Assert.Equal(new[] { 1003 }, Shown(bag));
@@ -486,7 +488,9 @@ public class ItemsShopTests
         Assert.Empty(MallShows(mall));
         filters[(int)EMomoMallGoodFilterType.Clothes].isOn = true;
         Assert.Equal(new[] { 1002, 1003, 1003, 1006 }, MallShows(mall));
-        UnityEngine.UI.Toggle jackets = Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems.First(t => t.ToggleType == "ClothJacket").GetComponent<UnityEngine.UI.Toggle>();
+        MallGoodsToggleItem jacketsItem = Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems.First(t => t.ToggleType == "ClothJacket");
+        Assert.Equal(Tip("Mall_ClothJacket"), Field<UnityEngine.UI.Text>(jacketsItem, "m_NameText").text);
+        UnityEngine.UI.Toggle jackets = jacketsItem.GetComponent<UnityEngine.UI.Toggle>();
         jackets.isOn = true;
         Assert.Equal(new[] { 1002, 1006 }, MallShows(mall));
         Assert.Single(Field<MallGoodsTogglesGroup>(mall, "m_RightToggleParent").ToggleItems, t => t.GetComponent<UnityEngine.UI.Toggle>().isOn);

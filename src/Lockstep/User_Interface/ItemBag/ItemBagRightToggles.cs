@@ -40,7 +40,8 @@ public class ItemBagRightToggles : MonoBehaviour
             }
             Toggle toggle = m_Toggles[i];
             toggle.name = "Toggle" + m_ToggleIds[i];
-            toggle.GetComponentInChildren<Text>(true).text = ((EItemBagRightToggleType)m_ToggleIds[i]).ToString();
+            Collocation col = m_ToggleIds[i] < (int)EItemBagRightToggleType.All ? ItemBagLogic.Instance.GetCollocationById(m_ToggleIds[i]) : null;
+            toggle.GetComponentInChildren<Text>(true).text = col != null ? col.Name : SystemTips.GetTipsContent("ItemBag_" + (EItemBagRightToggleType)m_ToggleIds[i]);
             toggle.gameObject.SetActive(true);
             toggle.isOn = m_ToggleIds[i] == m_SelectedToggleId;
         }

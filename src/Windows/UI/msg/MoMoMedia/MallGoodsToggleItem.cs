@@ -14,7 +14,7 @@ public class MallGoodsToggleItem : MonoBehaviour
         set
         {
             m_ToggleType = value;
-            m_NameText.text = value;
+            m_NameText.text = SystemTips.GetTipsContent("Mall_" + value);
         }
     }
 }
