@@ -50,6 +50,10 @@ public class ActivityDrawJobTests
         Assert.Equal(1, Count(role, 30002));
         Assert.Equal(1, Count(role, 1005));
         Assert.True(Field<PuzzleRewardBox>(Window<PuzzleControl>(), "m_RewardBox").gameObject.activeSelf);
+        Field<PuzzleRewardBox>(Window<PuzzleControl>(), "m_RewardBox").OnClickClose();
+        Assert.True(RunUntil(() => Shows(Tip("Item_ReceiveItems2", "Straw Hat", Tip("All_Forever")))));
+        Window<PuzzleControl>().OnClickNextPage();
+        Assert.True(Shows(Tip("Activity_PuzzleRewardLable") + " 2:G coins"));
         ClientNet.SendMessage(new PlayerActivityScrapeActionReq { activityId = 21, pageIndex = 2, opKind = EScrapeOp.SCRAPE_OP_ONE, opPos = 0 });
         ClientNet.SendMessage(new PlayerActivityScrapeActionReq { activityId = 21, pageIndex = 1, opKind = EScrapeOp.SCRAPE_OP_ALL });
         RunFrames(30);

@@ -51,13 +51,9 @@ public static class GlobalFunc
 
     public static string GetItemDurationStr(int seconds)
     {
-        if (seconds < 0)
+        if (seconds <= 0)
         {
             return SystemTips.GetTipsContent("All_Forever");
-        }
-        if (seconds == 0)
-        {
-            return string.Empty;
         }
         int minutes = seconds / 60;
         if (minutes < 60)
