@@ -32,8 +32,8 @@ public class VipJobTests
         Assert.Equal(1, GamePlayer.MainPlayer.PlayerAttr.AttrData.VipLevel);
         Assert.Equal(DateTime.Today.AddDays(7), role.VipDueDate.Date);
         Assert.Null(ItemModule.Find(role, 5030));
-        vip.RefreshView();
-        Assert.True(Shows(role.VipDueDate.ToString("yyyy-MM-dd")));
+        // the open window follows the change, without reopening
+        Assert.True(RunUntil(() => Shows("VIP1") && Shows(role.VipDueDate.ToString("yyyy-MM-dd"))));
         Assert.True(RunUntil(() => Field<RectTransform>(CommonUI.Instance.VipEntry, "m_Vip").gameObject.activeSelf));
     }
 

@@ -16,6 +16,16 @@ public class VipControl : MonoBehaviour, IStaticAttachedCommonUI
     [SerializeField]
     private VipOpenControl m_VipOpenControl;
 
+    private void OnEnable()
+    {
+        EventManager.AddL2UEventListener("L2U_PlayerAttr_ChangeAttrRsp", RefreshView);
+    }
+
+    private void OnDisable()
+    {
+        EventManager.RemoveL2UEventListener("L2U_PlayerAttr_ChangeAttrRsp", RefreshView);
+    }
+
     public void RefreshView()
     {
         PlayerAttrData attrData = GamePlayer.MainPlayer.PlayerAttr.AttrData;
