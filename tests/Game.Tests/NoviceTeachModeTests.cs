@@ -115,7 +115,7 @@ public class NoviceTeachModeTests
     }
 
     [Fact]
-    public void BubbleTutorialClickOnTheCircleThenSkip()
+    public void BubbleTutorialClicksTheSoloAndComboBubblesThenSkip()
     {
         NoviceTeachControl control = Open(EDanceMode.Bubble);
         Assert.True(At(ENoviceTeachStep.OsuStartDialog0));
@@ -126,6 +126,14 @@ public class NoviceTeachModeTests
         NoviceTeachOsu osu = Window<NoviceTeachOsu>();
         osu.CurOsuElement.OnClickBall(null);
         Assert.True(At(ENoviceTeachStep.OsuGoodOneClickDialog2));
+        control.OnClickNext();
+        control.OnClickNext();
+        Assert.True(At(ENoviceTeachStep.OsuMultiClickReachPFirst));
+        osu.CurOsuElement.OnClickBall(null);
+        Assert.True(At(ENoviceTeachStep.OsuMultiClickReachPSecond)); // the second circle's 1 s
+        Assert.True(RunUntil(() => Shows("Now click twice")));
+        osu.CurOsuElement.OnClickBall(null);
+        Assert.True(At(ENoviceTeachStep.OsuGoodMultiClickDialog4));
         control.OnClickSkip();
         CommonUI.Instance.TipsBox.OnClickYes();
         BackToTheWorld();

@@ -114,10 +114,12 @@ public class NoviceTeachOsu : NoviceTeachMatchBase
         switch (NoviceTeachLogic.Instance.CurrentStep)
         {
             case ENoviceTeachStep.OsuOneClickReachP:
-            case ENoviceTeachStep.OsuMultiClickReachPFirst:
             case ENoviceTeachStep.OsuMultiClickReachPSecond:
             case ENoviceTeachStep.OsuOneSlideReachP:
                 elem.CloseOsuElement(0.5f);
+                NoviceTeachLogic.Instance.NextStep();
+                break;
+            case ENoviceTeachStep.OsuMultiClickReachPFirst:
                 NoviceTeachLogic.Instance.NextStep();
                 break;
         }
