@@ -1,28 +1,16 @@
-using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class NoviceTeachOsu : NoviceTeachMatchBase
 {
     [SerializeField]
-    private RectTransform m_ElementRoot;
-    [SerializeField]
-    private OsuMatchElement m_ClickElementPrefab;
-    [SerializeField]
-    private OsuElemLongPress m_LongPressPrefab;
-    [SerializeField]
-    private OsuElemLineSlide m_LineSlidePrefab;
+    private OsuOperatorArea m_ElementRoot;
     [SerializeField]
     private GameObject m_OneSlideTween;
     [SerializeField]
     private GameObject m_LongPressTween;
-    [SerializeField]
-    private Text m_RankText;
 
-    private NoviceTeachMatchStage m_MatchStage = new NoviceTeachMatchStage();
+    private OsuMatchStage m_MatchStage = new OsuMatchStage();
     private NoviceTeachMatchMark m_MatchMark = new NoviceTeachMatchMark();
-    private List<OsuMatchElement> m_Elements = new List<OsuMatchElement>();
 
     protected override MatchStageBase MatchStageDetail
     {
@@ -38,13 +26,9 @@ public class NoviceTeachOsu : NoviceTeachMatchBase
 
     public void OnlyShowOsuOperator(OsuMatchOperator osuOperator)
     {
-        for (int i = 0; i < m_Elements.Count; i++)
-        {
-            m_Elements[i].gameObject.SetActive(false);
-        }
-        CurOsuElement = GetIdleElement(osuOperator);
+        m_ElementRoot.HideElements();
+        CurOsuElement = m_ElementRoot.GetIdleElement(osuOperator);
         CurOsuElement.ShowElement(osuOperator, null);
-        m_RankText.gameObject.SetActive(false);
     }
 
     public void OnlyEnableBasicCircle()
@@ -67,33 +51,10 @@ public class NoviceTeachOsu : NoviceTeachMatchBase
         m_LongPressTween.SetActive(bShow);
     }
 
-    private OsuMatchElement GetIdleElement(OsuMatchOperator osuOperator)
+    protected override void OnInitDance()
     {
-        OsuMatchElement prefab = m_ClickElementPrefab;
-        if (osuOperator is OsuOperatorLongPress)
-        {
-            prefab = m_LongPressPrefab;
-        }
-        else if (osuOperator is OsuOperatorLineSlide)
-        {
-            prefab = m_LineSlidePrefab;
-        }
-        for (int i = 0; i < m_Elements.Count; i++)
-        {
-            OsuMatchElement elem = m_Elements[i];
-            if (!elem.gameObject.activeSelf && elem.GetType() == prefab.GetType())
-            {
-                return elem;
-            }
-        }
-        GameObject go = (GameObject)Instantiate(prefab.gameObject);
-        go.transform.SetParent(m_ElementRoot);
-        go.transform.localScale = Vector3.one;
-        OsuMatchElement newElem = (OsuMatchElement)go.GetComponent(prefab.GetType());
-        newElem.OnElemBeatAction = OnElemBeat;
-        newElem.OnInnerStepAction = OnInnerStep;
-        m_Elements.Add(newElem);
-        return newElem;
+        m_ElementRoot.OnElemBeatAction = OnElemBeat;
+        m_ElementRoot.OnInnerStepAction = OnInnerStep;
     }
 
     private void OnInnerStep(OsuMatchElement elem, EMatchBeatRank eRank, Vector3 localPos)
@@ -101,9 +62,7 @@ public class NoviceTeachOsu : NoviceTeachMatchBase
         if (NoviceTeachLogic.Instance.CurrentStep == ENoviceTeachStep.OsuPractice)
         {
             m_MatchMark.HandleBeatRank(eRank);
-            m_RankText.transform.localPosition = localPos;
-            m_RankText.text = eRank.ToString();
-            m_RankText.gameObject.SetActive(true);
+            m_ElementRoot.ShowRank(eRank, localPos);
             UpdatePlayerAni(eRank == EMatchBeatRank.Miss ? EMatchBeatRank.Normal : eRank);
             UpdateMarkInfo();
         }
@@ -128,79 +87,15 @@ public class NoviceTeachOsu : NoviceTeachMatchBase
     protected override void OnPrepareMatch()
     {
         ClearMatchEvent();
-        for (int i = 0; i < m_Elements.Count; i++)
+        m_ElementRoot.HideElements();
+        for (int i = 0; i < m_MatchStage.OsuOperators.Count; i++)
         {
-            m_Elements[i].gameObject.SetActive(false);
-        }
-        for (int i = 0; i < m_MatchStage.SectionLines.Count; i++)
-        {
-            OsuMatchOperator osuOperator = ParseOperator(m_MatchStage.SectionLines[i]);
-            if (osuOperator != null)
-            {
-                TimeEventElement timeEventElem = new TimeEventElement(osuOperator.OperatorTime - OsuMatchOperator.CircleTime, OnOsuOperator);
-                timeEventElem.PushParam(osuOperator);
-                AddMatchEvent(timeEventElem);
-            }
+            AddMatchEvent(m_ElementRoot.OperatorEvent(m_MatchStage.OsuOperators[i], OnOsuOperator));
         }
     }
 
     private void OnOsuOperator(TimeEventElement timeEventElem)
     {
-        OsuMatchOperator osuOperator = timeEventElem.EventParam[0] as OsuMatchOperator;
-        float fSkipTime = Mathf.Max(0f, CurrentTime - (osuOperator.OperatorTime - OsuMatchOperator.CircleTime));
-        GetIdleElement(osuOperator).ReinitElement(osuOperator, null, fSkipTime);
-    }
-
-    private OsuMatchOperator ParseOperator(string line)
-    {
-        string[] values = line.Split(',');
-        if (values.Length < 5)
-        {
-            return null;
-        }
-        float[] f = new float[values.Length];
-        for (int i = 0; i < values.Length; i++)
-        {
-            f[i] = float.Parse(values[i], CultureInfo.InvariantCulture);
-        }
-        Vector2 pos = new Vector2(f[1], f[2]);
-        float fTime = f[4];
-        float fCircle = OsuMatchOperator.CircleTime;
-        OsuMatchOperator osuOperator;
-        switch ((int)f[0])
-        {
-            case 1:
-                OsuOperatorMultiClick multiClick = new OsuOperatorMultiClick();
-                float[] clickTime = new float[values.Length - 4];
-                System.Array.Copy(f, 4, clickTime, 0, clickTime.Length);
-                multiClick.InitMultiClick(clickTime);
-                osuOperator = multiClick;
-                break;
-            case 2:
-                OsuOperatorLongPress longPress = new OsuOperatorLongPress();
-                float fPressUp = (values.Length > 5 ? f[5] - fTime : 0f) + fCircle;
-                int nTailCount = values.Length > 6 ? Mathf.Max(1, (int)f[6]) : 1;
-                float[] tailTime = new float[nTailCount];
-                for (int i = 0; i < nTailCount; i++)
-                {
-                    tailTime[i] = fCircle + (fPressUp - fCircle) * i / nTailCount;
-                }
-                longPress.InitLongPress(fPressUp, tailTime);
-                osuOperator = longPress;
-                break;
-            case 3:
-                OsuOperatorLineSlide lineSlide = new OsuOperatorLineSlide();
-                lineSlide.InitLineSlide((values.Length > 5 ? f[5] - fTime : 0f) + fCircle, values.Length > 6 ? f[6] : 0f);
-                osuOperator = lineSlide;
-                break;
-            case 4:
-                osuOperator = new OsuOperatorOneSlide();
-                break;
-            default:
-                osuOperator = new OsuOperatorOneClick();
-                break;
-        }
-        osuOperator.InitOperatorBasic(fTime, OsuMatchOperator.BadTime, pos, f[3]);
-        return osuOperator;
+        m_ElementRoot.ShowOperator(timeEventElem, null, CurrentTime);
     }
 }
