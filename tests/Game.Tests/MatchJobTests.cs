@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static GameHarness;
 
-/// A Dancer (Audition) match from the wait room's start to the results screen and back to the room.
+/// A Dancer (Audition) or Bubble match from the wait room's start to the results screen and back to the room.
 [Collection("Game")]
 public class MatchJobTests
 {
@@ -64,18 +64,62 @@ public class MatchJobTests
         Assert.Equal(1, room.Members[0].Ranks[ERoundRank.Perfect]);
     }
 
-    /// The host starts a Dancer match with another player who is ready.
-    private static RoomData StartWithOther(out OtherPlayer other)
+    /// The host starts a match with another player who is ready, in a mode other than Dancer picked in the song list.
+    private static RoomData StartWithOther(out OtherPlayer other, EDanceMode mode = EDanceMode.Audition)
     {
         RoomData room = WaitRoomJobTests.HostWithOther(out other);
+        if (mode != EDanceMode.Audition)
+        {
+            Window<WaitRoomControl>().OnShowMusicList();
+            MusicListWnd list = Field<MusicListWnd>(Window<WaitRoomControl>(), "m_MusicListWnd");
+            Assert.True(RunUntil(() => list.gameObject.activeSelf));
+            while (Field<EDanceMode>(list, "m_CurDanceMode") != mode)
+            {
+                list.OnGONextModePage();
+            }
+            list.OnClickConfirm();
+            Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.BriefInfo.info.mode == mode));
+        }
         ulong otherId = other.Role.RoleId;
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(otherId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
         other.WaitFor<PrepareStartNtf>();
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToStart });
-        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && room.State == EDanceSceneState.Playing, 600));
+        Assert.True(RunUntil(() => Window<MatchControlBase>() != null && room.State == EDanceSceneState.Playing, 600));
         return room;
+    }
+
+    /// A Bubble room of two (song 1, Res/Stage/1_Bubble.txt): the host clicks the first bubble when its circle closes,
+    /// 1 s after it shows (a solo bubble on its beat: OsuScoreAlgorithm's mark), and lets the second pass (a Miss of 0);
+    /// the other's mark shows too; the results rank the two, and both are back in the room.
+    [Fact]
+    public void BubbleMatchMarksTheClickedAndTheMissedBubble()
+    {
+        OtherPlayer other;
+        RoomData room = StartWithOther(out other, EDanceMode.Bubble);
+        OsuMatchControl control = Window<OsuMatchControl>();
+        Assert.NotNull(control);
+        OsuMatchElement bubble = null;
+        Assert.True(RunUntil(() => (bubble = Window<OsuMatchElement>()) != null, 300));
+        RunFrames(30);
+        bubble.OnClickBall(null);
+        Assert.True(RunUntil(() => room.Members[0].Ranks.Count == 1));
+        ERoundRank rank = room.Members[0].Ranks.Keys.Single();
+        Assert.InRange(rank, ERoundRank.Great, ERoundRank.Perfect); // on the beat within a frame
+        int mark = OsuScoreAlgorithm.CalculateOsuScore(room.Info.difficulty, 0, 0, new BubbleModeRoundInfo { rank = rank, opera = EBubbleOpera.SingleHit });
+        Assert.True(mark > 0 && room.Members[0].Mark == mark && Shows(rank.ToString()));
+        Assert.True(RunUntil(() => room.Members[0].Ranks.ContainsKey(ERoundRank.Miss), 150) && Shows("Miss"));
+        Assert.Equal(mark, room.Members[0].Mark);
+
+        other.Send(new ReportRoundInfoReq { curRound = 1, mark = 777, listInfo = { new BubbleModeRoundInfo { rank = ERoundRank.Perfect, opera = EBubbleOpera.SingleHit } } });
+        Assert.True(RunUntil(() => Shows("777") && Shows(other.Role.Name)));
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600));
+        Assert.Equal(new[] { other.Role.RoleId, room.Members[0].RoleId }, Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys);
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
+        Assert.Equal(EDanceSceneState.Waiting, room.State);
+        other.Dispose();
     }
 
     /// Two dancers: the other's round mark comes back to the room and shows on the mark panel, then on the results,
