@@ -141,12 +141,20 @@ public class StartJobTests
         Assert.Equal(0, role.Settings[(byte)EPlayerSettingType.GameSound]);
     }
 
+    /// Switching the account in settings: the platform signs out and answers through the logout callback.
     [Fact]
-    public void LogoutGoesBackToTheStart()
+    public void SwitchingTheAccountGoesBackToTheStartAndLogsInAgain()
     {
         string name = EnterWorld();
-        GameMain.maingame.LogoutGame();
+        Window<WorldUIControl>().OnClickSettingBtn();
+        Assert.True(RunUntil(() => Window<SetControl>() != null));
+        Window<SetControl>().OnClickswitch();
+        CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => Window<SelectServerControl>() != null && !Server.Data.FindRoleByName(name).Online));
         Assert.Null(Window<WorldUIControl>());
+        Window<SelectServerControl>().OnEnterGame();
+        Assert.True(RunUntil(() => Window<LoginControl>() != null));
+        Login(Server.Data.FindRoleByName(name).Account, "pw");
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 900));
     }
 }
