@@ -1,12 +1,37 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using BitMiracle.LibJpeg;
 
 namespace UnityEngine
 {
+    // Unity's bridge to the phone's Java side, whose platform is not here: a call does nothing and returns nothing,
+    // but the activity's picture picker (captureTexture): it saves a blank placeholder picture of each size asked
+    // (a JPEG) where the game said, then answers the callback the game registered under OnCaptureTextureResult with
+    // PT_ThirdNoticer, reached by name as the SDK's messages reach the game.
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
 
-        public void Call(string methodName, params object[] args) { }
+        public void Call(string methodName, params object[] args)
+        {
+            if (methodName == "captureTexture")
+            {
+                JsonElement request = JsonDocument.Parse((string)args[0]).RootElement;
+                foreach (JsonElement photo in request.GetProperty("photolist").EnumerateArray())
+                {
+                    int width = (int)photo.GetProperty("widthPixel").GetDouble();
+                    SampleRow[] rows = Enumerable.Range(0, (int)photo.GetProperty("heightPixel").GetDouble()).Select(row => new SampleRow(new byte[width], width, 8, 1)).ToArray();
+                    using (FileStream file = File.Create(request.GetProperty("savePath").GetString() + photo.GetProperty("photoName").GetString() + ".jpg"))
+                    {
+                        new JpegImage(rows, Colorspace.Grayscale).WriteJpeg(file);
+                    }
+                }
+                Type.GetType("PT_ThirdNoticer, Game").GetMethod("Notify").Invoke(null, new object[] { "OnCaptureTextureResult", string.Empty });
+            }
+        }
+
         public ReturnType Call<ReturnType>(string methodName, params object[] args) => default(ReturnType);
         public FieldType Get<FieldType>(string fieldName) => default(FieldType);
         public void Set<FieldType>(string fieldName, FieldType val) { }
