@@ -144,9 +144,9 @@ public class PhotoWallTests
         Assert.Single(List(roleId, EPhotoType.PersonalPhotoWall));
     }
 
-    /// The phone's photo picker is the platform stand-in: the test saves the picked photo where the SDK would and sends its answer.
+    /// The phone's photo picker (the platform stand-in) saves a blank picture and answers; the photo is uploaded, then deleted from the big photo.
     [Fact]
-    public void APhotoPickedOnThePhoneIsUploadedToTheWall()
+    public void APhotoPickedOnThePhoneIsUploadedToTheWallAndDeleted()
     {
         ulong roleId = EnterWithToken();
         CommonUI.Instance.PersonalBoard.gameObject.SetActive(true);
@@ -159,12 +159,17 @@ public class PhotoWallTests
         PicAddView add = CommonUI.Instance.PersonalBoard.GetPicAddView();
         Assert.True(add.gameObject.activeSelf);
         add.OnBtnPhoto();
-        System.IO.File.WriteAllBytes(GlobalDefine.AppDir + GlobalDefine.s_PhotoThirdMidDir + "/CaptureTextureTmp.jpg", new byte[] { 5, 6, 7 });
-        PT_ThirdNoticer.Notify("OnCaptureTextureResult", string.Empty);
         System.Collections.Generic.List<PhotoWallItem> items = Field<System.Collections.Generic.List<PhotoWallItem>>(group, "m_PhotoItemList");
         Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 1; }, 3000));
         Assert.False(add.gameObject.activeSelf);
         Assert.Equal(new[] { items[0].m_ObjectName }, List(roleId, EPhotoType.PersonalPhotoWall));
+        // the wall's last photo deleted: the big photo closes, as there is none left to turn to
+        items[0].OnShowBigImage();
+        PicView pic = CommonUI.Instance.PersonalBoard.GetPicView();
+        pic.OnClickDelete();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.False(pic.gameObject.activeSelf);
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return List(roleId, EPhotoType.PersonalPhotoWall).Length == 0; }, 3000));
     }
 
     /// The share SDK is the platform stand-in (sharing does nothing), so the test sends its success callback.

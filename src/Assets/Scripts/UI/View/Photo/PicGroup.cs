@@ -214,7 +214,7 @@ public class PicGroup : MonoBehaviour
                 index = m_PhotoItemList.Count - 1;
             }
         }
-        return  m_PhotoItemList[index];
+        return m_PhotoItemList.Count > 0 ? m_PhotoItemList[index] : null;
     }
 
     public void ReleaseAndHide()

@@ -158,7 +158,11 @@ public class PicView : MonoBehaviour
     public void OnGOPrePage()
     {
         PhotoWallItem wallItem = m_PicGroup.GetNextPhoto(m_CurPhotoItem.m_ObjectName, false);
-        if (wallItem != m_CurPhotoItem)
+        if (wallItem == null)
+        {
+            OnClickClose();
+        }
+        else if (wallItem != m_CurPhotoItem)
         {
             m_CurPhotoItem = wallItem;
             RefreshPhoto();
