@@ -209,6 +209,16 @@ public class GuildLobbyView : MonoBehaviour
         CommonUI.Instance.MenuBar.OnDanceGroupBtnClick();
     }
 
+    public void OnCloseBtnClick()//关闭按钮点击。回到世界
+    {
+        WorldScene world = MSceneBehaviour.Current.GetComponent<WorldScene>();
+        if (world != null)
+        {
+            world.ResetCamera(EWndID.UI_World, true);
+        }
+        UIManager.HideUI(EWndID.UI_GuildLobby);
+    }
+
     public void OnAppliedListBtnClick()
     {
         PlayerGetDanceGroupInfoAppliedListReq req = new PlayerGetDanceGroupInfoAppliedListReq();

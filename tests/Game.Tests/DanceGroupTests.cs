@@ -75,6 +75,17 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(Shows(group.Info.leaderName));
     }
 
+    [Fact]
+    public void TheLobbyClosesBackToTheWorldWhoseBuildingsWorkAgain()
+    {
+        EnterWorld();
+        GuildLobbyView lobby = OpenLobby();
+        Assert.True(UnityHost.Click(lobby.transform.Find("m_CloseBtn").gameObject));
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && Window<GuildLobbyView>() == null));
+        MSceneBehaviour.Current.gameObject.SendMessage("OnShowRank");
+        Assert.True(RunUntil(() => Window<RankUIControl>() != null));
+    }
+
     /// The applicant's row that the applicant list shows.
     private static DGAppliedInfoElem Row(ulong roleId)
     {
