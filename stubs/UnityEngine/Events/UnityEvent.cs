@@ -12,10 +12,12 @@ namespace UnityEngine.Events
     {
         [NonSerialized] protected readonly List<Delegate> m_Calls = new List<Delegate>();
         // The call that the prefab gives the event (Unity's persistent call): a public method of a component (found
-        // from the event's own component, m_Owner), given the event's argument, the object argument or nothing.
+        // from the event's own component, m_Owner), given the event's argument, the object argument, the value that the
+        // prefab gives it (m_Argument) or nothing.
         [SerializeField] internal Object m_Target;
         [SerializeField] internal string m_MethodName;
         [SerializeField] internal Object m_ObjectArgument;
+        [SerializeField] internal string m_Argument;
         [SerializeField] internal Object m_Owner;
 
         public void RemoveAllListeners() { m_Calls.Clear(); }
@@ -27,7 +29,9 @@ namespace UnityEngine.Events
                 PrefabData.Call(this, owner, m_MethodName);
             }
             System.Reflection.MethodInfo m = m_Target != null ? Array.Find(m_Target.GetType().GetMethods(), x => x.Name == m_MethodName && x.GetParameters().Length <= 1) : null;
-            m?.Invoke(m_Target, m.GetParameters().Length == 0 ? null : new[] { m_ObjectArgument ?? arg });
+            // an object argument that the event's object did not hold yet when the prefab was made is found as it calls
+            Type p = m != null && m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
+            m?.Invoke(m_Target, p == null ? null : new[] { m_ObjectArgument ?? PrefabData.Argument(p, (Component)m_Owner) ?? (m_Argument != null ? PrefabData.Parse(m_Argument, p) : arg) });
         }
     }
 

@@ -10,7 +10,8 @@
 //              FIELDN of the same component; a plain class's row N is the part FIELDN, whose rows give its fields);
 //              for a field that holds an object, the path of that part from the prefab root; for an event, the
 //              method it calls (the nearest component up to the prefab's root that has it; given the event's
-//              component, its object, or the component of its object, that it takes)
+//              component, its object, or the component of its object, that it takes), or the method and the value
+//              that the event always passes it ("OnClickSelectBtn 2")
 // A prefab that a prefab field holds is named after the field (m_BallPrefab2 for the third of an array). The
 // placeholders apply a row when they make the object (GameObject, Transform) or grow the component (the others).
 // A part that a GameObject row makes, and a prefab's root, hold from the start the components that their rows name
@@ -109,9 +110,11 @@ namespace UnityEngine
                     System.Reflection.PropertyInfo p = go.transform.GetType().GetProperty(row[2]);
                     p.SetValue(go.transform, Parse(row[3], p.PropertyType));
                 }
-                else if (row[1] == "GameObject" && (slash < 0 ? path == "." : row[0].Substring(0, slash) == path) && go.transform.FindNoGrow(row[0].Substring(slash + 1)) == null)
+                else if (row[1] == "GameObject" && (slash < 0 ? path == "." : row[0].Substring(0, slash) == path))
                 {
-                    AddComponents(Placeholders.NewChild(go.transform, row[0].Substring(slash + 1)));
+                    // a part that a field's wiring made already gets the components that its rows name all the same
+                    Transform part = go.transform.FindNoGrow(row[0].Substring(slash + 1));
+                    AddComponents(part != null ? part.gameObject : Placeholders.NewChild(go.transform, row[0].Substring(slash + 1)));
                 }
             }
         }
@@ -168,8 +171,10 @@ namespace UnityEngine
         /// An event's call as the prefab gives it (found again when the event calls, if no component had it yet).
         internal static void Call(UnityEngine.Events.UnityEventBase e, Component owner, string method)
         {
+            string[] call = method.Split(' ', 2);
             e.m_Owner = owner;
-            e.m_MethodName = method;
+            e.m_MethodName = method = call[0];
+            e.m_Argument = call.Length > 1 ? call[1] : e.m_Argument;
             for (Transform t = owner.transform; t != null && e.m_Target == null; t = t.gameObject.m_Prefab != null ? null : t.parent)
             {
                 foreach (Component c in t.gameObject.m_Components)
@@ -178,11 +183,16 @@ namespace UnityEngine
                     if (m != null && e.m_Target == null)
                     {
                         e.m_Target = c;
-                        Type p = m.GetParameters().Length == 1 ? m.GetParameters()[0].ParameterType : null;
-                        e.m_ObjectArgument = p == null ? null : p.IsInstanceOfType(owner) ? owner : p == typeof(GameObject) ? owner.gameObject : owner.gameObject.GetComponentNoGrow(p);
+                        e.m_ObjectArgument = m.GetParameters().Length == 1 ? Argument(m.GetParameters()[0].ParameterType, owner) : null;
                     }
                 }
             }
+        }
+
+        /// What an event's call takes of the event's own: its component, its object, or the component of its object.
+        internal static Object Argument(Type type, Component owner)
+        {
+            return type.IsInstanceOfType(owner) ? owner : type == typeof(GameObject) ? owner.gameObject : owner.gameObject.GetComponentNoGrow(type);
         }
 
         internal static object Parse(string value, Type type)
