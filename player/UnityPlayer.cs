@@ -176,7 +176,8 @@ public static class UnityPlayer
 
     /// "PATH" clicks as the EventSystem does; "PATH#Method [ARG]" calls a behaviour's handler (public or not, as
     /// SendMessage reaches it) on the object or the nearest object above it that has one, with the argument its
-    /// prefab would pass: ARG converted to the parameter's type, the object's own Toggle, or an empty event data.
+    /// prefab would pass: ARG converted to the parameter's type, the object's own component of the parameter's type
+    /// (its Toggle turned on), or an empty event data.
     public static bool Click(string line)
     {
         int hash = line.IndexOf('#');
@@ -236,8 +237,9 @@ public static class UnityPlayer
         return found;
     }
 
-    // What a prefab's event passes: a value typed after the handler, a Toggle (the toggle itself, turned on) or event data.
-    private static bool Passable(Type type) => Typed(type) || type == typeof(Toggle) || type == typeof(BaseEventData);
+    // What a prefab's event passes: a value typed after the handler, a component of the clicked object (a Toggle turned
+    // on) or event data.
+    private static bool Passable(Type type) => Typed(type) || typeof(Component).IsAssignableFrom(type) || type == typeof(BaseEventData);
 
     private static bool Typed(Type type) => type.IsPrimitive || type == typeof(string);
 
@@ -249,6 +251,11 @@ public static class UnityPlayer
             Toggle toggle = go.GetComponent<Toggle>();
             toggle.SetIsOnWithoutNotify(true);
             return toggle;
+        }
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            // a row's button passes its row: the clicked object's component of that type
+            return go.GetComponent(type);
         }
         if (!Typed(type))
         {

@@ -235,7 +235,7 @@ public class DanceGroupTests : System.IDisposable
         CommonUI.Instance.OperatePanel.OnClickAppintJob();
         AppointJobBox box = Window<AppointJobBox>();
         Assert.True(Shows("Vice Leader"));
-        box.OnSelectJobButton(Field<JobButtonElem[]>(box, "m_JobButtonElems").Single(j => j.m_DGJob == EDGJob.Manager));
+        Assert.True(UnityHost.Click(Field<JobButtonElem[]>(box, "m_JobButtonElems").Single(j => j.m_DGJob == EDGJob.Manager).gameObject));
         box.OnAffirmModify();
         Assert.Equal(EDGJob.Manager, member.WaitFor<RoleMemberChangedNtf>().MemberInfo.job);
         Assert.Contains(EDGJobAuthority.MangerApply, member.WaitFor<MemberAuthorityChangedNtf>().AuthorityList);

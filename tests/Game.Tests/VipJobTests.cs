@@ -27,6 +27,13 @@ public class VipJobTests
         vip.OnClickOpenVipBtn();
         VipOpenControl open = Window<VipOpenControl>();
         Assert.True(Shows("VIP Week Card(1)"));
+        VipSelectItem[] cards = Field<VipSelectItem[]>(Field<VipSelectItemGroup>(open, "m_Group"), "m_ItemList");
+        open.OnClickSelect();
+        Assert.True(UnityHost.Click(cards[1].gameObject));
+        Assert.True(Shows("VIP Month Card(0)"));
+        open.OnClickSelect();
+        Assert.True(UnityHost.Click(cards[1].gameObject));
+        Assert.True(Shows("VIP Week Card(1)"));
         open.OnClickOk();
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.IsVip && ItemBagLogic.Instance.GetItemCount(5030) == 0));
         Assert.Equal(1, GamePlayer.MainPlayer.PlayerAttr.AttrData.VipLevel);
