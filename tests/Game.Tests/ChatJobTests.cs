@@ -106,7 +106,7 @@ public class ChatJobTests
         using (OtherPlayer other = new OtherPlayer())
         {
             HalfChatControl half = OpenHalfChat();
-            Field<CustomComboBox>(half, "m_ComboBox").OnClickSelectBtn(2);
+            Assert.True(UnityHost.Click(Field<CustomComboBox>(half, "m_ComboBox").m_SelectBtns[2].gameObject));
             Say(half, "hello all");
             PlayerChatNtf ntf = other.WaitFor<PlayerChatNtf>();
             Assert.Equal("hello all", ntf.req.message);
@@ -244,9 +244,9 @@ public class ChatJobTests
         System.Collections.Generic.List<Toggle> tabs = Field<System.Collections.Generic.List<Toggle>>(popup, "m_TabToggles");
         foreach (Toggle tab in new[] { tabs[2], tabs[1], tabs[0] })
         {
-            tab.isOn = true;
-            popup.OnClickPopupTab(tab);
+            Assert.True(UnityHost.Click(tab.gameObject));
             RunFrames(3);
+            Assert.Equal(new[] { tab }, tabs.Where(t => t.isOn));
         }
         EmotionControl emotion = System.Array.Find(popup.GetComponentsInChildren<EmotionControl>(true), e => Field<StaticData.ChatEmotionStaticData>(e, "m_EmotionSD") != null);
         NormalChatControl phrase = System.Array.Find(popup.GetComponentsInChildren<NormalChatControl>(true), e => Field<StaticData.NormalChatStaticData>(e, "m_NormalChatSD") != null);
