@@ -40,11 +40,11 @@ public class ActivityDrawJobTests
         Give(role, 30002, 7);
         Window<WorldUIControl>().OnClickPuzzleBtn();
         Assert.True(RunUntil(() => Window<PuzzleControl>() != null && UnityHost.ActiveComponents<PuzzlePiece>().Count == 6));
-        UnityHost.ActiveComponents<PuzzlePiece>()[2].Click();
+        Assert.True(UnityHost.Click(UnityHost.ActiveComponents<PuzzlePiece>()[2].gameObject));
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().PuzzleActivityData.GetDataByPage(1).alreadyScrapeRankeIndex.Contains(2)));
         Assert.Equal(6, Count(role, 30002));
         Assert.Equal(new[] { 2 }, data.Scraped[1].ToArray());
-        Window<PuzzleControl>().ClickAllButton();
+        Assert.True(UnityHost.Click(Field<Button>(Window<PuzzleControl>(), "m_UseAllButton").gameObject));
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().PuzzleActivityData.GetDataByPage(1).complate));
         Assert.Equal(1, Count(role, 30002));

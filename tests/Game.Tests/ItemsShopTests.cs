@@ -190,6 +190,21 @@ public class ItemsShopTests
     }
 
     [Fact]
+    public void ACartRowsTimeOptionIsTheOneBought()
+    {
+        RoleData role = EnterWith(r => r.CurrencyG = 1000);
+        ShoppingCartControl cart = CartWith(5);
+        UnityEngine.UI.Toggle[] options = UnityHost.ActiveComponents<CartItem>().Single().BuyTypeToggles;
+        Assert.True(UnityHost.Click(options[1].gameObject));
+        Assert.Equal(new[] { options[1] }, options.Where(t => t.isOn));
+        Assert.True(Shows("900"));
+        cart.OnPay();
+        Assert.True(RunUntil(() => ItemModule.Find(role, 1003) != null));
+        Assert.Equal(100, role.CurrencyG);
+        Assert.Equal(30 * 86400, ItemModule.Find(role, 1003).LeftLiveTime);
+    }
+
+    [Fact]
     public void TooLittleMoneyIsRefusedAndOffersRecharge()
     {
         RoleData role = EnterWith(r => r.CurrencyM = 10);
