@@ -90,8 +90,8 @@ public class RoomJobTests
         Assert.True(Shows("1/1"));
         DanceRoomFilter filter = Field<DanceRoomFilter>(lobby, "m_DanceRoomFilter");
         filter.OnSelectDanceMode(EDanceMode.None);
-        filter.OnToggleRoomWaiting(true);
-        Assert.True(RunUntil(() => ListedRooms().Count == 6 && !ListedRooms().Contains("List7")));
+        Assert.True(UnityHost.Click(Field<Toggle>(filter, "m_ToggleRoomWaiting").gameObject));
+        Assert.True(RunUntil(() => ListedRooms().Count == 6 && !ListedRooms().Contains("List7") && Shows("1/1")));
     }
 
     [Fact]
