@@ -394,12 +394,14 @@ public class ItemsShopTests
         RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME);
         Assert.Equal(100, group.m_RankList.Single(r => r.PlayerID == role.RoleId).KeyValue);
         Assert.Equal(100, group.m_SelfValue);
-        Window<RankUIControl>().OnToggleLastWeek(true);
+        System.Action<string> tab = name => Assert.True(UnityHost.Click(Window<RankUIControl>().transform.Find(name).gameObject));
+        tab("m_ToggleLastWeek");
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME) != null));
         Assert.DoesNotContain(RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME).m_RankList, r => r.PlayerID == role.RoleId);
         Assert.False(Field<UnityEngine.UI.Text>(Window<RankUIControl>(), "m_TxtSelfKeyValue").gameObject.activeInHierarchy);
-        Window<RankUIControl>().OnToggleTotal(true);
-        Window<RankUIControl>().OnToggleLevel(true);
+        tab("m_ToggleTotal");
+        tab("m_ToggleLevel");
+        Assert.False(Field<UnityEngine.UI.Toggle>(Window<RankUIControl>(), "m_ToggleConsume").isOn || Field<UnityEngine.UI.Toggle>(Window<RankUIControl>(), "m_ToggleThisWeek").isOn);
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.TOTAL, RANK_TYPE.EXP) != null));
         group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.TOTAL, RANK_TYPE.EXP);
         Assert.Equal(StaticDataVisitor.Instance.GetDataById<LevelStaticData>(5).TotalExp + 4, group.m_RankList.Single(r => r.PlayerID == other.RoleId).KeyValue);

@@ -161,8 +161,8 @@ public class NoviceTeachModeTests
         Window<WorldUIControl>().OnClickSettingBtn();
         Assert.True(RunUntil(() => Window<SetControl>() != null && CommonUI.Instance.CommonGuide.gameObject.activeInHierarchy && Shows("Select the Mode Tutorial screen")));
         Toggle tab = Field<System.Collections.Generic.List<Toggle>>(Window<SetControl>(), "m_Toggles")[1];
-        tab.isOn = true;
-        Window<SetControl>().OnClickTab(tab);
+        Assert.True(UnityHost.Click(tab.gameObject));
+        Assert.False(Field<System.Collections.Generic.List<Toggle>>(Window<SetControl>(), "m_Toggles")[0].isOn);
         Assert.True(RunUntil(() => Shows("Get a hang of the Dancer Mode")));
         Assert.Equal(EGuideStep.MatchTeach_ClickTeachBtn, GuideData.Instance.CurrentStep);
     }

@@ -27,8 +27,9 @@ public class QuestJobTests
         Assert.Equal(2, ItemModule.Find(role, 5001).Count);
         Assert.False(Shows("First Steps"));
 
-        Field<QuestFilterToggle[]>(Window<QuestUIControl>(), "m_FilterToggles").Single(t => t.m_QuestFilterType == EQuestFIlterType.Daily).OnToggleSelect(true);
+        Assert.True(UnityEngine.UnityHost.Click(Field<QuestFilterToggle[]>(Window<QuestUIControl>(), "m_FilterToggles").Single(t => t.m_QuestFilterType == EQuestFIlterType.Daily).gameObject));
         Assert.True(RunUntil(() => Shows("Daily Dance"), 60));
+        Assert.False(Field<QuestFilterToggle[]>(Window<QuestUIControl>(), "m_FilterToggles")[0].GetComponent<UnityEngine.UI.Toggle>().isOn);
 
         QuestLogic.Instance.SendSubmitQuestReq(9002);
         Assert.True(RunUntil(() => Shows(Tip(ErrorID.Quest_InvalidQuestStatus.ToString()))));

@@ -69,7 +69,9 @@ public class WishJobTests
             Assert.Equal(ErrorID.Success, other.WaitFor<PlayerUseWishStarRsp>().errorCode);
             Assert.True(RunUntil(() => WishLogic.wishLogic.OwnWishData.WishItems[0].wishStar == wish.needWishStar));
             Window<MoMoMallControl>().OnShowWishPanel();
-            Assert.True(RunUntil(() => UnityHost.ActiveComponents<WishRankingItem>().Count == 1 && UnityHost.ActiveComponents<WishRecordOther>().Count == 1));
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<WishRecordOther>().Count == 1));
+            Assert.True(UnityHost.Click(Field<Toggle>(CommonUI.Instance.WishView, "m_RankingToggle").gameObject));
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<WishRankingItem>().Count == 1 && UnityHost.ActiveComponents<WishRecordOther>().Count == 0));
             Assert.Equal(other.Role.Name, WishLogic.wishLogic.OwnWishData.WishStarRankings[0].playerInfo.name);
             Assert.True(WishLogic.wishLogic.OwnWishData.WishStarRecords[0].isGetWish);
             UnityHost.ActiveComponents<WishItemCtrl>()[0].OnReceiveBtn();
