@@ -75,6 +75,17 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(Shows(group.Info.leaderName));
     }
 
+    [Fact]
+    public void TheLobbyClosesBackToTheWorldWhoseBuildingsWorkAgain()
+    {
+        EnterWorld();
+        GuildLobbyView lobby = OpenLobby();
+        Assert.True(UnityHost.Click(lobby.transform.Find("m_CloseBtn").gameObject));
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null && Window<GuildLobbyView>() == null));
+        MSceneBehaviour.Current.gameObject.SendMessage("OnShowRank");
+        Assert.True(RunUntil(() => Window<RankUIControl>() != null));
+    }
+
     /// The applicant's row that the applicant list shows.
     private static DGAppliedInfoElem Row(ulong roleId)
     {
@@ -224,7 +235,7 @@ public class DanceGroupTests : System.IDisposable
         CommonUI.Instance.OperatePanel.OnClickAppintJob();
         AppointJobBox box = Window<AppointJobBox>();
         Assert.True(Shows("Vice Leader"));
-        box.OnSelectJobButton(Field<JobButtonElem[]>(box, "m_JobButtonElems").Single(j => j.m_DGJob == EDGJob.Manager));
+        Assert.True(UnityHost.Click(Field<JobButtonElem[]>(box, "m_JobButtonElems").Single(j => j.m_DGJob == EDGJob.Manager).gameObject));
         box.OnAffirmModify();
         Assert.Equal(EDGJob.Manager, member.WaitFor<RoleMemberChangedNtf>().MemberInfo.job);
         Assert.Contains(EDGJobAuthority.MangerApply, member.WaitFor<MemberAuthorityChangedNtf>().AuthorityList);

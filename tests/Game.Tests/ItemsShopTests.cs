@@ -192,6 +192,21 @@ public class ItemsShopTests
     }
 
     [Fact]
+    public void ACartRowsTimeOptionIsTheOneBought()
+    {
+        RoleData role = EnterWith(r => r.CurrencyG = 1000);
+        ShoppingCartControl cart = CartWith(5);
+        UnityEngine.UI.Toggle[] options = UnityHost.ActiveComponents<CartItem>().Single().BuyTypeToggles;
+        Assert.True(UnityHost.Click(options[1].gameObject));
+        Assert.Equal(new[] { options[1] }, options.Where(t => t.isOn));
+        Assert.True(Shows("900"));
+        cart.OnPay();
+        Assert.True(RunUntil(() => ItemModule.Find(role, 1003) != null));
+        Assert.Equal(100, role.CurrencyG);
+        Assert.Equal(30 * 86400, ItemModule.Find(role, 1003).LeftLiveTime);
+    }
+
+    [Fact]
     public void TooLittleMoneyIsRefusedAndOffersRecharge()
     {
         RoleData role = EnterWith(r => r.CurrencyM = 10);
@@ -381,12 +396,14 @@ public class ItemsShopTests
         RankInfoGroup group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.CURRWEEK, RANK_TYPE.CONSUME);
         Assert.Equal(100, group.m_RankList.Single(r => r.PlayerID == role.RoleId).KeyValue);
         Assert.Equal(100, group.m_SelfValue);
-        Window<RankUIControl>().OnToggleLastWeek(true);
+        System.Action<string> tab = name => Assert.True(UnityHost.Click(Window<RankUIControl>().transform.Find(name).gameObject));
+        tab("m_ToggleLastWeek");
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME) != null));
         Assert.DoesNotContain(RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.LASTWEEK, RANK_TYPE.CONSUME).m_RankList, r => r.PlayerID == role.RoleId);
         Assert.False(Field<UnityEngine.UI.Text>(Window<RankUIControl>(), "m_TxtSelfKeyValue").gameObject.activeInHierarchy);
-        Window<RankUIControl>().OnToggleTotal(true);
-        Window<RankUIControl>().OnToggleLevel(true);
+        tab("m_ToggleTotal");
+        tab("m_ToggleLevel");
+        Assert.False(Field<UnityEngine.UI.Toggle>(Window<RankUIControl>(), "m_ToggleConsume").isOn || Field<UnityEngine.UI.Toggle>(Window<RankUIControl>(), "m_ToggleThisWeek").isOn);
         Assert.True(RunUntil(() => RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.TOTAL, RANK_TYPE.EXP) != null));
         group = RankLogic.Instance.GetRankList(RANK_PERIOD_TYPE.TOTAL, RANK_TYPE.EXP);
         Assert.Equal(StaticDataVisitor.Instance.GetDataById<LevelStaticData>(5).TotalExp + 4, group.m_RankList.Single(r => r.PlayerID == other.RoleId).KeyValue);
