@@ -347,7 +347,8 @@ namespace GameServer
         }
 
         /// The results: each dancer's mark and rank counts, a grade from the mean rank of its rounds (all
-        /// Perfect SSS, all Miss or none D) and the experience it gives; the room waits again.
+        /// Perfect SSS, all Miss or none D) and the experience it gives; the room waits again, each member's wait
+        /// state told to all in a wait room (its clients keep the states they are told).
         private void EndStage(RoomData room, List<RoomMember> dancers)
         {
             EndStageNtf ntf = new EndStageNtf();
@@ -371,6 +372,10 @@ namespace GameServer
             room.State = EDanceSceneState.Waiting;
             room.Members.ForEach(m => m.State = EDanceScenePlayerState.Wait);
             (room.Ended ?? room.SendAll)(ntf);
+            if (room.Ended == null)
+            {
+                room.Members.ForEach(m => room.SendAll(new PlayerChangeStateInSceneNtf { playerId = m.RoleId, state = (int)m.State }));
+            }
         }
 
         /// The stage file of the song and mode, as the game ships it (Res/Stage/{musicId}_{mode}.txt).

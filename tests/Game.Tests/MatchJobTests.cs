@@ -123,7 +123,7 @@ public class MatchJobTests
     }
 
     /// Two dancers: the other's round mark comes back to the room and shows on the mark panel, then on the results,
-    /// which close by themselves back to the room.
+    /// which close by themselves back to the room, where the other gets ready again and the host starts a second match.
     [Fact]
     public void TheOtherDancersMarkShowsOnThePanelAndTheResults()
     {
@@ -136,6 +136,12 @@ public class MatchJobTests
         // the results list the dancers by their marks, best first
         Assert.Equal(other.Role.RoleId, Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys.First());
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
+        // the room was told that the other waits again
+        Assert.Equal((int)EDanceScenePlayerState.Wait, WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.state);
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
+        Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
+        Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
+        other.WaitFor<PrepareStartNtf>();
         other.Dispose();
     }
 
