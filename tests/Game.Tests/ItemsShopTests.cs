@@ -221,12 +221,14 @@ public class ItemsShopTests
         Assert.Equal(2, ItemModule.Find(role, 5001).Count);
         mail.OnClickDrawAttacher();
         mail.OnClickDelete();
-        Assert.True(RunUntil(() => MailLogic.Instance.GetMailList().Count == 0));
+        Assert.True(RunUntil(() => MailLogic.Instance.GetMailList().Count == 0 && Shows("Your mailbox is empty.")));
+        Assert.False(Shows("Two flowers for you"));
         Assert.Empty(GameServer.MailModule.Of(Server).Mailbox(role.RoleId));
         Assert.Equal(2, ItemModule.Find(role, 5001).Count);
         mail.OnClickClose();
         Window<MenuBarControl>().OnMailBtnClick();
         Assert.True(RunUntil(() => Window<MailControl>() != null && Window<WorldUIControl>() == null));
+        Assert.True(Shows("Your mailbox is empty.") && !Shows("Welcome"));
         mail.OnClickClose();
         Assert.True(RunUntil(() => Window<MailControl>() == null && Window<WorldUIControl>() != null));
     }
