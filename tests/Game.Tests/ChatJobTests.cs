@@ -42,6 +42,14 @@ public class ChatJobTests
             other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "strip hello" });
             other.Send(new PlayerChatReq { channel = EChatChannel.SmallLoudSpeaker, message = "strip loud" });
             Assert.True(RunUntil(() => ShowsIn(mini, other.Role.Name + "：strip hello")));
+            // a row used again for a shorter line shows none of the longer line's pieces
+            System.Func<int> zs = () => mini.GetComponentsInChildren<Text>().Count(t => t.text.Contains("zzzzzzzzzz"));
+            other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "strip " + new string('z', 60) });
+            Assert.True(RunUntil(() => zs() > 1));
+            int lines = zs();
+            other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "strip bye" });
+            Assert.True(RunUntil(() => ShowsIn(mini, other.Role.Name + "：strip bye")));
+            Assert.Equal(lines, zs());
             Assert.True(RunUntil(() => UnityHost.ActiveComponents<HornMiniChatElem>().Exists(h => ShowsIn(h, "strip loud"))));
             mini.OnShowHalfChat_Horn(null);
             HalfChatControl half = CommonUI.Instance.HalfChatControl;
