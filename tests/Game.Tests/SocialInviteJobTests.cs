@@ -44,6 +44,8 @@ public class SocialInviteJobTests
             view.OnAcceptBtnClick();
             Assert.NotNull(host.WaitFor<PlayerJoinSceneNtf>(n => n.playerInfo.playerId == me));
             Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && Shows("Party") && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom));
+            Assert.False(card.gameObject.activeInHierarchy || Field<UnityEngine.UI.Text>(view, "m_TipText").gameObject.activeInHierarchy
+                || Field<UnityEngine.UI.Text>(view, "m_TimeText").gameObject.activeInHierarchy);
         }
     }
 
