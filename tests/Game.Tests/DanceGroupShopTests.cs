@@ -187,6 +187,7 @@ public class DanceGroupShopTests : System.IDisposable
         OpenActivities().OnShowEnvelopeView();
         Assert.True(RunUntil(() => Window<MyGuildFortuneEnvelope>() != null));
         MyGuildFortuneEnvelope box = Window<MyGuildFortuneEnvelope>();
+        Assert.False(Field<EnvelopeDetailView>(box, "m_EnvelopeDetailView").gameObject.activeSelf);
         box.OnClickSendBtn();
         SendEnvelopeView send = Window<SendEnvelopeView>();
         Assert.Equal("X5", Field<Text>(send, "m_NormalCount").text);
@@ -200,6 +201,8 @@ public class DanceGroupShopTests : System.IDisposable
         Assert.Equal(5, sent.redEnvelopes.Count);
         Assert.Equal(70, role.CurrencyM);
         Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.DanceGroup).Any(c => c.Message == "Happy dancing")));
+        RunFrames(10);
+        Assert.False(Shows(Tip("Activity_RedEnvelopeNotExist")));
 
         member.Send(new DanceGroupOpenRedEnvelopeReq { redEnvelopeId = sent.redEnvelopeId });
         Assert.Equal(ErrorID.Success, member.WaitFor<DanceGroupOpenRedEnvelopeRsp>().errorCode);
