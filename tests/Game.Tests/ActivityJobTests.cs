@@ -98,6 +98,8 @@ public class ActivityJobTests
             Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
         });
         Assert.True(RunUntil(() => Field<GameObject>(Tab("Seven-Day Target"), "m_RedPoint").activeSelf));
+        List<string> names = Tabs().Select(t => Field<Text>(t, "m_NameText").text).ToList();
+        Assert.Equal(names.Distinct(), names);
         OpenTab("Seven-Day Target");
         List<ActivityElem7DaysTarget> elems = UnityHost.ActiveComponents<ActivityElem7DaysTarget>();
         Assert.Equal(7, elems.Count);
