@@ -273,6 +273,7 @@ public class ActivityJobTests
         CompensateRewardControl control = Field<CompensateRewardControl>(world, "m_CompenstateRewardControl");
         control.OnClickReceiveBtn();
         Assert.True(RunUntil(() => !Field<GameObject>(world, "m_BtnCompensate").activeSelf));
+        Assert.False(Field<Text>(world, "m_TxtCompensateNum").gameObject.activeInHierarchy);
         Assert.Equal(new[] { 1 }, GameServer.ActivityRoleData.Of(role).ClaimedOf(14).ToArray());
         Assert.False(control.gameObject.activeSelf);
     }
@@ -347,8 +348,10 @@ public class ActivityJobTests
         role.CreateTime = DateTime.Now.AddDays(-1);
         UIManager.ShowUISync(EWndID.UI_World);
         Assert.True(RunUntil(() => Window<WorldUIControl>() != null));
-        Window<WorldUIControl>().OnClickCanvinalActivityBtn();
         SevenDayCarnivalActivityControl carnival = Field<SevenDayCarnivalActivityControl>(Window<WorldUIControl>(), "m_SevemDayCarnivalCtrl");
+        Assert.False(carnival.gameObject.activeInHierarchy);
+        Window<WorldUIControl>().OnClickCanvinalActivityBtn();
+        Assert.True(carnival.gameObject.activeInHierarchy);
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().CrazyInfo != null && ActivityLogic.Instance.GetActivityData().CrazyInfo.days == 2));
         Toggle[] days = Field<Toggle[]>(carnival, "m_DayToggles");
         Assert.True(days[1].interactable);
