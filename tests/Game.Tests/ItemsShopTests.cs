@@ -484,6 +484,8 @@ public class ItemsShopTests
         EnterWithItems();
         MoMoMallControl mall = OpenMall();
         UnityEngine.UI.Toggle[] filters = Field<UnityEngine.UI.Toggle[]>(mall, "m_FilterToggles");
+        filters[(int)EMomoMallGoodFilterType.Recommend].isOn = true;
+        Assert.True(RunUntil(() => MallShows(mall).Count > 0));
         filters[(int)EMomoMallGoodFilterType.Accessories].isOn = true;
         Assert.Empty(MallShows(mall));
         filters[(int)EMomoMallGoodFilterType.Clothes].isOn = true;
