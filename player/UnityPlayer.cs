@@ -28,6 +28,11 @@ public static class UnityPlayer
         { "Church", new[] { 10, 9 } },
         { "New_house", new[] { 5, 5 } },
     };
+    // The guild battle's stages in a stage scene (MSceneBehaviour's GVG stages and their battle and success effects, one
+    // a stage of the battle's six): its window shows the stage controls over the scene that is loaded (the world, or a
+    // challenge's dance stage), and each control reads its stage's parts there.
+    private const int GVGStageCount = 6;
+    private static readonly string[] s_GVGStageParts = { "m_GVGStages", "m_GVGSuccessEffect", "m_GVGBattleEffect" };
     private static readonly string[] s_UnityMessages = { "OnEnable", "OnDisable", "OnDestroy" };
     private static readonly HashSet<string> s_Bubbles = new HashSet<string>();
 
@@ -107,7 +112,7 @@ public static class UnityPlayer
     }
 
     // What a stage scene holds: its root with the scene behaviour, whose camera is the main camera, and the stand
-    // points its code reads; the world map's WorldScene, the tutorial stage's NoviceTeachScene.
+    // points and guild battle stages its code reads; the world map's WorldScene, the tutorial stage's NoviceTeachScene.
     private static void OnSceneLoading(string scene)
     {
         if (scene == "EmptyScene")
@@ -131,6 +136,16 @@ public static class UnityPlayer
                 }
                 stand.m_PlayerPosition = points.ToArray();
             }
+        }
+        foreach (string field in s_GVGStageParts)
+        {
+            GameObject[] parts = new GameObject[GVGStageCount];
+            for (int i = 0; i < parts.Length; i++)
+            {
+                parts[i] = new GameObject(field + i);
+                parts[i].transform.SetParent(root.transform, false);
+            }
+            typeof(MSceneBehaviour).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(behaviour, parts);
         }
         if (scene == "NewWorldMap")
         {

@@ -54,6 +54,16 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => GuildBattleLogic.Instance.IsEnroll));
         Assert.True(Battle.BattleOf(group.Info.id).Enrolled);
         Assert.False(Field<Button>(enroll, "m_SignUpButton").interactable);
+        Assert.True(RunUntil(() => Shows(Tip("GuildBattle_MenuButtonText_Enrolled")) && Shows(Tip("GuildBattle_DispatchList"))));
+
+        // the next round, which the group does not enrol in: past its enrolment the view shows none of the labels
+        SetPhase(DanceGroupWarPhase.Prepare);
+        SetPhase(DanceGroupWarPhase.Enroll);
+        SetPhase(DanceGroupWarPhase.Prepare);
+        Window<MyGuildControl>().ShowGBWar();
+        Assert.True(RunUntil(() => Window<GBEnrollView>() != null && Field<GameObject>(enroll, "m_ExpiredObj").activeSelf));
+        Assert.False(Shows(Tip("GuildBattle_MenuButtonText_Enrolled")) || Shows(Tip("GuildBattle_DispatchList")));
+        Assert.False(Field<Text>(enroll, "m_Time").gameObject.activeInHierarchy);
     }
 
     /// A raw member approved into the group by the GUI leader.
@@ -159,8 +169,11 @@ public class GuildBattleTests
         Window<MyGuildControl>().ShowGBWar();
         Assert.True(RunUntil(() => Window<GuildBattleControl>() != null));
         GuildBattleControl battle = Window<GuildBattleControl>();
-        GBStageInfoControl stageIcon = Field<GBStageInfoControl[]>(battle, "m_StageInfoControls")[1];
+        GBStageInfoControl[] stageIcons = Field<GBStageInfoControl[]>(battle, "m_StageInfoControls");
+        Assert.Equal(Battle.StageCount, stageIcons.Length);
+        GBStageInfoControl stageIcon = stageIcons[1];
         Assert.True(RunUntil(() => Field<Text>(stageIcon, "m_StageName").text == "Stage2"));
+        Assert.Equal("Stage" + Battle.StageCount, Field<Text>(stageIcons[Battle.StageCount - 1], "m_StageName").text);
         Assert.Equal(Battle.ChallengeTimes + "/" + Battle.ChallengeTimes, Field<Text>(Field<GBChallengeInfo>(battle, "m_ChallengeInfo"), "m_ChallengeTimes").text);
         stageIcon.OnClickStage();
         GBStageInfoView stage = Field<GBStageInfoView>(battle, "m_StageInfoView");
