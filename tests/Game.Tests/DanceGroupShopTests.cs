@@ -113,9 +113,13 @@ public class DanceGroupShopTests : System.IDisposable
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(DanceGroupModule.CharterItemId) == 1));
         Assert.True(role.CurrencyM < m);
+        int badges = Field<Button[]>(create, "m_BadgeBtns").Length;
+        Assert.Equal(DanceGroupModule.Instance.BadgeCount, badges);
+        create.OnBadgeClick(badges - 1);
         create.OnCreateBtnClick();
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId != 0));
         Assert.Null(ItemModule.Find(role, DanceGroupModule.CharterItemId));
+        Assert.Equal(badges, Groups.Find(role.DanceGroupId).Info.badgeIndex);
     }
 
     [Fact]
