@@ -120,6 +120,8 @@ public class DanceGroupShopTests : System.IDisposable
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId != 0));
         Assert.Null(ItemModule.Find(role, DanceGroupModule.CharterItemId));
         Assert.Equal(badges, Groups.Find(role.DanceGroupId).Info.badgeIndex);
+        GameMain.maingame.LogoutGame();
+        Assert.True(RunUntil(() => create == null && Window<SelectServerControl>() != null));
     }
 
     [Fact]

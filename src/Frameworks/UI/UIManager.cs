@@ -156,11 +156,13 @@ public class UIManager : MonoBehaviour
         {
             s_UIManager.HideWnd(showIds[i]);
         }
-        foreach (MonoBehaviour wnd in new List<MonoBehaviour>(s_UIManager.m_AllWnds.Values))
+        // the windows and what they put beside themselves under the UI root (the create-group window)
+        for (int i = s_UIManager.transform.childCount - 1; i >= 0; i--)
         {
-            if (wnd != null)
+            Transform child = s_UIManager.transform.GetChild(i);
+            if (child != s_UIManager.m_UICamera.transform)
             {
-                Destroy(wnd.gameObject);
+                Destroy(child.gameObject);
             }
         }
         s_UIManager.m_AllWnds.Clear();
