@@ -39,17 +39,10 @@ public class ChatJobTests
         using (OtherPlayer other = new OtherPlayer())
         {
             other.Role.Items.Add(new GridItem { ItemId = 5006, Count = 1 });
+            other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "strip " + new string('z', 60) });
             other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "strip hello" });
             other.Send(new PlayerChatReq { channel = EChatChannel.SmallLoudSpeaker, message = "strip loud" });
             Assert.True(RunUntil(() => ShowsIn(mini, other.Role.Name + "：strip hello")));
-            // a row used again for a shorter line shows none of the longer line's pieces
-            System.Func<int> zs = () => mini.GetComponentsInChildren<Text>().Count(t => t.text.Contains("zzzzzzzzzz"));
-            other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "strip " + new string('z', 60) });
-            Assert.True(RunUntil(() => zs() > 1));
-            int lines = zs();
-            other.Send(new PlayerChatReq { channel = EChatChannel.City, message = "strip bye" });
-            Assert.True(RunUntil(() => ShowsIn(mini, other.Role.Name + "：strip bye")));
-            Assert.Equal(lines, zs());
             Assert.True(RunUntil(() => UnityHost.ActiveComponents<HornMiniChatElem>().Exists(h => ShowsIn(h, "strip loud"))));
             mini.OnShowHalfChat_Horn(null);
             HalfChatControl half = CommonUI.Instance.HalfChatControl;
@@ -58,11 +51,14 @@ public class ChatJobTests
             System.Collections.Generic.List<Toggle> tabs = Field<System.Collections.Generic.List<Toggle>>(half, "m_ChatTagToggles");
             Assert.Equal(new[] { tabs[(int)EChatTag.loudSpeaker] }, tabs.FindAll(t => t.isOn));
             UnityHost.Click(tabs[(int)EChatTag.City].gameObject);
-            Assert.True(RunUntil(() => ShowsIn(half, "strip hello")));
+            Assert.True(RunUntil(() => ShowsIn(half, "strip hello") && ShowsIn(half, "zzzzzzzzzz")));
             Assert.Equal(5, Field<CustomComboBox>(half, "m_ComboBox").m_SelectBtns.Count(b => b.gameObject.activeSelf));
             UnityHost.Click(tabs[(int)EChatTag.System].gameObject);
             Assert.True(RunUntil(() => !ShowsIn(half, "strip hello")));
             Assert.False(ShowsIn(half, "strip loud"));
+            UnityHost.Click(tabs[(int)EChatTag.loudSpeaker].gameObject);
+            Assert.True(RunUntil(() => ShowsIn(half, "strip loud")));
+            Assert.False(ShowsIn(half, "zzzzzzzzzz")); // the row that held the long city line shows none of its pieces
         }
     }
 
