@@ -98,6 +98,8 @@ public class ActivityJobTests
             Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 600));
         });
         Assert.True(RunUntil(() => Field<GameObject>(Tab("Seven-Day Target"), "m_RedPoint").activeSelf));
+        List<string> names = Tabs().Select(t => Field<Text>(t, "m_NameText").text).ToList();
+        Assert.Equal(names.Distinct(), names);
         OpenTab("Seven-Day Target");
         List<ActivityElem7DaysTarget> elems = UnityHost.ActiveComponents<ActivityElem7DaysTarget>();
         Assert.Equal(7, elems.Count);
@@ -271,6 +273,7 @@ public class ActivityJobTests
         CompensateRewardControl control = Field<CompensateRewardControl>(world, "m_CompenstateRewardControl");
         control.OnClickReceiveBtn();
         Assert.True(RunUntil(() => !Field<GameObject>(world, "m_BtnCompensate").activeSelf));
+        Assert.False(Field<Text>(world, "m_TxtCompensateNum").gameObject.activeInHierarchy);
         Assert.Equal(new[] { 1 }, GameServer.ActivityRoleData.Of(role).ClaimedOf(14).ToArray());
         Assert.False(control.gameObject.activeSelf);
     }
@@ -345,8 +348,10 @@ public class ActivityJobTests
         role.CreateTime = DateTime.Now.AddDays(-1);
         UIManager.ShowUISync(EWndID.UI_World);
         Assert.True(RunUntil(() => Window<WorldUIControl>() != null));
-        Window<WorldUIControl>().OnClickCanvinalActivityBtn();
         SevenDayCarnivalActivityControl carnival = Field<SevenDayCarnivalActivityControl>(Window<WorldUIControl>(), "m_SevemDayCarnivalCtrl");
+        Assert.False(carnival.gameObject.activeInHierarchy);
+        Window<WorldUIControl>().OnClickCanvinalActivityBtn();
+        Assert.True(carnival.gameObject.activeInHierarchy);
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().CrazyInfo != null && ActivityLogic.Instance.GetActivityData().CrazyInfo.days == 2));
         Toggle[] days = Field<Toggle[]>(carnival, "m_DayToggles");
         Assert.True(days[1].interactable);

@@ -113,9 +113,15 @@ public class DanceGroupShopTests : System.IDisposable
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(DanceGroupModule.CharterItemId) == 1));
         Assert.True(role.CurrencyM < m);
+        int badges = Field<Button[]>(create, "m_BadgeBtns").Length;
+        Assert.Equal(DanceGroupModule.Instance.BadgeCount, badges);
+        create.OnBadgeClick(badges - 1);
         create.OnCreateBtnClick();
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId != 0));
         Assert.Null(ItemModule.Find(role, DanceGroupModule.CharterItemId));
+        Assert.Equal(badges, Groups.Find(role.DanceGroupId).Info.badgeIndex);
+        GameMain.maingame.LogoutGame();
+        Assert.True(RunUntil(() => create == null && Window<SelectServerControl>() != null));
     }
 
     [Fact]
@@ -187,6 +193,7 @@ public class DanceGroupShopTests : System.IDisposable
         OpenActivities().OnShowEnvelopeView();
         Assert.True(RunUntil(() => Window<MyGuildFortuneEnvelope>() != null));
         MyGuildFortuneEnvelope box = Window<MyGuildFortuneEnvelope>();
+        Assert.False(Field<EnvelopeDetailView>(box, "m_EnvelopeDetailView").gameObject.activeSelf);
         box.OnClickSendBtn();
         SendEnvelopeView send = Window<SendEnvelopeView>();
         Assert.Equal("X5", Field<Text>(send, "m_NormalCount").text);
@@ -200,6 +207,8 @@ public class DanceGroupShopTests : System.IDisposable
         Assert.Equal(5, sent.redEnvelopes.Count);
         Assert.Equal(70, role.CurrencyM);
         Assert.True(RunUntil(() => ChatLogic.Instance.GetChatTagData(EChatTag.DanceGroup).Any(c => c.Message == "Happy dancing")));
+        RunFrames(10);
+        Assert.False(Shows(Tip("Activity_RedEnvelopeNotExist")));
 
         member.Send(new DanceGroupOpenRedEnvelopeReq { redEnvelopeId = sent.redEnvelopeId });
         Assert.Equal(ErrorID.Success, member.WaitFor<DanceGroupOpenRedEnvelopeRsp>().errorCode);
