@@ -5,7 +5,7 @@ using StaticData;
 
 namespace GameServer
 {
-    /// The mall: its goods (pay type 1 spends coupons then M coins, 2 spends G coins; a price a time-or-count row:
+    /// The mall: its goods (pay type EPayType: 1 spends coupons then M coins, 2 M coins, 3 G coins; a price a time-or-count row:
     /// seconds of wear for clothes, -1 for ever, a count for the rest). What the jobs spend (loudspeakers, the
     /// rename and info cards, wish stars, dance coins, the wedding's fireworks, the group charter) is priced so
     /// that a new role buys each with what the game gives it: the compensation alone pays 2000 G and 50 M.
@@ -22,18 +22,18 @@ namespace GameServer
         public MallModule(Server server)
         {
             AddGoods(1, 1002, 1, 100, -1);
-            AddGoods(2, 1003, 2, 500, -1);
+            AddGoods(2, 1003, 3, 500, -1);
             AddGoods(3, 1006, 1, 80, -1);
-            AddGoods(4, 5001, 2, 10);
+            AddGoods(4, 5001, 3, 10);
             AddGoods(6, 5030, 1, 200);
             AddGoods(21, 5101, 1, 30);
-            AddGoods(7, 5006, 2, 100);
-            AddGoods(8, 5007, 2, 200);
-            AddGoods(9, 5008, 2, 300);
-            AddGoods(10, 5009, 2, 200);
+            AddGoods(7, 5006, 3, 100);
+            AddGoods(8, 5007, 3, 200);
+            AddGoods(9, 5008, 3, 300);
+            AddGoods(10, 5009, 3, 200);
             AddGoods(11, 5004, 2, 20);
-            AddGoods(12, 5102, 2, 10);
-            AddGoods(13, 5010, 2, 50);
+            AddGoods(12, 5102, 3, 10);
+            AddGoods(13, 5010, 3, 50);
             AddGoods(15, 5012, 1, 20);
             AddGoods(14, 5011, 1, 20);
             AddGoods(31, 30002, 1, 10);
@@ -56,6 +56,7 @@ namespace GameServer
         private ErrorID Buy(ClientSession session, List<BuyGoodsItem> items)
         {
             RoleData role = session.Role;
+            long priceCoupon = 0;
             long priceM = 0;
             long priceG = 0;
             foreach (BuyGoodsItem item in items)
@@ -70,7 +71,11 @@ namespace GameServer
                     return ErrorID.GoodsIsNoSell;
                 }
                 long price = (goods.listTimerOrCountData[item.index - 1].price * goods.Discount + 99) / 100 * item.count;
-                if (goods.PayType == 1)
+                if (goods.PayType == (int)EPayType.CouponOrCurrencyM)
+                {
+                    priceCoupon += price;
+                }
+                else if (goods.PayType == (int)EPayType.CurrencyM)
                 {
                     priceM += price;
                 }
@@ -83,32 +88,30 @@ namespace GameServer
             {
                 return ErrorID.NotEnoughCurrencyG;
             }
-            if (role.Coupon + role.CurrencyM < priceM)
+            if (role.CurrencyM < priceM || role.Coupon + role.CurrencyM < priceCoupon + priceM)
             {
                 return ErrorID.NotEnoughCurrencyM;
             }
-            long fromCoupon = System.Math.Min(role.Coupon, priceM);
+            long fromCoupon = System.Math.Min(role.Coupon, priceCoupon);
             role.Coupon -= fromCoupon;
-            role.CurrencyM -= priceM - fromCoupon;
+            role.CurrencyM -= priceCoupon + priceM - fromCoupon;
             role.CurrencyG -= priceG;
-            if (priceM > 0)
+            if (priceCoupon + priceM > 0)
             {
-                ActivityModule.Consumed(session, priceM);
+                ActivityModule.Consumed(session, priceCoupon + priceM);
             }
             ActivityModule.CountDaily(session, EDailyActivityTarget.DA_Mall);
+            List<ItemAddInfo> bought = new List<ItemAddInfo>();
             foreach (BuyGoodsItem item in items)
             {
                 MomoGoods goods = Goods.Find(g => g.Id == item.id);
                 int timeOrCount = goods.listTimerOrCountData[item.index - 1].timeOrCount;
-                if (StaticDataVisitor.Instance.GetDataById<ItemStaticData>(goods.ItemId).IsEquip())
-                {
-                    ItemModule.Give(session, goods.ItemId, item.count, timeOrCount);
-                }
-                else
-                {
-                    ItemModule.Give(session, goods.ItemId, timeOrCount * item.count);
-                }
+                bool equip = StaticDataVisitor.Instance.GetDataById<ItemStaticData>(goods.ItemId).IsEquip();
+                ItemAddInfo add = new ItemAddInfo { itemId = goods.ItemId, itemCount = equip ? item.count : timeOrCount * item.count, itemDuration = equip ? timeOrCount : 0 };
+                ItemModule.Give(session, add.itemId, add.itemCount, equip ? timeOrCount : -1);
+                bought.Add(add);
             }
+            session.Send(new ItemAddNtf { actionSrc = EItemActionSrc.Mall, listItems = bought });
             ItemModule.SendAttrs(session, new Dictionary<string, object> { { "CurrencyG", role.CurrencyG }, { "CurrencyM", role.CurrencyM }, { "Coupon", role.Coupon } });
             return ErrorID.Success;
         }

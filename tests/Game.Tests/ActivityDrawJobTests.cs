@@ -122,6 +122,14 @@ public class ActivityDrawJobTests
         UnityHost.ActiveComponents<RltExchangeBox>()[0].OnClickOk();
         Assert.True(RunUntil(() => ItemBagLogic.Instance.GetItemCount(5003) == charms + 2));
         Assert.Equal(0, data.RoulettePoints);
+        // with no coin the draw button offers one in the cart; the coin bought shows on the open roulette at once
+        role.CurrencyM = 10;
+        draw.OnDrawBtnClick(1);
+        Assert.True(RunUntil(() => Window<ShoppingCartControl>() != null));
+        Window<ShoppingCartControl>().OnPay();
+        Assert.True(RunUntil(() => Shows(Tip("NotEnoughCoupon"))));
+        CommonUI.Instance.TipsBox.OnClickYes();
+        Assert.True(RunUntil(() => Field<Text>(draw, "m_RltItemCountText").text == "1"));
     }
 
     [Fact]

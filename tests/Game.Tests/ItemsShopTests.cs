@@ -187,6 +187,15 @@ public class ItemsShopTests
         Assert.Equal(0, role.Coupon);
         Assert.Equal(30, role.CurrencyM);
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 30 && ItemBagLogic.Instance.GetItem(1002) != null));
+        // the wish star's pay type is M coins alone (EPayType.CurrencyM): the cart totals it in M and the server takes M, no G
+        CommonUI.Instance.TipsBox.OnClickOK();
+        Window<MoMoMallControl>().PutGoodShoppingCart(11);
+        Window<MoMoMallControl>().OnShowShoppingCart(false);
+        Assert.True(RunUntil(() => Field<UnityEngine.UI.Text>(cart, "m_TxtMbFinalPrice").text == "20"));
+        long g = role.CurrencyG;
+        cart.OnPay();
+        Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 10 && ItemBagLogic.Instance.GetItemCount(5004) == 1));
+        Assert.Equal(g, role.CurrencyG);
     }
 
     [Fact]
