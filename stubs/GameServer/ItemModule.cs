@@ -55,9 +55,12 @@ namespace GameServer
         }
 
         /// Adds count of an item (a stack grows, a new or expired item is given anew, lasting liveTime seconds, -1 for ever) and tells the client.
+        /// An item that does not stack (a cloth) stays one in the bag: given again, its time is added to it (for ever stays for ever).
         public static void Give(ClientSession session, int itemId, int count, int liveTime = -1)
         {
             GridItem item = Find(session.Role, itemId);
+            ItemStaticData data = StaticDataVisitor.Instance.GetDataById<ItemStaticData>(itemId);
+            bool single = data != null && data.StackType == 0;
             if (item == null)
             {
                 item = new GridItem { ItemId = itemId, LeftCDTime = -1, LeftLiveTime = liveTime, CreateTime = DateTime.Now };
@@ -69,7 +72,11 @@ namespace GameServer
                 item.LeftLiveTime = liveTime;
                 item.Count = 0;
             }
-            item.Count += count;
+            else if (single)
+            {
+                item.LeftLiveTime = item.LeftLiveTime < 0 || liveTime < 0 ? -1 : item.LeftLiveTime + liveTime;
+            }
+            item.Count = single ? 1 : item.Count + count;
             session.Send(new ItemUpdateNtf { updateData = { item } });
         }
 

@@ -441,7 +441,7 @@ public class ItemsShopTests
         CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 50 && Shows(Tip("Mall_BuySuccess"))));
         Assert.Equal(50, role.CurrencyM);
-        Assert.Equal(2, ItemModule.Find(role, 1002).Count);
+        Assert.Equal(1, ItemModule.Find(role, 1002).Count);
     }
 
     [Fact]
