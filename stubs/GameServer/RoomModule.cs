@@ -323,7 +323,7 @@ namespace GameServer
                 return;
             }
             room.State = EDanceSceneState.Preparing;
-            dancers.ForEach(d => { d.Mark = 0; d.Ranks.Clear(); });
+            dancers.ForEach(d => { d.Mark = 0; d.Ranks.Clear(); d.Rounds.Clear(); });
             DanceSceneMutableInfo info = room.Info;
             List<Dictionary<string, string>> songs = ActivityModule.Table("MusicStaticData").FindAll(r => r["Flag"] == "2");
             room.Stage = info.musicId != 0 || songs.Count == 0 ? info : new DanceSceneMutableInfo { musicId = int.Parse(songs[s_Random.Next(songs.Count)]["MusicId"]), mode = info.mode, difficulty = info.difficulty, backgroundId = info.backgroundId, playWay = info.playWay, playCheckCode = info.playCheckCode };
@@ -342,6 +342,7 @@ namespace GameServer
             foreach (ModeRoundInfo info in req.listInfo)
             {
                 member.Ranks[info.rank] = (member.Ranks.ContainsKey(info.rank) ? member.Ranks[info.rank] : 0) + 1;
+                member.Rounds.Add(info.rank);
             }
             room.SendAll(new SyncRoundMarkNtf { id = member.RoleId, mark = req.mark, totalMark = member.Mark, listInfo = req.listInfo });
         }
@@ -360,6 +361,16 @@ namespace GameServer
                 for (ERoundRank rank = ERoundRank.Miss; rank < ERoundRank.Max; rank++)
                 {
                     player.dictRankNum[rank] = d.Ranks.ContainsKey(rank) ? d.Ranks[rank] : 0;
+                }
+                // As the client's marks count them (MatchMarkBase.CollectBeatRank): a combo runs while no round is a
+                // Miss or Bad, a Perfect streak while each is Perfect; the results show the longest of each.
+                int combo = 0, perfects = 0;
+                foreach (ERoundRank rank in d.Rounds)
+                {
+                    combo = rank != ERoundRank.Miss && rank != ERoundRank.Bad ? combo + 1 : 0;
+                    perfects = rank == ERoundRank.Perfect ? perfects + 1 : 0;
+                    player.comboNum = Math.Max(player.comboNum, combo);
+                    player.continuePerfectNum = Math.Max(player.continuePerfectNum, perfects);
                 }
                 ntf.listPlayer.Add(player);
             }

@@ -87,10 +87,14 @@ public class MatchJobTests
         RoomData room = StartWithOther(out other);
         other.Send(new ReportRoundInfoReq { curRound = 1, mark = 777, listInfo = { new AuditionModeRoundInfo { rank = ERoundRank.Perfect, ballCount = 1 } } });
         Assert.True(RunUntil(() => Shows("777") && Shows(other.Role.Name)));
+        other.Send(new ReportRoundInfoReq { curRound = 2, mark = 100, listInfo = { new AuditionModeRoundInfo { rank = ERoundRank.Great, ballCount = 1 } } });
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
-        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 3600));
-        // the results list the dancers by their marks, best first
-        Assert.Equal(other.Role.RoleId, Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys.First());
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("877"), 3600));
+        // the results list the dancers by their marks, best first, each with its longest combo and Perfect streak
+        EndStagePlayerInfo best = Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Values.First();
+        Assert.Equal(other.Role.RoleId, best.id);
+        Assert.Equal(2, best.comboNum);
+        Assert.Equal(1, best.continuePerfectNum);
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
         other.Dispose();
     }
