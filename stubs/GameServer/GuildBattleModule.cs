@@ -39,8 +39,8 @@ namespace GameServer
         public int ContributePerDonate = 10;
         public int[] ResourceLevels = { 100, 300, 600 };
         public int[] ContributeLevels = { 10, 30, 60 };
-        public int[] PersonalRewardItems = { 1001, 1002, 1003 };
-        public int[] GroupRewardItems = { 2001, 2002, 2003 };
+        public int[] PersonalRewardItems = { 5001, 5003, 5102 };
+        public int[] GroupRewardItems = { 5006, 5007, 5040 };
 
         public GuildBattleModule(Server server)
         {

@@ -142,7 +142,9 @@ public class GuildBattleTests
         Assert.Equal("120/600", Field<Text>(Window<GBPrepare>(), "m_ResourcePersentText").text);
         Assert.Equal("12/60", Field<Text>(Window<GBPrepare>(), "m_ContriButionPersentText").text);
         Window<GBPrepare>().OnClickRewardBtn();
-        Assert.True(RunUntil(() => Window<GBRewardView>() != null));
+        Assert.True(RunUntil(() => Window<GBRewardView>() != null && Window<GBRewardView>().GetComponentsInChildren<CommonItemBrief>().Length == 6));
+        // the group's and the member's rewards of each level are items of the item table
+        Assert.All(Window<GBRewardView>().GetComponentsInChildren<CommonItemBrief>(), i => Assert.NotNull(i.ItemStaticData));
         Window<GBPrepare>().OnClickDonateBtn();
         Assert.True(RunUntil(() => Window<PlayerDGDonateResBox>() != null && Window<GBPrepare>() == null));
         Window<MyGuildActivityView>().OnShowGBWar();
