@@ -96,7 +96,7 @@ namespace GameServer
 
         public static PlayerBaseInfo BaseInfo(RoleData role)
         {
-            return new PlayerBaseInfo { id = role.RoleId, name = role.Name, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon };
+            return new PlayerBaseInfo { id = role.RoleId, name = role.Name, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon, isVIP = role.VipLevel > 0 && role.VipDueDate > System.DateTime.Now, vipLevel = role.VipLevel };
         }
     }
 }

@@ -1,12 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Protocols;
 using Protocols.Error;
 
 namespace GameServer
 {
     /// Roles: creating one, selecting it (the role login notification with its settings, buffs and attributes),
-    /// and changing one of its settings.
+    /// changing one of its settings, and another's base info.
     public class RoleModule
     {
         private readonly Server m_Server;
@@ -17,6 +18,18 @@ namespace GameServer
             server.Register<CreateRoleReq>(OnCreateRole);
             server.Register<SelectRoleReq>(OnSelectRole);
             server.Register<PlayerSettingReq>(OnPlayerSetting);
+            server.Register<GetPlayerBaseInfoReq>(OnGetBaseInfo);
+        }
+
+        /// A role's base info, by its id or, for a platform friend, by its account (puid).
+        private void OnGetBaseInfo(ClientSession session, GetPlayerBaseInfoReq req)
+        {
+            RoleData role;
+            if (!m_Server.Data.Roles.TryGetValue(req.playerId, out role))
+            {
+                role = m_Server.Data.Roles.Values.FirstOrDefault(r => !string.IsNullOrEmpty(req.puid) && r.Account == req.puid);
+            }
+            session.Send(new GetPlayerBaseInfoRsp { errorCode = role == null ? ErrorID.Error_Cannot_Find_Role : ErrorID.Success, info = role == null ? null : ChatModule.BaseInfo(role) });
         }
 
         private void OnCreateRole(ClientSession session, CreateRoleReq req)
