@@ -199,6 +199,12 @@ namespace GameServer
             }
         }
 
+        /// The group's info to all its members, the one who changed it too, so that each open My Guild shows it anew.
+        private void SendGroupInfo(DanceGroupData group)
+        {
+            SendToMembers(group, new UpdateDanceGroupInfoNtf { GroupInfo = group.Overall() }, 0);
+        }
+
         private void SetGroupId(RoleData role, uint groupId)
         {
             role.DanceGroupId = groupId;
@@ -234,7 +240,7 @@ namespace GameServer
         {
             DropApplications(role.RoleId);
             group.Members[role.RoleId] = new DGMemberInfo { id = role.RoleId, job = EDGJob.Member };
-            SendTo(role.RoleId, new UpdateDanceGroupInfoNtf { GroupInfo = group.Overall() });
+            SendGroupInfo(group);
             SetGroupId(role, group.Info.id);
             Record(group, role.Name + " joined");
         }
@@ -580,6 +586,7 @@ namespace GameServer
                 Record(group, Filled(target).name + " was removed by " + session.Role.Name);
                 Remove(group, req.id);
                 SendTo(req.id, new PlayerKickDanceGroupMemberNtf());
+                SendGroupInfo(group);
             }
             session.Send(rsp);
         }
@@ -619,7 +626,7 @@ namespace GameServer
             {
                 group.Info.resource -= BadgeChangeResource;
                 group.Info.badgeIndex = req.newBadge;
-                SendToMembers(group, new UpdateDanceGroupInfoNtf { GroupInfo = group.Overall() }, session.Role.RoleId);
+                SendGroupInfo(group);
             }
             session.Send(rsp);
         }
@@ -859,6 +866,7 @@ namespace GameServer
                 rsp.dictResource = new Dictionary<GameResourceTypes, int> { { GameResourceTypes.DanceGroupResource, amount }, { GameResourceTypes.DanceGroupMemberContribution, amount } };
                 Record(group, session.Role.Name + " donated " + amount);
                 SendMemberChange(me);
+                SendGroupInfo(group);
             }
             session.Send(rsp);
         }

@@ -46,6 +46,7 @@ public class DanceGroupShopTests : System.IDisposable
         box.OnAffirmDonateRes();
         Assert.True(RunUntil(() => Shows(Tip("DG_DonateSuccess", new[] { "50", "50" })) && ItemBagLogic.Instance.GetItemCount(5102) == 0));
         Assert.Equal(50, group.Info.resource);
+        Assert.True(RunUntil(() => Field<Text>(Field<MyGuildInfoView>(Window<MyGuildControl>(), "m_MyGuildInfoView"), "m_GuildResource").text == "50"));
         Assert.Equal(50, me.contribution);
         Assert.Equal(50, me.merits);
         Assert.Null(ItemModule.Find(Server.Data.Roles[me.id], 5102));
