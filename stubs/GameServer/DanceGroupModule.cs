@@ -1080,6 +1080,24 @@ namespace GameServer
             session.Send(rsp);
         }
 
+        /// Ends a dance group's dismissal now (the operator's console), the group named or numbered; null when no such
+        /// group is being dismissed.
+        public string EndDismissal(string group)
+        {
+            string result = null;
+            Run(() =>
+            {
+                DanceGroupData found = m_Groups.Values.FirstOrDefault(g => g.DismissAt != DateTime.MinValue && (g.Info.name == group || g.Info.id.ToString() == group));
+                if (found != null)
+                {
+                    found.DismissAt = DateTime.UtcNow;
+                    EndDismissals();
+                    result = "dismissed " + found.Info.name;
+                }
+            });
+            return result;
+        }
+
         private void EndDismissals()
         {
             foreach (DanceGroupData group in m_Groups.Values.Where(g => g.DismissAt != DateTime.MinValue && g.DismissAt <= DateTime.UtcNow).ToList())

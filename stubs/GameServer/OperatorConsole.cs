@@ -10,9 +10,10 @@ namespace GameServer
     ///   announce TEXT                                          a system chat line to all online (chat and marquee)
     ///   announce emergency|tieshi|bubble TEXT                  a server notice to all online, shown as that tip
     ///   end ACTIVITY                                           ends an activity now (what it pays after its end is due); the online are told
+    ///   end GROUP                                              ends a dance group's dismissal now (the group by name or id); its members are told
     public class OperatorConsole
     {
-        public const string Usage = "commands: mail ROLE | TITLE | TEXT | ITEM,COUNT ... | announce [emergency|tieshi|bubble] TEXT | end ACTIVITY";
+        public const string Usage = "commands: mail ROLE | TITLE | TEXT | ITEM,COUNT ... | announce [emergency|tieshi|bubble] TEXT | end ACTIVITY | end GROUP";
         private readonly Server m_Server;
 
         public OperatorConsole(Server server)
@@ -75,7 +76,7 @@ namespace GameServer
             Dictionary<string, string> activity = int.TryParse(id, out activityId) ? ActivityModule.Activity(activityId) : null;
             if (activity == null)
             {
-                return "no activity " + id;
+                return DanceGroupModule.Instance.EndDismissal(id) ?? "no activity or dismissing dance group " + id;
             }
             activity["EndTime"] = DateTime.Now.AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss");
             foreach (ClientSession session in m_Server.Sessions())

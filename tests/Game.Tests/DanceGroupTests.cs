@@ -305,18 +305,11 @@ public class DanceGroupTests : System.IDisposable
 
         member.Send(new PlayerDismissDanceGroupReq { GroupId = group.Info.id });
         Assert.Equal(ErrorID.DG_NotEnoughQualification, member.WaitFor<PlayerDismissDanceGroupRsp>().Error);
-        int seconds = Groups.DismissSeconds;
-        Groups.DismissSeconds = 1;
-        try
-        {
-            guild.OnDismissDGButton();
-            CommonUI.Instance.TipsBox.OnClickYes();
-            member.WaitFor<DanceGroupDismissedNtf>(null, 3000);
-        }
-        finally
-        {
-            Groups.DismissSeconds = seconds;
-        }
+        guild.OnDismissDGButton();
+        CommonUI.Instance.TipsBox.OnClickYes();
+        member.WaitFor<DismissDanceGroupCountDownNtf>();
+        Assert.Equal("dismissed " + group.Info.name, new GameServer.OperatorConsole(Server).Run("end " + group.Info.name));
+        member.WaitFor<DanceGroupDismissedNtf>();
         Assert.Null(Groups.Find(group.Info.id));
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.DanceGroupId == 0 && Window<MyGuildControl>() == null));
     }
