@@ -218,7 +218,7 @@ namespace GameServer
                 session.Send(new PlayerBreakUpCoupleRsp { errorCode = couple == null ? ErrorID.Couple_NoCoupleInfo : ErrorID.Couple_AlreadyMarried });
                 return;
             }
-            Protocols.CoupleMsgItem item = AddMessage(couple, session.Role, CoupleMsgType.BreakUp, string.Empty);
+            Protocols.CoupleMsgItem item = AddMessage(couple, session.Role, CoupleMsgType.BreakUp, " broke up");
             couple.State = 4;
             Role(couple.MaleId).CoupleId = Role(couple.FemaleId).CoupleId = 0;
             session.Send(new PlayerBreakUpCoupleRsp { errorCode = ErrorID.Success, msgItem = item });
@@ -235,7 +235,7 @@ namespace GameServer
             }
             couple.State = 3;
             couple.DivorceOriginator = session.Role.RoleId;
-            couple.DivorceCountDown = DivorceCountDown;
+            couple.DivorceAt = DateTime.Now.AddSeconds(DivorceCountDown);
             session.Send(new PlayerBreakUpMarryRsp { errorCode = ErrorID.Success, breakUpMarryCountDown = DivorceCountDown });
             m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpMarryNtf { breakUpMarryCountDown = DivorceCountDown });
         }
@@ -250,7 +250,8 @@ namespace GameServer
                 session.Send(new PlayerBreakUpMarryNowFailRsp { errorCode = error });
                 return;
             }
-            Protocols.CoupleMsgItem item = AddMessage(couple, session.Role, CoupleMsgType.BreakUpMarry, string.Empty);
+            // CoupleMessageItem writes "[" and the sender's name before a divorce's text, and closes no bracket.
+            Protocols.CoupleMsgItem item = AddMessage(couple, session.Role, CoupleMsgType.BreakUpMarry, "] divorced " + Role(couple.LoverOf(session.Role.RoleId)).Name);
             couple.State = 5;
             Role(couple.MaleId).CoupleId = Role(couple.FemaleId).CoupleId = 0;
             m_Server.SendTo(couple.MaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
@@ -267,7 +268,6 @@ namespace GameServer
             }
             couple.State = 2;
             couple.DivorceOriginator = 0;
-            couple.DivorceCountDown = 0;
             session.Send(new PlayerGoBackBreakUpMarryRsp { errorCode = ErrorID.Success });
             m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerGoBackBreakUpMarryNtf());
         }

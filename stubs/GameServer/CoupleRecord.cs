@@ -15,8 +15,14 @@ namespace GameServer
         public string Oath = string.Empty;
         public uint Blessing;
         public ulong DivorceOriginator;
-        public uint DivorceCountDown;
+        public DateTime DivorceAt;
         public readonly List<Protocols.CoupleMsgItem> Messages = new List<Protocols.CoupleMsgItem>();
+
+        /// The seconds left of a divorce under way, 0 when none.
+        public uint DivorceCountDown
+        {
+            get { return State == 3 ? (uint)Math.Max(0, Math.Ceiling((DivorceAt - DateTime.Now).TotalSeconds)) : 0; }
+        }
 
         public bool Together
         {

@@ -5,16 +5,19 @@ using Protocols;
 namespace GameServer
 {
     /// A couple's wedding room: number, password, state (waiting or in the ceremony) and who is in it, each with
-    /// a status (groom, bride, groomsman, bridesmaid, guest, audience). The church has places for six guests.
+    /// a status (groom, bride, groomsman, bridesmaid, guest, audience). The church has places for six guests; the
+    /// room's time runs for Seconds from its making.
     public class WeddingRoom
     {
         public const int MaxGuests = 6;
         public const int MaxAudiance = 20;
+        public const int Seconds = 2 * 3600;
         public int Index;
         public string Name;
         public string Password = string.Empty;
         public CoupleRecord Couple;
         public EWeddingSceneState State = EWeddingSceneState.Idle;
+        public readonly DateTime CreateTime = DateTime.Now;
         public readonly Dictionary<ClientSession, EWeddingScenePlayerStatus> Members = new Dictionary<ClientSession, EWeddingScenePlayerStatus>();
 
         public static bool IsGuest(EWeddingScenePlayerStatus status)
@@ -52,6 +55,7 @@ namespace GameServer
                 sceneId = Index, sceneIndex = Index, sceneName = Name, hasPassword = Password.Length > 0, state = (int)State, weddingSceneType = (int)EWeddingSceneType.Normal,
                 groomId = groom.RoleId, groomName = groom.Name, maleAvatar = groom.HeadIcon ?? string.Empty, brideId = bride.RoleId, brideName = bride.Name, femaleAvatar = bride.HeadIcon ?? string.Empty,
                 guestCount = Count(IsGuest), maxGuestCount = MaxGuests, audianceCount = Count(s => s == EWeddingScenePlayerStatus.Audiance), maxAudianceCount = MaxAudiance,
+                countDownSeconds = Math.Max(0, (CreateTime.AddSeconds(Seconds) - DateTime.Now).TotalSeconds),
             };
         }
 

@@ -231,6 +231,10 @@ public class CoupleJobTests
             CoupleLogic.Instance.SendDivorceReq();
             Assert.True(RunUntil(() => MyCouple().CoupleState == CoupleState.Divorcing));
             Assert.Equal(GameServer.CoupleModule.DivorceCountDown, partner.WaitFor<PlayerBreakUpMarryNtf>().breakUpMarryCountDown);
+            // the couple's info, asked again a while later, gives the time left
+            System.Threading.Thread.Sleep(1100);
+            CoupleLogic.Instance.SendGetCoupleInfoReq(s_Me.RoleId, false);
+            Assert.True(RunUntil(() => MyCouple().DivorceCountDown < GameServer.CoupleModule.DivorceCountDown));
             partner.Send(new PlayerGoBackBreakUpMarryReq());
             Assert.Equal(ErrorID.Couple_NoCoupleInfo, partner.WaitFor<PlayerGoBackBreakUpMarryRsp>().errorCode);
             CoupleLogic.Instance.SendCancelDivorceReq();
