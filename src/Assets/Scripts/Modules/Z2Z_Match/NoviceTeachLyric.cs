@@ -6,7 +6,6 @@ using UnityEngine.UI;
 public class NoviceTeachLyric : NoviceTeachMatchBase
 {
     private const int c_SlotCount = 16;
-    private const float c_JudgeWindow = 0.2f;
 
     [SerializeField]
     private RectTransform m_LeftBtn;
@@ -27,6 +26,7 @@ public class NoviceTeachLyric : NoviceTeachMatchBase
 
     private NoviceTeachMatchStage m_MatchStage = new NoviceTeachMatchStage();
     private NoviceTeachMatchMark m_MatchMark = new NoviceTeachMatchMark();
+    private LyricNoteJudge m_NoteJudge = null;
     private List<Text> m_Notes = new List<Text>();
 
     private string m_Operator = string.Empty;
@@ -36,13 +36,6 @@ public class NoviceTeachLyric : NoviceTeachMatchBase
     private int m_nNextSlot = 0;
     private int m_nPauseSlot = -1;
     private int m_nPressSlot = -1;
-    private bool m_bLeftDown = false;
-    private bool m_bRightDown = false;
-    private bool m_bLeftClicked = false;
-    private bool m_bRightClicked = false;
-
-    private List<float> m_PracticeNoteTimes = new List<float>();
-    private List<char> m_PracticeNotes = new List<char>();
 
     protected override MatchStageBase MatchStageDetail
     {
@@ -106,70 +99,39 @@ public class NoviceTeachLyric : NoviceTeachMatchBase
 
     public void OnLeftDown(BaseEventData data)
     {
-        m_bLeftDown = true;
-        m_bLeftClicked = true;
+        m_NoteJudge.OnButton(true, true, CurrentTime);
         OnInputDown();
     }
 
     public void OnLeftUp(BaseEventData data)
     {
-        m_bLeftDown = false;
+        m_NoteJudge.OnButton(true, false, CurrentTime);
         OnInputUp();
     }
 
     public void OnRightDown(BaseEventData data)
     {
-        m_bRightDown = true;
-        m_bRightClicked = true;
+        m_NoteJudge.OnButton(false, true, CurrentTime);
         OnInputDown();
     }
 
     public void OnRightUp(BaseEventData data)
     {
-        m_bRightDown = false;
+        m_NoteJudge.OnButton(false, false, CurrentTime);
         OnInputUp();
-    }
-
-    private bool IsNoteInput(char note, bool bHeld)
-    {
-        bool left = bHeld ? m_bLeftDown : m_bLeftClicked;
-        bool right = bHeld ? m_bRightDown : m_bRightClicked;
-        switch (note)
-        {
-            case '1':
-            case '4':
-                return left;
-            case '2':
-            case '5':
-                return right;
-            case '3':
-            case '6':
-                return left && right;
-        }
-        return false;
-    }
-
-    private static bool IsPressNote(char note)
-    {
-        return note == '4' || note == '5' || note == '6';
     }
 
     private void OnInputDown()
     {
-        if (NoviceTeachLogic.Instance.CurrentStep == ENoviceTeachStep.LyricPractice)
-        {
-            JudgePracticeInput();
-            return;
-        }
-        if (!m_bPaused || m_nPauseSlot < 0)
+        if (NoviceTeachLogic.Instance.CurrentStep == ENoviceTeachStep.LyricPractice || !m_bPaused || m_nPauseSlot < 0)
         {
             return;
         }
         char note = m_Operator[m_nPauseSlot];
-        if (IsNoteInput(note, IsPressNote(note)))
+        if (m_NoteJudge.IsNoteInput(note, LyricNoteJudge.IsPressNote(note)))
         {
             m_bPaused = false;
-            if (IsPressNote(note))
+            if (LyricNoteJudge.IsPressNote(note))
             {
                 m_nPressSlot = m_nPauseSlot;
             }
@@ -183,7 +145,7 @@ public class NoviceTeachLyric : NoviceTeachMatchBase
 
     private void OnInputUp()
     {
-        if (m_nPressSlot >= 0 && !IsNoteInput(m_Operator[m_nPressSlot], true))
+        if (m_nPressSlot >= 0 && !m_NoteJudge.IsNoteInput(m_Operator[m_nPressSlot], true))
         {
             m_nPressSlot = -1;
             NoviceTeachLogic.Instance.NextStep(ENoviceTeachStep.LyricFailOnePressDialog3);
@@ -224,14 +186,13 @@ public class NoviceTeachLyric : NoviceTeachMatchBase
             }
             else if (nextStep.Contains("ReachP"))
             {
-                m_bLeftClicked = false;
-                m_bRightClicked = false;
+                m_NoteJudge.ClearClicks();
                 m_bPaused = true;
                 m_nPauseSlot = slot;
                 NoviceTeachLogic.Instance.NextStep();
                 return;
             }
-            else if (!IsPressNote(note) && NoviceTeachLogic.Instance.CurrentStep.ToString().StartsWith("LyricUpdate"))
+            else if (!LyricNoteJudge.IsPressNote(note) && NoviceTeachLogic.Instance.CurrentStep.ToString().StartsWith("LyricUpdate"))
             {
                 NoviceTeachLogic.Instance.NextStep();
             }
@@ -247,60 +208,20 @@ public class NoviceTeachLyric : NoviceTeachMatchBase
         }
     }
 
+    protected override void OnInitDance()
+    {
+        m_NoteJudge = new LyricNoteJudge(info => ShowRank((EMatchBeatRank)info.rank));
+    }
+
     protected override void OnPrepareMatch()
     {
         m_bShowing = false;
-        m_PracticeNoteTimes.Clear();
-        m_PracticeNotes.Clear();
-        float fRoundTime = 120f * m_MatchStage.BeatD / m_MatchStage.BPM;
-        for (int i = 0; i < m_MatchStage.SectionLines.Count; i++)
-        {
-            string[] round = m_MatchStage.SectionLines[i].Split(':');
-            if (round.Length < 2)
-            {
-                continue;
-            }
-            int roundNum = int.Parse(round[0]);
-            string notes = round[1];
-            for (int k = 0; k < notes.Length; k++)
-            {
-                if (notes[k] != '0' && notes[k] != '9')
-                {
-                    m_PracticeNoteTimes.Add(m_MatchStage.Offset + (roundNum - 1) * fRoundTime + k * fRoundTime / notes.Length);
-                    m_PracticeNotes.Add(notes[k]);
-                }
-            }
-        }
+        m_NoteJudge.LoadNotes(m_MatchStage);
     }
 
     protected override void OnDoUpdate()
     {
-        while (m_PracticeNoteTimes.Count > 0 && CurrentTime > m_PracticeNoteTimes[0] + c_JudgeWindow)
-        {
-            m_PracticeNoteTimes.RemoveAt(0);
-            m_PracticeNotes.RemoveAt(0);
-            ShowRank(EMatchBeatRank.Miss);
-        }
-    }
-
-    private void JudgePracticeInput()
-    {
-        if (m_PracticeNoteTimes.Count == 0)
-        {
-            return;
-        }
-        float fOffset = Mathf.Abs(CurrentTime - m_PracticeNoteTimes[0]);
-        if (fOffset > c_JudgeWindow || !IsNoteInput(m_PracticeNotes[0], false))
-        {
-            return;
-        }
-        float fRatio = fOffset / c_JudgeWindow;
-        EMatchBeatRank eRank = fRatio <= 0.1f ? EMatchBeatRank.Perfect : fRatio <= 0.3f ? EMatchBeatRank.Great : fRatio <= 0.6f ? EMatchBeatRank.Good : EMatchBeatRank.Bad;
-        m_PracticeNoteTimes.RemoveAt(0);
-        m_PracticeNotes.RemoveAt(0);
-        m_bLeftClicked = false;
-        m_bRightClicked = false;
-        ShowRank(eRank);
+        m_NoteJudge.Update(CurrentTime);
     }
 
     private void ShowRank(EMatchBeatRank eRank)
