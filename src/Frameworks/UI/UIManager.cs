@@ -16,6 +16,7 @@ public class UIManager : MonoBehaviour
         { EWndID.UI_Login, "LoginControl" },
         { EWndID.UI_CreateRole, "CreateRoleControl" },
         { EWndID.UI_AuditionMode, "AuditionMatchControl" },
+        { EWndID.UI_KTVMode, "LyricMatchControl" },
         { EWndID.UI_World, "WorldUIControl" },
         { EWndID.UI_DanceLobby, "DanceLobbyControl" },
         { EWndID.UI_WaitRoom, "WaitRoomControl" },
