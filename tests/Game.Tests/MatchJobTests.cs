@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Protocols;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static GameHarness;
 
@@ -64,17 +66,31 @@ public class MatchJobTests
         Assert.Equal(1, room.Members[0].Ranks[ERoundRank.Perfect]);
     }
 
-    /// The host starts a Dancer match with another player who is ready.
-    private static RoomData StartWithOther(out OtherPlayer other)
+    /// The host starts a match of the mode that many pages after Dancer in the song list (Dancer by default) with
+    /// another player who is ready.
+    private static RoomData StartWithOther(out OtherPlayer other, int modePages = 0)
     {
         RoomData room = WaitRoomJobTests.HostWithOther(out other);
         ulong otherId = other.Role.RoleId;
+        if (modePages > 0)
+        {
+            Window<WaitRoomControl>().OnShowMusicList();
+            MusicListWnd list = Field<MusicListWnd>(Window<WaitRoomControl>(), "m_MusicListWnd");
+            Assert.True(RunUntil(() => list.gameObject.activeSelf && Field<List<WaitRoomMusicItem>>(list, "m_MusicItemList").Count == 2));
+            Field<List<WaitRoomMusicItem>>(list, "m_MusicItemList").Single(i => i.MusicInfo.MusicID == 1).OnClickSelect();
+            for (int i = 0; i < modePages; i++)
+            {
+                list.OnGONextModePage();
+            }
+            list.OnClickConfirm();
+            other.WaitFor<PlayerChangeMusicNtf>();
+        }
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(otherId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
         other.WaitFor<PrepareStartNtf>();
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToStart });
-        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && room.State == EDanceSceneState.Playing, 600));
+        Assert.True(RunUntil(() => Window<MatchControlBase>() != null && room.State == EDanceSceneState.Playing, 600));
         return room;
     }
 
@@ -91,6 +107,44 @@ public class MatchJobTests
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null && Shows("777"), 3600));
         // the results list the dancers by their marks, best first
         Assert.Equal(other.Role.RoleId, Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys.First());
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
+        other.Dispose();
+    }
+
+    /// A Super Idol (Karaoke) match: the host taps the first note (after a wrong key that does nothing) while its keys
+    /// show and lets the second pass, so the others see its rounds marked by LyricScoreAlgorithm, the second a Miss;
+    /// the other's better mark leads the results, and both are back in the room.
+    [Fact]
+    public void SuperIdolRoundsAreMarkedByTheKeysPressed()
+    {
+        OtherPlayer other;
+        RoomData room = StartWithOther(out other, 2);
+        ulong hostId = room.Host.RoleId;
+        LyricMatchControl control = Window<LyricMatchControl>();
+        Text note = Field<Text>(control, "m_NoteText");
+        Text rank = Field<Text>(control, "m_RankText");
+        Assert.True(RunUntil(() => note.gameObject.activeSelf, 300));
+        Assert.Equal("Left", note.text);
+        RunFrames(5);
+        control.OnRightDown(null);
+        control.OnRightUp(null);
+        Assert.False(rank.gameObject.activeSelf);
+        control.OnLeftDown(null);
+        control.OnLeftUp(null);
+        ERoundRank hit = (ERoundRank)System.Enum.Parse(typeof(ERoundRank), rank.text);
+        Assert.InRange(hit, ERoundRank.Great, ERoundRank.Perfect);
+        int mark = LyricScoreAlgorithm.CalculateLyricScore(EDifficulty.Easy, 0, 0, new KaraokeModeRoundInfo { rank = hit, opera = EKaraokeOpera.SingleDirection });
+        Assert.Equal(mark, other.WaitFor<SyncRoundMarkNtf>(n => n.id == hostId).mark);
+        SyncRoundMarkNtf missed = other.WaitFor<SyncRoundMarkNtf>(n => n.id == hostId, 300);
+        Assert.Equal("Miss", rank.text);
+        Assert.Equal(ERoundRank.Miss, missed.listInfo.Single().rank);
+        Assert.Equal(mark, missed.totalMark);
+
+        other.Send(new ReportRoundInfoReq { curRound = 1, mark = 777, listInfo = { new KaraokeModeRoundInfo { rank = ERoundRank.Perfect, opera = EKaraokeOpera.SingleDirection } } });
+        Assert.True(RunUntil(() => Shows("777")));
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600));
+        Assert.Equal(new[] { other.Role.RoleId, hostId }, Field<Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys);
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
         other.Dispose();
     }
