@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using GameServer;
 using Protocols;
@@ -66,25 +65,23 @@ public class MatchJobTests
         Assert.Equal(1, room.Members[0].Ranks[ERoundRank.Perfect]);
     }
 
-    /// The host starts a match of the mode that many pages after Dancer in the song list (Dancer by default) with
-    /// another player who is ready.
-    private static RoomData StartWithOther(out OtherPlayer other, int modePages = 0)
+    /// The host starts a match with another player who is ready, in a mode other than Dancer picked in the song list.
+    private static RoomData StartWithOther(out OtherPlayer other, EDanceMode mode = EDanceMode.Audition)
     {
         RoomData room = WaitRoomJobTests.HostWithOther(out other);
-        ulong otherId = other.Role.RoleId;
-        if (modePages > 0)
+        if (mode != EDanceMode.Audition)
         {
             Window<WaitRoomControl>().OnShowMusicList();
             MusicListWnd list = Field<MusicListWnd>(Window<WaitRoomControl>(), "m_MusicListWnd");
-            Assert.True(RunUntil(() => list.gameObject.activeSelf && Field<List<WaitRoomMusicItem>>(list, "m_MusicItemList").Count == 2));
-            Field<List<WaitRoomMusicItem>>(list, "m_MusicItemList").Single(i => i.MusicInfo.MusicID == 1).OnClickSelect();
-            for (int i = 0; i < modePages; i++)
+            Assert.True(RunUntil(() => list.gameObject.activeSelf));
+            while (Field<EDanceMode>(list, "m_CurDanceMode") != mode)
             {
                 list.OnGONextModePage();
             }
             list.OnClickConfirm();
-            other.WaitFor<PlayerChangeMusicNtf>();
+            Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.BriefInfo.info.mode == mode));
         }
+        ulong otherId = other.Role.RoleId;
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.Ready });
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(otherId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
@@ -118,7 +115,7 @@ public class MatchJobTests
     public void SuperIdolRoundsAreMarkedByTheKeysPressed()
     {
         OtherPlayer other;
-        RoomData room = StartWithOther(out other, 2);
+        RoomData room = StartWithOther(out other, EDanceMode.Karaoke);
         ulong hostId = room.Host.RoleId;
         LyricMatchControl control = Window<LyricMatchControl>();
         Text note = Field<Text>(control, "m_NoteText");
@@ -144,7 +141,7 @@ public class MatchJobTests
         Assert.True(RunUntil(() => Shows("777")));
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600));
-        Assert.Equal(new[] { other.Role.RoleId, hostId }, Field<Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys);
+        Assert.Equal(new[] { other.Role.RoleId, hostId }, Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys);
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
         other.Dispose();
     }
