@@ -2,6 +2,7 @@ using System.Linq;
 using GameServer;
 using Protocols;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using static GameHarness;
 
@@ -146,6 +147,44 @@ public class MatchJobTests
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
         other.WaitFor<PrepareStartNtf>();
+        other.Dispose();
+    }
+
+    /// A Super Idol (Karaoke) match: the host taps the first note (after a wrong key that does nothing) while its keys
+    /// show and lets the second pass, so the others see its rounds marked by LyricScoreAlgorithm, the second a Miss;
+    /// the other's better mark leads the results, and both are back in the room.
+    [Fact]
+    public void SuperIdolRoundsAreMarkedByTheKeysPressed()
+    {
+        OtherPlayer other;
+        RoomData room = StartWithOther(out other, EDanceMode.Karaoke);
+        ulong hostId = room.Host.RoleId;
+        LyricMatchControl control = Window<LyricMatchControl>();
+        Text note = Field<Text>(control, "m_NoteText");
+        Text rank = Field<Text>(control, "m_RankText");
+        Assert.True(RunUntil(() => note.gameObject.activeSelf, 300));
+        Assert.Equal("Left", note.text);
+        RunFrames(5);
+        control.OnRightDown(null);
+        control.OnRightUp(null);
+        Assert.False(rank.gameObject.activeSelf);
+        control.OnLeftDown(null);
+        control.OnLeftUp(null);
+        ERoundRank hit = (ERoundRank)System.Enum.Parse(typeof(ERoundRank), rank.text);
+        Assert.InRange(hit, ERoundRank.Great, ERoundRank.Perfect);
+        int mark = LyricScoreAlgorithm.CalculateLyricScore(EDifficulty.Easy, 0, 0, new KaraokeModeRoundInfo { rank = hit, opera = EKaraokeOpera.SingleDirection });
+        Assert.Equal(mark, other.WaitFor<SyncRoundMarkNtf>(n => n.id == hostId).mark);
+        SyncRoundMarkNtf missed = other.WaitFor<SyncRoundMarkNtf>(n => n.id == hostId, 300);
+        Assert.Equal("Miss", rank.text);
+        Assert.Equal(ERoundRank.Miss, missed.listInfo.Single().rank);
+        Assert.Equal(mark, missed.totalMark);
+
+        other.Send(new ReportRoundInfoReq { curRound = 1, mark = 777, listInfo = { new KaraokeModeRoundInfo { rank = ERoundRank.Perfect, opera = EKaraokeOpera.SingleDirection } } });
+        Assert.True(RunUntil(() => Shows("777")));
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600));
+        Assert.Equal(new[] { other.Role.RoleId, hostId }, Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys);
+        Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
         other.Dispose();
     }
 

@@ -21,6 +21,7 @@ public class UIManager : MonoBehaviour
         { EWndID.UI_DanceLobby, "DanceLobbyControl" },
         { EWndID.UI_WaitRoom, "WaitRoomControl" },
         { EWndID.UI_Summarize, "SummarizeWnd" },
+        { EWndID.UI_KTVMode, "LyricMatchControl" },
         { EWndID.UI_ItemBag, "ItemBagControl" },
         { EWndID.UI_GuildLobby, "GuildLobbyView" },
         { EWndID.UI_MyGuild, "MyGuildControl" },
