@@ -147,6 +147,8 @@ public class MatchJobTests
         Assert.True(RunUntil(() => WaitRoomLogic.waitRoomlogic.GetPlayerById(other.Role.RoleId).PlayerInfo.state == (int)EDanceScenePlayerState.Ready));
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
         other.WaitFor<PrepareStartNtf>();
+        other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToStart });
+        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && room.State == EDanceSceneState.Playing, 600));
         other.Dispose();
     }
 
