@@ -354,9 +354,12 @@ public class ActivityJobTests
         Assert.True(carnival.gameObject.activeInHierarchy);
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().CrazyInfo != null && ActivityLogic.Instance.GetActivityData().CrazyInfo.days == 2));
         Toggle[] days = Field<Toggle[]>(carnival, "m_DayToggles");
+        Assert.Equal(7, days.Length);
         Assert.True(days[1].interactable);
         Assert.False(days[2].interactable);
-        carnival.OnClickDay(1);
+        Assert.True(UnityHost.Click(days[1].gameObject));
+        Assert.True(UnityHost.Click(days[0].gameObject));
+        Assert.Equal(new[] { days[0] }, days.Where(d => d.isOn));
         List<Button> goods = Field<List<Button>>(carnival, "m_GoodsItems");
         Assert.Equal(new[] { "Bought", "Buy" }, goods.Select(g => g.GetComponentInChildren<Text>().text).ToArray());
         Assert.True(carnival.m_HasRecord);

@@ -28,8 +28,8 @@ public class SevenDayCarnivalActivityControl : MonoBehaviour
         NetWaitControl.StartWaiting(ProtoID.CMD_PLAYER_ACTIVITY_CRAZY_INFO_RSP);
 
         m_SelectedDay = Mathf.Clamp(m_Days, 1, m_DayToggles.Length);
-        m_DayToggles[m_SelectedDay - 1].isOn = true;
         gameObject.SetActive(true);
+        m_DayToggles[m_SelectedDay - 1].isOn = true;
         RefreshGoods();
     }
 
