@@ -198,9 +198,10 @@ public class DanceGroupShopTests : System.IDisposable
         box.OnClickSendBtn();
         SendEnvelopeView send = Window<SendEnvelopeView>();
         Assert.Equal("X5", Field<Text>(send, "m_NormalCount").text);
-        Toggle normal = Field<List<Toggle>>(send, "m_Toggles")[1];
-        normal.isOn = true;
-        send.OnClickEnvelope(normal);
+        List<Toggle> kinds = Field<List<Toggle>>(send, "m_Toggles");
+        Assert.Equal(3, kinds.Count);
+        Assert.True(UnityHost.Click(kinds[1].gameObject));
+        Assert.Equal(new[] { kinds[1] }, kinds.Where(k => k.isOn));
         UnityHost.SetInputText(Field<InputField>(send, "m_Input"), "Happy dancing");
         send.OnClickConfirm();
         CommonUI.Instance.TipsBox.OnClickYes();
