@@ -231,7 +231,7 @@ public class DanceGroupTests : System.IDisposable
         DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
         OtherPlayer member = Member(group);
         MyGuildControl guild = Window<MyGuildControl>();
-        guild.OnMemberClick(MemberRow(member.Role.RoleId));
+        Assert.True(UnityHost.Click(MemberRow(member.Role.RoleId).gameObject));
         CommonUI.Instance.OperatePanel.OnClickAppintJob();
         AppointJobBox box = Window<AppointJobBox>();
         Assert.True(Shows("Vice Leader"));
