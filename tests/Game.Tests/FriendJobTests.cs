@@ -52,7 +52,7 @@ public class FriendJobTests
             Window<OperatePanel>().OnClickAddFriend();
             ApplyFriendTipsBox apply = Window<ApplyFriendTipsBox>();
             Assert.NotNull(apply);
-            Field<CustomComboBox>(apply, "m_ComboBox").OnClickSelectBtn(1);
+            Assert.True(UnityHost.Click(Field<CustomComboBox>(apply, "m_ComboBox").m_SelectBtns[1].gameObject));
             apply.OnClickOk();
             BeApplyAddFriendNtf ntf = other.WaitFor<BeApplyAddFriendNtf>();
             Assert.Equal(myId, ntf.applyInfo.id);
