@@ -14,7 +14,8 @@ public class NoviceTeachModeTests
         EnterWorld();
         Window<WorldUIControl>().OnClickSettingBtn();
         Assert.True(RunUntil(() => Window<SetControl>() != null));
-        Window<SetControl>().OnClickMatchTeach((int)mode);
+        Assert.True(UnityHost.Click(Field<System.Collections.Generic.List<Toggle>>(Window<SetControl>(), "m_Toggles")[1].gameObject));
+        Assert.True(UnityHost.Click(Field<RectTransform>(Window<SetControl>(), "m_MatchTeach").Find("m_" + mode + "MatchBtn").gameObject));
         Assert.True(RunUntil(() => Window<NoviceTeachControl>() != null, 900));
         return Window<NoviceTeachControl>();
     }
