@@ -286,7 +286,11 @@ namespace GameServer
             {
                 ChallengerInfo occupier;
                 m_Occupiers.TryGetValue(id, out occupier);
-                ntf.stageIconInfos.Add(new StageIconInfo { stageId = id, stageName = StageName(id), stars = occupier == null ? 0 : occupier.stars });
+                ntf.stageIconInfos.Add(new StageIconInfo
+                {
+                    stageId = id, stageName = StageName(id), stars = occupier == null ? 0 : occupier.stars,
+                    occupierIconInfo = occupier == null ? null : new StageIconPlayerInfo { playerInfo = occupier.playerInfo, groupId = occupier.groupId, challengeMark = occupier.mark, challengeStar = occupier.stars }
+                });
             }
             return ntf;
         }

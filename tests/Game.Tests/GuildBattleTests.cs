@@ -191,6 +191,8 @@ public class GuildBattleTests
         Assert.True(Field<Text>(Window<GBChallengeResultView>(), "m_OccupyLabel").gameObject.activeSelf);
         battle = Window<GuildBattleControl>();
         Assert.True(RunUntil(() => Field<Text>(Field<GBChallengeInfo>(battle, "m_ChallengeInfo"), "m_ChallengeTimes").text == (Battle.ChallengeTimes - 1) + "/" + Battle.ChallengeTimes));
+        GBStageInfoBrief holder = Field<GBStageInfoBrief>(Field<GBStageInfoControl[]>(battle, "m_StageInfoControls")[1], "m_OccupyInfo");
+        Assert.True(RunUntil(() => holder.gameObject.activeInHierarchy && Field<Text>(holder, "m_PlayerName").text == GamePlayer.MainPlayer.PlayerAttr.AttrData.Name));
         battle.OnClickRankBtn();
         GBRankRecordView rank = Field<GBRankRecordView>(battle, "m_RankRecordView");
         Assert.True(RunUntil(() => rank.gameObject.activeSelf));
