@@ -31,7 +31,7 @@ namespace GameServer
 
         public static DanceGroupModule Instance { get; private set; }
         public int PageSize = 6;
-        public int MemberPageSize = 8;
+        public int MemberPageSize = 4; // as many as My Guild's member list holds rows (Res/Prefabs/m_GuildMemberPreb.txt)
         public int ApplicantPageSize = 5;
         public int MaxApplications = 5;
         public int ApplySeconds = 24 * 3600;
