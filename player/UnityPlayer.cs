@@ -15,7 +15,7 @@ using UnityEngine.UI;
 
 public static class UnityPlayer
 {
-    private const string Help = "commands: click PATH | click PATH#Method [ARG] | press PATH#Method | type PATH TEXT | run N | show | quit";
+    private const string Help = "commands: click PATH | click PATH#Method [ARG] | press PATH#Method | drag PATH DX DY | type PATH TEXT | run N | show | quit";
 
     // How many stand points the code of a stage scene reads (MSceneBehaviour.StandPlayerPosition[set].m_PlayerPosition,
     // one count a set): the world map's seven (WorldScene.FocusCamera(0..6)), the wedding party's five (WeddingOutScene
@@ -65,6 +65,15 @@ public static class UnityPlayer
                 // a key of the match pressed at this very frame: no frames run after it
                 Console.WriteLine(Command(() => Click(words[1])) ? "pressed" : "nothing to press there");
                 continue;
+            }
+            else if (cmd == "drag" && words.Length > 2)
+            {
+                // a swipe over a list by DX DY (a page list turns its page)
+                string[] d = words[2].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                float dx = 0f, dy = 0f;
+                bool moved = d.Length == 2 && float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+                    && float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy);
+                Console.WriteLine(moved && Command(() => UnityHost.Drag(UnityHost.Find(words[1]), new Vector2(dx, dy))) ? "dragged" : "nothing to drag there");
             }
             else if (cmd == "type" && words.Length > 1)
             {
@@ -311,6 +320,10 @@ public static class UnityPlayer
                 else if (mb is InputField input)
                 {
                     Console.WriteLine("  input  " + path + ": " + input.text);
+                }
+                else if (mb is ScrollRect)
+                {
+                    Console.WriteLine("  scroll " + path);
                 }
                 else if (mb.GetType().Assembly == typeof(GameMain).Assembly)
                 {

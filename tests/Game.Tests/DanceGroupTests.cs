@@ -116,14 +116,17 @@ public class DanceGroupTests : System.IDisposable
     [Fact]
     public void LobbyBrowsesSearchesAppliesAndCancels()
     {
-        Groups.PageSize = 3;
+        Groups.PageSize = 1;
         EnterWorld();
-        OtherPlayer leader;
+        OtherPlayer leader, other;
         DanceGroupData group = RawGroup(out leader);
+        RawGroup(out other);
         CommonUI.Instance.MenuBar.OnDanceGroupBtnClick();
         Assert.True(RunUntil(() => Window<GuildLobbyView>() != null));
         GuildLobbyView lobby = Window<GuildLobbyView>();
         Assert.True(RunUntil(() => Field<Text>(lobby, "m_PageTxt").text.StartsWith("1/")));
+        Assert.True(UnityHost.Drag(Field<PageScrollRect>(lobby, "m_PageScrollRect").gameObject, new Vector2(0f, 100f)));
+        Assert.True(RunUntil(() => Field<Text>(lobby, "m_PageTxt").text.StartsWith("2/")));
         UnityHost.SetInputText(Field<InputField>(lobby, "m_SearchInput"), (group.Info.id + 1000).ToString());
         lobby.OnSearchBtnClick();
         Assert.True(RunUntil(() => Shows(Tip(ErrorID.DG_InvalidGroup.ToString()))));
@@ -471,9 +474,9 @@ public class DanceGroupTests : System.IDisposable
         {
             Window<MyGuildControl>().OnMembersBtnClick();
             Assert.True(RunUntil(() => MemberShown(group.Info.leaderId) && Window<MyGuildMemberView>() != null));
-            Window<MyGuildMemberView>().NextPage();
+            Assert.True(UnityHost.Click(Field<Button>(Window<MyGuildMemberView>(), "m_NextBtn").gameObject));
             Assert.True(RunUntil(() => MemberShown(member.Role.RoleId) && !MemberShown(group.Info.leaderId)));
-            Window<MyGuildMemberView>().PrePage();
+            Assert.True(UnityHost.Click(Field<Button>(Window<MyGuildMemberView>(), "m_PreBtn").gameObject));
             Assert.True(RunUntil(() => MemberShown(group.Info.leaderId) && !MemberShown(member.Role.RoleId)));
         }
         finally

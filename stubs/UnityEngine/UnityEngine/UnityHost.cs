@@ -1,8 +1,8 @@
 // The engine stand-in's host side: not Unity's API. The player and the tests drive the stand-in through this class:
 // RunFrame() runs a frame (Time.time advances by FrameTime);
 // NewPlaceholder(name) makes an object that grows what the code asks of it (the scene object holding GameMain);
-// Roots/Find(path)/PathOf/ActiveComponents<T> read what is shown, Click(go) and SetInputText do what the EventSystem
-// and the keyboard would; SceneLoading is told each scene load;
+// Roots/Find(path)/PathOf/ActiveComponents<T> read what is shown, Click(go), Drag(go, delta) and SetInputText do what the
+// EventSystem and the keyboard would; SceneLoading is told each scene load;
 // LogOut/LogErr take what Debug.Log* prints.
 // Paths: Application.dataPath, persistentDataPath and streamingAssetsPath are settable.
 using System;
@@ -170,6 +170,24 @@ namespace UnityEngine
             GameObject up = Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             GameObject click = Execute<IPointerClickHandler>(go, h => h.OnPointerClick(data));
             return down != null || up != null || click != null;
+        }
+
+        /// A swipe over an object by (dx, dy), as the EventSystem hands it on: begin drag, drag, end drag.
+        public static bool Drag(GameObject go, Vector2 delta)
+        {
+            if (go == null || !go.activeInHierarchy)
+            {
+                return false;
+            }
+            PointerEventData data = new PointerEventData();
+            data.pointerEnter = go;
+            data.position = Input.mousePosition;
+            GameObject begin = Execute<IBeginDragHandler>(go, h => h.OnBeginDrag(data));
+            data.delta = delta;
+            data.position += delta;
+            Execute<IDragHandler>(go, h => h.OnDrag(data));
+            GameObject end = Execute<IEndDragHandler>(go, h => h.OnEndDrag(data));
+            return begin != null || end != null;
         }
 
         public static void SetInputText(InputField field, string text, bool submit = true)
