@@ -183,7 +183,7 @@ public class GuildBattleTests
         Assert.Equal(2, Field<int>(stage, "m_StageId"));
         stage.OnChallengeBtnClick();
         stage.ConfirmView.OnConfirmBtnClick();
-        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 1500));
+        Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600)); // the stage's song lasts 60 s (1800 frames)
         Assert.Equal(Battle.ChallengeTimes - 1, GuildBattleLogic.Instance.LeftChallengeTimes);
         Window<SummarizeWnd>().OnLeaveDanceRoom();
         Assert.True(RunUntil(() => Window<GBChallengeResultView>() != null));
