@@ -158,13 +158,11 @@ namespace UnityEngine
 
         public static bool Click(GameObject go)
         {
-            if (go == null || !go.activeInHierarchy)
+            PointerEventData data = PointerOn(go);
+            if (data == null)
             {
                 return false;
             }
-            PointerEventData data = new PointerEventData();
-            data.pointerEnter = go;
-            data.position = Input.mousePosition;
             GameObject down = Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             data.pointerPress = down ?? Handler<IPointerClickHandler>(go);
             GameObject up = Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
@@ -175,19 +173,30 @@ namespace UnityEngine
         /// A swipe over an object by (dx, dy), as the EventSystem hands it on: begin drag, drag, end drag.
         public static bool Drag(GameObject go, Vector2 delta)
         {
-            if (go == null || !go.activeInHierarchy)
+            PointerEventData data = PointerOn(go);
+            if (data == null)
             {
                 return false;
             }
-            PointerEventData data = new PointerEventData();
-            data.pointerEnter = go;
-            data.position = Input.mousePosition;
             GameObject begin = Execute<IBeginDragHandler>(go, h => h.OnBeginDrag(data));
             data.delta = delta;
             data.position += delta;
             Execute<IDragHandler>(go, h => h.OnDrag(data));
             GameObject end = Execute<IEndDragHandler>(go, h => h.OnEndDrag(data));
             return begin != null || end != null;
+        }
+
+        /// The pointer over a shown object, as the EventSystem hands it to its handlers; null for one not shown.
+        private static PointerEventData PointerOn(GameObject go)
+        {
+            if (go == null || !go.activeInHierarchy)
+            {
+                return null;
+            }
+            PointerEventData data = new PointerEventData();
+            data.pointerEnter = go;
+            data.position = Input.mousePosition;
+            return data;
         }
 
         public static void SetInputText(InputField field, string text, bool submit = true)
