@@ -2,7 +2,8 @@
 // frames. As the stand-in for screen and touch it prints what the open windows show (texts, buttons, toggles,
 // input fields of the windows, by object path; "path#Method" for a handler that a prefab's button would call,
 // followed by its parameter's type when it takes one; a stage scene's own message handlers; the texts of the common
-// popups and each bubble tip as it shows) and takes typed commands.
+// popups and each bubble tip as it shows) and, as the stand-in for the speakers, what each AudioSource plays; it
+// takes typed commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -297,6 +298,13 @@ public static class UnityPlayer
                 continue;
             }
             bool windows = root.name == "UIManager";
+            foreach (AudioSource audio in UnityHost.ActiveComponents<AudioSource>(root))
+            {
+                if (audio.isPlaying)
+                {
+                    Console.WriteLine("  sound  " + UnityHost.PathOf(audio.gameObject) + ": " + audio.clip.name);
+                }
+            }
             foreach (MonoBehaviour mb in UnityHost.ActiveComponents<MonoBehaviour>(root))
             {
                 string path = UnityHost.PathOf(mb.gameObject);

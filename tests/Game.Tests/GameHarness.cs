@@ -97,6 +97,13 @@ public static class GameHarness
         return UnityHost.ActiveComponents<Text>().Exists(t => t.text != null && t.text.Contains(text));
     }
 
+    /// What the background music plays: its clip's name, or null when nothing plays.
+    public static string BgMusic()
+    {
+        GameObject music = GameObject.Find("BgMusicManager");
+        return music != null && music.GetComponent<AudioSource>().isPlaying ? music.GetComponent<AudioSource>().clip.name : null;
+    }
+
     /// The text that the tips table holds for a key, filled with args; fails when the table has no row for the key.
     public static string Tip(string key, params object[] args)
     {

@@ -55,6 +55,7 @@ public class RoomJobTests
         Window<WaitRoomControl>().OnLeaveWaitRoom();
         Assert.True(RunUntil(() => Window<DanceLobbyControl>() != null, 600));
         Assert.Empty(Rooms.Rooms);
+        Assert.True(RunUntil(() => BgMusic() == "world"));
     }
 
     [Fact]

@@ -141,6 +141,22 @@ public class StartJobTests
         Assert.Equal(0, role.Settings[(byte)EPlayerSettingType.GameSound]);
     }
 
+    /// The music switch: off stops the world's music and a room then plays nothing; on plays the place's music again.
+    [Fact]
+    public void TheMusicSwitchStopsTheMusicAndOnPlaysItAgain()
+    {
+        EnterWorld();
+        Assert.True(RunUntil(() => BgMusic() == "world"));
+        Window<WorldUIControl>().OnClickSettingBtn();
+        Assert.True(RunUntil(() => Window<SetControl>() != null));
+        SettingsSwitchItem music = UnityHost.ActiveComponents<SettingsSwitchItem>().Single(i => i.SettingType == EPlayerSettingType.BackgroundMusic);
+        music.OnSwitchClick();
+        Assert.True(RunUntil(() => !music.IsOn));
+        Assert.Null(BgMusic());
+        music.OnSwitchClick();
+        Assert.True(RunUntil(() => BgMusic() == "world"));
+    }
+
     /// Switching the account in settings: the platform signs out and answers through the logout callback.
     [Fact]
     public void SwitchingTheAccountGoesBackToTheStartAndLogsInAgain()

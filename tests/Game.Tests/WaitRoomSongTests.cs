@@ -16,6 +16,7 @@ public class WaitRoomSongTests
     {
         OtherPlayer other;
         RoomData room = WaitRoomJobTests.HostWithOther(out other);
+        Assert.True(RunUntil(() => BgMusic() == "song_" + room.Info.musicId));
         WaitRoomControl control = Window<WaitRoomControl>();
         control.OnShowMusicList();
         MusicListWnd list = Field<MusicListWnd>(control, "m_MusicListWnd");
@@ -33,6 +34,7 @@ public class WaitRoomSongTests
 
         song.OnClickSelect();
         Assert.True(Shows("Unranked"));
+        Assert.True(RunUntil(() => BgMusic() == "song_3"));
         list.OnChangeDiffLevel();
         list.OnGONextModePage();
         list.OnGONextScenePage();

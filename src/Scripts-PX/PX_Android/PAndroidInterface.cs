@@ -1,38 +1,48 @@
 using UnityEngine;
 
-// Stand-in for the bridge into the Android platform SDK (SDKManager, AutoUpdate, share, speech): the SDK is not
-// here, so every call does nothing and returns nothing (no servers, no phone info, not signed in, nothing paid),
-// but for a switch of account, where the platform signs out and answers through the game's logout callback.
+// The game's bridge to the phone platform's SDK (SDKManager, AutoUpdate, share, speech): each call reaches the Java
+// class named through Unity's bridge (AndroidJavaClass, AndroidJavaObject), and the platform answers from there.
 public class PAndroidInterface
 {
     public static void CallMethod(string className, string methodName, params object[] args)
     {
+        using (AndroidJavaObject jo = new AndroidJavaObject(className))
+        {
+            jo.Call(methodName, args);
+        }
     }
 
     public static void CallMethod(AndroidJavaObject jo, string methodName, params object[] args)
     {
+        jo.Call(methodName, args);
     }
 
     public static T CallMethod<T>(AndroidJavaObject jo, string methodName, params object[] args)
     {
-        return default(T);
+        return jo.Call<T>(methodName, args);
     }
 
     public static void CallStaticMethod(string className, string methodName, params object[] args)
     {
-        if (methodName == "SendUnityMessage" && Equals(args[0], (int)PEventMessage.SwitchAccount))
+        using (AndroidJavaClass jc = new AndroidJavaClass(className))
         {
-            GameMain.maingame.SendMessage("OnMessageLogout", string.Empty);
+            jc.CallStatic(methodName, args);
         }
     }
 
     public static T CallStaticMethod<T>(string className, string methodName, params object[] args)
     {
-        return default(T);
+        using (AndroidJavaClass jc = new AndroidJavaClass(className))
+        {
+            return jc.CallStatic<T>(methodName, args);
+        }
     }
 
     public static T GetStaticField<T>(string className, string fieldName)
     {
-        return default(T);
+        using (AndroidJavaClass jc = new AndroidJavaClass(className))
+        {
+            return jc.GetStatic<T>(fieldName);
+        }
     }
 }

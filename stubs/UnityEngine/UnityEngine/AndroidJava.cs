@@ -6,13 +6,17 @@ using BitMiracle.LibJpeg;
 
 namespace UnityEngine
 {
-    // Unity's bridge to the phone's Java side, whose platform is not here: a call does nothing and returns nothing,
-    // but the activity's picture picker (captureTexture): it saves a blank placeholder picture of each size asked
-    // (a JPEG) where the game said, then answers the callback the game registered under OnCaptureTextureResult with
-    // PT_ThirdNoticer, reached by name as the SDK's messages reach the game.
+    // Unity's bridge to the phone's Java side, whose platform is not here: a call does nothing and returns nothing
+    // (nothing signed in, nothing paid), but two. The activity's picture picker (captureTexture) saves a blank
+    // placeholder picture of each size asked (a JPEG) where the game said, then answers the callback the game
+    // registered under OnCaptureTextureResult with PT_ThirdNoticer. A switch of account (SDKManager's SendUnityMessage
+    // with PEventMessage.SwitchAccount) signs out and answers through the game's logout callback, OnMessageLogout of
+    // the GameMain object. Both reach the game by name, as the SDK's messages do.
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { }
+        private readonly string m_ClassName;
+
+        public AndroidJavaObject(string className, params object[] args) { m_ClassName = className; }
 
         public void Call(string methodName, params object[] args)
         {
@@ -33,6 +37,17 @@ namespace UnityEngine
         }
 
         public ReturnType Call<ReturnType>(string methodName, params object[] args) => default(ReturnType);
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+            if (m_ClassName == "com.ixlefen.common.inface.SDKManager" && methodName == "SendUnityMessage"
+                && Enum.GetName(Type.GetType("PEventMessage, Game"), args[0]) == "SwitchAccount")
+            {
+                GameObject.Find("GameMain").SendMessage("OnMessageLogout", string.Empty);
+            }
+        }
+
+        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => default(ReturnType);
         public FieldType Get<FieldType>(string fieldName) => default(FieldType);
         public void Set<FieldType>(string fieldName, FieldType val) { }
         public FieldType GetStatic<FieldType>(string fieldName) => typeof(FieldType) == typeof(AndroidJavaObject) ? (FieldType)(object)new AndroidJavaObject(fieldName) : default(FieldType);

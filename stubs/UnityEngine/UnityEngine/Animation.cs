@@ -122,6 +122,7 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public float time { get; set; }
+        public bool loop { get; set; }
         public bool isPlaying => m_Playing;
 
         public void Play() { m_Playing = clip != null; }
