@@ -87,6 +87,22 @@ public class StartJobTests
     }
 
     [Fact]
+    public void TappingTheBoyToggleMakesABoy()
+    {
+        EnterServer();
+        string account = NewAccount();
+        Login(account, "pw");
+        Assert.True(RunUntil(() => Window<CreateRoleControl>() != null));
+        UnityEngine.UI.Toggle[] sexes = Field<UnityEngine.UI.Toggle[]>(Window<CreateRoleControl>(), "m_SexToggle");
+        Assert.True(UnityHost.Click(sexes[1].gameObject));
+        Assert.True(UnityHost.Click(sexes[0].gameObject));
+        Assert.Equal(new[] { sexes[0] }, sexes.Where(t => t.isOn));
+        CreateRole("B" + account.Substring(account.Length - 6));
+        Assert.True(RunUntil(() => Window<WorldUIControl>() != null, 900));
+        Assert.Equal(ESex.Male, Server.Data.Roles[Server.Data.Accounts[account].RoleId].Sex);
+    }
+
+    [Fact]
     public void NameOverTheLimitIsRefused()
     {
         EnterServer();
