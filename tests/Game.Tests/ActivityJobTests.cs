@@ -290,8 +290,17 @@ public class ActivityJobTests
         DailyActivityControl daily = Window<DailyActivityControl>();
         Assert.Equal("40", Field<Text>(daily, "m_CurActivity").text);
         Assert.Equal(new[] { 1, 0, 0 }, ActivityLogic.Instance.GetActivityData().DailyActivityData.Chests.Select(c => c.status).ToArray());
-        daily.OnClickChest(0);
-        daily.GetReward(0);
+        // a chest shows its rewards as it is tapped; the reward button claims only a reached one
+        List<DailyActivityChestItem> chests = UnityHost.ActiveComponents<DailyActivityChestItem>(daily.gameObject);
+        DailyRewardTipBox tip = Field<DailyRewardTipBox>(daily, "m_DailyRewardTipBox");
+        Assert.False(tip.gameObject.activeSelf);
+        Assert.True(UnityHost.Click(Field<GameObject>(chests[1], "m_ChestButton")));
+        Assert.True(tip.gameObject.activeSelf);
+        UnityHost.Click(Field<Button>(tip, "m_RewardButton").gameObject);
+        Assert.False(Field<DailyRewardBox>(daily, "m_DailyRewardBox").gameObject.activeSelf);
+        tip.OnClickClose();
+        Assert.True(UnityHost.Click(Field<GameObject>(chests[0], "m_ChestButton")));
+        Assert.True(UnityHost.Click(Field<Button>(tip, "m_RewardButton").gameObject));
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().DailyActivityData.Chests[0].status == 2));
         Assert.Equal(new[] { 0 }, data.ClaimedOf(19).ToArray());
         ClientNet.SendMessage(new PlayerActivityClaimRewardReq { activityId = 19, targetId = 1 });
