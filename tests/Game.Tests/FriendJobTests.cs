@@ -45,6 +45,13 @@ public class FriendJobTests
             panel.OnClickSearch();
             Assert.True(RunUntil(() => UnityHost.ActiveComponents<AddFriendItem>().Exists(i => i.FriendInfo.id == other.Role.RoleId)));
             Assert.True(Shows(other.Role.Name));
+            // a name no one has lists no one: the earlier rows are parked out of sight
+            UnityHost.SetInputText(Field<InputField>(panel, "m_SearchInputField"), "Nobody" + other.Role.Name);
+            panel.OnClickSearch();
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<AddFriendItem>().Count == 0));
+            UnityHost.SetInputText(Field<InputField>(panel, "m_SearchInputField"), other.Role.Name);
+            panel.OnClickSearch();
+            Assert.True(RunUntil(() => UnityHost.ActiveComponents<AddFriendItem>().Exists(i => i.FriendInfo.id == other.Role.RoleId)));
             UnityHost.ActiveComponents<AddFriendItem>().Find(i => i.FriendInfo.id == other.Role.RoleId).OnClickExpend();
             Assert.True(RunUntil(() => Window<OperatePanel>() != null));
             Assert.True(Shows("Lv.1"));
