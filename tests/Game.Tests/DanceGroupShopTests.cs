@@ -195,6 +195,8 @@ public class DanceGroupShopTests : System.IDisposable
         Assert.True(RunUntil(() => Window<MyGuildFortuneEnvelope>() != null));
         MyGuildFortuneEnvelope box = Window<MyGuildFortuneEnvelope>();
         Assert.False(Field<EnvelopeDetailView>(box, "m_EnvelopeDetailView").gameObject.activeSelf);
+        Assert.False(Field<SendEnvelopeView>(box, "m_SendEnvelopeView").gameObject.activeSelf);
+        Assert.False(Field<GetEnvelopeView>(box, "m_GetEnvelopeView").gameObject.activeSelf);
         box.OnClickSendBtn();
         SendEnvelopeView send = Window<SendEnvelopeView>();
         Assert.Equal("X5", Field<Text>(send, "m_NormalCount").text);
