@@ -74,13 +74,13 @@ public class DanceGroupShopTests : System.IDisposable
         Field<Toggle>(jacket, "m_MallItemSelect").isOn = true;
         UnityHost.Click(Field<Button>(jacket, "m_BuyItemBtn").gameObject);
         PayDGMallItemBox pay = Window<PayDGMallItemBox>();
-        Field<Toggle>(pay, "m_ItemSelect_1").isOn = false;
-        Field<Toggle>(pay, "m_ItemSelect_2").isOn = true;
+        Assert.True(UnityHost.Click(Field<Toggle>(pay, "m_ItemSelect_2").gameObject));
+        Assert.False(Field<Toggle>(pay, "m_ItemSelect_1").isOn);
         Assert.Equal("250", Field<Text>(pay, "m_DiscountPriceText").text);
         pay.OnPayForDGMallItem();
         Assert.True(RunUntil(() => ShowsTip(ErrorID.DG_NotEnoughExploit)));
-        Field<Toggle>(pay, "m_ItemSelect_2").isOn = false;
-        Field<Toggle>(pay, "m_ItemSelect_1").isOn = true;
+        Assert.True(UnityHost.Click(Field<Toggle>(pay, "m_ItemSelect_1").gameObject));
+        Assert.False(Field<Toggle>(pay, "m_ItemSelect_2").isOn);
         pay.OnPayForDGMallItem();
         RoleData role = Server.Data.Roles[me.id];
         Assert.True(RunUntil(() => ItemModule.Find(role, 5103) != null && ItemModule.Find(role, 5103).isEquiped));
