@@ -193,9 +193,10 @@ public class ItemsShopTests
         CommonUI.Instance.TipsBox.OnClickOK();
         Window<MoMoMallControl>().PutGoodShoppingCart(11);
         Window<MoMoMallControl>().OnShowShoppingCart(false);
-        Assert.True(RunUntil(() => Field<UnityEngine.UI.Text>(cart, "m_TxtMbFinalPrice").text == "20"));
+        Assert.True(RunUntil(() => Field<UnityEngine.UI.Text>(cart, "m_TxtBMbFinalPrice").text == "20"));
         long g = role.CurrencyG;
         cart.OnPay();
+        CommonUI.Instance.TipsBox.OnClickYes();
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM == 10 && ItemBagLogic.Instance.GetItemCount(5004) == 1));
         Assert.Equal(g, role.CurrencyG);
     }
@@ -213,6 +214,25 @@ public class ItemsShopTests
         Assert.True(RunUntil(() => ItemModule.Find(role, 1003) != null));
         Assert.Equal(100, role.CurrencyG);
         Assert.Equal(30 * 86400, ItemModule.Find(role, 1003).LeftLiveTime);
+    }
+
+    /// The cart's totals by coin (ShoppingCartData.CalcTotalPrice: M, then G): a G good's price in G, as its time option
+    /// changes, an M-only good's (the wish star) in M.
+    [Fact]
+    public void TheCartTotalsEachGoodInItsCoin()
+    {
+        EnterWith(r => { });
+        ShoppingCartControl cart = CartWith(5);
+        UnityEngine.UI.Text totalG = Field<UnityEngine.UI.Text>(cart, "m_TxtMbFinalPrice");
+        UnityEngine.UI.Text totalM = Field<UnityEngine.UI.Text>(cart, "m_TxtBMbFinalPrice");
+        Assert.Equal(new[] { "300", "0" }, new[] { totalG.text, totalM.text });
+        Assert.True(UnityHost.Click(UnityHost.ActiveComponents<CartItem>().Single().BuyTypeToggles[1].gameObject));
+        Assert.Equal("900", totalG.text);
+        cart.OnCloseShoppingCart();
+        Window<MoMoMallControl>().PutGoodShoppingCart(11);
+        Window<MoMoMallControl>().OnShowShoppingCart(false);
+        Assert.True(RunUntil(() => totalM.text == "20"));
+        Assert.Equal("900", totalG.text);
     }
 
     [Fact]

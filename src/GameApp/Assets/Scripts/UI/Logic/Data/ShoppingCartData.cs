@@ -294,11 +294,11 @@ public class ShoppingCartData
             if (good.IsSelected)
             {
                 int price = good.MomoGood.listTimerOrCountData[good.Index].price;
-                if (good.MomoGood.PayType == 1)
+                if (good.MomoGood.PayType == 1 || good.MomoGood.PayType == 2)
                 {
                     priceM += (int)Math.Ceiling(((Decimal)(price * good.MomoGood.Discount)) / 100);
                 }
-                else if (good.MomoGood.PayType == 2)
+                else if (good.MomoGood.PayType == 3)
                 {
                     priceG += (int)Math.Ceiling(((Decimal)(price * good.MomoGood.Discount)) / 100);
                 }
