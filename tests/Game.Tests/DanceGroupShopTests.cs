@@ -74,13 +74,13 @@ public class DanceGroupShopTests : System.IDisposable
         Field<Toggle>(jacket, "m_MallItemSelect").isOn = true;
         UnityHost.Click(Field<Button>(jacket, "m_BuyItemBtn").gameObject);
         PayDGMallItemBox pay = Window<PayDGMallItemBox>();
-        Field<Toggle>(pay, "m_ItemSelect_1").isOn = false;
-        Field<Toggle>(pay, "m_ItemSelect_2").isOn = true;
+        Assert.True(UnityHost.Click(Field<Toggle>(pay, "m_ItemSelect_2").gameObject));
+        Assert.False(Field<Toggle>(pay, "m_ItemSelect_1").isOn);
         Assert.Equal("250", Field<Text>(pay, "m_DiscountPriceText").text);
         pay.OnPayForDGMallItem();
         Assert.True(RunUntil(() => ShowsTip(ErrorID.DG_NotEnoughExploit)));
-        Field<Toggle>(pay, "m_ItemSelect_2").isOn = false;
-        Field<Toggle>(pay, "m_ItemSelect_1").isOn = true;
+        Assert.True(UnityHost.Click(Field<Toggle>(pay, "m_ItemSelect_1").gameObject));
+        Assert.False(Field<Toggle>(pay, "m_ItemSelect_2").isOn);
         pay.OnPayForDGMallItem();
         RoleData role = Server.Data.Roles[me.id];
         Assert.True(RunUntil(() => ItemModule.Find(role, 5103) != null && ItemModule.Find(role, 5103).isEquiped));
@@ -195,6 +195,8 @@ public class DanceGroupShopTests : System.IDisposable
         Assert.True(RunUntil(() => Window<MyGuildFortuneEnvelope>() != null));
         MyGuildFortuneEnvelope box = Window<MyGuildFortuneEnvelope>();
         Assert.False(Field<EnvelopeDetailView>(box, "m_EnvelopeDetailView").gameObject.activeSelf);
+        Assert.False(Field<SendEnvelopeView>(box, "m_SendEnvelopeView").gameObject.activeSelf);
+        Assert.False(Field<GetEnvelopeView>(box, "m_GetEnvelopeView").gameObject.activeSelf);
         box.OnClickSendBtn();
         SendEnvelopeView send = Window<SendEnvelopeView>();
         Assert.Equal("X5", Field<Text>(send, "m_NormalCount").text);
