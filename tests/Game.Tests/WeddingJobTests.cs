@@ -222,7 +222,7 @@ public class WeddingJobTests
             Assert.True(RunUntil(() => WeddingRoomLogic.Instance.m_WeddingSceneState == EWeddingSceneState.InCeremony));
             Assert.Equal(EPlayerLocation.WEDDINGSCENE, GlobalDefine.s_CurPlayerLocation);
             Assert.True(RunUntil(() => CoupleLogic.Instance.MyCoupleData.GetCoupleData().CoupleState == CoupleState.Married));
-            Assert.True(RunUntil(() => Window<WeddingStartControl>() != null, 1200));
+            Assert.True(RunUntil(() => Window<WeddingStartControl>() != null && BgMusic() == "wedding", 1200));
             WeddingStartControl start = Window<WeddingStartControl>();
             UnityHost.ActiveComponents<WeddingInScene>()[0].gameObject.SendMessage("OnEndWedding");
             Assert.True(Field<GameObject>(start, "m_BtnQuit").activeSelf);
