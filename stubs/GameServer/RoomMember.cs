@@ -13,7 +13,8 @@ namespace GameServer
         public TeamId Team;
         public int Mark;
         public readonly Dictionary<ERoundRank, int> Ranks = new Dictionary<ERoundRank, int>();
-        /// The round ranks in the order reported, for the results' combo and Perfect streak.
+        /// The beat ranks in the order reported (a round's, then a hold's or a press's middle beats and end), for the
+        /// results' combo and Perfect streak.
         public readonly List<ERoundRank> Rounds = new List<ERoundRank>();
 
         public ulong RoleId

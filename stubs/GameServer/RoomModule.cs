@@ -343,6 +343,20 @@ namespace GameServer
             {
                 member.Ranks[info.rank] = (member.Ranks.ContainsKey(info.rank) ? member.Ranks[info.rank] : 0) + 1;
                 member.Rounds.Add(info.rank);
+                // A Super Idol hold's middle beats count Perfect (LyricMatchMark), a Bubble press's its first rank
+                // (OsuMatchMark); then its end counts.
+                KaraokeModeRoundInfo karaoke = info as KaraokeModeRoundInfo;
+                BubbleModeRoundInfo bubble = info as BubbleModeRoundInfo;
+                if (karaoke != null && (karaoke.opera == EKaraokeOpera.LongSingleDirection || karaoke.opera == EKaraokeOpera.LongDoubleDirection))
+                {
+                    member.Rounds.AddRange(Enumerable.Repeat(ERoundRank.Perfect, karaoke.midRankCount));
+                    member.Rounds.Add(karaoke.endRank);
+                }
+                else if (bubble != null && (bubble.opera == EBubbleOpera.LongClickDown || bubble.opera == EBubbleOpera.LongSlip))
+                {
+                    member.Rounds.AddRange(Enumerable.Repeat(bubble.rank, bubble.midRankCount));
+                    member.Rounds.Add(bubble.endRank);
+                }
             }
             room.SendAll(new SyncRoundMarkNtf { id = member.RoleId, mark = req.mark, totalMark = member.Mark, listInfo = req.listInfo });
         }
@@ -363,7 +377,7 @@ namespace GameServer
                 {
                     player.dictRankNum[rank] = d.Ranks.ContainsKey(rank) ? d.Ranks[rank] : 0;
                 }
-                // As the client's marks count them (MatchMarkBase.CollectBeatRank): a combo runs while no round is a
+                // As the client's marks count them (MatchMarkBase.CollectBeatRank): a combo runs while no beat is a
                 // Miss or Bad, a Perfect streak while each is Perfect; the results show the longest of each.
                 int combo = 0, perfects = 0;
                 foreach (ERoundRank rank in d.Rounds)

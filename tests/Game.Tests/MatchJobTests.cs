@@ -92,8 +92,10 @@ public class MatchJobTests
     }
 
     /// A Bubble room of two (song 1, Res/Stage/1_Bubble.txt): the host clicks the first bubble when its circle closes,
-    /// 1 s after it shows (a solo bubble on its beat: OsuScoreAlgorithm's mark), and lets the second pass (a Miss of 0);
-    /// the other's mark shows too; the results rank the two, and both are back in the room.
+    /// 1 s after it shows (a solo bubble on its beat: OsuScoreAlgorithm's mark), lets the second and the combo bubble
+    /// pass (a Miss of 0) and holds the press from its beat to its end, whose middle beats and end count in the combo;
+    /// the other's mark shows too; the results rank the two, with the host's combo and Perfect streak as its screen's,
+    /// and both are back in the room.
     [Fact]
     public void BubbleMatchMarksTheClickedAndTheMissedBubble()
     {
@@ -112,12 +114,23 @@ public class MatchJobTests
         Assert.True(mark > 0 && room.Members[0].Mark == mark && Shows(rank.ToString()));
         Assert.True(RunUntil(() => room.Members[0].Ranks.ContainsKey(ERoundRank.Miss), 150) && Shows("Miss"));
         Assert.Equal(mark, room.Members[0].Mark);
+        OsuElemLongPress press = null;
+        Assert.True(RunUntil(() => (press = Window<OsuElemLongPress>()) != null, 300));
+        RunFrames(30);
+        press.OnPressDownBall(null);
+        Assert.True(RunUntil(() => room.Members[0].Ranks.Values.Sum() == 4, 150)); // held to its end
+        press.OnPressUpBall(null);
+        Text combo = Field<Text>(Window<MarkPanelExtra>(), "m_ComboText");
+        Text perfects = Field<Text>(Window<MarkPanelExtra>(), "m_ContinuousPText");
+        Assert.Equal("5", combo.text); // its beat, its 3 middle beats and its end
+        string[] screen = { combo.text, perfects.text };
 
-        other.Send(new ReportRoundInfoReq { curRound = 1, mark = 777, listInfo = { new BubbleModeRoundInfo { rank = ERoundRank.Perfect, opera = EBubbleOpera.SingleHit } } });
-        Assert.True(RunUntil(() => Shows("777") && Shows(other.Role.Name)));
+        other.Send(new ReportRoundInfoReq { curRound = 1, mark = 7777, listInfo = { new BubbleModeRoundInfo { rank = ERoundRank.Perfect, opera = EBubbleOpera.SingleHit } } });
+        Assert.True(RunUntil(() => Shows("7777") && Shows(other.Role.Name)));
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600));
         Assert.Equal(new[] { other.Role.RoleId, room.Members[0].RoleId }, Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys);
+        Assert.Equal(screen, ResultsComboAndStreak());
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
         Assert.Equal(EDanceSceneState.Waiting, room.State);
         other.Dispose();
@@ -154,7 +167,9 @@ public class MatchJobTests
 
     /// A Super Idol (Karaoke) match: the host taps the first note (after a wrong key that does nothing) while its keys
     /// show and lets the second pass, so the others see its rounds marked by LyricScoreAlgorithm, the second a Miss;
-    /// the other's better mark leads the results, and both are back in the room.
+    /// it lets the third pass and holds the fourth, a hold, to its end, whose middle beats and end count in the combo;
+    /// the other's better mark leads the results, with the host's combo and Perfect streak as its screen's, and both
+    /// are back in the room.
     [Fact]
     public void SuperIdolRoundsAreMarkedByTheKeysPressed()
     {
@@ -180,14 +195,30 @@ public class MatchJobTests
         Assert.Equal("Miss", rank.text);
         Assert.Equal(ERoundRank.Miss, missed.listInfo.Single().rank);
         Assert.Equal(mark, missed.totalMark);
+        Assert.True(RunUntil(() => note.gameObject.activeSelf && note.text == "Hold Left", 450));
+        RunFrames(5);
+        control.OnLeftDown(null);
+        Assert.True(RunUntil(() => !note.gameObject.activeSelf, 150)); // held while its keys show
+        control.OnLeftUp(null);
+        Text combo = Field<Text>(Window<MarkPanelExtra>(), "m_ComboText");
+        Assert.Equal("9", combo.text); // its beat, its 7 middle beats and its end
+        string[] screen = { combo.text, Field<Text>(Window<MarkPanelExtra>(), "m_ContinuousPText").text };
 
-        other.Send(new ReportRoundInfoReq { curRound = 1, mark = 777, listInfo = { new KaraokeModeRoundInfo { rank = ERoundRank.Perfect, opera = EKaraokeOpera.SingleDirection } } });
-        Assert.True(RunUntil(() => Shows("777")));
+        other.Send(new ReportRoundInfoReq { curRound = 1, mark = 7777, listInfo = { new KaraokeModeRoundInfo { rank = ERoundRank.Perfect, opera = EKaraokeOpera.SingleDirection } } });
+        Assert.True(RunUntil(() => Shows("7777")));
         other.Send(new PlayerChangeStateInSceneReq { state = (int)EDanceScenePlayerState.ToEnd });
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600));
         Assert.Equal(new[] { other.Role.RoleId, hostId }, Field<System.Collections.Generic.Dictionary<ulong, EndStagePlayerInfo>>(Window<SummarizeWnd>(), "m_StagePlayerInfo").Keys);
+        Assert.Equal(screen, ResultsComboAndStreak());
         Assert.True(RunUntil(() => Window<WaitRoomControl>() != null && !WaitRoomLogic.waitRoomlogic.m_IsCreatingRoom, 900));
         other.Dispose();
+    }
+
+    /// The longest combo and Perfect streak that the results show of the main player.
+    private static string[] ResultsComboAndStreak()
+    {
+        MyScoresInfo mine = Field<MyScoresInfo>(Window<SummarizeWnd>(), "m_MyScoreInfo");
+        return new[] { Field<Text>(mine, "m_ComboCount").text, Field<Text>(mine, "m_Combo_P_Count").text };
     }
 
     /// A dancer quits the match (yes in the box) back to the lobby; the other, who has finished, gets the results.
