@@ -6,7 +6,8 @@ using Protocols.Error;
 namespace GameServer
 {
     /// The couple date: a lover invites the other, who accepts; then each picks the clothes of the date.
-    /// Keeps each role's date status, the invitation's words and the picked clothes, and tells both of a change.
+    /// Keeps each role's date status, the invitation's words and the picked clothes, and tells both of a change, and
+    /// a role that logs in of its date (its times too).
     public class CoupleDateModule
     {
         private readonly Server m_Server;
@@ -18,6 +19,8 @@ namespace GameServer
             server.Register<PlayerInviteDateReq>(OnInvite);
             server.Register<PlayerAcceptInvitationReq>(OnAccept);
             server.Register<PlayerSelectClothes2DateReq>(OnSelectClothes);
+            Action<ClientSession, ProtoBody> select = server.HandlerOf<SelectRoleReq>();
+            server.Register<SelectRoleReq>((session, req) => { select(session, req); if (session.Role != null) session.Send(Status(session.Role.RoleId)); });
         }
 
         private CoupleDateActivityStatusNtf Status(ulong roleId)

@@ -284,11 +284,13 @@ public class CoupleJobTests
         using (OtherPlayer partner = Couple())
         {
             CoupleDateData date = ActivityLogic.Instance.GetActivityData().CoupleDateData;
+            RightTopUI rightTop = Field<RightTopUI>(Window<WorldUIControl>(), "m_TopRightUI");
+            CoupleDateMenuBtn button = Field<CoupleDateMenuBtn>(rightTop, "m_CoupleDateBtn");
+            // the date's times came at login: the button counts down to its end before any invitation
+            Assert.True(RunUntil(() => button.State == ECoupleDateMenuBtnState.Opening && Field<UnityEngine.UI.Text>(button, "m_Text").text != "00:00:00"));
             partner.Send(new PlayerInviteDateReq { loverId = s_Me.RoleId, word = "dinner?" });
             Assert.Equal(ErrorID.Success, partner.WaitFor<PlayerInviteDateRsp>().code);
             Assert.True(RunUntil(() => date.Status == EDateStatus.DateStatusBeInvited && date.InviteWord == "dinner?"));
-            RightTopUI rightTop = Field<RightTopUI>(Window<WorldUIControl>(), "m_TopRightUI");
-            Assert.True(RunUntil(() => Field<CoupleDateMenuBtn>(rightTop, "m_CoupleDateBtn").State == ECoupleDateMenuBtnState.Opening));
             rightTop.OnClickCoupleDateBtn();
             Assert.True(RunUntil(() => Window<CoupleDateControl>() != null && Window<InviteView>() != null));
             Window<InviteView>().OnAcceptBtn();
