@@ -685,6 +685,7 @@ namespace GameServer
             {
                 Record(group, session.Role.Name + " left");
                 Remove(group, session.Role.RoleId);
+                SendGroupInfo(group);
             }
             session.Send(rsp);
         }

@@ -333,9 +333,12 @@ public class DanceGroupTests : System.IDisposable
     {
         DanceGroupData group = CreateAndOpen(UniqueName("Crew"));
         OtherPlayer member = Member(group);
+        Text count = Field<Text>(Field<MyGuildInfoView>(Window<MyGuildControl>(), "m_MyGuildInfoView"), "m_GuildMemberCount");
+        Assert.True(RunUntil(() => count.text.StartsWith("2/")));
         member.Send(new PlayerLeaveDanceGroupReq { GroupId = group.Info.id });
         Assert.Equal(ErrorID.Success, member.WaitFor<PlayerLeaveDanceGroupRsp>().Error);
         Assert.Equal(0u, Server.Data.Roles[member.Role.RoleId].DanceGroupId);
+        Assert.True(RunUntil(() => count.text.StartsWith("1/"))); // the open My Guild is told of the leave
         ClientNet.SendMessage(new PlayerLeaveDanceGroupReq { GroupId = group.Info.id });
         Window<MyGuildControl>().OnNotesBtnClick();
         Assert.True(RunUntil(() => MyDanceGroupData.s_MyDanceGroupData.m_DGNoteList.Count == 3));
