@@ -252,7 +252,7 @@ public class ActivityJobTests
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().ActivityFirstChargeData.m_IsInitedData));
         Window<WorldUIControl>().OnShowFirstRechargePanel();
         Assert.True(RunUntil(() => Window<AcitvityFirstPayControl>() != null));
-        Assert.True(Shows("2020-01-01 to 2099-12-31"));
+        Assert.True(Shows("2020-01-01 to 2030-12-31"));
         Assert.Equal(2, Field<ActivityRewardItem[]>(Window<AcitvityFirstPayControl>(), "m_Reward").Count(r => r.gameObject.activeSelf));
         Window<AcitvityFirstPayControl>().OnGOTOCharge();
         Assert.True(RunUntil(() => Window<RechargeControl>() != null));

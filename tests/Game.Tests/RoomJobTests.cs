@@ -49,6 +49,9 @@ public class RoomJobTests
         RoomData room = Rooms.Rooms.Single();
         Assert.Equal("42", room.Password);
         Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId, room.Host.RoleId);
+        // the star dance bar counts down the hours to the star dance's end
+        System.DateTime end = ActivityLogic.Instance.GetActivityData().StarDanceData.EndTime;
+        Assert.True(RunUntil(() => Field<Text>(Window<StarDanceBar>(), "m_CloseTimeText").text == (int)(end - ServerTime.Instance.CurServerTime).TotalHours + Tip("All_Hour")));
         Window<WaitRoomControl>().OnShowModifyRoomWnd();
         Assert.Equal("42", Field<InputField>(Field<ModifyRoomInfoWnd>(Window<WaitRoomControl>(), "m_ModifyRoomInfoWnd"), "m_RoomPassWord").text);
 
