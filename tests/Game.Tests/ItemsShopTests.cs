@@ -233,6 +233,9 @@ public class ItemsShopTests
         Window<MoMoMallControl>().OnShowShoppingCart(false);
         Assert.True(RunUntil(() => totalM.text == "20"));
         Assert.Equal("900", totalG.text);
+        CartItem jeans = UnityHost.ActiveComponents<CartItem>().Single(i => i.GetCartGoodInfo().GoodId == 5);
+        Assert.True(UnityHost.Click(Field<UnityEngine.UI.Toggle>(jeans, "m_SelectToggle").gameObject));
+        Assert.Equal(new[] { "0", "20" }, new[] { totalG.text, totalM.text });
     }
 
     [Fact]
