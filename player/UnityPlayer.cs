@@ -57,7 +57,12 @@ public static class UnityPlayer
             {
                 break;
             }
-            else if (cmd == "click" && words.Length > 1)
+            if (cmd == "click" || cmd == "type" || cmd == "drag")
+            {
+                // Unity runs its frames all the time: what came while the player idled is read before the touch
+                Run(1);
+            }
+            if (cmd == "click" && words.Length > 1)
             {
                 Console.WriteLine(Command(() => Click(words[1] + (words.Length > 2 ? " " + words[2] : string.Empty))) ? "clicked" : "nothing to click there");
             }

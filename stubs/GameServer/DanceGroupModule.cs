@@ -885,7 +885,7 @@ namespace GameServer
         }
 
         /// A purchase names the item, one of its three quantities and the price the client worked out (the row's price
-        /// at its discount); the member's merits pay for it, and the item goes to the bag.
+        /// at its discount); the member's merits pay for it, and the item goes to the bag, a cloth for the days chosen.
         private void OnStorePurchase(ClientSession session, SubmitDanceGroupStorePurchaseReq req)
         {
             DanceGroupData group;
@@ -905,8 +905,10 @@ namespace GameServer
             if (rsp.Error == ErrorID.Success)
             {
                 StaticData.ItemStaticData info = StaticData.StaticDataVisitor.Instance.GetDataById<StaticData.ItemStaticData>(row.GameItemTemplateId);
+                bool equip = info != null && info.IsEquip();
                 me.merits -= price;
-                ItemModule.Give(session, row.GameItemTemplateId, info != null && info.IsEquip() || req.FixedQuantity <= 0 ? 1 : req.FixedQuantity);
+                // a cloth's quantity is its days of wear, 0 for ever (the pay box shows "7d", "Perm"); another item's its count
+                ItemModule.Give(session, row.GameItemTemplateId, equip || req.FixedQuantity <= 0 ? 1 : req.FixedQuantity, equip && req.FixedQuantity > 0 ? req.FixedQuantity * 86400 : -1);
                 SendMemberChange(me);
             }
             session.Send(rsp);

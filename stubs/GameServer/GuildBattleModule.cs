@@ -361,7 +361,7 @@ namespace GameServer
                 {
                     playerInfo = new PlayerBaseInfo { id = role.RoleId, name = role.Name, sex = role.Sex, level = role.Level, headIcon = role.HeadIcon },
                     groupId = group.Info.id, danceGroupName = group.Info.name, stageName = StageName(stageId), mark = mine.mark, grade = mine.grade, stars = 3,
-                    dictRankNum = mine.dictRankNum
+                    comboNum = mine.comboNum, continuePerfectNum = mine.continuePerfectNum, dictRankNum = mine.dictRankNum
                 };
                 bool win = occupier == null || attacker.mark > occupier.mark;
                 m_Records.Insert(0, new ChallengeRecord { attacker = attacker, defender = occupier, challengeTime = DateTime.Now, stageName = attacker.stageName, winOrLose = win ? 1 : 0 });

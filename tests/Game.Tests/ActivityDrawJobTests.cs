@@ -40,6 +40,7 @@ public class ActivityDrawJobTests
         Give(role, 30002, 7);
         Window<WorldUIControl>().OnClickPuzzleBtn();
         Assert.True(RunUntil(() => Window<PuzzleControl>() != null && UnityHost.ActiveComponents<PuzzlePiece>().Count == 6));
+        Assert.False(Field<PuzzleRewardBox>(Window<PuzzleControl>(), "m_RewardBox").gameObject.activeSelf);
         Assert.True(UnityHost.Click(UnityHost.ActiveComponents<PuzzlePiece>()[2].gameObject));
         Assert.True(RunUntil(() => ActivityLogic.Instance.GetActivityData().PuzzleActivityData.GetDataByPage(1).alreadyScrapeRankeIndex.Contains(2)));
         Assert.Equal(6, Count(role, 30002));

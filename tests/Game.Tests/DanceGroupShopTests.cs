@@ -85,6 +85,7 @@ public class DanceGroupShopTests : System.IDisposable
         RoleData role = Server.Data.Roles[me.id];
         Assert.True(RunUntil(() => ItemModule.Find(role, 5103) != null && ItemModule.Find(role, 5103).isEquiped));
         Assert.Equal(20, me.merits);
+        Assert.Equal(7 * 86400, ItemBagLogic.Instance.GetItem(5103).m_nLeftLiveTime);
         Assert.True(RunUntil(() => GamePlayer.MainPlayer.PlayerAttr.AttrData.GetAttrOfInt(StaticData.EItemType.Cloth_Coat.ToString()) == 5103));
         Assert.True(RunUntil(() => Field<Text>(Window<MyGuildMallView>(), "m_Merit").text == "20"));
 

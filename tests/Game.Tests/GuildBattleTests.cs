@@ -183,7 +183,15 @@ public class GuildBattleTests
         Assert.Equal(2, Field<int>(stage, "m_StageId"));
         stage.OnChallengeBtnClick();
         stage.ConfirmView.OnConfirmBtnClick();
+        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && Field<bool>(Window<AuditionMatchControl>(), "m_bRoundOpen"), 600));
+        AuditionMatchControl match = Window<AuditionMatchControl>();
+        match.OnUpPressed();
+        Assert.True(RunUntil(() => Field<Transform>(match, "m_CheckBall").localPosition.x >= 296f, 300));
+        match.OnSpacePressed(); // a Perfect round: combo and Perfect streak 1
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600)); // the stage's song lasts 60 s (1800 frames)
+        MyScoresInfo mine = Field<MyScoresInfo>(Window<SummarizeWnd>(), "m_MyScoreInfo");
+        string[] results = { Field<Text>(mine, "m_ComboCount").text, Field<Text>(mine, "m_Combo_P_Count").text };
+        Assert.Equal(new[] { "1", "1" }, results);
         Assert.Equal(Battle.ChallengeTimes - 1, GuildBattleLogic.Instance.LeftChallengeTimes);
         Window<SummarizeWnd>().OnLeaveDanceRoom();
         Assert.True(RunUntil(() => Window<GBChallengeResultView>() != null));
@@ -202,6 +210,9 @@ public class GuildBattleTests
         Assert.True(RunUntil(() => Shows("All attacks") && UnityHost.ActiveComponents<GBRealTimeRecordItem>().Count == 1));
         Assert.Equal(GamePlayer.MainPlayer.PlayerAttr.AttrData.Name + " of " + group.Info.name + " took Stage2 and won " + Battle.BattleOf(group.Info.id).Scores + " stars",
             Field<Text>(UnityHost.ActiveComponents<GBRealTimeRecordItem>()[0], "m_TopTxt").text);
+        UnityHost.ActiveComponents<GBRealTimeRecordItem>()[0].OnClickDetail();
+        GBRecordDetail detail = Field<GBRealTimeRecordView>(rank, "m_RecordView").RecordDetailView;
+        Assert.Equal(results, new[] { Field<Text>(detail, "m_ChallengerComboTxt").text, Field<Text>(detail, "m_ChallengerConPTxt").text });
         rank.OnClickClose();
         RunFrames(5);
         Assert.False(rank.gameObject.activeSelf);

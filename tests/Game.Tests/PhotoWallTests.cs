@@ -163,6 +163,11 @@ public class PhotoWallTests
         Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 1; }, 3000));
         Assert.False(add.gameObject.activeSelf);
         Assert.Equal(new[] { items[0].m_ObjectName }, List(roleId, EPhotoType.PersonalPhotoWall));
+        view.ClearData(); // the board closed and the wall opened again: the photo shows once, in the personal wall's group
+        view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 1; }, 3000));
+        Assert.Equal(new[] { group }, UnityEngine.UnityHost.ActiveComponents<PicGroup>());
+        Assert.True(Field<UnityEngine.UI.Image>(Field<PhotoWallTypeInfo[]>(view, "m_PhotoWallTypes")[0], "m_SelectedImg").gameObject.activeSelf);
         // the wall's last photo deleted: the big photo closes, as there is none left to turn to
         items[0].OnShowBigImage();
         PicView pic = CommonUI.Instance.PersonalBoard.GetPicView();
