@@ -183,11 +183,8 @@ public class GuildBattleTests
         Assert.Equal(2, Field<int>(stage, "m_StageId"));
         stage.OnChallengeBtnClick();
         stage.ConfirmView.OnConfirmBtnClick();
-        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null && Field<bool>(Window<AuditionMatchControl>(), "m_bRoundOpen"), 600));
-        AuditionMatchControl match = Window<AuditionMatchControl>();
-        match.OnUpPressed();
-        Assert.True(RunUntil(() => Field<Transform>(match, "m_CheckBall").localPosition.x >= 296f, 300));
-        match.OnSpacePressed(); // a Perfect round: combo and Perfect streak 1
+        Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null, 600));
+        MatchJobTests.PlayPerfectRound(Window<AuditionMatchControl>()); // combo and Perfect streak 1
         Assert.True(RunUntil(() => Window<SummarizeWnd>() != null, 3600)); // the stage's song lasts 60 s (1800 frames)
         MyScoresInfo mine = Field<MyScoresInfo>(Window<SummarizeWnd>(), "m_MyScoreInfo");
         string[] results = { Field<Text>(mine, "m_ComboCount").text, Field<Text>(mine, "m_Combo_P_Count").text };

@@ -53,16 +53,22 @@ public class MatchJobTests
         RoomData room = RoomJobTests.Rooms.Rooms.Single();
         Field<StateBtnManager>(Window<WaitRoomControl>(), "m_StateBtnManger").OnStateButton();
         Assert.True(RunUntil(() => Window<AuditionMatchControl>() != null, 600));
-        AuditionMatchControl control = Window<AuditionMatchControl>();
+        PlayPerfectRound(Window<AuditionMatchControl>());
+        int mark = AuditionScoreAlgorithm.CalculateAuScore(EDifficulty.Easy, 0, 0, new AuditionModeRoundInfo { rank = ERoundRank.Perfect, ballCount = 1 });
+        Assert.True(RunUntil(() => room.Members[0].Mark == mark));
+        Assert.Equal(1, room.Members[0].Ranks[ERoundRank.Perfect]);
+    }
+
+    /// Plays the Dancer match's next round (song 1's: an Up arrow) Perfect: its arrow as it opens, space as the ball
+    /// reaches the check point.
+    internal static void PlayPerfectRound(AuditionMatchControl control)
+    {
         Assert.True(RunUntil(() => Field<bool>(control, "m_bRoundOpen"), 300));
         control.OnUpPressed();
         Transform ball = Field<Transform>(control, "m_CheckBall");
         Assert.True(RunUntil(() => ball.localPosition.x >= 296f, 300));
         Assert.InRange(ball.localPosition.x, 296f, 304f);
         control.OnSpacePressed();
-        int mark = AuditionScoreAlgorithm.CalculateAuScore(EDifficulty.Easy, 0, 0, new AuditionModeRoundInfo { rank = ERoundRank.Perfect, ballCount = 1 });
-        Assert.True(RunUntil(() => room.Members[0].Mark == mark));
-        Assert.Equal(1, room.Members[0].Ranks[ERoundRank.Perfect]);
     }
 
     /// The host starts a match with another player who is ready, in a mode other than Dancer picked in the song list.
