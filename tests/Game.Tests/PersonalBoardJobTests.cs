@@ -14,6 +14,9 @@ public class PersonalBoardJobTests
         RunFrames(2);
         ClientNet.SendMessage(new GetPlayerAttrReq { playerId = playerId });
         Assert.True(RunUntil(() => Window<PersonalInfoView>() != null && Window<PersonalInfoView>().AttrData != null && Window<PersonalInfoView>().AttrData.RoleId == playerId));
+        // the board opens on the personal info alone, the first opening too
+        Assert.Null(Window<CoupleInfoView>());
+        Assert.Null(Window<PhotoWallInfoView>());
         return Window<PersonalInfoView>();
     }
 

@@ -60,6 +60,20 @@ public class PhotoWallTests
         return done;
     }
 
+    /// The wall as the user opens it: the world's head opens the board on one's own role, then the board's wall tab;
+    /// the personal wall's group, its photos loaded.
+    private static PicGroup OpenWall()
+    {
+        PersonalBoardControl board = CommonUI.Instance.PersonalBoard;
+        board.OnCloseBtnClick();
+        Window<RoleBriefInfoUI>().OnClickHead(null);
+        Assert.True(RunUntil(() => board.PlayerAttrData != null));
+        board.OnPhotoWallBtnClick();
+        PicGroup group = Field<PicGroup[]>(Field<PhotoWallInfoView>(board, "m_PhotoWallInfoView"), "m_PicGroups").First(g => g.m_PhotoType == EPhotoType.PersonalPhotoWall);
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return Field<bool>(Field<UnityEngine.Coroutine>(group, "m_Coroutine"), "m_Done"); }, 3000));
+        return group;
+    }
+
     [Fact]
     public void UploadListSetAndCancelHeadShowBigPhotoAndDelete()
     {
@@ -106,10 +120,7 @@ public class PhotoWallTests
         ulong roleId = EnterWithToken();
         Upload(roleId, "face", new byte[] { 7 }, EPhotoType.Face);
         for (int i = 0; i < 18; i++) Upload(roleId, "w" + i.ToString("00"), new byte[] { (byte)i }, EPhotoType.PersonalPhotoWall);
-        PhotoWallInfoView view = Field<PhotoWallInfoView>(CommonUI.Instance.PersonalBoard, "m_PhotoWallInfoView");
-        view.ClearData(); // as closing the board does: a board opened before keeps its loaded wall otherwise
-        view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
-        PicGroup group = Field<PicGroup[]>(view, "m_PicGroups").First(g => g.m_PhotoType == EPhotoType.PersonalPhotoWall);
+        PicGroup group = OpenWall();
         System.Collections.Generic.List<PhotoWallItem> items = Field<System.Collections.Generic.List<PhotoWallItem>>(group, "m_PhotoItemList");
         // the face and the wall lists load apart: the face comes first once both are in, whichever came first
         Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 18 && items[0].m_ObjectName == "face"; }, 3000));
@@ -124,11 +135,7 @@ public class PhotoWallTests
     {
         ulong roleId = EnterWithToken();
         Upload(roleId, PhotoInfo.CreatePhotoName(new byte[] { 1 }, roleId, EPhotoType.PersonalPhotoWall), new byte[] { 1 }, EPhotoType.PersonalPhotoWall);
-        CommonUI.Instance.PersonalBoard.gameObject.SetActive(true); // the board as opened on one's own role (its opening is the board's job)
-        PhotoWallInfoView view = Field<PhotoWallInfoView>(CommonUI.Instance.PersonalBoard, "m_PhotoWallInfoView");
-        view.ClearData(); // as closing the board does: a board opened before keeps its loaded wall otherwise
-        view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
-        PicGroup group = Field<PicGroup[]>(view, "m_PicGroups").First(g => g.m_PhotoType == EPhotoType.PersonalPhotoWall);
+        PicGroup group = OpenWall();
         System.Collections.Generic.List<PhotoWallItem> items = Field<System.Collections.Generic.List<PhotoWallItem>>(group, "m_PhotoItemList");
         Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 1; }, 3000));
         items[0].OnShowBigImage();
@@ -144,36 +151,36 @@ public class PhotoWallTests
         Assert.Single(List(roleId, EPhotoType.PersonalPhotoWall));
     }
 
-    /// The phone's photo picker (the platform stand-in) saves a blank picture and answers; the photo is uploaded, then deleted from the big photo.
+    /// The phone's photo picker (the platform stand-in) saves a new blank picture at each pick and answers; two photos are uploaded, then deleted from the big photo.
     [Fact]
     public void APhotoPickedOnThePhoneIsUploadedToTheWallAndDeleted()
     {
         ulong roleId = EnterWithToken();
-        CommonUI.Instance.PersonalBoard.gameObject.SetActive(true);
-        PhotoWallInfoView view = Field<PhotoWallInfoView>(CommonUI.Instance.PersonalBoard, "m_PhotoWallInfoView");
-        view.ClearData();
-        view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
-        PicGroup group = Field<PicGroup[]>(view, "m_PicGroups").First(g => g.m_PhotoType == EPhotoType.PersonalPhotoWall);
-        Assert.True(RunUntil(() => { Thread.Sleep(1); return Field<bool>(Field<UnityEngine.Coroutine>(group, "m_Coroutine"), "m_Done"); }, 3000));
-        group.OnClickShowPicAddView();
+        PicGroup group = OpenWall();
         PicAddView add = CommonUI.Instance.PersonalBoard.GetPicAddView();
-        Assert.True(add.gameObject.activeSelf);
-        add.OnBtnPhoto();
         System.Collections.Generic.List<PhotoWallItem> items = Field<System.Collections.Generic.List<PhotoWallItem>>(group, "m_PhotoItemList");
-        Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 1; }, 3000));
-        Assert.False(add.gameObject.activeSelf);
-        Assert.Equal(new[] { items[0].m_ObjectName }, List(roleId, EPhotoType.PersonalPhotoWall));
-        view.ClearData(); // the board closed and the wall opened again: the photo shows once, in the personal wall's group
-        view.RefreshView(GamePlayer.MainPlayer.PlayerAttr.AttrData);
-        Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 1; }, 3000));
+        for (int count = 1; count <= 2; count++) // a second pick is a new picture, and shows beside the first
+        {
+            group.OnClickShowPicAddView();
+            Assert.True(add.gameObject.activeSelf);
+            add.OnBtnPhoto();
+            Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == count; }, 3000));
+            Assert.False(add.gameObject.activeSelf);
+        }
+        Assert.Equal(items.Select(i => i.m_ObjectName).OrderBy(n => n), List(roleId, EPhotoType.PersonalPhotoWall).OrderBy(n => n));
+        Assert.Equal(group, OpenWall()); // the board closed and the wall opened again: each photo shows once, in the personal wall's group
+        Assert.True(RunUntil(() => { Thread.Sleep(1); return items.Count == 2; }, 3000));
         Assert.Equal(new[] { group }, UnityEngine.UnityHost.ActiveComponents<PicGroup>());
-        Assert.True(Field<UnityEngine.UI.Image>(Field<PhotoWallTypeInfo[]>(view, "m_PhotoWallTypes")[0], "m_SelectedImg").gameObject.activeSelf);
-        // the wall's last photo deleted: the big photo closes, as there is none left to turn to
+        Assert.True(Field<UnityEngine.UI.Image>(Field<PhotoWallTypeInfo[]>(Field<PhotoWallInfoView>(CommonUI.Instance.PersonalBoard, "m_PhotoWallInfoView"), "m_PhotoWallTypes")[0], "m_SelectedImg").gameObject.activeSelf);
+        // the big photo turns to the other photo as one is deleted, and closes with the wall's last, as there is none left to turn to
         items[0].OnShowBigImage();
         PicView pic = CommonUI.Instance.PersonalBoard.GetPicView();
-        pic.OnClickDelete();
-        CommonUI.Instance.TipsBox.OnClickYes();
-        Assert.False(pic.gameObject.activeSelf);
+        for (int left = 1; left >= 0; left--)
+        {
+            pic.OnClickDelete();
+            CommonUI.Instance.TipsBox.OnClickYes();
+            Assert.Equal(left == 1, pic.gameObject.activeSelf);
+        }
         Assert.True(RunUntil(() => { Thread.Sleep(1); return List(roleId, EPhotoType.PersonalPhotoWall).Length == 0; }, 3000));
     }
 
