@@ -60,7 +60,7 @@ public class EnvelopeDetailView : MonoBehaviour {
 
 						if(k < m_ItemList.Count)
 						{
-							m_ItemList[k].Refresh(redEnvelopeStateList[k]);
+							m_ItemList[k].Refresh(redEnvelopeStateList[i]);
 							m_ItemList[k].SetVisible(true);
 						}
 						else
@@ -71,7 +71,7 @@ public class EnvelopeDetailView : MonoBehaviour {
 							GlobalFunc.InitialTransform(trans);
 							EnvelopeRewardElem itemElem = obj.GetComponent<EnvelopeRewardElem>();
 							m_ItemList.Add(itemElem);
-							itemElem.Refresh(redEnvelopeStateList[k]);
+							itemElem.Refresh(redEnvelopeStateList[i]);
 						}
 						++k;
 					}
