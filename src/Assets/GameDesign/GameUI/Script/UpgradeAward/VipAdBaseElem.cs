@@ -27,7 +27,7 @@ public class VipAdBaseElem : MonoBehaviour
         else if (temlist.Length == 2)
         {
             decimal num;
-            if (decimal.TryParse(temlist[1], out num))
+            if (decimal.TryParse(temlist[1], System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out num))
             {                
                 RefreshUI((EVipAdType)Enum.Parse(typeof(EVipAdType), temlist[0]), num);
             }
