@@ -62,7 +62,7 @@ namespace StaticData
                 }
                 else if (path[path.Length - 1] == '\\')
                 {
-                    newp = path.Substring(0, path.Length - 1);
+                    newp = path.Substring(0, path.Length - 1) + "/";
                 }
             }
             return newp;
