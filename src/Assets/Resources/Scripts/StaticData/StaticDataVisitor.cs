@@ -212,7 +212,7 @@ namespace StaticData
             bool result = true;
             foreach (var info in infos)
             {
-                result = result && Load(info);
+                result = Load(info) && result;
             }
             return result;
         }
