@@ -491,7 +491,8 @@ public class GBStageInfoView : MonoBehaviour
 
         if (m_MyCoroutine != null)
         {
-            StopCoroutine(m_MyCoroutine);
+            GameMain.maingame.StopCoroutine(m_MyCoroutine);
+            m_MyCoroutine = null;
         }
 
         gameObject.SetActive(false);
