@@ -46,12 +46,12 @@ public class ScoreRuleTests
     }
 
     [Fact]
-    public void OsuScoreWithoutTheDifficultyRatio()
+    public void OsuScoreWithTheDifficultyRatio()
     {
-        // 300*0.5*1.0 = 150 (the Hard ratio 2.0 is not applied); combo 6: 15*1.2
-        Assert.Equal(168, OsuScoreAlgorithm.CalculateOsuScore(EDifficulty.Hard, 5, 3, new BubbleModeRoundInfo { rank = ERoundRank.Bad, opera = EBubbleOpera.MultiHit }));
-        // begin 450, middle 2*450*0.1 = 90, end Great 300*0.85*1.5 = 382.5; combo 45+45+38.25, chain 45+45
-        Assert.Equal(1141, OsuScoreAlgorithm.CalculateOsuScore(EDifficulty.Normal, 0, 0, new BubbleModeRoundInfo { rank = ERoundRank.Perfect, opera = EBubbleOpera.LongClickDown, midRankCount = 2, endRank = ERoundRank.Great }));
+        // 300*0.5*1.0 = 150, *2.0; combo 6: 15*1.2
+        Assert.Equal(318, OsuScoreAlgorithm.CalculateOsuScore(EDifficulty.Hard, 5, 3, new BubbleModeRoundInfo { rank = ERoundRank.Bad, opera = EBubbleOpera.MultiHit }));
+        // begin 450, middle 2*450*0.1 = 90, end Great 300*0.85*1.5 = 382.5, *1.5; combo 45+45+38.25, chain 45+45
+        Assert.Equal(1602, OsuScoreAlgorithm.CalculateOsuScore(EDifficulty.Normal, 0, 0, new BubbleModeRoundInfo { rank = ERoundRank.Perfect, opera = EBubbleOpera.LongClickDown, midRankCount = 2, endRank = ERoundRank.Great }));
     }
 
     [Fact]

@@ -83,7 +83,7 @@ public class OsuScoreAlgorithm
                 float fComboRatio = GetComboRatio(eLevel, osuConfig);
                 float fCPRatio = GetCPRatio(eLevel, osuConfig);
 
-                float fTotalScore = fBeginNoteScore + fLongPressDurationScore + fLongPressPressScore;
+                float fTotalScore = (fBeginNoteScore + fLongPressDurationScore + fLongPressPressScore) * fBaseRatio;
                 fTotalScore += fRankComboScore * fComboRatio;
                 fTotalScore += fRankCPerfectScore * fCPRatio;
                 osuScore = (int)Math.Round(fTotalScore, 0);
