@@ -66,7 +66,7 @@ public class MyGuildMallItem : CommonItemBase
         viewModel.ItemId = m_MallItemInfo.m_nId;
         viewModel.CanBuy = true;
         viewModel.ShowModel = false;  //显示模型
-        CommonUI.Instance.ItemDetailView.ShowUI(null, null,false);
+        CommonUI.Instance.ItemDetailView.ShowUI(null, viewModel,false);
     }
 
     #region MONOBEHAVIOUR METHODS
