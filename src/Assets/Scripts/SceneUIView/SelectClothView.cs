@@ -38,7 +38,7 @@ public class SelectClothView : MonoBehaviour {
                 subValue = TimeSpan.Zero;
             }
 
-            m_TimeText.text = Convert.ToDateTime(subValue.ToString()).ToString("HH:mm:ss");
+            m_TimeText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)subValue.TotalHours, subValue.Minutes, subValue.Seconds);
         }
     }
 
