@@ -34,6 +34,7 @@ public class InvitationItem : MonoBehaviour
         m_SexImg.SetNativeSize();
         if (playerInfo.isVIP)
         {
+            m_VipLevelImg.gameObject.SetActive(true);
             m_VipLevelImg.sprite = CommonUI.Instance.GetVipBigSprite(playerInfo.isVIP, playerInfo.vipLevel);
         }
         else
