@@ -45,6 +45,7 @@ public class PicView : MonoBehaviour
     private Coroutine m_ShowBigPhotoCoroutine;
     private Coroutine m_CancelHeadPhotoCoroutine;
     private Coroutine m_SetHeadPhotoCoroutine;
+    private bool m_HeadPhotoCopied;
 
     public void InitPicView(PicGroup picGroup, PhotoWallItem wallItem)
     {
@@ -235,7 +236,10 @@ public class PicView : MonoBehaviour
             yield return null;
         }
 
-        m_PicGroup.SetHeadPhoto(m_CurPhotoItem,true);
+        if (m_HeadPhotoCopied)
+        {
+            m_PicGroup.SetHeadPhoto(m_CurPhotoItem,true);
+        }
         RefreshBtnStatus(m_CurPhotoItem);
         EventManager.BroadcastL2UEvent("U2U_Role_ChangeFaceImage", MessengerMode.DONT_REQUIRE_LISTENER);
 
@@ -306,6 +310,7 @@ public class PicView : MonoBehaviour
             yield return null;
         }
 
+        m_HeadPhotoCopied = ossCopyObject.m_Sucessed;
         //delete
         if (ossCopyObject.m_Sucessed)
         {
@@ -339,21 +344,24 @@ public class PicView : MonoBehaviour
             {
                 yield return null;
             }
-            if (wallItem != null)
+            if (ossCopyObject.m_Sucessed)
             {
-                wallItem.m_ObjectName = desObjectName;
+                if (wallItem != null)
+                {
+                    wallItem.m_ObjectName = desObjectName;
+                }
+                if (getPhotoLoader.m_PhotoListResult.PictureCount > 1)
+                {
+                    Debug.LogError("head photo is too much!!!" + getPhotoLoader.m_PhotoListResult.PictureCount);
+                }
+                OSSPhotoLoader removePhotoLoader = OSSPhotoLoader.RemovePhotoLoader(EPhotoType.Face, getPhotoLoader.m_PhotoListResult.pictureNameList[0], m_RoleId, LoginLogic.loginLogic.ServerZoneId);
+                itor = removePhotoLoader.RemovePhoto();
+                while (itor.MoveNext())
+                {
+                    yield return null;
+                }
+                removePhotoLoader.RelaseLoader();
             }
-            if (getPhotoLoader.m_PhotoListResult.PictureCount > 1)
-            {
-                Debug.LogError("head photo is too much!!!" + getPhotoLoader.m_PhotoListResult.PictureCount);
-            }
-            OSSPhotoLoader removePhotoLoader = OSSPhotoLoader.RemovePhotoLoader(EPhotoType.Face, getPhotoLoader.m_PhotoListResult.pictureNameList[0], m_RoleId, LoginLogic.loginLogic.ServerZoneId);
-            itor = removePhotoLoader.RemovePhoto();
-            while (itor.MoveNext())
-            {
-                yield return null;
-            }
-            removePhotoLoader.RelaseLoader();
             getPhotoLoader.RelaseLoader();
         }
     }
