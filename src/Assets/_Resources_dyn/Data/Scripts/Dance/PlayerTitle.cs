@@ -147,7 +147,7 @@ public class PlayerTitle : MonoBehaviour
 		//显示玩家MOMO会员标签
 		Vector3 momoSpriteSize = Vector3.zero;
 		
-		if(LoginLogic.loginLogic.MMUseData.IsMMVIP)
+		if(OwnPlayer.IsMainRole && LoginLogic.loginLogic.MMUseData.IsMMVIP)
 		{
 			if(LoginLogic.loginLogic.MMUseData.MMVIPLevel == 1 || LoginLogic.loginLogic.MMUseData.MMVIPLevel == 2)
 			{
