@@ -99,6 +99,7 @@ public class SummarizeWnd : UIWindow
     protected override void PrepareToShow(object uiData)
     {
         m_StagePlayerInfo = new Dictionary<ulong, EndStagePlayerInfo>();
+        m_CurPlayerId = 0;
         EndStageNtf info = uiData as EndStageNtf;
         if (info == null)
         {
@@ -296,9 +297,9 @@ public class SummarizeWnd : UIWindow
     {
         if (m_VipRewardItems.Count > m_UpgradeRewards.Count)
         {
-            for (int i = m_UpgradeRewards.Count; i < m_VipRewardItems.Count; i++)
+            for (int i = 0; i < m_VipRewardItems.Count; i++)
             {
-                m_VipRewardItems[i].gameObject.SetActive(false);
+                m_VipRewardItems[i].gameObject.SetActive(i < m_UpgradeRewards.Count);
             }
         }
         else
@@ -423,6 +424,7 @@ public class SummarizeWnd : UIWindow
     {
         EventManager.AddU2UEventListener<ulong>("U2U_DanceScene_PlayerLeave", RemoveItemByPlayerId);
         autoClose = true;
+        m_fAutoTime = Time.time;
         m_SecondsText.transform.localScale = Vector3.one;
 
         if (m_CaptureScreenShotToShareElem == null)
