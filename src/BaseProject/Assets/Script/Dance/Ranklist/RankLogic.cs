@@ -57,7 +57,7 @@ public class RankBaseInfo : IComparable<RankBaseInfo>
         }
         else
         {
-            sum = (this.ReachTimePoint - y.ReachTimePoint).TotalSeconds > 0 ? 1 : -1;
+            sum = DateTime.Compare(this.ReachTimePoint, y.ReachTimePoint);
         }
 
         return sum;
