@@ -226,6 +226,10 @@ public class CommonGuide : MonoBehaviour, IStaticAttachedCommonUI
         if (m_GuideBodys.Count > m_GuideBodyUIs.Count)
         {
             int count = m_GuideBodyUIs.Count;
+            for (int i = 0; i < count; i++)
+            {
+                m_GuideBodyUIs[i].gameObject.SetActive(true);
+            }
             for (int i = count; i < m_GuideBodys.Count; i++)
             {
                 GameObject bodyObj = Instantiate(m_GuideBodyUIPrefab.gameObject) as GameObject;
