@@ -222,7 +222,7 @@ public class PersonalBoardControl : MonoBehaviour
 
             StartCoroutine(LoadAniAndPlayer(playerAttrData));
         }
-        if (PCommonLogic.PlatformID == EPID.MOMO)
+        if (playerAttrData != null && PCommonLogic.PlatformID == EPID.MOMO)
         {
             PCommonLogic.GetMMPlayerInfo(playerAttrData.Puid);
         }
