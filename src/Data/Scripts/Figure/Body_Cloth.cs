@@ -113,11 +113,11 @@ public class Body_Cloth : BodyFigure
 		    Material bodyMaterial = clothBodyNode.material;
             if (null != bodyMaterial)
             {
-                if (bodyMaterial.name.EndsWith("_skin_body"))
+                if (bodyMaterial.name.Contains("_skin_body"))
                 {
                     m_ClothBodySkins.Add(clothBodyNode.name, bodyMaterial);
                 }
-                else if (bodyMaterial.name.EndsWith("_skin_leg"))
+                else if (bodyMaterial.name.Contains("_skin_leg"))
                 {
                     m_ClothLegSkins.Add(clothBodyNode.name, bodyMaterial);
                 }
