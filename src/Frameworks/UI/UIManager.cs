@@ -92,6 +92,9 @@ public class UIManager : MonoBehaviour
             bundlePath = GlobalDefine.BakDir + GlobalDefine.s_UIWndMidDir + "/ui.unity";
         }
         WWW bundleWWW = new WWW("file://" + bundlePath);
+        while (!bundleWWW.isDone)
+        {
+        }
         m_UIAssetBundle = bundleWWW.assetBundle;
     }
 
