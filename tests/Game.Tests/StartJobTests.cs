@@ -29,9 +29,13 @@ public class StartJobTests
     {
         EnterServer();
         string account = NewAccount();
+        Window<LoginControl>().OnChangeRemeberAccountState(true);
+        Window<LoginControl>().OnChangeRemeberPwdState(false);
         Login(account, "secret");
         Assert.True(RunUntil(() => Window<CreateRoleControl>() != null));
         Assert.Equal("secret", Server.Data.Accounts[account].Password);
+        Assert.Equal(account, PlayerSetting.Account);
+        Assert.Equal(string.Empty, PlayerSetting.AccountPwd);
     }
 
     [Fact]
