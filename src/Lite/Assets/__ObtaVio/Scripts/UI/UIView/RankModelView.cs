@@ -96,6 +96,7 @@ public class RankModelView : MonoBehaviour
     IEnumerator CreateTeamRole(List<PlayerAttrData> attrDatas, bool isWin)
     {
         GamePlayer player = GamePlayer.CreatePlayerLogic(attrDatas[0]);
+        m_FirstPlayer = player;
         player.transform.position = UiPlayerModelPos.TeamSummarizePos;
         player.gameObject.SetActive(false);
         IEnumerator itor = player.CreatePlayerPhysic(EGameLayer.Player_UI, false);
@@ -103,11 +104,11 @@ public class RankModelView : MonoBehaviour
         {
             yield return null;
         }
-        m_FirstPlayer = player;
         m_FirstPlayerReady = true;
         if (attrDatas.Count > 1)
         {
             player = GamePlayer.CreatePlayerLogic(attrDatas[1]);
+            m_SecondPlayer = player;
             player.transform.position = UiPlayerModelPos.TeamSummarizePos - new Vector3(0.5f, 0, 0);
             player.gameObject.SetActive(false);
             itor = player.CreatePlayerPhysic(EGameLayer.Player_UI, false);
@@ -115,7 +116,6 @@ public class RankModelView : MonoBehaviour
             {
                 yield return null;
             }
-            m_SecondPlayer = player;
             m_SecondPlayerReady = true;
         }
         //player1
@@ -157,6 +157,7 @@ public class RankModelView : MonoBehaviour
     {
         m_IsShowingCouple = secondFemale != null;
         GamePlayer player = GamePlayer.CreatePlayerLogic(first);
+        m_FirstPlayer = player;
         player.transform.position = UiPlayerModelPos.RankBoardPos;
         player.gameObject.SetActive(false);
         IEnumerator itor = player.CreatePlayerPhysic(EGameLayer.Player_UI, false);
@@ -164,11 +165,11 @@ public class RankModelView : MonoBehaviour
         {
             yield return null;
         }
-        m_FirstPlayer = player;
         m_FirstPlayerReady = true;
         if (secondFemale != null)
         {
             player = GamePlayer.CreatePlayerLogic(secondFemale);
+            m_SecondPlayer = player;
             player.transform.position = UiPlayerModelPos.RankBoardPos;
             player.gameObject.SetActive(false);
             itor = player.CreatePlayerPhysic(EGameLayer.Player_UI, false);
@@ -176,7 +177,6 @@ public class RankModelView : MonoBehaviour
             {
                 yield return null;
             }
-            m_SecondPlayer = player;
             m_SecondPlayerReady = true;
         }
 
