@@ -60,7 +60,7 @@ public class CommonItemBase : MonoBehaviour
 		}
 
 		var oldAtlasLoader = m_AtlasLoader;
-		m_AtlasLoader = AtlasLoader.LoadAtlas(atlasPath);
+		m_AtlasLoader = null;
 
 		if (!string.IsNullOrEmpty(atlasPath) && !string.IsNullOrEmpty(m_IconName))
 		{
