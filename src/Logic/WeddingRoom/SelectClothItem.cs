@@ -56,10 +56,10 @@ public class SelectClothItem : MonoBehaviour
     {
         if (m_VipRewardItems.Count > m_UpgradeRewards.Count)  //多余的不能显示
         {
-            for (int i = m_UpgradeRewards.Count; i < m_VipRewardItems.Count; i++)
+            for (int i = 0; i < m_VipRewardItems.Count; i++)
             {
                 int index = i;
-                m_VipRewardItems[index].gameObject.SetActive(false);
+                m_VipRewardItems[index].gameObject.SetActive(index < m_UpgradeRewards.Count);
             }
         }
         else
