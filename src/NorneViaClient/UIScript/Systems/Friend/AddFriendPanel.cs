@@ -68,6 +68,7 @@ public class AddFriendPanel : MonoBehaviour
             index = 1;
         }
         m_Toggles[index].isOn = true;
+        OnClickTab(m_Toggles[index]);
     }
 
     /// <summary>
