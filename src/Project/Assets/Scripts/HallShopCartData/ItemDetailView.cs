@@ -188,7 +188,7 @@ public class ItemDetailView : MonoBehaviour, IStaticAttachedCommonUI
                 if (m_ItemIcon.ItemStaticData.Timeout > System.DateTime.Parse("0001/01/01 00:00:00"))
                 {
                     m_TimeText.enabled = true;
-                    m_TimeText.text = SystemTips.GetTipsContent("Item_ValidDates") + m_ItemIcon.ItemStaticData.Timeout.ToString("yyyyyMMmddd\n HHhrmmmsss");
+                    m_TimeText.text = SystemTips.GetTipsContent("Item_ValidDates") + m_ItemIcon.ItemStaticData.Timeout.ToString("yyyy'/'MM'/'dd\n HH':'mm':'ss");
                 }
             }
             else
