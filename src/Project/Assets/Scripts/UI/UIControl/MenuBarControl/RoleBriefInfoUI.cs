@@ -126,6 +126,7 @@ public class RoleBriefInfoUI : MonoBehaviour, IStaticAttachedCommonUI
 	{
 		this.SetViewVisible(false);
 		this.m_FaceItem.RelaseImage();
+		this.m_HasLoadedFace = false;
 	}
 
 	public void OnClickHead(BaseEventData data)
