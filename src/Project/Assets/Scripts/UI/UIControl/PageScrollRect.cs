@@ -23,7 +23,10 @@ public class PageScrollRect : ScrollRect
 		}
 		set
 		{
-			this.m_ScrollbarSlider.gameObject.SetActive(value);
+			if (this.m_ScrollbarSlider != null)
+			{
+				this.m_ScrollbarSlider.gameObject.SetActive(value);
+			}
 			this.m_ShowScrollBar = value;
 		}
 	}
