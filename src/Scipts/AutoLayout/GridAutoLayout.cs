@@ -26,6 +26,7 @@ public class GridAutoLayout : BaseAutoLayout
             float leftPos = m_LeftPadding;
             float bottomPos = -m_TopPadding;
             int row = 1;
+            Width = 0;
             float elemMaxHeigth = ElemList[0].GetHeight();
             for (int i = 0; i < ElemList.Count; i++)
             {
@@ -46,6 +47,9 @@ public class GridAutoLayout : BaseAutoLayout
                 leftPos += elem.GetWidth();
                 leftPos += m_HSpace;
             }
+            leftPos -= m_HSpace;
+            leftPos += m_RightPadding;
+            if (leftPos > Width) Width = leftPos;
             Height = m_TopPadding + elemMaxHeigth * row + m_VSpace * (row - 1) + m_BottomPadding;
         }
     }
