@@ -12,9 +12,7 @@ public class AutoRotator : MonoBehaviour
         if (!m_bRotStoped)
         {
             Vector3 rotate = m_RotateFactor * Time.deltaTime;
-            Vector3 curEuler = transform.localRotation.eulerAngles;
-            curEuler += rotate;
-            transform.localRotation = Quaternion.Euler(curEuler);
+            transform.localRotation *= Quaternion.Euler(rotate);
         }
     }
 
