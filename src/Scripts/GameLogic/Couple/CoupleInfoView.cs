@@ -309,7 +309,7 @@ public class CoupleInfoView : MonoBehaviour
             ItemStaticData n_ItemInfo = GlobalFunc.GetStaticDataById<ItemStaticData>(ServerSetting.CoupleSetting.breakUpMarryItemId);
             CommonUI.Instance.TipsBox.ShowYesNoTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Couple_DivorceNowConfirmTip", new string[] { n_ItemInfo != null ? n_ItemInfo.Name : "Yellow Rose" }), string.Empty), () =>
             {
-                bool b_HadItem = ItemBagLogic.Instance.GetItem((StaticData.EItemType)n_ItemInfo.Type, n_ItemInfo.Id) != null;
+                bool b_HadItem = n_ItemInfo != null && ItemBagLogic.Instance.GetItem((StaticData.EItemType)n_ItemInfo.Type, n_ItemInfo.Id) != null;
                 if (b_HadItem)
                 {
                     ClientNet.SendMessage(new PlayerBreakUpMarryNowReq());
