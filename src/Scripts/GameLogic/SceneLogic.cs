@@ -264,19 +264,17 @@ public class SceneLogic : LogicModule
                     CommonUI.Instance.BubbleTips.Push(
                         SystemTips.GetTipsContent("SceneNameChanged", new string[1] {rsp.req.sceneName}));
                 }
+
+                WaitRoomLogic.waitRoomlogic.BriefInfo.sceneName = rsp.req.sceneName;
+                WaitRoomLogic.waitRoomlogic.PassWord = rsp.req.newPwd;
+
+                if (string.IsNullOrEmpty(rsp.req.newPwd))
+                {
+                    WaitRoomLogic.waitRoomlogic.BriefInfo.hasPassword = false;
+                }
                 else
                 {
-                    WaitRoomLogic.waitRoomlogic.BriefInfo.sceneName = rsp.req.sceneName;
-                    WaitRoomLogic.waitRoomlogic.PassWord = rsp.req.newPwd;
-
-                    if (string.IsNullOrEmpty(rsp.req.newPwd))
-                    {
-                        WaitRoomLogic.waitRoomlogic.BriefInfo.hasPassword = false;
-                    }
-                    else
-                    {
-                        WaitRoomLogic.waitRoomlogic.BriefInfo.hasPassword = true;
-                    }
+                    WaitRoomLogic.waitRoomlogic.BriefInfo.hasPassword = true;
                 }
             }
             else if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.WEDDINGROOM)
