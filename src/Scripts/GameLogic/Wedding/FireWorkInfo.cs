@@ -16,16 +16,13 @@ public class FireWorkInfo : IComparable<FireWorkInfo>
         {
             comResult = 1;
         }
+        else if(level < other.level)
+        {
+            comResult = -1;
+        }
         else
         {
-            if(index > other.index)
-            {
-                comResult = 1;
-            }
-            else
-            {
-                comResult = -1;
-            }
+            comResult = index.CompareTo(other.index);
         }
 
         return comResult;
