@@ -333,9 +333,9 @@ public class WishView : MonoBehaviour
         int min = m_RecordOwns.Count;
         if(m_RecordOwns.Count > ownRecordNum)
         {
-            for (int i = ownRecordNum; i < m_RecordOwns.Count; i++)
+            for (int i = 0; i < m_RecordOwns.Count; i++)
             {
-                m_RecordOwns[i].gameObject.SetActive(false);
+                m_RecordOwns[i].gameObject.SetActive(i < ownRecordNum);
             }
         }
         else
@@ -358,9 +358,9 @@ public class WishView : MonoBehaviour
         min = m_RecordOthers.Count;
         if (m_RecordOthers.Count > otherRecordNum)
         {
-            for (int i = otherRecordNum; i < m_RecordOthers.Count; i++)
+            for (int i = 0; i < m_RecordOthers.Count; i++)
             {
-                m_RecordOthers[i].gameObject.SetActive(false);
+                m_RecordOthers[i].gameObject.SetActive(i < otherRecordNum);
             }
         }
         else
