@@ -712,8 +712,12 @@ public class WeddingRoomLogic:LogicModule
 
                     if (!Instance.m_IsCreatingRoom)
                     {
-                        Coroutine cor = GameMain.maingame.StartCoroutine(CreateWeddingPlayerPhysics(player, true));
-                        m_CoroutineDic.Add(player.m_RoleId, cor);
+                        bool[] finished = new bool[1];
+                        Coroutine cor = GameMain.maingame.StartCoroutine(RunAndMarkFinished(CreateWeddingPlayerPhysics(player, true), finished));
+                        if (!finished[0])
+                        {
+                            m_CoroutineDic.Add(player.m_RoleId, cor);
+                        }
                     }
                 }
                 else
@@ -920,6 +924,15 @@ public class WeddingRoomLogic:LogicModule
         {
             m_CoroutineDic.Remove(player.m_RoleId);
         }
+    }
+
+    private IEnumerator RunAndMarkFinished(IEnumerator itor, bool[] finished)
+    {
+        while (itor.MoveNext())
+        {
+            yield return itor.Current;
+        }
+        finished[0] = true;
     }
 
     /// <summary>
