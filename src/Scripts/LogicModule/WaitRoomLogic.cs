@@ -903,7 +903,7 @@ public class WaitRoomLogic : LogicModule
 
         waitRoomPlayerInfo = new WaitRoomPlayerInfo();
         waitRoomPlayerInfo.PlayerInfo = playerInfo;
-        playerInfo.attrs.Decode();
+        if (playerInfo.attrs != null) playerInfo.attrs.Decode();
 
         switch ((EDanceScenePlayerStatus)waitRoomPlayerInfo.PlayerInfo.status)
         {
