@@ -23,7 +23,7 @@ public class SettingsSwitchItem : MonoBehaviour {
 		}
 		private set{
 			m_IsOn = value;
-			m_CheckmarkRect.anchoredPosition3D = new Vector3 (!m_IsOn ? m_OnPos : m_OffPos, m_CheckmarkRect.anchoredPosition3D.y, 0);
+			m_CheckmarkRect.anchoredPosition3D = new Vector3 (m_IsOn ? m_OnPos : m_OffPos, m_CheckmarkRect.anchoredPosition3D.y, 0);
 		}
 	}
 	public Protocols.EPlayerSettingType SettingType{
