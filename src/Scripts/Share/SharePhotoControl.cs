@@ -31,12 +31,12 @@ public class SharePhotoControl : MonoBehaviour
             m_PhotoFtpLoader = PhotoFtpLoader.LoadPhoto(m_FileName, CaptureData.capturedata.m_RelativePath, EPhotoSize.Big);
             itor = m_PhotoFtpLoader.LoadTextureLocal();
         }
-        while (itor.MoveNext())
+        while (itor != null && itor.MoveNext())
         {
             yield return null;
         }
 
-        m_PhotoTexture.texture = m_PhotoFtpLoader.m_PhotoInfo.Texture;
+        m_PhotoTexture.texture = itor != null ? m_PhotoFtpLoader.m_PhotoInfo.Texture : null;
         if (m_PhotoTexture.texture != null)
         {
             m_PhotoTexture.gameObject.SetActive(true);
