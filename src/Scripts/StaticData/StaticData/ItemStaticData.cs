@@ -332,7 +332,7 @@ namespace StaticData
                 if(lowLevel.Length>1)
                 {
                     int down=int.Parse(lowLevel[0]);
-                    float value=float.Parse(lowLevel[1]);
+                    float value=float.Parse(lowLevel[1], System.Globalization.CultureInfo.InvariantCulture);
                     to.Add(down, value);
                 }
             }
