@@ -68,7 +68,7 @@ public class DailyActivityRewardItem : MonoBehaviour
                  path = special_item_data.IconPath;
                  m_IconName = special_item_data.Icon;
                 
-                 m_DurationText.text = "X" + itemInfo.itemCount;
+                 m_DurationText.text = "X" + itemInfo.ItemCount;
             }
         }
 
