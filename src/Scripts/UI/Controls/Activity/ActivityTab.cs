@@ -60,6 +60,7 @@ public class ActivityTab : MonoBehaviour
         if (activityStaticData != null)
         {
             AtlasLoader preLoader = m_AtlasLoader;
+            m_AtlasLoader = null;
             if (!string.IsNullOrEmpty(activityInfo.SmallIconPath)&&
                 !string.IsNullOrEmpty(activityInfo.SmallIconName))
             {
