@@ -51,7 +51,7 @@ public class WeddingHallControl : UIWindow
             if (item != null)
             {
                 item.ClearData();
-                GameObject.Destroy(item);
+                GameObject.Destroy(item.gameObject);
             }
         }
     }
