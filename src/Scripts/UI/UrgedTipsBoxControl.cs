@@ -97,7 +97,7 @@ public class UrgedTipsBoxControl : MonoBehaviour
                 {
                     m_Background.SetActive(false);
                 }
-                else
+                else if (m_ReadyToShowWaitRoomHasten)
                 {
                     ShowWaitRoomHastenTip();
                 }
@@ -121,6 +121,7 @@ public class UrgedTipsBoxControl : MonoBehaviour
                     m_Background.SetActive(false);
                     m_Background.GetComponent<CanvasGroup>().alpha = 1;
                     m_IsTipShow = false;
+                    m_ReadyToShowWaitRoomHasten = true;
                 }
             }
             else
