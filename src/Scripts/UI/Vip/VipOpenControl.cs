@@ -27,7 +27,7 @@ public class VipOpenControl : MonoBehaviour
             Debug.LogError("do not have this item :" + id);
         }
 
-        m_CurCardName = sd.Name;
+        m_CurCardName = sd != null ? sd.Name : string.Empty;
 
         List<BasicItem> itemlist = ItemBagLogic.Instance.FilterItem(EBagFilterType.Props, EItemBagRightToggleType.All);
         if (itemlist != null)
