@@ -25,7 +25,7 @@ public class SearchDGGroup : MonoBehaviour {
         bool rightFlag = true;
         foreach (char temp in m_SearchDGid.text)
         {
-            short num = System.Convert.ToInt16(temp);
+            int num = temp;
             if (num < '0' || num > '9')
             {
                 rightFlag = false;
