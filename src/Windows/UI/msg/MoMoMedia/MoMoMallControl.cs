@@ -346,7 +346,7 @@ public class MoMoMallControl : UIWindow
         m_JewelryGroup.OnJewelryItemClickAction = OnClickJewelryBtn;
         CurShowSex = GamePlayer.MainPlayer.PlayerAttr.AttrData.Sex;
         m_TitleToggleGroup.gameObject.SetActive(true);
-        StartCoroutine(CreateRole());
+        StartCoroutine("CreateRole");
         GuideData.Instance.Trigger(EGuideStep.Mall_ShowMoney);
         EventManager.BroadcastU2UEvent("U2U_UIWindowChanged", WndID, true);
     }
