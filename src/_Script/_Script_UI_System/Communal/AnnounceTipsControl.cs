@@ -128,7 +128,7 @@ public class AnnounceTipsControl : MonoBehaviour
                 return;
             }
 
-            if (m_ReadyToShowNormal && !UIManager.uimanager.IsUIShowing(EWndID.UI_KTVMode)
+            if (m_ReadyToShowNormal && m_ReadyToShowWaitRoomHasten && !UIManager.uimanager.IsUIShowing(EWndID.UI_KTVMode)
                 && !UIManager.uimanager.IsUIShowing(EWndID.UI_NoviceTeach)
                 && !UIManager.uimanager.IsUIShowing(EWndID.UI_Summarize)
                 && !UIManager.uimanager.IsUIShowing(EWndID.UI_AuditionMode)
@@ -142,7 +142,7 @@ public class AnnounceTipsControl : MonoBehaviour
                 ShowEmergencyTip();
             }
 
-            if (m_ReadyToShowWaitRoomHasten)
+            if (m_ReadyToShowWaitRoomHasten && m_ReadyToShowNormal)
             {
                 ShowWaitRoomHastenTip();
             }
@@ -153,10 +153,14 @@ public class AnnounceTipsControl : MonoBehaviour
             if (!UIManager.uimanager.IsUIShowing(EWndID.UI_WaitRoom) ||
                 GlobalDefine.s_CurPlayerLocation != EPlayerLocation.DANCEWAITROOM)
             {
-                m_NormalText.transform.parent.gameObject.SetActive(false);
-                m_Background.gameObject.SetActive(false);
+                if (!m_ReadyToShowWaitRoomHasten)
+                {
+                    m_NormalText.transform.parent.gameObject.SetActive(false);
+                    m_Background.gameObject.SetActive(false);
+                    m_ReadyToShowWaitRoomHasten = true;
+                }
             }
-            else
+            else if (m_ReadyToShowWaitRoomHasten && m_ReadyToShowNormal)
             {
                 ShowWaitRoomHastenTip();
             }
