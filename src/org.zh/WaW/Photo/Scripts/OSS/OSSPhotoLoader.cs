@@ -403,7 +403,7 @@ public class OSSPhotoLoader
                 }
 
                 m_Progress = 100;
-                m_Sucessed = true;
+                m_Sucessed = this.statusCode == HttpStatusCode.OK;
             }
 
         }
@@ -462,7 +462,7 @@ public class OSSPhotoLoader
                 }
 
                 m_Progress = 100;
-                m_Sucessed = true;
+                m_Sucessed = this.statusCode == HttpStatusCode.OK;
             }
         }
     }
@@ -498,6 +498,8 @@ public class OSSPhotoLoader
             
             HttpWebResponse rsp = request.GetResponse() as HttpWebResponse;
             this.statusCode = rsp.StatusCode;
+            rsp.Close();
+            m_Progress = 90;
         }
         catch (WebException webEx)
         {
@@ -641,19 +643,34 @@ public class OSSPhotoLoader
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
 
-        using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
+        try
         {
-            using (Stream stream = rsp.GetResponseStream())
+            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
             {
-                m_Bytes = new Byte[rsp.ContentLength];
-                int c = stream.Read(this.m_Bytes, 0, (int)rsp.ContentLength);
-                for (int index = c; c >= 0 && index < (int)rsp.ContentLength; index += c)
+                using (Stream stream = rsp.GetResponseStream())
                 {
-                    c = stream.Read(this.m_Bytes, index, (int)rsp.ContentLength - index);
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        byte[] buffer = new byte[4096];
+                        int c;
+                        while ((c = stream.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            ms.Write(buffer, 0, c);
+                        }
+                        m_Bytes = ms.ToArray();
+                    }
+                    stream.Close();
                 }
-                stream.Close();
+                rsp.Close();
             }
-            rsp.Close();
+        }
+        catch (Exception ex)
+        {
+            Debug.LogError(ex.Message);
+            m_Bytes = null;
+            statusCode = HttpStatusCode.BadRequest;
+            m_Progress = 90;
+            return;
         }
         request.Abort();
         m_Progress = 90;
