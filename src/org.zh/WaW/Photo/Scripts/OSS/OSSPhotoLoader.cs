@@ -216,7 +216,7 @@ public class OSSPhotoLoader
             }
 
             m_Progress = 100;
-            m_Sucessed = true;
+            m_Sucessed = this.statusCode == HttpStatusCode.OK;
         }
         else
         {
@@ -278,7 +278,7 @@ public class OSSPhotoLoader
             }
 
             m_Progress = 100;
-            m_Sucessed = true;
+            m_Sucessed = this.statusCode == HttpStatusCode.OK;
         }
     }    
 	
@@ -341,6 +341,7 @@ public class OSSPhotoLoader
                 {
                     HttpWebResponse rsp = request.GetResponse() as HttpWebResponse;
                     statusCode = rsp.StatusCode;
+                    rsp.Close();
                     m_Progress = 90;
                 }
             }
@@ -365,7 +366,7 @@ public class OSSPhotoLoader
             }
 
             m_Progress = 100;
-            m_Sucessed = true;
+            m_Sucessed = this.statusCode == HttpStatusCode.OK;
         }
 
     }
@@ -561,6 +562,7 @@ public class OSSPhotoLoader
 
             HttpWebResponse rsp = request.GetResponse() as HttpWebResponse;
             this.statusCode = rsp.StatusCode;
+            rsp.Close();
         }
         catch (WebException webEx)
         {
@@ -597,20 +599,30 @@ public class OSSPhotoLoader
     private void ResponseGetSTSToken(System.IAsyncResult ar)
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
-        using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
+        try
         {
-            using (Stream stream = rsp.GetResponseStream())
+            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
             {
-                using (StreamReader reader = new StreamReader(stream))
+                using (Stream stream = rsp.GetResponseStream())
                 {
-                    string rawResponse = reader.ReadToEnd();
-                    stsToken.Serialize(rawResponse);
-                    reader.Close();
-                }
+                    using (StreamReader reader = new StreamReader(stream))
+                    {
+                        string rawResponse = reader.ReadToEnd();
+                        stsToken.Serialize(rawResponse);
+                        reader.Close();
+                    }
 
-                stream.Close();
+                    stream.Close();
+                }
+                rsp.Close();
             }
-            rsp.Close();
+        }
+        catch (Exception ex)
+        {
+            Debug.LogError(ex.Message);
+            statusCode = HttpStatusCode.BadRequest;
+            m_Progress = 90;
+            return;
         }
         m_Progress = 90;
         statusCode = HttpStatusCode.OK;
@@ -619,21 +631,31 @@ public class OSSPhotoLoader
     private void ResponseUploadPhoto(System.IAsyncResult ar)
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
-        using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
+        try
         {
-            using (Stream stream = rsp.GetResponseStream())
+            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
             {
-
-                using (StreamReader reader = new StreamReader(stream))
+                using (Stream stream = rsp.GetResponseStream())
                 {
-                    string rawResponse = reader.ReadToEnd();
 
-                    reader.Close();
+                    using (StreamReader reader = new StreamReader(stream))
+                    {
+                        string rawResponse = reader.ReadToEnd();
+
+                        reader.Close();
+                    }
+
+                    stream.Close();
                 }
-
-                stream.Close();
+                rsp.Close();
             }
-            rsp.Close();
+        }
+        catch (Exception ex)
+        {
+            Debug.LogError(ex.Message);
+            statusCode = HttpStatusCode.BadRequest;
+            m_Progress = 90;
+            return;
         }
         m_Progress = 90;
         statusCode = HttpStatusCode.OK;
@@ -680,19 +702,33 @@ public class OSSPhotoLoader
     private void ResponseGetPhotoList(System.IAsyncResult ar)
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
-        using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
+        try
         {
-            using (Stream stream = rsp.GetResponseStream())
+            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
             {
-                m_Bytes = new Byte[rsp.ContentLength];
-                int c = stream.Read(this.m_Bytes, 0, (int)rsp.ContentLength);
-                for (int index = c; c >= 0 && index < (int)rsp.ContentLength; index += c)
+                using (Stream stream = rsp.GetResponseStream())
                 {
-                    c = stream.Read(this.m_Bytes, index, (int)rsp.ContentLength - index);
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        byte[] buffer = new byte[4096];
+                        int c;
+                        while ((c = stream.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            ms.Write(buffer, 0, c);
+                        }
+                        m_Bytes = ms.ToArray();
+                    }
+                    stream.Close();
                 }
-                stream.Close();
+                rsp.Close();
             }
-            rsp.Close();
+        }
+        catch (Exception ex)
+        {
+            Debug.LogError(ex.Message);
+            statusCode = HttpStatusCode.BadRequest;
+            m_Progress = 90;
+            return;
         }
         request.Abort();
         using (MemoryStream ms = new MemoryStream(m_Bytes))
