@@ -37,7 +37,7 @@ public class VipFairyAdBaseElem : MonoBehaviour
         else if (arr.Length == 2)
         {
             float num;
-            if (float.TryParse(arr[1], out num))
+            if (float.TryParse(arr[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num))
             {
                 RefreshUI((EVipFairyAdType)Enum.Parse(typeof(EVipFairyAdType), arr[0]), num);
             }

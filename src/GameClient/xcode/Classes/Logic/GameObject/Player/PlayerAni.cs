@@ -868,7 +868,7 @@ public class PlayerAni : MonoBehaviour
 				}
 				else if (str.StartsWith("Speed:"))
 				{
-					element.Speed = float.Parse(str.Remove(0, 6));
+					element.Speed = float.Parse(str.Remove(0, 6), System.Globalization.CultureInfo.InvariantCulture);
 				}
 				else if (str.StartsWith("Motion:"))
 				{
@@ -876,15 +876,15 @@ public class PlayerAni : MonoBehaviour
 				}
 				else if (str.StartsWith("Duration:"))
 				{
-					element.Duration = float.Parse(str.Remove(0, 9));
+					element.Duration = float.Parse(str.Remove(0, 9), System.Globalization.CultureInfo.InvariantCulture);
 				}
 				else if (str.StartsWith("ExitTime:"))
 				{
-					element.ExitTime = float.Parse(str.Remove(0, 9));
+					element.ExitTime = float.Parse(str.Remove(0, 9), System.Globalization.CultureInfo.InvariantCulture);
 				}
 				else if (str.StartsWith("Offset:"))
 				{
-					element.Offest = float.Parse(str.Remove(0, 7));
+					element.Offest = float.Parse(str.Remove(0, 7), System.Globalization.CultureInfo.InvariantCulture);
 				}
 			}
 			sr.Close();
