@@ -110,9 +110,9 @@ public class ActivityElem7DaysTarget : MonoBehaviour
     {
         if (m_VipRewardItems.Count > m_UpgradeRewards.Count)
         {
-            for (int i = m_UpgradeRewards.Count; i < m_VipRewardItems.Count; i++)
+            for (int i = 0; i < m_VipRewardItems.Count; i++)
             {
-                m_VipRewardItems[i].gameObject.SetActive(false);
+                m_VipRewardItems[i].gameObject.SetActive(i < m_UpgradeRewards.Count);
             }
         }
         else

@@ -91,9 +91,9 @@ public class DanceRoomFilter : MonoBehaviour
     {
         if (m_ModeItems.Count > modeList.Count)
         {
-            for (int i = modeList.Count; i < m_ModeItems.Count; i++)
+            for (int i = 0; i < m_ModeItems.Count; i++)
             {
-                m_ModeItems[i].gameObject.SetActive(false);
+                m_ModeItems[i].gameObject.SetActive(i < modeList.Count);
             }
         }
         else

@@ -200,9 +200,9 @@ public class ActivityDiscountBuyRewardElem : MonoBehaviour
     {
         if (m_DiscountBuyRewardItems.Count > m_UpgradeRewards.Count)
         {
-            for (int i = m_UpgradeRewards.Count; i < m_DiscountBuyRewardItems.Count; i++)
+            for (int i = 0; i < m_DiscountBuyRewardItems.Count; i++)
             {
-                m_DiscountBuyRewardItems[i].gameObject.SetActive(false);
+                m_DiscountBuyRewardItems[i].gameObject.SetActive(i < m_UpgradeRewards.Count);
             }
         }
         else
