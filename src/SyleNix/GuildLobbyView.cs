@@ -235,7 +235,7 @@ public class GuildLobbyView : MonoBehaviour
             bool rightFlag = true;
             foreach (char temp in m_SearchInput.text)
             {
-                Int16 num = System.Convert.ToInt16(temp);
+                int num = temp;
                 if (num < '0' || num > '9')
                 {
                     rightFlag = false;

@@ -127,6 +127,10 @@ public class DanceGroupTests : System.IDisposable
         Assert.True(RunUntil(() => Field<Text>(lobby, "m_PageTxt").text.StartsWith("1/")));
         Assert.True(UnityHost.Drag(Field<PageScrollRect>(lobby, "m_PageScrollRect").gameObject, new Vector2(0f, 100f)));
         Assert.True(RunUntil(() => Field<Text>(lobby, "m_PageTxt").text.StartsWith("2/")));
+        UnityHost.SetInputText(Field<InputField>(lobby, "m_SearchInput"), "舞");
+        lobby.OnSearchBtnClick();
+        Assert.True(Shows(Tip("DG_OnlyNumberId")));
+        CommonUI.Instance.TipsBox.OnClickOK();
         UnityHost.SetInputText(Field<InputField>(lobby, "m_SearchInput"), (group.Info.id + 1000).ToString());
         lobby.OnSearchBtnClick();
         Assert.True(RunUntil(() => Shows(Tip(ErrorID.DG_InvalidGroup.ToString()))));
