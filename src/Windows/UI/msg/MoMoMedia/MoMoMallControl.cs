@@ -330,12 +330,12 @@ public class MoMoMallControl : UIWindow
         {
             m_WishPanelControl = Object.Instantiate(m_PreWishPanel).GetComponent<WishPanelControl>();
             m_WishPanelControl.gameObject.SetActive(false);
-            RectTransform component2 = m_WishPanelControl.GetComponent<RectTransform>();
-            component2.SetParent(base.transform);
-            component2.offsetMin = new Vector2(0f, 0f);
-            component2.offsetMax = new Vector2(1f, 1f);
-            component2.anchoredPosition3D = Vector3.zero;
-            component2.localScale = Vector3.one;
+            RectTransform wishPanelRect = m_WishPanelControl.GetComponent<RectTransform>();
+            wishPanelRect.SetParent(base.transform);
+            wishPanelRect.offsetMin = new Vector2(0f, 0f);
+            wishPanelRect.offsetMax = new Vector2(1f, 1f);
+            wishPanelRect.anchoredPosition3D = Vector3.zero;
+            wishPanelRect.localScale = Vector3.one;
         }
         if (!WishLogic.wishLogic.HasInitOwnWishData)
         {
@@ -465,7 +465,7 @@ public class MoMoMallControl : UIWindow
     public void RefreshCartTips()
     {
         List<CartGood> cartGoodList = ShoppingCartData.Instance.GetCartGoodList();
-        int num = 0;
+        int needBuyCount = 0;
         int count = cartGoodList.Count;
         if (m_CurShowSex == GamePlayer.MainPlayer.PlayerAttr.AttrData.Sex)
         {
@@ -479,10 +479,10 @@ public class MoMoMallControl : UIWindow
                 BasicItem item = ItemBagLogic.Instance.GetItem((StaticData.EItemType)itemStaticData.Type, itemStaticData.Id);
                 if (item == null || (item != null && item.m_nLeftLiveTime > 0))
                 {
-                    num++;
+                    needBuyCount++;
                 }
             }
-            m_BuyAllButtonPoint.gameObject.SetActive(num > 0);
+            m_BuyAllButtonPoint.gameObject.SetActive(needBuyCount > 0);
         }
         else
         {
@@ -712,8 +712,8 @@ public class MoMoMallControl : UIWindow
         {
             return;
         }
-        MallGoodsToggleItem component = toggle.GetComponent<MallGoodsToggleItem>();
-        string toggleType = component.ToggleType;
+        MallGoodsToggleItem toggleItem = toggle.GetComponent<MallGoodsToggleItem>();
+        string toggleType = toggleItem.ToggleType;
         if (System.Enum.IsDefined(typeof(EMomoMallGoodFilterType), toggleType))
         {
             CurMallGoodFilterType = (EMomoMallGoodFilterType)(int)System.Enum.Parse(typeof(EMomoMallGoodFilterType), toggleType);
@@ -762,10 +762,10 @@ public class MoMoMallControl : UIWindow
     {
         if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.WORLD)
         {
-            WorldScene component = MSceneBehaviour.Current.GetComponent<WorldScene>();
-            if (component != null)
+            WorldScene worldScene = MSceneBehaviour.Current.GetComponent<WorldScene>();
+            if (worldScene != null)
             {
-                component.ResetCameraInstant();
+                worldScene.ResetCameraInstant();
             }
         }
         UIManager.ShowUISync(EWndID.UI_ItemBag, null, EWndID.UI_MomoMall);
@@ -889,10 +889,10 @@ public class MoMoMallControl : UIWindow
             }
             for (int i = 0; i < list.Count; i++)
             {
-                StaticData.ItemStaticData staticDataById2 = GlobalFunc.GetStaticDataById<StaticData.ItemStaticData>(list[i].ItemId);
-                if (staticDataById2 != null)
+                StaticData.ItemStaticData goodStaticData = GlobalFunc.GetStaticDataById<StaticData.ItemStaticData>(list[i].ItemId);
+                if (goodStaticData != null)
                 {
-                    curPlayer.RoleFitting.TryOnClothLogic(staticDataById2);
+                    curPlayer.RoleFitting.TryOnClothLogic(goodStaticData);
                 }
             }
             RefreshCartTips();
@@ -910,51 +910,51 @@ public class MoMoMallControl : UIWindow
     {
         List<EMomoMallDetailToggleType> list = m_ExistOtherTypes[filterType];
         m_OtherBox.SetActive(true);
-        List<int> list2 = new List<int>();
-        list2.Add(4);
-        for (EMomoMallDetailToggleType eMomoMallDetailToggleType = list[0]; eMomoMallDetailToggleType <= list[1]; eMomoMallDetailToggleType++)
+        List<int> toggleTypes = new List<int>();
+        toggleTypes.Add(4);
+        for (EMomoMallDetailToggleType toggleType = list[0]; toggleType <= list[1]; toggleType++)
         {
-            list2.Add((int)eMomoMallDetailToggleType);
+            toggleTypes.Add((int)toggleType);
         }
-        m_OtherToggleParent.ShowView(list2, (int)detailType, OnClickToggleItem);
+        m_OtherToggleParent.ShowView(toggleTypes, (int)detailType, OnClickToggleItem);
     }
 
     public void ShowRightToggles(EMomoMallGoodFilterType filterType, EMomoMallDetailToggleType type = EMomoMallDetailToggleType.None)
     {
         m_FilterToggles[(int)filterType].GetComponent<Toggle>().isOn = true;
         List<int> list = new List<int>();
-        EMomoMallDetailToggleType eMomoMallDetailToggleType;
-        EMomoMallDetailToggleType eMomoMallDetailToggleType2;
+        EMomoMallDetailToggleType firstToggleType;
+        EMomoMallDetailToggleType lastToggleType;
         switch (filterType)
         {
             case EMomoMallGoodFilterType.Recommend:
-                eMomoMallDetailToggleType = EMomoMallDetailToggleType.RecommendCollocation;
-                eMomoMallDetailToggleType2 = EMomoMallDetailToggleType.RecommendUnSell;
+                firstToggleType = EMomoMallDetailToggleType.RecommendCollocation;
+                lastToggleType = EMomoMallDetailToggleType.RecommendUnSell;
                 SetCoupleButtonState(true);
                 break;
             case EMomoMallGoodFilterType.Clothes:
-                eMomoMallDetailToggleType = EMomoMallDetailToggleType.ClothHair;
-                eMomoMallDetailToggleType2 = EMomoMallDetailToggleType.ClothShose;
+                firstToggleType = EMomoMallDetailToggleType.ClothHair;
+                lastToggleType = EMomoMallDetailToggleType.ClothShose;
                 SetCoupleButtonState(true);
                 break;
             case EMomoMallGoodFilterType.Accessories:
-                eMomoMallDetailToggleType = EMomoMallDetailToggleType.AccessoriesWing;
-                eMomoMallDetailToggleType2 = EMomoMallDetailToggleType.AccessoriesBottomshirt;
+                firstToggleType = EMomoMallDetailToggleType.AccessoriesWing;
+                lastToggleType = EMomoMallDetailToggleType.AccessoriesBottomshirt;
                 SetCoupleButtonState(true);
                 break;
             case EMomoMallGoodFilterType.Jewelry:
-                eMomoMallDetailToggleType = EMomoMallDetailToggleType.JewelryNecklace;
-                eMomoMallDetailToggleType2 = EMomoMallDetailToggleType.JewelryEarring;
+                firstToggleType = EMomoMallDetailToggleType.JewelryNecklace;
+                lastToggleType = EMomoMallDetailToggleType.JewelryEarring;
                 SetCoupleButtonState(true);
                 break;
             case EMomoMallGoodFilterType.Props:
-                eMomoMallDetailToggleType = EMomoMallDetailToggleType.PropsConsume;
-                eMomoMallDetailToggleType2 = EMomoMallDetailToggleType.PropsOther;
+                firstToggleType = EMomoMallDetailToggleType.PropsConsume;
+                lastToggleType = EMomoMallDetailToggleType.PropsOther;
                 SetCoupleButtonState(false);
                 break;
             default:
-                eMomoMallDetailToggleType = EMomoMallDetailToggleType.ClothHair;
-                eMomoMallDetailToggleType2 = EMomoMallDetailToggleType.ClothShose;
+                firstToggleType = EMomoMallDetailToggleType.ClothHair;
+                lastToggleType = EMomoMallDetailToggleType.ClothShose;
                 SetCoupleButtonState(false);
                 break;
         }
@@ -962,9 +962,9 @@ public class MoMoMallControl : UIWindow
         {
             list.Add(4);
         }
-        for (EMomoMallDetailToggleType eMomoMallDetailToggleType3 = eMomoMallDetailToggleType; eMomoMallDetailToggleType3 <= eMomoMallDetailToggleType2; eMomoMallDetailToggleType3++)
+        for (EMomoMallDetailToggleType toggleType = firstToggleType; toggleType <= lastToggleType; toggleType++)
         {
-            list.Add((int)eMomoMallDetailToggleType3);
+            list.Add((int)toggleType);
         }
         if (IsExistOther(filterType))
         {
@@ -1117,9 +1117,9 @@ public class MoMoMallControl : UIWindow
                 {
                     StaticData.ItemStaticData staticDataById = GlobalFunc.GetStaticDataById<StaticData.ItemStaticData>(m_MallGoodList[i].ItemId);
                     bool flag = false;
-                    for (EMomoMallDetailToggleType eMomoMallDetailToggleType = list[0]; eMomoMallDetailToggleType <= list[1]; eMomoMallDetailToggleType++)
+                    for (EMomoMallDetailToggleType toggleType = list[0]; toggleType <= list[1]; toggleType++)
                     {
-                        if (MomoMallData.Instance.JudgeDetailType(m_CurMallGoodFilterType, eMomoMallDetailToggleType, m_MallGoodList[i], staticDataById))
+                        if (MomoMallData.Instance.JudgeDetailType(m_CurMallGoodFilterType, toggleType, m_MallGoodList[i], staticDataById))
                         {
                             flag = true;
                             break;
@@ -1171,10 +1171,10 @@ public class MoMoMallControl : UIWindow
         if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.WORLD)
         {
             UIManager.HideUI(EWndID.UI_MomoMall);
-            WorldScene component = MSceneBehaviour.Current.GetComponent<WorldScene>();
-            if (component != null)
+            WorldScene worldScene = MSceneBehaviour.Current.GetComponent<WorldScene>();
+            if (worldScene != null)
             {
-                component.ResetCamera(EWndID.UI_World, true);
+                worldScene.ResetCamera(EWndID.UI_World, true);
             }
         }
         else
@@ -1351,12 +1351,12 @@ public class MoMoMallControl : UIWindow
                 }
                 else
                 {
-                    GameObject gameObject = (GameObject)Object.Instantiate(m_GoodItemPreb);
-                    gameObject.name = "GoodsItem" + i;
-                    gameObject.transform.SetParent(m_RecommendGrid.transform);
-                    gameObject.transform.localScale = Vector3.one;
-                    gameObject.transform.localPosition = Vector3.zero;
-                    mallGoodElement = gameObject.GetComponent<MallGoodElement>();
+                    GameObject goodObj = (GameObject)Object.Instantiate(m_GoodItemPreb);
+                    goodObj.name = "GoodsItem" + i;
+                    goodObj.transform.SetParent(m_RecommendGrid.transform);
+                    goodObj.transform.localScale = Vector3.one;
+                    goodObj.transform.localPosition = Vector3.zero;
+                    mallGoodElement = goodObj.GetComponent<MallGoodElement>();
                     m_RecommendClothList.Add(mallGoodElement);
                 }
                 mallGoodElement.InitItem(goodList[i], this, m_CurShowSex == Protocols.ESex.Male, m_CurSelectGoodId);
@@ -1389,12 +1389,12 @@ public class MoMoMallControl : UIWindow
                 }
                 else
                 {
-                    GameObject gameObject = (GameObject)Object.Instantiate(m_GoodItemPreb);
-                    gameObject.name = "GoodsItem" + i;
-                    gameObject.transform.SetParent(m_GoodGrid.transform);
-                    gameObject.transform.localScale = Vector3.one;
-                    gameObject.transform.localPosition = Vector3.zero;
-                    MallGoodElement item = gameObject.GetComponent<MallGoodElement>();
+                    GameObject goodObj = (GameObject)Object.Instantiate(m_GoodItemPreb);
+                    goodObj.name = "GoodsItem" + i;
+                    goodObj.transform.SetParent(m_GoodGrid.transform);
+                    goodObj.transform.localScale = Vector3.one;
+                    goodObj.transform.localPosition = Vector3.zero;
+                    MallGoodElement item = goodObj.GetComponent<MallGoodElement>();
                     Protocols.MomoGoods model = m_MallGoodList[i];
                     item.InitItem(model, this, m_CurShowSex == Protocols.ESex.Male, m_CurSelectGoodId);
                     m_ItemList.Add(item);
@@ -1420,9 +1420,9 @@ public class MoMoMallControl : UIWindow
                 }
                 else
                 {
-                    int num = (!MomoMallData.Instance.IsDiscount(good1)) ? good1.listTimerOrCountData[0].price : (good1.listTimerOrCountData[0].price * good1.Discount);
-                    int num2 = (!MomoMallData.Instance.IsDiscount(good2)) ? good2.listTimerOrCountData[0].price : (good2.listTimerOrCountData[0].price * good2.Discount);
-                    result = num - num2;
+                    int price1 = (!MomoMallData.Instance.IsDiscount(good1)) ? good1.listTimerOrCountData[0].price : (good1.listTimerOrCountData[0].price * good1.Discount);
+                    int price2 = (!MomoMallData.Instance.IsDiscount(good2)) ? good2.listTimerOrCountData[0].price : (good2.listTimerOrCountData[0].price * good2.Discount);
+                    result = price1 - price2;
                 }
                 return result;
             });
@@ -1442,9 +1442,9 @@ public class MoMoMallControl : UIWindow
                 }
                 else
                 {
-                    int num = (!MomoMallData.Instance.IsDiscount(good1)) ? good1.listTimerOrCountData[0].price : (good1.listTimerOrCountData[0].price * good1.Discount);
-                    int num2 = (!MomoMallData.Instance.IsDiscount(good2)) ? good2.listTimerOrCountData[0].price : (good2.listTimerOrCountData[0].price * good2.Discount);
-                    result = num2 - num;
+                    int price1 = (!MomoMallData.Instance.IsDiscount(good1)) ? good1.listTimerOrCountData[0].price : (good1.listTimerOrCountData[0].price * good1.Discount);
+                    int price2 = (!MomoMallData.Instance.IsDiscount(good2)) ? good2.listTimerOrCountData[0].price : (good2.listTimerOrCountData[0].price * good2.Discount);
+                    result = price2 - price1;
                 }
                 return result;
             });
@@ -1467,17 +1467,17 @@ public class MoMoMallControl : UIWindow
         ReleaseItemAtlas();
         if (m_ItemList != null)
         {
-            for (int num = m_ItemList.Count - 1; num >= 0; num--)
+            for (int i = m_ItemList.Count - 1; i >= 0; i--)
             {
-                Object.Destroy(m_ItemList[num].gameObject);
+                Object.Destroy(m_ItemList[i].gameObject);
             }
             m_ItemList.Clear();
         }
         if (m_RecommendClothList != null)
         {
-            for (int num2 = m_RecommendClothList.Count - 1; num2 >= 0; num2--)
+            for (int j = m_RecommendClothList.Count - 1; j >= 0; j--)
             {
-                Object.Destroy(m_RecommendClothList[num2].gameObject);
+                Object.Destroy(m_RecommendClothList[j].gameObject);
             }
             m_RecommendClothList.Clear();
         }
@@ -1586,10 +1586,10 @@ public class MoMoMallControl : UIWindow
         {
             for (int j = 0; j < m_RecommendClothList.Count; j++)
             {
-                MallGoodElement mallGoodElement2 = m_RecommendClothList[j];
-                if (mallGoodElement2 != null)
+                MallGoodElement mallGoodElement = m_RecommendClothList[j];
+                if (mallGoodElement != null)
                 {
-                    mallGoodElement2.ReleaseAtlas();
+                    mallGoodElement.ReleaseAtlas();
                 }
             }
         }
@@ -1617,8 +1617,8 @@ public class MoMoMallControl : UIWindow
         }
         if (GuideData.Instance.CurrentStep == EGuideStep.Mall_ShowMoney)
         {
-            RectTransform component = m_TxtDaiJinQuanNum.gameObject.GetComponent<RectTransform>();
-            CommonUI.Instance.CommonGuide.ShowUI(base.transform, new GuidePosData[] { new GuidePosData(component.position, component.rect) }, true);
+            RectTransform moneyTextRect = m_TxtDaiJinQuanNum.gameObject.GetComponent<RectTransform>();
+            CommonUI.Instance.CommonGuide.ShowUI(base.transform, new GuidePosData[] { new GuidePosData(moneyTextRect.position, moneyTextRect.rect) }, true);
         }
         else if (GuideData.Instance.CurrentStep == EGuideStep.Mall_ClickClothToggle)
         {
@@ -1628,14 +1628,14 @@ public class MoMoMallControl : UIWindow
         {
             if (m_RightToggleParent.ToggleItems != null && m_RightToggleParent.ToggleItems.Count > 1)
             {
-                RectTransform component2 = m_RightToggleParent.ToggleItems[1].GetComponent<RectTransform>();
-                CommonUI.Instance.CommonGuide.ShowUI(base.transform, new GuidePosData[] { new GuidePosData(component2.position, component2.rect) }, true);
+                RectTransform hairToggleRect = m_RightToggleParent.ToggleItems[1].GetComponent<RectTransform>();
+                CommonUI.Instance.CommonGuide.ShowUI(base.transform, new GuidePosData[] { new GuidePosData(hairToggleRect.position, hairToggleRect.rect) }, true);
             }
         }
         else if (GuideData.Instance.CurrentStep == EGuideStep.Mall_ClickGoodItem)
         {
-            RectTransform component3 = m_ItemList[0].gameObject.GetComponent<RectTransform>();
-            CommonUI.Instance.CommonGuide.ShowUI(base.transform, new GuidePosData[] { new GuidePosData(component3.position, component3.rect) }, true);
+            RectTransform firstItemRect = m_ItemList[0].gameObject.GetComponent<RectTransform>();
+            CommonUI.Instance.CommonGuide.ShowUI(base.transform, new GuidePosData[] { new GuidePosData(firstItemRect.position, firstItemRect.rect) }, true);
         }
         else if (GuideData.Instance.CurrentStep == EGuideStep.Mall_ClickBuyBtn)
         {
