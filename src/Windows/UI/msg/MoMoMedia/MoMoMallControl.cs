@@ -689,7 +689,7 @@ public class MoMoMallControl : UIWindow
             }
             else
             {
-                for (StaticData.EItemType eItemType = StaticData.EItemType.None; (int)eItemType < 39; eItemType++)
+                for (StaticData.EItemType eItemType = StaticData.EItemType.None; eItemType < StaticData.EItemType.Dress_End; eItemType++)
                 {
                     curPlayer.RoleFitting.ChangeCloth(eItemType, null);
                 }
@@ -716,7 +716,7 @@ public class MoMoMallControl : UIWindow
         string toggleType = toggleItem.ToggleType;
         if (System.Enum.IsDefined(typeof(EMomoMallGoodFilterType), toggleType))
         {
-            CurMallGoodFilterType = (EMomoMallGoodFilterType)(int)System.Enum.Parse(typeof(EMomoMallGoodFilterType), toggleType);
+            CurMallGoodFilterType = (EMomoMallGoodFilterType)System.Enum.Parse(typeof(EMomoMallGoodFilterType), toggleType);
             if (m_CurMallGoodFilterType == EMomoMallGoodFilterType.Clothes)
             {
                 GuideData.Instance.Trigger(EGuideStep.Mall_ClickHairToggle);
@@ -725,7 +725,7 @@ public class MoMoMallControl : UIWindow
         else if (System.Enum.IsDefined(typeof(EMomoMallDetailToggleType), toggleType))
         {
             m_IsOther = m_OtherBox.activeInHierarchy;
-            m_CurMallGoodDetailType = (EMomoMallDetailToggleType)(int)System.Enum.Parse(typeof(EMomoMallDetailToggleType), toggleType);
+            m_CurMallGoodDetailType = (EMomoMallDetailToggleType)System.Enum.Parse(typeof(EMomoMallDetailToggleType), toggleType);
             if (m_CurMallGoodDetailType == EMomoMallDetailToggleType.Other)
             {
                 ShowOtherToggles(m_CurMallGoodFilterType, EMomoMallDetailToggleType.All);
@@ -877,7 +877,7 @@ public class MoMoMallControl : UIWindow
         GamePlayer curPlayer = GetCurPlayer();
         if (curPlayer != null)
         {
-            for (StaticData.EItemType eItemType = StaticData.EItemType.None; (int)eItemType < 39; eItemType++)
+            for (StaticData.EItemType eItemType = StaticData.EItemType.None; eItemType < StaticData.EItemType.Dress_End; eItemType++)
             {
                 curPlayer.RoleFitting.ChangeCloth(eItemType, null);
             }
@@ -911,7 +911,7 @@ public class MoMoMallControl : UIWindow
         List<EMomoMallDetailToggleType> list = m_ExistOtherTypes[filterType];
         m_OtherBox.SetActive(true);
         List<int> toggleTypes = new List<int>();
-        toggleTypes.Add(4);
+        toggleTypes.Add((int)EMomoMallDetailToggleType.All);
         for (EMomoMallDetailToggleType toggleType = list[0]; toggleType <= list[1]; toggleType++)
         {
             toggleTypes.Add((int)toggleType);
@@ -960,7 +960,7 @@ public class MoMoMallControl : UIWindow
         }
         if (filterType != EMomoMallGoodFilterType.Recommend)
         {
-            list.Add(4);
+            list.Add((int)EMomoMallDetailToggleType.All);
         }
         for (EMomoMallDetailToggleType toggleType = firstToggleType; toggleType <= lastToggleType; toggleType++)
         {
@@ -968,7 +968,7 @@ public class MoMoMallControl : UIWindow
         }
         if (IsExistOther(filterType))
         {
-            list.Add(5);
+            list.Add((int)EMomoMallDetailToggleType.Other);
         }
         int selectTag;
         if (type != EMomoMallDetailToggleType.None)
@@ -1140,7 +1140,7 @@ public class MoMoMallControl : UIWindow
         {
             for (int j = 0; j < m_MallGoodList.Count; j++)
             {
-                if (m_MallGoodList[j].PayType == 1 && m_MallGoodList[j].listTimerOrCountData[0].price <= GamePlayer.MainPlayer.PlayerAttr.AttrData.Coupon)
+                if (m_MallGoodList[j].PayType == (int)Protocols.EPayType.CouponOrCurrencyM && m_MallGoodList[j].listTimerOrCountData[0].price <= GamePlayer.MainPlayer.PlayerAttr.AttrData.Coupon)
                 {
                     Protocols.MomoGoods item = m_MallGoodList[j];
                     m_MallGoodList.RemoveAt(j);
@@ -1149,7 +1149,7 @@ public class MoMoMallControl : UIWindow
                 }
             }
         }
-        m_TotalPage = ((m_MallGoodList.Count != 0) ? Mathf.CeilToInt(1f * (float)m_MallGoodList.Count / 9f) : 1);
+        m_TotalPage = ((m_MallGoodList.Count != 0) ? Mathf.CeilToInt(1f * m_MallGoodList.Count / ItemCountPerPage) : 1);
         CurrentPage = 1;
         if (m_CurCoroutine != null)
         {
@@ -1377,8 +1377,8 @@ public class MoMoMallControl : UIWindow
         }
         if (m_MallGoodList.Count > 0)
         {
-            int showCount = ((m_MallGoodList.Count - (CurrentPage - 1) * 9 >= 9) ? 9 : (m_MallGoodList.Count - (CurrentPage - 1) * 9));
-            int startIndex = (CurrentPage - 1) * 9;
+            int showCount = ((m_MallGoodList.Count - (CurrentPage - 1) * ItemCountPerPage >= ItemCountPerPage) ? ItemCountPerPage : (m_MallGoodList.Count - (CurrentPage - 1) * ItemCountPerPage));
+            int startIndex = (CurrentPage - 1) * ItemCountPerPage;
             for (int i = startIndex; i < startIndex + showCount; i++)
             {
                 if (i - startIndex < m_ItemList.Count)
