@@ -101,7 +101,7 @@ public class LoginLogic : LogicModule
         {
             if (m_PhoneInfo == null && PCommonLogic.PlatformID != Protocols.EPID.Internal)
             {
-                m_PhoneInfo = PLoginLogic.GetPhotoInfo();
+                m_PhoneInfo = PLoginLogic.GetPhoneInfo();
             }
             return m_PhoneInfo;
         }
@@ -481,10 +481,10 @@ public class LoginLogic : LogicModule
         }
     }
     #endregion
-    public void RemeberTempAcc(string p1, string p2)
+    public void RemeberTempAcc(string account, string password)
     {        
-        loginLogic.StrAccount = p1;
-        loginLogic.StrPwd = p2;
+        loginLogic.StrAccount = account;
+        loginLogic.StrPwd = password;
     }
     #region GetReqData
     private void RequestItemBagData()

@@ -14,16 +14,16 @@ public class PLoginLogic
         return serverInfo;
     }
 
-    public static PPhoneInfo GetPhotoInfo()
+    public static PPhoneInfo GetPhoneInfo()
     {
         PPhoneInfo phoneInfo = new PPhoneInfo();
-        string photoInfoStr = string.Empty;
+        string phoneInfoStr = string.Empty;
         using (AndroidJavaObject jo = PAndroidInterface.GetStaticField<AndroidJavaObject>("com.unity3d.player.UnityPlayer", "currentActivity"))
         {
-            photoInfoStr = PAndroidInterface.CallMethod<string>(jo, "getPhoneInfo");
+            phoneInfoStr = PAndroidInterface.CallMethod<string>(jo, "getPhoneInfo");
         }
-        Debug.Log("========GetPhotoInfo:"+photoInfoStr);
-        phoneInfo.Serialize(photoInfoStr);
+        Debug.Log("========GetPhoneInfo:"+phoneInfoStr);
+        phoneInfo.Serialize(phoneInfoStr);
         return phoneInfo;
     }
 }
@@ -35,31 +35,31 @@ public class PPhoneInfo
     public string PhoneReleaseVersion { get; set; }
     public string ChannelName { get; set; }
 
-    public void Serialize(string photoInfostr)
+    public void Serialize(string phoneInfoStr)
     {
-        Hashtable paramMap = MiniJSON.jsonDecode(photoInfostr) as Hashtable;
+        Hashtable paramMap = MiniJSON.jsonDecode(phoneInfoStr) as Hashtable;
 
-        if (null == paramMap) { Debug.LogError("have not get phoneInfo:" + photoInfostr); return; }
+        if (null == paramMap) { Debug.LogError("have not get phoneInfo:" + phoneInfoStr); return; }
 
         if(paramMap.ContainsKey("model"))
             PhoneModelName = paramMap["model"] as string ?? string.Empty;
         else
         {
-            Debug.LogError("have not get model name:" + photoInfostr);
+            Debug.LogError("have not get model name:" + phoneInfoStr);
         }
 
         if(paramMap.ContainsKey("release"))
             PhoneReleaseVersion = paramMap["release"] as string ?? string.Empty;
         else
         {
-            Debug.LogError("have not get release version:" + photoInfostr);
+            Debug.LogError("have not get release version:" + phoneInfoStr);
         }
 
         if (paramMap.ContainsKey("channel"))
             ChannelName = paramMap["channel"] as string ?? string.Empty;
         else
         {
-            Debug.LogError("have not get channel name:" + photoInfostr);
+            Debug.LogError("have not get channel name:" + phoneInfoStr);
         }
     }
 }

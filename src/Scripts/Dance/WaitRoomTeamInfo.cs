@@ -23,9 +23,9 @@ public class WaitRoomTeamInfo
     /// <param name="playerId">Player identifier.</param>
     public WaitRoomPlayerInfo GetPlayerById(ulong playerId)
     {
-        WaitRoomPlayerInfo erro = null;
-        m_DancePlayerDic.TryGetValue(playerId, out erro);
-        return erro;
+        WaitRoomPlayerInfo player = null;
+        m_DancePlayerDic.TryGetValue(playerId, out player);
+        return player;
     }
 
     public void RemovePlayer(ulong playerId)

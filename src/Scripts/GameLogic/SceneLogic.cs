@@ -134,93 +134,93 @@ public class SceneLogic : LogicModule
 
     private void OnHandleSceneKickPlyayerInsceneFailRSP(Protocol protocol)
     {
-        PlayerKickPlayerInSceneFailRsp loginRsp = protocol.GetBody() as PlayerKickPlayerInSceneFailRsp;
-        if (loginRsp.errorCode != ErrorID.Success)
+        PlayerKickPlayerInSceneFailRsp rsp = protocol.GetBody() as PlayerKickPlayerInSceneFailRsp;
+        if (rsp.errorCode != ErrorID.Success)
         {
-            CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(loginRsp.errorCode.ToString()), false);
+            CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(rsp.errorCode.ToString()), false);
         }
     }
 
     private void OnHandlePlayerJoinSceneRsp(Protocol protocol)
     {
-        PlayerJoinSceneRsp loginRsp = protocol.GetBody() as PlayerJoinSceneRsp;
-        if (loginRsp != null)
+        PlayerJoinSceneRsp rsp = protocol.GetBody() as PlayerJoinSceneRsp;
+        if (rsp != null)
         {
-            WeddingRoomLogic.Instance.OnHandlePlayerJoinSceneRsp(loginRsp);
-            WaitRoomLogic.waitRoomlogic.OnHandleJoinSceneRsp(loginRsp);
+            WeddingRoomLogic.Instance.OnHandlePlayerJoinSceneRsp(rsp);
+            WaitRoomLogic.waitRoomlogic.OnHandleJoinSceneRsp(rsp);
             CommonUI.Instance.BeInvitedSceneView.HideAll();
         }
     }
 
     private void OnHandleJoinSceneNTFRsp(Protocol protocol)
     {
-        PlayerJoinSceneNtf loginRsp = protocol.GetBody() as PlayerJoinSceneNtf;
-        if (loginRsp != null)
+        PlayerJoinSceneNtf rsp = protocol.GetBody() as PlayerJoinSceneNtf;
+        if (rsp != null)
         {
-            WeddingRoomLogic.Instance.OnHandleJoinSceneNTFRsp(loginRsp.sceneId, loginRsp.playerInfo);
+            WeddingRoomLogic.Instance.OnHandleJoinSceneNTFRsp(rsp.sceneId, rsp.playerInfo);
 
             if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.DANCEWAITROOM || GlobalDefine.s_CurPlayerLocation == EPlayerLocation.DANCESCENE)
             {
-                WaitRoomLogic.waitRoomlogic.OnHandleJoinSceneNTFRsp(loginRsp.playerInfo);
+                WaitRoomLogic.waitRoomlogic.OnHandleJoinSceneNTFRsp(rsp.playerInfo);
             }
 
-            Messenger<ScenePlayerDetailInfo>.Broadcast("L2U_Scene_PlayerJoinSceneNtf", loginRsp.playerInfo,
+            Messenger<ScenePlayerDetailInfo>.Broadcast("L2U_Scene_PlayerJoinSceneNtf", rsp.playerInfo,
                 MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
 
     private void OnHandlePlayerLeaveNTF(Protocol protocol)
     {
-        PlayerLeaveSceneNtf loginRsp = protocol.GetBody() as PlayerLeaveSceneNtf;
-        if (loginRsp != null)
+        PlayerLeaveSceneNtf rsp = protocol.GetBody() as PlayerLeaveSceneNtf;
+        if (rsp != null)
         {
-            if (loginRsp.leaveSceneType == (int) ESceneLeaveType.GBReady)
+            if (rsp.leaveSceneType == (int) ESceneLeaveType.GBReady)
             {
                 GuildBattleLogic.Instance.EnterGBScene(null);
             }
             // 换线走切换线路流程
-            else if (loginRsp.leaveSceneType != (int) ESceneLeaveType.ChangeScene)
+            else if (rsp.leaveSceneType != (int) ESceneLeaveType.ChangeScene)
             {
-                WeddingRoomLogic.Instance.OnHandlePlayerLeaveNTF(loginRsp.sceneId, loginRsp.leavePlayerId);
+                WeddingRoomLogic.Instance.OnHandlePlayerLeaveNTF(rsp.sceneId, rsp.leavePlayerId);
 
                 if (PlayerSettingsLogic.Instance.GetPlayerSettingsData()
                         .GetPlayerSettingsByType(EPlayerSettingType.ClothSpecialEffects)
-                    && loginRsp.leavePlayerId == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)
+                    && rsp.leavePlayerId == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)
                 {
                     GamePlayer.MainPlayer.EnableBuffs();
                 }
 
                 if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.DANCESCENE)
                 {
-                    EventManager.BroadcastU2UEvent("U2U_DanceScene_PlayerLeave", loginRsp.leavePlayerId,
+                    EventManager.BroadcastU2UEvent("U2U_DanceScene_PlayerLeave", rsp.leavePlayerId,
                         MessengerMode.DONT_REQUIRE_LISTENER);
-                    if(loginRsp.leaveSceneType == (int)ESceneLeaveType.KickRole 
+                    if(rsp.leaveSceneType == (int)ESceneLeaveType.KickRole 
                         && GlobalDefine.s_CurPlayerLocation == EPlayerLocation.DANCESCENE 
-                        && loginRsp.leavePlayerId == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId
+                        && rsp.leavePlayerId == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId
                         && WaitRoomLogic.waitRoomlogic.MyInfo.IsStatus(EDanceScenePlayerStatus.Dancer))
                     {
-                        WaitRoomLogic.waitRoomlogic.OnHandlePlayerIsKickedInSceneNtf(loginRsp.leavePlayerId);
+                        WaitRoomLogic.waitRoomlogic.OnHandlePlayerIsKickedInSceneNtf(rsp.leavePlayerId);
                     }
                     else
                     {
-                        WaitRoomLogic.waitRoomlogic.OnHandleLeaveScene(loginRsp.leavePlayerId);
+                        WaitRoomLogic.waitRoomlogic.OnHandleLeaveScene(rsp.leavePlayerId);
                     }
                 }
                 else if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.DANCEWAITROOM)
                 {
-                    WaitRoomLogic.waitRoomlogic.OnHandleLeaveScene(loginRsp.leavePlayerId);
+                    WaitRoomLogic.waitRoomlogic.OnHandleLeaveScene(rsp.leavePlayerId);
                 }
             }
 
-            Messenger<ulong>.Broadcast("L2U_Scene_PlayerLeaveSceneNtf", loginRsp.leavePlayerId
+            Messenger<ulong>.Broadcast("L2U_Scene_PlayerLeaveSceneNtf", rsp.leavePlayerId
                 , MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
 
     private void OnHandleIsKickedInSceneNTF(Protocol protocol)
     {
-        PlayerIsKickedInSceneNtf loginRsp = protocol.GetBody() as PlayerIsKickedInSceneNtf;
-        if (loginRsp.kickedPlayerId == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)
+        PlayerIsKickedInSceneNtf rsp = protocol.GetBody() as PlayerIsKickedInSceneNtf;
+        if (rsp.kickedPlayerId == GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId)
         {
             if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.WEDDINGSCENE ||
                 GlobalDefine.s_CurPlayerLocation == EPlayerLocation.DANCEWAITROOM)
@@ -322,68 +322,68 @@ public class SceneLogic : LogicModule
 
     private void OnHandleCreateSceneRsp(Protocol protocol)
     {
-        PlayerCreateSceneRsp loginRsp = protocol.GetBody() as PlayerCreateSceneRsp;
-        if (loginRsp != null)
+        PlayerCreateSceneRsp rsp = protocol.GetBody() as PlayerCreateSceneRsp;
+        if (rsp != null)
         {
-            Messenger<ErrorID>.Broadcast("L2U_Scene_PlayerCreateRsp", loginRsp.errorCode,
+            Messenger<ErrorID>.Broadcast("L2U_Scene_PlayerCreateRsp", rsp.errorCode,
                 MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
 
     private void OnHandleSceneBriefInfoListRsp(Protocol protocol)
     {
-        SceneBriefInfoListRsp loginRsp = protocol.GetBody() as SceneBriefInfoListRsp;
-        if (loginRsp != null)
+        SceneBriefInfoListRsp rsp = protocol.GetBody() as SceneBriefInfoListRsp;
+        if (rsp != null)
         {
-            Messenger<SceneBriefInfoListRsp>.Broadcast("L2U_Scene_BriefInfoListRsp", loginRsp,
+            Messenger<SceneBriefInfoListRsp>.Broadcast("L2U_Scene_BriefInfoListRsp", rsp,
                 MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
 
     private void OnHandlePlayerTryJoinSceneRsp(Protocol protocol)
     {
-        PlayerTryJoinSceneRsp loginRsp = protocol.GetBody() as PlayerTryJoinSceneRsp;
-        if (loginRsp != null)
+        PlayerTryJoinSceneRsp rsp = protocol.GetBody() as PlayerTryJoinSceneRsp;
+        if (rsp != null)
         {
-            Messenger<ErrorID>.Broadcast("L2U_Scene_PlayerTryJoinSceneRsp", loginRsp.error,
+            Messenger<ErrorID>.Broadcast("L2U_Scene_PlayerTryJoinSceneRsp", rsp.error,
                 MessengerMode.DONT_REQUIRE_LISTENER);
 
             // 相亲大厅的界面已经关闭并且在进入场景，此时收到的服务器的返回无弹窗显示
-            if (GlobalDefine.s_CurPlayerLocation != EPlayerLocation.WEDDINGHALL && loginRsp.error != ErrorID.Success)
+            if (GlobalDefine.s_CurPlayerLocation != EPlayerLocation.WEDDINGHALL && rsp.error != ErrorID.Success)
             {
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(
-                    new TipsBoxContent(SystemTips.GetTipsContent(loginRsp.error.ToString()), string.Empty, null));
+                    new TipsBoxContent(SystemTips.GetTipsContent(rsp.error.ToString()), string.Empty, null));
             }
         }
     }
 
     private void OnHandleRequirePwdNtf(Protocol protocol)
     {
-        RequirePwdNtf loginRsp = protocol.GetBody() as RequirePwdNtf;
-        if (loginRsp != null)
+        RequirePwdNtf rsp = protocol.GetBody() as RequirePwdNtf;
+        if (rsp != null)
         {
-            Messenger<int>.Broadcast("L2U_Scene_RequirePwdNtf", loginRsp.sceneId, MessengerMode.DONT_REQUIRE_LISTENER);
+            Messenger<int>.Broadcast("L2U_Scene_RequirePwdNtf", rsp.sceneId, MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
 
     private void OnHandlePlayerChangeStatusFailRsp(Protocol protocol)
     {
-        PlayerChangeStatusFailRsp loginRsp = protocol.GetBody() as PlayerChangeStatusFailRsp;
-        if (loginRsp != null && loginRsp.error != ErrorID.Success)
+        PlayerChangeStatusFailRsp rsp = protocol.GetBody() as PlayerChangeStatusFailRsp;
+        if (rsp != null && rsp.error != ErrorID.Success)
         {
-            if (loginRsp.error.ToString() == "StateIsNotValid")
+            if (rsp.error.ToString() == "StateIsNotValid")
             {
                 Debug.LogError("StateIsNotValid=状态不合法，不能转换");
                 return;
             }
 
-            if (loginRsp.error.ToString() == "SceneIsNotValid")
+            if (rsp.error.ToString() == "SceneIsNotValid")
             {
-                Debug.LogError(SystemTips.GetTipsContent(loginRsp.error.ToString()));
+                Debug.LogError(SystemTips.GetTipsContent(rsp.error.ToString()));
             }
             else
             {
-                Messenger<PlayerChangeStatusFailRsp>.Broadcast("L2U_Scene_PlayerChangeStatusFailRsp", loginRsp,
+                Messenger<PlayerChangeStatusFailRsp>.Broadcast("L2U_Scene_PlayerChangeStatusFailRsp", rsp,
                     MessengerMode.DONT_REQUIRE_LISTENER);
             }
         }
@@ -391,29 +391,29 @@ public class SceneLogic : LogicModule
 
     private void OnHandleChangeSceneBriefInfoFailRsp(Protocol protocol)
     {
-        PlayerChangeSceneBriefInfoFailRsp loginRsp = protocol.GetBody() as PlayerChangeSceneBriefInfoFailRsp;
-        if (loginRsp != null)
+        PlayerChangeSceneBriefInfoFailRsp rsp = protocol.GetBody() as PlayerChangeSceneBriefInfoFailRsp;
+        if (rsp != null)
         {
-            Messenger<ErrorID>.Broadcast("L2U_Scene_PlayerChangeBriefInfoFailRsp", loginRsp.error,
+            Messenger<ErrorID>.Broadcast("L2U_Scene_PlayerChangeBriefInfoFailRsp", rsp.error,
                 MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }
 
     private void OnHandlePlayerSwitchLineRsp(Protocol protocol)
     {
-        PlayerSwitchLineRsp loginRsp = protocol.GetBody() as PlayerSwitchLineRsp;
-        if (loginRsp != null)
+        PlayerSwitchLineRsp rsp = protocol.GetBody() as PlayerSwitchLineRsp;
+        if (rsp != null)
         {
-            if (loginRsp.error != ErrorID.Success)
+            if (rsp.error != ErrorID.Success)
             {
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(
-                    new TipsBoxContent(SystemTips.GetTipsContent(loginRsp.error.ToString()), string.Empty, null));
+                    new TipsBoxContent(SystemTips.GetTipsContent(rsp.error.ToString()), string.Empty, null));
             }
             else
             {
                 CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent(SystemTips.GetTipsContent("Line_Changed", new string[]
                 {
-                    loginRsp.req.lineId.ToString()
+                    rsp.req.lineId.ToString()
                 })));
             }
         }
@@ -421,10 +421,10 @@ public class SceneLogic : LogicModule
 
     private void OnHandlePlayerStartFailRsp(Protocol protocol)
     {
-        PlayerStartFailRsp loginRsp = protocol.GetBody() as PlayerStartFailRsp;
-        if (loginRsp != null && loginRsp.error != ErrorID.Success)
+        PlayerStartFailRsp rsp = protocol.GetBody() as PlayerStartFailRsp;
+        if (rsp != null && rsp.error != ErrorID.Success)
         {
-            if (loginRsp.error == ErrorID.NotAllReady)
+            if (rsp.error == ErrorID.NotAllReady)
             {
                 List<WaitRoomPlayerInfo> dancerList = WaitRoomLogic.waitRoomlogic.GetPlayerByStatus(EDanceScenePlayerStatus.Dancer);
                 if (dancerList.Count > 0)
@@ -442,40 +442,40 @@ public class SceneLogic : LogicModule
             else
             {
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(
-                    new TipsBoxContent(SystemTips.GetTipsContent(loginRsp.error.ToString()), string.Empty, null));
+                    new TipsBoxContent(SystemTips.GetTipsContent(rsp.error.ToString()), string.Empty, null));
             }
         }
     }
 
     private void OnHandlePlayerChangeStateInSceneFailRsp(Protocol protocol)
     {
-        PlayerChangeStateInSceneFailRsp loginRsp = protocol.GetBody() as PlayerChangeStateInSceneFailRsp;
-        if (loginRsp != null && loginRsp.error != ErrorID.Success)
+        PlayerChangeStateInSceneFailRsp rsp = protocol.GetBody() as PlayerChangeStateInSceneFailRsp;
+        if (rsp != null && rsp.error != ErrorID.Success)
         {
-            if (loginRsp.error.ToString() == "StateIsNotValid")
+            if (rsp.error.ToString() == "StateIsNotValid")
             {
                 Debug.LogError("StateIsNotValid=状态不合法，不能转换");
                 return;
             }
 
-            if (loginRsp.error.ToString() == "SceneIsNotValid")
+            if (rsp.error.ToString() == "SceneIsNotValid")
             {
-                Debug.LogError(SystemTips.GetTipsContent(loginRsp.error.ToString()));
+                Debug.LogError(SystemTips.GetTipsContent(rsp.error.ToString()));
             }
             else
             {
                 CommonUI.Instance.TipsBox.ShowOKTipsBox(
-                    new TipsBoxContent(SystemTips.GetTipsContent(loginRsp.error.ToString()), string.Empty, null));
+                    new TipsBoxContent(SystemTips.GetTipsContent(rsp.error.ToString()), string.Empty, null));
             }
         }
     }
 
     private void OnHandlePlayerJoinSceneReqFailRsp(Protocol protocol)
     {
-        PlayerJoinSceneReqFailRsp loginRsp = protocol.GetBody() as PlayerJoinSceneReqFailRsp;
-        if (loginRsp != null)
+        PlayerJoinSceneReqFailRsp rsp = protocol.GetBody() as PlayerJoinSceneReqFailRsp;
+        if (rsp != null)
         {
-            Messenger<PlayerJoinSceneReqFailRsp>.Broadcast("L2U_Scene_JoinSceneFailRsp", loginRsp,
+            Messenger<PlayerJoinSceneReqFailRsp>.Broadcast("L2U_Scene_JoinSceneFailRsp", rsp,
                 MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }

@@ -76,11 +76,11 @@ public class SongerItem : MonoBehaviour
         else
         {
             m_ImgRankTxtGo.SetActive(true);
-            int nums1 = (rankId / 10) % 10;
-            m_ImgTxtRank[0].gameObject.SetActive(nums1 != 0);
-            m_ImgTxtRank[0].sprite = GetRankNumSpr(nums1);
-            int nums2 = rankId % 10;
-            m_ImgTxtRank[1].sprite = GetRankNumSpr(nums2);
+            int tensDigit = (rankId / 10) % 10;
+            m_ImgTxtRank[0].gameObject.SetActive(tensDigit != 0);
+            m_ImgTxtRank[0].sprite = GetRankNumSpr(tensDigit);
+            int onesDigit = rankId % 10;
+            m_ImgTxtRank[1].sprite = GetRankNumSpr(onesDigit);
             m_ImgRank.gameObject.SetActive(false);
         }
     }

@@ -25,11 +25,11 @@ public class Collocation
         List<BasicItem> items=new List<BasicItem>();
         if (ClothDict != null)
         {
-            var tors=ClothDict.Values.GetEnumerator();
+            var clothIdItor=ClothDict.Values.GetEnumerator();
         
-            while(tors.MoveNext())
+            while(clothIdItor.MoveNext())
             {
-                int itemId = tors.Current;
+                int itemId = clothIdItor.Current;
                 StaticData.ItemStaticData staticData = GlobalFunc.GetStaticDataById<StaticData.ItemStaticData>(itemId);
                 if (staticData != null)
                 {

@@ -47,16 +47,16 @@ public class ChatElemPool
 
     public void RecoverChatItem(GameObject go)
     {
-        ChatElemBase ribb = go.GetComponent<ChatElemBase>();
+        ChatElemBase chatElem = go.GetComponent<ChatElemBase>();
 
-        if (ribb != null)
+        if (chatElem != null)
         {
             List<GameObject> gos;
-            if (m_ChatElems.TryGetValue(ribb.ChatElemType, out gos))
+            if (m_ChatElems.TryGetValue(chatElem.ChatElemType, out gos))
             {
                 gos.Remove(go);
                 go.transform.SetParent(UnActiveRoot);
-                List<GameObject> unActtiveGos = CreateDictValueByKey(ribb.ChatElemType, m_UnActiveChatElems);
+                List<GameObject> unActtiveGos = CreateDictValueByKey(chatElem.ChatElemType, m_UnActiveChatElems);
                 unActtiveGos.Add(go);
             }
         }

@@ -292,8 +292,8 @@ public class CreateRoleControl : UIWindow
             LoginLogic.loginLogic.MMUseData.Constellation = GlobalFunc.CalcConstellation(result);
             // 更新出生日期 
             m_BirthdayText.text = ConvertDateTimeToString(result);
-            int atlas = GlobalFunc.GetConstellationIndex(result);
-            m_ConstellationImg.sprite = m_ConstellationSprites[atlas];
+            int constellationIndex = GlobalFunc.GetConstellationIndex(result);
+            m_ConstellationImg.sprite = m_ConstellationSprites[constellationIndex];
         }
         else
         {
@@ -395,8 +395,8 @@ public class CreateRoleControl : UIWindow
         {
             dataString = ConvertDateTimeToString(dateTime);
 
-            int atlas = GlobalFunc.GetConstellationIndex(dateTime);
-            m_ConstellationImg.sprite = m_ConstellationSprites[atlas];
+            int constellationIndex = GlobalFunc.GetConstellationIndex(dateTime);
+            m_ConstellationImg.sprite = m_ConstellationSprites[constellationIndex];
 
             PCommonLogic.CallPlatformMethod("changeBirthdaySet", new string[] { dataString });
         }
@@ -464,8 +464,8 @@ public class CreateRoleControl : UIWindow
         player.PlayerAttr.AttrData.Sex = sex;
         player.PlayerAttr.AttrData.SkinColour = skinColor;
 
-        Dictionary<EItemType, int> maleEquips = ItemBagLogic.Instance.GetAllDefaultClothEquips(sex);
-        foreach (KeyValuePair<EItemType, int> item in maleEquips)
+        Dictionary<EItemType, int> defaultEquips = ItemBagLogic.Instance.GetAllDefaultClothEquips(sex);
+        foreach (KeyValuePair<EItemType, int> item in defaultEquips)
         {
             player.RoleFitting.TryOnClothLogic(GlobalFunc.GetStaticDataById<ItemStaticData>(item.Value));
         }

@@ -407,8 +407,8 @@ public abstract class MatchControlBase : UIWindow
 			List<AniState> aniStateList = isBoy ? PlayerAni.s_BoyDanceStates : PlayerAni.s_GirlDanceStates;
 			for (int ani_i = 0; ani_i < aniStateList.Count; ++ani_i)
 			{
-				float trigType = aniStateList[ani_i].Postion + MatchStageDetail.Dance;
-				TimeEventElement tEvent = new TimeEventElement(trigType, new TimeEventHandler(OnPlayDanceAni));
+				float eventTime = aniStateList[ani_i].Postion + MatchStageDetail.Dance;
+				TimeEventElement tEvent = new TimeEventElement(eventTime, new TimeEventHandler(OnPlayDanceAni));
 				tEvent.PushParam(ani_i);
 				tEvent.PushParam(MatchStageDetail.BPM);
 				tEvent.PushParam(isBoy);

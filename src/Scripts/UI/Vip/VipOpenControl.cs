@@ -44,16 +44,16 @@ public class VipOpenControl : MonoBehaviour
         }
 
         m_CurCardInfor.text = m_CurCardName + "(" + m_CurCardCount.ToString() + ")";
-        List<int> itemlist2 = new List<int>();
+        List<int> otherCardIds = new List<int>();
         for (int i = 0; i < m_VipCardList.Length; i++)
         {
             if (i != m_CurIndex)
             {
-                itemlist2.Add(m_VipCardList[i]);
+                otherCardIds.Add(m_VipCardList[i]);
             }
         }
 
-        m_Group.Init(itemlist2);
+        m_Group.Init(otherCardIds);
     }
 
     public void ShowUI()
@@ -69,10 +69,10 @@ public class VipOpenControl : MonoBehaviour
     {
         if ((m_CurCardCount > 0) && (m_CurItem != null))
         {
-            ItemUseReq item = new ItemUseReq();
-            item.itemId = m_CurItem.ItemInfo.Id;
-            item.col = 1;
-            ClientNet.SendMessage(item);
+            ItemUseReq req = new ItemUseReq();
+            req.itemId = m_CurItem.ItemInfo.Id;
+            req.col = 1;
+            ClientNet.SendMessage(req);
             gameObject.SetActive(false);
         }
         else

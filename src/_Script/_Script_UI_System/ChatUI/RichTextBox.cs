@@ -161,23 +161,23 @@ public class RichTextBox : MonoBehaviour
                 {
                     string[] e = chatLinks[j].ShowText.Split('|');
                     float posX = float.Parse(e[1]);
-                    GameObject live = null;
+                    GameObject linkObj = null;
                     if (m_UnactiveLinks.Count > 0)
                     {
-                        live = m_UnactiveLinks[0];
+                        linkObj = m_UnactiveLinks[0];
                         m_UnactiveLinks.RemoveAt(0);
                     }
                     else
                     {
-                        live = Object.Instantiate(m_LinkPrefab.gameObject);
+                        linkObj = Object.Instantiate(m_LinkPrefab.gameObject);
                     }
-                    m_Links.Add(live);
-                    live.transform.SetParent(transform);
-                    live.transform.localScale = Vector3.one;
-                    live.transform.localPosition = Vector3.zero;
-                    ChatLinkUI link = live.GetComponent<ChatLinkUI>();
+                    m_Links.Add(linkObj);
+                    linkObj.transform.SetParent(transform);
+                    linkObj.transform.localScale = Vector3.one;
+                    linkObj.transform.localPosition = Vector3.zero;
+                    ChatLinkUI link = linkObj.GetComponent<ChatLinkUI>();
                     link.RefreshData(chatLinks[j]);
-                    RectTransform linkRect = live.GetComponent<RectTransform>();
+                    RectTransform linkRect = linkObj.GetComponent<RectTransform>();
                     linkRect.sizeDelta = new Vector2(link.PreferredWidth(), m_LineDefaultHeight);
                     linkRect.anchoredPosition = new Vector2(posX, m_LineDefaultHeight - curLineHeight - curY);
                 }

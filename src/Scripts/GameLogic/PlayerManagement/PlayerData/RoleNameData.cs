@@ -61,13 +61,13 @@ public class CRoleNameData
     //获取姓
     private string GetFamilyName()
     {
-        int maleCount = StaticDataVisitor.Instance.GetCount(typeof(FamilyName));
-        if (maleCount == 0)
+        int familyNameCount = StaticDataVisitor.Instance.GetCount(typeof(FamilyName));
+        if (familyNameCount == 0)
         {
             return string.Empty;
         }
         int randomID = 0;
-        randomID = UnityEngine.Random.Range(1, maleCount);
+        randomID = UnityEngine.Random.Range(1, familyNameCount);
         FamilyName famileName = StaticDataVisitor.Instance.GetDataById<FamilyName>(randomID);
         if (famileName != null)
         {

@@ -158,9 +158,9 @@ public class DanceMiniChatControl : MonoBehaviour
 
     private GameObject CheckCreateChatItem(ChatInfo chatNtf)
     {
-        ChatElemBase irisElem = m_ChatElemPool.CreateChatElemByType(EChatElemType.MiniChatElem, m_MiniChatElemPrefab.gameObject);
-        irisElem.RefreshUI(chatNtf, 250, 0);
-        return irisElem.gameObject;
+        ChatElemBase chatElem = m_ChatElemPool.CreateChatElemByType(EChatElemType.MiniChatElem, m_MiniChatElemPrefab.gameObject);
+        chatElem.RefreshUI(chatNtf, 250, 0);
+        return chatElem.gameObject;
     }
 
     

@@ -237,8 +237,8 @@ public class EmotionPopupControl : MonoBehaviour, IStaticAttachedCommonUI
                 }
                 else
                 {
-                    NormalChatControl emotionCtrl = AddNormalChat();
-                    emotionCtrl.RefreshData(dataList[i]);
+                    NormalChatControl normalChatCtrl = AddNormalChat();
+                    normalChatCtrl.RefreshData(dataList[i]);
                 }
                 m_NormalChats[i].gameObject.SetActive(true);
             }

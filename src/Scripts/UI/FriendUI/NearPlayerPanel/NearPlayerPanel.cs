@@ -87,10 +87,10 @@ public class NearPlayerPanel : MonoBehaviour
         LoadingControl.ShowLoading(false);
         //请求玩家具体信息
         NearbyRoleInfoReq req = new NearbyRoleInfoReq();
-        var get = FriendLogic.Instance.GetUserIDs();
-        if (get.Count > 0)
+        var userIds = FriendLogic.Instance.GetUserIDs();
+        if (userIds.Count > 0)
         {
-            req.listUser = get;
+            req.listUser = userIds;
             ClientNet.SendMessage(req);
             NetWaitControl.StartWaiting(ProtoID.CMD_NEARBY_ROLEINFO_RSP);
         }

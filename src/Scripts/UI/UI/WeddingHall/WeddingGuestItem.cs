@@ -124,16 +124,16 @@ public class WeddingGuestItem : MonoBehaviour
     {
         List<EWeddingScenePlayerStatus> playerStatusList = new List<EWeddingScenePlayerStatus>();
 
-        EWeddingScenePlayerStatus skip = EWeddingScenePlayerStatus.None;
+        EWeddingScenePlayerStatus attendantStatus = EWeddingScenePlayerStatus.None;
         if (m_PlayerInfo.m_RoleSex == ESex.Male)
         {
-            skip = EWeddingScenePlayerStatus.Groomsman;
+            attendantStatus = EWeddingScenePlayerStatus.Groomsman;
         }
         else
         {
-            skip = EWeddingScenePlayerStatus.Bridesmaid;
+            attendantStatus = EWeddingScenePlayerStatus.Bridesmaid;
         }
-        playerStatusList.Add(skip);
+        playerStatusList.Add(attendantStatus);
         playerStatusList.Add(EWeddingScenePlayerStatus.Guest);
         playerStatusList.Add(EWeddingScenePlayerStatus.Audiance);
 

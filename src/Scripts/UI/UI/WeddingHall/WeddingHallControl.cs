@@ -208,8 +208,8 @@ public class WeddingHallControl : UIWindow
     //进入自己的会场
     public void OnEnterMyWeddingRoom()
     {
-        PlayerJoinMyWeddingSceneReq rsp = new PlayerJoinMyWeddingSceneReq();
-        ClientNet.SendMessage(rsp);
+        PlayerJoinMyWeddingSceneReq req = new PlayerJoinMyWeddingSceneReq();
+        ClientNet.SendMessage(req);
         NetWaitControl.StartWaiting(new Protocols.ProtoID[] { Protocols.ProtoID.CMD_SCENE_JOINSCENE_REQ_FAIL_RSP, Protocols.ProtoID.CMD_SCENE_PLAYER_JOIN_SCENE_RSP });
     }
 

@@ -91,16 +91,16 @@ public class QuickBuyControl : CommonItemBase
             }
             else
             {
-                SevenDayCrazyGoods deleteGoods = m_Good as SevenDayCrazyGoods;
-                if (deleteGoods != null)
+                SevenDayCrazyGoods crazyGoods = m_Good as SevenDayCrazyGoods;
+                if (crazyGoods != null)
                 {
-                    m_Duration = deleteGoods.TimeOrCount;
+                    m_Duration = crazyGoods.TimeOrCount;
                     
-                    if (deleteGoods.PriceDiscount != -1)
+                    if (crazyGoods.PriceDiscount != -1)
                     {
                         m_DiscountImg.gameObject.SetActive(true);
                         m_TxtDiscountPrice.gameObject.SetActive(true);
-                        m_TxtDiscountPrice.text = deleteGoods.PriceDiscount.ToString();
+                        m_TxtDiscountPrice.text = crazyGoods.PriceDiscount.ToString();
                     }
                     else
                     {

@@ -156,9 +156,9 @@ public class DGNotesPagination : MonoBehaviour
             if (strwidth > m_RowWide)
             {
                 strwidth = GetStrWidth(tailStr[i].ToString());
-                string sjis = tailStr.Substring(index, i - index);
+                string rowStr = tailStr.Substring(index, i - index);
                 index = i;
-                msgList.Add(sjis);
+                msgList.Add(rowStr);
             }
         }
 

@@ -34,7 +34,7 @@ public class HornMiniChatElem : ChatElemBase
     public override void RefreshUI(ChatInfo info, float lineMaxWidth, float totalWidth)
     {
         m_FaceItem.InitImageItem(info.PlayerId, info.PlayerInfo.sex);
-        RectTransform faceTrans = m_QipaoImg.gameObject.GetComponent<RectTransform>();
+        RectTransform bubbleTrans = m_QipaoImg.gameObject.GetComponent<RectTransform>();
 
         // sex
         m_SexImg.sprite = CommonUI.Instance.GetSexSmallSprite(info.PlayerInfo.sex);
@@ -44,13 +44,13 @@ public class HornMiniChatElem : ChatElemBase
         {
             case Protocols.EChatChannel.BigLoudSpeaker:
                 m_QipaoImg.sprite = m_BgSprites[0];
-                faceTrans.offsetMax = Vector2.zero;
-                faceTrans.offsetMin = new Vector2(0, 0);
+                bubbleTrans.offsetMax = Vector2.zero;
+                bubbleTrans.offsetMin = new Vector2(0, 0);
                 break;
             case Protocols.EChatChannel.SmallLoudSpeaker:
                 m_QipaoImg.sprite = m_BgSprites[1];
-                faceTrans.offsetMax = new Vector2(-5, -5);
-                faceTrans.offsetMin = new Vector2(0, 0);
+                bubbleTrans.offsetMax = new Vector2(-5, -5);
+                bubbleTrans.offsetMin = new Vector2(0, 0);
                 break;
         }
         string msg = info.Message;

@@ -58,18 +58,18 @@ public class PageScrollRect : ScrollRect
 	public override void OnEndDrag(PointerEventData eventData)
 	{
 		base.OnEndDrag(eventData);
-		float num = 0f;
+		float dragDistance = 0f;
 		if (base.horizontal && !base.vertical)
 		{
-			num = eventData.position.x - this.m_BeginDragPos;
+			dragDistance = eventData.position.x - this.m_BeginDragPos;
 		}
 		else
 		{
-			num = eventData.position.y - this.m_BeginDragPos;
+			dragDistance = eventData.position.y - this.m_BeginDragPos;
 		}
-		if (Mathf.Abs(num) > (float)this.m_DistanceToTurnPage)
+		if (Mathf.Abs(dragDistance) > (float)this.m_DistanceToTurnPage)
 		{
-			if (num > 0f)
+			if (dragDistance > 0f)
 			{
 				this.OnReadyGoNextPage();
 			}

@@ -30,27 +30,27 @@ public class RltRecordItem : MonoBehaviour
         {
             return string.Empty;
         }
-        int m1 = time % 60;
-        int n1 = time / 60;
+        int seconds = time % 60;
+        int minutes = time / 60;
 
-        if(n1 == 0)
+        if(minutes == 0)
         {
-            return string.Format(timeStr, m1.ToString() + SystemTips.GetTipsContent("All_Second"));
+            return string.Format(timeStr, seconds.ToString() + SystemTips.GetTipsContent("All_Second"));
         }
-        else if(n1 < 60)
+        else if(minutes < 60)
         {
-            return string.Format(timeStr, n1.ToString() + SystemTips.GetTipsContent("All_Minute"));
+            return string.Format(timeStr, minutes.ToString() + SystemTips.GetTipsContent("All_Minute"));
         }
         {
-            int n2 = n1 / 60;
-            if(n2 < 24)
+            int hours = minutes / 60;
+            if(hours < 24)
             {
-                return string.Format(timeStr, n2.ToString() + SystemTips.GetTipsContent("All_Hour"));
+                return string.Format(timeStr, hours.ToString() + SystemTips.GetTipsContent("All_Hour"));
             }
             else
             {
-                int n3 = n2 / 24;
-                return string.Format(timeStr, n3.ToString() + SystemTips.GetTipsContent("All_Day"));
+                int days = hours / 24;
+                return string.Format(timeStr, days.ToString() + SystemTips.GetTipsContent("All_Day"));
             }
         }
     }
