@@ -135,7 +135,7 @@ public class CommonGuide : MonoBehaviour, IStaticAttachedCommonUI
             m_GuideBodys = GuideData.Instance.GetGuideBodysByStep(GuideData.Instance.CurrentStep);            
             if (m_GuideBodys[0].Step == EGuideStep.Quest_ClickTaskMenu)
             {
-                if (QuestLogic.Instance.GetStatusByTemplateId(149) == AcceptedQuestStatus.InProgress || QuestLogic.Instance.GetStatusByTemplateId(150) == AcceptedQuestStatus.InProgress)
+                if (QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.ChangeCloth) == AcceptedQuestStatus.InProgress || QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.HornChat) == AcceptedQuestStatus.InProgress)
                 {
                     m_GuideBodys[0].IsForce = true;
                 }             

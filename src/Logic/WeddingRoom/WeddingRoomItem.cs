@@ -62,7 +62,7 @@ public class WeddingRoomItem : MonoBehaviour
         m_BrideVipImg.sprite = CommonUI.Instance.GetVipSmallSprite(weddingRoomInfo.femaleIsVip == 1, weddingRoomInfo.femaleVipLevel);
         m_BrideVipImg.SetNativeSize();
         m_BrideVipImg.gameObject.SetActive(weddingRoomInfo.femaleIsVip == 1);
-        if (weddingRoomInfo.state == 1)
+        if (weddingRoomInfo.state == (int)EWeddingSceneState.Idle)
         {
             m_RoomStarted.SetActive(false);
             m_RoomWaiting.SetActive(true);

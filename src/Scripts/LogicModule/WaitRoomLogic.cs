@@ -190,7 +190,7 @@ public class WaitRoomLogic : LogicModule
     private void OnHandelQuickJoinSceneFailRsp(Protocol netMsg)
     {
         PlayerQuickJoinSceneFailRsp quickJoinSceneFailRsp = netMsg.GetBody() as PlayerQuickJoinSceneFailRsp;
-        if ((int)quickJoinSceneFailRsp.error != 0)
+        if (quickJoinSceneFailRsp.error != ErrorID.Success)
         {
             EventManager.BroadcastL2UEvent("L2U_Scene_PlayerQuickJoinSceneFailRsp", quickJoinSceneFailRsp.error);
         }
@@ -262,7 +262,7 @@ public class WaitRoomLogic : LogicModule
                 Debug.LogError("Enter lobby but msg.sceneType: " + msg.sceneType);
             }
         }
-        else if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.GBSCENE && msg.sceneType == 5)//赶步调场景
+        else if (GlobalDefine.s_CurPlayerLocation == EPlayerLocation.GBSCENE && msg.sceneType == (int)ESceneTypeDef.GroupWarDance)//赶步调场景
         {
             if (msg.sceneInfo != null)
             {
@@ -553,7 +553,7 @@ public class WaitRoomLogic : LogicModule
     void OnHandleOpenDancePositionRsp(Protocol protocol)
     {
         OpenDancePositionRsp rsp = protocol.GetBody() as OpenDancePositionRsp;
-        if ((int)rsp.error != 0)
+        if (rsp.error != ErrorID.Success)
         {
             CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(rsp.error.ToString()),
                 string.Empty, null));
@@ -562,7 +562,7 @@ public class WaitRoomLogic : LogicModule
     void OnHandleCloseDancePositionRsp(Protocol protocol)
     {
         CloseDancePositionRsp rsp = protocol.GetBody() as CloseDancePositionRsp;
-        if ((int)rsp.error != 0)
+        if (rsp.error != ErrorID.Success)
         {
             CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(rsp.error.ToString()),
                string.Empty, null));
@@ -915,11 +915,11 @@ public class WaitRoomLogic : LogicModule
                 break;
             case EDanceScenePlayerStatus.Dancer:
                 EPositionState posState = EPositionState.None;
-                if (waitRoomPlayerInfo.PlayerInfo.sex == 1)
+                if (waitRoomPlayerInfo.PlayerInfo.sex == (int)ESex.Male)
                 {
                     posState = EPositionState.Male;
                 }
-                else if (waitRoomPlayerInfo.PlayerInfo.sex == 2)
+                else if (waitRoomPlayerInfo.PlayerInfo.sex == (int)ESex.Female)
                 {
                     posState = EPositionState.Female;
                 }

@@ -65,9 +65,9 @@ public class GuideData
                 }
             }
 
-            if(info.Status == 3 
-                && info.TemplateId != 147 
-                && info.TemplateId != 148)
+            if(info.Status == (byte)AcceptedQuestStatus.Completed 
+                && info.TemplateId != (int)EGuideQuestId.SignIn 
+                && info.TemplateId != (int)EGuideQuestId.SevenDayTarget)
             {
                 ResetNextStep(EGuideStep.Quest_CompleteTaskMenu);
                 Trigger(EGuideStep.Quest_CompleteTaskMenu);

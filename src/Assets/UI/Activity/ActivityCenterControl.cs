@@ -28,8 +28,8 @@ public class ActivityCenterControl : UIWindow
         }
         else
         {
-            QuestInfoBody quest = QuestLogic.Instance.GetQuestInfoBodyByTemplateId(148);
-            if (quest != null && quest.Status != 3)
+            QuestInfoBody quest = QuestLogic.Instance.GetQuestInfoBodyByTemplateId((int)EGuideQuestId.SevenDayTarget);
+            if (quest != null && quest.Status != (byte)AcceptedQuestStatus.Completed)
             {
                 m_Announcement.SetViewVisible(false);
                 StartCoroutine(m_ActivityContent.ShowView(ActivityLogic.Instance.GetActivityData().GetActivityIdByType(ACTIVITY_TYPE.SevenDayTarget)));

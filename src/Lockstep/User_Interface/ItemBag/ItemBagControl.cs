@@ -181,7 +181,7 @@ public class ItemBagControl : UIWindow
     public void OnSaveCollocationClick()
     {
         Dictionary<int,int> dict = new Dictionary<int, int>();
-        for (EItemType i = EItemType.None; (int) i < 39; i++)
+        for (EItemType i = EItemType.None; i < EItemType.Dress_End; i++)
         {
             ItemStaticData info = m_Player.RoleFitting.GetCloth(i);
             string moduleName = info == null ? string.Empty : info.ModuleName;

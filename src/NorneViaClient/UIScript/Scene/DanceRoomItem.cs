@@ -26,8 +26,8 @@ public class DanceRoomItem : MonoBehaviour
         roomIndex = roomInfo.sceneIndex;
         SetRoomNum(roomInfo.sceneIndex);
         SetMode(roomInfo.info.mode);
-        m_BusyImage.SetActive(roomInfo.state == 3 || roomInfo.state == 4 || roomInfo.state == 5 || roomInfo.state == 6);
-        m_WaitImage.SetActive(roomInfo.state == 2 || roomInfo.state == 1);
+        m_BusyImage.SetActive(roomInfo.state == (int)EDanceSceneState.Preparing || roomInfo.state == (int)EDanceSceneState.Playing || roomInfo.state == (int)EDanceSceneState.Ending || roomInfo.state == (int)EDanceSceneState.End);
+        m_WaitImage.SetActive(roomInfo.state == (int)EDanceSceneState.Waiting || roomInfo.state == (int)EDanceSceneState.Idle);
         m_IsLock.SetActive(roomInfo.hasPassword);
         m_TopSign.SetActive(false);
         SetHardLevel(roomInfo.info.difficulty);

@@ -469,7 +469,7 @@ public abstract class MatchControlBase : UIWindow
 
 	protected void UpdateDanceAni(EMatchBeatRank eBeatRank)
 	{
-		if ((int)eBeatRank < 5)
+		if (eBeatRank < EMatchBeatRank.Normal)
 		{
 			GamePlayer player = GamePlayer.MainPlayer;
 			if (eBeatRank == EMatchBeatRank.Miss)

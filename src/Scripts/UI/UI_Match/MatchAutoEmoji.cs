@@ -112,7 +112,7 @@ public class MatchAutoEmoji
 			{
 				autoEmojis.Add(EAutoEmoji.Cool);
 			}
-			if ((int)beatRank < 4)
+			if (beatRank < EMatchBeatRank.Perfect)
 			{
 				++this.m_ContinuousNoP;
 			}
@@ -120,7 +120,7 @@ public class MatchAutoEmoji
 			{
 				this.m_ContinuousNoP = 0;
 			}
-			if ((int)beatRank < 2)
+			if (beatRank < EMatchBeatRank.Good)
 			{
 				++this.m_ContinuousNoGood;
 			}

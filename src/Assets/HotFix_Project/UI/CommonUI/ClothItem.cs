@@ -33,7 +33,7 @@ public class ClothItem : CommonItemBase
         {
             return true;
         }
-        return (ItemStaticData.Sex == 1) == (GamePlayer.MainPlayer.PlayerAttr.AttrData.Sex == ESex.Male);
+        return (ItemStaticData.Sex == (int)ESex.Male) == (GamePlayer.MainPlayer.PlayerAttr.AttrData.Sex == ESex.Male);
     }
 
     public override void OnItemClick()

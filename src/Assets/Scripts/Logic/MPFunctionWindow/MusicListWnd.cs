@@ -98,7 +98,7 @@ public class MusicListWnd : MonoBehaviour
     public void OnGONextModePage()
     {
         m_CurDanceMode = (EDanceMode)(((int)m_CurDanceMode) + 1);
-        if ((int)m_CurDanceMode >= 5)
+        if (m_CurDanceMode >= EDanceMode.Max)
         {
             m_CurDanceMode = EDanceMode.Karaoke;
         }

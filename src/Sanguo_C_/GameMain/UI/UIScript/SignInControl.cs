@@ -94,7 +94,7 @@ public class SignInControl : UIWindow {
 
     protected override void AlreadyHide()
     {
-        if(QuestLogic.Instance.GetStatusByTemplateId(147) == AcceptedQuestStatus.Completed)
+        if(QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.SignIn) == AcceptedQuestStatus.Completed)
         {
             GuideData.Instance.ResetNextStep(EGuideStep.Quest_CompleteTaskMenu);
         }

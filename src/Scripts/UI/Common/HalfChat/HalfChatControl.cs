@@ -430,7 +430,7 @@ public class HalfChatControl : MonoBehaviour, IStaticAttachedCommonUI
         this.gameObject.SetActive(true);
 
         QuestInfoBody tWorldCup = QuestLogic.Instance.GetQuestInfoBodyByTemplateId(152);
-        if (tWorldCup != null && tWorldCup.Status != 3) //3完成
+        if (tWorldCup != null && tWorldCup.Status != (byte)AcceptedQuestStatus.Completed)
         {
             m_ChatTagToggles[2].isOn = true;
             OnClickTag(m_ChatTagToggles[2]);

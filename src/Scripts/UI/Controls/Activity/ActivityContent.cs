@@ -147,7 +147,7 @@ public class ActivityContent : MonoBehaviour
 
     public void OnCloseBtnClick()
     {
-        if (QuestLogic.Instance.GetStatusByTemplateId(148) == Protocols.AcceptedQuestStatus.Completed)
+        if (QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.SevenDayTarget) == Protocols.AcceptedQuestStatus.Completed)
         {
             GuideData.Instance.ResetNextStep(EGuideStep.Quest_CompleteTaskMenu);
         }

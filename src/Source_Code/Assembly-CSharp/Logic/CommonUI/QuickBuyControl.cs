@@ -183,7 +183,7 @@ public class QuickBuyControl : CommonItemBase
         {
             if (int.TryParse(m_TxtDiscountPrice.text, out finalPrice))
             {
-                if (m_PayType == 1)
+                if (m_PayType == (int)EPayType.CouponOrCurrencyM)
                 {
                     int coupon = (int)GamePlayer.MainPlayer.PlayerAttr.AttrData.Coupon;
                     if (coupon >= finalPrice)
@@ -206,7 +206,7 @@ public class QuickBuyControl : CommonItemBase
                         });
                     }
                 }
-                if (m_PayType == 2)
+                if (m_PayType == (int)EPayType.CurrencyM)
                 {
                     int cmoney = (int)GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM;
                     if (cmoney >= finalPrice)
@@ -218,7 +218,7 @@ public class QuickBuyControl : CommonItemBase
                         CommonUI.Instance.TipsBox.ShowYesNoTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("NotEnoughCurrencyM"), string.Empty, null), OpenRechargeUI);
                     }
                 }
-                if (m_PayType == 3)
+                if (m_PayType == (int)EPayType.CurrencyG)
                 {
                     int gmoney = (int)GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG;
                     if (gmoney >= finalPrice)
@@ -236,7 +236,7 @@ public class QuickBuyControl : CommonItemBase
         {
             if (int.TryParse(m_TxtOrgPrice.text, out finalPrice))
             {
-                if (m_PayType == 1)
+                if (m_PayType == (int)EPayType.CouponOrCurrencyM)
                 {
                     int coupon = (int)GamePlayer.MainPlayer.PlayerAttr.AttrData.Coupon;
                     if (coupon >= finalPrice)
@@ -259,7 +259,7 @@ public class QuickBuyControl : CommonItemBase
                         });
                     }
                 }
-                if (m_PayType == 2)
+                if (m_PayType == (int)EPayType.CurrencyM)
                 {
                     int cmoney = (int)GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyM;
                     if (cmoney >= finalPrice)
@@ -271,7 +271,7 @@ public class QuickBuyControl : CommonItemBase
                         CommonUI.Instance.TipsBox.ShowYesNoTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("NotEnoughCurrencyM"), string.Empty, null), OpenRechargeUI);
                     }
                 }
-                if (m_PayType == 3)
+                if (m_PayType == (int)EPayType.CurrencyG)
                 {
                     int gmoney = (int)GamePlayer.MainPlayer.PlayerAttr.AttrData.CurrencyG;
                     if (gmoney >= finalPrice)

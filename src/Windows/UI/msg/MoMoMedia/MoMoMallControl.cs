@@ -1136,7 +1136,7 @@ public class MoMoMallControl : UIWindow
         m_NoneItemTip.SetActive(m_MallGoodList.Count == 0);
         m_MallGoodList = MomoMallData.Instance.GetGoodsByCouple(m_MallGoodList, m_IsCouple);
         MonoGoodsSort(m_MallGoodList);
-        if (QuestLogic.Instance.GetStatusByTemplateId(149) == Protocols.AcceptedQuestStatus.InProgress && m_CurMallGoodFilterType == EMomoMallGoodFilterType.Clothes && m_CurMallGoodDetailType == EMomoMallDetailToggleType.ClothHair)
+        if (QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.ChangeCloth) == Protocols.AcceptedQuestStatus.InProgress && m_CurMallGoodFilterType == EMomoMallGoodFilterType.Clothes && m_CurMallGoodDetailType == EMomoMallDetailToggleType.ClothHair)
         {
             for (int j = 0; j < m_MallGoodList.Count; j++)
             {

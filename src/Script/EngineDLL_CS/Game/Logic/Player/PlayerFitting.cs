@@ -69,7 +69,7 @@ public class PlayerFitting : MonoBehaviour
             //不能试穿异性服装
             switch(clothItem.Sex)
             {
-                case 1://Male
+                case (int)ESex.Male:
                     CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("CannotTryOnOtherSexCloth", "Male"),
                      string.Empty, null), null, false);
                     break;
