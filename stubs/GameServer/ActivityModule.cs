@@ -452,7 +452,7 @@ namespace GameServer
             }
             else if (!Spend(session, 4 - payType, Int(goods, Int(goods, "PriceDiscount") != -1 ? "PriceDiscount" : "Price")))
             {
-                error = payType == 3 ? ErrorID.NotEnoughCurrencyG : ErrorID.NotEnoughCurrencyM;
+                error = payType == (int)EPayType.CurrencyG ? ErrorID.NotEnoughCurrencyG : ErrorID.NotEnoughCurrencyM;
             }
             else
             {

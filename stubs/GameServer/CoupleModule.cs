@@ -213,13 +213,13 @@ namespace GameServer
         private void OnBreakUp(ClientSession session, PlayerBreakUpCoupleReq req)
         {
             CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
-            if (couple == null || couple.State != 1)
+            if (couple == null || couple.State != (int)CoupleState.InLove)
             {
                 session.Send(new PlayerBreakUpCoupleRsp { errorCode = couple == null ? ErrorID.Couple_NoCoupleInfo : ErrorID.Couple_AlreadyMarried });
                 return;
             }
             Protocols.CoupleMsgItem item = AddMessage(couple, session.Role, CoupleMsgType.BreakUp, " broke up");
-            couple.State = 4;
+            couple.State = (int)CoupleState.BrokeUp;
             Role(couple.MaleId).CoupleId = Role(couple.FemaleId).CoupleId = 0;
             session.Send(new PlayerBreakUpCoupleRsp { errorCode = ErrorID.Success, msgItem = item });
             m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerBreakUpCoupleNtf { msgItem = item });
@@ -228,12 +228,12 @@ namespace GameServer
         private void OnDivorce(ClientSession session, PlayerBreakUpMarryReq req)
         {
             CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
-            if (couple == null || couple.State != 2)
+            if (couple == null || couple.State != (int)CoupleState.Married)
             {
                 session.Send(new PlayerBreakUpMarryRsp { errorCode = ErrorID.Couple_NoCoupleInfo });
                 return;
             }
-            couple.State = 3;
+            couple.State = (int)CoupleState.Divorcing;
             couple.DivorceOriginator = session.Role.RoleId;
             couple.DivorceAt = DateTime.Now.AddSeconds(DivorceCountDown);
             session.Send(new PlayerBreakUpMarryRsp { errorCode = ErrorID.Success, breakUpMarryCountDown = DivorceCountDown });
@@ -244,7 +244,7 @@ namespace GameServer
         private void OnDivorceNow(ClientSession session, PlayerBreakUpMarryNowReq req)
         {
             CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
-            ErrorID error = couple == null || couple.State != 3 ? ErrorID.Couple_NoCoupleInfo : !ActivityModule.Spend(session, Setting.breakUpMarryItemId, 1) ? ErrorID.ItemNotEnough : ErrorID.Success;
+            ErrorID error = couple == null || couple.State != (int)CoupleState.Divorcing ? ErrorID.Couple_NoCoupleInfo : !ActivityModule.Spend(session, Setting.breakUpMarryItemId, 1) ? ErrorID.ItemNotEnough : ErrorID.Success;
             if (error != ErrorID.Success)
             {
                 session.Send(new PlayerBreakUpMarryNowFailRsp { errorCode = error });
@@ -252,7 +252,7 @@ namespace GameServer
             }
             // CoupleMessageItem writes "[" and the sender's name before a divorce's text, and closes no bracket.
             Protocols.CoupleMsgItem item = AddMessage(couple, session.Role, CoupleMsgType.BreakUpMarry, "] divorced " + Role(couple.LoverOf(session.Role.RoleId)).Name);
-            couple.State = 5;
+            couple.State = (int)CoupleState.Divorced;
             Role(couple.MaleId).CoupleId = Role(couple.FemaleId).CoupleId = 0;
             m_Server.SendTo(couple.MaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
             m_Server.SendTo(couple.FemaleId, new PlayerBreakUpCoupleNtf { msgItem = item });
@@ -261,12 +261,12 @@ namespace GameServer
         private void OnCancelDivorce(ClientSession session, PlayerGoBackBreakUpMarryReq req)
         {
             CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
-            if (couple == null || couple.State != 3 || couple.DivorceOriginator != session.Role.RoleId)
+            if (couple == null || couple.State != (int)CoupleState.Divorcing || couple.DivorceOriginator != session.Role.RoleId)
             {
                 session.Send(new PlayerGoBackBreakUpMarryRsp { errorCode = ErrorID.Couple_NoCoupleInfo });
                 return;
             }
-            couple.State = 2;
+            couple.State = (int)CoupleState.Married;
             couple.DivorceOriginator = 0;
             session.Send(new PlayerGoBackBreakUpMarryRsp { errorCode = ErrorID.Success });
             m_Server.SendTo(couple.LoverOf(session.Role.RoleId), new PlayerGoBackBreakUpMarryNtf());
@@ -278,7 +278,7 @@ namespace GameServer
             ErrorID error = ErrorID.Success;
             if (couple == null)
                 error = ErrorID.Couple_NoCoupleInfo;
-            else if (couple.State != 1)
+            else if (couple.State != (int)CoupleState.InLove)
                 error = ErrorID.Couple_AlreadyMarried;
             else if (!Role(couple.LoverOf(session.Role.RoleId)).Online)
                 error = ErrorID.Couple_PlayerOffline;
@@ -303,7 +303,7 @@ namespace GameServer
                 m_Server.SendTo(applicant, new PlayerApplyForMarryRsp { rsp = new PlayerApplyForCoupleRsp { errorCode = ErrorID.Couple_RefuseMarry } });
             else
             {
-                couple.State = 2;
+                couple.State = (int)CoupleState.Married;
                 couple.WeddingDate = DateTime.Now;
                 m_Server.SendTo(couple.MaleId, new PlayerMarriedToCoupleNtf());
                 m_Server.SendTo(couple.FemaleId, new PlayerMarriedToCoupleNtf());

@@ -9,7 +9,7 @@ namespace GameServer
         public ulong Id;
         public ulong MaleId;
         public ulong FemaleId;
-        public int State = 1;
+        public int State = (int)CoupleState.InLove;
         public DateTime BecomeTime;
         public DateTime WeddingDate;
         public string Oath = string.Empty;
@@ -21,12 +21,12 @@ namespace GameServer
         /// The seconds left of a divorce under way, 0 when none.
         public uint DivorceCountDown
         {
-            get { return State == 3 ? (uint)Math.Max(0, Math.Ceiling((DivorceAt - DateTime.Now).TotalSeconds)) : 0; }
+            get { return State == (int)CoupleState.Divorcing ? (uint)Math.Max(0, Math.Ceiling((DivorceAt - DateTime.Now).TotalSeconds)) : 0; }
         }
 
         public bool Together
         {
-            get { return State >= 1 && State <= 3; }
+            get { return State >= (int)CoupleState.InLove && State <= (int)CoupleState.Divorcing; }
         }
 
         public ulong LoverOf(ulong roleId)

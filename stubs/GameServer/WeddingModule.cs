@@ -250,7 +250,7 @@ namespace GameServer
             }
             CoupleRecord couple = m_Server.Data.CoupleOf(session.Role.RoleId);
             string pwd = req.password ?? string.Empty;
-            ErrorID error = couple == null ? ErrorID.Couple_NoCoupleInfo : couple.State != 1 ? ErrorID.Couple_AlreadyMarried
+            ErrorID error = couple == null ? ErrorID.Couple_NoCoupleInfo : couple.State != (int)CoupleState.InLove ? ErrorID.Couple_AlreadyMarried
                 : Rooms.Exists(r => r.Couple == couple) ? ErrorID.Couple_HasWeddingRoom
                 : pwd.Length > 6 ? ErrorID.ScenePwdIsTooLong : !pwd.All(char.IsDigit) ? ErrorID.ScenePwdInvalid : ErrorID.Success;
             if (error == ErrorID.Success)
@@ -351,7 +351,7 @@ namespace GameServer
         private void StartCeremony(ClientSession session)
         {
             WeddingRoom room = RoomOf(session);
-            if (room != null && room.State == EWeddingSceneState.Idle && room.Couple.State == 2)
+            if (room != null && room.State == EWeddingSceneState.Idle && room.Couple.State == (int)CoupleState.Married)
             {
                 room.State = EWeddingSceneState.InCeremony;
                 room.SendAll(new WeddingSceneStartCeremonyNtf());

@@ -18,7 +18,7 @@ namespace GameServer
         {
             m_Server = server;
             m_Mall = mall;
-            mall.Goods.Add(new MomoGoods { Id = 5, ItemId = 1003, PayType = 3, Discount = 100, IsWish = true, listTimerOrCountData = { Row(7 * 86400, 300), Row(30 * 86400, 900), Row(-1, 3000) } });
+            mall.Goods.Add(new MomoGoods { Id = 5, ItemId = 1003, PayType = (int)EPayType.CurrencyG, Discount = 100, IsWish = true, listTimerOrCountData = { Row(7 * 86400, 300), Row(30 * 86400, 900), Row(-1, 3000) } });
             server.Register<PlayerGetWishReq>((session, req) => session.Send(new PlayerGetWishRsp { targetId = req.targetId, wishMap = Wishes(req.targetId) }));
             server.Register<PlayerAddWishReq>(OnAddWish);
             server.Register<PlayerRemoveWishReq>((session, req) => session.Send(new PlayerRemoveWishRsp { wishId = req.wishId, errorCode = Wishes(session.Role.RoleId).Remove(req.wishId) ? ErrorID.Success : ErrorID.Wish_Invalid }));
