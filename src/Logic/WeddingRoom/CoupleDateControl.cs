@@ -58,18 +58,18 @@ public class CoupleDateControl : UIWindow
 
     protected override void OnDoEnable()
     {
-        EventManager.AddL2UEventListener("L2U_CoupleDateActivityStatusNtf", (Callback)OnHandleCoupleDateStatusNtf);
-        EventManager.AddL2UEventListener("L2U_Couple_PlayerBreakUpCouple", (Callback)OnHandleBreakUpCouple);
-        EventManager.AddL2UEventListener("L2U_Couple_DivorceNtf", (Callback)OnHandleBreakUpCouple);
-        EventManager.AddL2UEventListener("L2U_Activity_PlayerActivityListStateNtf", (Callback)OnHandleActivityListStateNtf);
+        EventManager.AddL2UEventListener("L2U_CoupleDateActivityStatusNtf", OnHandleCoupleDateStatusNtf);
+        EventManager.AddL2UEventListener("L2U_Couple_PlayerBreakUpCouple", OnHandleBreakUpCouple);
+        EventManager.AddL2UEventListener("L2U_Couple_DivorceNtf", OnHandleBreakUpCouple);
+        EventManager.AddL2UEventListener("L2U_Activity_PlayerActivityListStateNtf", OnHandleActivityListStateNtf);
     }
 
     protected override void OnDoDisable()
     {
-        EventManager.RemoveL2UEventListener("L2U_CoupleDateActivityStatusNtf", (Callback)OnHandleCoupleDateStatusNtf);
-        EventManager.RemoveL2UEventListener("L2U_Couple_PlayerBreakUpCouple", (Callback)OnHandleBreakUpCouple);
-        EventManager.RemoveL2UEventListener("L2U_Couple_DivorceNtf", (Callback)OnHandleBreakUpCouple);
-        EventManager.RemoveL2UEventListener("L2U_Activity_PlayerActivityListStateNtf", (Callback)OnHandleActivityListStateNtf);
+        EventManager.RemoveL2UEventListener("L2U_CoupleDateActivityStatusNtf", OnHandleCoupleDateStatusNtf);
+        EventManager.RemoveL2UEventListener("L2U_Couple_PlayerBreakUpCouple", OnHandleBreakUpCouple);
+        EventManager.RemoveL2UEventListener("L2U_Couple_DivorceNtf", OnHandleBreakUpCouple);
+        EventManager.RemoveL2UEventListener("L2U_Activity_PlayerActivityListStateNtf", OnHandleActivityListStateNtf);
     }
 
     //----------------Private region----------------

@@ -28,12 +28,12 @@ public class WeddingStartControl : UIWindow
 
     protected override void OnDoEnable()
     {
-        EventManager.AddU2UEventListener("U2U_Wedding_ShowQuitBtn", (Callback)OnShowQuitBtn);
+        EventManager.AddU2UEventListener("U2U_Wedding_ShowQuitBtn", OnShowQuitBtn);
     }
 
     protected override void OnDoDisable()
     {
-        EventManager.RemoveU2UEventListener("U2U_Wedding_ShowQuitBtn", (Callback)OnShowQuitBtn);
+        EventManager.RemoveU2UEventListener("U2U_Wedding_ShowQuitBtn", OnShowQuitBtn);
     }
 
     /// <summary>

@@ -247,7 +247,7 @@ public class SceneLogic : LogicModule
                 preStatus = WaitRoomLogic.waitRoomlogic.OnHandleChangePlayerStatusNtf(rsp);
             }
 
-            Messenger<ulong, int>.Broadcast("L2U_Scene_PlayerChangeStatusNtf", rsp.playerId, (int) preStatus,
+            Messenger<ulong, int>.Broadcast("L2U_Scene_PlayerChangeStatusNtf", rsp.playerId, preStatus,
                 MessengerMode.DONT_REQUIRE_LISTENER);
         }
     }

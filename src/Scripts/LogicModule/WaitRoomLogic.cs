@@ -822,12 +822,12 @@ public class WaitRoomLogic : LogicModule
         m_MyInfo = null;
         foreach (var item in judgePlayerDic)
         {
-            (item.Value as WaitRoomPlayerInfo).ClearAssertData();
+            item.Value.ClearAssertData();
         }
         judgePlayerDic.Clear();
         foreach (var item in audiancePlayerDic)
         {
-            (item.Value as WaitRoomPlayerInfo).ClearAssertData();
+            item.Value.ClearAssertData();
         }
         audiancePlayerDic.Clear();
         foreach (var i in danceTeamDic)

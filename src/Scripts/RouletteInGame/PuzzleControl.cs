@@ -281,7 +281,7 @@ public class PuzzleControl : UIWindow
 
     private void ReFreshPieces(HashSet<int> pieceSet, int totalCount)
     {
-        int rankCount = (int)(Mathf.CeilToInt(Mathf.Sqrt(totalCount * 2 / 3))); //原图是2/3*3/2的，所以将拼图的宽高比矫正到和原图一样
+        int rankCount = Mathf.CeilToInt(Mathf.Sqrt(totalCount * 2 / 3)); //原图是2/3*3/2的，所以将拼图的宽高比矫正到和原图一样
         int heightCount = totalCount / rankCount;
 
         float width = m_ParentIcon.sizeDelta.x / heightCount;

@@ -78,7 +78,7 @@ public class ShareControl : MonoBehaviour
 		if (data != null)
 		{
 			m_ShareTextCtrl.InitTextContent(data.ShowText,data.RewardResource);
-			ShowUI(null, (object)EShareType.ShareText, true);
+			ShowUI(null, EShareType.ShareText, true);
 		}
 	}
 

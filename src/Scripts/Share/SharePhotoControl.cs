@@ -93,7 +93,7 @@ public class SharePhotoControl : MonoBehaviour
 		Debug.Log(GetContentByScenes());
 		Debug.Log(platForm);
 		Debug.Log(type);
-		ShareLogic.Instance.SharePhoto(m_WholeFileName, GetContentByScenes(), ((byte)platForm).ToString(),type);
+		ShareLogic.Instance.SharePhoto(m_WholeFileName, GetContentByScenes(), platForm.ToString(),type);
     }
 
     #endregion

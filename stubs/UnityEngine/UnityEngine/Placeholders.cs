@@ -246,7 +246,7 @@ namespace UnityEngine
                 go.m_Prefab = PrefabData.Load(name);
                 PrefabData.ApplyObject(go);
                 PrefabData.AddComponents(go);
-                return type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
+                return type == typeof(GameObject) ? go : go.GetComponent(type);
             }
             if (type.IsAbstract)
             {

@@ -377,7 +377,7 @@ public class DailyActivityControl : UIWindow {
                 }
                 else
                 {
-                    CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("DG_HaventJoin"), string.Empty, null), (TipsBoxControl.CallBKNoData)null, false);
+                    CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("DG_HaventJoin"), string.Empty, null), null, false);
                 }
                 break;
 
@@ -388,7 +388,7 @@ public class DailyActivityControl : UIWindow {
                 }
                 else
                 {
-                    CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("DG_HaventJoin"), string.Empty, null), (TipsBoxControl.CallBKNoData)null, false);
+                    CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("DG_HaventJoin"), string.Empty, null), null, false);
                 }
                 break;
 

@@ -200,7 +200,7 @@ public class PlayerBody : MonoBehaviour
             List<GameObject> effectPartNodes = effectFigure.EffectNodes;
             for (int i = 0; i < effectPartNodes.Count; ++i)
             {
-                MeleeWeaponTrail tailModel = (MeleeWeaponTrail)effectPartNodes[i].GetComponent<MeleeWeaponTrail>();
+                MeleeWeaponTrail tailModel = effectPartNodes[i].GetComponent<MeleeWeaponTrail>();
                 if (tailModel != null)
                 {
                     tailModel._trailObject.SetActive(isVisable);                

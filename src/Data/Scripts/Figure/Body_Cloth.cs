@@ -47,7 +47,7 @@ public class Body_Cloth : BodyFigure
         {
 	        for (int i = 0; i < m_ClothBodyNodes.Count; ++i)
 	        {
-		        SkinnedMeshRenderer clothBodyNode = (SkinnedMeshRenderer)m_ClothBodyNodes[i];
+		        SkinnedMeshRenderer clothBodyNode = m_ClothBodyNodes[i];
                 if (m_ClothBodySkins.ContainsKey(clothBodyNode.name))
                 {
                     ChangeNodeSkin(clothBodyNode, surfaceMaterial);
@@ -62,7 +62,7 @@ public class Body_Cloth : BodyFigure
         {
 	        for (int i = 0; i < m_ClothBodyNodes.Count; ++i)
 	        {
-		        SkinnedMeshRenderer clothBodyNode = (SkinnedMeshRenderer)m_ClothBodyNodes[i];
+		        SkinnedMeshRenderer clothBodyNode = m_ClothBodyNodes[i];
                 if (m_ClothLegSkins.ContainsKey(clothBodyNode.name))
                 {
                     ChangeNodeSkin(clothBodyNode, surfaceMaterial);
@@ -75,7 +75,7 @@ public class Body_Cloth : BodyFigure
     {
 	    for (int i = 0; i < m_ClothBodyNodes.Count; ++i)
 	    {
-		    SkinnedMeshRenderer clothBodyNode = (SkinnedMeshRenderer)m_ClothBodyNodes[i];
+		    SkinnedMeshRenderer clothBodyNode = m_ClothBodyNodes[i];
             if (m_ClothBodySkins.ContainsKey(clothBodyNode.name))
             {
                 ChangeNodeSkin(clothBodyNode, m_ClothBodySkins[clothBodyNode.name]);
@@ -87,7 +87,7 @@ public class Body_Cloth : BodyFigure
     {
         for (int i = 0; i < m_ClothBodyNodes.Count; ++i)
 	    {
-		    SkinnedMeshRenderer clothBodyNode = (SkinnedMeshRenderer)m_ClothBodyNodes[i];
+		    SkinnedMeshRenderer clothBodyNode = m_ClothBodyNodes[i];
             if (m_ClothLegSkins.ContainsKey(clothBodyNode.name))
             {
                 ChangeNodeSkin(clothBodyNode, m_ClothLegSkins[clothBodyNode.name]);
@@ -109,7 +109,7 @@ public class Body_Cloth : BodyFigure
         m_ClothBodyNodes = m_ClothBodyLoader.CloneClothes();
         for (int i = 0; i < m_ClothBodyNodes.Count; ++i)
 	    {
-		    SkinnedMeshRenderer clothBodyNode = (SkinnedMeshRenderer)m_ClothBodyNodes[i];
+		    SkinnedMeshRenderer clothBodyNode = m_ClothBodyNodes[i];
 		    Material bodyMaterial = clothBodyNode.material;
             if (null != bodyMaterial)
             {

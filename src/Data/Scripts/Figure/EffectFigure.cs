@@ -72,7 +72,7 @@ public class EffectFigure
 		{
 			while (m_EffectNodes.Count > 0)
 			{
-				GameObject accessoryBodyNode = (GameObject)m_EffectNodes[0];
+				GameObject accessoryBodyNode = m_EffectNodes[0];
 				m_EffectNodes.RemoveAt(0);
 				Object.Destroy(accessoryBodyNode);
 			}

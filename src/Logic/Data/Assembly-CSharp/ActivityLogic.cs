@@ -201,7 +201,7 @@ public class ActivityLogic : LogicModule
         }
         else
         {
-            CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(((ErrorID)activityCompensateOpenUIRsp.errCode).ToString()), string.Empty));
+            CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent(activityCompensateOpenUIRsp.errCode.ToString()), string.Empty));
         }
     }
 

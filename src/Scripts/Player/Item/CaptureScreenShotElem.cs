@@ -58,7 +58,7 @@ public class CaptureScreenShotElem : MonoBehaviour
         m_LogoGameObject.SetActive(true);
         CaptureData.CaptureImage(m_SharePhotoCamera);
 		ShareLogic.Instance.EPShareType = m_EPShareType;
-		CommonUI.Instance.ShareControl.ShowUI(null, (object)EShareType.SharePhoto, true);
+		CommonUI.Instance.ShareControl.ShowUI(null, EShareType.SharePhoto, true);
         m_LogoGameObject.SetActive(false);
     }
 }

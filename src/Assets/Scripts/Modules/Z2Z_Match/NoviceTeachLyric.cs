@@ -168,7 +168,7 @@ public class NoviceTeachLyric : NoviceTeachMatchBase
             {
                 continue;
             }
-            string nextStep = ((ENoviceTeachStep)(NoviceTeachLogic.Instance.CurrentStep + 1)).ToString();
+            string nextStep = (NoviceTeachLogic.Instance.CurrentStep + 1).ToString();
             if (note == '9')
             {
                 if (m_nPressSlot >= 0)

@@ -87,7 +87,7 @@ public class ModifyJobNameBox : MonoBehaviour
             m_MangerText.text.Length == 0 &&
             m_MemberText.text.Length == 0)
         {
-            CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameEmpty"), string.Empty, null), (TipsBoxControl.CallBKNoData)null, false);
+            CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameEmpty"), string.Empty, null), null, false);
             this.gameObject.SetActive(false);
         }
         else
@@ -98,7 +98,7 @@ public class ModifyJobNameBox : MonoBehaviour
             }
             else if (m_LeaderText.text.Length > 8)
             {
-                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameLengthTooLong"), string.Empty, null), (TipsBoxControl.CallBKNoData)null, false);
+                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameLengthTooLong"), string.Empty, null), null, false);
                 m_LeaderText.text = string.Empty;
                 this.gameObject.SetActive(false);
                 return;
@@ -110,7 +110,7 @@ public class ModifyJobNameBox : MonoBehaviour
             }
             else if (m_ViceLeaderText.text.Length > 8)
             {
-                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameLengthTooLong"), string.Empty, null), (TipsBoxControl.CallBKNoData)null, false);
+                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameLengthTooLong"), string.Empty, null), null, false);
                 m_ViceLeaderText.text = string.Empty;
                 this.gameObject.SetActive(false);
                 return;
@@ -122,7 +122,7 @@ public class ModifyJobNameBox : MonoBehaviour
             }
             else if (m_MangerText.text.Length > 8)
             {
-                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameLengthTooLong"), string.Empty, null), (TipsBoxControl.CallBKNoData)null, false);
+                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameLengthTooLong"), string.Empty, null), null, false);
                 m_MangerText.text = string.Empty;
                 this.gameObject.SetActive(false);
                 return;
@@ -134,7 +134,7 @@ public class ModifyJobNameBox : MonoBehaviour
             }
             else if (m_EliteText.text.Length > 8)
             {
-                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameLengthTooLong"), string.Empty, null), (TipsBoxControl.CallBKNoData)null, false);
+                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameLengthTooLong"), string.Empty, null), null, false);
                 m_EliteText.text = string.Empty;
                 this.gameObject.SetActive(false);
                 return;
@@ -146,7 +146,7 @@ public class ModifyJobNameBox : MonoBehaviour
             }
             else if (m_MemberText.text.Length > 8)
             {
-                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameLengthTooLong"), string.Empty, null), (TipsBoxControl.CallBKNoData)null, false);
+                CommonUI.Instance.TipsBox.ShowOKTipsBox(new TipsBoxContent(SystemTips.GetTipsContent("Guild_ModifyJobNameLengthTooLong"), string.Empty, null), null, false);
                 m_MemberText.text = string.Empty;
                 this.gameObject.SetActive(false);
                 return;

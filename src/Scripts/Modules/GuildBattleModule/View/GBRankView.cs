@@ -177,7 +177,7 @@ public class GBRankView : MonoBehaviour
         }
         else
         {
-            TotalPage = Mathf.CeilToInt((float)list.Count / 5f);
+            TotalPage = Mathf.CeilToInt(list.Count / 5f);
         }
       
         CurrentPage = 1;

@@ -61,7 +61,7 @@ public class GBChallengeInfo : MonoBehaviour
             m_ResourecePhase.sprite = m_ResourceLevelSprites[m_ResourceLevelSprites.Length - 1];
         }
         m_GuildIcon.gameObject.SetActive(true);
-        m_GuildIcon.sprite = CommonUI.Instance.GetGuildBadge((int)(info.badge - 1));
+        m_GuildIcon.sprite = CommonUI.Instance.GetGuildBadge(info.badge - 1);
         m_GuildName.text = info.groupName;
         m_MyProgress.Init(info.score, info.maxScore, null);
         m_ChallengeTimes.gameObject.SetActive(true);

@@ -528,7 +528,7 @@ public class MyGuildMallView : MonoBehaviour
 
         m_FittingZoom.TargetPlayer = m_Player;
 
-        Vector2 size = ((Transform)m_ModelView.transform).GetComponent<RectTransform>().rect.size;
+        Vector2 size = m_ModelView.transform.GetComponent<RectTransform>().rect.size;
         if (m_RenderTexture == null)
         {
             m_RenderTexture = RenderTexture.GetTemporary((int)size.x, (int)size.y, 2, RenderTextureFormat.Default, RenderTextureReadWrite.Default, 4);

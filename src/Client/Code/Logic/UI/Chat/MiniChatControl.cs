@@ -158,7 +158,7 @@ public class MiniChatControl : MonoBehaviour, IStaticAttachedCommonUI
 
     public void OnShowHalfChat_Horn(BaseEventData data)
     {
-        CommonUI.Instance.HalfChatControl.ShowUI(null, (object)1, true);
+        CommonUI.Instance.HalfChatControl.ShowUI(null, 1, true);
         gameObject.SetActive(false);
     }
 

@@ -67,7 +67,7 @@ public class PageScrollRect : ScrollRect
 		{
 			dragDistance = eventData.position.y - this.m_BeginDragPos;
 		}
-		if (Mathf.Abs(dragDistance) > (float)this.m_DistanceToTurnPage)
+		if (Mathf.Abs(dragDistance) > this.m_DistanceToTurnPage)
 		{
 			if (dragDistance > 0f)
 			{
@@ -88,7 +88,7 @@ public class PageScrollRect : ScrollRect
 			{
 				if (currentPage != 1 || totalPage != 1)
 				{
-					float x = (((float)totalPage + 1f) / 2f - (float)currentPage) * this.m_ScrollbarLength / (float)totalPage;
+					float x = ((totalPage + 1f) / 2f - currentPage) * this.m_ScrollbarLength / totalPage;
 					this.m_ScrollbarSlider.rectTransform.anchoredPosition3D = new Vector3(x, this.m_ScrollbarSlider.rectTransform.anchoredPosition3D.y, 0f);
 					return;
 				}

@@ -179,7 +179,7 @@ public void SetPagination(List<DGActivitySignInMemberBody> itemList)
         m_CurrentPage++;
         if (m_CurrentPage > m_TotalPage)
         {
-            m_CurrentPage = (int)m_TotalPage;
+            m_CurrentPage = m_TotalPage;
             return;
         }
         else
