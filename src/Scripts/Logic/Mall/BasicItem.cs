@@ -69,14 +69,10 @@ public class BasicItem : ICloneable
         ItemTimeoutLimit = new DateTime(ticks);
         ticks = reader.ReadInt64();
         ItemTimeoutRenew = new DateTime(ticks);
-        int leftLiveTime = reader.ReadInt32();
-        m_nLeftLiveTime = leftLiveTime;
-        int leftCDTime = reader.ReadInt32();
-        m_nLeftCDTime = leftCDTime;
-        bool isEquiped = reader.ReadBoolean();
-        m_IsEquiped = isEquiped;
-        bool isExpired = reader.ReadBoolean();
-        m_IsExpired = isExpired;
+        m_nLeftLiveTime = reader.ReadInt32();
+        m_nLeftCDTime = reader.ReadInt32();
+        m_IsEquiped = reader.ReadBoolean();
+        m_IsExpired = reader.ReadBoolean();
 
         m_ItemInfo = GlobalFunc.GetStaticDataById<ItemStaticData>(m_nId);
     }

@@ -267,12 +267,11 @@ public class PlayerDGDonateResBox : MonoBehaviour
         m_ModelDic.Clear();
         if (MyDanceGroupData.s_MyDanceGroupData.DonateResourceExchangeItemSet.Count > 0)
         {
-            var itemModel1 = new PlayerDGDonateResBoxModel();
-            itemModel1.ResCountText = m_ResCount_1;
-            itemModel1.ResUseCountText = m_ResUseCount_1;
-            itemModel1.ResId = MyDanceGroupData.s_MyDanceGroupData.DonateResourceExchangeItemSet[0].ItemTemplateId;
-            itemModel1.Item = m_Item1;
-            var model1 = itemModel1;
+            var model1 = new PlayerDGDonateResBoxModel();
+            model1.ResCountText = m_ResCount_1;
+            model1.ResUseCountText = m_ResUseCount_1;
+            model1.ResId = MyDanceGroupData.s_MyDanceGroupData.DonateResourceExchangeItemSet[0].ItemTemplateId;
+            model1.Item = m_Item1;
             model1.Item.InitItem(model1.ResId);
             var count = ItemBagLogic.Instance.GetItemCount(model1.ResId);
             model1.ResCountText.text = count + string.Empty;
@@ -290,12 +289,11 @@ public class PlayerDGDonateResBox : MonoBehaviour
 
         if (MyDanceGroupData.s_MyDanceGroupData.DonateResourceExchangeItemSet.Count > 1)
         {
-            var itemModel2 = new PlayerDGDonateResBoxModel();
-            itemModel2.ResCountText = m_ResCount_2;
-            itemModel2.ResUseCountText = m_ResUseCount_2;
-            itemModel2.ResId = MyDanceGroupData.s_MyDanceGroupData.DonateResourceExchangeItemSet[1].ItemTemplateId;
-            itemModel2.Item = m_Item2;
-            var model2 = itemModel2;
+            var model2 = new PlayerDGDonateResBoxModel();
+            model2.ResCountText = m_ResCount_2;
+            model2.ResUseCountText = m_ResUseCount_2;
+            model2.ResId = MyDanceGroupData.s_MyDanceGroupData.DonateResourceExchangeItemSet[1].ItemTemplateId;
+            model2.Item = m_Item2;
             model2.Item.InitItem(model2.ResId);
             var count = ItemBagLogic.Instance.GetItemCount(model2.ResId);
             model2.ResCountText.text = count + string.Empty;
@@ -313,12 +311,11 @@ public class PlayerDGDonateResBox : MonoBehaviour
 
         if (MyDanceGroupData.s_MyDanceGroupData.DonateResourceExchangeItemSet.Count > 2)
         {
-            var itemModel3 = new PlayerDGDonateResBoxModel();
-            itemModel3.ResCountText = m_ResCount_3;
-            itemModel3.ResUseCountText = m_ResUseCount_3;
-            itemModel3.ResId = MyDanceGroupData.s_MyDanceGroupData.DonateResourceExchangeItemSet[2].ItemTemplateId;
-            itemModel3.Item = m_Item3;
-            var model3 = itemModel3;
+            var model3 = new PlayerDGDonateResBoxModel();
+            model3.ResCountText = m_ResCount_3;
+            model3.ResUseCountText = m_ResUseCount_3;
+            model3.ResId = MyDanceGroupData.s_MyDanceGroupData.DonateResourceExchangeItemSet[2].ItemTemplateId;
+            model3.Item = m_Item3;
             model3.Item.InitItem(model3.ResId);
             var count = ItemBagLogic.Instance.GetItemCount(model3.ResId);
             model3.ResCountText.text = count + string.Empty;

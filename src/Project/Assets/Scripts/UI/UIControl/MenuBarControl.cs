@@ -125,8 +125,7 @@ public class MenuBarControl : MonoBehaviour, IStaticAttachedCommonUI
 	{
 		GetPlayerAttrReq getPlayerAttrReq = new GetPlayerAttrReq();
 		getPlayerAttrReq.playerId = GamePlayer.MainPlayer.PlayerAttr.AttrData.RoleId;
-		GetPlayerAttrReq socketMsg = getPlayerAttrReq;
-		ClientNet.SendMessage(socketMsg);
+		ClientNet.SendMessage(getPlayerAttrReq);
 		NetWaitControl.StartWaiting(ProtoID.CMD_PLAYER_GET_ATTR_RSP);
 	}
 
@@ -156,8 +155,7 @@ public class MenuBarControl : MonoBehaviour, IStaticAttachedCommonUI
 	{
 		Dictionary<string, int> dictionary = new Dictionary<string, int>();
 		dictionary.Add("IsFirstOpen", GlobalDefine.FirstTimeEnterWorld ? 1 : 0);
-		Dictionary<string, int> uiData = dictionary;
-		UIManager.ShowUISync(EWndID.UI_ActivityCenter, uiData, GlobalFunc.GetCurSceneWndID());
+		UIManager.ShowUISync(EWndID.UI_ActivityCenter, dictionary, GlobalFunc.GetCurSceneWndID());
 	}
 
 	public void RefreshQuestIconStatus(List<int> list)
