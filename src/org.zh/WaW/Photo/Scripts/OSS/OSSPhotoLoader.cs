@@ -619,9 +619,7 @@ public class OSSPhotoLoader
         }
         catch (Exception ex)
         {
-            Debug.LogError(ex.Message);
-            statusCode = HttpStatusCode.BadRequest;
-            m_Progress = 90;
+            RequestRefused(ex);
             return;
         }
         m_Progress = 90;
@@ -652,9 +650,7 @@ public class OSSPhotoLoader
         }
         catch (Exception ex)
         {
-            Debug.LogError(ex.Message);
-            statusCode = HttpStatusCode.BadRequest;
-            m_Progress = 90;
+            RequestRefused(ex);
             return;
         }
         m_Progress = 90;
@@ -671,16 +667,7 @@ public class OSSPhotoLoader
             {
                 using (Stream stream = rsp.GetResponseStream())
                 {
-                    using (MemoryStream ms = new MemoryStream())
-                    {
-                        byte[] buffer = new byte[4096];
-                        int c;
-                        while ((c = stream.Read(buffer, 0, buffer.Length)) > 0)
-                        {
-                            ms.Write(buffer, 0, c);
-                        }
-                        m_Bytes = ms.ToArray();
-                    }
+                    m_Bytes = ReadAllBytes(stream);
                     stream.Close();
                 }
                 rsp.Close();
@@ -688,10 +675,8 @@ public class OSSPhotoLoader
         }
         catch (Exception ex)
         {
-            Debug.LogError(ex.Message);
             m_Bytes = null;
-            statusCode = HttpStatusCode.BadRequest;
-            m_Progress = 90;
+            RequestRefused(ex);
             return;
         }
         request.Abort();
@@ -708,16 +693,7 @@ public class OSSPhotoLoader
             {
                 using (Stream stream = rsp.GetResponseStream())
                 {
-                    using (MemoryStream ms = new MemoryStream())
-                    {
-                        byte[] buffer = new byte[4096];
-                        int c;
-                        while ((c = stream.Read(buffer, 0, buffer.Length)) > 0)
-                        {
-                            ms.Write(buffer, 0, c);
-                        }
-                        m_Bytes = ms.ToArray();
-                    }
+                    m_Bytes = ReadAllBytes(stream);
                     stream.Close();
                 }
                 rsp.Close();
@@ -725,9 +701,7 @@ public class OSSPhotoLoader
         }
         catch (Exception ex)
         {
-            Debug.LogError(ex.Message);
-            statusCode = HttpStatusCode.BadRequest;
-            m_Progress = 90;
+            RequestRefused(ex);
             return;
         }
         request.Abort();
@@ -775,6 +749,27 @@ public class OSSPhotoLoader
 
             ms.Close();
         }
+    }
+
+    private static byte[] ReadAllBytes(Stream stream)
+    {
+        using (MemoryStream ms = new MemoryStream())
+        {
+            byte[] buffer = new byte[4096];
+            int c;
+            while ((c = stream.Read(buffer, 0, buffer.Length)) > 0)
+            {
+                ms.Write(buffer, 0, c);
+            }
+            return ms.ToArray();
+        }
+    }
+
+    private void RequestRefused(Exception ex)
+    {
+        Debug.LogError(ex.Message);
+        statusCode = HttpStatusCode.BadRequest;
+        m_Progress = 90;
     }
 
     private void DebugWriteErrorMsg(HttpWebResponse res)
