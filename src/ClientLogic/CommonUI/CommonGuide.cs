@@ -135,7 +135,7 @@ public class CommonGuide : MonoBehaviour, IStaticAttachedCommonUI
             m_GuideBodys = GuideData.Instance.GetGuideBodysByStep(GuideData.Instance.CurrentStep);            
             if (m_GuideBodys[0].Step == EGuideStep.Quest_ClickTaskMenu)
             {
-                if (QuestLogic.Instance.GetStatusByTemplateId(149) == AcceptedQuestStatus.InProgress || QuestLogic.Instance.GetStatusByTemplateId(150) == AcceptedQuestStatus.InProgress)
+                if (QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.ChangeCloth) == AcceptedQuestStatus.InProgress || QuestLogic.Instance.GetStatusByTemplateId((int)EGuideQuestId.HornChat) == AcceptedQuestStatus.InProgress)
                 {
                     m_GuideBodys[0].IsForce = true;
                 }             
@@ -226,6 +226,10 @@ public class CommonGuide : MonoBehaviour, IStaticAttachedCommonUI
         if (m_GuideBodys.Count > m_GuideBodyUIs.Count)
         {
             int count = m_GuideBodyUIs.Count;
+            for (int i = 0; i < count; i++)
+            {
+                m_GuideBodyUIs[i].gameObject.SetActive(true);
+            }
             for (int i = count; i < m_GuideBodys.Count; i++)
             {
                 GameObject bodyObj = Instantiate(m_GuideBodyUIPrefab.gameObject) as GameObject;

@@ -31,12 +31,12 @@ public class SharePhotoControl : MonoBehaviour
             m_PhotoFtpLoader = PhotoFtpLoader.LoadPhoto(m_FileName, CaptureData.capturedata.m_RelativePath, EPhotoSize.Big);
             itor = m_PhotoFtpLoader.LoadTextureLocal();
         }
-        while (itor.MoveNext())
+        while (itor != null && itor.MoveNext())
         {
             yield return null;
         }
 
-        m_PhotoTexture.texture = m_PhotoFtpLoader.m_PhotoInfo.Texture;
+        m_PhotoTexture.texture = itor != null ? m_PhotoFtpLoader.m_PhotoInfo.Texture : null;
         if (m_PhotoTexture.texture != null)
         {
             m_PhotoTexture.gameObject.SetActive(true);
@@ -93,7 +93,7 @@ public class SharePhotoControl : MonoBehaviour
 		Debug.Log(GetContentByScenes());
 		Debug.Log(platForm);
 		Debug.Log(type);
-		ShareLogic.Instance.SharePhoto(m_WholeFileName, GetContentByScenes(), ((byte)platForm).ToString(),type);
+		ShareLogic.Instance.SharePhoto(m_WholeFileName, GetContentByScenes(), platForm.ToString(),type);
     }
 
     #endregion

@@ -23,7 +23,10 @@ public class PageScrollRect : ScrollRect
 		}
 		set
 		{
-			this.m_ScrollbarSlider.gameObject.SetActive(value);
+			if (this.m_ScrollbarSlider != null)
+			{
+				this.m_ScrollbarSlider.gameObject.SetActive(value);
+			}
 			this.m_ShowScrollBar = value;
 		}
 	}
@@ -55,18 +58,18 @@ public class PageScrollRect : ScrollRect
 	public override void OnEndDrag(PointerEventData eventData)
 	{
 		base.OnEndDrag(eventData);
-		float num = 0f;
+		float dragDistance = 0f;
 		if (base.horizontal && !base.vertical)
 		{
-			num = eventData.position.x - this.m_BeginDragPos;
+			dragDistance = eventData.position.x - this.m_BeginDragPos;
 		}
 		else
 		{
-			num = eventData.position.y - this.m_BeginDragPos;
+			dragDistance = eventData.position.y - this.m_BeginDragPos;
 		}
-		if (Mathf.Abs(num) > (float)this.m_DistanceToTurnPage)
+		if (Mathf.Abs(dragDistance) > this.m_DistanceToTurnPage)
 		{
-			if (num > 0f)
+			if (dragDistance > 0f)
 			{
 				this.OnReadyGoNextPage();
 			}
@@ -85,7 +88,7 @@ public class PageScrollRect : ScrollRect
 			{
 				if (currentPage != 1 || totalPage != 1)
 				{
-					float x = (((float)totalPage + 1f) / 2f - (float)currentPage) * this.m_ScrollbarLength / (float)totalPage;
+					float x = ((totalPage + 1f) / 2f - currentPage) * this.m_ScrollbarLength / totalPage;
 					this.m_ScrollbarSlider.rectTransform.anchoredPosition3D = new Vector3(x, this.m_ScrollbarSlider.rectTransform.anchoredPosition3D.y, 0f);
 					return;
 				}

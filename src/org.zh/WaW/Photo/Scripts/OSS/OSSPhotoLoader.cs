@@ -216,7 +216,7 @@ public class OSSPhotoLoader
             }
 
             m_Progress = 100;
-            m_Sucessed = true;
+            m_Sucessed = this.statusCode == HttpStatusCode.OK;
         }
         else
         {
@@ -278,7 +278,7 @@ public class OSSPhotoLoader
             }
 
             m_Progress = 100;
-            m_Sucessed = true;
+            m_Sucessed = this.statusCode == HttpStatusCode.OK;
         }
     }    
 	
@@ -341,6 +341,7 @@ public class OSSPhotoLoader
                 {
                     HttpWebResponse rsp = request.GetResponse() as HttpWebResponse;
                     statusCode = rsp.StatusCode;
+                    rsp.Close();
                     m_Progress = 90;
                 }
             }
@@ -365,7 +366,7 @@ public class OSSPhotoLoader
             }
 
             m_Progress = 100;
-            m_Sucessed = true;
+            m_Sucessed = this.statusCode == HttpStatusCode.OK;
         }
 
     }
@@ -403,7 +404,7 @@ public class OSSPhotoLoader
                 }
 
                 m_Progress = 100;
-                m_Sucessed = true;
+                m_Sucessed = this.statusCode == HttpStatusCode.OK;
             }
 
         }
@@ -462,7 +463,7 @@ public class OSSPhotoLoader
                 }
 
                 m_Progress = 100;
-                m_Sucessed = true;
+                m_Sucessed = this.statusCode == HttpStatusCode.OK;
             }
         }
     }
@@ -498,6 +499,8 @@ public class OSSPhotoLoader
             
             HttpWebResponse rsp = request.GetResponse() as HttpWebResponse;
             this.statusCode = rsp.StatusCode;
+            rsp.Close();
+            m_Progress = 90;
         }
         catch (WebException webEx)
         {
@@ -559,6 +562,7 @@ public class OSSPhotoLoader
 
             HttpWebResponse rsp = request.GetResponse() as HttpWebResponse;
             this.statusCode = rsp.StatusCode;
+            rsp.Close();
         }
         catch (WebException webEx)
         {
@@ -595,20 +599,28 @@ public class OSSPhotoLoader
     private void ResponseGetSTSToken(System.IAsyncResult ar)
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
-        using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
+        try
         {
-            using (Stream stream = rsp.GetResponseStream())
+            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
             {
-                using (StreamReader reader = new StreamReader(stream))
+                using (Stream stream = rsp.GetResponseStream())
                 {
-                    string rawResponse = reader.ReadToEnd();
-                    stsToken.Serialize(rawResponse);
-                    reader.Close();
-                }
+                    using (StreamReader reader = new StreamReader(stream))
+                    {
+                        string rawResponse = reader.ReadToEnd();
+                        stsToken.Serialize(rawResponse);
+                        reader.Close();
+                    }
 
-                stream.Close();
+                    stream.Close();
+                }
+                rsp.Close();
             }
-            rsp.Close();
+        }
+        catch (Exception ex)
+        {
+            RequestRefused(ex);
+            return;
         }
         m_Progress = 90;
         statusCode = HttpStatusCode.OK;
@@ -617,21 +629,29 @@ public class OSSPhotoLoader
     private void ResponseUploadPhoto(System.IAsyncResult ar)
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
-        using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
+        try
         {
-            using (Stream stream = rsp.GetResponseStream())
+            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
             {
-
-                using (StreamReader reader = new StreamReader(stream))
+                using (Stream stream = rsp.GetResponseStream())
                 {
-                    string rawResponse = reader.ReadToEnd();
 
-                    reader.Close();
+                    using (StreamReader reader = new StreamReader(stream))
+                    {
+                        string rawResponse = reader.ReadToEnd();
+
+                        reader.Close();
+                    }
+
+                    stream.Close();
                 }
-
-                stream.Close();
+                rsp.Close();
             }
-            rsp.Close();
+        }
+        catch (Exception ex)
+        {
+            RequestRefused(ex);
+            return;
         }
         m_Progress = 90;
         statusCode = HttpStatusCode.OK;
@@ -641,19 +661,23 @@ public class OSSPhotoLoader
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
 
-        using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
+        try
         {
-            using (Stream stream = rsp.GetResponseStream())
+            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
             {
-                m_Bytes = new Byte[rsp.ContentLength];
-                int c = stream.Read(this.m_Bytes, 0, (int)rsp.ContentLength);
-                for (int index = c; c >= 0 && index < (int)rsp.ContentLength; index += c)
+                using (Stream stream = rsp.GetResponseStream())
                 {
-                    c = stream.Read(this.m_Bytes, index, (int)rsp.ContentLength - index);
+                    m_Bytes = ReadAllBytes(stream);
+                    stream.Close();
                 }
-                stream.Close();
+                rsp.Close();
             }
-            rsp.Close();
+        }
+        catch (Exception ex)
+        {
+            m_Bytes = null;
+            RequestRefused(ex);
+            return;
         }
         request.Abort();
         m_Progress = 90;
@@ -663,19 +687,22 @@ public class OSSPhotoLoader
     private void ResponseGetPhotoList(System.IAsyncResult ar)
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
-        using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
+        try
         {
-            using (Stream stream = rsp.GetResponseStream())
+            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
             {
-                m_Bytes = new Byte[rsp.ContentLength];
-                int c = stream.Read(this.m_Bytes, 0, (int)rsp.ContentLength);
-                for (int index = c; c >= 0 && index < (int)rsp.ContentLength; index += c)
+                using (Stream stream = rsp.GetResponseStream())
                 {
-                    c = stream.Read(this.m_Bytes, index, (int)rsp.ContentLength - index);
+                    m_Bytes = ReadAllBytes(stream);
+                    stream.Close();
                 }
-                stream.Close();
+                rsp.Close();
             }
-            rsp.Close();
+        }
+        catch (Exception ex)
+        {
+            RequestRefused(ex);
+            return;
         }
         request.Abort();
         using (MemoryStream ms = new MemoryStream(m_Bytes))
@@ -722,6 +749,27 @@ public class OSSPhotoLoader
 
             ms.Close();
         }
+    }
+
+    private static byte[] ReadAllBytes(Stream stream)
+    {
+        using (MemoryStream ms = new MemoryStream())
+        {
+            byte[] buffer = new byte[4096];
+            int c;
+            while ((c = stream.Read(buffer, 0, buffer.Length)) > 0)
+            {
+                ms.Write(buffer, 0, c);
+            }
+            return ms.ToArray();
+        }
+    }
+
+    private void RequestRefused(Exception ex)
+    {
+        Debug.LogError(ex.Message);
+        statusCode = HttpStatusCode.BadRequest;
+        m_Progress = 90;
     }
 
     private void DebugWriteErrorMsg(HttpWebResponse res)
