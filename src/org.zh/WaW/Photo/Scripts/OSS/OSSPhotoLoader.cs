@@ -660,23 +660,8 @@ public class OSSPhotoLoader
     private void ResponseDownLoadPhoto(System.IAsyncResult ar)
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
-
-        try
+        if (!ReadResponse(request, ar))
         {
-            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
-            {
-                using (Stream stream = rsp.GetResponseStream())
-                {
-                    m_Bytes = ReadAllBytes(stream);
-                    stream.Close();
-                }
-                rsp.Close();
-            }
-        }
-        catch (Exception ex)
-        {
-            m_Bytes = null;
-            RequestRefused(ex);
             return;
         }
         request.Abort();
@@ -687,21 +672,8 @@ public class OSSPhotoLoader
     private void ResponseGetPhotoList(System.IAsyncResult ar)
     {
         HttpWebRequest request = ar.AsyncState as HttpWebRequest;
-        try
+        if (!ReadResponse(request, ar))
         {
-            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
-            {
-                using (Stream stream = rsp.GetResponseStream())
-                {
-                    m_Bytes = ReadAllBytes(stream);
-                    stream.Close();
-                }
-                rsp.Close();
-            }
-        }
-        catch (Exception ex)
-        {
-            RequestRefused(ex);
             return;
         }
         request.Abort();
@@ -751,17 +723,36 @@ public class OSSPhotoLoader
         }
     }
 
-    private static byte[] ReadAllBytes(Stream stream)
+    // Ends the request and reads its answer to the end into m_Bytes; a refused request leaves m_Bytes null.
+    private bool ReadResponse(HttpWebRequest request, System.IAsyncResult ar)
     {
-        using (MemoryStream ms = new MemoryStream())
+        try
         {
-            byte[] buffer = new byte[4096];
-            int c;
-            while ((c = stream.Read(buffer, 0, buffer.Length)) > 0)
+            using (HttpWebResponse rsp = request.EndGetResponse(ar) as HttpWebResponse)
             {
-                ms.Write(buffer, 0, c);
+                using (Stream stream = rsp.GetResponseStream())
+                {
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        byte[] buffer = new byte[4096];
+                        int c;
+                        while ((c = stream.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            ms.Write(buffer, 0, c);
+                        }
+                        m_Bytes = ms.ToArray();
+                    }
+                    stream.Close();
+                }
+                rsp.Close();
             }
-            return ms.ToArray();
+            return true;
+        }
+        catch (Exception ex)
+        {
+            m_Bytes = null;
+            RequestRefused(ex);
+            return false;
         }
     }
 
