@@ -14,7 +14,6 @@ public class GameMain : MonoBehaviour
     public string m_AccountData;
     public string m_UserId = string.Empty;
     public string m_AppID = string.Empty;
-    public string m_AppSecret = string.Empty;
     public string m_Vtoken = string.Empty;
 
     private DebugPanel m_DebugPanel;

@@ -76,7 +76,7 @@ public class VipLogic : LogicModule
         MomoMemberRewardReq req = new MomoMemberRewardReq();
         req.memberType = mmVIPtype;
         req.puid = GameMain.maingame.m_UserId;
-        req.token = GameMain.maingame.m_AppID + "," + GameMain.maingame.m_AppSecret + "," +
+        req.token = GameMain.maingame.m_AppID + "," +
                     GameMain.maingame.m_Vtoken + "," + GameMain.maingame.m_UserId;
         ClientNet.SendMessage(req);
         NetWaitControl.StartWaiting(ProtoID.CMD_MOMO_MEMBER_REWARD_RSP);
