@@ -1,5 +1,5 @@
 // The game server stand-in: a plain in-memory server on 127.0.0.1 speaking the game's framing with the game's own
-// protocol classes. Usage: GameServer <port> [<picture-server URL, e.g. http://127.0.0.1:8091/>]; the operator's
+// protocol classes. Usage: GameServer <port> [<picture-server URL, e.g. https://127.0.0.1:8091/>]; the operator's
 // commands (OperatorConsole) are read from its standard input.
 using System;
 using System.Threading;

@@ -1,14 +1,20 @@
-// The photo storage stand-in: a small object storage on 127.0.0.1 for the photo wall (OSSPhotoLoader), over plain
-// HTTP/1.1 on a TcpListener, keeping photos in memory. Endpoints the loader calls: POST /sts (the storage token, JSON,
+// The photo storage stand-in: a small object storage on 127.0.0.1 for the photo wall (OSSPhotoLoader), over HTTPS
+// (HTTP/1.1 in TLS, with a self-signed certificate for 127.0.0.1 and photos.127.0.0.1 made at each start) on a
+// TcpListener, keeping photos in memory. Endpoints the loader calls: POST /sts (the storage token, JSON,
 // EndPoiont = this server's address; refused for an unknown roleId 0), and path-style /<bucket>/<key>: GET ?prefix= (list,
 // ListBucketResult XML), PUT (upload, or copy with x-oss-copy-source), DELETE, GET (download), HEAD (meta).
-// Requests must carry the token handed out (x-oss-security-token). Usage: PhotoStorage <port>
+// Requests must carry the token handed out (x-oss-security-token). Usage: PhotoStorage <port>; it writes its certificate to
+// PhotoStorage.pem beside it, which a client trusts through SSL_CERT_FILE.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Net.Sockets;
+using System.Security.Authentication;
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 
@@ -21,10 +27,22 @@ namespace PhotoStorage
         private readonly SortedDictionary<string, byte[]> m_Objects = new SortedDictionary<string, byte[]>(StringComparer.Ordinal);
         private readonly HashSet<string> m_Tokens = new HashSet<string>();
         private int m_NextToken;
+        private readonly X509Certificate2 m_Certificate = SelfSigned();
 
         public StorageServer(int port) { m_Listener = new TcpListener(IPAddress.Loopback, port); }
         public int Port { get { return ((IPEndPoint)m_Listener.LocalEndpoint).Port; } }
         public string Address { get { return "127.0.0.1:" + Port; } }
+        public X509Certificate2 Certificate { get { return m_Certificate; } }
+
+        private static X509Certificate2 SelfSigned()
+        {
+            CertificateRequest request = new CertificateRequest("CN=127.0.0.1", RSA.Create(2048), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            SubjectAlternativeNameBuilder names = new SubjectAlternativeNameBuilder();
+            names.AddIpAddress(IPAddress.Loopback);
+            names.AddDnsName(Bucket + ".127.0.0.1");  // the Host the loader names: bucket.endpoint
+            request.CertificateExtensions.Add(names.Build());
+            return request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
+        }
 
         public void Start()
         {
@@ -36,10 +54,11 @@ namespace PhotoStorage
         private void Serve(TcpClient client)
         {
             using (client)
-            using (NetworkStream stream = client.GetStream())
+            using (SslStream stream = new SslStream(client.GetStream()))
             {
                 try
                 {
+                    stream.AuthenticateAsServer(m_Certificate);
                     while (true)
                     {
                         string line = ReadLine(stream);
@@ -61,6 +80,7 @@ namespace PhotoStorage
                     }
                 }
                 catch (IOException) { }
+                catch (AuthenticationException) { }
             }
         }
 
@@ -126,7 +146,9 @@ namespace PhotoStorage
             if (args.Length < 1 || !int.TryParse(args[0], out int port)) { Console.Error.WriteLine("usage: PhotoStorage <port>"); return 1; }
             StorageServer server = new StorageServer(port);
             server.Start();
-            Console.WriteLine("PhotoStorage listening on " + server.Address + " (picture-server URL http://" + server.Address + "/)");
+            string pem = Path.Combine(AppContext.BaseDirectory, "PhotoStorage.pem");
+            File.WriteAllText(pem, server.Certificate.ExportCertificatePem());
+            Console.WriteLine("PhotoStorage listening on " + server.Address + " (picture-server URL https://" + server.Address + "/; certificate " + pem + ")");
             Thread.Sleep(Timeout.Infinite);
             return 0;
         }

@@ -14,9 +14,16 @@ public class PhotoWallTests
 
     private static ulong EnterWithToken()
     {
-        if (s_Storage == null) { s_Storage = new StorageServer(0); s_Storage.Start(); }
+        if (s_Storage == null)
+        {
+            s_Storage = new StorageServer(0);
+            s_Storage.Start();
+            // trust the stand-in's own self-signed certificate, for the names it holds
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, cert, chain, errors) =>
+                errors == System.Net.Security.SslPolicyErrors.None || errors == System.Net.Security.SslPolicyErrors.RemoteCertificateChainErrors && cert.GetCertHashString() == s_Storage.Certificate.GetCertHashString();
+        }
         Start();
-        Server.Data.PictureServerHostUrl = "http://" + s_Storage.Address + "/";
+        Server.Data.PictureServerHostUrl = "https://" + s_Storage.Address + "/";
         EnterWorld();
         Assert.Equal(Server.Data.PictureServerHostUrl, LoginLogic.loginLogic.PictureServerHostUrl);
         LoginLogic.loginLogic.GetOSSToken();

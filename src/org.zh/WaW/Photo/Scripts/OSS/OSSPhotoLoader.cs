@@ -243,7 +243,7 @@ public class OSSPhotoLoader
             headData[HttpHeaders.AccessKeySecret] = stsToken.AccessKeySecret;
 
             String endPoint = headData[HttpHeaders.BucketName] + "." + stsToken.EndPoiont;
-            String uri = "http://" + stsToken.EndPoiont + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName];
+            String uri = "https://" + stsToken.EndPoiont + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName];
             uri = uri + "?prefix=" + HttpExtensions.UrlEncode(m_roleId + "/" + (int)m_photoType);
             Uri webUri = new Uri(uri);
             HttpWebRequest request = WebRequest.Create(webUri) as HttpWebRequest;
@@ -308,7 +308,7 @@ public class OSSPhotoLoader
 
                 Debug.Log("upload  headData[HttpHeaders.OjbectName]:" + headData[HttpHeaders.OjbectName]);
                 String endPoint = headData[HttpHeaders.BucketName] + "." + stsToken.EndPoiont;
-                Uri webUri = new Uri("http://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
+                Uri webUri = new Uri("https://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
                 HttpWebRequest request = WebRequest.Create(webUri) as HttpWebRequest;
                 request.Method = headData[HttpHeaders.HttpMethod];
 
@@ -428,7 +428,7 @@ public class OSSPhotoLoader
                 headData[HttpHeaders.AccessKeySecret] = stsToken.AccessKeySecret;
                 Debug.Log("headData[HttpHeaders.OjbectName]:" + headData[HttpHeaders.OjbectName]);
                 String endPoint = headData[HttpHeaders.BucketName] + "." + stsToken.ImgEndPoiont;
-                Uri webUri = new Uri("http://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
+                Uri webUri = new Uri("https://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
                 HttpWebRequest request = WebRequest.Create(webUri) as HttpWebRequest;
                 request.Method = headData[HttpHeaders.HttpMethod];
 
@@ -487,7 +487,7 @@ public class OSSPhotoLoader
             headData[HttpHeaders.AccessKeySecret] = stsToken.AccessKeySecret;
             Debug.Log("headData[HttpHeaders.OjbectName]:" + headData[HttpHeaders.OjbectName]);
             String endPoint = headData[HttpHeaders.BucketName] + "." + stsToken.EndPoiont;
-            Uri webUri = new Uri("http://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
+            Uri webUri = new Uri("https://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
             HttpWebRequest request = WebRequest.Create(webUri) as HttpWebRequest;
             request.Method = headData[HttpHeaders.HttpMethod];
 
@@ -550,7 +550,7 @@ public class OSSPhotoLoader
 
             Debug.Log("delete    headData[HttpHeaders.OjbectName]:" + headData[HttpHeaders.OjbectName]);
             String endPoint = headData[HttpHeaders.BucketName] + "." + stsToken.EndPoiont;
-            Uri webUri = new Uri("http://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
+            Uri webUri = new Uri("https://" + endPoint.Substring(headData[HttpHeaders.BucketName].Length + 1) + "/" + headData[HttpHeaders.BucketName] + "/" + headData[HttpHeaders.OjbectName]);
             HttpWebRequest request = WebRequest.Create(webUri) as HttpWebRequest;
             request.Method = headData[HttpHeaders.HttpMethod];
 
