@@ -266,11 +266,11 @@ public class AppliedGuildView : MonoBehaviour
         m_PageScrollRect.ShowScrollBar = false;
         m_PageScrollRect.OnGoPrePageAction = delegate ()
         {
-            CurrentPage += 1;
+            CurrentPage -= 1;
         };
         m_PageScrollRect.OnGoNextPageAction = delegate ()
         {
-            CurrentPage -= 1;
+            CurrentPage += 1;
         };
         CurrentPage = 1;
 
