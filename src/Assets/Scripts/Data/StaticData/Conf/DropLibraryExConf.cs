@@ -2,6 +2,7 @@ using ProtoBuf;
 namespace StaticData
 {
 	[ProtoContract]
+	[ProtoInclude(100, typeof(SecretZoneDropConf))]
 	public class ItemDropLibraryExConf
 	{
 		[ProtoMember(1)]
