@@ -120,12 +120,12 @@ public class ItemsShopTests
         Assert.False(Shows("ClothSaveFail"));
         bag.OnRenameCollocationClick();
         RenameCollocation rename = Window<RenameCollocation>();
-        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Party");
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Party dance night");
         rename.OnClickOkBtn();
         Assert.True(RunUntil(() => Shows(Tip("ItemBag_RenameCollocationTooLong"))));
-        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Pty");
+        UnityHost.SetInputText(Field<UnityEngine.UI.InputField>(rename, "m_InputField"), "Party");
         rename.OnClickOkBtn();
-        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetCollocationById(1).Name == "Pty"));
+        Assert.True(RunUntil(() => ItemBagLogic.Instance.GetCollocationById(1).Name == "Party"));
         bag.OnClickFilterType(EItemBagTopBtnType.CollocationBtn);
         bag.OnTryOnCollocationClick();
         RunFrames(5);

@@ -28,7 +28,7 @@ public class RenameCollocation : MonoBehaviour
 
     public void OnClickOkBtn()
     {
-        if (m_InputField.text.Length > 3)
+        if (m_InputField.text.Length > 16)
         {
             CommonUI.Instance.BubbleTips.Push(SystemTips.GetTipsContent("ItemBag_RenameCollocationTooLong"), false);
         }
