@@ -1151,7 +1151,7 @@ namespace Protocols
         /// <summary>
         /// 客户端发送 点亮星舞 - 星光排行界面打开请求
         /// </summary>
-        public static ProtoID CMD_PLAYER_ACTIVITY_StarDance_StarLightRankingList_Req = new ProtoID((93 << 8) + 27, typeof(PlayerActivityStarLightRankingListReq), "CMD_PLAYER_ACTIVITY_StarDance_StarLightRankingList_Req", false);
+        public static ProtoID CMD_PLAYER_ACTIVITY_StarDance_StarLightRankingList_Req = new ProtoID((93 << 8) + 27, typeof(PlayerActivityStarLightRankingListReq), "CMD_PLAYER_ACTIVITY_StarDance_StarLightRankingList_Req", true);
         /// <summary>
         /// 服务器返回 点亮星舞 - 星光排行界面打开请求
         /// </summary>
