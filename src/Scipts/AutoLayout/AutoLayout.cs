@@ -34,8 +34,8 @@ public class BaseAutoLayout : MonoBehaviour
 
     public virtual void RemoveElem(BaseAutoLayoutElem elem)
     {
-        m_ElemList.Remove(elem);
-        RefreshLayout();
+        int index = m_ElemList.IndexOf(elem);
+        if (index >= 0) RemoveElem(index);
     }
 
     public virtual void RemoveElem(int index)

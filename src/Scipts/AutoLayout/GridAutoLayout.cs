@@ -34,14 +34,16 @@ public class GridAutoLayout : BaseAutoLayout
                 float maxPos = leftPos + elem.GetWidth() + m_RightPadding;
                 if (maxPos > m_PreferredWidth)  //空间不足，换行
                 {
-                    bottomPos -= elem.GetHeight();  //逐行向下移动一列的高度
+                    bottomPos -= elemMaxHeigth;  //逐行向下移动上一行的高度
                     bottomPos -= m_VSpace;
                     leftPos -= m_HSpace;
                     leftPos += m_RightPadding;
                     if (leftPos > Width) Width = leftPos;
                     leftPos = m_LeftPadding;
                     row++;
+                    elemMaxHeigth = 0;
                 }
+                if (elem.GetHeight() > elemMaxHeigth) elemMaxHeigth = elem.GetHeight();
                 RectTransform rectTran = elem.GetComponent<RectTransform>();
                 rectTran.anchoredPosition3D = new Vector3(leftPos, bottomPos, 0);
                 leftPos += elem.GetWidth();
@@ -50,7 +52,7 @@ public class GridAutoLayout : BaseAutoLayout
             leftPos -= m_HSpace;
             leftPos += m_RightPadding;
             if (leftPos > Width) Width = leftPos;
-            Height = m_TopPadding + elemMaxHeigth * row + m_VSpace * (row - 1) + m_BottomPadding;
+            Height = -bottomPos + elemMaxHeigth + m_BottomPadding;
         }
     }
 }

@@ -55,4 +55,10 @@ public class HorizontalAutoLayout : BaseAutoLayout
         if (ElemList.Count != 0) m_Spaces.Add(space);
         base.AddElem(elem);
     }
+
+    public override void RemoveElem(int index)
+    {
+        if (m_Spaces.Count != 0) m_Spaces.RemoveAt(index > 0 ? index - 1 : 0);  //去掉该格子与前一格子之间的间距
+        base.RemoveElem(index);
+    }
 }
