@@ -25,6 +25,26 @@ public class StartJobTests
     }
 
     [Fact]
+    public void AServerListedByItsHostNameConnectsAndANameNotFoundFails()
+    {
+        Start();
+        try
+        {
+            SystemSetting.ServerList[0].m_ServerIp = "localhost";
+            Window<SelectServerControl>().OnEnterGame();
+            Assert.True(RunUntil(() => Window<LoginControl>() != null));
+            Start();
+            SystemSetting.ServerList[0].m_ServerIp = "no-such-host.invalid";
+            Window<SelectServerControl>().OnEnterGame();
+            Assert.True(RunUntil(() => Shows(Tip("Net_ConnectFailed"))));
+        }
+        finally
+        {
+            SystemSetting.ServerList[0].m_ServerIp = "127.0.0.1";
+        }
+    }
+
+    [Fact]
     public void LoginCreatesANewAccountThenAsksForARole()
     {
         EnterServer();
@@ -36,6 +56,10 @@ public class StartJobTests
         Assert.Equal("secret", Server.Data.Accounts[account].Password);
         Assert.Equal(account, PlayerSetting.Account);
         Assert.Equal(string.Empty, PlayerSetting.AccountPwd);
+        if (!System.OperatingSystem.IsWindows())
+        {
+            Assert.Equal(System.IO.UnixFileMode.UserRead | System.IO.UnixFileMode.UserWrite, System.IO.File.GetUnixFileMode(Application.persistentDataPath + "/PlayerSetting.txt"));
+        }
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
@@ -66,6 +67,11 @@ public class PlayerSetting
         }
         Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
         File.WriteAllLines(FilePath, lines);
+        if (!OperatingSystem.IsWindows())
+        {
+            // it may hold the remembered password: readable by this user alone
+            File.SetUnixFileMode(FilePath, UnixFileMode.UserRead | UnixFileMode.UserWrite);
+        }
     }
 
     private static void Load()

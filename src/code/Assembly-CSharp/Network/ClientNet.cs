@@ -28,9 +28,12 @@ public static class ClientNet
         IPAddress address;
         if (!IPAddress.TryParse(ip, out address))
         {
-            address = Dns.GetHostAddresses(ip)[0];
+            s_SessionManager.Connect(new DnsEndPoint(ip, port));  // a host name is looked up on the session's thread
         }
-        s_SessionManager.Connect(new IPEndPoint(address, port));
+        else
+        {
+            s_SessionManager.Connect(new IPEndPoint(address, port));
+        }
         s_SessionId = s_SessionManager.LastSessionId;
     }
 

@@ -40,6 +40,12 @@ namespace Network
 
         public void Connect(IPEndPoint endpoint)
         {
+            Connect((EndPoint)endpoint);
+        }
+
+        /// A session to an address (IPEndPoint) or a host name (DnsEndPoint); a name that is not found fails the connect.
+        public void Connect(EndPoint endpoint)
+        {
             Session session = new Session();
             lock (m_Lock)
             {
@@ -130,14 +136,14 @@ namespace Network
             return false;
         }
 
-        private void Run(Session session, IPEndPoint endpoint)
+        private void Run(Session session, EndPoint endpoint)
         {
             try
             {
-                TcpClient client = new TcpClient(endpoint.AddressFamily);
+                TcpClient client = new TcpClient();
                 client.NoDelay = true;
                 session.m_Client = client;
-                client.Connect(endpoint);
+                client.Client.Connect(endpoint);
                 session.m_Stream = client.GetStream();
             }
             catch (Exception)
