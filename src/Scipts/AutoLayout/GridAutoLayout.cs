@@ -25,7 +25,6 @@ public class GridAutoLayout : BaseAutoLayout
         {
             float leftPos = m_LeftPadding;
             float bottomPos = -m_TopPadding;
-            int row = 1;
             Width = 0;
             float elemMaxHeigth = ElemList[0].GetHeight();
             for (int i = 0; i < ElemList.Count; i++)
@@ -40,7 +39,6 @@ public class GridAutoLayout : BaseAutoLayout
                     leftPos += m_RightPadding;
                     if (leftPos > Width) Width = leftPos;
                     leftPos = m_LeftPadding;
-                    row++;
                     elemMaxHeigth = 0;
                 }
                 if (elem.GetHeight() > elemMaxHeigth) elemMaxHeigth = elem.GetHeight();
